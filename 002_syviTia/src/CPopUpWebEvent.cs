@@ -1,0 +1,38 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using SimpleJSON;
+
+/// <summary>
+/// Web event prompt that sends an app request and then closes.
+/// </summary>
+public class CPopUpWebEvent : CPopupBase
+{
+    public Action<CPopUpWebEvent> clickItemAction;
+
+    public void ClickItemAction()
+    {
+        GameObject.FindObjectOfType<CasinoLobby>().sendAppRequestME();
+        this.Close();
+    }
+
+    /// <summary>
+    /// Same stack handling as other popups, then refreshes the lobby UI before destroying itself.
+    /// </summary>
+    protected override void onClose()
+    {        
+        this.gameObject.SetActive(false);
+        if (CPopupManager.Instance.popupStack.Count > 0 && !isIgnoreDepth)
+        {
+            CPopupManager.Instance.popupStack.Pop();
+            if (CPopupManager.Instance.popupStack.Count == 0)
+            {
+                PopupManager.Instance.goAlpha.SetActive(false);
+                tk2dUICameras(true);
+            }
+        }
+        Debug.Log("onClose : " + this.gameObject.name + " stak : " + CPopupManager.Instance.popupStack.Count);
+		GameObject.FindObjectOfType<N_LobbyManager> ().baseUIChanged ();
+        Destroy(this.gameObject);
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Per-seat row data; userNo 0 means the seat is empty.
+/// </summary>
+public class CandyBreakSlotUserData {
+	public sbyte seatNo;
+	public string name;
+    public int userNo;
+	public Texture2D userPicTexture;
+	public string userUrl;
+	public long userAccount;
+	public long userSocialPoint;
+	public int gameRank;
+}

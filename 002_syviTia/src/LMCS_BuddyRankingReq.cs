@@ -1,0 +1,26 @@
+using UnityEngine;
+using System.Collections;
+
+public class LMCS_BuddyRankingReq : HS_PK_HEADER
+{
+    public byte bPageNo;
+    public byte bListCnt;
+    
+    public LMCS_BuddyRankingReq()
+	{
+        HWord = 0x5009;
+        LWord = 0xA003;
+	}
+
+	public override int ReadContent(byte[] buff, int index)
+	{	
+		return 0;
+	}
+	
+	public override void WriteContent(ArrayList buffer)
+	{
+        // Page number, then list count, one byte each.
+        buffer.Add(bPageNo);
+        buffer.Add(bListCnt);
+	}
+}

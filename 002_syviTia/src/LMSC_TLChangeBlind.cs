@@ -1,0 +1,23 @@
+using System;
+using System.Collections;
+
+public class LMSC_TLChangeBlind : HS_PK_HEADER {
+    public int nTournamentNo = 0;
+    public MS_T_BlindInfo blind_info = new MS_T_BlindInfo();
+
+    public LMSC_TLChangeBlind() : base() {}
+
+    /// <summary>
+    /// Blind block first, then the 4-byte tournament number.
+    /// </summary>
+    public override int ReadContent(byte[] buff, int index) {
+        index = blind_info.ReadContents(buff, index);
+        nTournamentNo = BitConverter.ToInt32(buff, index);      index += 4;
+        
+        return index;
+    }
+
+    public override void WriteContent(ArrayList buffer) {
+    }
+
+}

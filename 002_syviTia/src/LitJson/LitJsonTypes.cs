@@ -1,0 +1,30 @@
+using System;
+using System.Reflection;
+
+namespace LitJson
+{
+	internal enum Condition {
+		InArray=0,
+		InObject,
+		NotAProperty,
+		Property,
+		Value,
+	}
+
+	/// <summary>
+	/// The public generic forms are typed versions of the internal ones, which work on object.
+	/// </summary>
+	internal delegate void ExporterFunc(object obj, JsonWriter writer);
+	public delegate void ExporterFunc<T>(T obj, JsonWriter writer);
+
+	internal delegate object ImporterFunc(object input);
+	public delegate TValue ImporterFunc<TJson, TValue>(TJson input);
+
+	internal struct PropertyMetadata {
+		public MemberInfo Info;
+		public bool IsField;
+		public Type Type;
+	}
+
+	public delegate IJsonWrapper WrapperFactory();
+}

@@ -1,0 +1,26 @@
+using System.Collections;
+using System;
+
+public class MPSC_HO_SHOW_INFO : HS_PK_HEADER
+{
+	public sbyte cSeat;     // 1byte                              
+	public uint dwBtnFlags;     // 4byte                              
+	
+	public MPSC_HO_SHOW_INFO()
+	{ }
+	
+	/// <summary>
+	/// Same 5-byte layout as MPSC_HO_SHOW_REQ.
+	/// </summary>
+	public override int ReadContent( byte[] buff, int index )
+	{
+		cSeat       = (sbyte)buff[index];     index += 1;
+		dwBtnFlags       = BitConverter.ToUInt32(buff, index);     index += 4;
+		
+		return index;
+	}
+	
+	public override void WriteContent( ArrayList buffer )
+	{
+	}
+}

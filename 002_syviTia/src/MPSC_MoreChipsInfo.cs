@@ -1,0 +1,42 @@
+using System.Collections;
+
+public class MPSC_MoreChipsInfo : HS_PK_HEADER
+{
+	public enum eType
+	{
+		eMCI_REBUY,
+		eMCI_ADDON
+	}
+
+	public sbyte cSeat = (sbyte)0;
+
+	public byte bMode = (byte)0;
+
+	public byte bButton = (byte)0;
+
+	public byte bWaitTime = (byte)0;
+
+	public MPSC_MoreChipsInfo()
+	{
+	}
+
+	/// <summary>
+	/// Reads four single bytes; the seat is reinterpreted as signed.
+	/// </summary>
+	public override int ReadContent(byte[] buff, int index)
+	{
+		this.cSeat = (sbyte)buff[index];
+		index++;
+		this.bMode = buff[index];
+		index++;
+		this.bButton = buff[index];
+		index++;
+		this.bWaitTime = buff[index];
+		index++;
+		return index;
+	}
+
+	public override void WriteContent(ArrayList buffer)
+	{
+	}
+}

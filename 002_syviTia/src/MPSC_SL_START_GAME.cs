@@ -1,0 +1,32 @@
+using UnityEngine;
+using System.Collections;
+using System;
+//결제 응답
+public class MPSC_SL_START_GAME : HS_PK_HEADER
+{	
+	public sbyte	cSeat; //내자리
+	public long		n64RemainMoney; //remain_money / n64RemainMoney(소숫점 버림)를 하면 바로 계산됨
+	public int      nBetMoney; //배팅한 돈
+	public byte		bPayLine; //활성화된 pay line
+	public byte		bFreeSpinCnt; //free spin count
+	public uint     dwTableActionID;
+	public MPSC_SL_START_GAME() {}
+
+    /// <summary>
+    /// Reads 19 bytes: 1 + 8 + 4 + 1 + 1 + 4.
+    /// </summary>
+    public override int ReadContent(byte[] buff, int index)
+    {
+        cSeat = (sbyte)buff[index]; index += 1;
+        n64RemainMoney = BitConverter.ToInt64(buff, index); index += 8;
+        nBetMoney = BitConverter.ToInt32(buff, index); index += sizeof(int);
+        bPayLine = buff[index]; index += 1;
+        bFreeSpinCnt = buff[index]; index += 1;
+        dwTableActionID = BitConverter.ToUInt32(buff, index); index += sizeof(uint);
+        return index;
+    }
+	
+	public override void WriteContent(ArrayList buffer)
+    {
+    }
+};

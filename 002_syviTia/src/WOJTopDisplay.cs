@@ -1,0 +1,99 @@
+using UnityEngine;
+
+public class WOJTopDisplay : MonoBehaviour {
+	
+	/// <summary>
+	/// Top banner screens by index; all are hidden before one is shown, so only one is visible at a
+	/// time.
+	/// </summary>
+	public GameObject[] displayObj;
+
+	// 0 X Text
+	// 1 X Lite Jackpot Display
+	// 2 X JP Blue
+	// 3 O JP Red - 3에 들어있는 childobj
+	// 4 O FreeSpin Gold
+	// 5 O FreeSpin Silver
+	// 6 O FreeSpin Diamond
+	// 7 X Final Bonus Stage
+	// 8 X Gamble
+	// 9 X Mega, Mini, Normal, Monster
+	public GameObject[] displayPaylineObj;
+	
+	// Use this for initialization
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+	
+	public void StartDisplay(int index, long chip, int symbolID = 0)
+	{
+		// The light animation is shared and turns on only for screens 1, 2 and 7.
+		GameObject Lite = FindObjectOfType<WOJManager>().wojElectronic.topDisplayAni.gameObject;
+		Lite.SetActive(false);
+		for(int i=0;i<displayObj.Length;i++)
+		{
+			displayObj[i].gameObject.SetActive(false);
+		}
+		for(int i=0;i<displayPaylineObj.Length;i++)
+		{
+			displayPaylineObj[i].gameObject.SetActive(false);
+		}
+		
+		if(index == 3)
+		{
+			displayObj[index].gameObject.SetActive(true);
+			// Screen 3 holds one child per symbol, named by the symbol id, so symbolID must match
+			// a child name.
+			displayObj[index].transform.FindChild(""+symbolID).gameObject.SetActive(true);
+			displayObj[index].transform.FindChild("cnt").gameObject.
+				GetComponent<tk2dTextMesh>().text = GameManager.Instance.ToStringMoney(chip, GameManager.eMoneyPrintType.MONEY_TYPE_NORMAL);
+		}
+		else if(index == 0)
+		{
+			displayObj[index].gameObject.SetActive(true);
+		}
+		else if(index == 1)
+		{
+			Lite.SetActive(true);
+			displayObj[index].gameObject.SetActive(true);
+		}
+		else if(index == 2)
+		{
+			Lite.SetActive(true);
+			displayObj[index].gameObject.SetActive(true);
+			displayObj[index].transform.FindChild("cnt").gameObject.
+				GetComponent<tk2dTextMesh>().text = GameManager.Instance.ToStringMoney(chip, GameManager.eMoneyPrintType.MONEY_TYPE_NORMAL);
+		}
+		else if(index == 4)
+		{
+			displayObj[index].gameObject.SetActive(true);
+			displayObj[index].transform.FindChild("cnt").gameObject.
+				GetComponent<tk2dTextMesh>().text = GameManager.Instance.ToStringMoney(chip, GameManager.eMoneyPrintType.MONEY_TYPE_NORMAL);
+		}
+		else if(index == 5)
+		{
+			displayObj[index].gameObject.SetActive(true);
+			displayObj[index].transform.FindChild("cnt").gameObject.
+				GetComponent<tk2dTextMesh>().text = GameManager.Instance.ToStringMoney(chip, GameManager.eMoneyPrintType.MONEY_TYPE_NORMAL);
+		}
+		else if(index == 6)
+		{
+			displayObj[index].gameObject.SetActive(true);
+		}
+		else if(index == 7)
+		{
+			Lite.SetActive(true);
+			displayObj[index].gameObject.SetActive(true);
+			displayObj[index].transform.FindChild("cnt").gameObject.
+				GetComponent<tk2dTextMesh>().text = ""+chip;
+		}
+		else
+		{
+			// Any other index only shows that screen; an index past the array throws.
+			displayObj[index].gameObject.SetActive(true);
+		}
+	}
+}
