@@ -22,6 +22,8 @@ namespace UnityEngine
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int targetFrameRate { get; set; } = -1;
         public static string loadedLevelName => PlayerLoop.s_LoadedScene;
+        // Only a web player has a source page.
+        public static string srcValue => "";
 
         public static void Quit()
         {
@@ -90,6 +92,35 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0f) => Get(key, 'f') is string s ? float.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
         public static void SetString(string key, string value) => Set(key, 's', value ?? "");
         public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
+    }
+
+    public static class LayerMask
+    {
+        static readonly string[] s_Builtin = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+        // Only Unity's built-in layers exist; the game's named layers came with its project settings.
+        public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(s_Builtin, layerName);
+    }
+
+    // No assets are shipped: a load gives a blank placeholder of the asked type.
+    public static class Resources
+    {
+        public static Object Load(string path) => Load(path, typeof(Object));
+        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
+        public static Object Load(string path, Type systemTypeInstance) => Placeholder(systemTypeInstance, path.Substring(path.LastIndexOf('/') + 1));
+        public static Object[] FindObjectsOfTypeAll(Type type) =>
+            GameObject.s_All.SelectMany(g => g.m_Components.Cast<Object>().Prepend(g)).Where(type.IsInstanceOfType).ToArray();
+        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { m_Done = true };
+
+        internal static Object Placeholder(Type type, string name)
+        {
+            if (type == typeof(GameObject)) return GameObject.Asset(name);
+            if (typeof(Component).IsAssignableFrom(type)) return type.IsAbstract ? null : GameObject.Asset(name).AddComponent(type);
+            if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(2, 2) { name = name };
+            if (type == typeof(Material)) return new Material(Shader.Find("Default")) { name = name };
+            var o = (Object)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+            o.name = name;
+            return o;
+        }
     }
 
     public static class SleepTimeout

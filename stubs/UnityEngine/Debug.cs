@@ -14,6 +14,9 @@ namespace UnityEngine
         public static void LogException(Exception exception) => Write("Exception: ", exception);
         public static void LogException(Exception exception, Object context) => Write("Exception: ", exception);
 
+        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+        public static void Break() { }
+
         static void Write(string kind, object message) => Console.Out.WriteLine(kind + (message == null ? "Null" : message.ToString()));
     }
 }

@@ -18,6 +18,7 @@ namespace UnityEngine
         Texture2D m_Texture;
 
         public WWW(string url) : this(url, (byte[])null, null) { }
+        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
@@ -56,8 +57,23 @@ namespace UnityEngine
                 }
             }
             catch (Exception e) { m_Error = e.InnerException?.Message ?? e.Message; }
-            finally { m_Done = true; }
+            finally
+            {
+                if (m_Error == null && m_CacheVersion.HasValue) Caching.Add(url, m_CacheVersion.Value);
+                m_Done = true;
+            }
         }
+
+        public static string EscapeURL(string s) => System.Net.WebUtility.UrlEncode(s);
+
+        // Downloads as usual and marks the URL's version as cached once the bytes are in.
+        public static WWW LoadFromCacheOrDownload(string url, int version)
+        {
+            var www = new WWW(url);
+            www.m_CacheVersion = version;
+            return www;
+        }
+        int? m_CacheVersion;
 
         public string url { get; }
         public bool isDone => m_Done;
@@ -152,8 +168,24 @@ namespace UnityEngine
         }
         public bool isDone => m_Done;
         public int time => m_Time;
+        public void DestroyPing() { }
     }
 
-    // Bundles hold no assets here.
-    public sealed class AssetBundle : Object { }
+    // Bundles hold no assets here: an asset asked for is a blank placeholder of the asked type.
+    public sealed class AssetBundle : Object
+    {
+        public Object LoadAsset(string name) => Resources.Placeholder(typeof(Object), name);
+        public Object LoadAsset(string name, Type type) => Resources.Placeholder(type, name);
+        public void Unload(bool unloadAllLoadedObjects) { }
+    }
+
+    // The versions of the URLs that LoadFromCacheOrDownload fetched in this run.
+    public static class Caching
+    {
+        static readonly HashSet<(string, int)> s_Cached = new HashSet<(string, int)>();
+        internal static void Add(string url, int version) { lock (s_Cached) s_Cached.Add((url, version)); }
+        public static bool ready => true;
+        public static bool IsVersionCached(string url, int version) { lock (s_Cached) return s_Cached.Contains((url, version)); }
+        public static bool DeleteFromCache(string url) { lock (s_Cached) return s_Cached.RemoveWhere(c => c.Item1 == url) > 0; }
+    }
 }

@@ -109,6 +109,8 @@ namespace UnityEngine
             PlayerLoop.QueueDestroy(obj, Time.time + t);
         }
         public static void DestroyImmediate(Object obj) => DestroyNow(obj);
+        public static void DestroyObject(Object obj) => Destroy(obj, 0f);
+        public HideFlags hideFlags { get; set; }
 
         internal static void DestroyNow(Object obj)
         {
@@ -164,6 +166,9 @@ namespace UnityEngine
             m_Components.Add(m_Transform);
             if (register) Register();
         }
+
+        // A prefab-like object outside the scene: no life cycle until it is instantiated.
+        internal static GameObject Asset(string name) => new GameObject(name, false);
 
         internal void Register()
         {

@@ -1,8 +1,14 @@
-// Stand-in for Unity's drawing types (Texture, Texture2D, Material, Shader, Renderer, Mesh, Sprite, TextMesh, Light, Camera): keep their state, draw nothing.
+// Stand-in for Unity's drawing types (Texture, Texture2D, Material, Shader, Renderer, Mesh, Sprite, TextMesh, Light, Camera, GL, Gizmos, GUI): keep their state, draw nothing.
 using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
 
 namespace UnityEngine
 {
+    public enum HideFlags { HideAndDontSave = 61 }
+    public enum TextureFormat { RGB24 = 3, ARGB32 = 5 }
+
     public class Texture : Object
     {
         public virtual int width { get; set; }
@@ -14,6 +20,7 @@ namespace UnityEngine
     {
         internal byte[] m_Encoded;
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
         public bool LoadImage(byte[] data)
         {
@@ -23,6 +30,40 @@ namespace UnityEngine
             m_Encoded = (byte[])data.Clone();
             width = size.Value.w; height = size.Value.h;
             return true;
+        }
+
+        // Nothing is rendered, so the pixels read back are blank.
+        public void ReadPixels(Rect source, int destX, int destY) { m_Encoded = null; }
+        public void Apply() { }
+
+        // The loaded PNG as it came, else a blank (transparent) PNG of this size.
+        public byte[] EncodeToPNG()
+        {
+            if (m_Encoded != null && m_Encoded.Length > 8 && m_Encoded[0] == 0x89) return (byte[])m_Encoded.Clone();
+            int w = Math.Max(width, 1), h = Math.Max(height, 1);
+            var raw = new MemoryStream();
+            using (var z = new ZLibStream(raw, CompressionLevel.Fastest, true))
+            {
+                var row = new byte[1 + w * 4];
+                for (int y = 0; y < h; y++) z.Write(row, 0, row.Length);
+            }
+            var png = new MemoryStream();
+            png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, 0, 8);
+            Chunk(png, "IHDR", BE(w).Concat(BE(h)).Concat(new byte[] { 8, 6, 0, 0, 0 }).ToArray());
+            Chunk(png, "IDAT", raw.ToArray());
+            Chunk(png, "IEND", new byte[0]);
+            return png.ToArray();
+        }
+
+        static byte[] BE(int v) => new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v };
+        static void Chunk(Stream s, string type, byte[] data)
+        {
+            var td = System.Text.Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
+            s.Write(BE(data.Length), 0, 4);
+            s.Write(td, 0, td.Length);
+            uint c = 0xFFFFFFFF;
+            foreach (byte b in td) { c ^= b; for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1; }
+            s.Write(BE((int)~c), 0, 4);
         }
 
         static (int w, int h)? ImageSize(byte[] b)
@@ -46,15 +87,112 @@ namespace UnityEngine
         }
     }
 
-    public class Shader : Object { }
-    public class Material : Object { }
+    public class Shader : Object
+    {
+        // No shaders are compiled here: Find names a blank one.
+        public static Shader Find(string name) => new Shader { name = name };
+    }
+
+    public class Material : Object
+    {
+        public Material(Shader shader) { this.shader = shader; }
+        // The old form taking a shader's source: not compiled here.
+        public Material(string contents) { shader = new Shader(); }
+        public Shader shader { get; set; }
+        public Color color { get; set; } = Color.white;
+        public Texture mainTexture { get; set; }
+        public bool SetPass(int pass) => true;
+    }
+
     public class Mesh : Object { }
+
     public class Sprite : Object { }
-    public class Renderer : Component { }
+
+    public struct Bounds
+    {
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; }
+        public Vector3 extents => size * 0.5f;
+        public Vector3 min => center - extents;
+        public Vector3 max => center + extents;
+        public bool Intersects(Bounds b) =>
+            min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
+    }
+
+    public class Renderer : Component
+    {
+        Material m_Material;
+        public bool enabled { get; set; } = true;
+        public int sortingOrder { get; set; }
+        public Material material { get => m_Material ?? (m_Material = new Material(Shader.Find("Default"))); set => m_Material = value; }
+        public Bounds bounds => new Bounds(transform.position, Vector3.zero);
+    }
     public class MeshRenderer : Renderer { }
-    public class SpriteRenderer : Renderer { }
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+    }
     public class MeshFilter : Component { }
     public class TextMesh : Component { }
     public class Light : Behaviour { }
-    public class Camera : Behaviour { }
+
+    public struct Ray
+    {
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+        public Vector3 origin { get; }
+        public Vector3 direction { get; }
+    }
+
+    public class Camera : Behaviour
+    {
+        public bool orthographic { get; set; }
+        public float orthographicSize { get; set; } = 5f;
+        public float depth { get; set; }
+        public int pixelHeight => Screen.height;
+        // Set only while a camera renders; nothing renders here.
+        public static Camera current => null;
+        public static Camera[] allCameras => FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
+        public Matrix4x4 worldToCameraMatrix
+        {
+            get { var m = Matrix4x4.identity; m.m22 = -1; return m * transform.worldToLocalMatrix; }
+        }
+        // An orthographic camera's ray through a screen point, straight ahead.
+        public Ray ScreenPointToRay(Vector3 p)
+        {
+            float h = orthographicSize, w = h * Screen.width / Screen.height;
+            var local = new Vector3((p.x / Screen.width * 2f - 1f) * w, (p.y / Screen.height * 2f - 1f) * h, 0f);
+            return new Ray(transform.TransformPoint(local), transform.forward);
+        }
+    }
+
+    // Immediate-mode drawing: nothing is drawn.
+    public static class GL
+    {
+        public const int LINES = 1;
+        public static Matrix4x4 modelview { get; set; } = Matrix4x4.identity;
+        public static void Begin(int mode) { }
+        public static void End() { }
+        public static void Color(Color c) { }
+        public static void Vertex(Vector3 v) { }
+    }
+
+    public static class Gizmos
+    {
+        public static Color color { get; set; } = Color.white;
+        public static void DrawWireSphere(Vector3 center, float radius) { }
+    }
+
+    // No GUI events happen, so no button is ever clicked.
+    public static class GUI
+    {
+        public static bool Button(Rect position, string text) => false;
+    }
+
+    public static class GUILayout
+    {
+        public static void BeginHorizontal() { }
+        public static void EndHorizontal() { }
+    }
 }
