@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 
 namespace UnityEngine
@@ -57,9 +58,37 @@ namespace UnityEngine
                 Debug.LogWarning("Scene '" + sceneName + "' couldn't be loaded: the host knows no root behaviour for it.");
                 return null;
             }
-            var scene = new GameObject(sceneName);
-            scene.AddComponent(root);
+            // Built outside the scene first, so Awake runs once the references stand.
+            var scene = GameObject.Asset(sceneName);
+            var behaviour = scene.AddComponent(root);
+            if (behaviour != null) FillReferences(behaviour, scene.transform);
+            scene.Register();
             return scene;
+        }
+
+        // Where the scene would have set the root behaviour's inspector references, blank placeholders
+        // stand: a child object (with the asked component) per object field, blank assets, empty lists.
+        static void FillReferences(Component behaviour, Transform sceneRoot)
+        {
+            for (Type t = behaviour.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || f.GetValue(behaviour) != null) continue;
+                    Type ft = f.FieldType;
+                    object value = null;
+                    if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType())) value = Array.CreateInstance(ft.GetElementType(), 0);
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(ft.GetGenericArguments()[0])) value = Activator.CreateInstance(ft);
+                    else if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
+                    {
+                        if (ft.IsAbstract) continue;
+                        var child = GameObject.Asset(f.Name);
+                        child.transform.SetParent(sceneRoot, false);
+                        value = ft == typeof(GameObject) ? child : ft == typeof(Transform) ? child.transform : (object)child.AddComponent(ft);
+                    }
+                    else if (typeof(Object).IsAssignableFrom(ft) && !ft.IsAbstract) value = Resources.Placeholder(ft, f.Name);
+                    if (value != null) f.SetValue(behaviour, value);
+                }
         }
 
         internal static bool CanLoad(string sceneName) => SceneRoot?.Invoke(sceneName) != null;
