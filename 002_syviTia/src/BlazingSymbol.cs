@@ -237,7 +237,7 @@ public class BlazingSymbol : MonoBehaviour
 
 		if(p_IsScale)
 		{
-			HotweenAnimation.ScaleTo(aniObj, Vector3.one * scaleValue, 0, 0.5f, EaseType.OutCircIn);
+			HotweenAnimation.ScaleTo(aniObj, Vector3.one * scaleValue, 0, 0.5f, EaseType.EaseOutCirc);
 		}
 	}
 
@@ -281,7 +281,7 @@ public class BlazingSymbol : MonoBehaviour
 
 		if(p_IsScale)
 		{
-			HotweenAnimation.ScaleTo(aniObj, Vector3.one * scaleValue, 0, 0.5f, EaseType.OutCircIn);
+			HotweenAnimation.ScaleTo(aniObj, Vector3.one * scaleValue, 0, 0.5f, EaseType.EaseOutCirc);
 		}
 		yield return (object)0;
 	}
@@ -307,8 +307,8 @@ public class BlazingSymbol : MonoBehaviour
 		if(p_isScale)
 		{
 			spr.transform.localPosition = Vector3.back * (depth * 1.2f + markAniAddDepth + 30.0f);
-			HotweenAnimation.ScaleTo(spr.transform, Vector3.one * scaleValue, 0, 0.5f, EaseType.OutCircIn);
-			HotweenAnimation.ScaleTo(wildMark.transform, Vector3.one * scaleValue, 0, 0.5f, EaseType.OutCircIn);
+			HotweenAnimation.ScaleTo(spr.transform, Vector3.one * scaleValue, 0, 0.5f, EaseType.EaseOutCirc);
+			HotweenAnimation.ScaleTo(wildMark.transform, Vector3.one * scaleValue, 0, 0.5f, EaseType.EaseOutCirc);
 		}
 
 	}
@@ -419,7 +419,7 @@ public class BlazingSymbol : MonoBehaviour
 			0, 0.3f, EaseType.Linear);
 		// Each wait is 0.01s longer than its tween so the tween has finished before the next step.
 		yield return new WaitForSeconds(0.31f);
-		HotweenAnimation.ScaleTo(myTransform, Vector3.one * 1.5f, 0, 0.5f, EaseType.OutCircIn);
+		HotweenAnimation.ScaleTo(myTransform, Vector3.one * 1.5f, 0, 0.5f, EaseType.EaseOutCirc);
 		yield return new WaitForSeconds(0.51f);
 		StartCoroutine(showMarkPro(false, (int)tDepth));
 	}

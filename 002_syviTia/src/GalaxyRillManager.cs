@@ -706,7 +706,7 @@ public class GalaxyRillManager : MonoBehaviour
 		rillLines[0].changeSymbolAni(sideData);
 		sideData = (rillLines[4].resultSymbols.Clone() as byte[]);
 		rillLines[4].changeSymbolAni(sideData);
-		HotweenAnimation.ScaleTo(centerHollObj.transform, new Vector3(0f, 1f, 1f), 0f, 0.2f, EaseType.easeInQuad);
+		HotweenAnimation.ScaleTo(centerHollObj.transform, new Vector3(0f, 1f, 1f), 0f, 0.2f, EaseType.EaseInQuad);
 		yield return new WaitForSeconds(0.21f);
 		centerHollObj.SetActive(value: false);
 		yield return new WaitForSeconds(1.5f);
@@ -938,7 +938,7 @@ public class GalaxyRillManager : MonoBehaviour
 		gateTxtTran.gameObject.SetActive(value: true);
 		// Starts at 5x scale, snaps to 0.98 over 0.2s, then settles at 1 after 0.21s.
 		gateTxtTran.localScale = Vector3.one * 5f;
-		HotweenAnimation.ScaleTo(gateTxtTran, Vector3.one * 0.98f, 0f, 0.2f, EaseType.easeInOutElastic);
-		HotweenAnimation.ScaleTo(gateTxtTran, Vector3.one, 0.21f, 0.05f, EaseType.easeInQuad);
+		HotweenAnimation.ScaleTo(gateTxtTran, Vector3.one * 0.98f, 0f, 0.2f, EaseType.EaseInOutElastic);
+		HotweenAnimation.ScaleTo(gateTxtTran, Vector3.one, 0.21f, 0.05f, EaseType.EaseInQuad);
 	}
 }

@@ -184,7 +184,7 @@ public class SolleviaSlotObjManager : MonoBehaviour
 		
 		betTabObjs.gameObject.SetActive(true);
         betTabObjs.transform.localScale = new Vector3(1, 0.1f, 1);
-        HotweenAnimation.ScaleTo(betTabObjs.transform, Vector3.one, 0, 0.2f, Holoville.HOTween.EaseType.OutBack);
+        HotweenAnimation.ScaleTo(betTabObjs.transform, Vector3.one, 0, 0.2f, Holoville.HOTween.EaseType.EaseOutBack);
 
         PopupManager.Instance.showJackpotReGuide();
         PopupManager.Instance.setJackPotGuideMyPos(betTabObjs.SelectedIndex);
@@ -545,17 +545,17 @@ public class SolleviaSlotObjManager : MonoBehaviour
 		}
 		else
 		{
-            HotweenAnimation.MoveTo(bottomUIObj, new Vector3(bottomUIObj.localPosition.x, bottomUIObj.localPosition.y - moveDown, bottomUIObj.localPosition.z), 0f, 0.1f, Holoville.HOTween.EaseType.OutBack);
-            HotweenAnimation.MoveTo(slotUIObj, new Vector3(slotUIObj.localPosition.x + moveDown, slotUIObj.localPosition.y, slotUIObj.localPosition.z), 0f, 0.1f, Holoville.HOTween.EaseType.OutBack);
-            HotweenAnimation.MoveTo(userUIObj, new Vector3(userUIObj.localPosition.x + moveDown, userUIObj.localPosition.y, userUIObj.localPosition.z), 0f, 0.1f, Holoville.HOTween.EaseType.OutBack);
+            HotweenAnimation.MoveTo(bottomUIObj, new Vector3(bottomUIObj.localPosition.x, bottomUIObj.localPosition.y - moveDown, bottomUIObj.localPosition.z), 0f, 0.1f, Holoville.HOTween.EaseType.EaseOutBack);
+            HotweenAnimation.MoveTo(slotUIObj, new Vector3(slotUIObj.localPosition.x + moveDown, slotUIObj.localPosition.y, slotUIObj.localPosition.z), 0f, 0.1f, Holoville.HOTween.EaseType.EaseOutBack);
+            HotweenAnimation.MoveTo(userUIObj, new Vector3(userUIObj.localPosition.x + moveDown, userUIObj.localPosition.y, userUIObj.localPosition.z), 0f, 0.1f, Holoville.HOTween.EaseType.EaseOutBack);
 		}
 	}
 
 	public void AllUIShow()
 	{
-		HotweenAnimation.MoveTo(bottomUIObj, firstBottomUIPos, 0f, 1f, Holoville.HOTween.EaseType.OutBack);
-		HotweenAnimation.MoveTo(slotUIObj, firstSlotUIPos, 0f, 1f, Holoville.HOTween.EaseType.OutBack);
-		HotweenAnimation.MoveTo(userUIObj, firstUserUIPos, 0f, 1f, Holoville.HOTween.EaseType.OutBack);
+		HotweenAnimation.MoveTo(bottomUIObj, firstBottomUIPos, 0f, 1f, Holoville.HOTween.EaseType.EaseOutBack);
+		HotweenAnimation.MoveTo(slotUIObj, firstSlotUIPos, 0f, 1f, Holoville.HOTween.EaseType.EaseOutBack);
+		HotweenAnimation.MoveTo(userUIObj, firstUserUIPos, 0f, 1f, Holoville.HOTween.EaseType.EaseOutBack);
 	}
 
 	public void changeToUIMode(bool p_isFreeSpin, int p_freeSpinGet = 0)

@@ -138,7 +138,7 @@ public class SolleviaSymbol : MonoBehaviour {
 		// Waits one frame before scaling so the animation has been placed first.
 		yield return 0;
 		if(p_IsScale) {
-			HotweenAnimation.ScaleTo(aniObj , Vector3.one * scaleValue , 0f , 0.5f , EaseType.EaseType_second_step);
+			HotweenAnimation.ScaleTo(aniObj , Vector3.one * scaleValue , 0f , 0.5f , EaseType.AnimationCurve);
 		}
 	}
 	
@@ -269,7 +269,7 @@ public class SolleviaSymbol : MonoBehaviour {
 
 		yield return new WaitForSeconds(0.31f);
 
-		HotweenAnimation.ScaleTo(myTransform , Vector3.one * 1.5f , 0f , 0.5f , EaseType.EaseType_second_step);
+		HotweenAnimation.ScaleTo(myTransform , Vector3.one * 1.5f , 0f , 0.5f , EaseType.AnimationCurve);
 		
 		yield return new WaitForSeconds(0.51f);
 

@@ -5,11 +5,7 @@ using Holoville.HOTween;
 using UnityEngine.UI;
 using HOTween = Holoville.HOTween.HOTween;
 using HOEaseType = Holoville.HOTween.EaseType;
-using HOAutoKillType = Holoville.HOTween.Core.Enums.AutoKillOnComplete;
-using HOUpdateType = Holoville.HOTween.Core.Enums.UpdateType;
-using HOLoopType = Holoville.HOTween.Core.Enums.LoopType;
 using HOCallBack = Holoville.HOTween.Core.TweenDelegate.TweenCallback;
-using HOParam = Holoville.HOTween.Core.TweenDelegate.TweenCallbackWParam;
 using Spine.Unity;
 
 public class TOMRillManager : MonoBehaviour

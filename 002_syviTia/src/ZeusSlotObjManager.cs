@@ -256,7 +256,7 @@ public class ZeusSlotObjManager : MonoBehaviour {
         //SetJackPotGuideMyPos
         PopupManager.Instance.showJackpotReGuide();
         PopupManager.Instance.setJackPotGuideMyPos(this.betTabObjs.SelectedIndex);
-        HotweenAnimation.ScaleTo(this.betTabObjs.transform, Vector3.one, 0, 0.2f, Holoville.HOTween.EaseType.Lineartween);
+        HotweenAnimation.ScaleTo(this.betTabObjs.transform, Vector3.one, 0, 0.2f, Holoville.HOTween.EaseType.Linear);
     }
 
     public void onSelectBetTap()
@@ -486,9 +486,9 @@ public class ZeusSlotObjManager : MonoBehaviour {
         }
         else
         {
-            HotweenAnimation.MoveTo(bottomUIObj, new Vector3(bottomUIObj.localPosition.x, bottomUIObj.localPosition.y - Move, bottomUIObj.localPosition.z), 0f, 0.1f, Holoville.HOTween.EaseType.Lineartween);
-            HotweenAnimation.MoveTo(slotUIObj, new Vector3(slotUIObj.localPosition.x + Move, slotUIObj.localPosition.y, slotUIObj.localPosition.z), 0f, 0.1f, Holoville.HOTween.EaseType.Lineartween);
-            HotweenAnimation.MoveTo(userUIObj, new Vector3(userUIObj.localPosition.x + Move, userUIObj.localPosition.y, userUIObj.localPosition.z), 0f, 0.1f, Holoville.HOTween.EaseType.Lineartween);
+            HotweenAnimation.MoveTo(bottomUIObj, new Vector3(bottomUIObj.localPosition.x, bottomUIObj.localPosition.y - Move, bottomUIObj.localPosition.z), 0f, 0.1f, Holoville.HOTween.EaseType.Linear);
+            HotweenAnimation.MoveTo(slotUIObj, new Vector3(slotUIObj.localPosition.x + Move, slotUIObj.localPosition.y, slotUIObj.localPosition.z), 0f, 0.1f, Holoville.HOTween.EaseType.Linear);
+            HotweenAnimation.MoveTo(userUIObj, new Vector3(userUIObj.localPosition.x + Move, userUIObj.localPosition.y, userUIObj.localPosition.z), 0f, 0.1f, Holoville.HOTween.EaseType.Linear);
         }
     }
 
@@ -496,9 +496,9 @@ public class ZeusSlotObjManager : MonoBehaviour {
     {
         // This restores the positions captured by the last AllUIHide call. If AllUIHide never ran,
         // every panel tweens to the zero vector.
-        HotweenAnimation.MoveTo(bottomUIObj, firstBottomUIPos, 0f, 1f, Holoville.HOTween.EaseType.Lineartween);
-        HotweenAnimation.MoveTo(slotUIObj, firstSlotUIPos, 0f, 1f, Holoville.HOTween.EaseType.Lineartween);
-        HotweenAnimation.MoveTo(userUIObj, firstUserUIPos, 0f, 1f, Holoville.HOTween.EaseType.Lineartween);
+        HotweenAnimation.MoveTo(bottomUIObj, firstBottomUIPos, 0f, 1f, Holoville.HOTween.EaseType.Linear);
+        HotweenAnimation.MoveTo(slotUIObj, firstSlotUIPos, 0f, 1f, Holoville.HOTween.EaseType.Linear);
+        HotweenAnimation.MoveTo(userUIObj, firstUserUIPos, 0f, 1f, Holoville.HOTween.EaseType.Linear);
     }
 
     public void changeToUIMode(bool p_isFreeSpin, int p_freeSpinGet = 0)
@@ -626,7 +626,7 @@ public class ZeusSlotObjManager : MonoBehaviour {
         gameTxtObj.SetActive(true);
         gameTxtObj.transform.localPosition = Vector3.back * 150;
         N_Utils.setObjActiveInArr(gameTxts, p_index);
-        tweeners[0] = HotweenAnimation.ScaleFromTo(gameTxtObj.transform, Vector3.one * 3.5f, Vector3.one * 0.95f, 0, 0.15f, Holoville.HOTween.EaseType.Linear, loopType: Holoville.HOTween.LoopType.None);
+        tweeners[0] = HotweenAnimation.ScaleFromTo(gameTxtObj.transform, Vector3.one * 3.5f, Vector3.one * 0.95f, 0, 0.15f, Holoville.HOTween.EaseType.Linear, loopType: Holoville.HOTween.LoopType.Restart);
         // This starts 0.16s in, just after the 0.15s overshoot ends, and settles the scale from
         // 0.95 to 1.
         tweeners[1] = HotweenAnimation.ScaleTo(gameTxtObj.transform, Vector3.one, 0.16f, 0.02f, Holoville.HOTween.EaseType.Linear);
