@@ -923,7 +923,7 @@ public class AndroidManager : MonoBehaviour
 					PopupManager.Instance.DeleteLoading ();
 				CloseWaitingForInAppPurchasePop();
 				this.waitingForInAppPurchase = false;
-						if (result == MGASClient.RESULT.OK) {
+						if (result == MGASClient.RESULT.SUCCESS) {
 						Debug.Log ("결과 정상(sendTestForceData) : " + aText);
 						// Item 21 ends the limited-offer timer, and items 83 to 85 end the
 						// starter-store timer. The same numbers appear in every payment success
@@ -1067,7 +1067,7 @@ public class AndroidManager : MonoBehaviour
 							CPopupManager.Instance.ShowMessageOk (StringPack.STRING_PAYMENT_FAILED);
 							isLuckyChipPurchsing = false;
 
-						} else if (result == MGASClient.RESULT.OK) {
+						} else if (result == MGASClient.RESULT.SUCCESS) {
 							if (nItemNo == 21) {
 								LimmitedOfferPop.setTimeOfferTimeOff ();
 							}
@@ -1250,7 +1250,7 @@ public class AndroidManager : MonoBehaviour
 
 					CPopupManager.Instance.ShowMessageOk (StringPack.STRING_PAYMENT_FAILED);
 
-				} else if (result == MGASClient.RESULT.OK) {
+				} else if (result == MGASClient.RESULT.SUCCESS) {
 					NSLog (string.Format ("AndroidManager::sendIOSData(string) : {0}", aText));
 					if (nItemNo == 21) {
 						LimmitedOfferPop.setTimeOfferTimeOff ();
@@ -1982,7 +1982,7 @@ public class AndroidManager : MonoBehaviour
             return true;
 		}))
 			.SetCallback ((result, text) => {
-			if (result == MGASClient.RESULT.OK) {
+			if (result == MGASClient.RESULT.SUCCESS) {
 				Debug.Log ("PaymentMonthCheck - " + text);
 				JSONNode node = JSONNode.Parse (text);
 				if (node != null) {
@@ -2037,7 +2037,7 @@ public class AndroidManager : MonoBehaviour
             return true;
 		}))
 			.SetCallback ((result, text) => {
-			if (result == MGASClient.RESULT.OK) {
+			if (result == MGASClient.RESULT.SUCCESS) {
 				Debug.Log ("PaymentMonthCheck - " + text);
 				JSONNode node = JSONNode.Parse (text);
 				if (node != null) {
@@ -2359,7 +2359,7 @@ public class AndroidManager : MonoBehaviour
 
 			mgasclient.Enq (MGASClient.MGASElement.Create ().SetController ("Payment/PaymentGooglePlayOrder/v2").AddBodyParam ("data", data).AddBodyParam ("checksum", checkSum).SetCallback ((MGASClient.RESULT result, string aText) => {
 				
-				if (result == MGASClient.RESULT.OK) {
+				if (result == MGASClient.RESULT.SUCCESS) {
 					Debug.Log ("결과 정상(sendAndroidLocalData) : " + aText);
 					if (p_sendData.p_itemNo == 21) {
 						LimmitedOfferPop.setTimeOfferTimeOff ();
@@ -2415,7 +2415,7 @@ public class AndroidManager : MonoBehaviour
 
 			mgasclient.Enq (MGASClient.MGASElement.Create ().SetController ("Payment/PaymentAppleStoreOrder/v2").AddBodyParam ("data", data).AddBodyParam ("checksum", checkSum).SetCallback ((MGASClient.RESULT result, string aText) => {
 				
-				if (result == MGASClient.RESULT.OK) {
+				if (result == MGASClient.RESULT.SUCCESS) {
 					NSLog (string.Format ("AndroidManager::sendIOSLocalData(SEND_DATA) Payment/PaymentAppleStoreOrder/v2 : {0}", aText));
 					if (p_sendData.p_itemNo == 21) {
 						LimmitedOfferPop.setTimeOfferTimeOff ();
@@ -2762,7 +2762,7 @@ public class AndroidManager : MonoBehaviour
 
 	public void ApiLogClientErrorLogCallback(MGASClient.RESULT result, string text)
 	{
-		if (result == MGASClient.RESULT.OK) {
+		if (result == MGASClient.RESULT.SUCCESS) {
 			Debug.Log ("crashSendResponse " + text);
 			PlayerPrefs.SetString ("CrashReport", string.Empty);
 		} else {
@@ -2803,7 +2803,7 @@ public class AndroidManager : MonoBehaviour
 				.AddBodyParam ("item_no", purchasedProductId)
 				.SetCallback ((MGASClient.RESULT result, string text) => {
 
-				if(result == MGASClient.RESULT.OK)
+				if(result == MGASClient.RESULT.SUCCESS)
 				{
 					Debug.Log("onEndGoldenBallPurchase - " + text);
 

@@ -6,7 +6,7 @@ using GameBase;
 using EnumPacketType;
 using SimpleJSON;
 using SBSocket;
-using MGASClient;
+using static MGASClient;
 
 public class BABSlotManager : MonoBehaviour
 {
@@ -1125,7 +1125,7 @@ public class BABSlotManager : MonoBehaviour
 
 	void ApiTimeBonusCallback(RESULT result, string text)
 	{
-		if (result == RESULT.SUCC)
+		if (result == RESULT.SUCCESS)
 		{
 			string msg = text;
 			Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", msg));

@@ -290,7 +290,7 @@ public class BC5Player : MonoBehaviour {
 		portrait.mainTexture = AssignManager.Instance.textureLoad;
 		AndroidManager.Instance.mgasclient.CasinoLoadAvatar(WWW.EscapeURL(userNo.ToString()), (result, aText, aTexture) =>
 		{
-			if (result == MGASClient.RESULT.MGAS_SUCCESS && !TextureBogusExtensions.isBogus(aTexture))
+			if (result == MGASClient.RESULT.SUCCESS && !TextureBogusExtensions.isBogus(aTexture))
 			{
 				portrait.mainTexture = aTexture;
 				// Square or zero-sized textures keep the current portrait size, which also avoids

@@ -1,5 +1,5 @@
 using Holoville.HOTween;
-using MGASClient;
+using static MGASClient;
 using SimpleJSON;
 using Spine.Unity;
 using System;

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Holoville.HOTween;
 using UnityEngine.UI;
-using MGASClient;
+using static MGASClient;
 using SimpleJSON;
 
 public class BaccaratManager : MonoBehaviour
@@ -950,7 +950,7 @@ public class BaccaratManager : MonoBehaviour
 
     void ApiTimeBonusCallback(MGASClient.RESULT result, string text)
     {
-        if (result == RESULT.SUCC)
+        if (result == RESULT.SUCCESS)
         {
             string strResponse = text;
             Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", strResponse));
@@ -2041,7 +2041,7 @@ public class BaccaratManager : MonoBehaviour
 
     public void ApiEventApplicantCallback(MGASClient.RESULT result, string text)
     {
-        if (result == RESULT.SUCC)
+        if (result == RESULT.SUCCESS)
         {
             string strResponse = text;
             Debug.Log("sendSicboEventEnd ResponseApi => " + strResponse);

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using SimpleJSON;
-using MGASClient.Extend;
 
 /// <summary>
 /// Weekly challenge popup: ranked lists are cached per game and per rank type (BigWin lists and the
@@ -728,7 +727,7 @@ public class BigWinChallenge : MonoBehaviour {
 			return;
 		}
 
-		if(result != MGASClient.RESULT.SUCCEEDED) {
+		if(result != MGASClient.RESULT.SUCCESS) {
 			FailCBApiChips();
 			return;
 		}

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using MGASClient;
+using static MGASClient;
 using SimpleJSON;
 
 public class BlazingSlotManager : MonoBehaviour 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using SimpleJSON;
-using MGASClient;
+using static MGASClient;
 
 
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using SimpleJSON;
-using MGASClient;
+using static MGASClient;
 
 
 

@@ -89,7 +89,7 @@ public class CPopGift_GiftBox : MonoBehaviour
 	
 	private void ApiGiftBoxReceiveCallback(MGASClient.RESULT result, string text)
 	{
-		if(result == MGASClient.RESULT.OK)
+		if(result == MGASClient.RESULT.SUCCESS)
         {	
 			JSONNode rootNode = JSON.Parse(text);
 
@@ -230,7 +230,7 @@ public class CPopGift_GiftBox : MonoBehaviour
 	private void ApiGiftReceiveCallback(MGASClient.RESULT result, string text)
 	{
 		IsReceiveStart = false;
-		if ( result == MGASClient.RESULT.OK )
+		if ( result == MGASClient.RESULT.SUCCESS )
 		{
 			Debug.Log("ApiGiftReceiveCallback : "+text);
 			JSONNode rootNode = JSON.Parse(text);

@@ -157,7 +157,7 @@ public class CPopGift_GiftBox_Item : MonoBehaviour {
 	
 	void ApiGiftReceiveCallback(MGASClient.RESULT result, string text)
 	{
-		if (result == MGASClient.RESULT.OK)
+		if (result == MGASClient.RESULT.SUCCESS)
 		{
 			Debug.Log("ApiGiftReceiveCallback : " + text);
 

@@ -131,7 +131,7 @@ public class CPopGift_SendGift_Item : MonoBehaviour {
 	
 	void ApiSendGiftCallback(MGASClient.RESULT result, string text)
 	{
-		if (result == MGASClient.RESULT.OK)
+		if (result == MGASClient.RESULT.SUCCESS)
 		{
 			JSONNode root = JSON.Parse(text);
 			if (root != null)

@@ -104,7 +104,7 @@ public class CPopUpAttendance : CPopupBase
                     }
                 }
                 break;
-            case MGASClient.RESULT.NETWORK_FAILED:
+            case MGASClient.RESULT.GENERAL_FAIL:
                 break;
         }
     }
@@ -177,7 +177,7 @@ public class CPopUpAttendance : CPopupBase
                     return;
                 }
                 break;
-            case MGASClient.RESULT.NETWORK_FAILED:
+            case MGASClient.RESULT.GENERAL_FAIL:
                 break;
         }
 
@@ -261,7 +261,7 @@ public class CPopUpAttendance : CPopupBase
                         break;
                 }
                 break;
-            case MGASClient.RESULT.NETWORK_FAILED:
+            case MGASClient.RESULT.GENERAL_FAIL:
                 break;
         }
     }

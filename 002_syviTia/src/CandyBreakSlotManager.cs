@@ -1323,7 +1323,7 @@ private static Dictionary<string, int> dsq = new Dictionary<string, int>{
 /// </summary>
 private void ApiTimeBonusCallback(MGASClient.RESULT result, string text)
 {
-    if(result == MGASClient.RESULT.MGAS_RESULT_SUCCESS)
+    if(result == MGASClient.RESULT.SUCCESS)
     {
         string str_result =  text;
         Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", str_result));

@@ -3,7 +3,7 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using Facebook.Unity;
-using MGASClient;
+using static MGASClient;
 using SimpleJSON;
 
 public class CasinoBuddy : cUIScrollListBase

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using SimpleJSON;
-using MGASClient;
+using static MGASClient;
 
 using Facebook.Unity;
 

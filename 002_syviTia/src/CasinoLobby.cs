@@ -6,7 +6,7 @@ using UnityEngine;
 
 using SimpleJSON;
 
-using MGASClient;
+using static MGASClient;
 
 using Spine.Unity;
 
@@ -1605,7 +1605,7 @@ public class CasinoLobby : MonoBehaviour
                 SetRetryCount(2).
                 SetTimeout(10).
                 SetCallback(delegate (MGASClient.RESULT result, string aText) {
-                    if (result == MGASClient.RESULT.OK)
+                    if (result == MGASClient.RESULT.SUCCESS)
                     {
                         JSONNode vRecv = JSON.Parse(aText);
                         // A missing or empty key disables purchases for this session.
@@ -1719,7 +1719,7 @@ public class CasinoLobby : MonoBehaviour
 
     private void ApiPushCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             JSONNode node = JSON.Parse(text);
             if (node != null && node["List"] != null)
@@ -1804,7 +1804,7 @@ public class CasinoLobby : MonoBehaviour
 
     private void ApiEventApplicantEventGameCheckCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             string checkResult = text;
             Debug.Log(string.Format("ApiEventApplicantEventGameCheckCallback => {0}", checkResult));
@@ -1904,7 +1904,7 @@ public class CasinoLobby : MonoBehaviour
 
     private void ApiEventApplicantCheckHeroCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             string checkResult = text;
             Debug.Log(string.Format("######### ApiEventApplicantCheckHeroCallback => {0}", checkResult));
@@ -1951,7 +1951,7 @@ public class CasinoLobby : MonoBehaviour
 
     private void ApiEventApplicantCheckCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             string checkResult = text;
             Debug.Log(string.Format("######### checkEventApplicantResult => {0}", checkResult));
@@ -2065,7 +2065,7 @@ public class CasinoLobby : MonoBehaviour
     {
         Debug.LogWarning("ApiEventApplicantEvent1Callback - " + result.ToString());
         Debug.LogWarning("text - "+ text);
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             string checkResult = text;
             Debug.Log(string.Format("checkEvent1Result => {0}", checkResult));
@@ -2189,7 +2189,7 @@ public class CasinoLobby : MonoBehaviour
 
     private void ApiVIPDailyBonusReceiveCheckCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             string checkResult = text;
             Debug.Log(string.Format("dailyVipBonusResult => {0}", checkResult));
@@ -2218,7 +2218,7 @@ public class CasinoLobby : MonoBehaviour
 
     private void ApiEventApplicantGameCheckCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             string checkResult = text;
             Debug.Log(string.Format("eventGameCheckResult => {0}", checkResult));
@@ -2396,7 +2396,7 @@ public class CasinoLobby : MonoBehaviour
 
     public void ApiGcmEventCallCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             string checkResult = text;
             Debug.Log("gcmeventResponse => " + checkResult);
@@ -2509,7 +2509,7 @@ public class CasinoLobby : MonoBehaviour
     private int tCoinObjId = 0;
     private void ApiGameDownloadInfoCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             string infoResult = text;
             Debug.Log(string.Format("gameDownGiftResult => {0}", infoResult));
@@ -2532,7 +2532,7 @@ public class CasinoLobby : MonoBehaviour
 
     private void ApiGameDownloadInfo(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             string infoResult = text;
             Debug.Log(string.Format("gameDownInfoResult => {0}", infoResult));
@@ -2636,7 +2636,7 @@ public class CasinoLobby : MonoBehaviour
         //게임에 이벤트 파라메터가 있으므로 이벤트 오픈 빼고 그냥 다운로드만
         DataManager.Instance.DownloadTableData((MD_CLIENTTYPE_ID)LobbyManager.Instance.bGameType);
 
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             string blindResult = text;
             Debug.Log(string.Format("gameBlindListResult => {0}", blindResult));
@@ -2779,7 +2779,7 @@ public class CasinoLobby : MonoBehaviour
 
     private void ApiNotificationCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             JSONNode node = JSON.Parse(text);
             Debug.Log("CBApiNotificationInfo1 node:" + text);
@@ -3034,7 +3034,7 @@ public class CasinoLobby : MonoBehaviour
     }
     public void ApiBeginnerAttendanceEventCheck(MGASClient.RESULT result, string text) {
         Debug.Log("ApiBeginnerAttendanceEvent : " + text);
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             JSONNode node = JSON.Parse(text);
 
@@ -3083,7 +3083,7 @@ public class CasinoLobby : MonoBehaviour
     public void ApiBeginnerAttendanceEventCheckWithOutPopup(MGASClient.RESULT result, string text)
     {
         Debug.Log("ApiBeginnerAttendanceEvent : " + text);
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             JSONNode node = JSON.Parse(text);
 
@@ -3175,7 +3175,7 @@ public class CasinoLobby : MonoBehaviour
 
     private void ApiFacebookShareCheck(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             Debug.Log("ApiFacebookShareCheck - " + text);
             JSONNode node = JSONNode.Parse(text);
@@ -3229,7 +3229,7 @@ public class CasinoLobby : MonoBehaviour
             )).
             SetCallback((MGASClient.RESULT result, string text) =>
             {
-                if (result == MGASClient.RESULT.OK)
+                if (result == MGASClient.RESULT.SUCCESS)
                 {
                     Debug.Log("PaymentMonthCheck - " + text);
                     JSONNode node = JSONNode.Parse(text);
@@ -3348,7 +3348,7 @@ public class CasinoLobby : MonoBehaviour
 
     private void ApiFacebookShare(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             JSONNode node = JSON.Parse(text);
             Debug.Log("ApiFacebookShare result is " + text);
@@ -3438,7 +3438,7 @@ public class CasinoLobby : MonoBehaviour
 
     private void ApiCallReward(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             JSONNode node = JSON.Parse(text);
             Debug.Log("ApiCallReward result is " + text);

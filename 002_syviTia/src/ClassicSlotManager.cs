@@ -880,7 +880,7 @@ public class ClassicSlotManager : MonoBehaviour {
 
     void ApiTimeBonusCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.HTTP_OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             var responseText = text;
             Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", responseText));

@@ -10,7 +10,7 @@ using Facebook.Unity;
 
 using JsonFx.Json;
 
-using MGASClient;
+using static MGASClient;
 using SimpleJSON;
 
 public class ClientInfo : MonoBehaviour

@@ -1406,7 +1406,7 @@ public class DFSlotManager : MonoBehaviour
     /// </summary>
     private void ApiTimeBonusCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.SUCCEEDED)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             var strResult = text;
             Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", strResult));

@@ -1149,7 +1149,7 @@ public class EQManager : MonoBehaviour
 	/// </summary>
 	private void ApiTimeBonusCallback(MGASClient.RESULT result, string text)
 	{
-		if (result == MGASClient.RESULT.OK)
+		if (result == MGASClient.RESULT.SUCCESS)
 		{
 			string msg = text;
 			Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", msg));

@@ -476,7 +476,7 @@ public class FBFriendsManager : CBaseDisposable
     {
         Debug.Log("ApiFacebookFriendsCallback : " + text);
 
-        if (result == MGASClient.RESULT.RESULT_SUCCESS)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             JSONNode res = SimpleJSON.JSON.Parse(text);
             if (res["Result"] != null && res["Result"]["PROC_STAT"] != null && "00".Equals(res["Result"]["PROC_STAT"].Value))

@@ -1398,7 +1398,7 @@ public class FSBSlotManager : MonoBehaviour
     /// </summary>
     private void ApiTimeBonusCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.Success)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             string json = text;
             Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", json));

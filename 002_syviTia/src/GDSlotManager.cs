@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using GameManager;
 using Messages;
 using Sglib;
 using SimpleJSON;

@@ -566,7 +566,7 @@ public class GameScene : MonoBehaviour
 
     void ApiTimeBonusCallback(MGASClient.RESULT result, string text) // 타임보너스
     {
-        if (result == MGASClient.RESULT.Success)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             string responsejson = text;
             Debug.Log(String.Format("CBApiTimeBonusCollect => {0}", responsejson));

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-using MGASClient;
+using static MGASClient;
 using SimpleJSON;
 
 ////////////////////////////////////////////////////////////////////////

@@ -1,6 +1,6 @@
 using Holoville.HOTween;
 using Holoville.HOTween.Plugins;
-using MGASClient;
+using static MGASClient;
 using SimpleJSON;
 using Spine.Unity;
 using System.Collections;

@@ -263,7 +263,7 @@ public class LimmitedOfferPop : CPopupBase {
 	{
 			
 			Debug.Log("ResponseApi => " + text);
-		if(result == MGASClient.RESULT.OK){
+		if(result == MGASClient.RESULT.SUCCESS){
 			JSONNode json = JSONNode.Parse(text);
 				if (json != null) {
 					string procstat = string.Empty;

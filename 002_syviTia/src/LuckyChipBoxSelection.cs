@@ -4,7 +4,7 @@ using Holoville.HOTween;
 using Holoville.HOTween.Core;
 using SimpleJSON;
 
-using MGASClient;
+using static MGASClient;
 
 
 /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using MGASClient;
+using static MGASClient;
 using SimpleJSON;
 
 public class N_AccountGameLv : MonoBehaviour

@@ -101,7 +101,7 @@ public class N_ChallangeListItem : MonoBehaviour
 	    StartCoroutine(AndroidManager.Instance.mgasclient.LoadTexture(
 	        data.photoUrl,
 	        string.Empty,
-	        (CALDERAClient.RESULT result, string aText, Texture2D aTexture) => {
+	        (MGASClient.RESULT result, string aText, Texture2D aTexture) => {
 	            setPicTexture(aTexture);
 	        }
 	    ));

@@ -163,7 +163,7 @@ public class N_ChallangePop : CPopupBase {
 	private void ApiWeeklyEarnChipRankInfoCallback(MGASClient.RESULT result, string text){
 
 		loadingBlock.SetActive (false);
-		if (result == MGASClient.RESULT.eSuccess) {
+		if (result == MGASClient.RESULT.SUCCESS) {
 			JSONNode json = JSONNode.Parse(text);
 			Debug.Log("ApiWeeklyEarnChipRankInfoCallback : " + text);
 			

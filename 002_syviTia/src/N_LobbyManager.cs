@@ -222,7 +222,7 @@ public class N_LobbyManager : MonoBehaviour
 	void setGameLv(MGASClient.RESULT result, string text)
 	{
 		Debug.Log("setGameLv p_data " + text);
-		if (result == MGASClient.RESULT.Success)
+		if (result == MGASClient.RESULT.SUCCESS)
 		{
 			JSONNode root = JSON.Parse(text);
 			if (root == null) return;
@@ -1166,7 +1166,7 @@ public class N_LobbyManager : MonoBehaviour
 	}
 
 	public void ApiOrderCountCallback(MGASClient.RESULT result, string text) {
-		if (result == MGASClient.RESULT.Success)
+		if (result == MGASClient.RESULT.SUCCESS)
 		{
 			JSONNode N = JSONNode.Parse(text);
 			if (N != null)
@@ -1586,7 +1586,7 @@ public class N_LobbyManager : MonoBehaviour
 		// ORDER_STATUS 0 means not bought, 1 bought but not received, 2 bought and received; only
 		// 0 opens the selection.
 		bool isvVisibleLuckyChipBox = false;				// 이번에 럭키칩팩이 보이는지
-		if (result == MGASClient.RESULT.Success)
+		if (result == MGASClient.RESULT.SUCCESS)
 		{
 			Debug.Log("ApiLuckyChipBoxCheckCallback :: ResponseApi => " + text);
 			JSONNode N = JSONNode.Parse(text);

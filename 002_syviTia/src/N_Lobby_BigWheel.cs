@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using DefaultNamespace;
 using SimpleJSON;
-using MGASClient;
+using static MGASClient;
 using Holoville.HOTween;
 
 /// <summary>

@@ -179,7 +179,7 @@ public class N_NewSlotOpen : CPopupBase
 
     private void ApiGameDownloadInfoCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             string text2 = text;
             Debug.Log(string.Format("gameDownGiftResult => {0}", text2));

@@ -86,7 +86,7 @@ public class N_QuestPopup : CPopupBase
     #region Get server time to occur limit again
     void ApiRemainServerTimeCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             Debug.Log("### ### ApiRemainServerTimeCallback " + text);
             JSONNode json = JSON.Parse(text);

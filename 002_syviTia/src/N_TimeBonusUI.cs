@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using SimpleJSON;
 using UnityEngine;
-using MGASClient;
+using static MGASClient;
 
 /// <summary>
 /// Lobby time bonus widget. It fetches the bonus status from the server, counts down to tTimeBonus,

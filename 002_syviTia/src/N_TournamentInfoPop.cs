@@ -559,7 +559,7 @@ public class N_TournamentInfoPop : MonoBehaviour
 
     private void ApiGameDownloadInfoCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             var gameDownGiftResult = text;
             Debug.Log(string.Format("gameDownGiftResult => {0}", gameDownGiftResult));

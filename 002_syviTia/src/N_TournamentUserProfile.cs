@@ -155,7 +155,7 @@ public class N_TournamentUserProfile : MonoBehaviour {
 		
 		AndroidManager.Instance.mgasclient.CasinoLoadAvatarWithUserId (WWW.EscapeURL (userInfo.nUserNo.ToString ()),  userInfo.szUserID, delegate(MGASClient.RESULT result, string aText, Texture2D aTexture)
 		{
-			if (result == MGASClient.RESULT.SUCCEED)
+			if (result == MGASClient.RESULT.SUCCESS)
 			{
 				// Returns without touching the material, so the previous picture stays.
 				if(TextureBogusExtensions.isBogus (aTexture)) {

@@ -1321,7 +1321,7 @@ public class PandaSlotManager : MonoBehaviour
 
     private void ApiTimeBonusCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             string str_ret = text;
 

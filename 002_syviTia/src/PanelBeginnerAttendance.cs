@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using SimpleJSON;
-using MGASClient;
+using static MGASClient;
 using Holoville.HOTween.Core;
 using Holoville.HOTween;
 

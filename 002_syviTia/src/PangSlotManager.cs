@@ -3,7 +3,7 @@ using System.Collections;
 using SimpleJSON;
 using System;
 using System.Collections.Generic;
-using MGASClient;
+using static MGASClient;
 
 
 public class PangSlotManager : Manager
@@ -379,7 +379,7 @@ public class PangSlotManager : Manager
 	}
 	void ApiTimeBonusCallback(MGASClient.RESULT result, string text)
 	{
-		if (result != RESULT.Success) {
+		if (result != RESULT.SUCCESS) {
 			FailedCBApiTimeBonus();
 			return;
 		}

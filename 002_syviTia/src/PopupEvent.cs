@@ -124,7 +124,7 @@ public class CPopGameEvent : CPopupBase
 }
 
 public class CPopReview : CPopupBase {
-	static CALDERAClient.CALDERASetParam dka;
+	static MGASClient.MGASSetParam dka;
 	
 	
 	public event System.Action<CPopupBase> SendReview;
@@ -158,9 +158,9 @@ public class CPopReview : CPopupBase {
 		{
 			isReviewSended = true;
 			AndroidManager.Instance.mgasclient.Enq(
-			CALDERAClient.CALDERAElement.Create()
+			MGASClient.MGASElement.Create()
 			.SetController("/EventApplicant")
-			.SetParam(new CALDERAClient.CALDERASetParam((el) => {
+			.SetParam(new MGASClient.MGASSetParam((el) => {
 				// Returning false leaves the request without its body when the user is not logged
 				// in.
 				if (GlobalData.g_iUSN == 0 || string.IsNullOrEmpty(GlobalData.g_strLoginToken))
@@ -182,9 +182,9 @@ public class CPopReview : CPopupBase {
 		onClickBtnClose();
 	}
 
-	public void ApiEventApplicantCallback(CALDERAClient.RESULT result, string text) 
+	public void ApiEventApplicantCallback(MGASClient.RESULT result, string text) 
 	{
-		if (result == CALDERAClient.RESULT.OK) 
+		if (result == MGASClient.RESULT.SUCCESS) 
 		{
 			//확인팝업표시(구글마켓당점수 응모성공)
 

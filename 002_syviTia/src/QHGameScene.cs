@@ -2096,7 +2096,7 @@ public class QHGameScene : MonoBehaviour
 			// The quick fold packet is sent first, whatever the result, so the table moves on even
 			// if the response cannot be read.
 			_goBetEventController.sendQuickFoldPck();
-			if(result == MGASClient.RESULT.S_OK)
+			if(result == MGASClient.RESULT.SUCCESS)
 			{
 				string resString2 = text;
 				Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", resString2));

@@ -1,5 +1,5 @@
 using UnityEngine;
-using CALDERAClient;
+using static MGASClient;
 using System;
 using SimpleJSON;
 
@@ -285,7 +285,7 @@ public class QuestItem : MonoBehaviour
 
     void CBApiQuestReward(RESULT result, string text)
     {
-        if (result == RESULT.OK) {
+        if (result == RESULT.SUCCESS) {
 
             JSONNode jNode = JSON.Parse (text);
             if (jNode != null) {		            

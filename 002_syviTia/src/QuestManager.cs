@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using SimpleJSON;
-using CALDERAClient;
+using static MGASClient;
 
 public class QuestList {
 	public int			iIndex				= 0;
@@ -119,8 +119,8 @@ public class QuestManager : MonoBehaviour {
 		{
 			Debug.Log("CheckCompleteQuest nSeqNum:" + nSeqNum);
 			AndroidManager.Instance.mgasclient.Enq(
-				CALDERAElement.Create().SetController("/DailyQuest").SetParam(
-				new CALDERASetParam((CALDERAElement el) => {
+				MGASElement.Create().SetController("/DailyQuest").SetParam(
+				new MGASSetParam((MGASElement el) => {
 					// The request is cancelled when the user is not logged in, that is, when USN
 					// is 0 or there is no token.
 					if (GlobalData.g_iUSN == 0 || string.IsNullOrEmpty(GlobalData.g_strLoginToken))
@@ -161,8 +161,8 @@ public class QuestManager : MonoBehaviour {
 	{
 		goEventTarget = goTarget;
 		AndroidManager.Instance.mgasclient.Enq(
-			CALDERAElement.Create().SetController("/DailyQuestComplete")
-			.SetParam(new CALDERASetParam((CALDERAElement el) =>
+			MGASElement.Create().SetController("/DailyQuestComplete")
+			.SetParam(new MGASSetParam((MGASElement el) =>
 			{
 				if (GlobalData.g_iUSN == 0 || string.IsNullOrEmpty(GlobalData.g_strLoginToken))
 					return false;
@@ -188,7 +188,7 @@ public class QuestManager : MonoBehaviour {
 		}
 	}
 	
-	public void ReqQuestReward(int nSeqNum, CALDERACallback callback)
+	public void ReqQuestReward(int nSeqNum, MGASCallback callback)
 	{
 		Debug.LogWarning("usn = " + GlobalData.g_iUSN);
 		Debug.LogWarning("g_strLoginToken = " + (string.IsNullOrEmpty(GlobalData.g_strLoginToken) ? "empty" : "set"));
@@ -199,8 +199,8 @@ public class QuestManager : MonoBehaviour {
 		{
 			Debug.Log("ReqQuestReward nSeqNum:" + nSeqNum);
 			AndroidManager.Instance.mgasclient.Enq(
-				CALDERAElement.Create().SetController("/QuestRewardComplete").SetParam(
-					new CALDERASetParam((CALDERAElement el) => {
+				MGASElement.Create().SetController("/QuestRewardComplete").SetParam(
+					new MGASSetParam((MGASElement el) => {
 						if (GlobalData.g_iUSN == 0 || string.IsNullOrEmpty(GlobalData.g_strLoginToken))
 							return false;
 						el
@@ -308,9 +308,9 @@ public class QuestManager : MonoBehaviour {
     }
 
     // 퀘스트 완료
-    private void ApiDailyQuestCallback(CALDERAClient.RESULT result, string text)
+    private void ApiDailyQuestCallback(MGASClient.RESULT result, string text)
     {
-        if (result == CALDERAClient.RESULT.SUCCESS)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             JSONNode jsonData = JSON.Parse(text);
             if (jsonData != null)
@@ -347,10 +347,10 @@ public class QuestManager : MonoBehaviour {
         }
     }
 	// 퀘스트 리스트 가져오는 부분
-	private void ApiQuestListCallback(CALDERAClient.RESULT result, string text)
+	private void ApiQuestListCallback(MGASClient.RESULT result, string text)
 	{
 		Debug.Log("+++++++++--------------퀘스트리스트 갱신--------------------+++++++++++");
-		if (result == CALDERAClient.RESULT.SUCCESS)
+		if (result == MGASClient.RESULT.SUCCESS)
 	{
 
 		JSONNode jsonData = JSON.Parse(text);

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Holoville.HOTween;
-using MGASClient;
+using static MGASClient;
 using UnityEngine;
 
 //게임룸에서 사용자 하나의 버튼매니저, 앉을자리 관리함

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Holoville.HOTween;
 using Holoville.HOTween.Core;
 using JsonFx.Json;
-using MGASClient;
 using SimpleJSON;
 using Spine.Unity;
 using UnityEngine;

@@ -29,7 +29,7 @@ public class SetBuddy : MonoBehaviour {
 	{
         uiMyProfile.mainTexture = AssignManager.Instance.textureLoad;
 		AndroidManager.Instance.mgasclient.CasinoLoadAvatar ( WWW.EscapeURL(userNo.ToString()), delegate( MGASClient.RESULT result, string text, Texture2D texture) {
-			if ((result == MGASClient.RESULT.CasinoResultType_Succeed) && (!texture.isBogus()))
+			if ((result == MGASClient.RESULT.SUCCESS) && (!texture.isBogus()))
 			{
 				try
 				{

@@ -85,7 +85,7 @@ public class SetQuestRenewalPop : MonoBehaviour {
 
 	void ApiRemainServerTimeCallback(MGASClient.RESULT result, string text){
 		switch (result) {
-		case MGASClient.RESULT.RECEIVED: {
+		case MGASClient.RESULT.SUCCESS: {
 			Debug.Log ("### ### ApiRemainServerTimeCallback " + text );
 			JSONNode jsonNode = JSON.Parse(text);
 			if(jsonNode != null){

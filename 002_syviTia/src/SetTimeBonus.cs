@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System;
 
 using SimpleJSON;
-using MGASClient;
+using static MGASClient;
 
 /// <summary>
 /// Drives a timed bonus popup: NONE shows nothing to collect, TIME counts down to

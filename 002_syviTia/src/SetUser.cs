@@ -49,7 +49,7 @@ public class SetUser : MonoBehaviour {
 		AndroidManager.Instance.mgasclient.CasinoLoadAvatar(WWW.EscapeURL(userNo.ToString()), 
 		                                                    delegate(MGASClient.RESULT result, string aText, Texture2D aTexture)
 		                                                    {
-			                                                    if ( result == MGASClient.RESULT.OK ) 
+			                                                    if ( result == MGASClient.RESULT.SUCCESS ) 
 			                                                    {
 				                                                    uiUserProfile.mainTexture = aTexture;
 				

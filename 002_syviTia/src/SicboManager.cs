@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System;
 using Holoville.HOTween;
 
-using MGASClient;
+using static MGASClient;
 using JsonFx.Json;
 using SimpleJSON;
 
@@ -1124,7 +1124,7 @@ public class SicboManager : Manager {
 	
 	void ApiTimeBonusCallback(MGASClient.RESULT result, string text)
 	{
-		if (result == RESULT.EM_SUCC)
+		if (result == RESULT.SUCCESS)
 		{
 			string rData = text;
 
@@ -2201,7 +2201,7 @@ public void OnClickMenu()
 		
 		public void ApiEventApplicantCallback(MGASClient.RESULT result, string text)
 		{
-			if (result == RESULT.EM_SUCC)
+			if (result == RESULT.SUCCESS)
 			{
 				string rdata = text;
 				Debug.Log("sendSicboEventEnd ResponseApi => " + rdata);		

@@ -1,5 +1,5 @@
 using Holoville.HOTween;
-using CALDERAClient;
+using static MGASClient;
 using Spine.Unity;
 using System;
 using System.Collections;
@@ -340,7 +340,7 @@ public class SicboUserProfile : MonoBehaviour
         AndroidManager.Instance.mgasclient.CasinoLoadAvatar(WWW.EscapeURL(userData.nUserNo.ToString()), (RESULT result, string aText, Texture2D aTexture) =>
         {
 
-            if (result == RESULT.SUCC && !aTexture.isBogus() && p_Texture != null)
+            if (result == RESULT.SUCCESS && !aTexture.isBogus() && p_Texture != null)
             {
                 p_Texture.material = new Material(photoShader);
                 p_Texture.material.mainTexture = aTexture;

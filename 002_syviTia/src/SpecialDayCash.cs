@@ -412,7 +412,7 @@ public class SpecialDayCash : CPopupBase
     private void ApiSpecialDayCashChipBoxCheckCallback(MGASClient.RESULT result, string text)
     {
         // Non-success results leave the popup open with boxes still disabled.
-        if (result == MGASClient.RESULT.SUCESS)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             Debug.Log("ApiSpecialDayCashChipBoxCheckCallback :: ResponseApi => " + text);
 

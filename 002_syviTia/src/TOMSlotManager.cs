@@ -1251,7 +1251,7 @@ public class TOMSlotManager : MonoBehaviour
 
     void ApiTimeBonusCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             string jsonStr = text;
             Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", jsonStr));

@@ -6,11 +6,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System;
-using FPDefineSL75;
-using FPDefine;
+using static FPDefineSL75;
 using SimpleJSON;
 using Spine.Unity;
-using MGASClient;
+using static MGASClient;
 
 
 public class WOJManager : MonoBehaviour
@@ -1163,7 +1162,7 @@ public class WOJManager : MonoBehaviour
     /// </summary>
     private void ApiTimeBonusCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.SUCCEED)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             var strReceivedData = text;
 

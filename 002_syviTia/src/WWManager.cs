@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using FPDefineSL67;
+using static FPDefineSL67;
 using Holoville.HOTween;
 using Spine.Unity;
 using UnityEngine;
@@ -1142,7 +1142,7 @@ public class WWManager : MonoBehaviour
 
 	private void ApiTimeBonusCallback(MGASClient.RESULT result, string text)
 	{
-		if (result == MGASClient.RESULT.NETWORK_SUCCESS)
+		if (result == MGASClient.RESULT.SUCCESS)
 		{
 			string jsonText = text;
 			Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", jsonText));

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DataHelper3;
-using CALDERAClient;
+using static MGASClient;
 using ALSALIA.GameData;
 using ALSALIA.GameData.Types;
 using SimpleJSON;
@@ -151,7 +151,7 @@ public class ZeusSlotManager : MonoBehaviour
 
 	public GameObject tutoBetArrowObj;
 
-	private static CALDERASetParam dks;
+	private static MGASSetParam dks;
 
 	private static Dictionary<string, int> dkt;
 
@@ -1189,7 +1189,7 @@ public class ZeusSlotManager : MonoBehaviour
 	{
 		if (!PlayerPrefs.HasKey("timebonus"))
 		{
-			AndroidManager.Instance.mgasclient.Enq(CALDERAElement.Create().SetController("/TimeBonus").SetParam(new CALDERASetParam(delegate(CALDERAElement el)
+			AndroidManager.Instance.mgasclient.Enq(MGASElement.Create().SetController("/TimeBonus").SetParam(new MGASSetParam(delegate(MGASElement el)
 			{
 				// Returning false from the param delegate leaves the request without a user number
 				// or login token, so no time bonus call is built before login.
@@ -1199,7 +1199,7 @@ public class ZeusSlotManager : MonoBehaviour
 				}
 				el.AddURiParam(GlobalData.g_iUSN).AddURiParam(GlobalData.g_strLoginToken).AddURiParam(0);
 				return true;
-			})).SetCallback(new CALDERACallback(ApiTimeBonusCallback)));
+			})).SetCallback(new MGASCallback(ApiTimeBonusCallback)));
 		}
 		AssignManager.Instance.gameLVTopUI.updateGage();
 		scrTopMenu.goUserProfile.GetComponent<CasinoProfile>().OnChangeExp();
