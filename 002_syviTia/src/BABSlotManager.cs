@@ -2,10 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using GameBase;
-using EnumPacketType;
 using SimpleJSON;
-using SBSocket;
 using static MGASClient;
 
 public class BABSlotManager : MonoBehaviour

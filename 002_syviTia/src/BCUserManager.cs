@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using SelteNia.HotFix;
-using DefaultNamespace;
-using DefaultNamespace.Model;
 
 /// <summary>
 /// Owns the twelve seat views of the table. Seat index i maps to child "user"+i and to

@@ -1,17 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Common.Sound;
-using Common.ResMgr;
-using Cookies.Comm;
-using Cookies.Game;
-using Cookies.Lobby;
 using System.Collections.Generic;
 using UnityEngine;
-using Common.Birdy;
-using Cookies.Comm;
-using Common.Sound;
-using Common.Event;
 #pragma warning disable 0618
 /// <summary>
 /// Draws the round history as a grid of columns, each at most six cells tall, and keeps the view

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using SelteNia.HotFix;
 using System.Collections.Generic;
 using Holoville.HOTween;
 using DefaultNamespace;

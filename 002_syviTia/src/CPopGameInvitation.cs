@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using SimpleJSON;
 using Holoville.HOTween;
-using Defines;
 
 /// <summary>
 /// CPopGameInvitation : element = ( friend picture + nick )

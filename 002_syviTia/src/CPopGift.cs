@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using SimpleJSON;
 using JsonFx.Json;
 using Holoville.HOTween;
-using Defines;
 
 /// <summary>
 /// 선물함 팝업 관련

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Defines;
 using SimpleJSON;
 
 public class CPopGift_GiftBox : MonoBehaviour

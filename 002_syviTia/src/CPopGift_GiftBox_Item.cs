@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using GameDefine;
-using Defines;
 using SimpleJSON;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using SQM;
 
 /// <summary>
 /// Countdown display for the social round: a text label plus optional gauge, rotating mask and

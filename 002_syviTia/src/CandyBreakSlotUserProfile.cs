@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using SQM;
 
 /// <summary>
 /// One ranked row in the player list; it shows either a seated player or an invite button.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Translation;
 using System.Collections;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using PelviRelNetworkPlayMessage;
 using Holoville.HOTween;
 using JsonFx.Json;
 using System;

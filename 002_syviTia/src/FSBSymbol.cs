@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Holoville.HOTween;
-using Kendo.UICore;
 
 /// <summary>
 /// Drives one reel cell's symbol: swaps its sprite, shows a blurred sprite while spinning, and adds

@@ -1,11 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CommonStruct;
 using Holoville.HOTween;
 using UnityEngine;
-using Assets.Script.Common;
-using Font;
 
 /// <summary>
 /// Shows up to six seated players as profile slots ranked by social points, and presents the

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using CommonStruct;
 using Holoville.HOTween;
 using UnityEngine;
-using Assets.Script.Common;
-using Font;
 
 /// <summary>
 /// Seat-ordered variant: profile slot i always shows seat i, and ranks are computed separately.

@@ -1,11 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CommonStruct;
 using Holoville.HOTween;
 using Holoville.HOTween.Plugins;
 using UnityEngine;
-using Font;
 
 /// <summary>
 /// One ranked slot. It shows a player's picture, name and points, or an invite button when the seat

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Messages;
-using Sglib;
 using SimpleJSON;
 
 public class GDSlotManager : MonoBehaviour

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Cookie;
 
 public class GDSlotUserData {
 	public string name="";

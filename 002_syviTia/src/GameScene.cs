@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using Holoville.HOTween;
-using gaia;
 
 using System.Collections.Generic;
 

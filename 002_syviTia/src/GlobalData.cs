@@ -1,10 +1,8 @@
 using UnityEngine;
 using System;
 
-using ANDROID;
 using SimpleJSON;
 
-using MemoryKingFrame;
 
 /// <summary>
 /// Static session state for the signed-in player; most properties read and write through one

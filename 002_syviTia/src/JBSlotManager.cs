@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ClassDefines;
 using System;
 
 public class JBSlotManager : MonoBehaviour {

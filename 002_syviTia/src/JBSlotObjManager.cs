@@ -3,7 +3,6 @@ using System.Collections;
 using Spine.Unity;
 using Holoville.HOTween;
 using Holoville.HOTween.Plugins;
-using Tacticsoft;
 using JsonFx.Json;
 using System.Net.Security;
 using System;

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections;
 using Spine;
 using Spine.Unity;
-using TKSlotResultPacket;
 using Holoville.HOTween;
 
 /// <summary>

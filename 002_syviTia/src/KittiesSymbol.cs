@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Holoville.HOTween;
 using Spine.Unity;
 using UnityEngine;
-using OPDefine;
 
 public class KittiesSymbol : MonoBehaviour
 {

@@ -1,6 +1,4 @@
 using GAME;
-using ME;
-using NetworkHelper;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

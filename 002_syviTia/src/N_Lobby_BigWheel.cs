@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using DefaultNamespace;
 using SimpleJSON;
 using static MGASClient;
 using Holoville.HOTween;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using DefaultNamespace;
 
 /// <summary>
 /// Toast that stays fully visible, fades over 0.5 seconds, and then destroys its own object.

@@ -1,9 +1,5 @@
 using UnityEngine;
 using System;
-using ZenbenoSocket.Model.Dto.MessageSerializer;
-using GameProtocol;
-using GameProtocol.Client;
-using Lobby.Protocol;
 using SimpleJSON;
 using System.Collections.Generic;
 

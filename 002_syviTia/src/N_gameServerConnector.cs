@@ -3,7 +3,6 @@
 ///   @content (커스텀) 게임서버로 진입정보 전달 및 입장 기능
 /// @date    2018-05-2910:20:28
 /// </summary>
-using FMG.Utils;
 using System;
 using UnityEngine;
 using System.Collections;

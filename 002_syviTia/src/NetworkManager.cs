@@ -159,7 +159,7 @@ public class NetworkManager : MonoBehaviour, SocketReceiver
                     continue;
                 }
 
-                StructLib.HS_PK_HEADER pck = StructLib.FPFactory.CreatePacket(po);
+                HS_PK_HEADER pck = FPFactory.CreatePacket(po);
 
 
                 if(pck != null)
@@ -169,56 +169,56 @@ public class NetworkManager : MonoBehaviour, SocketReceiver
                     if(LoginPacketProcess(id, pck) == false)
                     {
 						// 상품  주문  응답
-						if(pck is StructLib.MPSC_STORE_OPEN_RES) {
+						if(pck is MPSC_STORE_OPEN_RES) {
 							AndroidManager.Instance.InAppBuy(AndroidManager.Instance.buyItem);
 						}
-						else if(pck is StructLib.MPSC_STATUS_INFO) {
+						else if(pck is MPSC_STATUS_INFO) {
 							Debug.Log("PopPacket : MPSC_STATUS_INFO ");
-							StructLib.MPSC_STATUS_INFO statusInfo = (StructLib.MPSC_STATUS_INFO)pck;
+							MPSC_STATUS_INFO statusInfo = (MPSC_STATUS_INFO)pck;
 						}
-						else if(pck is StructLib.MPSC_SL_TOUR_STATE && SceneManager.Instance._eSceneState != SceneManager.eScene.CasinoLobby){
-							StructLib.MPSC_SL_TOUR_STATE tPck = pck as StructLib.MPSC_SL_TOUR_STATE;
+						else if(pck is MPSC_SL_TOUR_STATE && SceneManager.Instance._eSceneState != SceneManager.eScene.CasinoLobby){
+							MPSC_SL_TOUR_STATE tPck = pck as MPSC_SL_TOUR_STATE;
 							Debug.Log("MPSC_SL_TOUR_STATE " + tPck.tour_state.bState);
-							if(tPck.tour_state.bState == StructLib.MS_TOUR_STATE.STATE.On) {
+							if(tPck.tour_state.bState == MS_TOUR_STATE.STATE.On) {
   								Debug.Log("tourna tPck.nTournamentNo " + tPck.nTournamentNo);								
 								CPopupManager.Instance.showTournamentInfo(tPck.nTournamentNo);
 							}
-							else if(tPck.tour_state.bState == StructLib.MS_TOUR_STATE.STATE.Delete || tPck.tour_state.bState == StructLib.MS_TOUR_STATE.STATE.Crash) {
+							else if(tPck.tour_state.bState == MS_TOUR_STATE.STATE.Delete || tPck.tour_state.bState == MS_TOUR_STATE.STATE.Crash) {
 								if(CPopupManager.Instance.tournamentInfoPop != null)
 									CPopupManager.Instance.tournamentInfoPop.setTournaState(tPck);
 							}
-							else if(tPck.tour_state.bState == StructLib.MS_TOUR_STATE.STATE.Result) {
+							else if(tPck.tour_state.bState == MS_TOUR_STATE.STATE.Result) {
 								if(CPopupManager.Instance.tournamentInfoPop != null)
 									CPopupManager.Instance.tournamentInfoPop.setTournaState(tPck);
 							}
-							else if(tPck.tour_state.bState == StructLib.MS_TOUR_STATE.STATE.Off) {
+							else if(tPck.tour_state.bState == MS_TOUR_STATE.STATE.Off) {
 								if(CPopupManager.Instance.tournamentInfoPop != null)
 									CPopupManager.Instance.tournamentInfoPop.setTournaState(tPck);
 							}
 							
 						}
-						else if(pck is StructLib.MPSC_SL_TOUR_REPORT && SceneManager.Instance._eSceneState != SceneManager.eScene.CasinoLobby){
-							StructLib.MPSC_SL_TOUR_REPORT tourinfo = pck as StructLib.MPSC_SL_TOUR_REPORT;
+						else if(pck is MPSC_SL_TOUR_REPORT && SceneManager.Instance._eSceneState != SceneManager.eScene.CasinoLobby){
+							MPSC_SL_TOUR_REPORT tourinfo = pck as MPSC_SL_TOUR_REPORT;
 							if(CPopupManager.Instance.tournamentInfoPop != null)
-								CPopupManager.Instance.tournamentInfoPop.OnResponse(pck as StructLib.MPSC_SL_TOUR_REPORT);
+								CPopupManager.Instance.tournamentInfoPop.OnResponse(pck as MPSC_SL_TOUR_REPORT);
 							
 						}
-						else if(pck is StructLib.MPSC_SL_TOUR_INFO && SceneManager.Instance._eSceneState != SceneManager.eScene.CasinoLobby){
-							StructLib.MPSC_SL_TOUR_INFO tourinfo = pck as StructLib.MPSC_SL_TOUR_INFO;
+						else if(pck is MPSC_SL_TOUR_INFO && SceneManager.Instance._eSceneState != SceneManager.eScene.CasinoLobby){
+							MPSC_SL_TOUR_INFO tourinfo = pck as MPSC_SL_TOUR_INFO;
 							if(CPopupManager.Instance.tournamentInfoPop != null)
 								CPopupManager.Instance.tournamentInfoPop.setTournaInfo(tourinfo.tour_info);		
 							//전체 토너먼트 리스트 팝업 리스트 정보갱신
 							N_TournamentListPop.setTournaInfo(tourinfo.tour_info);		
 						}
-						else if(pck is StructLib.MPSC_SL_TOUR_THUMBNAIL && SceneManager.Instance._eSceneState != SceneManager.eScene.CasinoLobby){
-							StructLib.MPSC_SL_TOUR_THUMBNAIL tourRankNPlayerCount = pck as StructLib.MPSC_SL_TOUR_THUMBNAIL;
+						else if(pck is MPSC_SL_TOUR_THUMBNAIL && SceneManager.Instance._eSceneState != SceneManager.eScene.CasinoLobby){
+							MPSC_SL_TOUR_THUMBNAIL tourRankNPlayerCount = pck as MPSC_SL_TOUR_THUMBNAIL;
 							Debug.Log("MPSC_SL_TOUR_THUMBNAIL " + tourRankNPlayerCount.nUserRanking + " " + tourRankNPlayerCount.nPlyaerCount);
 							if(CPopupManager.Instance.tournamentInfoPop != null)
 								CPopupManager.Instance.tournamentInfoPop.OnResponse(tourRankNPlayerCount);
 						}
-						else if(pck is StructLib.MPSC_SL_TOUR_RESULT && SceneManager.Instance._eSceneState != SceneManager.eScene.CasinoLobby){
+						else if(pck is MPSC_SL_TOUR_RESULT && SceneManager.Instance._eSceneState != SceneManager.eScene.CasinoLobby){
 							Debug.Log("onPacket MPSC_SL_TOUR_RESULT ");
-							CPopupManager.Instance.showTournaResult( pck as StructLib.MPSC_SL_TOUR_RESULT );							
+							CPopupManager.Instance.showTournaResult( pck as MPSC_SL_TOUR_RESULT );							
 						}
                         else {
 							// The listed packet types go to OnQuickPacket; every other packet goes
@@ -242,14 +242,14 @@ public class NetworkManager : MonoBehaviour, SocketReceiver
 	/// Types sent to the scene's OnQuickPacket, not to OnPacket.
 	/// </summary>
 	private bool IsQuickPacket(object pck) {
-		if(pck is StructLib.MPSC_SEAT_DOWN3 		|| 
-		   pck is StructLib.MPSC_BUYIN_INFO			|| 
-		   pck is StructLib.MPBT_MSG 				|| 
-		   pck is StructLib.MPSC_CONNECT_CLOSE_INFO || 
-		   pck is StructLib.MPSC_SL63_POINT_INFO 	|| 
-		   pck is StructLib.MPSC_SL63_POINT_TIME 	|| 
-		   pck is StructLib.MPSC_SL63_POINT_PAYMENT	||
-		   pck is StructLib.MPSC_CONNECT_CLOSE_RES ) {
+		if(pck is MPSC_SEAT_DOWN3 		|| 
+		   pck is MPSC_BUYIN_INFO			|| 
+		   pck is MPBT_MSG 				|| 
+		   pck is MPSC_CONNECT_CLOSE_INFO || 
+		   pck is MPSC_SL63_POINT_INFO 	|| 
+		   pck is MPSC_SL63_POINT_TIME 	|| 
+		   pck is MPSC_SL63_POINT_PAYMENT	||
+		   pck is MPSC_CONNECT_CLOSE_RES ) {
 			return true;
 		}
 		return false;
@@ -265,70 +265,70 @@ public class NetworkManager : MonoBehaviour, SocketReceiver
 		{
 			// The secret number reply is handed to the same networker it came from; the lobby and
 			// game branches below do the same.
-			if(pck is StructLib.MPSC_SecretNumRes)
+			if(pck is MPSC_SecretNumRes)
 			{					
-				StructLib.MPSC_SecretNumRes packet = pck as StructLib.MPSC_SecretNumRes;
+				MPSC_SecretNumRes packet = pck as MPSC_SecretNumRes;
 
 				_networker[id].OnSecretNumRes(packet.dwSecretNum);
 
 				result = true;
 			}
-			else if( pck is StructLib.LMSC_LOGIN_BY_TOKEN_RES2 || pck is StructLib.LMSC_LOGIN_RES2)
+			else if( pck is LMSC_LOGIN_BY_TOKEN_RES2 || pck is LMSC_LOGIN_RES2)
 			{					
 				// Both reply types are read through LMSC_LOGIN_RES2, so the token reply must share
 				// its fields.
-				StructLib.LMSC_LOGIN_RES2 packet = pck as StructLib.LMSC_LOGIN_RES2;
+				LMSC_LOGIN_RES2 packet = pck as LMSC_LOGIN_RES2;
 
 				Debug.Log("OnResLMSC_LoginRes2 ErrorCode:" + packet.bErrorCode);
 
 				// Maps the login code to a message; unknown codes fall back to the database error
 				// text.
-				switch((StructLib.LMSC_LOGIN_RES2.Code)packet.bErrorCode)
+				switch((LMSC_LOGIN_RES2.Code)packet.bErrorCode)
 				{
-				case StructLib.LMSC_LOGIN_RES2.Code.ER_NO://로그인 성공
+				case LMSC_LOGIN_RES2.Code.ER_NO://로그인 성공
 					break;
-				case StructLib.LMSC_LOGIN_RES2.Code.ER_NO_ID://ID가 존재하지 않습니다.
+				case LMSC_LOGIN_RES2.Code.ER_NO_ID://ID가 존재하지 않습니다.
 					// The saved id is dropped so the next start does not try the same unknown
 					// account.
 					PlayerPrefs.DeleteKey("id");
 					errMessage = StringPack.STRING_LOGIN_NO_ID;
 					break;
-				case StructLib.LMSC_LOGIN_RES2.Code.ER_ALREADY_CALL://이미 로그인 요청함.
+				case LMSC_LOGIN_RES2.Code.ER_ALREADY_CALL://이미 로그인 요청함.
 					errMessage = StringPack.STRING_LOGIN_ERROR_ALREADY;
 					break;
-				case StructLib.LMSC_LOGIN_RES2.Code.ER_PASSushort:
+				case LMSC_LOGIN_RES2.Code.ER_PASSushort:
 					errMessage = StringPack.STRING_LOGIN_DB_ERROR;
 					break;
-				case StructLib.LMSC_LOGIN_RES2.Code.ER_LOGIN_CALL_COUNT://비정상적인 로그인 시도
+				case LMSC_LOGIN_RES2.Code.ER_LOGIN_CALL_COUNT://비정상적인 로그인 시도
 					errMessage = StringPack.STRING_LOGIN_CALL_COUNT;
 					break;
-				case StructLib.LMSC_LOGIN_RES2.Code.ER_LEAVE:
+				case LMSC_LOGIN_RES2.Code.ER_LEAVE:
 					errMessage = StringPack.STRING_LOGIN_LEAVE;
 					break;
-				case StructLib.LMSC_LOGIN_RES2.Code.ER_ALREADY_LOGINED:
+				case LMSC_LOGIN_RES2.Code.ER_ALREADY_LOGINED:
 					errMessage = StringPack.STRING_LOGIN_LOGINED;
 					break;
-				case StructLib.LMSC_LOGIN_RES2.Code.ER_DB_ERROR:
+				case LMSC_LOGIN_RES2.Code.ER_DB_ERROR:
 					errMessage = StringPack.STRING_LOGIN_DB_ERROR;
 					break;
-				case StructLib.LMSC_LOGIN_RES2.Code.ER_VERSION_ERROR:
+				case LMSC_LOGIN_RES2.Code.ER_VERSION_ERROR:
 					errMessage = StringPack.STRING_LOGIN_VERSION;
 					break;
-				case StructLib.LMSC_LOGIN_RES2.Code.ER_ISOLATION:
+				case LMSC_LOGIN_RES2.Code.ER_ISOLATION:
 					errMessage = StringPack.STRING_SYS_BLOCKED_USER;
 					break;
 				default:
 					errMessage = StringPack.STRING_LOGIN_DB_ERROR;
-					Debug.Log(((StructLib.LMSC_LOGIN_RES2.Code)packet.bErrorCode));
+					Debug.Log(((LMSC_LOGIN_RES2.Code)packet.bErrorCode));
 					break;
 				}
 
-				if(packet.bErrorCode != (byte)StructLib.LMSC_LOGIN_RES2.Code.ER_NO)
+				if(packet.bErrorCode != (byte)LMSC_LOGIN_RES2.Code.ER_NO)
 				{
 					// A failed token login is acted on only for ER_ALREADY_LOGINED; other token
 					// failures are only reported below.
-					if(pck is StructLib.LMSC_LOGIN_BY_TOKEN_RES2) {
-						if(packet.bErrorCode == (byte)StructLib.LMSC_LOGIN_RES2.Code.ER_ALREADY_LOGINED) {
+					if(pck is LMSC_LOGIN_BY_TOKEN_RES2) {
+						if(packet.bErrorCode == (byte)LMSC_LOGIN_RES2.Code.ER_ALREADY_LOGINED) {
 							CPopupManager.Instance.ClearLoading();
 							// Marks the game slot as closed by the server before the lobby is
 							// dropped.
@@ -379,14 +379,14 @@ public class NetworkManager : MonoBehaviour, SocketReceiver
 					else {
 						SceneManager.Instance.SetScene(SceneManager.eScene.CasinoLobby);
 					}
-					if(packet is StructLib.LMSC_LOGIN_RES2) {    // 토큰 로그인이 아닐경우에만 실행함.
+					if(packet is LMSC_LOGIN_RES2) {    // 토큰 로그인이 아닐경우에만 실행함.
 						StartCoroutine("CheckQuestLogin");
 					}
 				}
 				result = true;
 			}
-			else if(pck is StructLib.LMSC_APIKEY_INFO ) {
-				StructLib.LMSC_APIKEY_INFO key = pck as StructLib.LMSC_APIKEY_INFO;
+			else if(pck is LMSC_APIKEY_INFO ) {
+				LMSC_APIKEY_INFO key = pck as LMSC_APIKEY_INFO;
 				Debug.Log("Get Service From Server : " + key.szKey);
 				AndroidManager.Instance.mgasclient.SetServiceKey(key.szKey);
 			}
@@ -395,17 +395,17 @@ public class NetworkManager : MonoBehaviour, SocketReceiver
 		{
 			System.Type packetType = pck.GetType();
 			
-			if(pck is StructLib.MPSC_SecretNumRes)
+			if(pck is MPSC_SecretNumRes)
 			{					
-				StructLib.MPSC_SecretNumRes packet = pck as StructLib.MPSC_SecretNumRes;
+				MPSC_SecretNumRes packet = pck as MPSC_SecretNumRes;
 				
 				_networker[id].OnSecretNumRes(packet.dwSecretNum);
 
 				result = true;
 			}
-			else if(pck is StructLib.MPSC_CONNECT_RES)
+			else if(pck is MPSC_CONNECT_RES)
 			{					
-				StructLib.MPSC_CONNECT_RES packet = pck as StructLib.MPSC_CONNECT_RES;
+				MPSC_CONNECT_RES packet = pck as MPSC_CONNECT_RES;
 
 				Debug.Log("MPSC_ConnectRes " + packet.nUserNo);
 
@@ -614,35 +614,35 @@ public class NetworkManager : MonoBehaviour, SocketReceiver
 				isReDrawScene = false;
 				result = true;
 			}
-			else if(pck is StructLib.MPSC_NOTICE_JACKPOT) {
-				CPopupManager.Instance.jackPotNoticeManager.InsertJackPot(pck as StructLib.MPSC_NOTICE_JACKPOT);
+			else if(pck is MPSC_NOTICE_JACKPOT) {
+				CPopupManager.Instance.jackPotNoticeManager.InsertJackPot(pck as MPSC_NOTICE_JACKPOT);
 				result = true;
 			}
-			else if(pck is StructLib.MPSC_NOTICE_BIGWIN) {
-				CPopupManager.Instance.bigwinNoticeManager.InsertNotice(pck as StructLib.MPSC_NOTICE_BIGWIN);
+			else if(pck is MPSC_NOTICE_BIGWIN) {
+				CPopupManager.Instance.bigwinNoticeManager.InsertNotice(pck as MPSC_NOTICE_BIGWIN);
 				result = true;
 			}
 		}
 		
 		// These checks run for both connections, after the server-specific ones.
-		if(pck is StructLib.HSD_AlivePing)
+		if(pck is HSD_AlivePing)
 		{
 			// Keep-alive packets are used up here so the scene never sees them.
 			result = true;
 		}
-		else if(pck is StructLib.LMSC_NOTICE_GAME_MESSAGE_V2)
+		else if(pck is LMSC_NOTICE_GAME_MESSAGE_V2)
 		{
-			CPopupManager.Instance.InsertBroadcastNotice(pck as StructLib.LMSC_NOTICE_GAME_MESSAGE_V2);
+			CPopupManager.Instance.InsertBroadcastNotice(pck as LMSC_NOTICE_GAME_MESSAGE_V2);
 			result = true;
 		}
-		else if( pck is StructLib.MPSC_NOTICE_MESSAGE_V2)
+		else if( pck is MPSC_NOTICE_MESSAGE_V2)
 		{
-			CPopupManager.Instance.InsertBroadcastNotice(pck as StructLib.MPSC_NOTICE_MESSAGE_V2);
+			CPopupManager.Instance.InsertBroadcastNotice(pck as MPSC_NOTICE_MESSAGE_V2);
 			result = true;
 		}
-		else if(pck is StructLib.MPBT_SYS_ERROR)
+		else if(pck is MPBT_SYS_ERROR)
 		{					
-			StructLib.MPBT_SYS_ERROR packet = pck as StructLib.MPBT_SYS_ERROR;
+			MPBT_SYS_ERROR packet = pck as MPBT_SYS_ERROR;
 			
 			Debug.Log("MPBT_SysError Code(" + id + "):" + packet.dwCode + " Type:" + packet.bType + " (H:"+packet.HWord+" L:"+packet.LWord+")");
 
@@ -661,28 +661,28 @@ public class NetworkManager : MonoBehaviour, SocketReceiver
 
 			switch(packet.dwCode)
 			{
-				case (UInt32) (StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_MAX_USER) :
+				case (UInt32) (MPBT_SYS_ERROR.SepcificCode.WB_ERROR_MAX_USER) :
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_MAX_USER_ERROR, cEvent, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_FIX_SEAT):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_FIX_SEAT):
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_FIX_SEAT_ERROR, cEvent, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_TABLE_ENTER):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_TABLE_ENTER):
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_TABLE_ENTER_ERROR, cEvent, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_TABLE_ENTER_PW):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_TABLE_ENTER_PW):
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_TABLE_ENTER_PW_ERROR, cEvent, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_TABLE_LEVEL):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_TABLE_LEVEL):
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_TABLE_LEVEL_ERROR, cEvent, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_FULL_ACCEPT):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_FULL_ACCEPT):
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_ACCEPT_FULL, cEvent, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_VERSION):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_VERSION):
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_VERSION_ERROR, cEvent, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_ENOUGHOFMONEY):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_ENOUGHOFMONEY):
 					GameManager.Instance._eStoreType = eStoreType.None;
 					// With no link closed, the popup leads to the store; otherwise it goes back to
 					// CasinoLobby.
@@ -693,61 +693,61 @@ public class NetworkManager : MonoBehaviour, SocketReceiver
 						CPopupManager.Instance.ShowMessageOk(StringPack.STRING_SYS_ENOUGH_MONEY, doNotTryReconnect, 0).SetUIType(CPopupBase.UIType.upperPopup);
 					}
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_MULTI_LOGIN):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_MULTI_LOGIN):
 					PlayerPrefs.DeleteKey("LoginType");
 					// Always goes to the login page, whatever cEvent holds.
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_MULTI_LOGIN_ERROR, OnGotoLoginPage, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_USER_CLOSE_WB):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_USER_CLOSE_WB):
 					// No popup; only the return to CasinoLobby runs, and only when cEvent was set.
 					if(cEvent != null) cEvent();
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_SERVER_REV_DESTROY):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_SERVER_REV_DESTROY):
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_SERVER_REV_DESTROY, cEvent, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_TABLE_REV_DESTROY):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_TABLE_REV_DESTROY):
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_TABLE_REV_DESTROY, cEvent, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_MONEY_FOR_HAND):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_MONEY_FOR_HAND):
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_MONEY_FOR_HAND, cEvent, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_DEALER_CONNECT):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_DEALER_CONNECT):
 					if(cEvent != null) cEvent();
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_RESERVEED_SEAT):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_RESERVEED_SEAT):
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_RESERVEED_SEAT, cEvent, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_AUTOREBUY_OPTION):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_AUTOREBUY_OPTION):
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_AUTOREBUY_OPTION, cEvent, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_SITDOWN_MONEY):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_SITDOWN_MONEY):
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_ENOUGH_MONEY_FOR_SITDOWN, cEvent, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_HEADUP_SITOUT):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_HEADUP_SITOUT):
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_HEADUP_SITOUT_USERCLOSE, cEvent, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_DB_SET_ACCOUNT):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_DB_SET_ACCOUNT):
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_DB_SET_ACCOUNT_ERROR, cEvent, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_NOT_EMPTY_SEAT):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_NOT_EMPTY_SEAT):
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_NOT_EMPTY_SEAT, cEvent, false);
 					break;
-				case (UInt32) (StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_FULL_SEATED) :
+				case (UInt32) (MPBT_SYS_ERROR.SepcificCode.WB_ERROR_FULL_SEATED) :
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_FULL_SEATED, cEvent, false);
 					break;
-				case (UInt32) (StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_SAME_IP_EXISTENCE) :
+				case (UInt32) (MPBT_SYS_ERROR.SepcificCode.WB_ERROR_SAME_IP_EXISTENCE) :
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_SAME_IP_EXISTENCE, cEvent, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_DB_ERROR):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_DB_ERROR):
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_DB_ERROR, cEvent, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_BE_SENT_OFF):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_BE_SENT_OFF):
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_BE_SENT_OFF, cEvent, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_CANT_JOIN_BY_BE_SENT_OFF) :
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_CANT_JOIN_BY_BE_SENT_OFF) :
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_CANT_JOIN_BY_BE_SENT_OFF, cEvent, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_DB_TABLE_CLOSE):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_DB_TABLE_CLOSE):
 					// 슬롯 게임 경우에는 모두 재접속을 유도함..
 					if(isNowSlot()) {
 						// For slots with no closed link, closing the popup runs a quick pause and
@@ -758,13 +758,13 @@ public class NetworkManager : MonoBehaviour, SocketReceiver
 						PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_TABLE_CLOSE, cEvent, false);	
 					}
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_STAND_UP):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_STAND_UP):
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_STAND_UP, cEvent, false);
 					break;
-				case (UInt32) (StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_DB_HAND_WRITE) :
+				case (UInt32) (MPBT_SYS_ERROR.SepcificCode.WB_ERROR_DB_HAND_WRITE) :
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_DB_ERROR, cEvent, false);
 					break;
-				case (UInt32)(StructLib.MPBT_SYS_ERROR.SepcificCode.WB_ERROR_BLOCKED_USER):
+				case (UInt32)(MPBT_SYS_ERROR.SepcificCode.WB_ERROR_BLOCKED_USER):
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_SYS_BLOCKED_USER, cEvent, false);
 					break;
 				default:
@@ -774,14 +774,14 @@ public class NetworkManager : MonoBehaviour, SocketReceiver
 					break;
 			}
 		}
-		else if(pck is StructLib.LMSC_M_BLINDLIST_GET_RES)
+		else if(pck is LMSC_M_BLINDLIST_GET_RES)
 		{
 			if(CPopupManager.Instance.tournamentInfoPop != null && SceneManager.Instance._eSceneState != SceneManager.eScene.CasinoLobby)
-				CPopupManager.Instance.tournamentInfoPop.OnResponse(pck as StructLib.LMSC_M_BLINDLIST_GET_RES);
+				CPopupManager.Instance.tournamentInfoPop.OnResponse(pck as LMSC_M_BLINDLIST_GET_RES);
 		}
 
 			// 해당 게임서버의 정보(풀)
-		else if(pck is StructLib.MPSC_GAMESERVER_INFO_RES) {
+		else if(pck is MPSC_GAMESERVER_INFO_RES) {
 			Debug.Log("On MPSC_GAMESERVER_INFO_RES ");
 			// Handled only while the tournament, quest or new slot popup is open; bet data is
 			// reset before the server info is passed on.
@@ -790,16 +790,16 @@ public class NetworkManager : MonoBehaviour, SocketReceiver
 				N_AchieveManager.Instance.totalBet = 0;
 				N_gameServerConnector.isGameServerConnect = false;
 				
-				N_gameServerConnector.OnServerInfoResult(pck as StructLib.MPSC_GAMESERVER_INFO_RES);
+				N_gameServerConnector.OnServerInfoResult(pck as MPSC_GAMESERVER_INFO_RES);
 			}
 		}
-		else if(pck is StructLib.MPSC_BLIND_INFO_RES && SceneManager.Instance._eSceneState != SceneManager.eScene.CasinoLobby){   // 블라인드 정보 요청 응답(퀘스트에서 사용)
+		else if(pck is MPSC_BLIND_INFO_RES && SceneManager.Instance._eSceneState != SceneManager.eScene.CasinoLobby){   // 블라인드 정보 요청 응답(퀘스트에서 사용)
 				// isForBlindType picks the receiver: 2 the quest popup, 3 the new slot popup.
 				if(CasinoLobby.isForBlindType == 2 && CPopupManager.Instance.FindQuestWindow() != null) {
-				CPopupManager.Instance.FindQuestWindow().GetComponent<N_QuestPopup>().OnResponse(pck as StructLib.MPSC_BLIND_INFO_RES);
+				CPopupManager.Instance.FindQuestWindow().GetComponent<N_QuestPopup>().OnResponse(pck as MPSC_BLIND_INFO_RES);
 			}
 				else if(CasinoLobby.isForBlindType == 3 && CPopupManager.Instance.getNewSlotOpenPop() != null) {
-				CPopupManager.Instance.getNewSlotOpenPop().OnResponse(pck as StructLib.MPSC_BLIND_INFO_RES);
+				CPopupManager.Instance.getNewSlotOpenPop().OnResponse(pck as MPSC_BLIND_INFO_RES);
 			}
 				
 			}
@@ -1556,7 +1556,7 @@ public class NetworkManager : MonoBehaviour, SocketReceiver
 	/// <summary>
 	/// Returns the Networker result, a negative ER_ code for a bad slot, or -5 when sending throws.
 	/// </summary>
-	private static int SendPacket(int id, StructLib.HS_PK_HEADER packet)
+	private static int SendPacket(int id, HS_PK_HEADER packet)
     {
 		if( MAX_NETWORKER <= id) return ER_NETWORK_ID;
 		
@@ -1578,12 +1578,12 @@ public class NetworkManager : MonoBehaviour, SocketReceiver
 
 	}
 
-	public static int SendPacketToLobby(StructLib.HS_PK_HEADER pck)
+	public static int SendPacketToLobby(HS_PK_HEADER pck)
 	{
 		return SendPacket(0, pck);
 	}
 	
-	public static int SendPacketToGame(StructLib.HS_PK_HEADER pck)
+	public static int SendPacketToGame(HS_PK_HEADER pck)
 	{
 		return SendPacket(1, pck);
 	}

@@ -7,7 +7,6 @@ using System.IO;
 using Holoville.HOTween;
 using static MGASClient;
 using UnityEngine.SceneManagement;
-using Ionic.Zlib;
 using UnityEngine;
 using DataDefine;
 
@@ -766,7 +765,7 @@ public class PanelTopUIMenu : MonoBehaviour {
 				userVipSpr.spriteName = "popup_vip" + child["USER_VIP_LEVEL"].Value;
 				userVipSpr.MakePixelPerfect();
 				GlobalData.g_lFPPoint = child["USER_LEVEL_POINT"].AsLong;
-				DataDefine.VIP_DATA vipdata = AndroidManager.Instance.sqlitemanager.GetVipData(GlobalData.userVipLv + 1);
+				VIP_DATA vipdata = AndroidManager.Instance.sqlitemanager.GetVipData(GlobalData.userVipLv + 1);
 				ClientInfo.Instance.vipStartPoint = vipdata.start_point;
 				ClientInfo.Instance.vipTargetPoint = vipdata.end_point;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using ClientCommon;
 using System.Collections.Generic;
-using Mobile.Player;
 
 /// <summary>
 /// Keeps six seats of data and six profile views; after each refresh, data index i is shown by

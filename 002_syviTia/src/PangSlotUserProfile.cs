@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using ClientCommon;
-using Mobile.Player;
 using System.Collections.Generic;
 
 /// <summary>

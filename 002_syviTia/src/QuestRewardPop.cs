@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using ProtocolBuffers;
 
 /// <summary>
 /// Reward popup; SetData hides its frame at once and plays the coin or EXP effect, then closes

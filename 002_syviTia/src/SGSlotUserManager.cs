@@ -2,7 +2,6 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Kayac;
 
 /// <summary>
 /// Keeps twelve seat records and twelve profile rows; the row list stays in fixed order while the

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-using Assets.RecycleBin;
 
 public class SGSlotUserProfile : MonoBehaviour {
 	///////////////////////////////////////////////////////////////////

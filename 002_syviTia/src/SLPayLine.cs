@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using HedgehogTeam.EasyTouch;
 using Holoville.HOTween;
 
 public class SLPayLine : MonoBehaviour {

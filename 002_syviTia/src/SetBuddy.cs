@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using S_CBuddyInfo = ManagerStruct.S_CBuddyInfo;
 
 public class SetBuddy : MonoBehaviour {
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using S_CBuddyInfo = ManagerStruct.S_CBuddyInfo;
 
 public class SetTable : MonoBehaviour {
 	

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using Holoville.HOTween;
 using System;
-using LibCASLInterface;
 
 /// <summary>
 /// One reel column. The symbols sit in a ring in rillObjs, and only the object at moveHeaderIndex

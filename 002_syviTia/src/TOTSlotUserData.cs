@@ -1,4 +1,3 @@
-using Common.Interface;
 using UnityEngine;
 
 //유저 한명의 기본 정보값들

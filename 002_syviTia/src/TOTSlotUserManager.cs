@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using N_Slot;
 using UnityEngine;
 /// <summary>
 /// 유저 프로파일들을 관리합니다

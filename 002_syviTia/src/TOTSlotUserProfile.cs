@@ -1,8 +1,6 @@
 using System;
-using Common;
 using System.Collections;
 using System.Collections.Generic;
-using N_Slot;
 using UnityEngine;
 
 //유저 프로파일 입니다 

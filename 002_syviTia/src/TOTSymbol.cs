@@ -1,7 +1,5 @@
-using Common;
 using System.Collections;
 using Holoville.HOTween;
-using N_Slot;
 using Spine.Unity;
 using UnityEngine;
 

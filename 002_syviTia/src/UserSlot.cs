@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using HighScore;
 using Spine.Unity;
 using Spine;
 
@@ -205,11 +204,11 @@ public class UserSlot : MonoBehaviour {
                 // lFlag is a bitmask of playing seats; bit i stands for server seat i.
                 if ((lFlag & (1L << i)) > 0)
                 {
-                    lUser[i].AddUserState((uint)UserState.USER_PLAYING);
+                    lUser[i].AddUserState((uint)HP_SEAT_STATE.E_HOLDEM_SS_PLAYING);
                 }
                 else
                 {
-                    lUser[i].DelUserState((uint)UserState.USER_PLAYING);
+                    lUser[i].DelUserState((uint)HP_SEAT_STATE.E_HOLDEM_SS_PLAYING);
                 }
             }
         }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using SlotModule;
 using System;
 
 public class WASlotObjManager : MonoBehaviour {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SlotModule;
 
 /// <summary>
 /// This pay table shows each symbol's payout already multiplied by the currently selected bet chip.

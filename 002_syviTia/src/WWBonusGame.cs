@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Holoville.HOTween;
-using UILibrary;
 
 /// <summary>
 /// Bonus shooting round: seven bullets against a 20-second timer, hits set how many boxes the

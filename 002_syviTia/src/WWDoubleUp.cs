@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Holoville.HOTween;
-using UILibrary;
 
 /// <summary>
 /// Double-or-nothing round: the player picks one of two shots, the server decides the outcome, and

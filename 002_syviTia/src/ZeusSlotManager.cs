@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DataHelper3;
 using static MGASClient;
-using ALSALIA.GameData;
 using ALSALIA.GameData.Types;
 using SimpleJSON;
 using UnityEngine;
