@@ -1,5 +1,4 @@
 using UnityEngine;
-using Mod.GameZone;
 
 public partial class StringPack
 {
