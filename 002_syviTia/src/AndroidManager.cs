@@ -570,7 +570,7 @@ public class AndroidManager : MonoBehaviour
 
 	public void evviniaLoginComplete(string p_data)
 	{
-		GlobalData.g_EvviniaID = p_data;
+		GlobalData.g_MemorikiID = p_data;
 		
 		Debug.Log ("evviniaLoginComplete : " + p_data);
 
@@ -626,7 +626,7 @@ public class AndroidManager : MonoBehaviour
 
 	public void sendFBDataToEvviniaComplete(string p_data)
 	{
-		GlobalData.g_EvviniaID = p_data;
+		GlobalData.g_MemorikiID = p_data;
 
 		Debug.Log ("sendFBDataToEvviniaComplete : " + p_data);
 

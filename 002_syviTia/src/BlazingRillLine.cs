@@ -457,7 +457,7 @@ public class BlazingRillLine : MonoBehaviour {
     void activeTensionBlazing()
     {
         // Bit-8 tension symbols are highlighted only when no special spin mode is active.
-        if (slotManager._espin != BlazingSlotManager.enumSPIN.NONE) return;
+        if (slotManager._espin != BlazingSlotManager.eSpin.Normal) return;
         for (int i = 0; i < objMark.Length; i++)
         {
             if ((tensionMark[i] & 8) > 0)

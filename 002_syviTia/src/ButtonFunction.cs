@@ -215,8 +215,8 @@ public class ButtonFunction : MonoBehaviour
 		NetworkManager.instance.pckGuestMember.bPhoneAuthPopup = 0;
 
 
-        if(NetworkManager.getNetworker(NetworkManager.LOBBY_SERVER) != null && NetworkManager.getNetworker(NetworkManager.LOBBY_SERVER).CONNECTED) {
-			NetworkManager.instance.OnConnected(NetworkManager.LOBBY_SERVER);			
+        if(NetworkManager.getNetworker(NetworkManager.SERVER_TYPE_LOBBY) != null && NetworkManager.getNetworker(NetworkManager.SERVER_TYPE_LOBBY).CONNECTED) {
+			NetworkManager.instance.OnConnected(NetworkManager.SERVER_TYPE_LOBBY);			
 		} else {
 			Debug.Log("OnGuestLogin ::: Web_Guest_Login");
 			WebIpManager.Instance.SetWebIP();
@@ -245,8 +245,8 @@ public class ButtonFunction : MonoBehaviour
 		NetworkManager.instance.pckGuestMember.bPhoneAuthPopup = 0;
 
 
-        if(NetworkManager.getNetworker(NetworkManager.LOBBY_SERVER) != null && NetworkManager.getNetworker(NetworkManager.LOBBY_SERVER).CONNECTED) {
-			NetworkManager.instance.OnConnected(NetworkManager.LOBBY_SERVER);			
+        if(NetworkManager.getNetworker(NetworkManager.SERVER_TYPE_LOBBY) != null && NetworkManager.getNetworker(NetworkManager.SERVER_TYPE_LOBBY).CONNECTED) {
+			NetworkManager.instance.OnConnected(NetworkManager.SERVER_TYPE_LOBBY);			
 		} else {
 			NetworkManager.ConnectToLobby();
 		}
@@ -841,9 +841,9 @@ public class ButtonFunction : MonoBehaviour
 				NetworkManager.instance.pckFacebookMember.szBusinessToken = node["token_for_business"].Value;
 			NetworkManager.instance.pckFacebookMember.szPhoneUUID = AndroidManager.Instance.GetDeviceID();
 			NetworkManager.instance.pckFacebookMember.szPhoneDID = AndroidManager.Instance.GetDeviceID2();
-            if (NetworkManager.getNetworker(NetworkManager.LOBBY_SERVER) != null && NetworkManager.getNetworker(NetworkManager.LOBBY_SERVER).CONNECTED)
+            if (NetworkManager.getNetworker(NetworkManager.SERVER_TYPE_LOBBY) != null && NetworkManager.getNetworker(NetworkManager.SERVER_TYPE_LOBBY).CONNECTED)
             {
-                NetworkManager.instance.OnConnected(NetworkManager.LOBBY_SERVER);
+                NetworkManager.instance.OnConnected(NetworkManager.SERVER_TYPE_LOBBY);
             }
             else
             {
@@ -1077,7 +1077,7 @@ public class ButtonFunction : MonoBehaviour
             GlobalData.g_strLoginToken = packet.szLoginToken;
             GlobalData.g_UserID = packet.szUserID;
 
-            NetworkManager.instance.OnConnected(NetworkManager.LOBBY_SERVER);
+            NetworkManager.instance.OnConnected(NetworkManager.SERVER_TYPE_LOBBY);
             N_GData.instance.LoginType = (int) eLoginType.FACEBOOK;
         } else {
 			// 밴됐을 경우는 따로 처리해준다.
@@ -1105,7 +1105,7 @@ public class ButtonFunction : MonoBehaviour
             GlobalData.g_strLoginToken = packet.szLoginToken;
             GlobalData.g_UserID = packet.szUserID;
 
-            NetworkManager.instance.OnConnected(NetworkManager.LOBBY_SERVER);
+            NetworkManager.instance.OnConnected(NetworkManager.SERVER_TYPE_LOBBY);
             PlayerPrefs.SetString("id", packet.szUserID);
             PlayerPrefs.SetString("pw", packet.szLoginToken);
         }

@@ -316,12 +316,12 @@ public class ButtonManager : MonoBehaviour
             _eButtonState = eButton.Holdem;
             // bGameType is sent as bSINo in the table list request, so it must be set before the
             // tween finishes.
-            LobbyManager.Instance.bGameType = (int)MD_CLIENTTYPE_ID.MD_CLIENTTYPE_HOLDEM;
+            LobbyManager.Instance.bGameType = (int)MD_CLIENTTYPE_ID.MD_CLIENTTYPE_HO;
             break;
         case "GoBaccarat":
             SetTweenScale(UIButton.current.gameObject);
             _eButtonState = eButton.Baccarat;
-            LobbyManager.Instance.bGameType = (int)MD_CLIENTTYPE_ID.MD_CLIENTTYPE_BACCARATPLAYER;
+            LobbyManager.Instance.bGameType = (int)MD_CLIENTTYPE_ID.MD_CLIENTTYPE_BC;
             break;
         case "GoSlot":
             SetTweenScale(UIButton.current.gameObject);

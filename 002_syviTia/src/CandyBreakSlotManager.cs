@@ -505,8 +505,8 @@ public IEnumerator sendSpinPacket()
         yield break;
 
     MPCS_SL69_SELECT_REQ selectResPck = new MPCS_SL69_SELECT_REQ();
-    selectResPck.HWord = (ushort)FPDefine.GAME_CONNECT_HEAD.PACKET_HEAD;
-    selectResPck.LWord = (ushort)FPDefine.GAME_CONNECT_LWORD.SELECT_REQ;
+    selectResPck.HWord = (ushort)FPPacketSL69.HPD_SL69;
+    selectResPck.LWord = (ushort)FPPacketSL69.MPCS_SL69_SELECT_REQ_TAG;
     startSpinTimeToast();
 
     PopupManager.Instance.hideJackpotGuide();

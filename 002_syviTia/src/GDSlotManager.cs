@@ -1059,7 +1059,7 @@ public class GDSlotManager : MonoBehaviour
                         break;
                     int _BONUS_TYPE = api_result["List"]["BONUS_TYPE"].AsInt;
                     int _REMAIN_SECOND = api_result["List"]["REMAIN_SECOND"].AsInt;
-                    GameManager.GameManager.Instance.RegisterTimeBonus(_BONUS_TYPE, _REMAIN_SECOND);
+                    GameManager.Instance.RegisterTimeBonus(_BONUS_TYPE, _REMAIN_SECOND);
                     break;
 
                 case "21":

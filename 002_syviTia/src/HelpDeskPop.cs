@@ -64,7 +64,7 @@ public class HelpDeskPop : MonoBehaviour {
 		                             "\r\n\r\n\r\n\r\n\r\n\r\n\r\n\r\n\r\n\r\n",
 		                             "-----------------------------------------------\r\n",
 		                             StringPack.STRING_USER_ID,GlobalData.g_UserID,
-		                             StringPack.STRING_LANMEMEX_ID,GlobalData.g_EvviniaID,
+		                             StringPack.STRING_LANMEMEX_ID,GlobalData.g_MemorikiID,
 		                             "- Game Ver : ",AndroidManager.Instance.GetBundleVersion() +" "+ language_code,
 		                             "- OS : ",ClientInfo.Instance.GetOSUpperName() +" "+AndroidManager.Instance.GetOSVersion(),
 		                             "- Device Info : ",AndroidManager.Instance.GetDeviceModelName(),

@@ -38,14 +38,14 @@ public class OptionManager : CPopupBase
         LoadOption();
 
         // Add MPlus ID
-        if (string.IsNullOrEmpty(GlobalData.g_EvviniaID))
+        if (string.IsNullOrEmpty(GlobalData.g_MemorikiID))
         {
             transform.Find("window/LblMPlusID").gameObject.SetActive(false);
         }
         else
         {
             transform.Find("window/LblMPlusID").gameObject.GetComponent<SysFontText>().Text =
-                string.Format("{0} : {1}", StringPack.STRING_MPLUS_ID, GlobalData.g_EvviniaID);
+                string.Format("{0} : {1}", StringPack.STRING_LANMEMEX_ID, GlobalData.g_MemorikiID);
         }
 
         if (string.IsNullOrEmpty(GlobalData.g_UserID))

@@ -24,7 +24,7 @@ public class SetWeeklyList : cUIScrollListBase {
 		// sBigWinMoney must be a numeric string; long.Parse throws otherwise.
 		labelChip.text = GameManager.Instance.ToStringMoney( long.Parse(rank.sBigWinMoney), GameManager.eMoneyPrintType.MONEY_TYPE_JACKPOT);
 
-		if (rank.eWeekly == WeeklyRank.eRank.FRIEND) {
+		if (rank.eWeekly == WeeklyRanking.eWeeklyState.FRIEND) {
 			spriteRank.spriteName = "popup_weeklyRanking_ranking_friend";
 		} else {
 			spriteRank.spriteName = "popup_weeklyRanking_ranking_grand";

@@ -293,7 +293,7 @@ public class WOJRillLine : MonoBehaviour
         yield return new WaitForSeconds(0.21f);
 
         // Only reel index 2 stops the BGM, and only when _espin is none.
-        if (rillLineIndex == 2 && wojManager._espin == WOJManager.espinMode.none)
+        if (rillLineIndex == 2 && wojManager._espin == WOJManager.eSpin.Normal)
         {
             WOJManager.sndPlayer.stopBGM();
         }
