@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using GameDefine;
-using Defines;
 using SimpleJSON;
 
 /// <summary>
@@ -157,7 +155,7 @@ public class CPopGift_GiftBox_Item : MonoBehaviour {
 	
 	void ApiGiftReceiveCallback(MGASClient.RESULT result, string text)
 	{
-		if (result == MGASClient.RESULT.OK)
+		if (result == MGASClient.RESULT.SUCCESS)
 		{
 			Debug.Log("ApiGiftReceiveCallback : " + text);
 

@@ -1,4 +1,3 @@
-using PelviRelNetworkPlayMessage;
 using Holoville.HOTween;
 using JsonFx.Json;
 using System;
@@ -1398,7 +1397,7 @@ public class FSBSlotManager : MonoBehaviour
     /// </summary>
     private void ApiTimeBonusCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.Success)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             string json = text;
             Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", json));

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using Holoville.HOTween;
-using gaia;
 
 using System.Collections.Generic;
 
@@ -566,7 +565,7 @@ public class GameScene : MonoBehaviour
 
     void ApiTimeBonusCallback(MGASClient.RESULT result, string text) // 타임보너스
     {
-        if (result == MGASClient.RESULT.Success)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             string responsejson = text;
             Debug.Log(String.Format("CBApiTimeBonusCollect => {0}", responsejson));
