@@ -1,0 +1,248 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Sound for every scene: background music and effects by number from bgmClips and soundClips,
+/// and clips handed in by the games' N_SoundPlayer. Kept across scene loads.
+/// Each effect gets its own AudioSource, removed when the clip ends.
+/// </summary>
+public class AudioManager : MonoBehaviour
+{
+	// 효과음 번호 (soundClips 의 index)
+	public enum eSoundIndex
+	{
+		S004 = 4,
+		S009 = 9,
+		S010 = 10,
+	}
+
+	public AudioClip[] bgmClips;
+	public AudioClip[] soundClips;
+
+	public AudioSource _bgmSource;
+
+	public float fVolume = 1f;		// 효과음 볼륨 (옵션)
+	private float fBgmVolume = 1f;	// 배경음 볼륨 (옵션)
+
+	private int bgmIndex = -1;		// SetBGM 으로 틀어 둔 씬 배경음
+	private bool bgmPaused = false;
+
+	private const int FADE_STEP = 15;
+
+	protected static AudioManager _instance = null;
+
+	public static AudioManager Instance
+	{
+		get
+		{
+			if (_instance == false)
+			{
+				_instance = FindObjectOfType(typeof(AudioManager)) as AudioManager;
+
+				if (_instance == false)
+				{
+					GameObject audioManager = new GameObject();
+					audioManager.name = "AudioManager";
+					_instance = audioManager.AddComponent<AudioManager>();
+				}
+			}
+			return _instance;
+		}
+	}
+
+	void Awake()
+	{
+		if (_instance == false)
+		{
+			_instance = this;
+		}
+		DontDestroyOnLoad(gameObject);
+
+		if (_bgmSource == null)
+		{
+			_bgmSource = gameObject.AddComponent<AudioSource>();
+		}
+		_bgmSource.loop = true;
+		_bgmSource.volume = fBgmVolume;
+	}
+
+	/// <summary>
+	/// Plays bgmClips[p_index] as the scene's music, looping. The same music already playing goes
+	/// on; p_fadeIn raises it from silence.
+	/// </summary>
+	public void SetBGM(int p_index, bool p_fadeIn = true)
+	{
+		if (p_index < 0 || bgmClips == null || p_index >= bgmClips.Length)
+		{
+			Debug.Log("SetBGM index error : " + p_index);
+			return;
+		}
+
+		if (bgmIndex == p_index && _bgmSource.clip == bgmClips[p_index] && _bgmSource.isPlaying)
+		{
+			return;
+		}
+
+		bgmIndex = p_index;
+		if (p_fadeIn)
+			playBGMFadeIn(bgmClips[p_index]);
+		else
+			playBGM(bgmClips[p_index]);
+	}
+
+	/// <summary>
+	/// Plays soundClips[p_index] once at the effect volume.
+	/// </summary>
+	public void SetSound(int p_index)
+	{
+		if (p_index < 0 || soundClips == null || p_index >= soundClips.Length)
+		{
+			Debug.Log("SetSound index error : " + p_index);
+			return;
+		}
+		playSnd(soundClips[p_index], 1f);
+	}
+
+	public void SetVolume(float p_volume)
+	{
+		fVolume = p_volume;
+	}
+
+	public void SetBgmVolume(float p_volume)
+	{
+		fBgmVolume = p_volume;
+		_bgmSource.volume = fBgmVolume;
+	}
+
+	/// <summary>
+	/// Plays p_clip once on a new AudioSource at p_volume times the effect volume; the source is
+	/// removed when the clip ends.
+	/// </summary>
+	public AudioSource playSnd(AudioClip p_clip, float p_volume)
+	{
+		if (p_clip == null)
+			return null;
+
+		AudioSource source = gameObject.AddComponent<AudioSource>();
+		source.clip = p_clip;
+		source.loop = false;
+		source.volume = fVolume * p_volume;
+		source.Play();
+
+		Destroy(source, p_clip.length);
+		return source;
+	}
+
+	/// <summary>
+	/// Loops p_clip for p_time seconds, then removes its source.
+	/// </summary>
+	public AudioSource soundPlayInTime(AudioClip p_clip, float p_time)
+	{
+		if (p_clip == null)
+			return null;
+
+		AudioSource source = gameObject.AddComponent<AudioSource>();
+		source.clip = p_clip;
+		source.loop = true;
+		source.volume = fVolume;
+		source.Play();
+
+		Destroy(source, p_time);
+		return source;
+	}
+
+	/// <summary>
+	/// Plays p_clip as the music in place of the scene's; stopBGMContinue goes back to the scene's.
+	/// </summary>
+	public void playBGM(AudioClip p_clip)
+	{
+		StopCoroutine("fadeBGM");
+		bgmPaused = false;
+
+		_bgmSource.Stop();
+		_bgmSource.clip = p_clip;
+		_bgmSource.loop = true;
+		_bgmSource.volume = fBgmVolume;
+		_bgmSource.Play();
+	}
+
+	public void playBGMFadeIn(AudioClip p_clip)
+	{
+		playBGM(p_clip);
+		_bgmSource.volume = 0f;
+		StartCoroutine("fadeBGM", true);
+	}
+
+	public void playBGMFadeOut()
+	{
+		if (_bgmSource.isPlaying == false)
+			return;
+
+		StopCoroutine("fadeBGM");
+		StartCoroutine("fadeBGM", false);
+	}
+
+	/// <summary>
+	/// Moves the music volume to the option's volume (fade in) or to 0 and stops (fade out), in
+	/// FADE_STEP frames.
+	/// </summary>
+	private IEnumerator fadeBGM(bool p_in)
+	{
+		float gap = fBgmVolume / FADE_STEP;
+		for (int i = 0; i < FADE_STEP; i++)
+		{
+			_bgmSource.volume += p_in ? gap : -gap;
+			yield return null;
+		}
+
+		if (p_in)
+		{
+			_bgmSource.volume = fBgmVolume;
+		}
+		else
+		{
+			_bgmSource.volume = 0f;
+			_bgmSource.Stop();
+			_bgmSource.volume = fBgmVolume;
+		}
+	}
+
+	public void stopBGM()
+	{
+		StopCoroutine("fadeBGM");
+		bgmPaused = false;
+		_bgmSource.Stop();
+	}
+
+	/// <summary>
+	/// Stops the game's own music (free spins, bonus) and goes back to the scene's music.
+	/// </summary>
+	public void stopBGMContinue()
+	{
+		stopBGM();
+
+		if (bgmIndex >= 0 && bgmClips != null && bgmIndex < bgmClips.Length)
+		{
+			playBGM(bgmClips[bgmIndex]);
+		}
+	}
+
+	public void BGMPause()
+	{
+		if (_bgmSource.isPlaying)
+		{
+			_bgmSource.Stop();
+			bgmPaused = true;
+		}
+	}
+
+	// BGMPause 로 멈춘 음악을 다시 튼다
+	public void BGMPauseOutPlay()
+	{
+		if (bgmPaused)
+		{
+			bgmPaused = false;
+			_bgmSource.Play();
+		}
+	}
+}
