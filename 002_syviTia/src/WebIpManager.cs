@@ -1,5 +1,4 @@
 using UnityEngine;
-using MobileNative_Security;
 
 /// <summary>
 /// Singleton whose accessor builds the instance with new instead of through a GameObject.
