@@ -512,7 +512,7 @@ public class CPopupManager : MonoBehaviour {
         Debug.LogWarning("ShowPopupFacebookShareEvent = shareCnt : "+shareCnt+" // shareMoney : "+shareMoney);
          try
         {
-            PanelFacebookShare popup = CreatePopup("lobby/PopupFacebookShare").GetComponent<PanelFacebookShare>();
+            CPopUpFacebookShare popup = CreatePopup("lobby/PopupFacebookShare").GetComponent<CPopUpFacebookShare>();
                         popup.Reset(shareCnt, shareMoney);
 
             popup.Show();
