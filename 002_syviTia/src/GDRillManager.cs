@@ -1,0 +1,327 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Drives the five reels of the GD machine: it hands them the server result, waits for every reel
+/// to stop, fills the dragon's ball gauge, shows the marks and pay lines, pays out, then asks for the
+/// bonus game.
+/// </summary>
+public class GDRillManager : MonoBehaviour
+{
+    // Symbol 11 is the jackpot symbol (GDRillLine counts it).
+    const int JACKPOT_SYMBOL = 11;
+
+    public Transform symbolPre;
+    public Transform[] symbolMarkPre;
+    public Transform paylineTran;
+    public Transform paylinePre;
+    public GDRillLine[] rillLines;
+
+    public static int jackpotCnt = 0;
+    public static int wildRillStopCnt = 0;
+
+    public bool isBonusGame;
+    public bool isBonusActived;
+    public GDCharCon charCon;
+    byte gaugeCnt;
+
+    GDSlotManager slotManager;
+    GDSlotObjManager objManager;
+    long gainMoney = 0;
+    byte[] payLineResult;
+    bool isAniSkip;
+
+    void Start()
+    {
+        slotManager = FindObjectOfType<GDSlotManager>();
+        objManager = FindObjectOfType<GDSlotObjManager>();
+        initRillLine();
+    }
+
+    void initRillLine()
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].rillManager = this;
+            rillLines[i].rillLineIndex = i;
+            rillLines[i].rillMarkEffPre = symbolMarkPre;
+            // The strips start with the plain symbols, those below the jackpot symbol (11).
+            rillLines[i].initLine(symbolPre, JACKPOT_SYMBOL);
+        }
+    }
+
+    bool isFreeSpin()
+    {
+        return slotManager._espin != GDSlotManager.eSpin.Normal;
+    }
+
+    public Transform getSymbolMark(int p_id)
+    {
+        return (Transform)Instantiate(symbolMarkPre[p_id]);
+    }
+
+    public void startRoll()
+    {
+        StopCoroutine("showPayLinePerInterval");
+        hideAllPayline();
+        StopCoroutine("spinEndInterval");
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].hideThrillBox();
+            rillLines[i].hideMark();
+            // Each reel starts 0.04 s after the one on its left and spins 0.1 s longer.
+            rillLines[i].spinDelayTime = 0.04f * i;
+            rillLines[i].spinTime = 1.0f + 0.1f * i;
+            rillLines[i].spinLine();
+        }
+    }
+
+    public void setResult(MPSC_SL74_RESULT_INFO pck)
+    {
+        StartCoroutine(setResultInterval(pck));
+    }
+
+    IEnumerator setResultInterval(MPSC_SL74_RESULT_INFO pck)
+    {
+        jackpotCnt = 0;
+        // Wild counting is off (-1) outside a normal spin.
+        wildRillStopCnt = isFreeSpin() ? -1 : 0;
+        isAniSkip = false;
+        // The wait is just longer than the reels' 0.2 s wind-up.
+        yield return new WaitForSeconds(0.21f);
+
+        gainMoney = pck.n64GainMoney;
+        payLineResult = pck.bPayLine_Result;
+        if (pck.bBonus > 0)
+            isBonusGame = true;
+        gaugeCnt = pck.bGaugeCnt;
+
+        float[] thrillTime = new float[rillLines.Length];
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            int rowCnt = pck.bSymbols.GetLength(1);
+            byte[] resultData = new byte[rowCnt];
+            byte[] markData = new byte[rowCnt];
+            for (int j = 0; j < rowCnt; j++)
+            {
+                resultData[j] = pck.bSymbols[i, j];
+                markData[j] = pck.bMarkedSymbols[i, j];
+            }
+            rillLines[i].setResult(resultData, markData, thrillTime[i]);
+        }
+
+        StartCoroutine(checkRollEnd());
+        slotManager.stopBt.SetActive(true);
+    }
+
+    IEnumerator checkRollEnd()
+    {
+        while (true)
+        {
+            bool isAllLineStop = true;
+            foreach (GDRillLine slr in rillLines)
+            {
+                if (slr.isRollEnd == false)
+                {
+                    isAllLineStop = false;
+                    break;
+                }
+            }
+            if (isAllLineStop)
+                break;
+            yield return 0;
+        }
+        yield return new WaitForSeconds(0.5f);
+        slotManager.stopBt.SetActive(false);
+        slotManager.setDgauge(gaugeCnt);
+
+        if (gainMoney > 0)
+        {
+            objManager.setSpinBt(4);
+            slotManager.skipBt.SetActive(true);
+            StartCoroutine("showPayLineInterval");
+        }
+        else
+        {
+            showScatterSpin();
+        }
+    }
+
+    IEnumerator showPayLineInterval()
+    {
+        hideAllMark();
+        showAllMark(false);
+        showAllPayLine();
+        yield return new WaitForSeconds(1.5f);
+        StartCoroutine("spinEndInterval", false);
+    }
+
+    public void skip()
+    {
+        StopCoroutine("showPayLineInterval");
+        StopCoroutine("spinEndInterval");
+        StartCoroutine("spinEndInterval", true);
+    }
+
+    IEnumerator spinEndInterval(bool p_isAniSkip)
+    {
+        isAniSkip = p_isAniSkip;
+        if (p_isAniSkip)
+        {
+            hideAllMark();
+            showAllMark(true);
+        }
+        objManager.setSpinBt(3);
+        slotManager.skipBt.SetActive(false);
+        slotManager.stopBt.SetActive(false);
+
+        if (!N_AchieveManager.Instance.isHasBigWin())
+        {
+            slotManager.showCointEffect(gainMoney);
+            slotManager.winchipUpdater.setLabelLongTextTween(gainMoney, 0f, 0.7f, false);
+            gainMoney = 0;
+            yield return new WaitForSeconds(2f);
+        }
+        gainMoney = 0;
+        showPayLinePer();
+        showScatterSpin();
+    }
+
+    public void showScatterSpin()
+    {
+        StopCoroutine("showScatterIntervalSpinEnd");
+        StartCoroutine("showScatterIntervalSpinEnd");
+    }
+
+    IEnumerator showScatterIntervalSpinEnd()
+    {
+        if (isBonusGame)
+        {
+            isBonusGame = false;
+            isBonusActived = true;
+            StopCoroutine("showPayLinePerInterval");
+            hideAllPayline();
+            for (int i = 0; i < rillLines.Length; i++)
+            {
+                rillLines[i].showAllBonusMark(true);
+            }
+            yield return new WaitForSeconds(isAniSkip ? 1.0f : 2.0f);
+            hideAllMark();
+            charCon.setGoldDragonDown();
+            // The answer (OnBonusGameResult) opens the bonus game.
+            MPCS_EMPTY infoReq = new MPCS_EMPTY();
+            infoReq.HWord = FPPacketSL74.HPD_SL74;
+            infoReq.LWord = FPPacketSL74.MPCS_SL74_BONUS_INFO_REQ_TAG;
+            NetworkManager.SendPacketToGame(infoReq);
+        }
+        else
+        {
+            slotManager.onSpinEnd();
+        }
+    }
+
+    public void rillStop()
+    {
+        StartCoroutine(rillStopInterval());
+    }
+
+    // The reels stop 0.1 s apart, from left to right.
+    IEnumerator rillStopInterval()
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].stopRill();
+            yield return new WaitForSeconds(0.1f);
+        }
+    }
+
+    // Sent by the reels to their parent when enough jackpot symbols have landed.
+    void showAllJackpotMarkToLine(int p_line)
+    {
+        for (int i = 0; i < p_line && i < rillLines.Length; i++)
+        {
+            rillLines[i].showAllJackpotMark2();
+        }
+    }
+
+    void hideJackpotMark()
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].hideMark(JACKPOT_SYMBOL);
+        }
+    }
+
+    void hideDragonWildMark()
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].hideWildBoxAniMark();
+        }
+    }
+
+    public void hideAllMark()
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].hideMark();
+        }
+    }
+
+    void showAllMark(bool p_isLoopAni)
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].showMark(p_isLoopAni);
+        }
+    }
+
+    void showAllPayLine()
+    {
+        for (int i = 0; i < payLineResult.Length; i++)
+        {
+            if (payLineResult[i] > 0)
+                makePayline(i).SendMessage("showArrAni");
+        }
+    }
+
+    public void showPayLinePer()
+    {
+        StopCoroutine("showPayLinePerInterval");
+        StartCoroutine("showPayLinePerInterval");
+    }
+
+    // Shows each winning line alone for 1.5 s, round and round, until the next spin stops it.
+    IEnumerator showPayLinePerInterval()
+    {
+        while (true)
+        {
+            for (int i = 0; i < payLineResult.Length; i++)
+            {
+                if (payLineResult[i] > 0)
+                {
+                    hideAllPayline();
+                    makePayline(i).SendMessage("showArrAni");
+                    yield return new WaitForSeconds(1.5f);
+                }
+            }
+            yield return 0;
+        }
+    }
+
+    GameObject makePayline(int p_lineId)
+    {
+        GameObject lineObj = ((Transform)Instantiate(paylinePre)).gameObject;
+        lineObj.transform.parent = paylineTran;
+        lineObj.transform.localPosition = Vector3.zero;
+        lineObj.transform.localScale = Vector3.one;
+        lineObj.GetComponent<GDPayLine>().payLineId = p_lineId;
+        return lineObj;
+    }
+
+    public void hideAllPayline()
+    {
+        N_Utils.removeAllChild(paylineTran);
+    }
+}
