@@ -1,0 +1,364 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Drives the six reels of the Alice machine (the last one is the potion reel): it hands them the
+/// server result, waits for every reel to stop, fills the potion gauge, shows the marks and pay
+/// lines, pays out, then asks for the bonus game.
+/// </summary>
+public class AliceSlotRillmanager : MonoBehaviour
+{
+    // Symbol 11 is the wild (AliceSlotRillLine counts it).
+    const int WILD_SYMBOL = 11;
+
+    public Transform symbolPre;
+    public Transform[] symbolMarkPre;
+    public Transform paylineTran;
+    public Transform paylinePre;
+    public AliceSlotRillLine[] rillLines;
+
+    public static int jackpotCnt = 0;
+    public static int wildRillStopCnt = 0;
+
+    public bool isBonusGame;
+    public bool isBonusActived;
+    public Transform symbolBoxPre;
+    public tk2dSpriteCollectionData commonSymbolCollectionData;
+    byte gaugeCount;
+
+    [HideInInspector]
+    public AliceSlotManager slotManager;
+    [HideInInspector]
+    public AliceSlotObjManager objManager;
+    long gainMoney = 0;
+    byte[] payLineResult;
+    bool isAniSkip;
+
+    void Start()
+    {
+        slotManager = FindObjectOfType<AliceSlotManager>();
+        objManager = FindObjectOfType<AliceSlotObjManager>();
+        initRillLine();
+    }
+
+    void initRillLine()
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].rillManager = this;
+            rillLines[i].rillLineIndex = i;
+            rillLines[i].rillMarkEffPre = symbolMarkPre;
+            // The strips start with the plain symbols, those below the wild (11).
+            rillLines[i].initLine(symbolPre, WILD_SYMBOL);
+        }
+    }
+
+    bool isFreeSpin()
+    {
+        return slotManager._espin != AliceSlotManager.eSpin.Normal;
+    }
+
+    public Transform getSymbolMark(int p_id)
+    {
+        return (Transform)Instantiate(symbolMarkPre[p_id]);
+    }
+
+    public void startRoll()
+    {
+        StopCoroutine("showPayLinePerInterval");
+        hideAllPayline();
+        StopCoroutine("spinEndInterval");
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].hideThrillBox();
+            rillLines[i].hideMark();
+            // Each reel starts 0.04 s after the one on its left and spins 0.1 s longer.
+            rillLines[i].spinDelayTime = 0.04f * i;
+            rillLines[i].spinTime = 1.0f + 0.1f * i;
+            rillLines[i].spinLine();
+        }
+    }
+
+    public void setResult(MPSC_SL82_RESULT_INFO pck)
+    {
+        StartCoroutine(setResultInterval(pck));
+    }
+
+    IEnumerator setResultInterval(MPSC_SL82_RESULT_INFO pck)
+    {
+        jackpotCnt = 0;
+        // Wild counting is off (-1) outside a normal spin.
+        wildRillStopCnt = isFreeSpin() ? -1 : 0;
+        isAniSkip = false;
+        // The wait is just longer than the reels' 0.2 s wind-up.
+        yield return new WaitForSeconds(0.21f);
+
+        gainMoney = pck.n64GainMoney;
+        payLineResult = pck.bPayLine_Result;
+        if (pck.bBonus > 0)
+            isBonusGame = true;
+        gaugeCount = pck.bGaugeCount;
+
+        float[] thrillTime = new float[rillLines.Length];
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            int rowCnt = pck.bSymbols.GetLength(1);
+            byte[] resultData = new byte[rowCnt];
+            byte[] markData = new byte[rowCnt];
+            byte[] tensionData = new byte[rowCnt];
+            for (int j = 0; j < rowCnt; j++)
+            {
+                resultData[j] = pck.bSymbols[i, j];
+                markData[j] = pck.bMarkedSymbols[i, j];
+                tensionData[j] = pck.bTensionSymbols[i, j];
+            }
+            // A tension line lengthens this reel and every later one by 1.5 s.
+            if (pck.bTensionLine[i] > 0)
+            {
+                for (int k = i; k < thrillTime.Length; k++)
+                    thrillTime[k] += 1.5f;
+                rillLines[i].isThrillBoxShow = true;
+            }
+            rillLines[i].setResult(resultData, markData, thrillTime[i], tensionData, pck.bTensionLine[i]);
+        }
+
+        StartCoroutine(checkRollEnd());
+        slotManager.stopBt.SetActive(true);
+    }
+
+    IEnumerator checkRollEnd()
+    {
+        while (true)
+        {
+            bool isAllLineStop = true;
+            foreach (AliceSlotRillLine slr in rillLines)
+            {
+                if (slr.isRollEnd == false)
+                {
+                    isAllLineStop = false;
+                    break;
+                }
+            }
+            if (isAllLineStop)
+                break;
+            yield return 0;
+        }
+        yield return new WaitForSeconds(0.5f);
+        slotManager.stopBt.SetActive(false);
+        slotManager.bGaugeCount = gaugeCount;
+
+        if (gainMoney > 0)
+        {
+            objManager.setSpinBt(4);
+            slotManager.skipBt.SetActive(true);
+            StartCoroutine("showPayLineInterval");
+        }
+        else
+        {
+            showScatterSpin();
+        }
+    }
+
+    IEnumerator showPayLineInterval()
+    {
+        hideAllMark();
+        showAllMark(false);
+        showAllPayLine();
+        yield return new WaitForSeconds(1.5f);
+        StartCoroutine("spinEndInterval", false);
+    }
+
+    public void skip()
+    {
+        StopCoroutine("showPayLineInterval");
+        StopCoroutine("spinEndInterval");
+        StartCoroutine("spinEndInterval", true);
+    }
+
+    IEnumerator spinEndInterval(bool p_isAniSkip)
+    {
+        isAniSkip = p_isAniSkip;
+        if (p_isAniSkip)
+        {
+            hideAllMark();
+            showAllMark(true);
+        }
+        objManager.setSpinBt(3);
+        slotManager.skipBt.SetActive(false);
+        slotManager.stopBt.SetActive(false);
+
+        if (!N_AchieveManager.Instance.isHasBigWin())
+        {
+            slotManager.showCointEffect(gainMoney);
+            slotManager.winchipUpdater.setLabelLongTextTween(gainMoney, 0f, 0.7f, false);
+            gainMoney = 0;
+            yield return new WaitForSeconds(2f);
+        }
+        gainMoney = 0;
+        showPayLinePer();
+        showScatterSpin();
+    }
+
+    public void showScatterSpin()
+    {
+        StopCoroutine("showScatterIntervalSpinEnd");
+        StartCoroutine("showScatterIntervalSpinEnd");
+    }
+
+    IEnumerator showScatterIntervalSpinEnd()
+    {
+        if (isBonusGame)
+        {
+            isBonusGame = false;
+            isBonusActived = true;
+            StopCoroutine("showPayLinePerInterval");
+            hideAllPayline();
+            yield return new WaitForSeconds(isAniSkip ? 1.0f : 2.0f);
+            hideAllMark();
+            // The answer (OnBonusGameResult) opens the bonus game.
+            MPCS_EMPTY infoReq = new MPCS_EMPTY();
+            infoReq.HWord = FPPacketSL82.HPD_SL82;
+            infoReq.LWord = FPPacketSL82.MPCS_SL82_BONUS_INFO_REQ_TAG;
+            slotManager.addSendPackQueue(infoReq);
+        }
+        else
+        {
+            slotManager.onSpinEnd();
+        }
+    }
+
+    public void rillStop()
+    {
+        StartCoroutine(rillStopInterval());
+    }
+
+    // The reels stop 0.1 s apart, from left to right.
+    IEnumerator rillStopInterval()
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].stopRill();
+            yield return new WaitForSeconds(0.1f);
+        }
+    }
+
+    public void showAllTensionMarkToLine(int p_line, byte p_lineTensionMark)
+    {
+        for (int i = 0; i < p_line && i < rillLines.Length; i++)
+        {
+            rillLines[i].showAllTensionMark(p_lineTensionMark);
+        }
+    }
+
+    // Sent by the reels to their parent when enough jackpot symbols have landed.
+    void showAllJackpotMarkToLine(int p_line)
+    {
+        for (int i = 0; i < p_line && i < rillLines.Length; i++)
+        {
+            rillLines[i].showAllJackpotMark2();
+        }
+    }
+
+    void hideJackpotMark()
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].hideMark(WILD_SYMBOL);
+        }
+    }
+
+    void hideDragonWildMark()
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].hideWildBoxAniMark();
+        }
+    }
+
+    public void hideAllMark()
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].hideMark();
+        }
+    }
+
+    void showAllMark(bool p_isLoopAni)
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].showMark(p_isLoopAni);
+        }
+    }
+
+    // The reels that held a wild when the re-spin was won turn wholly wild and stay so.
+    public void changeRespinMode()
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            for (int j = 0; j < rillLines[i].resultSymbols.Length; j++)
+            {
+                if (rillLines[i].resultSymbols[j] == WILD_SYMBOL)
+                {
+                    rillLines[i].changeObjToWild();
+                    break;
+                }
+            }
+        }
+    }
+
+    // The potion reel (the last) takes over the whole strip of the reel before it.
+    public void copyLastRill()
+    {
+        rillLines[rillLines.Length - 1].setSymbolArr(rillLines[rillLines.Length - 2].getAllSymbolIds(), true);
+    }
+
+    void showAllPayLine()
+    {
+        for (int i = 0; i < payLineResult.Length; i++)
+        {
+            if (payLineResult[i] > 0)
+                makePayline(i).SendMessage("showArrAni");
+        }
+    }
+
+    public void showPayLinePer()
+    {
+        StopCoroutine("showPayLinePerInterval");
+        StartCoroutine("showPayLinePerInterval");
+    }
+
+    // Shows each winning line alone for 1.5 s, round and round, until the next spin stops it.
+    IEnumerator showPayLinePerInterval()
+    {
+        while (true)
+        {
+            for (int i = 0; i < payLineResult.Length; i++)
+            {
+                if (payLineResult[i] > 0)
+                {
+                    hideAllPayline();
+                    makePayline(i).SendMessage("showArrAni");
+                    yield return new WaitForSeconds(1.5f);
+                }
+            }
+            yield return 0;
+        }
+    }
+
+    GameObject makePayline(int p_lineId)
+    {
+        GameObject lineObj = ((Transform)Instantiate(paylinePre)).gameObject;
+        lineObj.transform.parent = paylineTran;
+        lineObj.transform.localPosition = Vector3.zero;
+        lineObj.transform.localScale = Vector3.one;
+        lineObj.GetComponent<AliceSlotPayLine>().payLineId = p_lineId;
+        return lineObj;
+    }
+
+    public void hideAllPayline()
+    {
+        N_Utils.removeAllChild(paylineTran);
+    }
+}
