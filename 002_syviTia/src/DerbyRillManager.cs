@@ -1,0 +1,314 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Drives the five reels of the Derby machine: it hands them the server result, waits for every reel
+/// to stop, moves the horse counts and the free-spin gauge on, shows the marks and pay lines, pays
+/// out, then starts the horse race bonus.
+/// </summary>
+public class DerbyRillManager : MonoBehaviour
+{
+    // Symbol 11 is the jackpot symbol (DerbyRillLine counts it); 12 is the wild.
+    const int JACKPOT_SYMBOL = 11;
+    const int WILD_SYMBOL = 12;
+
+    public Transform symbolPre;
+    public Transform[] symbolMarkPre;
+    public DerbyRillLine[] rillLines;
+
+    public static int jackpotCnt = 0;
+    public static int wildRillStopCnt = 0;
+
+    public bool isBonusGame;
+    public bool isBonusActived;
+    public Transform symbolBoxPre;
+    // The gauge's percent label and trophy.
+    public GameObject txtPer;
+    public GameObject thropy;
+    byte[] horseCount;
+    byte gaugeCount;
+
+    DerbySlotManager slotManager;
+    DerbySlotObjManager objManager;
+    long gainMoney = 0;
+    bool isAniSkip;
+
+    void Start()
+    {
+        slotManager = FindObjectOfType<DerbySlotManager>();
+        objManager = FindObjectOfType<DerbySlotObjManager>();
+        initRillLine();
+    }
+
+    void initRillLine()
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].rillManager = this;
+            rillLines[i].rillLineIndex = i;
+            rillLines[i].rillMarkEffPre = symbolMarkPre;
+            // The strips start with the plain symbols, those below the jackpot symbol (11).
+            rillLines[i].initLine(symbolPre, JACKPOT_SYMBOL);
+        }
+    }
+
+    bool isFreeSpin()
+    {
+        return slotManager._espin != DerbySlotManager.eSpin.Normal;
+    }
+
+    public Transform getSymbolMark(int p_id)
+    {
+        return (Transform)Instantiate(symbolMarkPre[p_id]);
+    }
+
+    public void startRoll()
+    {
+        StopCoroutine("spinEndInterval");
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].hideThrillBox();
+            rillLines[i].hideMark();
+            // Each reel starts 0.04 s after the one on its left and spins 0.1 s longer.
+            rillLines[i].spinDelayTime = 0.04f * i;
+            rillLines[i].spinTime = 1.0f + 0.1f * i;
+            rillLines[i].spinLine();
+        }
+    }
+
+    public void setResult(MPSC_SL85_RESULT_INFO pck)
+    {
+        StartCoroutine(setResultInterval(pck));
+    }
+
+    IEnumerator setResultInterval(MPSC_SL85_RESULT_INFO pck)
+    {
+        jackpotCnt = 0;
+        // Wild counting is off (-1) outside a normal spin.
+        wildRillStopCnt = isFreeSpin() ? -1 : 0;
+        isAniSkip = false;
+        // The wait is just longer than the reels' 0.2 s wind-up.
+        yield return new WaitForSeconds(0.21f);
+
+        gainMoney = pck.n64GainMoney;
+        if (pck.bBonus > 0)
+            isBonusGame = true;
+        horseCount = pck.bHorseCount;
+        gaugeCount = pck.bGaugeCount;
+
+        float[] thrillTime = new float[rillLines.Length];
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            int rowCnt = pck.bSymbols.GetLength(1);
+            byte[] resultData = new byte[rowCnt];
+            byte[] markData = new byte[rowCnt];
+            byte[] tensionData = new byte[rowCnt];
+            for (int j = 0; j < rowCnt; j++)
+            {
+                resultData[j] = pck.bSymbols[i, j];
+                markData[j] = pck.bMarkedSymbols[i, j];
+                tensionData[j] = pck.bTensionSymbols[i, j];
+            }
+            // A tension line lengthens this reel and every later one by 1.5 s.
+            if (pck.bTensionLine[i] > 0)
+            {
+                for (int k = i; k < thrillTime.Length; k++)
+                    thrillTime[k] += 1.5f;
+                rillLines[i].isThrillBoxShow = true;
+            }
+            rillLines[i].setResult(resultData, markData, thrillTime[i], tensionData, pck.bTensionLine[i]);
+        }
+
+        StartCoroutine(checkRollEnd());
+        slotManager.stopBt.SetActive(true);
+    }
+
+    IEnumerator checkRollEnd()
+    {
+        while (true)
+        {
+            bool isAllLineStop = true;
+            foreach (DerbyRillLine slr in rillLines)
+            {
+                if (slr.isRollEnd == false)
+                {
+                    isAllLineStop = false;
+                    break;
+                }
+            }
+            if (isAllLineStop)
+                break;
+            yield return 0;
+        }
+        yield return new WaitForSeconds(0.5f);
+        slotManager.stopBt.SetActive(false);
+        // The horses and the gauge of the bet tab in play move on with this spin.
+        int betIndex = objManager.betTabObjs.SelectedIndex;
+        for (int j = 0; j < horseCount.Length; j++)
+            slotManager.horseCount[j, betIndex] = horseCount[j];
+        slotManager.gaugeCount[betIndex] = gaugeCount;
+        objManager.setHorseCount();
+
+        if (gainMoney > 0)
+        {
+            objManager.setSpinBt(4);
+            slotManager.skipBt.SetActive(true);
+            StartCoroutine("showPayLineInterval");
+        }
+        else
+        {
+            showScatterSpin();
+        }
+    }
+
+    IEnumerator showPayLineInterval()
+    {
+        hideAllMark();
+        showAllMark(false);
+        yield return new WaitForSeconds(1.5f);
+        StartCoroutine("spinEndInterval", false);
+    }
+
+    public void skip()
+    {
+        StopCoroutine("showPayLineInterval");
+        StopCoroutine("spinEndInterval");
+        StartCoroutine("spinEndInterval", true);
+    }
+
+    IEnumerator spinEndInterval(bool p_isAniSkip)
+    {
+        isAniSkip = p_isAniSkip;
+        if (p_isAniSkip)
+        {
+            hideAllMark();
+            showAllMark(true);
+        }
+        objManager.setSpinBt(3);
+        slotManager.skipBt.SetActive(false);
+        slotManager.stopBt.SetActive(false);
+
+        if (!N_AchieveManager.Instance.isHasBigWin())
+        {
+            slotManager.showCointEffect(gainMoney);
+            slotManager.winchipUpdater.setLabelLongTextTween(gainMoney, 0f, 0.7f, false);
+            gainMoney = 0;
+            yield return new WaitForSeconds(2f);
+        }
+        gainMoney = 0;
+        showScatterSpin();
+    }
+
+    public void showScatterSpin()
+    {
+        StopCoroutine("showScatterIntervalSpinEnd");
+        StartCoroutine("showScatterIntervalSpinEnd");
+    }
+
+    IEnumerator showScatterIntervalSpinEnd()
+    {
+        if (isBonusGame)
+        {
+            isBonusGame = false;
+            isBonusActived = true;
+            for (int i = 0; i < rillLines.Length; i++)
+            {
+                rillLines[i].showAllBonusMark(true);
+            }
+            yield return new WaitForSeconds(isAniSkip ? 1.0f : 2.0f);
+            hideAllMark();
+            txtPer.SetActive(false);
+            // The race starts once the answer (OnBonusGameCheckResult) is in.
+            MPCS_EMPTY checkReq = new MPCS_EMPTY();
+            checkReq.HWord = FPPacketSL85.HPD_SL85;
+            checkReq.LWord = FPPacketSL85.MPCS_SL85_BONUS_CHECK_REQ_TAG;
+            slotManager.addSendPackQueue(checkReq);
+            slotManager.bonusGame.gameObject.SetActive(true);
+        }
+        else
+        {
+            slotManager.onSpinEnd();
+        }
+    }
+
+    public void rillStop()
+    {
+        StartCoroutine(rillStopInterval());
+    }
+
+    // The reels stop 0.1 s apart, from left to right.
+    IEnumerator rillStopInterval()
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].stopRill();
+            yield return new WaitForSeconds(0.1f);
+        }
+    }
+
+    public void showAllTensionMarkToLine(int p_line, byte p_lineTensionMark)
+    {
+        for (int i = 0; i < p_line && i < rillLines.Length; i++)
+        {
+            rillLines[i].showAllTensionMark(p_lineTensionMark);
+        }
+    }
+
+    // Sent by the reels to their parent when enough jackpot symbols have landed.
+    void showAllJackpotMarkToLine(int p_line)
+    {
+        for (int i = 0; i < p_line && i < rillLines.Length; i++)
+        {
+            rillLines[i].showAllJackpotMark2();
+        }
+    }
+
+    void hideJackpotMark()
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].hideMark(JACKPOT_SYMBOL);
+        }
+    }
+
+    void hideDragonWildMark()
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].hideWildBoxAniMark();
+        }
+    }
+
+    public void hideAllMark()
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].hideMark();
+        }
+    }
+
+    void showAllMark(bool p_isLoopAni)
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].showMark(p_isLoopAni);
+        }
+    }
+
+    // The reels that held a wild when the re-spin was won turn wholly wild and stay so.
+    public void changeRespinMode()
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            for (int j = 0; j < rillLines[i].resultSymbols.Length; j++)
+            {
+                if (rillLines[i].resultSymbols[j] == WILD_SYMBOL)
+                {
+                    rillLines[i].changeObjToWild();
+                    break;
+                }
+            }
+        }
+    }
+}
