@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using S_CBuddyInfo = ManagerStruct.S_CBuddyInfo;
 
 public class SetBuddy : MonoBehaviour {
 
@@ -29,7 +28,7 @@ public class SetBuddy : MonoBehaviour {
 	{
         uiMyProfile.mainTexture = AssignManager.Instance.textureLoad;
 		AndroidManager.Instance.mgasclient.CasinoLoadAvatar ( WWW.EscapeURL(userNo.ToString()), delegate( MGASClient.RESULT result, string text, Texture2D texture) {
-			if ((result == MGASClient.RESULT.CasinoResultType_Succeed) && (!texture.isBogus()))
+			if ((result == MGASClient.RESULT.SUCCESS) && (!texture.isBogus()))
 			{
 				try
 				{
