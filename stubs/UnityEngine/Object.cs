@@ -275,6 +275,7 @@ namespace UnityEngine
         // ---- components ----
         internal Component CreateComponent(Type type)
         {
+            var outer = Component.s_Building;
             Component.s_Building = this;
             try
             {
@@ -283,7 +284,7 @@ namespace UnityEngine
                 m_Components.Add(c);
                 return c;
             }
-            finally { Component.s_Building = null; }
+            finally { Component.s_Building = outer; }
         }
 
         public Component AddComponent(Type type)

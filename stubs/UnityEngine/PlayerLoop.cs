@@ -128,6 +128,9 @@ namespace UnityEngine
             finally { s_InFrame = false; }
         }
 
+        // The application going to the background (true) and back (false): OnApplicationPause on every behaviour.
+        public static void Pause(bool paused) => SendAll("OnApplicationPause", paused);
+
         public static void Run(float seconds)
         {
             var clock = Stopwatch.StartNew();
