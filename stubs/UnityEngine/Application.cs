@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, LinuxPlayer = 13 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
@@ -80,7 +80,7 @@ namespace UnityEngine
         static void Set(string key, char kind, string value) { Prefs[key] = (kind, value); Save(); }
         static string Get(string key, char kind) => Prefs.TryGetValue(key, out var v) && v.kind == kind ? v.value : null;
 
-        public static void Save() =>
+        static void Save() =>
             File.WriteAllLines(FilePath, Prefs.Select(p => Escape(p.Key) + "\t" + p.Value.kind + "\t" + Escape(p.Value.value)));
 
         public static bool HasKey(string key) => Prefs.ContainsKey(key);

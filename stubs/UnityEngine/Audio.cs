@@ -45,13 +45,13 @@ namespace UnityEngine
     public struct Keyframe
     {
         public Keyframe(float time, float value) { this.time = time; this.value = value; }
-        public float time { get; set; }
-        public float value { get; set; }
+        internal float time { get; }
+        internal float value { get; }
     }
 
     public class AnimationCurve
     {
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys.OrderBy(k => k.time).ToArray(); }
-        public Keyframe[] keys { get; }
+        internal Keyframe[] keys { get; }
     }
 }

@@ -14,8 +14,5 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.UI
 {
-    public class Text : Behaviour
-    {
-        public string text { get; set; }
-    }
+    public class Text : Behaviour { }
 }

@@ -118,7 +118,7 @@ namespace UnityEngine
 
         bool Multipart => m_Parts.Any(p => p.file != null);
 
-        public Dictionary<string, string> headers => new Dictionary<string, string>
+        internal Dictionary<string, string> headers => new Dictionary<string, string>
         {
             ["Content-Type"] = Multipart ? "multipart/form-data; boundary=\"" + m_Boundary + "\"" : "application/x-www-form-urlencoded"
         };
@@ -128,7 +128,7 @@ namespace UnityEngine
             get
             {
                 if (!Multipart)
-                    return Encoding.UTF8.GetBytes(string.Join("&", m_Parts.Select(p => Uri.EscapeDataString(p.name) + "=" + Uri.EscapeDataString(Encoding.UTF8.GetString(p.data)))));
+                    return Encoding.UTF8.GetBytes(string.Join("&", m_Parts.Select(p => WWW.EscapeURL(p.name) + "=" + WWW.EscapeURL(Encoding.UTF8.GetString(p.data)))));
                 var ms = new MemoryStream();
                 void W(string s) { var b = Encoding.UTF8.GetBytes(s); ms.Write(b, 0, b.Length); }
                 foreach (var p in m_Parts)

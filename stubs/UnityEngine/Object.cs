@@ -26,7 +26,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object o) => o is Object x ? this == x : o == null && m_Destroyed;
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-        public int GetInstanceID() => GetHashCode();
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         // ---- Instantiate: a copy of the object tree with its components' serialized fields ----
@@ -153,10 +152,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
 
         GameObject(string name, bool register)
         {
@@ -204,7 +199,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool CompareTag(string t) => tag == t;
 
         // ---- active state ----
         public bool activeSelf => m_ActiveSelf;
@@ -366,9 +360,6 @@ namespace UnityEngine
             }
             return s_All.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) => s_All.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => s_All.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 
         // ---- messages: methods found by name, as Unity does ----
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
@@ -416,7 +407,6 @@ namespace UnityEngine
         public Transform transform => m_GameObject?.transform;
         public override string name { get => m_GameObject != null ? m_GameObject.name : base.name; set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; } }
         public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
-        public bool CompareTag(string t) => m_GameObject.CompareTag(t);
 
         public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
@@ -437,11 +427,6 @@ namespace UnityEngine
 
         // Unity 4 shortcuts to a component of the same object.
         public Renderer renderer => m_GameObject.GetComponent<Renderer>();
-        public Collider collider => m_GameObject.GetComponent<Collider>();
-        public AudioSource audio => m_GameObject.GetComponent<AudioSource>();
-        public Animation animation => m_GameObject.GetComponent<Animation>();
-        public Rigidbody rigidbody => m_GameObject.GetComponent<Rigidbody>();
-        public Camera camera => m_GameObject.GetComponent<Camera>();
     }
 
     public class Behaviour : Component
@@ -458,6 +443,6 @@ namespace UnityEngine
                     mb.EnabledChanged();
             }
         }
-        public bool isActiveAndEnabled => m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy;
+        internal bool isActiveAndEnabled => m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy;
     }
 }

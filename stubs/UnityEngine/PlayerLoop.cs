@@ -11,12 +11,10 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static readonly Stopwatch s_Clock = Stopwatch.StartNew();
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static float realtimeSinceStartup => (float)s_Clock.Elapsed.TotalSeconds;
     }
 
     public class AsyncOperation : YieldInstruction

@@ -19,7 +19,7 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         internal byte[] m_Encoded;
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        internal Texture2D(int width, int height) { this.width = width; this.height = height; }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
         public bool LoadImage(byte[] data)
@@ -140,9 +140,9 @@ namespace UnityEngine
 
     public struct Ray
     {
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 origin { get; }
-        public Vector3 direction { get; }
+        internal Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+        internal Vector3 origin { get; }
+        internal Vector3 direction { get; }
     }
 
     public class Camera : Behaviour
