@@ -35,6 +35,7 @@ static class Program
         }
         PlayerLoop.LoadScene(scene);
         PlayerLoop.Run(seconds);
+        Application.Quit();
         return 0;
     }
 }

@@ -132,8 +132,8 @@ namespace UnityEngine
         public static void Run(float seconds)
         {
             var clock = Stopwatch.StartNew();
-            double last = 0;
             const double step = 1.0 / 30.0;
+            double last = -step;
             while (clock.Elapsed.TotalSeconds < seconds && !Application.s_Quitting)
             {
                 double now = clock.Elapsed.TotalSeconds;
