@@ -66,8 +66,8 @@ public class UIButton : MonoBehaviour
 	public string pressedSprite;
 	public string disabledSprite;
 
-	string mNormalSprite;
-	bool mIsEnabled = true;
+	[SerializeField] string mNormalSprite;
+	[SerializeField] bool mIsEnabled = true;
 	bool mHasColor;
 	Color mColor;
 
@@ -215,7 +215,7 @@ public class UIInput : MonoBehaviour
 {
 	public bool isSelected;
 
-	string mValue = "";
+	[SerializeField] string mValue = "";
 
 	// The typed text, shown on the input's label.
 	public string value
@@ -232,7 +232,7 @@ public class UIInput : MonoBehaviour
 
 public class UIProgressBar : MonoBehaviour
 {
-	float mValue = 1f;
+	[SerializeField] float mValue = 1f;
 
 	// From 0 to 1.
 	public float value

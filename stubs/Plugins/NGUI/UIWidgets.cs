@@ -10,7 +10,7 @@ public class UIWidget : MonoBehaviour
 	public int height = 100;
 	public Pivot pivot = Pivot.Center;
 
-	Color mColor = Color.white;
+	[SerializeField] Color mColor = Color.white;
 
 	public Color color
 	{
@@ -47,7 +47,7 @@ public class UILabel : UIWidget
 	public int fontSize = 16;
 	public int spacingX;
 
-	string mText = "";
+	[SerializeField] string mText = "";
 
 	public string text
 	{
@@ -60,7 +60,7 @@ public class UISprite : UIWidget
 {
 	public string spriteName;
 
-	float mFill = 1f;
+	[SerializeField] float mFill = 1f;
 
 	public float fillAmount
 	{
@@ -71,7 +71,7 @@ public class UISprite : UIWidget
 
 public class UITexture : UIWidget
 {
-	Texture mTexture;
+	[SerializeField] Texture mTexture;
 
 	public Texture mainTexture
 	{
@@ -87,7 +87,7 @@ public class UIPanel : MonoBehaviour
 	// Centre (x, y) and size (z, w) of the clipped area; a zero size means the panel does not clip.
 	public Vector4 baseClipRegion;
 
-	float mAlpha = 1f;
+	[SerializeField] float mAlpha = 1f;
 
 	public float alpha
 	{
@@ -127,15 +127,12 @@ public class UISpriteAnimation : MonoBehaviour
 	public bool loop = true;
 	public string namePrefix = "";
 
-	int mFrame;
-	float mTime;
-	bool mPlaying = true;
+	// There is no atlas to take frames from, so a play is only a start time.
+	float mStartTime;
 
 	// Starts the animation again from its first frame.
 	public void Reset()
 	{
-		mFrame = 0;
-		mTime = 0f;
-		mPlaying = true;
+		mStartTime = Time.time;
 	}
 }
