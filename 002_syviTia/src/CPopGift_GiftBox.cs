@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Defines;
 using SimpleJSON;
 
 public class CPopGift_GiftBox : MonoBehaviour
@@ -89,7 +88,7 @@ public class CPopGift_GiftBox : MonoBehaviour
 	
 	private void ApiGiftBoxReceiveCallback(MGASClient.RESULT result, string text)
 	{
-		if(result == MGASClient.RESULT.OK)
+		if(result == MGASClient.RESULT.SUCCESS)
         {	
 			JSONNode rootNode = JSON.Parse(text);
 
@@ -230,7 +229,7 @@ public class CPopGift_GiftBox : MonoBehaviour
 	private void ApiGiftReceiveCallback(MGASClient.RESULT result, string text)
 	{
 		IsReceiveStart = false;
-		if ( result == MGASClient.RESULT.OK )
+		if ( result == MGASClient.RESULT.SUCCESS )
 		{
 			Debug.Log("ApiGiftReceiveCallback : "+text);
 			JSONNode rootNode = JSON.Parse(text);
