@@ -60,12 +60,12 @@ public class tk2dRadialSprite : tk2dBaseSprite {
 			else if(fill < 0.5f) {
 				// The fill edge crosses the side from the start midpoint to the corner; tan gives
 				// where a ray at that angle meets it.
-				float t = Mathf.Tan(fill * Mathf.PI * 0.5f);
+				float t = (float)System.Math.Tan(fill * Mathf.PI * 0.5f);
 				meshVertices[corner] = meshVertices[end] = Vector3.Lerp(meshVertices[start], meshVertices[corner], t);
 				meshUvs[corner] = meshUvs[end] = Vector2.Lerp(meshUvs[start], meshUvs[corner], t);
 			}
 			else if(fill < 1f) {
-				float t = Mathf.Tan((1f - fill) * Mathf.PI * 0.5f);
+				float t = (float)System.Math.Tan((1f - fill) * Mathf.PI * 0.5f);
 				meshVertices[end] = Vector3.Lerp(meshVertices[end], meshVertices[corner], t);
 				meshUvs[end] = Vector2.Lerp(meshUvs[end], meshUvs[corner], t);
 			}

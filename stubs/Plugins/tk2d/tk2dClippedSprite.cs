@@ -10,11 +10,8 @@ public class tk2dClippedSprite : tk2dBaseSprite
 		get { return _clipRect; }
 		set
 		{
-			if (_clipRect != value)
-			{
-				_clipRect = value;
-				Build();
-			}
+			_clipRect = value;
+			Build();
 		}
 	}
 }
