@@ -7,13 +7,13 @@ using Holoville.HOTween.Plugins;
 /// Static wrappers that build HOTween parameters for one property, start the tween and return it so
 /// callers can kill it.
 /// </summary>
-public class HotweenAnimation
+public static class HotweenAnimation
 {
 	/// <summary>
 	/// Tweens localPosition to pos over timeScale seconds after delay; function runs once on
 	/// completion.
 	/// </summary>
-	public static Tweener MoveTo(Transform tran, Vector3 pos, float delay, float timeScale, EaseType ease, TweenDelegate.TweenCallback function = null)
+	public static Tweener MoveTo(this Transform tran, Vector3 pos, float delay = 0f, float timeScale = 1f, EaseType ease = EaseType.Linear, TweenDelegate.TweenCallback function = null)
 	{
 		TweenParms tp = new TweenParms();
 		tp.Prop("localPosition", pos);
@@ -67,7 +67,7 @@ public class HotweenAnimation
 		return t;
 	}
 
-	public static Tweener ScaleTo(Transform tran, Vector3 dst, float delay, float timeScale, EaseType ease, TweenDelegate.TweenCallback function = null)
+	public static Tweener ScaleTo(Transform tran, Vector3 dst, float delay = 0f, float timeScale = 1f, EaseType ease = EaseType.Linear, TweenDelegate.TweenCallback function = null)
 	{
 		TweenParms tp = new TweenParms();
 		tp.Prop("localScale", dst);
@@ -206,7 +206,7 @@ public class HotweenAnimation
 	/// Keeps the sprite's current RGB read at call time and tweens only alpha; a colour change made
 	/// later is overwritten.
 	/// </summary>
-	public static Tweener AlphaTo(tk2dBaseSprite spr, float to, float delay, float timeScale, EaseType ease, TweenDelegate.TweenCallback function = null)
+	public static Tweener AlphaTo(tk2dBaseSprite spr, float to, float delay, float timeScale, EaseType ease = EaseType.Linear, TweenDelegate.TweenCallback function = null)
 	{
 		TweenParms tp = new TweenParms();
 		Color c = new Color(spr.color.r, spr.color.g, spr.color.b, to);
@@ -283,7 +283,7 @@ public class HotweenAnimation
 	/// <summary>
 	/// Scale jumps to from at call time, then tweens to to after delay.
 	/// </summary>
-	public static Tweener ScaleFromTo(Transform tran, Vector3 from, Vector3 to, float delay, float timeScale, EaseType ease, TweenDelegate.TweenCallback function=null, int loop = 0, LoopType loopType = LoopType.Yoyo)
+	public static Tweener ScaleFromTo(Transform tran, Vector3 from, Vector3 to, float delay, float timeScale, EaseType ease = EaseType.Linear, TweenDelegate.TweenCallback function=null, int loop = 0, LoopType loopType = LoopType.Yoyo)
 	{
 		tran.localScale = from;
 		
@@ -307,7 +307,7 @@ public class HotweenAnimation
 	/// <summary>
 	/// Position jumps to from at call time, so the object is visible there during the delay.
 	/// </summary>
-	public static Tweener MoveFromTo(Transform tran, Vector3 from, Vector3 to, float delay, float timeScale, EaseType ease, TweenDelegate.TweenCallback function = null)
+	public static Tweener MoveFromTo(Transform tran, Vector3 from, Vector3 to, float delay, float timeScale, EaseType ease = EaseType.Linear, TweenDelegate.TweenCallback function = null)
 	{
 		tran.localPosition = from;
 		
