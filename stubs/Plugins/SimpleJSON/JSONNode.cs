@@ -17,7 +17,7 @@ namespace SimpleJSON
 
 	/// <summary>
 	/// A node of the tree. A key or index that is not there reads as a node equal to null whose
-	/// Value is empty and whose numbers are 0; setting its value adds it to the object it was asked of.
+	/// Value is empty and whose numbers are 0; setting its AsInt adds it to the object it was asked of.
 	/// </summary>
 	public class JSONNode : IEnumerable
 	{
@@ -28,22 +28,20 @@ namespace SimpleJSON
 
 		public virtual JSONNode this[int aIndex] {
 			get { return new JSONMissing(null, null); }
-			set { throw new InvalidOperationException("not a JSON array"); }
 		}
 
 		public virtual string Value {
 			get { return string.Empty; }
-			set { }
 		}
 
 		public virtual int Count { get { return 0; } }
 
-		public virtual void Add(string aKey, JSONNode aItem)
+		internal virtual void Add(string aKey, JSONNode aItem)
 		{
 			throw new InvalidOperationException("not a JSON object");
 		}
 
-		public virtual IEnumerable<JSONNode> Childs { get { yield break; } }
+		internal virtual IEnumerable<JSONNode> Childs { get { yield break; } }
 
 		public IEnumerator GetEnumerator()
 		{
@@ -53,10 +51,10 @@ namespace SimpleJSON
 			}
 		}
 
-		// Numbers are stored as text; the setters write the number as a JSON number.
-		protected virtual void SetLiteral(string aText)
+		// Numbers are stored as text; AsInt's setter writes the number as a JSON number.
+		internal virtual void SetLiteral(string aText)
 		{
-			Value = aText;
+			throw new InvalidOperationException("not a JSON value");
 		}
 
 		public int AsInt {
@@ -66,17 +64,14 @@ namespace SimpleJSON
 
 		public long AsLong {
 			get { long v; return long.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : (long)AsDouble; }
-			set { SetLiteral(value.ToString(CultureInfo.InvariantCulture)); }
 		}
 
 		public float AsFloat {
 			get { return (float)AsDouble; }
-			set { SetLiteral(value.ToString("R", CultureInfo.InvariantCulture)); }
 		}
 
 		public double AsDouble {
 			get { double v; return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0.0; }
-			set { SetLiteral(value.ToString("R", CultureInfo.InvariantCulture)); }
 		}
 
 		// "true"/"false" in any case, else a number other than 0.
@@ -89,12 +84,9 @@ namespace SimpleJSON
 				}
 				return AsDouble != 0.0;
 			}
-			set { SetLiteral(value ? "true" : "false"); }
 		}
 
 		public JSONArray AsArray { get { return this as JSONArray; } }
-
-		public JSONClass AsObject { get { return this as JSONClass; } }
 
 		// Missing keys and JSON null compare equal to null.
 		internal virtual bool IsNull { get { return false; } }
@@ -193,12 +185,12 @@ namespace SimpleJSON
 	/// <summary>
 	/// A string, number or true/false. Strings are written quoted, numbers and true/false bare.
 	/// </summary>
-	public class JSONData : JSONNode
+	internal class JSONData : JSONNode
 	{
 		private string m_Data;
 		private bool m_Literal;
 
-		public JSONData(string aData)
+		internal JSONData(string aData)
 		{
 			m_Data = aData ?? string.Empty;
 		}
@@ -211,10 +203,9 @@ namespace SimpleJSON
 
 		public override string Value {
 			get { return m_Data; }
-			set { m_Data = value ?? string.Empty; m_Literal = false; }
 		}
 
-		protected override void SetLiteral(string aText)
+		internal override void SetLiteral(string aText)
 		{
 			m_Data = aText;
 			m_Literal = true;
@@ -242,7 +233,7 @@ namespace SimpleJSON
 	}
 
 	/// <summary>
-	/// What a missing key or index reads as. Setting its value adds it to the object it came from.
+	/// What a missing key or index reads as. Setting its AsInt adds it to the object it came from.
 	/// </summary>
 	internal class JSONMissing : JSONNode
 	{
@@ -257,12 +248,7 @@ namespace SimpleJSON
 
 		internal override bool IsNull { get { return true; } }
 
-		public override string Value {
-			get { return string.Empty; }
-			set { Attach(new JSONData(value)); }
-		}
-
-		protected override void SetLiteral(string aText)
+		internal override void SetLiteral(string aText)
 		{
 			Attach(new JSONData(aText, true));
 		}
@@ -289,27 +275,17 @@ namespace SimpleJSON
 				}
 				return m_List[aIndex];
 			}
-			set {
-				if (aIndex < 0 || aIndex >= m_List.Count)
-				{
-					m_List.Add(value);
-				}
-				else
-				{
-					m_List[aIndex] = value;
-				}
-			}
 		}
 
 		public override int Count { get { return m_List.Count; } }
 
 		// An array takes items without keys; the key is ignored.
-		public override void Add(string aKey, JSONNode aItem)
+		internal override void Add(string aKey, JSONNode aItem)
 		{
 			m_List.Add(aItem);
 		}
 
-		public override IEnumerable<JSONNode> Childs { get { return m_List; } }
+		internal override IEnumerable<JSONNode> Childs { get { return m_List; } }
 
 		internal override void Write(StringBuilder sb)
 		{
@@ -358,20 +334,10 @@ namespace SimpleJSON
 			set { Add(aKey, value); }
 		}
 
-		public override JSONNode this[int aIndex] {
-			get {
-				if (aIndex < 0 || aIndex >= m_Keys.Count)
-				{
-					return new JSONMissing(null, null);
-				}
-				return m_Dict[m_Keys[aIndex]];
-			}
-		}
-
 		public override int Count { get { return m_Keys.Count; } }
 
 		// A key already there gets the new item in its place.
-		public override void Add(string aKey, JSONNode aItem)
+		internal override void Add(string aKey, JSONNode aItem)
 		{
 			if (aKey == null)
 			{
@@ -389,7 +355,7 @@ namespace SimpleJSON
 			return new ArrayList(m_Keys);
 		}
 
-		public override IEnumerable<JSONNode> Childs {
+		internal override IEnumerable<JSONNode> Childs {
 			get {
 				foreach (string key in m_Keys)
 				{
