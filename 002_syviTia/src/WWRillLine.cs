@@ -411,7 +411,7 @@ public class WWRillLine : MonoBehaviour {
 	}
 
 
-	public void initLine(int idx, Transform[] p_rillPrefabs = null, int p_rillSize = WWRillManager.rillSize){
+	public void initLine(int idx, Transform[] p_rillPrefabs = null, int p_rillSize = 30){
 		if(p_rillPrefabs != null){
 			rillPreFabs = p_rillPrefabs;	
 		}
