@@ -389,7 +389,7 @@ public class ButtonManager : MonoBehaviour
     public void GeustPeristalsis(GameObject p_callbackObj = null)
     {
         LimmitedOfferPop.setFBGeustPeristalsisOpenTime();
-        AndroidManager.Instance.memorikiLogout();
+        AndroidManager.Instance.evviniaLogout();
         PopupManager.Instance.ShowGotoFaceBook(p_callbackObj);
     }
 

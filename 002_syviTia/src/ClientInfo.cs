@@ -1050,12 +1050,12 @@ public class ClientInfo : MonoBehaviour
                     _nodeInfo = onoffResponse["IS_MEMORIKI_LOGINON"];
                     if (_nodeInfo != null)
                     {
-                        N_GData.instance.isMemorikiLoginOn = (_nodeInfo.AsInt == 1);
+                        N_GData.instance.isEvviniaLoginOn = (_nodeInfo.AsInt == 1);
                     }
 
                     // initMemoriki runs after the login switch is read and before the store switch
                     // is read. The store flag is therefore not yet set during that call.
-                    AndroidManager.Instance.initMemoriki();
+                    AndroidManager.Instance.initEvvinia();
 
                     _nodeInfo = onoffResponse["IS_MEMORIKI_PAYON"];
                     if (_nodeInfo != null)

@@ -509,7 +509,7 @@ public class LoginScene : MonoBehaviour
         if (packet.nResult == 0)
         {
             NetworkManager.instance.pckGuestMember = null;
-            AndroidManager.Instance.memorikiGuestLogin();
+            AndroidManager.Instance.evviniaGuestLogin();
             if(LobbyManager.Instance)LobbyManager.Instance.bGuest = true;
             DataHelper.Instance().Overwrite<UserID>(new UserID(packet.szUserID, packet.szLoginToken, 0));
             GlobalData.g_strLoginToken = packet.szLoginToken;

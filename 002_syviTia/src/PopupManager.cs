@@ -665,7 +665,7 @@ public class PopupManager : MonoBehaviour
 		else
 		{
 			if(N_GData.instance.isMemorikiStoreOn && !string.IsNullOrEmpty(GlobalData.g_MemorikiID)) {
-				AndroidManager.Instance.showMemorikiStore();
+				AndroidManager.Instance.showEvviniaStore();
 			} else {
 				N_StorePop s = CPopupManager.Instance.showStore().GetComponent<N_StorePop>();
 				if(s!=null){
@@ -737,7 +737,7 @@ public class PopupManager : MonoBehaviour
 			return;
 		switch (jo["proc_stat"].Value) {
 		case "00":
-			AndroidManager.Instance.showMemorikiStore();
+			AndroidManager.Instance.showEvviniaStore();
 			break;
 		}
 	}
