@@ -23,7 +23,7 @@ public class QuitPopup : MonoBehaviour {
 	{
 		// Only the menu-type scenes quit the app, and they store the quit time under "dailytime"
 		// first. Inside a game the connection is closed instead.
-		if(SceneManager.Instance._eSceneState == SceneManager.eScene.NONE || 
+		if(SceneManager.Instance._eSceneState == SceneManager.eScene.None || 
 		   SceneManager.Instance._eSceneState == SceneManager.eScene.Login ||
 		   SceneManager.Instance._eSceneState == SceneManager.eScene.CasinoLobby )
 		{

@@ -168,7 +168,7 @@ public class SlotLineRoller : MonoBehaviour
         if (thrillTime > 0f && thrillTime < 1.35f && thrillBoxLine)
         {
             thrillBoxLine.SetActive(true);
-            if(rillType == SlotRillType.NORMAL)
+            if(rillType == SlotRillType.EQSlot)
                 EQManager.sndPlayer.playSound(7);
         }            
 
@@ -204,7 +204,7 @@ public class SlotLineRoller : MonoBehaviour
         // The final drop is a quarter of a spacing, shorter than the third used for a normal stop.
         rillTweeners[2] = HotweenAnimation.MoveTo(rillObjs[moveHeaderIndex], Vector3.down * rill_ItemYDis / 4f, 0f, 0.5f, Holoville.HOTween.EaseType.Linear);
         yield return new WaitForSeconds(0.51f);
-        if (rillType == SlotRillType.NORMAL)
+        if (rillType == SlotRillType.EQSlot)
         {
             EQManager.sndPlayer.playOneSound(4, 0.1f);
         }
@@ -218,7 +218,7 @@ public class SlotLineRoller : MonoBehaviour
             thrillBoxLine.SetActive(false);
         isRollEnd = true;
 
-        if (rillType == SlotRillType.NORMAL)
+        if (rillType == SlotRillType.EQSlot)
             activeCurMoneyWheel();
     }
 
@@ -248,7 +248,7 @@ public class SlotLineRoller : MonoBehaviour
         if (thrillTime > 0f && thrillTime < 1.35f && thrillBoxLine)
         {
             thrillBoxLine.SetActive(true);
-            if (rillType == SlotRillType.NORMAL)
+            if (rillType == SlotRillType.EQSlot)
                 EQManager.sndPlayer.playSound(7);
         }
 
@@ -264,7 +264,7 @@ public class SlotLineRoller : MonoBehaviour
         startCheckHeaderDis();
         rillTweeners[4] = HotweenAnimation.MoveTo(rillObjs[moveHeaderIndex], Vector3.down * rill_ItemYDis / 3f, 0f, 0.5f, Holoville.HOTween.EaseType.Linear);
         yield return new WaitForSeconds(0.51f);
-        if (rillType == SlotRillType.NORMAL)
+        if (rillType == SlotRillType.EQSlot)
         {
             EQManager.sndPlayer.playOneSound(4, 0.1f);
         }
@@ -276,7 +276,7 @@ public class SlotLineRoller : MonoBehaviour
             thrillBoxLine.SetActive(false);
         isRollEnd = true;
 
-        if (rillType == SlotRillType.NORMAL)
+        if (rillType == SlotRillType.EQSlot)
             activeCurMoneyWheel();
     }
 
