@@ -4,7 +4,6 @@ using UnityEngine;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using BaseFrame;
 using System.Threading;
 using System.Security.Cryptography;
 using System.Collections;
