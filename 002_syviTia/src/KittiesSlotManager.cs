@@ -6,7 +6,6 @@ using Spine.Unity;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using tk2dRuntime.TileMap;
 
 public class KittiesSlotManager : MonoBehaviour
 {
