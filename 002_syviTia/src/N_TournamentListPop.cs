@@ -554,7 +554,7 @@ public class N_TournamentListPop : CPopupBase
 	#if UNITY_IOS
 	public void onClickhistoryBack()
 	{
-		N_Utils.destroyAllChild (historyContentTran);
+		N_Utils.removeAllChild (historyContentTran);
 	}
 	#endif
 

@@ -401,7 +401,7 @@ public class WOJDoubleUp : MonoBehaviour
 	/// </summary>
 	public void sendPacketSpin()
 	{
-		if (wwManager.CurrentDoubleUpType == WOJManager.eDOUBLEUPTYPE.DOUBLEUP_NORMAL)
+		if (wwManager.CurrentDoubleUpType == (int)WOJManager.eDoubleType.NORMAL_DOUBLEUP)
 		{
 			NetworkManager.SendPacketToGame(new MPCS_EMPTY
 			{
@@ -470,7 +470,7 @@ public class WOJDoubleUp : MonoBehaviour
 	{
 		nWheel.angle = 0f;
 		m_CurrentResult = isSuccesed;
-		if (wwManager.CurrentDoubleUpType == WOJManager.eDOUBLEUPTYPE.DOUBLEUP_NORMAL)
+		if (wwManager.CurrentDoubleUpType == (int)WOJManager.eDoubleType.NORMAL_DOUBLEUP)
 		{
 			RotRotateTo(nWheel, -720f - (360f - oneAngle * (float)p_index), 0f, 6f, EaseType.EaseOutCubic, onRotStop);
 		}
@@ -513,7 +513,7 @@ public class WOJDoubleUp : MonoBehaviour
 	{
 		HotweenAnimation.MoveTo(doubleupBottomObj, new Vector3(doubleupBottomObj.localPosition.x + 1200f, doubleupBottomObj.localPosition.y, doubleupBottomObj.localPosition.z), 0f, 1.6f, EaseType.AnimationCurve);
 		yield return new WaitForSeconds(2f);
-		if (wwManager.CurrentDoubleUpType == WOJManager.eDOUBLEUPTYPE.DOUBLEUP_NORMAL)
+		if (wwManager.CurrentDoubleUpType == (int)WOJManager.eDoubleType.NORMAL_DOUBLEUP)
 		{
 			objManager.doubleUpBtSprite.SetSprite("wj_bt_doubleup_disable");
 			objManager.NAllUIShow();

@@ -515,7 +515,7 @@ public class WOJManager : MonoBehaviour
 
         MPCS_SL75_SELECT_REQ selectResPck = new MPCS_SL75_SELECT_REQ();
         selectResPck.HWord = 4171;
-        selectResPck.LWord = (uint)ME_SL75_ACTION_TYPE.ME_SL75_ACTION_TYPE_SELECT;
+        selectResPck.LWord = FPPacketSL75.MPCS_SL75_SELECT_REQ_TAG;
 
         startSpinTimeToast();
         PopupManager.Instance.hideJackpotGuide();
@@ -786,7 +786,7 @@ public class WOJManager : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         MPCS_EMPTY reqBonusGame = new MPCS_EMPTY();
         reqBonusGame.HWord = 4171;
-        reqBonusGame.LWord = (uint)ME_SL75_ACTION_TYPE.ME_SL75_BONUS_INFO_REQ;
+        reqBonusGame.LWord = FPPacketSL75.MPCS_SL75_BONUS_INFO_REQ_TAG;
         NetworkManager.SendPacketToGame(reqBonusGame);
 
         rillManager.showBonusMarks();
