@@ -54,6 +54,7 @@ public class SetTable : MonoBehaviour {
         uiPlayer.text          += " / " + obj.bMaxSeat;
     }
 }
+#if false
 public class IN_SysFontWebTexture
 {
 	public int			iSorting		=	0; //소팅(원본 폰트파일하고 소팅 순서가 다른 이슈가 있음.)
@@ -115,3 +116,4 @@ public class IN_SysFontWebTexture
 	/// </summary>
 	public Texture2D	Texture;
 }
+#endif
