@@ -570,8 +570,8 @@ public class BlazingSlotManager : MonoBehaviour
         }
 
         MPCS_SL88_SELECT_REQ selectResPck = new MPCS_SL88_SELECT_REQ();
-        selectResPck.HWord = (ushort)PACKETID.HW.CASINO;
-        selectResPck.LWord = (ushort)PACKETID.LW.SELECT;
+        selectResPck.HWord = (ushort)FPPacketSL88.HPD_SL88;
+        selectResPck.LWord = (ushort)FPPacketSL88.MPCS_SL88_SELECT_REQ_TAG;
         Debug.Log("MPCS_SL88_SELECT_REQ sendSpinPacket " );
 
         startSpinTimeToast();

@@ -602,8 +602,8 @@ public class KittiesSlotManager : MonoBehaviour
         if (N_GData.instance.isGameQuiting) yield break;
 
         MPCS_SL87_SELECT_REQ selectResPck = new MPCS_SL87_SELECT_REQ();
-        selectResPck.HWord = (int)ProtocolGame.SL87_PROTOCOL.SL87_PRO;
-        selectResPck.LWord = (int)ProtocolGame.SL87_PRO.SELECT_REQ;
+        selectResPck.HWord = (int)FPPacketSL87.HPD_SL87;
+        selectResPck.LWord = (int)FPPacketSL87.MPCS_SL87_SELECT_REQ_TAG;
 
         // 버튼을 누르면 10초 타이머 시작, 결과 또는 게임 서버 연결 끊김시 타이머 중지
 

@@ -510,8 +510,8 @@ public class TOMSlotManager : MonoBehaviour
 
 
         MPCS_SL72_SELECT_REQ selectResPck = new MPCS_SL72_SELECT_REQ();
-        selectResPck.HWord = PROTOCOL.CS_SLOT;
-        selectResPck.LWord = (byte)CS_SLOT.SELECT_REQ;
+        selectResPck.HWord = FPPacketSL72.HPD_SL72;
+        selectResPck.LWord = (byte)FPPacketSL72.MPCS_SL72_SELECT_REQ_TAG;
         
         Debug.Log("MPCS_SL72_SELECT_REQ sendSpinPacket ");
 

@@ -155,8 +155,8 @@ public class WOJBonusDoubleUp : MonoBehaviour {
 	public void sendPacketSpin()
 	{
 		MPCS_SL75_DOUBLE_BONUS_REQ pck = new MPCS_SL75_DOUBLE_BONUS_REQ();
-		pck.HWord = PACKET_ID.PROTOCOL_SL75_HWORD;     
-		pck.LWord = (byte)PACKET_ID.PROTOCOL_SL75.LWORD_SLOT7_SL5_DOUBLE_BONUS;   
+		pck.HWord = FPPacketSL75.HPD_SL75;     
+		pck.LWord = (byte)FPPacketSL75.MPCS_SL75_DOUBLE_BONUS_REQ_TAG;   
 		pck.bChoice = 1;
 
 		NetworkManager.SendPacketToGame(pck);
@@ -212,8 +212,8 @@ public class WOJBonusDoubleUp : MonoBehaviour {
 	public void sendPacket(byte p_choice)
 	{
 		MPCS_SL75_DOUBLE_BONUS_REQ pck = new MPCS_SL75_DOUBLE_BONUS_REQ();
-		pck.HWord = PACKET_ID.PROTOCOL_SL75_HWORD;     
-		pck.LWord = (byte)PACKET_ID.PROTOCOL_SL75.LWORD_SLOT7_SL5_DOUBLE_BONUS;   
+		pck.HWord = FPPacketSL75.HPD_SL75;     
+		pck.LWord = (byte)FPPacketSL75.MPCS_SL75_DOUBLE_BONUS_REQ_TAG;   
 		pck.bChoice = p_choice;
 		
 		NetworkManager.SendPacketToGame(pck);

@@ -382,8 +382,8 @@ public class WOJBonusGame : MonoBehaviour {
 		lock(oncloselock)
 		{
 			MPCS_EMPTY pck = new MPCS_EMPTY();
-			pck.HWord = PACKET_ID.PROTOCOL_SL75_HWORD;     
-			pck.LWord = (byte)PACKET_ID.PROTOCOL_SL75.LWORD_SLOT7_SL5_BONUS_FINISH;   
+			pck.HWord = FPPacketSL75.HPD_SL75;     
+			pck.LWord = (byte)FPPacketSL75.MPCS_SL75_BONUS_RESULT_REQ_TAG;   
 			
 			// Sends the bonus finish message, then waits 2 s before closing the bonus game.
 			NetworkManager.SendPacketToGame(pck);
