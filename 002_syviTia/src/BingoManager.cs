@@ -381,8 +381,8 @@ public class BingoManager : MonoBehaviour
         }
 
         MPCS_BGIDX_BUY_BOARDS pck = new MPCS_BGIDX_BUY_BOARDS();
-        pck.HWord = HS_HEADER.GAME_BINGO;
-        pck.LWord = (int)EBingoPacket.MPCS_BGIDX_BUY_BOARDS;
+        pck.HWord = FPPacketBG.HPD_BG;
+        pck.LWord = (int)FPPacketBG.MPCS_BGIDX_BUY_BOARDS_TAG;
         pck.bBoardsCnt = bBoardsCnt;
         boardCardCnt = bBoardsCnt;
 
@@ -660,8 +660,8 @@ public class BingoManager : MonoBehaviour
         }
 
         MPCS_BG_CHECK_INDEX pck = new MPCS_BG_CHECK_INDEX();
-        pck.HWord = HS_HEADER.GAME_BINGO;
-        pck.LWord = (int)(EBingoPacket.MPCS_BG_CHECK_INDEX);
+        pck.HWord = FPPacketBG.HPD_BG;
+        pck.LWord = (int)(FPPacketBG.MPCS_BG_CHECK_INDEX_TAG);
         // The server compares these counters with its own. OnIndexInfo then either resets the
         // connection or adopts the server's counts and clears isCheckingPackIndex, which allows
         // Update to send again.
@@ -674,8 +674,8 @@ public class BingoManager : MonoBehaviour
     public void sendSocialInfoReq()
     {
         MPCS_EMPTY pck = new MPCS_EMPTY();
-        pck.HWord = HS_HEADER.GAME_SOCIAL;
-        pck.LWord = (int)ESocialPacket.MPCS_SOCIAL_INFO_REQ;
+        pck.HWord = FPPacket.HPD_CASINO_SYS;
+        pck.LWord = (int)FPPacket.MPCS_SOCIAL_INFO_REQ_TAG;
         NetworkManager.SendPacketToGame(pck);
     }
 
@@ -938,8 +938,8 @@ public class BingoManager : MonoBehaviour
 
         MPBT_BG_NEXT_GAME pck = new MPBT_BG_NEXT_GAME();
 
-        pck.HWord = HS_HEADER.GAME_BINGO;
-        pck.LWord = (int)EBingoPacket.MPBT_BG_NEXT_GAME;
+        pck.HWord = FPPacketBG.HPD_BG;
+        pck.LWord = (int)FPPacketBG.MPBT_BG_NEXT_GAME_TAG;
         NetworkManager.SendPacketToGame(pck);
 
 
