@@ -414,8 +414,8 @@ public class BCUserProfile : MonoBehaviour
 
         AudioManager.Instance.SetSound(29);
         MPCS_SitDownReq req = new MPCS_SitDownReq();
-        req.HWord = (byte)BD.BC_PROTOCOL;
-        req.LWord = (byte)BCD.BCS_SITDOWN_REQ;
+        req.HWord = (byte)FPPacket_R.HPD_PLAY_R;
+        req.LWord = (byte)FPPacket_R.MPCS_SITDOWN_REQ_TAG;
         req.bType = (sbyte)BD.BD_MANUAL_SIT_DOWN;
         req.bAutoSitdownType = (sbyte)(BD.NO_BUYIN_OPTION);
         req.cSeat = seatIndex;
