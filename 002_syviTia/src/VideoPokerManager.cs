@@ -378,7 +378,7 @@ public class VideoPokerManager : MonoBehaviour
 		}
         MPCS_VP_BET selectResPck = new MPCS_VP_BET();
         selectResPck.HWord = 0x100f;
-        selectResPck.LWord = (int)MPProtocol_CS_VideoPoker.MPPT_VD_CS_PlayScene.MPPT_VD_CS_PlayScene_BET;
+        selectResPck.LWord = (int)FPPacketVP.MPCS_VP_BET_TAG;
         selectResPck.bBetChipIndex = (byte)objManager.betTabObjs.SelectedIndex;
         selectResPck.bPlayModeHand = (byte)objManager.playIdxHand;
         addSendPackQueue(selectResPck);
@@ -490,7 +490,7 @@ public class VideoPokerManager : MonoBehaviour
 			Debug.LogWarning("onClickDrawBT  holdSelect[i] : "+holdSelect[i]);
         MPCS_VP_HOLD_AND_DRAW selectResPck = new MPCS_VP_HOLD_AND_DRAW();
         selectResPck.HWord = 0x100f;
-        selectResPck.LWord = (int)MPProtocol_CS_VideoPoker.MPPT_VD_CS_PlayScene.MPPT_VD_CS_PlayScene_HOLD_AND_DRAW;
+        selectResPck.LWord = (int)FPPacketVP.MPCS_VP_HOLD_AND_DRAW_TAG;
         selectResPck.bHoldSelect = holdSelect;
         addSendPackQueue(selectResPck);
         objManager.setmainBt(3);
@@ -738,7 +738,7 @@ public class VideoPokerManager : MonoBehaviour
     {
         MPCS_VP_DOUBLE_UP_BET selectResPck = new MPCS_VP_DOUBLE_UP_BET();
         selectResPck.HWord = 0x100f;
-        selectResPck.LWord = (int)MPProtocol_CS_VideoPoker.MPPT_VD_CS_PlayScene.MPPT_VD_CS_PlayScene_DOUBLE_UP_BET;
+        selectResPck.LWord = (int)FPPacketVP.MPCS_VP_DOUBLE_UP_BET_TAG;
         addSendPackQueue(selectResPck);
         if (DoubleupAdjudge != -1)
         {
@@ -920,7 +920,7 @@ public class VideoPokerManager : MonoBehaviour
     {
         MPCS_VP_DOUBLE_UP_COLLECT selectResPck = new MPCS_VP_DOUBLE_UP_COLLECT();
         selectResPck.HWord = 0x100f;
-        selectResPck.LWord = (int)MPProtocol_CS_VideoPoker.MPPT_VD_CS_PlayScene.MPPT_VD_CS_PlayScene_DOUBLE_UP_COLLECT;
+        selectResPck.LWord = (int)FPPacketVP.MPCS_VP_DOUBLE_UP_COLLECT_TAG;
         addSendPackQueue(selectResPck);
         sndPlayer.playSound((int)eChannel_SCENESFX.SFX_BUTTON);
         objManager.setmainBt(5);
@@ -952,7 +952,7 @@ public class VideoPokerManager : MonoBehaviour
 
             MPCS_VP_DOUBLE_UP_SELECT selectResPck = new MPCS_VP_DOUBLE_UP_SELECT();
             selectResPck.HWord = 0x100f;
-            selectResPck.LWord = (int)MPProtocol_CS_VideoPoker.MPPT_VD_CS_PlayScene.MPPT_VD_CS_PlayScene_DOUBLE_UP_SELECT;
+            selectResPck.LWord = (int)FPPacketVP.MPCS_VP_DOUBLE_UP_SELECT_TAG;
             addSendPackQueue(selectResPck);
         }
         else
