@@ -156,8 +156,8 @@ public class ButtonManager : MonoBehaviour
             NetworkManager.SendPacketToLobby(new LMCS_UserProfileReq
                                              {
                 nUserNo = GlobalData.g_iUSN,
-                LWord = GetSeatValueType.eLWordSeat.SEAT_WORD0,
-                HWord = GetSeatValueType.eHWordSeat.RANKING_PROFILE
+                LWord = FPPacket_LSMC.LMCS_USER_PROFILE_REQ_TAG,
+                HWord = FPPacket_LSMC.HPD_LM_ASK
             });
             break;
         }

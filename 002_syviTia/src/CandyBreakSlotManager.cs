@@ -1028,7 +1028,7 @@ IEnumerator OnSysMsg(System.Object packet)
 {
     MPBT_MSG pck = packet as MPBT_MSG;
 
-    if(pck.bType == (byte)FP_EMERGENCY.FPBT_TEXT_MSG.ENM_EMERGENCY_TEXT.ENM_ETXT_EMOTICON)
+    if(pck.bType == (byte)MPBT_MSG.Type.eB_CHAT_PLAYER)
     {
         Debug.Log("Robin Emoticon ________________________________________ : " + pck.pMsg);
         userInfoManager.showEmoticon(pck.cSeat, pck.pMsg);

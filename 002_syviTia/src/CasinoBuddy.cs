@@ -88,9 +88,9 @@ public class CasinoBuddy : cUIScrollListBase
 				{
 					// 선물 보내기 소켓
 					LMBT_NOTICE_NEWTHING packet = new LMBT_NOTICE_NEWTHING();
-					packet.HWord = (int)MsgTypes.S2C_NOTICE_MSG;
-					packet.LWord = (int)MsgType.S2C_LBMT_NOTICE_NEWTHING;
-					packet.bNoticeCode = (int)MsgType.NOTICE_NEWGIFT;
+					packet.HWord = (int)FPPacket_LSMC.HPD_NOTICE;
+					packet.LWord = (int)FPPacket_LSMC.LMBT_NOTICE_NEWTHING_TAG;
+					packet.bNoticeCode = (int)LMBT_NOTICE_NEWTHING.Code.EN_GIFT;
 					packet.nUserNo = int.Parse(source["RECEIVER_USN"].Value);
 					Debug.Log("CasinoBuddy::CBApiSendGift UserNo:" + packet.nUserNo);
 					NetworkManager.SendPacketToLobby( packet );

@@ -816,7 +816,7 @@ public class GDSlotManager : MonoBehaviour
     IEnumerator OnSysMsg(object packet)
     {
         MPBT_MSG pck = packet as MPBT_MSG;
-        if (pck.bType == (byte)MsgType.EMOTICON)
+        if (pck.bType == (byte)MPBT_MSG.Type.eB_CHAT_PLAYER)
         {
             Debug.Log("Robin Emoticon ________________________________________ : " + pck.pMsg);
             userInfoManager.showEmoticon(pck.cSeat, pck.pMsg);

@@ -763,8 +763,8 @@ public class LoginScene : MonoBehaviour
             ClientInfo.Instance._nSiteKey = 99;
 
             NetworkManager.instance.pckGuestMember = new LMCS_M_GUESTMEMBER_REQ();
-            NetworkManager.instance.pckGuestMember.HWord = (short)syviTiaServer.II_CS_Division.DC_CS_MEMBER;
-            NetworkManager.instance.pckGuestMember.LWord = (short)syviTiaServer.II_CS_Division.DC_CS_MEMBER_GUESTMEMBER_REQ;
+            NetworkManager.instance.pckGuestMember.HWord = FPPacket_LSMC.HPD_MOBILE;
+            NetworkManager.instance.pckGuestMember.LWord = FPPacket_LSMC.LMCS_M_GUESTMEMBER_REQ_TAG;
             NetworkManager.instance.pckGuestMember.dwReqIndex = 0;
             NetworkManager.instance.pckGuestMember.bPlatform = (byte)ClientInfo.Instance.GetPlatform(); // 1:PC, 3:ANDROID
             NetworkManager.instance.pckGuestMember.bSiteKey = 99;
@@ -800,8 +800,8 @@ public class LoginScene : MonoBehaviour
             ClientInfo.Instance._nSiteKey = 99;
 
             NetworkManager.instance.pckGuestMember = new LMCS_M_GUESTMEMBER_REQ();
-            NetworkManager.instance.pckGuestMember.HWord = (short)syviTiaServer.II_CS_Division.DC_CS_MEMBER;
-            NetworkManager.instance.pckGuestMember.LWord = (short)syviTiaServer.II_CS_Division.DC_CS_MEMBER_GUESTMEMBER_REQ;
+            NetworkManager.instance.pckGuestMember.HWord = FPPacket_LSMC.HPD_MOBILE;
+            NetworkManager.instance.pckGuestMember.LWord = FPPacket_LSMC.LMCS_M_GUESTMEMBER_REQ_TAG;
             NetworkManager.instance.pckGuestMember.dwReqIndex = 0;
             NetworkManager.instance.pckGuestMember.bPlatform = (byte)ClientInfo.Instance.GetPlatform(); // 1:PC, 3:ANDROID
             NetworkManager.instance.pckGuestMember.bSiteKey = 99;
