@@ -4,9 +4,10 @@ using System.Text;
 
 /// <summary>
 /// Helpers of the store and payment screens: the request checksum, child lookup by name and
-/// moving a window's objects to a camera's layer.
+/// moving a window's objects to a camera's layer. The child lookups also serve as GameObject
+/// extensions.
 /// </summary>
-public class SHttpUtils
+public static class SHttpUtils
 {
 	/// <summary>
 	/// Lower-case hex MD5 of the UTF-8 request text, sent beside it so the server can check it.
@@ -25,7 +26,7 @@ public class SHttpUtils
 	/// <summary>
 	/// The first object named name under parent, searched depth first; null when there is none.
 	/// </summary>
-	public static GameObject GetChildComponent(GameObject parent, string name)
+	public static GameObject GetChildComponent(this GameObject parent, string name)
 	{
 		if (parent == null)
 			return null;
@@ -34,7 +35,7 @@ public class SHttpUtils
 		return found != null ? found.gameObject : null;
 	}
 
-	public static T GetChildComponent<T>(GameObject parent, string name) where T : Component
+	public static T GetChildComponent<T>(this GameObject parent, string name) where T : Component
 	{
 		GameObject child = GetChildComponent(parent, name);
 		return child != null ? child.GetComponent<T>() : null;
