@@ -505,8 +505,8 @@ public IEnumerator sendSpinPacket()
         yield break;
 
     MPCS_SL69_SELECT_REQ selectResPck = new MPCS_SL69_SELECT_REQ();
-    selectResPck.HWord = (ushort)FPDefine.GAME_CONNECT_HEAD.PACKET_HEAD;
-    selectResPck.LWord = (ushort)FPDefine.GAME_CONNECT_LWORD.SELECT_REQ;
+    selectResPck.HWord = (ushort)FPPacketSL69.HPD_SL69;
+    selectResPck.LWord = (ushort)FPPacketSL69.MPCS_SL69_SELECT_REQ_TAG;
     startSpinTimeToast();
 
     PopupManager.Instance.hideJackpotGuide();
@@ -1323,7 +1323,7 @@ private static Dictionary<string, int> dsq = new Dictionary<string, int>{
 /// </summary>
 private void ApiTimeBonusCallback(MGASClient.RESULT result, string text)
 {
-    if(result == MGASClient.RESULT.MGAS_RESULT_SUCCESS)
+    if(result == MGASClient.RESULT.SUCCESS)
     {
         string str_result =  text;
         Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", str_result));

@@ -1,9 +1,5 @@
 using UnityEngine;
 using System;
-using ZenbenoSocket.Model.Dto.MessageSerializer;
-using GameProtocol;
-using GameProtocol.Client;
-using Lobby.Protocol;
 using SimpleJSON;
 using System.Collections.Generic;
 
@@ -559,7 +555,7 @@ public class N_TournamentInfoPop : MonoBehaviour
 
     private void ApiGameDownloadInfoCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.OK)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             var gameDownGiftResult = text;
             Debug.Log(string.Format("gameDownGiftResult => {0}", gameDownGiftResult));
