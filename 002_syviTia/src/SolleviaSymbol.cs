@@ -350,7 +350,7 @@ public class SolleviaSymbol : MonoBehaviour {
 		// other pattern the method returns early and keeps the whole mark.
 		if (symbolId == 12) {
 			SolleviaRillManager rillManager = GameObject.FindObjectOfType<SolleviaRillManager>();
-			if(rillManager.slotManager._espin != eSolleviaPattern.Normal) return;
+			if(rillManager.slotManager._espin != SolleviaSlotManager.eSpin.Normal) return;
 			
 			rillManager.ska3WinAni.gameObject.SetActive(false);
 			
@@ -359,7 +359,7 @@ public class SolleviaSymbol : MonoBehaviour {
 		}else if(symbolId == 18){
 			
 			SolleviaRillManager rillManager = GameObject.FindObjectOfType<SolleviaRillManager>();
-			if(rillManager.slotManager._espin != eSolleviaPattern.Normal) return;
+			if(rillManager.slotManager._espin != SolleviaSlotManager.eSpin.Normal) return;
 			rillManager.ska9BoxBoomAni.gameObject.SetActive(false);
 			rillManager.ska9BoxBoomAni_2.gameObject.SetActive(false);
 			
