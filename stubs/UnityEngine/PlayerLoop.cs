@@ -72,21 +72,34 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
-                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || f.GetValue(behaviour) != null) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) continue;
                     Type ft = f.FieldType;
-                    object value = null;
-                    if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType())) value = Array.CreateInstance(ft.GetElementType(), 0);
-                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(ft.GetGenericArguments()[0])) value = Activator.CreateInstance(ft);
-                    else if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
+                    object value = f.GetValue(behaviour);
+                    if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                     {
-                        if (ft.IsAbstract) continue;
-                        var child = GameObject.Asset(f.Name);
-                        child.transform.SetParent(sceneRoot, false);
-                        value = ft == typeof(GameObject) ? child : ft == typeof(Transform) ? child.transform : (object)child.AddComponent(ft);
+                        // An array the class sizes itself holds that many scene objects.
+                        var arr = (Array)value ?? Array.CreateInstance(ft.GetElementType(), 0);
+                        for (int i = 0; i < arr.Length; i++)
+                            if (arr.GetValue(i) == null) arr.SetValue(Placeholder(ft.GetElementType(), f.Name + i, sceneRoot), i);
+                        value = arr;
                     }
-                    else if (typeof(Object).IsAssignableFrom(ft) && !ft.IsAbstract) value = Resources.Placeholder(ft, f.Name);
+                    else if (value != null) continue;
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(ft.GetGenericArguments()[0])) value = Activator.CreateInstance(ft);
+                    else value = Placeholder(ft, f.Name, sceneRoot);
                     if (value != null) f.SetValue(behaviour, value);
                 }
+        }
+
+        static object Placeholder(Type type, string name, Transform sceneRoot)
+        {
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                if (type.IsAbstract) return null;
+                var child = GameObject.Asset(name);
+                child.transform.SetParent(sceneRoot, false);
+                return type == typeof(GameObject) ? child : type == typeof(Transform) ? child.transform : (object)child.AddComponent(type);
+            }
+            return typeof(Object).IsAssignableFrom(type) && !type.IsAbstract ? Resources.Placeholder(type, name) : null;
         }
 
         internal static bool CanLoad(string sceneName) => SceneRoot?.Invoke(sceneName) != null;
