@@ -19,7 +19,8 @@ namespace UnityEngine
         public static string persistentDataPath { get { var p = Path.Combine(s_Root, "persistent"); Directory.CreateDirectory(p); return p; } }
         public static RuntimePlatform platform =>
             OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
-        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static NetworkReachability internetReachability =>
+            System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
         public static int targetFrameRate { get; set; } = -1;
         public static string loadedLevelName => PlayerLoop.s_LoadedScene;
         // Only a web player has a source page.
