@@ -10,7 +10,7 @@ public class tk2dSpriteCollectionData : MonoBehaviour
 
 	// The collection a sprite uses when none is assigned: its art is missing, so it is a blank one
 	// shared by all such sprites, and sprite ids taken from one of them hold for the others.
-	public static tk2dSpriteCollectionData Placeholder
+	internal static tk2dSpriteCollectionData Placeholder
 	{
 		get
 		{
@@ -26,7 +26,7 @@ public class tk2dSpriteCollectionData : MonoBehaviour
 
 	// A name the collection does not hold yet stands for missing art: it gets a blank definition,
 	// so the id stays the same on each lookup and the name reads back.
-	public int GetSpriteIdByName(string name)
+	internal int GetSpriteIdByName(string name)
 	{
 		if (name == null)
 		{
@@ -43,12 +43,12 @@ public class tk2dSpriteCollectionData : MonoBehaviour
 		return spriteDefinitions.Count - 1;
 	}
 
-	public bool IsValidSpriteId(int id)
+	internal bool IsValidSpriteId(int id)
 	{
 		return id >= 0 && id < spriteDefinitions.Count;
 	}
 
-	public tk2dSpriteDefinition GetDefinition(int id)
+	internal tk2dSpriteDefinition GetDefinition(int id)
 	{
 		return IsValidSpriteId(id) ? spriteDefinitions[id] : null;
 	}

@@ -11,7 +11,7 @@ public class tk2dSpriteDefinition
 	public Vector4[] tangents;
 
 	// A sprite whose art is missing: four corners, all at the origin, like a blank placeholder.
-	public static tk2dSpriteDefinition Blank(string name)
+	internal static tk2dSpriteDefinition Blank(string name)
 	{
 		tk2dSpriteDefinition def = new tk2dSpriteDefinition();
 		def.name = name;

@@ -89,8 +89,7 @@ public class tk2dTextMesh : MonoBehaviour
 		int lines = 1;
 		if (str != null)
 		{
-			int count = Mathf.Min(str.Length, Mathf.Max(_maxChars, 0));
-			for (int i = 0; i < count; i++)
+			for (int i = 0; i < str.Length; i++)
 			{
 				char c = str[i];
 				if (c == '\n')

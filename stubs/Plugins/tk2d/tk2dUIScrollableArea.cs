@@ -1,5 +1,4 @@
-// Stand-in for 2D Toolkit's tk2dUIScrollableArea: keeps its content and visible lengths and its scroll value (0..1), moves its content to match and reports each scroll.
-using System;
+// Stand-in for 2D Toolkit's tk2dUIScrollableArea: keeps its content and visible lengths and its scroll value (0..1), moves its content to match and reports each scroll to its target.
 using UnityEngine;
 
 public class tk2dUIScrollableArea : MonoBehaviour
@@ -14,8 +13,6 @@ public class tk2dUIScrollableArea : MonoBehaviour
 
 	public GameObject SendMessageTarget;
 	public string SendMessageOnScrollMethodName = "";
-
-	public event Action<tk2dUIScrollableArea> OnScroll;
 
 	[SerializeField] float contentLength = 1f;
 	[SerializeField] float visibleAreaLength = 1f;
@@ -46,7 +43,7 @@ public class tk2dUIScrollableArea : MonoBehaviour
 		get { return percent; }
 		set
 		{
-			float v = Mathf.Clamp01(value);
+			float v = Clamp(value);
 			if (v != percent)
 			{
 				percent = v;
@@ -58,8 +55,14 @@ public class tk2dUIScrollableArea : MonoBehaviour
 
 	public void SetScrollPercentWithoutEvent(float newScrollPercent)
 	{
-		percent = Mathf.Clamp01(newScrollPercent);
+		percent = Clamp(newScrollPercent);
 		UpdateContentPosition();
+	}
+
+	// A percent worked out from an empty range (0 / 0) scrolls to the start.
+	static float Clamp(float value)
+	{
+		return float.IsNaN(value) ? 0f : Mathf.Clamp01(value);
 	}
 
 	// The content moves back by the scrolled part of what does not fit: left along x, up along y.
@@ -85,10 +88,6 @@ public class tk2dUIScrollableArea : MonoBehaviour
 
 	void ReportScroll()
 	{
-		if (OnScroll != null)
-		{
-			OnScroll(this);
-		}
 		if (SendMessageTarget != null && !string.IsNullOrEmpty(SendMessageOnScrollMethodName))
 		{
 			SendMessageTarget.SendMessage(SendMessageOnScrollMethodName, this, SendMessageOptions.RequireReceiver);

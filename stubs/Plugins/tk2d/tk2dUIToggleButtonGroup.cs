@@ -10,8 +10,6 @@ public class tk2dUIToggleButtonGroup : MonoBehaviour
 	public GameObject sendMessageTarget;
 	public string SendMessageOnChangeMethodName = "";
 
-	public event Action<tk2dUIToggleButtonGroup> OnChange;
-
 	public tk2dUIToggleControl[] ToggleBtns
 	{
 		get { return toggleBtns; }
@@ -26,10 +24,6 @@ public class tk2dUIToggleButtonGroup : MonoBehaviour
 			{
 				selectedIndex = value;
 				SetToggles();
-				if (OnChange != null)
-				{
-					OnChange(this);
-				}
 				if (sendMessageTarget != null && !string.IsNullOrEmpty(SendMessageOnChangeMethodName))
 				{
 					sendMessageTarget.SendMessage(SendMessageOnChangeMethodName, this, SendMessageOptions.RequireReceiver);

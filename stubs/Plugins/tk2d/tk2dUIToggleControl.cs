@@ -1,5 +1,4 @@
 // Stand-in for 2D Toolkit's tk2dUIToggleControl: an on/off control flipped by clicks on its UI item; shows its on or off state object.
-using System;
 using UnityEngine;
 
 public class tk2dUIToggleControl : tk2dUIBaseItemControl
@@ -8,8 +7,6 @@ public class tk2dUIToggleControl : tk2dUIBaseItemControl
 	public GameObject offStateGO;
 
 	[SerializeField] bool isOn;
-
-	public event Action<tk2dUIToggleControl> OnToggle;
 
 	// Set by the toggle button group holding this control: a click then selects it in the group.
 	internal tk2dUIToggleButtonGroup group;
@@ -23,10 +20,6 @@ public class tk2dUIToggleControl : tk2dUIBaseItemControl
 			{
 				isOn = value;
 				SetState();
-				if (OnToggle != null)
-				{
-					OnToggle(this);
-				}
 			}
 		}
 	}
