@@ -18,7 +18,7 @@ public class tk2dTextMesh : MonoBehaviour
 		get { return _text; }
 		set
 		{
-			_text = value;
+			_text = value ?? "";
 			dirty = true;
 		}
 	}
@@ -66,7 +66,7 @@ public class tk2dTextMesh : MonoBehaviour
 	// Lays out the text as it is now: what shows is cut to maxChars.
 	public void Commit()
 	{
-		string t = _text ?? "";
+		string t = _text;
 		shownText = t.Length > _maxChars ? t.Substring(0, Mathf.Max(_maxChars, 0)) : t;
 		dirty = false;
 	}
