@@ -48,9 +48,28 @@ public abstract class UITweener : MonoBehaviour
 			eventReceiver.SendMessage(callWhenFinished, SendMessageOptions.DontRequireReceiver);
 	}
 
+	// The factor shaped by animationCurve, if one is set: straight lines between its keys.
 	void Sample(float factor)
 	{
-		Apply(factor);
+		Keyframe[] keys = animationCurve != null ? animationCurve.keys : null;
+		if (keys == null || keys.Length == 0)
+		{
+			Apply(factor);
+			return;
+		}
+		float value = keys[keys.Length - 1].value;
+		if (factor <= keys[0].time) value = keys[0].value;
+		else if (factor < keys[keys.Length - 1].time)
+		{
+			for (int i = 1; i < keys.Length; i++)
+			{
+				if (factor > keys[i].time) continue;
+				float span = keys[i].time - keys[i - 1].time;
+				value = span > 0f ? Lerp(keys[i - 1].value, keys[i].value, (factor - keys[i - 1].time) / span) : keys[i].value;
+				break;
+			}
+		}
+		Apply(value);
 	}
 
 	protected abstract void Apply(float factor);
