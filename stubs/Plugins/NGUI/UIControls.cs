@@ -102,8 +102,8 @@ public class UIButton : MonoBehaviour
 			mColor = sprite.color;
 			mHasColor = true;
 		}
-		string name = mIsEnabled ? mNormalSprite : disabledSprite;
-		if (!string.IsNullOrEmpty(name)) sprite.spriteName = name;
+		string shown = mIsEnabled ? mNormalSprite : disabledSprite;
+		if (!string.IsNullOrEmpty(shown)) sprite.spriteName = shown;
 		sprite.color = mIsEnabled ? mColor : disabledColor;
 	}
 
@@ -120,7 +120,7 @@ public class UIButton : MonoBehaviour
 
 public class UIImageButton : MonoBehaviour
 {
-	bool mIsEnabled = true;
+	[SerializeField] bool mIsEnabled = true;
 
 	public bool isEnabled
 	{
