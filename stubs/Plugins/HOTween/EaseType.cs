@@ -42,11 +42,13 @@ namespace Holoville.HOTween
 		const double Back = 1.70158;
 
 		/// <summary>
-		/// Eased fraction of t (0..1). AnimationCurve with no curve given, and numbers no member
-		/// names, run linear.
+		/// Eased fraction of t (0..1), exact at both ends. AnimationCurve with no curve given, and
+		/// numbers no member names, run linear.
 		/// </summary>
 		public static float Apply(EaseType ease, float t)
 		{
+			if (t <= 0) return 0;
+			if (t >= 1) return 1;
 			double x = t;
 			switch ((int)ease) {
 			case 1: return (float)(1 - Math.Cos(x * Math.PI / 2));
