@@ -156,8 +156,8 @@ public class ButtonManager : MonoBehaviour
             NetworkManager.SendPacketToLobby(new LMCS_UserProfileReq
                                              {
                 nUserNo = GlobalData.g_iUSN,
-                LWord = GetSeatValueType.eLWordSeat.SEAT_WORD0,
-                HWord = GetSeatValueType.eHWordSeat.RANKING_PROFILE
+                LWord = FPPacket_LSMC.LMCS_USER_PROFILE_REQ_TAG,
+                HWord = FPPacket_LSMC.HPD_LM_ASK
             });
             break;
         }
@@ -316,12 +316,12 @@ public class ButtonManager : MonoBehaviour
             _eButtonState = eButton.Holdem;
             // bGameType is sent as bSINo in the table list request, so it must be set before the
             // tween finishes.
-            LobbyManager.Instance.bGameType = (int)MD_CLIENTTYPE_ID.MD_CLIENTTYPE_HOLDEM;
+            LobbyManager.Instance.bGameType = (int)MD_CLIENTTYPE_ID.MD_CLIENTTYPE_HO;
             break;
         case "GoBaccarat":
             SetTweenScale(UIButton.current.gameObject);
             _eButtonState = eButton.Baccarat;
-            LobbyManager.Instance.bGameType = (int)MD_CLIENTTYPE_ID.MD_CLIENTTYPE_BACCARATPLAYER;
+            LobbyManager.Instance.bGameType = (int)MD_CLIENTTYPE_ID.MD_CLIENTTYPE_BC;
             break;
         case "GoSlot":
             SetTweenScale(UIButton.current.gameObject);
@@ -389,7 +389,7 @@ public class ButtonManager : MonoBehaviour
     public void GeustPeristalsis(GameObject p_callbackObj = null)
     {
         LimmitedOfferPop.setFBGeustPeristalsisOpenTime();
-        AndroidManager.Instance.memorikiLogout();
+        AndroidManager.Instance.evviniaLogout();
         PopupManager.Instance.ShowGotoFaceBook(p_callbackObj);
     }
 

@@ -505,8 +505,8 @@ public IEnumerator sendSpinPacket()
         yield break;
 
     MPCS_SL69_SELECT_REQ selectResPck = new MPCS_SL69_SELECT_REQ();
-    selectResPck.HWord = (ushort)FPDefine.GAME_CONNECT_HEAD.PACKET_HEAD;
-    selectResPck.LWord = (ushort)FPDefine.GAME_CONNECT_LWORD.SELECT_REQ;
+    selectResPck.HWord = (ushort)FPPacketSL69.HPD_SL69;
+    selectResPck.LWord = (ushort)FPPacketSL69.MPCS_SL69_SELECT_REQ_TAG;
     startSpinTimeToast();
 
     PopupManager.Instance.hideJackpotGuide();
@@ -1028,7 +1028,7 @@ IEnumerator OnSysMsg(System.Object packet)
 {
     MPBT_MSG pck = packet as MPBT_MSG;
 
-    if(pck.bType == (byte)FP_EMERGENCY.FPBT_TEXT_MSG.ENM_EMERGENCY_TEXT.ENM_ETXT_EMOTICON)
+    if(pck.bType == (byte)MPBT_MSG.Type.eB_CHAT_PLAYER)
     {
         Debug.Log("Robin Emoticon ________________________________________ : " + pck.pMsg);
         userInfoManager.showEmoticon(pck.cSeat, pck.pMsg);
@@ -1323,7 +1323,7 @@ private static Dictionary<string, int> dsq = new Dictionary<string, int>{
 /// </summary>
 private void ApiTimeBonusCallback(MGASClient.RESULT result, string text)
 {
-    if(result == MGASClient.RESULT.MGAS_RESULT_SUCCESS)
+    if(result == MGASClient.RESULT.SUCCESS)
     {
         string str_result =  text;
         Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", str_result));

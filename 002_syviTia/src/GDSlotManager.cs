@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using GameManager;
 using Messages;
-using Sglib;
 using SimpleJSON;
 
 public class GDSlotManager : MonoBehaviour
@@ -818,7 +816,7 @@ public class GDSlotManager : MonoBehaviour
     IEnumerator OnSysMsg(object packet)
     {
         MPBT_MSG pck = packet as MPBT_MSG;
-        if (pck.bType == (byte)MsgType.EMOTICON)
+        if (pck.bType == (byte)MPBT_MSG.Type.eB_CHAT_PLAYER)
         {
             Debug.Log("Robin Emoticon ________________________________________ : " + pck.pMsg);
             userInfoManager.showEmoticon(pck.cSeat, pck.pMsg);
@@ -1061,7 +1059,7 @@ public class GDSlotManager : MonoBehaviour
                         break;
                     int _BONUS_TYPE = api_result["List"]["BONUS_TYPE"].AsInt;
                     int _REMAIN_SECOND = api_result["List"]["REMAIN_SECOND"].AsInt;
-                    GameManager.GameManager.Instance.RegisterTimeBonus(_BONUS_TYPE, _REMAIN_SECOND);
+                    GameManager.Instance.RegisterTimeBonus(_BONUS_TYPE, _REMAIN_SECOND);
                     break;
 
                 case "21":

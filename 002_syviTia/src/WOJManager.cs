@@ -6,11 +6,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System;
-using FPDefineSL75;
-using FPDefine;
+using static FPDefineSL75;
 using SimpleJSON;
 using Spine.Unity;
-using MGASClient;
+using static MGASClient;
 
 
 public class WOJManager : MonoBehaviour
@@ -516,7 +515,7 @@ public class WOJManager : MonoBehaviour
 
         MPCS_SL75_SELECT_REQ selectResPck = new MPCS_SL75_SELECT_REQ();
         selectResPck.HWord = 4171;
-        selectResPck.LWord = (uint)ME_SL75_ACTION_TYPE.ME_SL75_ACTION_TYPE_SELECT;
+        selectResPck.LWord = FPPacketSL75.MPCS_SL75_SELECT_REQ_TAG;
 
         startSpinTimeToast();
         PopupManager.Instance.hideJackpotGuide();
@@ -787,7 +786,7 @@ public class WOJManager : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         MPCS_EMPTY reqBonusGame = new MPCS_EMPTY();
         reqBonusGame.HWord = 4171;
-        reqBonusGame.LWord = (uint)ME_SL75_ACTION_TYPE.ME_SL75_BONUS_INFO_REQ;
+        reqBonusGame.LWord = FPPacketSL75.MPCS_SL75_BONUS_INFO_REQ_TAG;
         NetworkManager.SendPacketToGame(reqBonusGame);
 
         rillManager.showBonusMarks();
@@ -1163,7 +1162,7 @@ public class WOJManager : MonoBehaviour
     /// </summary>
     private void ApiTimeBonusCallback(MGASClient.RESULT result, string text)
     {
-        if (result == MGASClient.RESULT.SUCCEED)
+        if (result == MGASClient.RESULT.SUCCESS)
         {
             var strReceivedData = text;
 
