@@ -19,7 +19,7 @@ namespace SimpleJSON
 	/// A node of the tree. A key or index that is not there reads as a node equal to null whose
 	/// Value is empty and whose numbers are 0; setting its AsInt adds it to the object it was asked of.
 	/// </summary>
-	public class JSONNode : IEnumerable
+	public class JSONNode
 	{
 		public virtual JSONNode this[string aKey] {
 			get { return new JSONMissing(null, null); }
@@ -43,12 +43,10 @@ namespace SimpleJSON
 
 		internal virtual IEnumerable<JSONNode> Childs { get { yield break; } }
 
-		public IEnumerator GetEnumerator()
+		// foreach gives the children as JSONNode, so `var` in a foreach is a JSONNode.
+		public IEnumerator<JSONNode> GetEnumerator()
 		{
-			foreach (JSONNode child in Childs)
-			{
-				yield return child;
-			}
+			return Childs.GetEnumerator();
 		}
 
 		// Numbers are stored as text; AsInt's setter writes the number as a JSON number.
