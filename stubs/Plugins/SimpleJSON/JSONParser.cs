@@ -31,9 +31,10 @@ namespace SimpleJSON
 			return new FormatException(string.Format("JSON parse error at {0}: {1}", m_Pos, aWhat));
 		}
 
+		// A byte-order mark at the start of downloaded text counts as space.
 		private void SkipSpace()
 		{
-			while (m_Pos < m_Text.Length && char.IsWhiteSpace(m_Text[m_Pos]))
+			while (m_Pos < m_Text.Length && (char.IsWhiteSpace(m_Text[m_Pos]) || m_Text[m_Pos] == '\uFEFF'))
 			{
 				m_Pos++;
 			}
