@@ -55,7 +55,7 @@ public class ButtonFunction : MonoBehaviour
 		path = System.IO.Path.Combine(path, "hellohowareyouiamfinethankyouandyou");
 		if (System.IO.File.Exists(path))
 		{
-			Debug.m_DebugLevel = Debug.DEBUGGER.DEBUGGER_3;
+			Debug.m_DebugLevel = Debug.DEBUGGER.ON;
 		}
 		
 		GameObject go = GameObject.Find("LoginScene");

@@ -725,7 +725,7 @@ public class CPopupManager : MonoBehaviour {
             // disconnects.
             if (mp.closingOption == 1)
             {
-                if (SceneManager.Instance._eSceneState == SceneManager.eScene.SceneTest || SceneManager.Instance._eSceneState == SceneManager.eScene.Login|| SceneManager.Instance._eSceneState == SceneManager.eScene.CasinoLobby)
+                if (SceneManager.Instance._eSceneState == SceneManager.eScene.None || SceneManager.Instance._eSceneState == SceneManager.eScene.Login|| SceneManager.Instance._eSceneState == SceneManager.eScene.CasinoLobby)
                 {
                     Debug.Log("Application Quit");
 

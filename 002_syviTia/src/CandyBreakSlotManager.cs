@@ -555,7 +555,7 @@ public IEnumerator sendSpinPacket()
         sndPlayer.playBGM((int)N_SoundPlayer.BGM.BONUSBGM3);
         objManager.setSpinBt(3);
         selectResPck.dwBetMoney = (uint)objManager.getBetChip() * objManager.getSelectedLine ();
-        selectResPck.bActionType = (byte)FPDefineSL69.ME_SL69_ACTION_TYPE.ME_SL69_ACT_FREE_SPIN;
+        selectResPck.bActionType = (byte)FPDefineSL69.ME_SL69_ACTION_TYPE.FREE_SPIN;
         break;
     }
 

@@ -156,7 +156,7 @@ public class GOFSlotManager : MonoBehaviour {
 	public uint dwTableActionID = 0;
 	int nSocialIndex = -1;
 	
-	eSLGameStatus gameStatus = eSLGameStatus.None;
+	eSLGameStatus gameStatus = eSLGameStatus.Ready;
 	
 	bool isStageClear
 	{

@@ -46,7 +46,7 @@ public class HeroSlotManager : MonoBehaviour
 
     public MPSC_SL_OPTION_INFO slotOptionInfo;
 
-    eSLGameStatus gameStatus = eSLGameStatus.Start;
+    eSLGameStatus gameStatus = eSLGameStatus.Ready;
     int changeAccountNum = 0;
 
     uint dwTableActionID = 0;

@@ -60,7 +60,7 @@ public class JWManager : MonoBehaviour {
 	Transform diceBtn;
 	PanelTopUIMenu scrTopMenu;
 	public GameObject nguiTopAnchor;
-	public eSLGameStatus	gameStatus = eSLGameStatus.None;
+	public eSLGameStatus	gameStatus = eSLGameStatus.Ready;
 	int changeAccountNum = 0;
 	void Awake()
 	{

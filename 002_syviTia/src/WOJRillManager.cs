@@ -117,7 +117,7 @@ public class WOJRillManager : MonoBehaviour
 
         // The broadcast reaches every WOJ symbol below this object and switches its normal
         // appearance to jackpot or bonus, depending on the spin mode.
-        if (wwManager._espin == WOJManager.eSpin.NormalSpin)
+        if (wwManager._espin == WOJManager.eSpin.Normal)
             BroadcastMessage("WOJSymbolNormalToJackpot");
         else
             BroadcastMessage("WOJSymbolNormalToBonus");
@@ -203,25 +203,25 @@ public class WOJRillManager : MonoBehaviour
 
                 // Mark bytes are bit flags, so a single symbol can add to more than one jackpot
                 // counter.
-                if ((markData[j] & WOJ_SYMBOL_MARK.MINI_JACKPOT) > 0)
+                if ((markData[j] & (int)FPDefineSL75.ME_SL75_MARK.MINI_JACKPOT) > 0)
                 {
                     Debug.Log("MINI_JACKPOT set true");
                     miniJackpotSymbolCnt++;
                 }
 
-                if ((markData[j] & WOJ_SYMBOL_MARK.NORMAL_JACKPOT) > 0)
+                if ((markData[j] & (int)FPDefineSL75.ME_SL75_MARK.NORMAL_JACKPOT) > 0)
                 {
                     Debug.Log("NORMAL_JACKPOT set true");
                     normalJackpotSymbolCnt++;
                 }
 
-                if ((markData[j] & WOJ_SYMBOL_MARK.MEGA_JACKPOT) > 0)
+                if ((markData[j] & (int)FPDefineSL75.ME_SL75_MARK.MEGA_JACKPOT) > 0)
                 {
                     Debug.Log("MEGA_JACKPOT set true");
                     megaJackpotSymbolCnt++;
                 }
 
-                if ((markData[j] & WOJ_SYMBOL_MARK.MONSTER_JACKPOT) > 0)
+                if ((markData[j] & (int)FPDefineSL75.ME_SL75_MARK.MONSTER_JACKPOT) > 0)
                 {
                     Debug.Log("MONSTER_JACKPOT set true");
                     monsterJackpotSymbolCnt++;
@@ -584,7 +584,7 @@ public class WOJRillManager : MonoBehaviour
             if (delay < 2.6f + 0.133f)
                 delay = 2.6f + 0.133f;
 
-            test = mask & WOJ_SYMBOL_MARK.MINI_JACKPOT;
+            test = mask & (int)FPDefineSL75.ME_SL75_MARK.MINI_JACKPOT;
             Debug.Log("spinEndInterval MINI_JACKPOT mark : " + test);
 
             StartMsgPopupAni(0);
@@ -597,7 +597,7 @@ public class WOJRillManager : MonoBehaviour
             if (delay < 2.6f + 0.133f)
                 delay = 2.6f + 0.133f;
 
-            test = mask & WOJ_SYMBOL_MARK.NORMAL_JACKPOT;
+            test = mask & (int)FPDefineSL75.ME_SL75_MARK.NORMAL_JACKPOT;
             Debug.Log("spinEndInterval NORMAL_JACKPOT mark : " + test);
 
             StartMsgPopupAni(1);
@@ -608,7 +608,7 @@ public class WOJRillManager : MonoBehaviour
             if (delay < 2.6f + 0.133f)
                 delay = 2.6f + 0.133f;
 
-            test = mask & WOJ_SYMBOL_MARK.MEGA_JACKPOT;
+            test = mask & (int)FPDefineSL75.ME_SL75_MARK.MEGA_JACKPOT;
             Debug.Log("spinEndInterval MEGA_JACKPOT mark : " + test);
 
             StartMsgPopupAni(2);
@@ -619,7 +619,7 @@ public class WOJRillManager : MonoBehaviour
             if (delay < 2.6f + 0.133f)
                 delay = 2.6f + 0.133f;
 
-            test = mask & WOJ_SYMBOL_MARK.MONSTER_JACKPOT;
+            test = mask & (int)FPDefineSL75.ME_SL75_MARK.MONSTER_JACKPOT;
             Debug.Log("spinEndInterval MONSTER_JACKPOT mark : " + test);
 
             StartMsgPopupAni(3);
@@ -736,13 +736,13 @@ public class WOJRillManager : MonoBehaviour
                 {
                     // In a normal spin, the right-button symbol lights MARK_7 rather than its own
                     // part.
-                    if (symbolID[k] == (int)WOJ_SYMBOL.RIGHT_BUTTON && wwManager._espin == WOJManager.eSpin.NormalSpin)
+                    if (symbolID[k] == (int)WOJ_SYMBOL.RIGHT_BUTTON && wwManager._espin == WOJManager.eSpin.Normal)
                     {
                         wwManager.wojElectronic.ShowPartsAni((int)WOJ_ELECTRONIC.MARK_7);
                     }
                     else if (symbolID[k] != (int)WOJ_SYMBOL.BLANK)
                     {
-                        if (wwManager._espin == WOJManager.eSpin.NormalSpin)
+                        if (wwManager._espin == WOJManager.eSpin.Normal)
                         {
                             wwManager.wojElectronic.ShowPartsAni(symbolID[k]);
                         }
