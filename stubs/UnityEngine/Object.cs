@@ -109,6 +109,8 @@ namespace UnityEngine
             PlayerLoop.QueueDestroy(obj, Time.time + t);
         }
         public static void DestroyImmediate(Object obj) => DestroyNow(obj);
+        public static void DestroyObject(Object obj) => Destroy(obj, 0f);
+        public HideFlags hideFlags { get; set; }
 
         internal static void DestroyNow(Object obj)
         {
@@ -164,6 +166,9 @@ namespace UnityEngine
             m_Components.Add(m_Transform);
             if (register) Register();
         }
+
+        // A prefab-like object outside the scene: no life cycle until it is instantiated.
+        internal static GameObject Asset(string name) => new GameObject(name, false);
 
         internal void Register()
         {
@@ -270,6 +275,7 @@ namespace UnityEngine
         // ---- components ----
         internal Component CreateComponent(Type type)
         {
+            var outer = Component.s_Building;
             Component.s_Building = this;
             try
             {
@@ -278,7 +284,7 @@ namespace UnityEngine
                 m_Components.Add(c);
                 return c;
             }
-            finally { Component.s_Building = null; }
+            finally { Component.s_Building = outer; }
         }
 
         public Component AddComponent(Type type)
