@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Holoville.HOTween.Core;
 using Holoville.HOTween;
-using Sicbo.String.Pack200;
 
 /// <summary>
 /// Bonus game of up to three wheels, with as many steps as BonusInfo.bBonusStep; each wheel spins
