@@ -1355,7 +1355,7 @@ public class AndroidManager : MonoBehaviour
 					// offers. Each counts once per result.
 					QuestManager.Instance.CheckCompleteQuest(7, 1);
 							
-							if(o.offerType == OFFER_LIST_EXT.OFFER_TYPE.CHIP)
+							if(o.offerType == OFFER_LIST_EXT.OFFER_TYPE.STORE)
 							{
 								QuestManager.Instance.CheckCompleteQuest(8, 1);
 							}
@@ -1529,7 +1529,7 @@ public class AndroidManager : MonoBehaviour
 
 						QuestManager.Instance.CheckCompleteQuest(7, 1);
 						
-						if(o.offerType == OFFER_LIST_EXT.OFFER_TYPE.CHIP)
+						if(o.offerType == OFFER_LIST_EXT.OFFER_TYPE.STORE)
 						{
 							QuestManager.Instance.CheckCompleteQuest(8, 1);
 						}
@@ -1810,7 +1810,7 @@ public class AndroidManager : MonoBehaviour
 
 						QuestManager.Instance.CheckCompleteQuest(7, 1);
 						
-						if(lastOffer.offerType == OFFER_LIST_EXT.OFFER_TYPE.CHIP)
+						if(lastOffer.offerType == OFFER_LIST_EXT.OFFER_TYPE.STORE)
 						{
 							QuestManager.Instance.CheckCompleteQuest(8, 1);
 						}
