@@ -103,6 +103,11 @@ public class AudioManager : MonoBehaviour
 		playSnd(soundClips[p_index], 1f);
 	}
 
+	public void SetSound(uint p_index)
+	{
+		SetSound((int)p_index);
+	}
+
 	public void SetVolume(float p_volume)
 	{
 		fVolume = p_volume;
