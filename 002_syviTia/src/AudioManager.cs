@@ -8,12 +8,35 @@ using System.Collections;
 /// </summary>
 public class AudioManager : MonoBehaviour
 {
-	// 효과음 번호 (soundClips 의 index)
-	public enum eSoundIndex
+	// soundClips 의 번호를 파일마다 다른 이름으로 부른다. 형변환 없이도 넘길 수 있게 const int.
+	// 카드 4, 칩 날림 9, 카드 이동 10 (QHCard, QHChip 이 같은 자리에서 숫자로 부른다)
+	public static class eSoundIndex
 	{
-		S004 = 4,
-		S009 = 9,
-		S010 = 10,
+		public const int S004 = 4;
+		public const int S009 = 9;
+		public const int S010 = 10;
+	}
+
+	// 소셜 포인트 결과 팝업 (다른 게임의 showSocialResult 는 모두 68)
+	public static class Bgm
+	{
+		public const int SOCIAL_POINT_POPUP = 68;
+	}
+
+	public static class BET_SOUND_LIST_1_5_10
+	{
+		public const int SL_ROUND_CLEAR_FX = 68;
+	}
+
+	// 로비 버튼 클릭 (N_LobbyManager, CasinoLobby 의 버튼은 63)
+	public static class eSoundVolume
+	{
+		public const int Select = 63;
+	}
+
+	public static class eGameSound
+	{
+		public const int SOUND_BTN_NORMAL_CLICK = 63;
 	}
 
 	public AudioClip[] bgmClips;
