@@ -1,0 +1,23 @@
+/// <summary>
+/// The hold'em action buttons the server offers, one bit each (FPDefine.MD_BTN_*). POT1 to POT3
+/// bet half, two thirds and all of the pot; BET1 to BET3 bet two, four and six times.
+/// </summary>
+public enum HGS_HO_BUTTON : uint
+{
+    HGS_HO_BUTTON_CHECK = FPDefine.MD_BTN_CHECK,
+    HGS_HO_BUTTON_BET = FPDefine.MD_BTN_BET,
+    HGS_HO_BUTTON_CALL = FPDefine.MD_BTN_CALL,
+    HGS_HO_BUTTON_RAISE = FPDefine.MD_BTN_RAISE,
+    HGS_HO_BUTTON_ALLIN_CALL = FPDefine.MD_BTN_ALLIN_CALL,
+    HGS_HO_BUTTON_ALLIN_BET = FPDefine.MD_BTN_ALLIN_RAISE,
+    HGS_HO_BUTTON_FOLD = FPDefine.MD_BTN_FOLD,
+    HGS_HO_BUTTON_POT3 = FPDefine.MD_BTN_BETPOT,
+    HGS_HO_BUTTON_POT2 = FPDefine.MD_BTN_TWOTHIRDS_BETPOT,
+    HGS_HO_BUTTON_POT1 = FPDefine.MD_BTN_HALF_BETPOT,
+    HGS_HO_BUTTON_BET3 = FPDefine.MD_BTN_6MULTIPLE,
+    HGS_HO_BUTTON_BET2 = FPDefine.MD_BTN_4MULTIPLE,
+    HGS_HO_BUTTON_BET1 = FPDefine.MD_BTN_2MULTIPLE,
+    HGS_HO_BUTTON_SHOW = FPDefine.MD_BTN_SHOWCARDS,
+    HGS_HO_BUTTON_MUCK = FPDefine.MD_BTN_YOULOSTMUCK,
+    HGS_HO_BUTTON_MUCK_NOSHOW = FPDefine.MD_BTN_YOUWONDONTSHOW,
+}
