@@ -8,6 +8,9 @@ using System.Collections.Generic;
 /// </summary>
 public class FSBRillManager : MonoBehaviour
 {
+    // Symbol 12 is the scatter (FSBRillLine counts it).
+    const int SCATTER_SYMBOL = 12;
+
     public Transform symbolPre;
     public Transform[] symbolMarkPre;
     public FSBRillLine[] rillLines;
@@ -19,6 +22,8 @@ public class FSBRillManager : MonoBehaviour
     public bool isBonusActived;
     // Win boxes the reels put around their cells.
     public Transform[] symbolPaylinePre;
+    // Scatters on the reels stopped so far, counted by the reels.
+    public int addedScatterCnt = 0;
 
     FSBSlotManager slotManager;
     FSBSlotObjManager objManager;
@@ -79,6 +84,7 @@ public class FSBRillManager : MonoBehaviour
         // Wild counting is off (-1) outside a normal spin.
         wildRillStopCnt = isFreeSpin() ? -1 : 0;
         isAniSkip = false;
+        addedScatterCnt = 0;
         // The wait is just longer than the reels' 0.2 s wind-up.
         yield return new WaitForSeconds(0.21f);
 
@@ -291,6 +297,19 @@ public class FSBRillManager : MonoBehaviour
                     break;
                 }
             }
+        }
+    }
+
+    public bool FreespinCheck()
+    {
+        return isFreeSpin();
+    }
+
+    public void hideScatterMark()
+    {
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].hideMark(SCATTER_SYMBOL);
         }
     }
 }

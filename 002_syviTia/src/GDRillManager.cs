@@ -25,6 +25,7 @@ public class GDRillManager : MonoBehaviour
     public bool isBonusActived;
     public GDCharCon charCon;
     byte gaugeCnt;
+    public tk2dSpriteCollectionData commonSymbolCollectionData;
 
     GDSlotManager slotManager;
     GDSlotObjManager objManager;

@@ -312,6 +312,13 @@ public class SGRillManager : MonoBehaviour
         }
     }
 
+
+    // The current spin's win, for the symbols' win badges.
+    public long getGainMoney()
+    {
+        return gainMoney;
+    }
+
     void showAllPayLine()
     {
         for (int i = 0; i < payLineResult.Length; i++)
