@@ -1,0 +1,87 @@
+using System;
+using System.Linq;
+using Xunit;
+using static NetworkTests;
+
+// The lobby's jobs as their packets carry them: buddies, quests, attendance, tournaments, store.
+public class LobbyTests
+{
+    static byte[] B(params byte[] b) => b;
+    static byte[] I16(ushort v) => BitConverter.GetBytes(v);
+    static byte[] I32(int v) => BitConverter.GetBytes(v);
+    static byte[] I64(long v) => BitConverter.GetBytes(v);
+
+    static byte[] Buddy(byte index, ushort table, string nick, int userNo, byte level, long fbNo, byte winRate, long fp, byte pos) =>
+        new[] { B(index), I16(table), Text(nick, 33), I32(userNo), B(level), I64(fbNo), B(winRate), I64(fp), B(pos) }.SelectMany(b => b).ToArray();
+
+    [Fact]
+    public void The_buddy_list_is_read_into_one_entry_per_buddy()
+    {
+        byte[] raw = ServerPacket(0, 0, B(2),
+            Buddy(0, 12, "Mina", 70001, 15, 1234567890123L, 48, 2500000000L, 3),
+            Buddy(1, 0, "Jo", 70002, 7, 0, 0, 90, 0));
+        var res = new LMSC_BUDDYLIST_RES();
+        int end = res.ReadPacket(raw);
+
+        Assert.Equal(raw.Length, end);
+        Assert.Equal(2, res.rBuddyInfos.Length);
+        MS_BuddyInfo a = res.rBuddyInfos[0], b = res.rBuddyInfos[1];
+        Assert.Equal(("Mina", 12, 70001, 15, 1234567890123L, 48, 2500000000L, 3),
+            (a.osNickName, (int)a.wTableNo, a.nUserNo, (int)a.bUserLevel, a.u64FacebookNo, (int)a.bWinningRateHoldem, a.n64FP, (int)a.bPosition));
+        Assert.Equal(("Jo", 70002, 90L), (b.osNickName, b.nUserNo, b.n64FP));
+    }
+
+    [Fact]
+    public void An_empty_buddy_list_leaves_no_entries()
+    {
+        var res = new LMSC_BUDDYLIST_RES();
+        byte[] raw = ServerPacket(0, 0, B(0));
+        Assert.Equal(raw.Length, res.ReadPacket(raw));
+        Assert.Null(res.rBuddyInfos);
+    }
+
+    [Fact]
+    public void A_completed_quest_arrives_under_the_event_words()
+    {
+        var pck = Received(ServerPacket(FPPacket.HPD_EVENT, FPPacket.MPSC_QUEST_COMPLETE_TAG, I16(517)));
+        Assert.Equal(517, Assert.IsType<MPSC_QUEST_COMPLETE>(pck).wQuestInx);
+    }
+
+    [Fact]
+    public void The_attendance_request_carries_the_buddy_count_and_its_answer_the_rewards()
+    {
+        var req = new LMCS_ATTENDANCE_INFO_REQ { nBuddyCount = 6 };
+        Assert.Equal(I32(6), Written(req).Skip(HS_PK_HEADER.header_length).ToArray());
+
+        var res = new LMSC_ATTENDANCE_INFO_RES();
+        byte[] raw = ServerPacket(0, 0, B(1), I32(4), I32(6), I64(5000), I64(600), I64(5600));
+        Assert.Equal(raw.Length, res.ReadPacket(raw));
+        Assert.Equal((1, 4, 6, 5000L, 600L, 5600L), ((int)res.bResult, res.nAttCount, res.nFriend, res.n64Reward, res.n64FriendReward, res.n64TotalReward));
+    }
+
+    [Fact]
+    public void A_tournament_is_read_with_its_title_times_and_blind_level_limit()
+    {
+        byte[] body = new[] { B(2), I32(31), I64(10000000), B(3), B(1, 2, 3, 4, 5),
+            I16(10), I16(20), I16(30), I16(40), I16(50), I64(100), I64(200), I64(400), I64(800), I64(1600),
+            Text("Sunday Cup", 64), I32(1700000000), I32(3600) }.SelectMany(b => b).ToArray();
+        var info = new MS_TOUR_INFO();
+
+        Assert.Equal(body.Length, info.ReadContents(body, 0));
+        Assert.Equal(MS_TOUR_STATE.STATE.On, info.tour_state.bState);
+        Assert.Equal((31, 10000000L, "Sunday Cup", 1700000000, 3600), (info.nTournamentNo, info.n64PrizePool, info.szTitle, info.tStartTime, info.tLimitTime));
+        Assert.Equal(new long[] { 100, 200, 400, 800, 1600 }, info.n64SmallMoney);
+        Assert.Equal(8, info.getBlindLvLimit());
+        info.bBlindStep = 0;
+        Assert.Equal(0, info.getBlindLvLimit());
+    }
+
+    [Fact]
+    public void The_store_opening_is_answered_under_the_system_words()
+    {
+        var req = new MPCS_STORE_OPEN_REQ { HWord = FPPacket.HPD_SYS, LWord = FPPacket.MPCS_STORE_OPEN_REQ_TAG };
+        Assert.Equal(HS_PK_HEADER.header_length, Written(req).Length);
+        var res = Received(ServerPacket(FPPacket.HPD_SYS, FPPacket.MPSC_STORE_OPEN_RES_TAG));
+        Assert.IsType<MPSC_STORE_OPEN_RES>(res);
+    }
+}

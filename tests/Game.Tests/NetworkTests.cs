@@ -1,0 +1,111 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Text;
+using syviTia;
+using Xunit;
+
+// The game's packets: how the client writes a request, and how a received packet finds its class and is read.
+public class NetworkTests
+{
+    // What Networker.SendPacket hands to the scrambler: the packet written into a PacketObject's buffer.
+    internal static byte[] Written(HS_PK_HEADER packet)
+    {
+        var po = new PacketObject();
+        packet.WritePacket(po.GetWriteBuffer());
+        return (byte[])po.GetWriteBuffer().ToArray(typeof(byte));
+    }
+
+    // The way over the wire and back: scrambled by HSSendBuffer, taken back by HSRecvBuffer, then
+    // the class chosen by the packet's words (as FPFactory does) and read.
+    internal static HS_PK_HEADER Received(byte[] raw)
+    {
+        var send = new HSSendBuffer();
+        send.InitBuf();
+        Assert.True(send.ScramblePacket(raw, (uint)raw.Length));
+        var recv = new HSRecvBuffer();
+        recv.InitBuf();
+        recv.AddRecvData((byte[])send.lpPacket.ToArray(typeof(byte)));
+        Assert.True(recv.EndReadWaiting() > 0);
+        var po = new PacketObject();
+        byte[] data = (byte[])recv.recvPacketData.ToArray(typeof(byte));
+        po.SetBytes(data, data.Length);
+        byte[] buff = po.GetBytes();
+        HS_PK_HEADER pck = FPPacket.CreateHeader(BitConverter.ToUInt16(buff, 2), BitConverter.ToUInt16(buff, 4));
+        Assert.NotNull(pck);
+        pck.ReadPacket(buff);
+        return pck;
+    }
+
+    // A server packet: header words, then the body.
+    internal static byte[] ServerPacket(int hword, int lword, params byte[][] body)
+    {
+        byte[] content = body.SelectMany(b => b).ToArray();
+        var bytes = new ArrayList();
+        bytes.AddRange(BitConverter.GetBytes((ushort)(content.Length + HS_PK_HEADER.header_length)));
+        bytes.AddRange(BitConverter.GetBytes((ushort)hword));
+        bytes.AddRange(BitConverter.GetBytes((ushort)lword));
+        bytes.AddRange(new byte[4]);
+        bytes.AddRange(content);
+        return (byte[])bytes.ToArray(typeof(byte));
+    }
+
+    internal static byte[] Text(string s, int size)
+    {
+        byte[] b = new byte[size];
+        Encoding.UTF8.GetBytes(s).CopyTo(b, 0);
+        return b;
+    }
+
+    [Fact]
+    public void A_present_sent_at_the_table_comes_back_as_the_servers_present_result()
+    {
+        // As BCPopupGift.OnClickSend fills it.
+        var req = new MPCS_PresentSendReq { cFromSeat = 3, cToSeat = -1, nPresentCode = 1207, HWord = 4, LWord = 0x4004 };
+        byte[] raw = Written(req);
+        Assert.Equal(16, raw.Length);
+        Assert.Equal(new byte[] { 16, 0, 4, 0, 0x04, 0x40 }, raw.Take(6).ToArray());
+
+        // The server answers with the same body under MPSC_PRESENT_SEND_RES's tag.
+        raw[4] = (byte)(FPPacket.MPSC_PRESENT_SEND_RES_TAG & 0xFF);
+        var res = Assert.IsType<MPSC_PRESENT_SEND_RES>(Received(raw));
+        Assert.Equal(3, res.cFromSeat);
+        Assert.Equal(-1, res.cToSeat);
+        Assert.Equal(1207, res.nPresentCode);
+        Assert.Equal(16, res.Length);
+    }
+
+    [Fact]
+    public void A_tag_is_read_within_its_high_word()
+    {
+        Assert.IsType<MPSC_CONNECT_RES>(FPPacket.CreateHeader(FPPacket.HPD_CONNECT, 0x0002));
+        Assert.IsType<MPSC_SOCIAL_INFO>(FPPacket.CreateHeader(FPPacket.HPD_CASINO_SYS, 0x0002));
+        Assert.IsType<MPSC_PLAYER_STATE>(FPPacket.CreateHeader(FPPacket.HPD_CASINO_SYS, 0x000B));
+        // Under HPD_SYS the same 0x000B is the quest-clear notice, which makes no packet.
+        Assert.Null(FPPacket.CreateHeader(FPPacket.HPD_SYS, FPPacket.MPSC_NOTICE_QUESTCLEAR_TAG));
+        Assert.Null(FPPacket.CreateHeader(FPPacket.HPD_EVENT, 0x7777));
+        Assert.Null(FPPacket.CreateHeader(0x00FF, FPPacket.MPSC_QUEST_COMPLETE_TAG));
+    }
+
+    [Fact]
+    public void Fixed_width_text_is_padded_and_too_long_text_is_left_out()
+    {
+        var buf = new ArrayList();
+        HS_PK_HEADER.WriteASCIIArray(buf, "abc", 8);
+        Assert.Equal(new byte[] { 0x61, 0x62, 0x63, 0, 0, 0, 0, 0 }, (byte[])buf.ToArray(typeof(byte)));
+        Assert.Equal("abc", HS_PK_HEADER.ReadASCIIArray((byte[])buf.ToArray(typeof(byte)), 0, 8));
+
+        HS_PK_HEADER.WriteASCIIArray(buf, "toolongtext", 8);
+        Assert.Equal(8, buf.Count);
+    }
+
+    [Fact]
+    public void A_read_past_the_end_of_a_short_packet_gives_zero()
+    {
+        byte[] buff = { 1, 2, 3, 4, 5, 6 };
+        Assert.Equal(0x0605u, N_BitConverter.ToUInt16(buff, 4));
+        Assert.Equal(0u, N_BitConverter.ToUInt32(buff, 4));
+        Assert.Equal(0L, N_BitConverter.ToInt64(buff, 0));
+        Assert.Equal(0, N_BitConverter.ToInt8(buff, 6));
+    }
+}

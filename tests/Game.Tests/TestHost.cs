@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+// The game keeps its state in statics and singletons, as Unity does: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class TestHost
+{
+    // Before any test touches the engine: the player's data folder (PlayerPrefs, persistent data)
+    // is a fresh temp folder, and scenes map to the game's behaviour of the same name, as Player does.
+    [ModuleInitializer]
+    internal static void Init()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        Environment.SetEnvironmentVariable("UNITY_PLAYER_DATA", dir);
+        PlayerLoop.SceneRoot = name =>
+        {
+            Type t = typeof(HS_PK_HEADER).Assembly.GetType(name == "middleLoadingScene" ? "CMiddleSceneLoader" : name);
+            return t != null && typeof(MonoBehaviour).IsAssignableFrom(t) ? t : null;
+        };
+    }
+
+    // Runs frames of the given length until the given game time has passed.
+    public static void Frames(float seconds, float step = 0.1f)
+    {
+        for (float t = 0; t < seconds - 1e-4f; t += step) PlayerLoop.Frame(step);
+    }
+}
