@@ -19,13 +19,19 @@ static class TestHost
         Environment.SetEnvironmentVariable("UNITY_PLAYER_DATA", dir);
         PlayerLoop.SceneRoot = name =>
         {
-            Type t = typeof(HS_PK_HEADER).Assembly.GetType(name == "middleLoadingScene" ? "CMiddleSceneLoader" : name);
+            Type t = string.IsNullOrEmpty(name) ? null : typeof(HS_PK_HEADER).Assembly.GetType(name == "middleLoadingScene" ? "CMiddleSceneLoader" : name);
             return t != null && typeof(MonoBehaviour).IsAssignableFrom(t) ? t : null;
         };
     }
 
+    // A fresh, empty scene: the objects of the last test are gone (a scene the host doesn't know loads nothing).
+    public static void NewScene()
+    {
+        PlayerLoop.LoadScene("(empty)");
+    }
+
     // Runs frames of the given length until the given game time has passed.
-    public static void Frames(float seconds, float step = 0.1f)
+    public static void Frames(float seconds, float step = 0.02f)
     {
         for (float t = 0; t < seconds - 1e-4f; t += step) PlayerLoop.Frame(step);
     }

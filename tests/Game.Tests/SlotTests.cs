@@ -1,0 +1,73 @@
+using Spine.Unity;
+using UnityEngine;
+using Xunit;
+
+// The slot machines' screens, driven through the player loop as the machines drive them.
+public class SlotTests
+{
+    static T PayLine<T>(int id) where T : MonoBehaviour
+    {
+        TestHost.NewScene();
+        var go = new GameObject("payLine" + id);
+        go.AddComponent<SkeletonAnimation>();
+        T line = go.AddComponent<T>();
+        PlayerLoop.Frame(0.02f);
+        return line;
+    }
+
+    [Fact]
+    public void A_won_pay_line_plays_its_animation_and_hides_after_its_time()
+    {
+        var line = PayLine<AliceSlotPayLine>(4);
+        line.payLineId = 4;
+        line.showNomalAni();
+        var ani = line.GetComponent<SkeletonAnimation>();
+        Assert.Equal("5", ani.AnimationName);
+
+        TestHost.Frames(0.5f);
+        Assert.True(line.gameObject.activeSelf);
+        TestHost.Frames(0.3f);
+        Assert.False(line.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void Pay_line_names_are_two_digits_and_the_line_by_line_show_keeps_it_up()
+    {
+        var line = PayLine<ClassicPayLine>(0);
+        line.payLineId = 0;
+        line.showNomalAni();
+        Assert.Equal("01_line", line.GetComponent<SkeletonAnimation>().AnimationName);
+        line.payLineId = 11;
+        line.showArrAni();
+        Assert.Equal("12_line", line.GetComponent<SkeletonAnimation>().AnimationName);
+
+        // The line-by-line show cancels the hide the normal show had started.
+        TestHost.Frames(1f);
+        Assert.True(line.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void The_social_bet_timer_counts_down_by_the_second_and_fills_its_gauge()
+    {
+        TestHost.NewScene();
+        var go = new GameObject("socialTimer");
+        var timer = go.AddComponent<N_NGUISocialTimer>();
+        timer.timeText = new GameObject("time").AddComponent<UILabel>();
+        timer.timeGage = new GameObject("gage").AddComponent<UISprite>();
+        timer.maxTimeValue = 100;
+
+        timer.setTimeText(62);
+        Assert.Equal("1:02", timer.timeText.text);
+        Assert.Equal(0.38f, timer.timeGage.fillAmount, 3);
+
+        TestHost.Frames(1.05f);
+        Assert.Equal("1:01", timer.timeText.text);
+        TestHost.Frames(3.2f);
+        Assert.Equal("0:58", timer.timeText.text);
+        Assert.Equal(0.42f, timer.timeGage.fillAmount, 3);
+
+        timer.setTimeText(1);
+        TestHost.Frames(1.05f);
+        Assert.Equal("0:00", timer.timeText.text);
+    }
+}
