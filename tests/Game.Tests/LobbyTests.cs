@@ -41,6 +41,16 @@ public class LobbyTests
     }
 
     [Fact]
+    public void A_new_gift_notice_names_its_kind_and_sender()
+    {
+        var notice = new LMBT_NOTICE_NEWTHING { bNoticeCode = (byte)LMBT_NOTICE_NEWTHING.Code.EN_QUEST, nUserNo = 70009 };
+        byte[] raw = Written(notice);
+        var read = new LMBT_NOTICE_NEWTHING();
+        Assert.Equal(raw.Length, read.ReadPacket(raw));
+        Assert.Equal(((byte)LMBT_NOTICE_NEWTHING.Code.EN_QUEST, 70009), (read.bNoticeCode, read.nUserNo));
+    }
+
+    [Fact]
     public void A_completed_quest_arrives_under_the_event_words()
     {
         var pck = Received(ServerPacket(FPPacket.HPD_EVENT, FPPacket.MPSC_QUEST_COMPLETE_TAG, I16(517)));

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 // The table games' shared card rules.
@@ -24,5 +25,28 @@ public class TableGameTests
         Assert.False(CardDefine.IS_VALID_CX_CARD_INDEX(CardDefine.CX_CARD_NOTUSE));
         Assert.False(CardDefine.IS_VALID_CX_CARD_INDEX(53));
         Assert.False(CardDefine.IS_VALID_CX_CARD_INDEX(CardDefine.CX_CARD_BLANK));
+    }
+
+    [Fact]
+    public void The_video_poker_total_win_blinks_twice_and_hides()
+    {
+        TestHost.NewScene();
+        var go = new GameObject("totalWin");
+        var sprite = go.AddComponent<tk2dSprite>();
+        go.AddComponent<VideoPokerTotalWin>();
+        PlayerLoop.Frame(0.05f);
+
+        TestHost.Frames(0.2f, 0.05f);
+        Assert.Equal(1f, sprite.color.a, 2);
+        TestHost.Frames(0.4f, 0.05f);
+        Assert.True(go.activeSelf);
+        TestHost.Frames(0.6f, 0.05f);
+        Assert.False(go.activeSelf);
+
+        // Shown again, it blinks again from the start.
+        go.SetActive(true);
+        PlayerLoop.Frame(0.05f);
+        Assert.True(go.activeSelf);
+        Assert.Equal(0.2f, sprite.color.a, 2);
     }
 }
