@@ -45,13 +45,13 @@ namespace UnityEngine
     public struct Keyframe
     {
         public Keyframe(float time, float value) { this.time = time; this.value = value; }
-        internal float time { get; }
-        internal float value { get; }
+        public float time { get; }
+        public float value { get; }
     }
 
     public class AnimationCurve
     {
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys.OrderBy(k => k.time).ToArray(); }
-        internal Keyframe[] keys { get; }
+        public Keyframe[] keys { get; }
     }
 }
