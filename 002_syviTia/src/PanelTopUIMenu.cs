@@ -8,7 +8,6 @@ using Holoville.HOTween;
 using static MGASClient;
 using UnityEngine.SceneManagement;
 using UnityEngine;
-using DataDefine;
 
 
 // Top Panel 에 관한 처리
