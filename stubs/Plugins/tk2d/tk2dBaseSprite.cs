@@ -50,14 +50,7 @@ public abstract class tk2dBaseSprite : MonoBehaviour, tk2dRuntime.ISpriteCollect
 	public Color color
 	{
 		get { return _color; }
-		set
-		{
-			if (_color != value)
-			{
-				_color = value;
-				UpdateColors();
-			}
-		}
+		set { _color = value; }
 	}
 
 	public Vector3 scale
@@ -123,10 +116,6 @@ public abstract class tk2dBaseSprite : MonoBehaviour, tk2dRuntime.ISpriteCollect
 
 	// Rebuilds the mesh for the current sprite; drawing is plain.
 	public virtual void Build()
-	{
-	}
-
-	protected virtual void UpdateColors()
 	{
 	}
 }
