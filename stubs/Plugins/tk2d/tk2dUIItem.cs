@@ -26,15 +26,20 @@ public class tk2dUIItem : MonoBehaviour
 		get { return touch; }
 	}
 
-	// A press at the given screen position; a disabled or inactive item takes none.
+	// A press at the given screen position; a disabled or inactive item takes none. Pressed again
+	// while held, the touch moves there.
 	public void Press(tk2dUITouch pressTouch)
 	{
-		if (!enabled || !gameObject.activeInHierarchy || isPressed)
+		if (!enabled || !gameObject.activeInHierarchy)
+		{
+			return;
+		}
+		touch = pressTouch;
+		if (isPressed)
 		{
 			return;
 		}
 		isPressed = true;
-		touch = pressTouch;
 		tk2dUIManager.Instance.ItemPressed(this);
 		if (OnDown != null)
 		{
