@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, LinuxPlayer = 13 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
@@ -19,7 +19,8 @@ namespace UnityEngine
         public static string persistentDataPath { get { var p = Path.Combine(s_Root, "persistent"); Directory.CreateDirectory(p); return p; } }
         public static RuntimePlatform platform =>
             OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
-        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static NetworkReachability internetReachability =>
+            System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
         public static int targetFrameRate { get; set; } = -1;
         public static string loadedLevelName => PlayerLoop.s_LoadedScene;
         // Only a web player has a source page.
@@ -80,7 +81,7 @@ namespace UnityEngine
         static void Set(string key, char kind, string value) { Prefs[key] = (kind, value); Save(); }
         static string Get(string key, char kind) => Prefs.TryGetValue(key, out var v) && v.kind == kind ? v.value : null;
 
-        public static void Save() =>
+        static void Save() =>
             File.WriteAllLines(FilePath, Prefs.Select(p => Escape(p.Key) + "\t" + p.Value.kind + "\t" + Escape(p.Value.value)));
 
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
