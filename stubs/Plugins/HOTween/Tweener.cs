@@ -18,7 +18,6 @@ namespace Holoville.HOTween
 		readonly LoopType loopType;
 		readonly TweenDelegate.TweenCallback onComplete;
 		readonly TweenDelegate.TweenCallback onUpdate;
-		internal readonly string id;
 
 		float delayLeft;
 		float time;
@@ -35,7 +34,6 @@ namespace Holoville.HOTween
 			loopType = parms.loopType;
 			onComplete = parms.onComplete;
 			onUpdate = parms.onUpdate;
-			id = parms.id;
 		}
 
 		/// <summary>

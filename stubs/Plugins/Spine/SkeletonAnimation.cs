@@ -9,8 +9,9 @@ namespace Spine.Unity
 		public bool loop;
 		public float timeScale = 1f;
 
-		public Skeleton skeleton;
-		public AnimationState state;
+		// Built by Initialize, not copied by Instantiate.
+		[System.NonSerialized] public Skeleton skeleton;
+		[System.NonSerialized] public AnimationState state;
 
 		[SerializeField]
 		string _animationName;
