@@ -27,7 +27,8 @@ namespace Holoville.HOTween
 		{
 			this.target = target;
 			this.duration = duration;
-			props = parms.props;
+			// Each tween reads its own start values, so parms can be used again.
+			props = parms.props.ConvertAll(p => p.Copy());
 			ease = parms.ease;
 			delayLeft = parms.delay;
 			loops = parms.loops == 0 ? 1 : parms.loops;
@@ -119,12 +120,19 @@ namespace Holoville.HOTween
 		FieldInfo field;
 		Type type;
 		object start, end;
+		Vector3[] path;
+		float[] pathLengths;
 
 		public PropTween(string name, object endValue, bool isRelative)
 		{
 			this.name = name;
 			this.endValue = endValue;
 			this.isRelative = isRelative;
+		}
+
+		public PropTween Copy()
+		{
+			return new PropTween(name, endValue, isRelative);
 		}
 
 		public void Begin(object target)
@@ -141,9 +149,9 @@ namespace Holoville.HOTween
 				type = field.FieldType;
 				start = field.GetValue(target);
 			}
-			PlugVector3Path path = endValue as PlugVector3Path;
-			if (path != null) {
-				path.Begin((Vector3)start, isRelative);
+			PlugVector3Path plug = endValue as PlugVector3Path;
+			if (plug != null) {
+				path = plug.Points((Vector3)start, isRelative, out pathLengths);
 				return;
 			}
 			end = Convert(endValue, type);
@@ -153,8 +161,7 @@ namespace Holoville.HOTween
 		public void Apply(object target, float t)
 		{
 			if (type == null) return;
-			PlugVector3Path path = endValue as PlugVector3Path;
-			object value = path != null ? path.At(t) : Lerp(start, end, t, false);
+			object value = path != null ? PlugVector3Path.At(path, pathLengths, t) : Lerp(start, end, t, false);
 			if (property != null) property.SetValue(target, value, null);
 			else field.SetValue(target, value);
 		}

@@ -1,5 +1,4 @@
 // Stand-in for HOTween's PlugVector3Path: a Vector3 path plug-in that moves a tweened value along its points at even speed.
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Holoville.HOTween.Plugins
@@ -7,8 +6,6 @@ namespace Holoville.HOTween.Plugins
 	public class PlugVector3Path
 	{
 		readonly Vector3[] nodes;
-		readonly List<Vector3> points = new List<Vector3>();
-		readonly List<float> lengths = new List<float>();
 
 		public PlugVector3Path(Vector3[] path)
 		{
@@ -17,28 +14,27 @@ namespace Holoville.HOTween.Plugins
 
 		/// <summary>
 		/// The path runs from the start value through the nodes; isRelative offsets the nodes by the
-		/// start value.
+		/// start value. lengths holds the distance along the path to each point.
 		/// </summary>
-		internal void Begin(Vector3 start, bool isRelative)
+		internal Vector3[] Points(Vector3 start, bool isRelative, out float[] lengths)
 		{
-			points.Clear();
-			lengths.Clear();
-			points.Add(start);
-			lengths.Add(0);
-			foreach (Vector3 n in nodes) {
-				Vector3 p = isRelative ? start + n : n;
-				lengths.Add(lengths[lengths.Count - 1] + Vector3.Distance(points[points.Count - 1], p));
-				points.Add(p);
+			Vector3[] points = new Vector3[nodes.Length + 1];
+			lengths = new float[points.Length];
+			points[0] = start;
+			for (int i = 0; i < nodes.Length; i++) {
+				points[i + 1] = isRelative ? start + nodes[i] : nodes[i];
+				lengths[i + 1] = lengths[i] + Vector3.Distance(points[i], points[i + 1]);
 			}
+			return points;
 		}
 
-		internal Vector3 At(float t)
+		internal static Vector3 At(Vector3[] points, float[] lengths, float t)
 		{
-			float total = lengths[lengths.Count - 1];
-			if (points.Count == 1 || total <= 0) return points[points.Count - 1];
-			float d = Mathf.Clamp01(t) * total;
+			int last = points.Length - 1;
+			if (last == 0 || lengths[last] <= 0) return points[last];
+			float d = Mathf.Clamp01(t) * lengths[last];
 			int i = 1;
-			while (i < points.Count - 1 && lengths[i] < d) i++;
+			while (i < last && lengths[i] < d) i++;
 			float span = lengths[i] - lengths[i - 1];
 			float f = span > 0 ? (d - lengths[i - 1]) / span : 1;
 			return Vector3.Lerp(points[i - 1], points[i], f);
