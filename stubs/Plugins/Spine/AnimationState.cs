@@ -9,7 +9,7 @@ namespace Spine
 		/// Skeleton data is art, and missing art is blank, so no animation has a length of its own:
 		/// each plays this many seconds per loop.
 		/// </summary>
-		public const float DefaultDuration = 1f;
+		internal const float DefaultDuration = 1f;
 
 		public delegate void StartEndDelegate(AnimationState state, int trackIndex);
 		public delegate void CompleteDelegate(AnimationState state, int trackIndex, int loopCount);
@@ -81,7 +81,7 @@ namespace Spine
 		/// Moves every track on by deltaTime seconds (scaled by TimeScale) and fires the callbacks
 		/// that the time passed brings.
 		/// </summary>
-		public void Update(float deltaTime)
+		internal void Update(float deltaTime)
 		{
 			deltaTime *= TimeScale;
 			for (int i = 0; i < tracks.Count; i++) {
