@@ -100,7 +100,13 @@ namespace Holoville.HOTween
 			// Yoyo plays every second loop backwards.
 			if (loopType == LoopType.Yoyo && loop % 2 == 1) pos = 1 - pos;
 			float eased = Easing.Apply(ease, pos);
-			foreach (PropTween p in props) p.Apply(target, eased);
+			try {
+				foreach (PropTween p in props) p.Apply(target, eased);
+			} catch {
+				// A setter that throws would throw every frame: the tween stops after the first.
+				Kill();
+				throw;
+			}
 
 			if (done) Kill();
 			if (onUpdate != null) onUpdate();
