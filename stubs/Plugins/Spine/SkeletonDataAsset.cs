@@ -5,7 +5,8 @@ namespace Spine.Unity
 {
 	public class SkeletonDataAsset : Object
 	{
-		public AtlasAsset[] atlasAssets = new AtlasAsset[0];
+		// A skeleton is drawn from one atlas or more; blank art leaves the first slot empty.
+		public AtlasAsset[] atlasAssets = new AtlasAsset[1];
 
 		/// <summary>
 		/// Drops loaded skeleton data; blank art loads none.
