@@ -18,7 +18,6 @@ namespace Holoville.HOTween
 		readonly LoopType loopType;
 		readonly TweenDelegate.TweenCallback onComplete;
 		readonly TweenDelegate.TweenCallback onUpdate;
-		internal readonly string id;
 
 		float delayLeft;
 		float time;
@@ -28,14 +27,14 @@ namespace Holoville.HOTween
 		{
 			this.target = target;
 			this.duration = duration;
-			props = parms.props;
+			// Each tween reads its own start values, so parms can be used again.
+			props = parms.props.ConvertAll(p => p.Copy());
 			ease = parms.ease;
 			delayLeft = parms.delay;
 			loops = parms.loops == 0 ? 1 : parms.loops;
 			loopType = parms.loopType;
 			onComplete = parms.onComplete;
 			onUpdate = parms.onUpdate;
-			id = parms.id;
 		}
 
 		/// <summary>
@@ -101,7 +100,13 @@ namespace Holoville.HOTween
 			// Yoyo plays every second loop backwards.
 			if (loopType == LoopType.Yoyo && loop % 2 == 1) pos = 1 - pos;
 			float eased = Easing.Apply(ease, pos);
-			foreach (PropTween p in props) p.Apply(target, eased);
+			try {
+				foreach (PropTween p in props) p.Apply(target, eased);
+			} catch {
+				// A setter that throws would throw every frame: the tween stops after the first.
+				Kill();
+				throw;
+			}
 
 			if (done) Kill();
 			if (onUpdate != null) onUpdate();
@@ -121,12 +126,19 @@ namespace Holoville.HOTween
 		FieldInfo field;
 		Type type;
 		object start, end;
+		Vector3[] path;
+		float[] pathLengths;
 
 		public PropTween(string name, object endValue, bool isRelative)
 		{
 			this.name = name;
 			this.endValue = endValue;
 			this.isRelative = isRelative;
+		}
+
+		public PropTween Copy()
+		{
+			return new PropTween(name, endValue, isRelative);
 		}
 
 		public void Begin(object target)
@@ -143,9 +155,9 @@ namespace Holoville.HOTween
 				type = field.FieldType;
 				start = field.GetValue(target);
 			}
-			PlugVector3Path path = endValue as PlugVector3Path;
-			if (path != null) {
-				path.Begin((Vector3)start, isRelative);
+			PlugVector3Path plug = endValue as PlugVector3Path;
+			if (plug != null) {
+				path = plug.Points((Vector3)start, isRelative, out pathLengths);
 				return;
 			}
 			end = Convert(endValue, type);
@@ -155,8 +167,7 @@ namespace Holoville.HOTween
 		public void Apply(object target, float t)
 		{
 			if (type == null) return;
-			PlugVector3Path path = endValue as PlugVector3Path;
-			object value = path != null ? path.At(t) : Lerp(start, end, t, false);
+			object value = path != null ? PlugVector3Path.At(path, pathLengths, t) : Lerp(start, end, t, false);
 			if (property != null) property.SetValue(target, value, null);
 			else field.SetValue(target, value);
 		}
