@@ -141,7 +141,7 @@ public class EQUserManager : MonoBehaviour {
 	/// </summary>
 	public void setSeatState (MPSC_SEAT_INFO pck)
 	{
-		if(pck.dwSeatState == (uint)EnumDefinition.SEAT_FLAG.SEAT_EMPTY)
+		if(pck.dwSeatState == (uint)FPDefine.MD_ST_NONE)
 		{
 			int userDataIndex = getUserDataIndex(pck.cSeat);
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ClientCommon;
 using System.Collections.Generic;
 
 /// <summary>
@@ -199,7 +198,7 @@ public class PangSlotUserManager : MonoBehaviour
             userDatas[tIndex].userSocialPoint = -1;
             refreshProfiles();
         }
-        else if ((pck.dwSeatState & (int)ENUM_SEAT_STATE.SEAT_STATE_READY) > 0)
+        else if ((pck.dwSeatState & (int)FPDefine.MD_ST_SITDOWN) > 0)
         {
 
         }
@@ -360,7 +359,7 @@ public class PangSlotUserManager : MonoBehaviour
     public void showSocialResult(MPSC_SL64_POINT_PAYMENT resultData)
     {
         socialPointResultPop.SetActive(true);
-        AudioManager.Instance.SetSound((int)SOUND_ENUM.BINGO_BINGO);
+        AudioManager.Instance.SetSound(AudioManager.Bgm.SOCIAL_POINT_POPUP);
 
         N_SocialResultManager resultManager = socialPointResultPop.GetComponent<N_SocialResultManager>();
 

@@ -113,7 +113,7 @@ public class PirateUserManager : MonoBehaviour {
 	public void setSeatState(MPSC_SEAT_INFO pck)
 	{
 		//좌석 없앰 
-		if (pck.dwSeatState == SS.SS_CLEAR)
+		if (pck.dwSeatState == FPDefine.MD_ST_NONE)
 		{
 			// An unknown seat is ignored.
 			int t_index = getUserDataIndex(pck.cSeat);
