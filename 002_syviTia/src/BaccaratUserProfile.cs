@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using Holoville.HOTween;
-using DefaultNamespace;
 
 /// <summary>
 /// One seat's view: picture, name, chips, bets, win gauge and a queue of achievement animations
