@@ -18,7 +18,7 @@ public class tk2dTextMesh : MonoBehaviour
 		get { return _text; }
 		set
 		{
-			_text = value;
+			_text = value ?? "";
 			dirty = true;
 		}
 	}
@@ -66,7 +66,7 @@ public class tk2dTextMesh : MonoBehaviour
 	// Lays out the text as it is now: what shows is cut to maxChars.
 	public void Commit()
 	{
-		string t = _text ?? "";
+		string t = _text;
 		shownText = t.Length > _maxChars ? t.Substring(0, Mathf.Max(_maxChars, 0)) : t;
 		dirty = false;
 	}
@@ -89,8 +89,7 @@ public class tk2dTextMesh : MonoBehaviour
 		int lines = 1;
 		if (str != null)
 		{
-			int count = Mathf.Min(str.Length, Mathf.Max(_maxChars, 0));
-			for (int i = 0; i < count; i++)
+			for (int i = 0; i < str.Length; i++)
 			{
 				char c = str[i];
 				if (c == '\n')
