@@ -8,8 +8,8 @@ using System.Collections;
 /// </summary>
 public class AudioManager : MonoBehaviour
 {
-	// soundClips 의 번호를 파일마다 다른 이름으로 부른다. 형변환 없이도 넘길 수 있게 const int.
-	// 카드 4, 칩 날림 9, 카드 이동 10 (QHCard, QHChip 이 같은 자리에서 숫자로 부른다)
+	// soundClips numbers under the names some files call them by; const int, since some pass them uncast.
+	// Card 4, chip toss 9, card move 10 (QHCard and QHChip play them by number at the same points)
 	public static class eSoundIndex
 	{
 		public const int S004 = 4;
@@ -17,7 +17,7 @@ public class AudioManager : MonoBehaviour
 		public const int S010 = 10;
 	}
 
-	// 소셜 포인트 결과 팝업 (다른 게임의 showSocialResult 는 모두 68)
+	// Social point result popup (every other game's showSocialResult plays 68)
 	public static class Bgm
 	{
 		public const int SOCIAL_POINT_POPUP = 68;
@@ -28,7 +28,7 @@ public class AudioManager : MonoBehaviour
 		public const int SL_ROUND_CLEAR_FX = 68;
 	}
 
-	// 로비 버튼 클릭 (N_LobbyManager, CasinoLobby 의 버튼은 63)
+	// Lobby button click (N_LobbyManager's and CasinoLobby's buttons play 63)
 	public static class eSoundVolume
 	{
 		public const int Select = 63;
@@ -44,10 +44,10 @@ public class AudioManager : MonoBehaviour
 
 	public AudioSource _bgmSource;
 
-	public float fVolume = 1f;		// 효과음 볼륨 (옵션)
-	private float fBgmVolume = 1f;	// 배경음 볼륨 (옵션)
+	public float fVolume = 1f;		// effect volume (option)
+	private float fBgmVolume = 1f;	// music volume (option)
 
-	private int bgmIndex = -1;		// SetBGM 으로 틀어 둔 씬 배경음
+	private int bgmIndex = -1;		// the scene's music, set by SetBGM
 	private bool bgmPaused = false;
 
 	private const int FADE_STEP = 15;
@@ -264,7 +264,7 @@ public class AudioManager : MonoBehaviour
 		}
 	}
 
-	// BGMPause 로 멈춘 음악을 다시 튼다
+	// Plays again the music BGMPause stopped
 	public void BGMPauseOutPlay()
 	{
 		if (bgmPaused)

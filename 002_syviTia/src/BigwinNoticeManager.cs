@@ -62,7 +62,7 @@ public class BigwinNoticeManager
 				interval	= 0;
 				if(notice != null && !isPaused)
 				{
-					// OnCloseNotice 가 풀어 줄 때까지 멈춤
+					// Paused until OnCloseNotice clears it
 					isPaused = true;
 					CPopupManager.Instance.showBigwinNotice(notice);
 				}

@@ -28,7 +28,7 @@ public class CDownManagerItem
 
 	public void Start()
 	{
-		// 받는 중이면 다시 시작하지 않는다
+		// Not restarted while downloading
 		if (status == EDownManagerStatus.DOWNLOADING)
 			return;
 

@@ -58,7 +58,7 @@ public class CPopBigwinNotice : CPopupBase
         yield return new WaitForSeconds(0.3f);
         colBtnClose.enabled = true;
 
-        // 들어오고 나가는 0.3 초씩을 뺀 시간만큼 머문다
+        // Stays for the showing time less the 0.3 s slide in and the 0.3 s slide out
         yield return new WaitForSeconds(destroyInterval - 0.6f);
         colBtnClose.enabled = false;
         Close();

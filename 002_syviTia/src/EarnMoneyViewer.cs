@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class EarnMoneyViewer : MonoBehaviour
 {
-	// PanelTopUIMenu.showEarnTxt 의 표시 종류
+	// PanelTopUIMenu.showEarnTxt's kinds
 	private const int EARN_MONEY = 0;
 	private const int EARN_EXP = 1;
 
@@ -43,7 +43,7 @@ public class EarnMoneyViewer : MonoBehaviour
 		topMenu.goUserProfile.GetComponent<CasinoProfile>().OnChangeExp();
 	}
 
-	// 게임에서 딴 돈과 DB 에서 받은 돈을 합쳐서 보여준다
+	// Money won in the game and money paid in the DB are shown together
 	private PassCoin makeCoin(long p_playMoney, long p_dbMoney, long p_totalBet)
 	{
 		PassCoin coin = new PassCoin();

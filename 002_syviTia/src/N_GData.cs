@@ -23,17 +23,17 @@ public class N_GData {
 		}
 	}
 
-	// 서버 접속 정보
+	// Servers
 	public string originLobbyIP = string.Empty;
 	public int lobbyPort = 0;
 	public string originGameServerIP = string.Empty;
 	public int gameServerPort = 0;
-	public string fastestServerIP = string.Empty;	// PingCheck 결과. 비어 있으면 원래 IP 사용
+	public string fastestServerIP = string.Empty;	// PingCheck's pick; empty means the original IP
 	public uint dwPublicIP = 0;
-	public int tVer = 0;							// 개발 접속 버전. 0 이면 기본
+	public int tVer = 0;							// dev server version picked at the splash; 0 for none
 	public int connectionLogLevel = 0;
 
-	// 로그인
+	// Login
 	public int LoginType = 0;
 	public bool isPreLoginPro = false;
 	public bool isPreLogined = false;
@@ -44,7 +44,7 @@ public class N_GData {
 	public int facebookFriendsCount = 0;
 	public int gcmInvitedFriendCount = 0;
 
-	// on/off 설정
+	// On/off settings
 	public bool isEventNoti = false;
 	public bool isMemorikiLoginOn = false;
 	public bool isMemorikiStoreOn = false;
@@ -54,13 +54,13 @@ public class N_GData {
 	public int jackpotNotificationPopupDestroy = 0;
 	public JSONArray gameOpenConditionByUserLv = null;
 
-	// 결제
+	// Payment
 	public string payment_public_key = string.Empty;
 	public string[] androidProductIds = null;
 	public int starterPackOrderCnt = 0;
 	public int dailyBonusPck = 0;
 
-	// 게임
+	// Games
 	public uint defaultBetMoney = 0;
 	public int nVideoPokerHandIdx = 1;
 	public int bg_goldenBall_step = -1;
@@ -68,7 +68,7 @@ public class N_GData {
 	private int lastGameTableNo = 0;
 	private Dictionary<int, int> attGameEventCodes = new Dictionary<int, int>();
 
-	// 팝업
+	// Popups
 	public bool isEventGamePop = false;
 	public bool isBJEventGamePop = false;
 	public bool isReviewPopped = false;
@@ -77,9 +77,9 @@ public class N_GData {
 	public long reviewConditionFirstMoney = 0;
 	public long reviewConditionBoughtMoney = 0;
 	public long reviewConditionBonusMoney = 0;
-	public bool[] TUTORIAL_COIN_DONE = new bool[7];	// 꿀팁, 게임로비, 초대, 상점, 마이숲, 주사위, 환전판
+	public bool[] TUTORIAL_COIN_DONE = new bool[7];	// tips, game lobby, invite, store, my forest, dice, exchange
 
-	// 광고
+	// Ads
 	public int adVungle = 0;
 	public int AdmobFreeEvent = -1;
 	public int AdmobEventActive = 0;
@@ -154,7 +154,7 @@ public class N_GData {
 		return string.IsNullOrEmpty(fastestServerIP) || fastestServerIP == originLobbyIP || fastestServerIP == originGameServerIP;
 	}
 
-	// 게임 종류별 이벤트 코드. 접속 때 한 번 보내고 -1 로 지운다
+	// Event code per game type; sent once on connect, then cleared to -1
 	public void setAttGameEventCode(int p_gameType, int p_eventCode) {
 		attGameEventCodes[p_gameType] = p_eventCode;
 	}
@@ -167,7 +167,7 @@ public class N_GData {
 		return -1;
 	}
 
-	// 고객센터, 크래시 리포트용 마지막 게임
+	// The last game, for the help desk and crash reports
 	public void setLastGameData(int p_gameId, int p_tableNo) {
 		lastGameId = p_gameId;
 		lastGameTableNo = p_tableNo;
@@ -181,7 +181,7 @@ public class N_GData {
 		return lastGameTableNo;
 	}
 
-	// 월정액 보상 받은 시각 (DateTime.Ticks). 알람 시작 위치를 정할 때 읽는다
+	// When the monthly reward was taken (DateTime.Ticks); read to place the reward alarms
 	public void setMonthlyRewardTime() {
 		PlayerPrefs.SetString("MonthlyRewardTime", DateTime.Now.Ticks.ToString());
 	}

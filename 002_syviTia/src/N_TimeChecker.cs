@@ -27,7 +27,7 @@ public class N_TimeChecker : MonoBehaviour {
 
 	private void timeOver()
 	{
-		// 대상이 그 사이에 없어졌으면 보내지 않는다
+		// Nothing is sent when the target went away meanwhile
 		if (target)
 			target.SendMessage(message);
 

@@ -10,7 +10,7 @@ public class N_lobbyBuddyList : MonoBehaviour {
 	public tk2dUIScrollableArea scrollArea;
 	public Transform contentObj;
 	public GameObject buddyItem;
-	public float itemWidth = 150f;	// 한 아이템의 폭
+	public float itemWidth = 150f;	// width of one item
 
 	private List<N_BuddyItem> items = new List<N_BuddyItem>();
 

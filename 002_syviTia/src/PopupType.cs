@@ -6,7 +6,7 @@ public class PopupType
 {
 	public enum ePopupButton
 	{
-		POPUP_BUTTON_NONE,		// 버튼 없음
+		POPUP_BUTTON_NONE,		// no button
 		POPUP_BUTTON_OK,
 		POPUP_BUTTON_OKCANCEL,
 		POPUP_BUTTON_GETCHIP,

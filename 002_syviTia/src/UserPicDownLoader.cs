@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class UserPicDownLoader : MonoBehaviour
 {
-	// 유저 번호로 아바타 조회
+	// Avatar looked up by user number
 	public void downLoadTexture(int p_userNo, PicDownloadCallBack p_callback)
 	{
 		AndroidManager.Instance.mgasclient.CasinoLoadAvatar(WWW.EscapeURL(p_userNo.ToString()),
@@ -16,7 +16,7 @@ public class UserPicDownLoader : MonoBehaviour
 			});
 	}
 
-	// p_userID 는 fb@, ro@, guest@ 형태. 그 외에는 유저 번호로 조회
+	// p_userID is fb@..., ro@... or guest@...; any other is looked up by user number
 	public void downLoadTextureWithUserID(int p_userNo, string p_userID, PicDownloadCallBack p_callback)
 	{
 		AndroidManager.Instance.mgasclient.CasinoLoadAvatarWithUserId(WWW.EscapeURL(p_userNo.ToString()), p_userID,
@@ -27,7 +27,7 @@ public class UserPicDownLoader : MonoBehaviour
 
 	private void onLoaded(MGASClient.RESULT p_result, Texture2D p_texture, int p_userNo, PicDownloadCallBack p_callback)
 	{
-		// 받기 전에 패널이 없어졌으면 넘기지 않는다
+		// Nothing is handed on when the panel went away meanwhile
 		if (this == null || p_callback == null)
 			return;
 
