@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, LinuxPlayer = 13 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
@@ -19,9 +19,12 @@ namespace UnityEngine
         public static string persistentDataPath { get { var p = Path.Combine(s_Root, "persistent"); Directory.CreateDirectory(p); return p; } }
         public static RuntimePlatform platform =>
             OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
-        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static NetworkReachability internetReachability =>
+            System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
         public static int targetFrameRate { get; set; } = -1;
         public static string loadedLevelName => PlayerLoop.s_LoadedScene;
+        // Only a web player has a source page.
+        public static string srcValue => "";
 
         public static void Quit()
         {
@@ -78,7 +81,7 @@ namespace UnityEngine
         static void Set(string key, char kind, string value) { Prefs[key] = (kind, value); Save(); }
         static string Get(string key, char kind) => Prefs.TryGetValue(key, out var v) && v.kind == kind ? v.value : null;
 
-        public static void Save() =>
+        static void Save() =>
             File.WriteAllLines(FilePath, Prefs.Select(p => Escape(p.Key) + "\t" + p.Value.kind + "\t" + Escape(p.Value.value)));
 
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
@@ -90,6 +93,35 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0f) => Get(key, 'f') is string s ? float.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
         public static void SetString(string key, string value) => Set(key, 's', value ?? "");
         public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
+    }
+
+    public static class LayerMask
+    {
+        static readonly string[] s_Builtin = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+        // Only Unity's built-in layers exist; the game's named layers came with its project settings.
+        public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(s_Builtin, layerName);
+    }
+
+    // No assets are shipped: a load gives a blank placeholder of the asked type.
+    public static class Resources
+    {
+        public static Object Load(string path) => Load(path, typeof(Object));
+        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
+        public static Object Load(string path, Type systemTypeInstance) => Placeholder(systemTypeInstance, path.Substring(path.LastIndexOf('/') + 1));
+        public static Object[] FindObjectsOfTypeAll(Type type) =>
+            GameObject.s_All.SelectMany(g => g.m_Components.Cast<Object>().Prepend(g)).Where(type.IsInstanceOfType).ToArray();
+        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { m_Done = true };
+
+        internal static Object Placeholder(Type type, string name)
+        {
+            if (type == typeof(GameObject)) return GameObject.Asset(name);
+            if (typeof(Component).IsAssignableFrom(type)) return type.IsAbstract ? null : GameObject.Asset(name).AddComponent(type);
+            if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(2, 2) { name = name };
+            if (type == typeof(Material)) return new Material(Shader.Find("Default")) { name = name };
+            var o = (Object)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+            o.name = name;
+            return o;
+        }
     }
 
     public static class SleepTimeout

@@ -26,7 +26,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object o) => o is Object x ? this == x : o == null && m_Destroyed;
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-        public int GetInstanceID() => GetHashCode();
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         // ---- Instantiate: a copy of the object tree with its components' serialized fields ----
@@ -109,6 +108,8 @@ namespace UnityEngine
             PlayerLoop.QueueDestroy(obj, Time.time + t);
         }
         public static void DestroyImmediate(Object obj) => DestroyNow(obj);
+        public static void DestroyObject(Object obj) => Destroy(obj, 0f);
+        public HideFlags hideFlags { get; set; }
 
         internal static void DestroyNow(Object obj)
         {
@@ -151,10 +152,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
 
         GameObject(string name, bool register)
         {
@@ -164,6 +161,9 @@ namespace UnityEngine
             m_Components.Add(m_Transform);
             if (register) Register();
         }
+
+        // A prefab-like object outside the scene: no life cycle until it is instantiated.
+        internal static GameObject Asset(string name) => new GameObject(name, false);
 
         internal void Register()
         {
@@ -199,7 +199,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool CompareTag(string t) => tag == t;
 
         // ---- active state ----
         public bool activeSelf => m_ActiveSelf;
@@ -270,6 +269,7 @@ namespace UnityEngine
         // ---- components ----
         internal Component CreateComponent(Type type)
         {
+            var outer = Component.s_Building;
             Component.s_Building = this;
             try
             {
@@ -278,7 +278,7 @@ namespace UnityEngine
                 m_Components.Add(c);
                 return c;
             }
-            finally { Component.s_Building = null; }
+            finally { Component.s_Building = outer; }
         }
 
         public Component AddComponent(Type type)
@@ -360,9 +360,6 @@ namespace UnityEngine
             }
             return s_All.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) => s_All.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => s_All.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 
         // ---- messages: methods found by name, as Unity does ----
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
@@ -410,7 +407,6 @@ namespace UnityEngine
         public Transform transform => m_GameObject?.transform;
         public override string name { get => m_GameObject != null ? m_GameObject.name : base.name; set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; } }
         public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
-        public bool CompareTag(string t) => m_GameObject.CompareTag(t);
 
         public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
@@ -431,11 +427,6 @@ namespace UnityEngine
 
         // Unity 4 shortcuts to a component of the same object.
         public Renderer renderer => m_GameObject.GetComponent<Renderer>();
-        public Collider collider => m_GameObject.GetComponent<Collider>();
-        public AudioSource audio => m_GameObject.GetComponent<AudioSource>();
-        public Animation animation => m_GameObject.GetComponent<Animation>();
-        public Rigidbody rigidbody => m_GameObject.GetComponent<Rigidbody>();
-        public Camera camera => m_GameObject.GetComponent<Camera>();
     }
 
     public class Behaviour : Component
@@ -452,6 +443,6 @@ namespace UnityEngine
                     mb.EnabledChanged();
             }
         }
-        public bool isActiveAndEnabled => m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy;
+        internal bool isActiveAndEnabled => m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy;
     }
 }

@@ -4,18 +4,17 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 
 namespace UnityEngine
 {
     public static class Time
     {
-        internal static readonly Stopwatch s_Clock = Stopwatch.StartNew();
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static float realtimeSinceStartup => (float)s_Clock.Elapsed.TotalSeconds;
     }
 
     public class AsyncOperation : YieldInstruction
@@ -57,9 +56,50 @@ namespace UnityEngine
                 Debug.LogWarning("Scene '" + sceneName + "' couldn't be loaded: the host knows no root behaviour for it.");
                 return null;
             }
-            var scene = new GameObject(sceneName);
-            scene.AddComponent(root);
+            // Built outside the scene first, so Awake runs once the references stand.
+            var scene = GameObject.Asset(sceneName);
+            var behaviour = scene.AddComponent(root);
+            if (behaviour != null) FillReferences(behaviour, scene.transform);
+            scene.Register();
             return scene;
+        }
+
+        // Where the scene would have set the root behaviour's inspector references, blank placeholders
+        // stand: a child object (with the asked component) per object field, blank assets, empty lists.
+        static void FillReferences(Component behaviour, Transform sceneRoot)
+        {
+            for (Type t = behaviour.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) continue;
+                    Type ft = f.FieldType;
+                    object value = f.GetValue(behaviour);
+                    if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
+                    {
+                        // An array the class sizes itself holds that many scene objects.
+                        var arr = (Array)value ?? Array.CreateInstance(ft.GetElementType(), 0);
+                        for (int i = 0; i < arr.Length; i++)
+                            if (arr.GetValue(i) == null) arr.SetValue(Placeholder(ft.GetElementType(), f.Name + i, sceneRoot), i);
+                        value = arr;
+                    }
+                    else if (value != null) continue;
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(ft.GetGenericArguments()[0])) value = Activator.CreateInstance(ft);
+                    else value = Placeholder(ft, f.Name, sceneRoot);
+                    if (value != null) f.SetValue(behaviour, value);
+                }
+        }
+
+        static object Placeholder(Type type, string name, Transform sceneRoot)
+        {
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                if (type.IsAbstract) return null;
+                var child = GameObject.Asset(name);
+                child.transform.SetParent(sceneRoot, false);
+                return type == typeof(GameObject) ? child : type == typeof(Transform) ? child.transform : (object)child.AddComponent(type);
+            }
+            return typeof(Object).IsAssignableFrom(type) && !type.IsAbstract ? Resources.Placeholder(type, name) : null;
         }
 
         internal static bool CanLoad(string sceneName) => SceneRoot?.Invoke(sceneName) != null;
@@ -99,11 +139,14 @@ namespace UnityEngine
             finally { s_InFrame = false; }
         }
 
+        // The application going to the background (true) and back (false): OnApplicationPause on every behaviour.
+        public static void Pause(bool paused) => SendAll("OnApplicationPause", paused);
+
         public static void Run(float seconds)
         {
             var clock = Stopwatch.StartNew();
-            double last = 0;
             const double step = 1.0 / 30.0;
+            double last = -step;
             while (clock.Elapsed.TotalSeconds < seconds && !Application.s_Quitting)
             {
                 double now = clock.Elapsed.TotalSeconds;
