@@ -1,4 +1,3 @@
-using GAME;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
