@@ -1,0 +1,7 @@
+/// <summary>
+/// Kinds of WW reel stop sound: the normal one.
+/// </summary>
+public enum WWSoundType
+{
+    NORMAL = 0,
+}

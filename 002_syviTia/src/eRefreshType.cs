@@ -1,0 +1,7 @@
+/// <summary>
+/// What the TOM top board refreshes: the jackpot.
+/// </summary>
+public enum eRefreshType
+{
+    Jackpot = 0,
+}
