@@ -1,0 +1,7 @@
+/// <summary>
+/// Kinds of the server's status notices (MPSC_R_STATUS_INFO.bType); 4 carries the jackpot money.
+/// </summary>
+public enum RStatusType
+{
+    GAME_JP = 4,
+}
