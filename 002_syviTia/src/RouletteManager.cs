@@ -1645,7 +1645,7 @@ public class RouletteManager : MonoBehaviour
 		}
 		else
 		{
-			PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_TABLE_TRANSFER_FAIL, null, delay: false);
+			PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_TABLE_TRANSFER_FAIL, null, false);
 		}
 		NetworkLock = false;
 		yield break;
@@ -1695,7 +1695,7 @@ public class RouletteManager : MonoBehaviour
 		bigWheel.gameObject.SetActive(true);
 		bigWheel.initBigWheel(pck);
 		bigWheel.setBonusMode(isOn: true);
-		userInfoManager.showAllAccountTxt(isOn: false);
+		userInfoManager.showAllAccountTxt(false);
 		objManager.setBonusPlace(false);
 		yield return new WaitForSeconds(1f);
 		bigWheel.bgColliderObj.SetActive(true);
@@ -1731,7 +1731,7 @@ public class RouletteManager : MonoBehaviour
 		bigWheel.dealerAni.gameObject.SetActive(false);
 		objManager.setBonusPlace(true);
 		bigWheel.setBonusMode(isOn: false);
-		userInfoManager.showAllAccountTxt(isOn: true);
+		userInfoManager.showAllAccountTxt(true);
 		bigWheel.bgColliderObj.SetActive(false);
 		yield return new WaitForSeconds(1f);
 		dealerAni.state.SetAnimation(0, "table_fadein", loop: false);
@@ -1799,7 +1799,7 @@ public class RouletteManager : MonoBehaviour
 	{
 		Debug.Log("leaveMySeat");
 		GlobalData.g_bMySeat = -1;
-		userInfoManager.activeSitBts(isOn: true);
+		userInfoManager.activeSitBts(true);
 		myWinChip = 0L;
 		objManager.setBetChipAble(0L, n64MaxBet);
 		makeSitDownToast();
