@@ -35,10 +35,21 @@ public class AliceSlotRillmanager : MonoBehaviour
     byte[] payLineResult;
     bool isAniSkip;
 
-    void Start()
+    // The managers are found and the reels linked before any Start runs, so the reels' own Start
+    // finds them.
+    void Awake()
     {
         slotManager = FindObjectOfType<AliceSlotManager>();
         objManager = FindObjectOfType<AliceSlotObjManager>();
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].rillManager = this;
+            rillLines[i].rillLineIndex = i;
+        }
+    }
+
+    void Start()
+    {
         initRillLine();
     }
 
@@ -46,8 +57,6 @@ public class AliceSlotRillmanager : MonoBehaviour
     {
         for (int i = 0; i < rillLines.Length; i++)
         {
-            rillLines[i].rillManager = this;
-            rillLines[i].rillLineIndex = i;
             rillLines[i].rillMarkEffPre = symbolMarkPre;
             // The strips start with the plain symbols, those below the wild (11).
             rillLines[i].initLine(symbolPre, WILD_SYMBOL);

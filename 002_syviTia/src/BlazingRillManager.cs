@@ -40,11 +40,22 @@ public class BlazingRillManager : MonoBehaviour
     long gainMoney = 0;
     bool isAniSkip;
 
-    void Start()
+    // The managers are found and the reels linked before any Start runs, so the reels' own Start
+    // finds them.
+    void Awake()
     {
         slotManager = FindObjectOfType<BlazingSlotManager>();
         objManager = FindObjectOfType<BlazingSlotObjManager>();
         topUi = FindObjectOfType<BlazingTopUI>();
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].rillManager = this;
+            rillLines[i].rillLineIndex = i;
+        }
+    }
+
+    void Start()
+    {
         initRillLine();
     }
 
@@ -52,8 +63,6 @@ public class BlazingRillManager : MonoBehaviour
     {
         for (int i = 0; i < rillLines.Length; i++)
         {
-            rillLines[i].rillManager = this;
-            rillLines[i].rillLineIndex = i;
             rillLines[i].rillMarkEffPre = symbolMarkPre;
             // The plain symbols sit below the first special one (wild, 9).
             rillLines[i].initLine(symbolPre, (int)ME_SL88_SPECIAL_SYMBOL.WILD);

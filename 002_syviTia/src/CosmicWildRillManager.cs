@@ -39,11 +39,22 @@ public class CosmicWildRillManager : MonoBehaviour
         get { return jackpotCnt; }
     }
 
-    void Start()
+    // The managers are found and the reels linked before any Start runs, so the reels' own Start
+    // finds them.
+    void Awake()
     {
         slotManager = FindObjectOfType<CosmicWildSlotManager>();
         objManager = FindObjectOfType<CosmicWildSlotObjManager>();
         arrTensionSymbol = new byte[rillLines.Length];
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].rillManager = this;
+            rillLines[i].rillLineIndex = i;
+        }
+    }
+
+    void Start()
+    {
         initRillLine();
     }
 
@@ -51,8 +62,6 @@ public class CosmicWildRillManager : MonoBehaviour
     {
         for (int i = 0; i < rillLines.Length; i++)
         {
-            rillLines[i].rillManager = this;
-            rillLines[i].rillLineIndex = i;
             rillLines[i].rillMarkEffPre = symbolMarkPre;
             rillLines[i].initLine(symbolPre, WILD_SYMBOL);
         }

@@ -34,10 +34,21 @@ public class DerbyRillManager : MonoBehaviour
     long gainMoney = 0;
     bool isAniSkip;
 
-    void Start()
+    // The managers are found and the reels linked before any Start runs, so the reels' own Start
+    // finds them.
+    void Awake()
     {
         slotManager = FindObjectOfType<DerbySlotManager>();
         objManager = FindObjectOfType<DerbySlotObjManager>();
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].rillManager = this;
+            rillLines[i].rillLineIndex = i;
+        }
+    }
+
+    void Start()
+    {
         initRillLine();
     }
 
@@ -45,8 +56,6 @@ public class DerbyRillManager : MonoBehaviour
     {
         for (int i = 0; i < rillLines.Length; i++)
         {
-            rillLines[i].rillManager = this;
-            rillLines[i].rillLineIndex = i;
             rillLines[i].rillMarkEffPre = symbolMarkPre;
             // The strips start with the plain symbols, those below the jackpot symbol (11).
             rillLines[i].initLine(symbolPre, JACKPOT_SYMBOL);

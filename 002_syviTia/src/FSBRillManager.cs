@@ -30,10 +30,21 @@ public class FSBRillManager : MonoBehaviour
     long gainMoney = 0;
     bool isAniSkip;
 
-    void Start()
+    // The managers are found and the reels linked before any Start runs, so the reels' own Start
+    // finds them.
+    void Awake()
     {
         slotManager = FindObjectOfType<FSBSlotManager>();
         objManager = FindObjectOfType<FSBSlotObjManager>();
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].rillManager = this;
+            rillLines[i].rillLineIndex = i;
+        }
+    }
+
+    void Start()
+    {
         initRillLine();
     }
 
@@ -41,8 +52,6 @@ public class FSBRillManager : MonoBehaviour
     {
         for (int i = 0; i < rillLines.Length; i++)
         {
-            rillLines[i].rillManager = this;
-            rillLines[i].rillLineIndex = i;
             rillLines[i].rillMarkEffPre = symbolMarkPre;
             // The strips start with the symbols below the jackpot symbol.
             rillLines[i].initLine(symbolPre, FPDefineSL83.SL83_MARK_IN_NORMAL);

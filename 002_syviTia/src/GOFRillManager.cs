@@ -29,10 +29,21 @@ public class GOFRillManager : MonoBehaviour
     byte[] payLineResult;
     bool isAniSkip;
 
-    void Start()
+    // The managers are found and the reels linked before any Start runs, so the reels' own Start
+    // finds them.
+    void Awake()
     {
         slotManager = FindObjectOfType<GOFSlotManager>();
         objManager = FindObjectOfType<GOFSlotObjManager>();
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].rillManager = this;
+            rillLines[i].rillLineIndex = i;
+        }
+    }
+
+    void Start()
+    {
         initRillLine();
     }
 
@@ -40,8 +51,6 @@ public class GOFRillManager : MonoBehaviour
     {
         for (int i = 0; i < rillLines.Length; i++)
         {
-            rillLines[i].rillManager = this;
-            rillLines[i].rillLineIndex = i;
             rillLines[i].rillMarkEffPre = symbolMarkPre;
             // The strips start with the symbols below the crest coin.
             rillLines[i].initLine(symbolPre, (int)eSLOT_BIG_SYMBOL_TYPE.CrestCoin);

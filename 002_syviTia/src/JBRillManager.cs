@@ -32,10 +32,21 @@ public class JBRillManager : MonoBehaviour
     byte[] payLineResult;
     bool isAniSkip;
 
-    void Start()
+    // The managers are found and the reels linked before any Start runs, so the reels' own Start
+    // finds them.
+    void Awake()
     {
         slotManager = FindObjectOfType<JBSlotManager>();
         objManager = FindObjectOfType<JBSlotObjManager>();
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].rillManager = this;
+            rillLines[i].rillLineIndex = i;
+        }
+    }
+
+    void Start()
+    {
         initRillLine();
     }
 
@@ -43,8 +54,6 @@ public class JBRillManager : MonoBehaviour
     {
         for (int i = 0; i < rillLines.Length; i++)
         {
-            rillLines[i].rillManager = this;
-            rillLines[i].rillLineIndex = i;
             rillLines[i].rillMarkEffPre = symbolMarkPre;
             // The strips start with the symbols below the bonus symbol.
             rillLines[i].initLine(symbolPre, (int)GameConfigBS.NumType.bonus);

@@ -33,10 +33,21 @@ public class KittiesRillManager : MonoBehaviour
     byte[] payLineResult;
     bool isAniSkip;
 
-    void Start()
+    // The managers are found and the reels linked before any Start runs, so the reels' own Start
+    // finds them.
+    void Awake()
     {
         slotManager = FindObjectOfType<KittiesSlotManager>();
         objManager = FindObjectOfType<KittiesSlotObjManager>();
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].rillManager = this;
+            rillLines[i].rillLineIndex = i;
+        }
+    }
+
+    void Start()
+    {
         initRillLine();
     }
 
@@ -44,8 +55,6 @@ public class KittiesRillManager : MonoBehaviour
     {
         for (int i = 0; i < rillLines.Length; i++)
         {
-            rillLines[i].rillManager = this;
-            rillLines[i].rillLineIndex = i;
             rillLines[i].rillMarkEffPre = symbolMarkPre;
             // The strips start with the plain symbols, those below the wilds.
             rillLines[i].initLine(symbolPre, (int)SymbolData.DRAGONWILD);

@@ -24,10 +24,21 @@ public class PandaSlotRillManager : MonoBehaviour
     MPSC_SL81_RESULT_INFO resultInfoPck;
     bool isComboMakerInited = false;
 
-    void Start()
+    // The managers are found and the reels linked before any Start runs, so the reels' own Start
+    // finds them.
+    void Awake()
     {
         slotManager = FindObjectOfType<PandaSlotManager>();
         objManager = FindObjectOfType<PandaSlotObjManager>();
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].rillManager = this;
+            rillLines[i].rillLineIndex = i;
+        }
+    }
+
+    void Start()
+    {
         initRillLine();
     }
 
@@ -35,8 +46,6 @@ public class PandaSlotRillManager : MonoBehaviour
     {
         for (int i = 0; i < rillLines.Length; i++)
         {
-            rillLines[i].rillManager = this;
-            rillLines[i].rillLineIndex = i;
             rillLines[i].rillMarkEffPre = symbolMarkPre;
             rillLines[i].symbolMarkEffPre = symbolBoxMarkPre;
             rillLines[i].initLine(symbolPre, FPDefineSL81.SL81_MARK_IN_NORMAL);

@@ -78,10 +78,21 @@ public class SolleviaRillManager : MonoBehaviour
     byte[] payLineResult;
     bool isAniSkip;
 
-    void Start()
+    // The managers are found and the reels linked before any Start runs, so the reels' own Start
+    // finds them.
+    void Awake()
     {
         slotManager = FindObjectOfType<SolleviaSlotManager>();
         objManager = FindObjectOfType<SolleviaSlotObjManager>();
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].rillManager = this;
+            rillLines[i].rillLineIndex = i;
+        }
+    }
+
+    void Start()
+    {
         initRillLine();
     }
 
@@ -89,8 +100,6 @@ public class SolleviaRillManager : MonoBehaviour
     {
         for (int i = 0; i < rillLines.Length; i++)
         {
-            rillLines[i].rillManager = this;
-            rillLines[i].rillLineIndex = i;
             rillLines[i].rillMarkEffPre = symbolMarkPre;
             // Only the plain symbols (0 to 8) fill the strips at start.
             rillLines[i].initLine(symbolPre, (int)ANI.DRAGON_BALL);

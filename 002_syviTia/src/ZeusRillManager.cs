@@ -32,11 +32,22 @@ public class ZeusRillManager : MonoBehaviour
     bool isThunder;
     bool isAniSkip;
 
-    void Start()
+    // The managers are found and the reels linked before any Start runs, so the reels' own Start
+    // finds them.
+    void Awake()
     {
         slotManager = FindObjectOfType<ZeusSlotManager>();
         objManager = FindObjectOfType<ZeusSlotObjManager>();
         thunderManager = FindObjectOfType<ZeusThunderManager>();
+        for (int i = 0; i < rillLines.Length; i++)
+        {
+            rillLines[i].rillManager = this;
+            rillLines[i].rillLineIndex = i;
+        }
+    }
+
+    void Start()
+    {
         initRillLine();
     }
 
@@ -44,8 +55,6 @@ public class ZeusRillManager : MonoBehaviour
     {
         for (int i = 0; i < rillLines.Length; i++)
         {
-            rillLines[i].rillManager = this;
-            rillLines[i].rillLineIndex = i;
             rillLines[i].rillMarkEffPre = symbolMarkPre;
             rillLines[i].initLine(symbolPre, (int)ME_SL86_SPECIAL_SYMBOL.SCATTER + 1);
         }
