@@ -70,4 +70,30 @@ public class SlotTests
         TestHost.Frames(1.05f);
         Assert.Equal("0:00", timer.timeText.text);
     }
+
+    [Fact]
+    public void The_kitties_tips_turn_every_ten_seconds_with_an_icon_only_for_some()
+    {
+        TestHost.NewScene();
+        for (int i = 0; i < 9; i++) StringPack.STRING_KITTIES_INFOTEXT[i] = "tip " + i;
+        var go = new GameObject("infoText");
+        var text = go.AddComponent<SysFontText>();
+        var info = go.AddComponent<KittiesInfoText>();
+        info.infoSpr = new GameObject("icon");
+        var icon = info.infoSpr.AddComponent<tk2dSprite>();
+        PlayerLoop.Frame(0.02f);
+
+        Assert.Equal("tip 0", text.Text);
+        Assert.False(info.infoSpr.activeSelf);
+        Assert.Equal(-426f, go.transform.localPosition.x);
+
+        TestHost.Frames(10.1f);
+        Assert.Equal("tip 1", text.Text);
+        Assert.True(info.infoSpr.activeSelf);
+        Assert.Equal("kitties_special_13", icon.CurrentSprite.name);
+        Assert.Equal(-380f, go.transform.localPosition.x);
+
+        TestHost.Frames(80.5f);
+        Assert.Equal("tip 0", text.Text);
+    }
 }
