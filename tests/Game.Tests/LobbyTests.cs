@@ -69,21 +69,41 @@ public class LobbyTests
         Assert.Equal((1, 4, 6, 5000L, 600L, 5600L), ((int)res.bResult, res.nAttCount, res.nFriend, res.n64Reward, res.n64FriendReward, res.n64TotalReward));
     }
 
+    static byte[] Rank(int userNo, string nick, int ranking, long point, long reward) =>
+        new[] { I32(userNo), Text(nick, 33), Text("id" + userNo, 51), I32(ranking), I64(point), I64(reward), B(1) }.SelectMany(b => b).ToArray();
+
     [Fact]
     public void A_tournament_is_read_with_its_title_times_and_blind_level_limit()
     {
-        byte[] body = new[] { B(2), I32(31), I64(10000000), B(3), B(1, 2, 3, 4, 5),
+        byte[] raw = ServerPacket(FPPacketSlot.HPD_SL_TOURNAMENT, FPPacketSlot.MPSC_SL_TOUR_INFO_TAG,
+            B(2), I32(31), I64(10000000), B(3), B(1, 2, 3, 4, 5),
             I16(10), I16(20), I16(30), I16(40), I16(50), I64(100), I64(200), I64(400), I64(800), I64(1600),
-            Text("Sunday Cup", 64), I32(1700000000), I32(3600) }.SelectMany(b => b).ToArray();
-        var info = new MS_TOUR_INFO();
+            Text("Sunday Cup", 64), I32(1700000000), I32(3600));
+        MS_TOUR_INFO info = Assert.IsType<MPSC_SL_TOUR_INFO>(Received(raw, FPPacketSlot.CreateHeader)).tour_info;
 
-        Assert.Equal(body.Length, info.ReadContents(body, 0));
         Assert.Equal(MS_TOUR_STATE.STATE.On, info.tour_state.bState);
         Assert.Equal((31, 10000000L, "Sunday Cup", 1700000000, 3600), (info.nTournamentNo, info.n64PrizePool, info.szTitle, info.tStartTime, info.tLimitTime));
         Assert.Equal(new long[] { 100, 200, 400, 800, 1600 }, info.n64SmallMoney);
         Assert.Equal(8, info.getBlindLvLimit());
         info.bBlindStep = 0;
         Assert.Equal(0, info.getBlindLvLimit());
+    }
+
+    [Fact]
+    public void A_tournament_result_keeps_the_top_three_at_most()
+    {
+        byte[] five = ServerPacket(0, 0, Rank(7, "me", 12, 900, 0), I16(5),
+            Rank(1, "a", 1, 5000, 300), Rank(2, "b", 2, 4000, 200), Rank(3, "c", 3, 3000, 100), Rank(4, "d", 4, 2000, 0), Rank(5, "e", 5, 1000, 0));
+        var res = new MPSC_SL_TOUR_RESULT();
+        Assert.Equal(five.Length - 2 * 109, res.ReadPacket(five));
+        Assert.Equal(("me", 12, 900L), (res.rUserRank.osNickName, res.rUserRank.nUserRanking, res.rUserRank.n64TourPoint));
+        Assert.Equal(new[] { "a", "b", "c" }, res.userTopInfo.Select(r => r.osNickName).ToArray());
+        Assert.Equal(300L, res.userTopInfo[0].n64TourReward);
+
+        byte[] one = ServerPacket(0, 0, Rank(7, "me", 1, 900, 50), I16(1), Rank(7, "me", 1, 900, 50));
+        res = new MPSC_SL_TOUR_RESULT();
+        Assert.Equal(one.Length, res.ReadPacket(one));
+        Assert.Equal(new[] { "me", "", "" }, res.userTopInfo.Select(r => r.osNickName).ToArray());
     }
 
     [Fact]

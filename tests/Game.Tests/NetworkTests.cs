@@ -18,7 +18,7 @@ public class NetworkTests
 
     // The way over the wire and back: scrambled by HSSendBuffer, taken back by HSRecvBuffer, then
     // the class chosen by the packet's words (as FPFactory does) and read.
-    internal static HS_PK_HEADER Received(byte[] raw)
+    internal static HS_PK_HEADER Received(byte[] raw, Func<int, int, HS_PK_HEADER> factory = null)
     {
         var send = new HSSendBuffer();
         send.InitBuf();
@@ -31,7 +31,7 @@ public class NetworkTests
         byte[] data = (byte[])recv.recvPacketData.ToArray(typeof(byte));
         po.SetBytes(data, data.Length);
         byte[] buff = po.GetBytes();
-        HS_PK_HEADER pck = FPPacket.CreateHeader(BitConverter.ToUInt16(buff, 2), BitConverter.ToUInt16(buff, 4));
+        HS_PK_HEADER pck = (factory ?? FPPacket.CreateHeader)(BitConverter.ToUInt16(buff, 2), BitConverter.ToUInt16(buff, 4));
         Assert.NotNull(pck);
         pck.ReadPacket(buff);
         return pck;
