@@ -76,6 +76,33 @@ public class NetworkTests
     }
 
     [Fact]
+    public void Two_packets_arriving_in_one_read_are_taken_one_after_the_other()
+    {
+        byte[] first = Written(new LMBT_NOTICE_NEWTHING { HWord = 1, LWord = 7, bNoticeCode = 1, nUserNo = 42 });
+        byte[] second = Written(new MPCS_PresentSendReq { HWord = 4, LWord = 0x4004, cFromSeat = 1, cToSeat = 2, nPresentCode = 9 });
+        var send = new HSSendBuffer();
+        send.InitBuf();
+        var wire = new ArrayList();
+        foreach (byte[] raw in new[] { first, second })
+        {
+            Assert.True(send.ScramblePacket(raw, (uint)raw.Length));
+            wire.AddRange(send.lpPacket);
+        }
+
+        var recv = new HSRecvBuffer();
+        recv.InitBuf();
+        recv.AddRecvData((byte[])wire.ToArray(typeof(byte)));
+        // As Networker's receive loop: each whole packet in turn, its own length first.
+        foreach (byte[] raw in new[] { first, second })
+        {
+            Assert.True(recv.EndReadWaiting() > 0);
+            byte[] data = (byte[])recv.recvPacketData.ToArray(typeof(byte));
+            Assert.Equal(raw, data.Take(BitConverter.ToUInt16(data, 0)).ToArray());
+        }
+        Assert.Equal(0, recv.EndReadWaiting());
+    }
+
+    [Fact]
     public void A_tag_is_read_within_its_high_word()
     {
         Assert.IsType<MPSC_CONNECT_RES>(FPPacket.CreateHeader(FPPacket.HPD_CONNECT, 0x0002));
