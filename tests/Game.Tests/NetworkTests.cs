@@ -18,7 +18,7 @@ public class NetworkTests
 
     // The way over the wire and back: scrambled by HSSendBuffer, taken back by HSRecvBuffer, then
     // the class chosen by the packet's words (as FPFactory does) and read.
-    internal static HS_PK_HEADER Received(byte[] raw)
+    internal static HS_PK_HEADER Received(byte[] raw, Func<int, int, HS_PK_HEADER> factory = null)
     {
         var send = new HSSendBuffer();
         send.InitBuf();
@@ -31,7 +31,7 @@ public class NetworkTests
         byte[] data = (byte[])recv.recvPacketData.ToArray(typeof(byte));
         po.SetBytes(data, data.Length);
         byte[] buff = po.GetBytes();
-        HS_PK_HEADER pck = FPPacket.CreateHeader(BitConverter.ToUInt16(buff, 2), BitConverter.ToUInt16(buff, 4));
+        HS_PK_HEADER pck = (factory ?? FPPacket.CreateHeader)(BitConverter.ToUInt16(buff, 2), BitConverter.ToUInt16(buff, 4));
         Assert.NotNull(pck);
         pck.ReadPacket(buff);
         return pck;
@@ -73,6 +73,33 @@ public class NetworkTests
         Assert.Equal(-1, res.cToSeat);
         Assert.Equal(1207, res.nPresentCode);
         Assert.Equal(16, res.Length);
+    }
+
+    [Fact]
+    public void Two_packets_arriving_in_one_read_are_taken_one_after_the_other()
+    {
+        byte[] first = Written(new LMBT_NOTICE_NEWTHING { HWord = 1, LWord = 7, bNoticeCode = 1, nUserNo = 42 });
+        byte[] second = Written(new MPCS_PresentSendReq { HWord = 4, LWord = 0x4004, cFromSeat = 1, cToSeat = 2, nPresentCode = 9 });
+        var send = new HSSendBuffer();
+        send.InitBuf();
+        var wire = new ArrayList();
+        foreach (byte[] raw in new[] { first, second })
+        {
+            Assert.True(send.ScramblePacket(raw, (uint)raw.Length));
+            wire.AddRange(send.lpPacket);
+        }
+
+        var recv = new HSRecvBuffer();
+        recv.InitBuf();
+        recv.AddRecvData((byte[])wire.ToArray(typeof(byte)));
+        // As Networker's receive loop: each whole packet in turn, its own length first.
+        foreach (byte[] raw in new[] { first, second })
+        {
+            Assert.True(recv.EndReadWaiting() > 0);
+            byte[] data = (byte[])recv.recvPacketData.ToArray(typeof(byte));
+            Assert.Equal(raw, data.Take(BitConverter.ToUInt16(data, 0)).ToArray());
+        }
+        Assert.Equal(0, recv.EndReadWaiting());
     }
 
     [Fact]
