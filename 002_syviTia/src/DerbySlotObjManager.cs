@@ -904,7 +904,7 @@ public class DerbySlotObjManager : MonoBehaviour
             // passed boxed as the single parameter.
             StartCoroutine("initBonusGauge" , p_point);
         }
-        else if (slotManager._espin == DerbySlotManager.gameStats.NORMAL_SPIN)
+        else if (slotManager._espin == DerbySlotManager.eSpin.Normal)
         {
             StartCoroutine("bonusGauge" , p_point);
         }
