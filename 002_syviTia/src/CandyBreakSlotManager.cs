@@ -1302,10 +1302,10 @@ public void onBreakEnd()
 }
 
 private static MGASClient.MGASSetParam dsp = (el) => {
-    el.AddParam("A1_CD", MGASClient.MGASMD.CurrentMD._conf_id)
-    .AddParam("A2_CD", MGASClient.MGASMD.CurrentMD.game_id)
-    .AddParam("USN", GlobalData.g_iUSN)
-    .AddParam("login_token", GlobalData.g_strLoginToken);
+    el.AddBodyParam("A1_CD", MGASClient.MGASMD.CurrentMD._conf_id)
+    .AddBodyParam("A2_CD", MGASClient.MGASMD.CurrentMD.game_id)
+    .AddBodyParam("USN", GlobalData.g_iUSN)
+    .AddBodyParam("login_token", GlobalData.g_strLoginToken);
     return true;
 };
 
