@@ -587,7 +587,7 @@ public class LoginScene : MonoBehaviour
                 {
                     CPopupManager.Instance.ShowDeviceIdMigrationAgreement((obj) =>
                     {
-                        if (obj.closingOption == (int)CPopupManager.enumCloseBtnOption.OK)
+                        if (obj.closingOption == (int)CPopDeviceIdMigration_Agreement.BTN_AGREE)
                         {
                             Debug.Log("LoginScene::OnResponse(LMSC_SYS_ERROR) : ShowDeviceIdMigrationAgreement : " + obj.closingOption);
 
@@ -742,7 +742,7 @@ public class LoginScene : MonoBehaviour
     {
         CPopupManager.Instance.ShowDeviceIdMigrationWarning((obj) =>
         {
-            if (obj.closingOption == (int)CPopupManager.enumCloseBtnOption.CANCEL)
+            if (obj.closingOption == (int)CPopDeviceIdMigration_Agreement.BTN_NEW_ACCOUNT)
             {
                 ConnectDeviceIdMigration(true);
             }
