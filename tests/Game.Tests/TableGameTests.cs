@@ -1,5 +1,8 @@
+using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
+using static NetworkTests;
 
 // The table games' shared card rules.
 public class TableGameTests
@@ -25,6 +28,32 @@ public class TableGameTests
         Assert.False(CardDefine.IS_VALID_CX_CARD_INDEX(CardDefine.CX_CARD_NOTUSE));
         Assert.False(CardDefine.IS_VALID_CX_CARD_INDEX(53));
         Assert.False(CardDefine.IS_VALID_CX_CARD_INDEX(CardDefine.CX_CARD_BLANK));
+    }
+
+    [Fact]
+    public void The_sic_bo_round_arrives_with_the_dice_and_each_seats_win_by_bet_place()
+    {
+        const int seats = 6, places = 35;
+        byte[] Longs(int n, Func<int, long> f) => Enumerable.Range(0, n).SelectMany(i => BitConverter.GetBytes(f(i))).ToArray();
+
+        // The bets and the dice: the action id, every seat's bet per place, the accounts, three dice, the dice seat and force.
+        byte[] select = ServerPacket(FPPacketSB.HPD_SB, FPPacketSB.MPSC_SB_SELECT_RESULT_TAG, BitConverter.GetBytes(77u),
+            Longs(seats * places, i => i == 1 * places + (int)ME_BetPlace.BIG ? 500 : 0), Longs(seats, i => 1000 * i), new byte[] { 4, 5, 6, 2, 90 });
+        var bets = Assert.IsType<MPSC_SB_SELECT_RESULT>(Received(select, FPPacketSB.CreateHeader));
+        Assert.Equal(500, bets.n64Bet[1, (int)ME_BetPlace.BIG]);
+        Assert.Equal(5000, bets.n64Account[5]);
+        Assert.Equal(new byte[] { 4, 5, 6 }, bets.bSelectedDice);
+        Assert.Equal((2, 90), (bets.cSeatIdxForDice, bets.bForceForDice));
+
+        // The result: accounts, gains, each seat's multiplier per place, win streaks, the hot seat.
+        byte[] wins = new byte[seats * places];
+        wins[1 * places + (int)ME_BetPlace.BIG] = 2;
+        wins[1 * places + (int)ME_BetPlace.SUM_15] = 6;
+        byte[] result = ServerPacket(FPPacketSB.HPD_SB, FPPacketSB.MPSC_SB_RESULT_INFO_TAG,
+            Longs(seats, i => 2000 + i), Longs(seats, i => i == 1 ? 1000 : 0), wins, new byte[] { 0, 3, 0, 0, 0, 0 }, new byte[] { 1 });
+        var res = Assert.IsType<MPSC_SB_RESULT_INFO>(Received(result, FPPacketSB.CreateHeader));
+        Assert.Equal((2, 6, 0), (res.bBetPotWin[1, (int)ME_BetPlace.BIG], res.bBetPotWin[1, (int)ME_BetPlace.SUM_15], res.bBetPotWin[1, (int)ME_BetPlace.SMALL]));
+        Assert.Equal((2005L, 1000L, 3, 1), (res.n64Account[5], res.n64GainMoney[1], (int)res.bWinRelayCnt[1], (int)res.cHotPlayerSeatIdx));
     }
 
     [Fact]
