@@ -57,6 +57,28 @@ public class TableGameTests
     }
 
     [Fact]
+    public void A_video_poker_draw_sends_the_held_cards_and_the_result_names_the_hand()
+    {
+        // As VideoPokerManager's draw button sends it: 1 for each held card.
+        var draw = new MPCS_VP_HOLD_AND_DRAW { HWord = 0x100f, LWord = FPPacketVP.MPCS_VP_HOLD_AND_DRAW_TAG, bHoldSelect = new byte[] { 1, 0, 0, 1, 1 } };
+        byte[] raw = Written(draw);
+        Assert.Equal((ushort)FPPacketVP.HPD_VP, BitConverter.ToUInt16(raw, 2));
+        Assert.Equal(new byte[] { 1, 0, 0, 1, 1 }, raw.Skip(HS_PK_HEADER.header_length).ToArray());
+
+        byte[] royal = Enumerable.Range(9, 4).Select(n => (byte)CardDefine.CX_MAKE_CARDNUM(CardDefine.CX_CARD_SPADE, n))
+            .Prepend((byte)CardDefine.CX_MAKE_CARDNUM(CardDefine.CX_CARD_SPADE, 0)).ToArray();
+        byte[] result = ServerPacket(FPPacketVP.HPD_VP, FPPacketVP.MPSC_VP_RESULT_TAG, BitConverter.GetBytes(400000L), new byte[] { 1 },
+            BitConverter.GetBytes(3u), BitConverter.GetBytes(1400000L),
+            royal, new byte[] { 1, 1, 1, 1, 1 }, new byte[] { (byte)MPSC_VP_RESULT.E_HAND_TYPE.ROYAL_FLUSH }, BitConverter.GetBytes(400000L));
+        var res = Assert.IsType<MPSC_VP_RESULT>(Received(result, FPPacketVP.CreateHeader));
+        Assert.Equal((400000L, 3u, 1400000L), (res.n64TotalWin, res.dwTableState, res.i64InPlayMoney));
+        VP_RESULT hand = Assert.Single(res.VPRESULT);
+        Assert.Equal(MPSC_VP_RESULT.E_HAND_TYPE.ROYAL_FLUSH, (MPSC_VP_RESULT.E_HAND_TYPE)hand.bHands);
+        Assert.Equal(new[] { 0, 9, 10, 11, 12 }, hand.bResultCards.Select(c => CardDefine.CX_CARD_NUMBER(c)).ToArray());
+        Assert.Equal(400000L, hand.n64Win);
+    }
+
+    [Fact]
     public void The_video_poker_total_win_blinks_twice_and_hides()
     {
         TestHost.NewScene();
