@@ -462,7 +462,7 @@ public class ButtonManager : MonoBehaviour
         {
             Debug.Log("Error Response:\n" + result.Error);
             Debug.Log("Error Response:\n" + result.RawResult);
-            AndroidManager.Instance.crashReport.Report(string.Empty, 0x1, (int)AndroidManager.CrashReport.EDomainCode.SNS_FACEBOOK_LOGIN, string.Format("{{\"access_token\":\"\",\"raw\":\"{0}\"}}", result.Error));
+            AndroidManager.Instance.crashReport.Report(string.Empty, 0x1, (int)CrashReport.EDomainCode.SNS_FACEBOOK_LOGIN, string.Format("{{\"access_token\":\"\",\"raw\":\"{0}\"}}", result.Error));
         }
         else if (FB.IsLoggedIn && null != result.AccessToken && !string.IsNullOrEmpty(result.AccessToken.TokenString))
         {
@@ -488,7 +488,7 @@ public class ButtonManager : MonoBehaviour
             bTrans = true;
             if (false == isExistUserFriend || false == isExistEmailPBut)
             {
-                AndroidManager.Instance.crashReport.Report(string.Empty, 0x1, (int)AndroidManager.CrashReport.EDomainCode.SNS_FACEBOOK_FIRENDS_PGRANT, string.Format("{{\"access_token\":\"{0}\",\"raw\":\"{1}\",\"permissions\":\"{2}\"}}", result.AccessToken != null ? result.AccessToken.TokenString : "null", result.RawResult, Facebook.Unity.Utilities.ToCommaSeparateList(result.AccessToken.Permissions)));
+                AndroidManager.Instance.crashReport.Report(string.Empty, 0x1, (int)CrashReport.EDomainCode.SNS_FACEBOOK_FIRENDS_PGRANT, string.Format("{{\"access_token\":\"{0}\",\"raw\":\"{1}\",\"permissions\":\"{2}\"}}", result.AccessToken != null ? result.AccessToken.TokenString : "null", result.RawResult, Facebook.Unity.Utilities.ToCommaSeparateList(result.AccessToken.Permissions)));
             }
 
             StartCoroutine(CallGuestUserTrans());
@@ -496,12 +496,12 @@ public class ButtonManager : MonoBehaviour
         else if (result.Cancelled)
         {
             Debug.Log("User canceled");
-            AndroidManager.Instance.crashReport.Report(string.Empty, 0x1, (int)AndroidManager.CrashReport.EDomainCode.SNS_FACEBOOK_LOGIN_USER_CANCEL, string.Format("{{\"access_token\":\"{0}\",\"raw\":\"{1}\"}}", result.AccessToken != null ? result.AccessToken.TokenString : "null", result.RawResult));
+            AndroidManager.Instance.crashReport.Report(string.Empty, 0x1, (int)CrashReport.EDomainCode.SNS_FACEBOOK_LOGIN_USER_CANCEL, string.Format("{{\"access_token\":\"{0}\",\"raw\":\"{1}\"}}", result.AccessToken != null ? result.AccessToken.TokenString : "null", result.RawResult));
         }
         else
         {
             Debug.Log("Unknown error");
-            AndroidManager.Instance.crashReport.Report(string.Empty, 0x1, (int)AndroidManager.CrashReport.EDomainCode.SNS_FACEBOOK_LOGIN, string.Format("{{\"access_token\":\"\",\"raw\":\"{0}\"}}", result.RawResult));
+            AndroidManager.Instance.crashReport.Report(string.Empty, 0x1, (int)CrashReport.EDomainCode.SNS_FACEBOOK_LOGIN, string.Format("{{\"access_token\":\"\",\"raw\":\"{0}\"}}", result.RawResult));
         }
 
         if (false == bTrans)

@@ -38,6 +38,10 @@ public class CPopupBase : MonoBehaviour
         protected set;
     }
 
+    // closingOption of the device id migration popups: agreeing is OK, a new account is cancel
+    public const int BTN_AGREE = (int)CPopupManager.enumCloseBtnOption.OK;
+    public const int BTN_NEW_ACCOUNT = (int)CPopupManager.enumCloseBtnOption.CANCEL;
+
     public bool isIgnoreDepth
     {
         get;

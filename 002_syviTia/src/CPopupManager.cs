@@ -6,6 +6,19 @@ using SimpleJSON;
 
 public class CPopupManager : MonoBehaviour {
 
+	// CPopupBase.closingOption of a closed popup: 1 for OK, 2 for cancel (as CPopMessage sets it)
+	public enum enumCloseBtnOption
+	{
+		OK = 1,
+		CANCEL = 2,
+	}
+
+	// ShowMessageOk's last argument; 0 keeps the message's own font size
+	public class POPUP_TYPE
+	{
+		public const int OK = 0;
+	}
+
 	public CJackPotNoticeManager jackPotNoticeManager;
 	
 	private Version version;

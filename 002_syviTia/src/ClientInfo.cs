@@ -46,6 +46,20 @@ public class ClientInfo : MonoBehaviour
 
     public int      _nLangType = 1;
 
+    // _nLangType's numbers, as the country code sets them when the client starts.
+    public enum LANG_LIST
+    {
+        EN = 1,
+        CN = 2,
+        HK = 4,
+        JP = 7,
+    }
+
+    public enum LANGUAGE_TYPE
+    {
+        CHK = 4,
+    }
+
     public UISlider         _uiSlider;
     public UILabel          _uiLabelDownload;
     public N_SysFontText    _uiLoadingMsgTxt;

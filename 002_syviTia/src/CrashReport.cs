@@ -12,6 +12,20 @@ using System.Text;
 /// </summary>
 public class CrashReport : CBaseDisposable
 {
+	// Error codes of code group 1 (Facebook sign-in), as ButtonFunction sends them by number.
+	public enum EDomainCode
+	{
+		SNS_FACEBOOK_LOGIN = 1,
+		SNS_FACEBOOK_LOGIN_USER_CANCEL = 2,
+		SNS_FACEBOOK_FIRENDS_PGRANT = 3,
+	}
+
+	// Error codes of code group 2 (asset bundles), by the class that reports; SimpleWebClient sends 32.
+	public enum BUGREPORT_CLASSNAME
+	{
+		eCLASS_ASSETBUNDLEMANAGER = 31,
+	}
+
 	const string INSERT_QUERY = "INSERT INTO log ( api,errorcode,language,message,platform,save_date,userid,version,conn_code,codegroup,lobby_domain) VALUES (@p1, @p2, @p3, @p4, @p5, datetime('now'), @p6, @p7, @p8, @p9, @p10);";
 
 	CSQLite		sqlite				= null;

@@ -931,7 +931,7 @@ public class EQManager : MonoBehaviour
 		if (pck.bType == 6)
 		{
 			Debug.Log("Robin Emoticon ________________________________________ : " + pck.pMsg);
-			this.userInfoManager.showEmoticon((int)pck.cSeat, pck.pMsg);
+			this.userInfoManager.showEmoticon(pck.cSeat, pck.pMsg);
 		}
 		yield break;
 	}

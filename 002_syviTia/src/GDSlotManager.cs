@@ -1369,6 +1369,20 @@ public class GDSlotManager : MonoBehaviour
         FreeSpin
 
     }
+
+    // sndPlayer's clip numbers for the character and bonus sounds. 1, 2, 3, 7, 21 and 26 are the
+    // other sounds the reels and buttons play by number, so these take the free places in order.
+    public class GDSound
+    {
+        public const int SIL_IN = 0;
+        public const int SIL_CHANGE = 4;
+        public const int SIL_FALL = 5;
+        public const int SIL_FALL_END = 6;
+        public const int GAME_READY = 8;
+        public const int BOX_CLICK = 9;
+        public const int BONUS_MONEY = 10;
+        public const int BONUS_FREESPIN = 11;
+    }
     public GameObject stopBt;
     public GameObject skipBt;
 

@@ -211,7 +211,7 @@ public static class GlobalData
 	/// <summary>
 	/// Always returns true and always overwrites the account total; SeqNo is only logged.
 	/// </summary>
-	public static bool SetUserAccount(long Account, int SeqNo) {// MessageResponseHandler.cs
+	public static bool SetUserAccount(long Account, int SeqNo = 0) {// MessageResponseHandler.cs
 		Debug.Log("______________GlobalData Account:" + Account + " SeqNo:" + SeqNo);
 		bool bChangeSeqNo = false;		
 		bChangeSeqNo = true;

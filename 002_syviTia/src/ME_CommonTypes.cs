@@ -112,6 +112,7 @@ public enum eSceneType {
 public enum eStoreType {
 	None=0,
 	Slot,
+	GOOGLE,
 }
 
 /// <summary>

@@ -77,7 +77,7 @@ public class N_UITKTextNumUpdater : MonoBehaviour {
 	/// The target is compared with originalValue, not the shown value, so asking twice for the same
 	/// target does not restart a running count.
 	/// </summary>
-	public void setLabelLongTextTween(long p_longValue, float delay, float duration, bool isFade = false) {
+	public void setLabelLongTextTween(long p_longValue, float delay = 0f, float duration = 0.7f, bool isFade = false) {
 		if (p_longValue == originalValue)
 			return;
 

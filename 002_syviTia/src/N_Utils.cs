@@ -95,7 +95,7 @@ public class N_Utils {
 	/// Keeps p_digit leading digits and adds a B, M or K suffix. moneyType picks the format string:
 	/// 0 is plain and 1 adds "$ ".
 	/// </summary>
-	public static string makeMoneyString(long lMoney, int p_digit, int moneyType = 0) {
+	public static string makeMoneyString(long lMoney, int p_digit = 5, int moneyType = 0) {
 		string strMoney = string.Empty;
 		string[] moneyFormatStr = {"{0:N0}", "$ {0:N0}"};
 		

@@ -16,6 +16,12 @@ public class N_gameServerConnector : MonoBehaviour
 
 	public static bool isGameServerConnect = false;
 
+	// LMSC_M_BLINDLIST_GET_RES.nResult (0 is a list to join from)
+	public enum BLINDGET_RES
+	{
+		NORMAL = 0,
+	}
+
 	/// <summary>
 	/// 게임서버 접속, lobby로 테이블 번호 전달
 	/// </summary>

@@ -43,6 +43,17 @@ public class PanelTopUIMenu : MonoBehaviour {
 
 	public GameObject[]	goNewImage = null;
 
+	// goNewImage indexes, as the quest popups show the quest button's badge (0)
+	public class MENU_IDX
+	{
+		public const int MENU_QUEST = 0;
+	}
+
+	public class eTopEventBtn
+	{
+		public const int PLANET = MENU_IDX.MENU_QUEST;
+	}
+
 	public GameObject	uiBlocker = null;
 
 	//////////////////////////////////////////////////////////////////////////

@@ -1042,7 +1042,7 @@ public class QHEventBetButtonController : MonoBehaviour {
         }
 
         req.LWord = (ushort)FPPacketHO.MPBT_HO_CHECKOPTION_INFO_TAG;
-        req.bType = (byte) https.HGS_LG_CHECKOPTION_CODE.HGS_LG_AUTO_NOT_PLAY;
+        req.bType = (byte) HGS_HO_CHECKOPTION_CODE.HGS_HO_AUTO_NOT_PLAY;
         // 0 turns the auto sit-out option off, meaning return now.
         req.bCheck = 0; // NOW !!
         NetworkManager.SendPacketToGame(req);

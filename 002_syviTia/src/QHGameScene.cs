@@ -1044,10 +1044,10 @@ public class QHGameScene : MonoBehaviour
 	{
         MPSC_R_STATUS_INFO pck = packet as MPSC_R_STATUS_INFO;
 		Debug.Log("Dev OnResRStatusInfo Test : "+pck.bType + "Jackpot Money : " +pck.n64Data);
-		if(pck.bType == (byte)MPSC_R_STATUS_INFO.eType.eSI_DEALER) { _goUserChip.EvtDealerChip_Move( (int)pck.n64Data ); _goUserSlot.bDealer = (byte)pck.n64Data; }
-		if(pck.bType == (byte)MPSC_R_STATUS_INFO.eType.eSI_PLAYERS) { _goUserSlot.EvtUser_SetPlayUser(pck.n64Data); }
-		if(pck.bType == (byte)MPSC_R_STATUS_INFO.eType.eSI_HIDE_PCARD) { Debug.Log("OnResRStatusInfo~~~~~~~~~~ eSI_HIDE_PCARD :" + pck.n64Data); }
-		if (pck.bType == (byte)MPSC_R_STATUS_INFO.eType.eSI_JACKPOT)
+		if(pck.bType == (byte)MPSC_R_STATUS_INFO.Type.eSI_DEALER_SEAT) { _goUserChip.EvtDealerChip_Move( (int)pck.n64Data ); _goUserSlot.bDealer = (byte)pck.n64Data; }
+		if(pck.bType == (byte)MPSC_R_STATUS_INFO.Type.eSI_REAL_PATICIPTATE) { _goUserSlot.EvtUser_SetPlayUser(pck.n64Data); }
+		if(pck.bType == (byte)MPSC_R_STATUS_INFO.Type.eSI_HIDE_PCARD) { Debug.Log("OnResRStatusInfo~~~~~~~~~~ eSI_HIDE_PCARD :" + pck.n64Data); }
+		if (pck.bType == (byte)MPSC_R_STATUS_INFO.Type.eSI_JACKPOT_MONEY)
 		{
 			AssignManager.Instance.goPanelTopMenu.GetComponent<PanelTopUIMenu>().OnJackpotRenew(pck.n64Data);
 		}

@@ -147,7 +147,7 @@ public class QHUserSlot : MonoBehaviour
             objUser.bUse = false;
             objUser.bServerSeatNum = i;
             objUser.bClientSeatNum = i;
-            if (GameManager.Instance.GameType == SLOT.TYPE.POKER)
+            if (GameManager.Instance.GameType == GameManager.eGameType.GAME_TYPE_NORMAL)
                 goSit.SetActive(true);
             else goSit.SetActive(false);
             goSit.transform.parent = myTrans;
@@ -158,7 +158,7 @@ public class QHUserSlot : MonoBehaviour
 
     public void CheckSitButton(sbyte bMySeat)
     {
-        if (GameManager.Instance.GameType == SLOT.TYPE.POKER)
+        if (GameManager.Instance.GameType == GameManager.eGameType.GAME_TYPE_NORMAL)
         {
             // Sit buttons on free seats are shown only while the local player is not seated.
             bool isMySit = bMySeat >= 0 ? true : false;

@@ -1434,7 +1434,7 @@ public class SicboManager : Manager {
 
 		Debug.Log("JacPot ");
 
-			if(pck.bType == (byte)MPSC_R_STATUS_INFO.E_TYPE.TYPE_JACKPOT)
+			if(pck.bType == (byte)MPSC_R_STATUS_INFO.Type.eSI_JACKPOT_MONEY)
 			{
 				AssignManager.Instance.goPanelTopMenu.GetComponent<PanelTopUIMenu>().OnJackpotRenew (pck.n64Data);
 			}

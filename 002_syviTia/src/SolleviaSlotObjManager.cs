@@ -558,7 +558,7 @@ public class SolleviaSlotObjManager : MonoBehaviour
 		HotweenAnimation.MoveTo(userUIObj, firstUserUIPos, 0f, 1f, Holoville.HOTween.EaseType.EaseOutBack);
 	}
 
-	public void changeToUIMode(bool p_isFreeSpin, int p_freeSpinGet = 0)
+	public void changeToUIMode(bool p_isFreeSpin = false, int p_freeSpinGet = 0)
 	{
 		StartCoroutine (changeToUIModeInterval(p_isFreeSpin, p_freeSpinGet));
 	}

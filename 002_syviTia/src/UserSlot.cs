@@ -122,7 +122,7 @@ public class UserSlot : MonoBehaviour {
 			// Client seat starts equal to server seat until EvtUser_ResetPos rotates them.
 			comUser.bClientSeatNum = i;
 
-            if(GameManager.Instance.GameType == eGameType.HOLDEM )
+            if(GameManager.Instance.GameType == GameManager.eGameType.GAME_TYPE_NORMAL )
             {
                 objSit.SetActive(true);
             }
@@ -141,7 +141,7 @@ public class UserSlot : MonoBehaviour {
 	
     public void CheckSitButton(sbyte bMySeat)
     {
-		if(GameManager.Instance.GameType == eGameType.HOLDEM)
+		if(GameManager.Instance.GameType == GameManager.eGameType.GAME_TYPE_NORMAL)
 		{
 			// Sit buttons are shown only to spectators; a seated player sees none on empty seats.
 			bool bSyviTia = bMySeat >= 0 ? true : false ;
@@ -189,7 +189,7 @@ public class UserSlot : MonoBehaviour {
 	
 	public void EvtUser_SeatDown( byte cSeat )
 	{
-        if (GameManager.Instance.GameType == eGameType.HOLDEM)
+        if (GameManager.Instance.GameType == GameManager.eGameType.GAME_TYPE_NORMAL)
         {
             lSit[cSeat].ShowReservation();
         }

@@ -4,6 +4,7 @@ namespace syviTia
 		NONE=0,
 		CONNECTED,
 		RECV_DISCONNECT,
+		CONNECTING,
 	}
 
 	/// <summary>
