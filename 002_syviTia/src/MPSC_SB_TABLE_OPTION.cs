@@ -3,15 +3,6 @@ using System.Collections;
 using System;
 //테이블 옵션
 public class MPSC_SB_TABLE_OPTION : HS_PK_HEADER {
-    //테이블 상태 (MPSC_TABLE_STATE.dwTableState)
-    public enum STATE
-    {
-        NONE = FPDefineSB.SB_STATE_NONE,
-        START_TIME = FPDefineSB.SB_STATE_START_TIME,
-        BET_TIME = FPDefineSB.SB_STATE_BET_TIME,
-        DICE = FPDefineSB.SB_STATE_DICE,
-        END = FPDefineSB.SB_STATE_END,
-    }
     public byte bMaxPlayer;
     public byte bGameType;      //타이쿤 52 매치면 슬롯 64
     public byte bOptionType;    //일반 PLAY 또는 테스트
