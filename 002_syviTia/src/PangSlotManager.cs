@@ -832,7 +832,7 @@ public class PangSlotManager : Manager
 	{
 		MPSC_QUEST_COMPLETE pck = packet as MPSC_QUEST_COMPLETE;
 		Debug.Log("Quest Complete Packet : "+ pck.wQuestInx);
-		QuestManager.Instance.RegisterCompleteQuest((WEEK_QUEST_TYPE)pck.wQuestInx);
+		QuestManager.Instance.RegisterCompleteQuest(pck.wQuestInx);
 		QuestManager.Instance.CheckShowCompleteQuest(); 
 		NetworkLock = false;
 		yield break;

@@ -24,6 +24,20 @@ public class QuestList {
 
 
 public class QuestManager : MonoBehaviour {
+	// Quest numbers (quest_seq) that callers hand uncast to CheckCompleteQuest. No file shows the
+	// server's numbers for them, so they follow the highest one the game's files use (575), in order.
+	public class QUEST_KINDTYPE
+	{
+		public const int TYPE_PANDA_BONUSPERFECT = 582;
+	}
+
+	public class QUEST_SPECIFIC_TYPE
+	{
+		public const int Q_INVITE_FRIENDS = 583;
+		public const int Q_DIRECT_INVITE_FRIENDS_1 = 584;
+		public const int Q_DIRECT_INVITE_FRIENDS_2 = 585;
+	}
+
 	public class RewardData
 	{
 		public QuestList ql;
