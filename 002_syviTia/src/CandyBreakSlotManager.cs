@@ -7,6 +7,16 @@ using Spine;
 
 public class CandyBreakSlotManager : MonoBehaviour
 {
+    // Sound list indexes of the board's screens: the button click (0, as N_SoundPlayer.SFX.EFF_BTN2), then the first free ones after the board moves (2 to 5)
+    public enum ebSND
+    {
+        UI = 0,
+        BONUS_START = 6,
+        BONUS_GAME,
+        NO_COMBINATION,
+        PERFECT_COMBINATION,
+    }
+
     /// <summary>
     /// Main inbound queue, drained one packet per frame by Update and only while NetworkLock is
     /// false; it is locked wherever touched because OnPacket may be called from another thread.
@@ -1302,10 +1312,10 @@ public void onBreakEnd()
 }
 
 private static MGASClient.MGASSetParam dsp = (el) => {
-    el.AddParam("A1_CD", MGASClient.MGASMD.CurrentMD._conf_id)
-    .AddParam("A2_CD", MGASClient.MGASMD.CurrentMD.game_id)
-    .AddParam("USN", GlobalData.g_iUSN)
-    .AddParam("login_token", GlobalData.g_strLoginToken);
+    el.AddBodyParam("A1_CD", MGASClient.MGASMD.CurrentMD._conf_id)
+    .AddBodyParam("A2_CD", MGASClient.MGASMD.CurrentMD.game_id)
+    .AddBodyParam("USN", GlobalData.g_iUSN)
+    .AddBodyParam("login_token", GlobalData.g_strLoginToken);
     return true;
 };
 

@@ -123,5 +123,5 @@ public class CandyBreakSlotSocialTimerExt : MonoBehaviour {
 		this.gameObject.SetActive(false);
 	}	
 	
-	public int maxTimeValue = 10;
+	public float maxTimeValue = 10;
 }

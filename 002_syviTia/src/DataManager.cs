@@ -148,7 +148,7 @@ public class DataManager : MonoBehaviour {
     /// not loaded, the key is missing or the index is out of range. tableName and column are not
     /// used.
     /// </summary>
-    public string getPayIndexValue(string tableName, string column, string keyIdx, int listIdx)
+    public string getPayIndexValue(string tableName, string column, string keyIdx, int listIdx = 0)
     {
         if (node_list != null && node_list[keyIdx] != null && node_list[keyIdx].AsArray != null)
         {

@@ -150,6 +150,13 @@ public class JWManager : MonoBehaviour {
 		ReSpin,
 		Board,
 	}
+	// Sound list indexes: 1 is the button click the other buttons play; the rest follow the last index played by number (26)
+	public enum eSoundList
+	{
+		eBet = 1,
+		eObtainSpin = 27,
+		eParticleMove,
+	}
 	byte _bReSpin_Count = 0;
 	byte _bFreeSpin_Count = 0;
 	public eSpin _espin = eSpin.Normal;

@@ -9,6 +9,15 @@ using Holoville.HOTween;
 /// </summary>
 public class JWObjManager : MonoBehaviour
 {
+	// spinBts indexes besides 0 spin, 1 lock and 5 free spin; None shows no button
+	public enum eSpinBtState
+	{
+		None = -1,
+		FreeSpinStop = 2,
+		ReState,
+		FreeSpinEnd,
+	}
+
 	JWManager jwManager;
 	JWRillManager jwRillManager;
 	JWBonusMode jwBonusMode;

@@ -6,6 +6,16 @@ using Holoville.HOTween;
 
 public class JWRillLine : MonoBehaviour
 {
+    // Sprite ids (result mark - 1): the jackpot is mark 11 (FPDefineSL76.SL76_MARK_OF_JACKPOT), the three wild parts marks 12 to 14
+    public enum JWSymbolType
+    {
+        Jackpot = FPDefineSL76.SL76_MARK_OF_JACKPOT - 1,
+        Wild_Bottom,
+        Wild_Middle,
+        Wild_Top,
+        Bullet,
+    }
+
     public Transform[] rillMarkEffPre;
     Transform myTransform;
     public int rillLineIndex;

@@ -7,6 +7,33 @@ using System.Collections;
 /// </summary>
 public class N_SoundPlayer : MonoBehaviour
 {
+    // soundClips indexes some machines call by name. Candy Break: the button click and the spin (its board sounds use 2 to 5 and 16).
+    public enum SFX
+    {
+        EFF_BTN2 = 0,
+        SLOT_spin1 = 1,
+    }
+
+    // Candy Break's music: first and third of its bonus music series (its bonus game plays 19)
+    public enum BGM
+    {
+        BONUSBGM1 = 0,
+        BONUSBGM3 = 2,
+    }
+
+    // Tomb machine: the button click its other buttons play as 0
+    public enum SoundName
+    {
+        effect_btnclick = 0,
+    }
+
+    // Tomb machine's music: the reels, then free spins (its bonus game plays 12)
+    public enum BGMNames
+    {
+        reels = 0,
+        FreeSpin = 1,
+    }
+
     public AudioClip[] soundClips;
 
     private AudioSource oneSoundSource;

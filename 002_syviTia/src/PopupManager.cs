@@ -240,7 +240,7 @@ public class PopupManager : MonoBehaviour
 	/// Builds the guide and then hides it right away, so it is ready for later use. If the guards
 	/// in showJackpotGuide reject the call, the field stays null and nothing is hidden.
 	/// </summary>
-	public void initJackpotGuide(int type, string msg, long jackpotMoney, long maxBetMoney, long[] betCoin){
+	public void initJackpotGuide(int type, string msg, long jackpotMoney, long maxBetMoney, long[] betCoin = null){
 
 		if(jackpotGuideObj!=null)
 			jackpotGuideObj=null;

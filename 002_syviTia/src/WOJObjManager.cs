@@ -8,6 +8,15 @@ using UnityEngine;
 
 public class WOJObjManager : MonoBehaviour
 {
+	// setSpinBt states: 1 spin_disable, 2 skip_idle
+	public const int SPIN_BTN_STATE_SKIP = 2;
+
+	public static class BT_STATE
+	{
+		public const int NOT_SPINABLE = 1;
+		public const int STOPABLE = 2;
+	}
+
 	private WOJManager wwManager;
 
 	private WOJRillManager wwRillManager;

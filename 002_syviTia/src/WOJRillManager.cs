@@ -263,7 +263,7 @@ public class WOJRillManager : MonoBehaviour
 
         if (wwManager._espin != WOJManager.eSpin.FreeSpin)
         {
-            wwObjManager.setSpinBt(bt.BT_STATE.STOPABLE);
+            wwObjManager.setSpinBt(WOJObjManager.BT_STATE.STOPABLE);
             wwManager.enableSkipBtn = true;
         }
 
@@ -342,7 +342,7 @@ public class WOJRillManager : MonoBehaviour
 
             if (wwManager._espin != WOJManager.eSpin.FreeSpin)
             {
-                wwObjManager.setSpinBt(bt.BT_STATE.STOPABLE);
+                wwObjManager.setSpinBt(WOJObjManager.BT_STATE.STOPABLE);
             }
 
             StartCoroutine(spinEndInterval(false));
@@ -506,7 +506,7 @@ public class WOJRillManager : MonoBehaviour
 		
         if (wwManager._espin != WOJManager.eSpin.FreeSpin)
         {
-            wwObjManager.setSpinBt(bt.BT_STATE.NOT_SPINABLE);
+            wwObjManager.setSpinBt(WOJObjManager.BT_STATE.NOT_SPINABLE);
         }
         
 		wwManager.enableSkipBtn = false;

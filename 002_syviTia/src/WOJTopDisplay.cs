@@ -1,6 +1,14 @@
 using UnityEngine;
 
 public class WOJTopDisplay : MonoBehaviour {
+
+	// Screens of displayObj that WOJManager asks for by name (see the list below and what StartDisplay shows for each)
+	public const int SPIN_MODE = 0;				// Text
+	public const int SHOW_WIN_MONEY = 2;		// win money, as WOJDoubleUp shows its win
+	public const int FREE_SPIN = 4;				// FreeSpin money
+	public const int SHOW_END_WIN_MONEY2 = 5;	// second money screen
+	public const int BONUS_GAMEING_MODE = 7;	// Final Bonus Stage
+	public const int END_GAME_MODE = 8;			// Gamble (double-up opens)
 	
 	/// <summary>
 	/// Top banner screens by index; all are hidden before one is shown, so only one is visible at a
@@ -28,7 +36,7 @@ public class WOJTopDisplay : MonoBehaviour {
 	void Update () {
 	}
 	
-	public void StartDisplay(int index, long chip, int symbolID = 0)
+	public void StartDisplay(int index, long chip = 0, int symbolID = 0)
 	{
 		// The light animation is shared and turns on only for screens 1, 2 and 7.
 		GameObject Lite = FindObjectOfType<WOJManager>().wojElectronic.topDisplayAni.gameObject;

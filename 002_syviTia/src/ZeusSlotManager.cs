@@ -15,6 +15,15 @@ public class ZeusSlotManager : MonoBehaviour
 		ReSpin
 	}
 
+	// Sound list indexes: 3 is the free-spin win that showFreeSpin also plays; the thunder sounds follow the bonus ones (SOUNDNUM).
+	public enum eSND
+	{
+		GETFREE = 3,
+		THUNDER_START = 22,
+		THUNDER_START_1,
+		THUNDER_EVENT
+	}
+
 	private delegate IEnumerator PacketHandler(object packet);
 
 	public static N_SoundPlayer sndPlayer = null;

@@ -90,10 +90,10 @@ public class ZeusThunderManager : MonoBehaviour
         {
             for (int y = 0; y < 3; ++y)
             {
-                if (RillManager.resultInfoPck.bMarkedSymbols[x, y] == (int)ZeusSlotManager.eSym.THUNDER || RillManager.resultInfoPck.bMarkedSymbols[x, y] == (int)ZeusSlotManager.eSym.WILD)
+                if (RillManager.resultInfoPck.bMarkedSymbols[x, y] == (int)ME_SL86_SPECIAL_SYMBOL.THUNDER || RillManager.resultInfoPck.bMarkedSymbols[x, y] == (int)ME_SL86_SPECIAL_SYMBOL.WILD)
                 {
                     liChangeWildSymbol.Add(RillManager.rillLines[x].GetShowMark(y));
-                    liChangeWildSymbol[liChangeWildSymbol.Count - 1].symbolId = (int)ZeusSlotManager.eSym.WILD;
+                    liChangeWildSymbol[liChangeWildSymbol.Count - 1].symbolId = (int)ME_SL86_SPECIAL_SYMBOL.WILD;
                     cnt++;
                 }
             }
@@ -165,7 +165,7 @@ public class ZeusThunderManager : MonoBehaviour
         
         _skaLineEff.Reset();
         yield return new WaitForSeconds(0.2f);
-        _symbol.changeSpr((int)ZeusSlotManager.eSym.WILD);
+        _symbol.changeSpr((int)ME_SL86_SPECIAL_SYMBOL.WILD);
 
 
         yield return new WaitForSeconds(1f);
