@@ -2,6 +2,11 @@ using UnityEngine;
 using System.Collections;
 
 public class BABSlotObjManager : MonoBehaviour {
+	// spinBts index of the idle spin button (BABSlotManager sets 0 when a spin may start)
+	public enum eBtn
+	{
+		Spin = 0,
+	}
 	
 	private BABSlotManager slotManager;
 	private BABRillManager slotRillManager;

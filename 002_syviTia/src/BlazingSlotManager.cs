@@ -97,6 +97,12 @@ public class BlazingSlotManager : MonoBehaviour
     {
         Normal, FreeSpin, ReSpin, 
     }
+    // spinBts indexes: re-spin is the one slot the others (0 spin, 1 lock, 3 end, 4 skip, 5 free spin) leave; a free spin starts on 5
+    public enum eSpinBtns
+    {
+        SPIN_BT_RESPIN = 2,
+        SPIN_BT_STOP = 5,
+    }
 
     private void InitHandlerTable()
     {

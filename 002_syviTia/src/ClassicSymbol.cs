@@ -7,6 +7,13 @@ using System.Collections;
 /// </summary>
 public class ClassicSymbol : MonoBehaviour {
 
+    // symbolId of the scatter (showScatter) and of the sticky wild (showMark, showWildNum)
+    public enum eSymbol
+    {
+        SCATTER = 9,
+        WILD1 = 10,
+    }
+
     private GameObject spr;
     private Transform myTransform;
     public int symbolId;

@@ -10,6 +10,18 @@ using UnityEngine;
 
 public class DFSlotManager : MonoBehaviour
 {
+    // Sound list indexes named by the bonus game and the character; they follow the last index played by number (24)
+    public enum eSoundIndex
+    {
+        BONUS_BOX_IN = 25,
+        BONUS_ITEM_IN,
+        BONUS_ITEM_CLICK,
+        Level_5Wild_Start,
+        Level_UpStart,
+        Item_B_Special,
+        FreezyLvUP_C,
+    }
+
     public enum eSpin
     {
         Normal,

@@ -875,6 +875,12 @@ public class DerbySlotObjManager : MonoBehaviour
 		"ready",
 		"world"
 	};
+	// txtAniName indexes the bonus race calls: "ready" at the start, "goal" at the finish
+	public static class GAME_TEXT_TYPE
+	{
+		public const int FINISH_ANIMATION = 0;
+		public const int START_ANIMATION = 1;
+	}
 	public void GameTextAnimation(int p_index)
 	{
 		this.gameTxt.SetActive (true);

@@ -9,6 +9,14 @@ using UnityEngine;
 
 public class KittiesSlotManager : MonoBehaviour
 {
+    // Sound list indexes of the free-spin screens (music and effects share the list); they follow the last index played (45, KITTIES_SOUND)
+    public enum SOUNDENUM
+    {
+        EFF_YOU_HAVE_FS = 46,
+        BGM_REFREE_S,
+        EFF_CONGRA,
+        BGM_CONGRATURATION,
+    }
 
     /// <summary>
     /// Each packet type maps to a coroutine started with the received packet; types that are not in

@@ -50,6 +50,13 @@ public class PandaSlotManager : MonoBehaviour
         retry
     }
 
+    // Sound list indexes of the bonus game's end voices; they follow the last screen sound (SND.EagleScene, 25)
+    public enum SOUND_TYPE
+    {
+        VOICE_BONUS_FAIL = 26,
+        VOICE_BONUS_PERFECT,
+    }
+
     public eSpin _espin;
 
     private int sentBetIndex;

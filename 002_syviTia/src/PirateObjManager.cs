@@ -3,6 +3,12 @@ using System.Collections;
 using Holoville.HOTween;
 
 public class PirateObjManager : MonoBehaviour {
+	// spinBts indexes the reels set (EQRillManager sets the same 2 on a win and 4 at the spin's end)
+	public enum BT_TYPE
+	{
+		SKIP = 2,
+		END = 4,
+	}
 	private tk2dTextMesh[] chipLabels = new tk2dTextMesh[4];
 
 	private PirateManager pirateManager;

@@ -7,6 +7,12 @@ using Holoville.HOTween;
 /// auto-spin entries are filtered by the player's level against per-slot limits.
 /// </summary>
 public class VegasSlotObjManager : MonoBehaviour {
+	// spinBts indexes the reels set (passed uncast): 0 idle spin, 2 the stop button while the reels roll (clickStopBt then shows 4)
+	public static class VS_SPIN_BT_STATE
+	{
+		public const int SLOT_IDLE = 0;
+		public const int IS_STOP = 2;
+	}
 	VegasSlotManager vsManager;
 	VegasSlotRillManager rillManager;
 	public N_SocialTimer socialTimer;
