@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// Sound for every scene: background music and effects by number from bgmClips and soundClips,
@@ -39,6 +40,15 @@ public class AudioManager : MonoBehaviour
 		public const int SOUND_BTN_NORMAL_CLICK = 63;
 	}
 
+	// Bet chips thrown by the hold'em tables, small to large stacks: the numbers between check (5)
+	// and the chip toss (9) that no table plays by number
+	public enum sound
+	{
+		BET_CHIP_S = 6,
+		BET_CHIP_M = 7,
+		BET_CHIP_L = 8,
+	}
+
 	public AudioClip[] bgmClips;
 	public AudioClip[] soundClips;
 
@@ -46,6 +56,8 @@ public class AudioManager : MonoBehaviour
 
 	public float fVolume = 1f;		// effect volume (option)
 	private float fBgmVolume = 1f;	// music volume (option)
+
+	private List<AudioSource> effectSources = new List<AudioSource>();	// SetSound's sources
 
 	private int bgmIndex = -1;		// the scene's music, set by SetBGM
 	private bool bgmPaused = false;
@@ -114,16 +126,59 @@ public class AudioManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Plays soundClips[p_index] once at the effect volume.
+	/// Plays soundClips[p_index] at the effect volume, once or looping (p_loop). p_stopSame first
+	/// stops the sources already playing that clip (a looping one too); p_delay waits that many
+	/// seconds first.
 	/// </summary>
-	public void SetSound(int p_index)
+	public void SetSound(int p_index, bool p_loop = false, bool p_stopSame = false, float p_delay = 0f)
 	{
 		if (p_index < 0 || soundClips == null || p_index >= soundClips.Length)
 		{
 			Debug.Log("SetSound index error : " + p_index);
 			return;
 		}
-		playSnd(soundClips[p_index], 1f);
+
+		if (p_delay > 0f)
+		{
+			StartCoroutine(setSoundDelayed(p_index, p_loop, p_stopSame, p_delay));
+			return;
+		}
+
+		AudioClip clip = soundClips[p_index];
+		// Sources of ended clips are destroyed and compare equal to null
+		effectSources.RemoveAll(source => source == null);
+		if (p_stopSame)
+		{
+			for (int i = effectSources.Count - 1; i >= 0; i--)
+			{
+				if (effectSources[i].clip == clip)
+				{
+					effectSources[i].Stop();
+					Destroy(effectSources[i]);
+					effectSources.RemoveAt(i);
+				}
+			}
+		}
+
+		if (p_loop)
+		{
+			AudioSource source = gameObject.AddComponent<AudioSource>();
+			source.clip = clip;
+			source.loop = true;
+			source.volume = fVolume;
+			source.Play();
+			effectSources.Add(source);
+		}
+		else
+		{
+			effectSources.Add(playSnd(clip, 1f));
+		}
+	}
+
+	private IEnumerator setSoundDelayed(int p_index, bool p_loop, bool p_stopSame, float p_delay)
+	{
+		yield return new WaitForSeconds(p_delay);
+		SetSound(p_index, p_loop, p_stopSame, 0f);
 	}
 
 	public void SetSound(uint p_index)

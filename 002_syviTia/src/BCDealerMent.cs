@@ -3,6 +3,13 @@ using System.Collections;
 
 public class BCDealerMent : MonoBehaviour
 {
+    // ShowMent's ids: bet time shown, stop bet shown, both hidden
+    public enum eDealMent
+    {
+        BET = 0,
+        CARDDEAL = 1,
+        STARTTIME = 2,
+    }
 
     [SerializeField]
     private GameObject betTime;

@@ -19,6 +19,23 @@ public partial class BCGameManager : Manager
         MAX_EFFECT_USER = 5,
     }
 
+    // AudioManager sound numbers. The table's own sounds (ALL_04..ALL_07) are the ones the sibling
+    // tables play by number: sit down 29 (BaccaratUserProfile), bet timer tick 31 (SicboBetTimer),
+    // and the button before them. The dealer's voice lines (K/E/M as in BC5Result's win lines)
+    // follow the last voice line, in the order this file first plays them.
+    public static class eSOUND
+    {
+        public const int THEME_BGM_01_JEETKUNEODO_ALL_04_BUTTON = 28;
+        public const int THEME_BGM_01_JEETKUNEODO_ALL_05_SITDOWN = 29;
+        public const int THEME_BGM_01_JEETKUNEODO_ALL_07_TIMERTICK = 31;
+        public const int BC_PLACE_YOUR_BETS_K = 85;
+        public const int BC_PLACE_YOUR_BETS_E = 86;
+        public const int BC_PLACE_YOUR_BETS_M = 87;
+        public const int BC_NOBET_K = 88;
+        public const int BC_NOBET_E = 89;
+        public const int BC_NOBET_M = 90;
+    }
+
     delegate IEnumerator PacketHandler(object packet);
 
     //===================================================================
@@ -2303,6 +2320,17 @@ public partial class BCGameManager : Manager
     }
 
     MPSC_HOT_PLAYER dataHotPlayer = new MPSC_HOT_PLAYER();
+
+    IEnumerator OnResHotPlayer(object packet)
+    {
+        MPSC_HOT_PLAYER pck = packet as MPSC_HOT_PLAYER;
+
+        dataHotPlayer = pck;
+        UpdateMVPandHotPleyr();
+
+        NetworkLock = false;
+        yield break;
+    }
 
     IEnumerator OnTransferInfo(object packet)
     {

@@ -76,7 +76,7 @@ public class BCUserManager : MonoBehaviour
     /// seat is cleared. The animation only plays when the MVP changes. In that case the flag is set
     /// 1.1s later by showMvpPlayAni calling back with p_isAni false.
     /// </summary>
-    public void setMvp(int userNo, bool p_isAni)
+    public void setMvp(int userNo, bool p_isAni = true)
     {
         for (int i = 0; i < userProfiles.Count; i++) {
 			if(userNo == userProfiles[i].userNo)

@@ -415,8 +415,8 @@ public class BCUserProfile : MonoBehaviour
         MPCS_SitDownReq req = new MPCS_SitDownReq();
         req.HWord = (byte)FPPacket_R.HPD_PLAY_R;
         req.LWord = (byte)FPPacket_R.MPCS_SITDOWN_REQ_TAG;
-        req.bType = (sbyte)BD.BD_MANUAL_SIT_DOWN;
-        req.bAutoSitdownType = (sbyte)(BD.NO_BUYIN_OPTION);
+        req.bType = (byte)BD.BD_MANUAL_SIT_DOWN;
+        req.bAutoSitdownType = (byte)(BD.NO_BUYIN_OPTION);
         req.cSeat = seatIndex;
         NetworkManager.SendPacketToGame(req);
         userManager.isSitPacketSended = true;

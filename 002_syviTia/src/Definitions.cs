@@ -181,6 +181,7 @@ public enum  MESSAGE_BOX_TYPE
 /// </summary>
 public enum ME_BetPlace
 {
+	Start = 0,
 	SMALL = 0,
 	BIG,
 	DOUBLE_1,
