@@ -1,4 +1,4 @@
-// Stand-in for Unity's Application, PlayerPrefs, Screen, Input and Resources: paths in a folder, prefs in a file, level loads through the player loop, nothing pressed.
+// Stand-in for Unity's Application, PlayerPrefs, Screen, LayerMask and Resources: paths in a folder, prefs in a file, level loads through the player loop, blank placeholders for assets.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

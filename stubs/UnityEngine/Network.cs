@@ -1,4 +1,4 @@
-// Stand-in for Unity's WWW, WWWForm, Ping and AssetBundle: real HTTP through System.Net.Http, local files for file:// URLs.
+// Stand-in for Unity's WWW, WWWForm, Ping, AssetBundle and Caching: real HTTP through System.Net.Http, local files for file:// URLs, bundles without assets.
 using System;
 using System.Collections.Generic;
 using System.IO;
