@@ -27,7 +27,7 @@ namespace UnityEngine
             new TouchScreenKeyboard { text = text };
         public string text { get; set; }
         public bool done => false;
-        public bool active => false;
+        public bool active { get; set; }
     }
 
     public static class Handheld

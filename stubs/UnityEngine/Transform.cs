@@ -101,6 +101,7 @@ namespace UnityEngine
 
         public void Rotate(Vector3 eulers) => Rotate(eulers.x, eulers.y, eulers.z);
         public void Rotate(float x, float y, float z) => m_LocalRotation = m_LocalRotation * Quaternion.Euler(x, y, z);
+        public void Rotate(Vector3 axis, float angle) => m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
             Quaternion q = Quaternion.AngleAxis(angle, axis);
@@ -109,11 +110,12 @@ namespace UnityEngine
         }
 
         public void LookAt(Transform target) => LookAt(target.position);
-        public void LookAt(Vector3 worldPosition)
+        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
             Vector3 f = (worldPosition - position).normalized;
             if (f == Vector3.zero) return;
-            rotation = LookRotation(f, Vector3.up);
+            rotation = LookRotation(f, worldUp);
         }
 
         static Quaternion LookRotation(Vector3 f, Vector3 up)
