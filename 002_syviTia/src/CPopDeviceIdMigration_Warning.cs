@@ -16,7 +16,7 @@ public class CPopDeviceIdMigration_Warning : CPopupBase
 
 	public void OnClickBtnNewAccount()
 	{
-		closingOption = CPopDeviceIdMigration_Agreement.BTN_NEW_ACCOUNT;
+		closingOption = BTN_NEW_ACCOUNT;
 		Close();
 	}
 }

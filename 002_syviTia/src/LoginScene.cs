@@ -587,7 +587,7 @@ public class LoginScene : MonoBehaviour
                 {
                     CPopupManager.Instance.ShowDeviceIdMigrationAgreement((obj) =>
                     {
-                        if (obj.closingOption == (int)CPopDeviceIdMigration_Agreement.BTN_AGREE)
+                        if (obj.closingOption == (int)CPopupManager.enumCloseBtnOption.OK)
                         {
                             Debug.Log("LoginScene::OnResponse(LMSC_SYS_ERROR) : ShowDeviceIdMigrationAgreement : " + obj.closingOption);
 
@@ -742,7 +742,7 @@ public class LoginScene : MonoBehaviour
     {
         CPopupManager.Instance.ShowDeviceIdMigrationWarning((obj) =>
         {
-            if (obj.closingOption == (int)CPopDeviceIdMigration_Agreement.BTN_NEW_ACCOUNT)
+            if (obj.closingOption == (int)CPopupManager.enumCloseBtnOption.CANCEL)
             {
                 ConnectDeviceIdMigration(true);
             }
