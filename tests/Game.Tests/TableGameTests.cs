@@ -78,6 +78,69 @@ public class TableGameTests
         Assert.Equal(400000L, hand.n64Win);
     }
 
+    // The baccarat room's history board as the table sets it up: a point prefab (with its pair
+    // mark), the content the points go under, and the tk2d scroll it keeps in view.
+    static (BaccaraOneHistory board, Transform content) HistoryBoard()
+    {
+        TestHost.NewScene();
+        var pointPre = new GameObject("hisPoint");
+        pointPre.AddComponent<tk2dSprite>();
+        var pair = new GameObject("pairBg");
+        pair.AddComponent<tk2dSprite>();
+        pair.transform.parent = pointPre.transform;
+        pair.SetActive(false);
+
+        var board = new GameObject("history").AddComponent<BaccaraOneHistory>();
+        typeof(BaccaraOneHistory).GetField("hisPointPre", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(board, pointPre);
+        board.pointContent = new GameObject("pointContent");
+        board.scrollArea = new GameObject("scroll").AddComponent<tk2dUIScrollableArea>();
+        board.scrollAdd = new GameObject("scrollAdd").AddComponent<N_TkScrollAdd>();
+        board.scrollAdd.scrollArea = board.scrollArea;
+        board.scrollAdd.transform.parent = board.scrollArea.transform;
+        PlayerLoop.Frame(0.02f);
+        return (board, board.pointContent.transform);
+    }
+
+    static string Point(Transform content, int i)
+    {
+        Transform p = content.GetChild(i);
+        return p.GetComponent<tk2dSprite>().CurrentSprite.name + "@" + p.localPosition.x + "," + p.localPosition.y;
+    }
+
+    [Fact]
+    public void The_baccarat_history_runs_a_side_down_its_column_and_starts_a_column_on_a_change()
+    {
+        var (board, content) = HistoryBoard();
+        board.AddHistoryItem((int)Common.Baccarat.Result.BankerWin, true, false);
+        board.setBankerWin();
+        board.setTie();
+        board.setPlayerWin();
+        board.setPlayerWin();
+        board.setBankerWin();
+
+        Assert.Equal(new[] { "room_history_BW@0,0", "room_history_BW@0,-20", "room_history_tie@0,-40",
+            "room_history_PW@20,0", "room_history_PW@20,-20", "room_history_BW@40,0" },
+            Enumerable.Range(0, content.childCount).Select(i => Point(content, i)).ToArray());
+        Transform pair = content.GetChild(0).Find("pairBg");
+        Assert.True(pair.gameObject.activeSelf);
+        Assert.Equal("room_history_PP", pair.GetComponent<tk2dSprite>().CurrentSprite.name);
+        Assert.False(content.GetChild(1).Find("pairBg").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void A_baccarat_streak_longer_than_the_column_turns_right_along_the_bottom_row()
+    {
+        var (board, content) = HistoryBoard();
+        for (int i = 0; i < 8; i++) board.setPlayerWin();
+        Assert.Equal("room_history_PW@0,-100", Point(content, 5));
+        Assert.Equal("room_history_PW@20,-100", Point(content, 6));
+        Assert.Equal("room_history_PW@40,-100", Point(content, 7));
+
+        // The next banker opens the second column, whose top is still free.
+        board.setBankerWin();
+        Assert.Equal("room_history_BW@20,0", Point(content, 8));
+    }
+
     [Fact]
     public void The_video_poker_total_win_blinks_twice_and_hides()
     {
