@@ -142,6 +142,43 @@ public class TableGameTests
     }
 
     [Fact]
+    public void The_baccarat_bead_board_counts_results_and_drops_its_oldest_column_when_full()
+    {
+        var (oneHistory, _) = HistoryBoard();
+        var list = new GameObject("historyList").AddComponent<BC5HistoryList>();
+        list.oneHistory = oneHistory;
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        var cell = new GameObject("cell");
+        cell.AddComponent<tk2dSprite>();
+        var pair = new GameObject("pairBg");
+        pair.AddComponent<tk2dSprite>();
+        pair.transform.parent = cell.transform;
+        pair.SetActive(false);
+        typeof(BC5HistoryList).GetField("prefab", flags).SetValue(list, cell);
+        var labels = new[] { "lblBanker", "lblPlayer", "lblTie" }.Select(n =>
+        {
+            var label = new GameObject(n).AddComponent<tk2dTextMesh>();
+            typeof(BC5HistoryList).GetField(n, flags).SetValue(list, label);
+            return label;
+        }).ToArray();
+
+        int[] codes = { (int)Common.Baccarat.Result.BankerWin, (int)Common.Baccarat.Result.PlayerWin, (int)Common.Baccarat.Result.Tie };
+        for (int i = 0; i < 66; i++) list.AddHistoryItem(codes[i % 3], false, i == 7);
+        Assert.Equal("room_history_P@20,-20", Name(list.historyArray[1, 1]));
+        Assert.Equal("room_history_BP", list.historyArray[1, 1].transform.Find("pairBg").GetComponent<tk2dSprite>().CurrentSprite.name);
+
+        list.AddHistoryItem(codes[66 % 3], false, false);
+        PlayerLoop.Frame(0.02f);
+        Assert.Equal(new[] { "23", "22", "22" }, labels.Select(l => l.text).ToArray());
+        Assert.Equal(61, list.transform.childCount);
+        Assert.Equal("room_history_P@0,-20", Name(list.historyArray[0, 1]));
+        Assert.Equal("room_history_B@200,0", Name(list.historyArray[10, 0]));
+    }
+
+    static string Name(GameObject g) =>
+        g.GetComponent<tk2dSprite>().CurrentSprite.name + "@" + g.transform.localPosition.x + "," + g.transform.localPosition.y;
+
+    [Fact]
     public void The_video_poker_total_win_blinks_twice_and_hides()
     {
         TestHost.NewScene();
