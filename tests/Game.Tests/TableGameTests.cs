@@ -179,6 +179,33 @@ public class TableGameTests
         g.GetComponent<tk2dSprite>().CurrentSprite.name + "@" + g.transform.localPosition.x + "," + g.transform.localPosition.y;
 
     [Fact]
+    public void A_bet_flies_as_chips_of_its_leading_digits_and_they_fade_after_the_flight()
+    {
+        TestHost.NewScene();
+        var chip = new GameObject("chipUnit");
+        chip.AddComponent<UISprite>();
+        chip.AddComponent<TweenPosition>();
+        chip.AddComponent<TweenAlpha>();
+        chip.AddComponent<ChipUnit>();
+        var go = new GameObject("betChipAni");
+        go.AddComponent<TweenPosition>();
+        var ani = go.AddComponent<BetChipAni>();
+        ani._objChipUnit = chip;
+        PlayerLoop.Frame(0.02f);
+
+        ani.EvtBetChipAni_Play(Vector3.zero, new Vector3(100, 50, 0), 4500);
+        UISprite[] chips = go.GetComponentsInChildren<UISprite>(true);
+        Assert.Equal(20, chips.Length);
+        Assert.Equal(Enumerable.Repeat("chip_3", 4).Concat(Enumerable.Repeat("chip_2", 5)).ToArray(),
+            chips.Where(c => c.enabled).Select(c => c.spriteName).ToArray());
+
+        TestHost.Frames(0.6f);
+        Assert.DoesNotContain(chips, c => c.enabled);
+        TestHost.Frames(0.5f);
+        Assert.Equal(new Vector3(100, 50, 0), go.transform.localPosition);
+    }
+
+    [Fact]
     public void The_video_poker_total_win_blinks_twice_and_hides()
     {
         TestHost.NewScene();
