@@ -78,6 +78,133 @@ public class TableGameTests
         Assert.Equal(400000L, hand.n64Win);
     }
 
+    // The baccarat room's history board as the table sets it up: a point prefab (with its pair
+    // mark), the content the points go under, and the tk2d scroll it keeps in view.
+    static (BaccaraOneHistory board, Transform content) HistoryBoard()
+    {
+        TestHost.NewScene();
+        var pointPre = new GameObject("hisPoint");
+        pointPre.AddComponent<tk2dSprite>();
+        var pair = new GameObject("pairBg");
+        pair.AddComponent<tk2dSprite>();
+        pair.transform.parent = pointPre.transform;
+        pair.SetActive(false);
+
+        var board = new GameObject("history").AddComponent<BaccaraOneHistory>();
+        typeof(BaccaraOneHistory).GetField("hisPointPre", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(board, pointPre);
+        board.pointContent = new GameObject("pointContent");
+        board.scrollArea = new GameObject("scroll").AddComponent<tk2dUIScrollableArea>();
+        board.scrollAdd = new GameObject("scrollAdd").AddComponent<N_TkScrollAdd>();
+        board.scrollAdd.scrollArea = board.scrollArea;
+        board.scrollAdd.transform.parent = board.scrollArea.transform;
+        PlayerLoop.Frame(0.02f);
+        return (board, board.pointContent.transform);
+    }
+
+    static string Point(Transform content, int i)
+    {
+        Transform p = content.GetChild(i);
+        return p.GetComponent<tk2dSprite>().CurrentSprite.name + "@" + p.localPosition.x + "," + p.localPosition.y;
+    }
+
+    [Fact]
+    public void The_baccarat_history_runs_a_side_down_its_column_and_starts_a_column_on_a_change()
+    {
+        var (board, content) = HistoryBoard();
+        board.AddHistoryItem((int)Common.Baccarat.Result.BankerWin, true, false);
+        board.setBankerWin();
+        board.setTie();
+        board.setPlayerWin();
+        board.setPlayerWin();
+        board.setBankerWin();
+
+        Assert.Equal(new[] { "room_history_BW@0,0", "room_history_BW@0,-20", "room_history_tie@0,-40",
+            "room_history_PW@20,0", "room_history_PW@20,-20", "room_history_BW@40,0" },
+            Enumerable.Range(0, content.childCount).Select(i => Point(content, i)).ToArray());
+        Transform pair = content.GetChild(0).Find("pairBg");
+        Assert.True(pair.gameObject.activeSelf);
+        Assert.Equal("room_history_PP", pair.GetComponent<tk2dSprite>().CurrentSprite.name);
+        Assert.False(content.GetChild(1).Find("pairBg").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void A_baccarat_streak_longer_than_the_column_turns_right_along_the_bottom_row()
+    {
+        var (board, content) = HistoryBoard();
+        for (int i = 0; i < 8; i++) board.setPlayerWin();
+        Assert.Equal("room_history_PW@0,-100", Point(content, 5));
+        Assert.Equal("room_history_PW@20,-100", Point(content, 6));
+        Assert.Equal("room_history_PW@40,-100", Point(content, 7));
+
+        // The next banker opens the second column, whose top is still free.
+        board.setBankerWin();
+        Assert.Equal("room_history_BW@20,0", Point(content, 8));
+    }
+
+    [Fact]
+    public void The_baccarat_bead_board_counts_results_and_drops_its_oldest_column_when_full()
+    {
+        var (oneHistory, _) = HistoryBoard();
+        var list = new GameObject("historyList").AddComponent<BC5HistoryList>();
+        list.oneHistory = oneHistory;
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        var cell = new GameObject("cell");
+        cell.AddComponent<tk2dSprite>();
+        var pair = new GameObject("pairBg");
+        pair.AddComponent<tk2dSprite>();
+        pair.transform.parent = cell.transform;
+        pair.SetActive(false);
+        typeof(BC5HistoryList).GetField("prefab", flags).SetValue(list, cell);
+        var labels = new[] { "lblBanker", "lblPlayer", "lblTie" }.Select(n =>
+        {
+            var label = new GameObject(n).AddComponent<tk2dTextMesh>();
+            typeof(BC5HistoryList).GetField(n, flags).SetValue(list, label);
+            return label;
+        }).ToArray();
+
+        int[] codes = { (int)Common.Baccarat.Result.BankerWin, (int)Common.Baccarat.Result.PlayerWin, (int)Common.Baccarat.Result.Tie };
+        for (int i = 0; i < 66; i++) list.AddHistoryItem(codes[i % 3], false, i == 7);
+        Assert.Equal("room_history_P@20,-20", Name(list.historyArray[1, 1]));
+        Assert.Equal("room_history_BP", list.historyArray[1, 1].transform.Find("pairBg").GetComponent<tk2dSprite>().CurrentSprite.name);
+
+        list.AddHistoryItem(codes[66 % 3], false, false);
+        PlayerLoop.Frame(0.02f);
+        Assert.Equal(new[] { "23", "22", "22" }, labels.Select(l => l.text).ToArray());
+        Assert.Equal(61, list.transform.childCount);
+        Assert.Equal("room_history_P@0,-20", Name(list.historyArray[0, 1]));
+        Assert.Equal("room_history_B@200,0", Name(list.historyArray[10, 0]));
+    }
+
+    static string Name(GameObject g) =>
+        g.GetComponent<tk2dSprite>().CurrentSprite.name + "@" + g.transform.localPosition.x + "," + g.transform.localPosition.y;
+
+    [Fact]
+    public void A_bet_flies_as_chips_of_its_leading_digits_and_they_fade_after_the_flight()
+    {
+        TestHost.NewScene();
+        var chip = new GameObject("chipUnit");
+        chip.AddComponent<UISprite>();
+        chip.AddComponent<TweenPosition>();
+        chip.AddComponent<TweenAlpha>();
+        chip.AddComponent<ChipUnit>();
+        var go = new GameObject("betChipAni");
+        go.AddComponent<TweenPosition>();
+        var ani = go.AddComponent<BetChipAni>();
+        ani._objChipUnit = chip;
+        PlayerLoop.Frame(0.02f);
+
+        ani.EvtBetChipAni_Play(Vector3.zero, new Vector3(100, 50, 0), 4500);
+        UISprite[] chips = go.GetComponentsInChildren<UISprite>(true);
+        Assert.Equal(20, chips.Length);
+        Assert.Equal(Enumerable.Repeat("chip_3", 4).Concat(Enumerable.Repeat("chip_2", 5)).ToArray(),
+            chips.Where(c => c.enabled).Select(c => c.spriteName).ToArray());
+
+        TestHost.Frames(0.6f);
+        Assert.DoesNotContain(chips, c => c.enabled);
+        TestHost.Frames(0.5f);
+        Assert.Equal(new Vector3(100, 50, 0), go.transform.localPosition);
+    }
+
     [Fact]
     public void The_video_poker_total_win_blinks_twice_and_hides()
     {
