@@ -7,6 +7,16 @@ using Spine;
 
 public class CandyBreakSlotManager : MonoBehaviour
 {
+    // sndPlayer's clip numbers that no file plays by number; they follow SND_IDX's (30 to 33), in order
+    public enum ebSND
+    {
+        UI = 34,
+        BONUS_START = 35,
+        BONUS_GAME = 36,
+        NO_COMBINATION = 37,
+        PERFECT_COMBINATION = 38,
+    }
+
     /// <summary>
     /// Main inbound queue, drained one packet per frame by Update and only while NetworkLock is
     /// false; it is locked wherever touched because OnPacket may be called from another thread.

@@ -10,6 +10,18 @@ using UnityEngine;
 
 public class DFSlotManager : MonoBehaviour
 {
+    // sndPlayer's clip numbers that no file plays by number; they follow eSLSndIdx's (30 to 32), in order
+    public enum eSoundIndex
+    {
+        Level_UpStart = 33,
+        Level_5Wild_Start = 34,
+        Item_B_Special = 35,
+        FreezyLvUP_C = 36,
+        BONUS_BOX_IN = 37,
+        BONUS_ITEM_IN = 38,
+        BONUS_ITEM_CLICK = 39,
+    }
+
     public enum eSpin
     {
         Normal,

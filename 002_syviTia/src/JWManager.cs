@@ -3,6 +3,16 @@ using System.Collections;
 using System.Collections.Generic;
 
 public class JWManager : MonoBehaviour {
+	// sndPlayer's clip numbers played by name: the bet button plays what JW's other buttons (and GD's
+	// bet button) play, 1; a won free spin or re-spin what GD's plays, 26; the particle follows
+	// JWSndPlayer's (30 to 34)
+	public enum eSoundList
+	{
+		eBet = 1,
+		eObtainSpin = 26,
+		eParticleMove = 35,
+	}
+
 	private delegate IEnumerator PacketHandler(object packet);
 	private Dictionary<System.Type, PacketHandler> handlerTable;
 	private Queue<object> packetQueue = new Queue<object>(64);

@@ -9,6 +9,15 @@ using Holoville.HOTween;
 /// </summary>
 public class JWObjManager : MonoBehaviour
 {
+	// spinBts indexes that JWRillManager sets by name, numbered in order (no file shows them)
+	public enum eSpinBtState
+	{
+		None,
+		FreeSpinStop,
+		ReState,
+		FreeSpinEnd,
+	}
+
 	JWManager jwManager;
 	JWRillManager jwRillManager;
 	JWBonusMode jwBonusMode;

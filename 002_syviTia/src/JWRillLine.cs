@@ -6,6 +6,18 @@ using Holoville.HOTween;
 
 public class JWRillLine : MonoBehaviour
 {
+    // Symbol ids (result byte - 1) the JW symbols test by name: the jackpot is result byte 11, as
+    // addFindBonusCnt counts it; the three wild parts follow it (JWSymbol.symbolSprNames); the bullet,
+    // which no file shows, comes after them
+    public enum JWSymbolType
+    {
+        Jackpot = 10,
+        Wild_Bottom = 11,
+        Wild_Middle = 12,
+        Wild_Top = 13,
+        Bullet = 14,
+    }
+
     public Transform[] rillMarkEffPre;
     Transform myTransform;
     public int rillLineIndex;

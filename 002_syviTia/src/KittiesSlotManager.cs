@@ -9,6 +9,16 @@ using UnityEngine;
 
 public class KittiesSlotManager : MonoBehaviour
 {
+	// sndPlayer's clip numbers that no file plays by number; they follow the highest one the Kitties
+	// files play (KITTIES_SOUND's 45), in order
+	public enum SOUNDENUM
+	{
+		EFF_YOU_HAVE_FS = 46,
+		BGM_REFREE_S = 47,
+		EFF_CONGRA = 48,
+		BGM_CONGRATURATION = 49,
+	}
+
 
     /// <summary>
     /// Each packet type maps to a coroutine started with the received packet; types that are not in

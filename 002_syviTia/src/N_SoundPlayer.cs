@@ -7,6 +7,32 @@ using System.Collections;
 /// </summary>
 public class N_SoundPlayer : MonoBehaviour
 {
+    // Clip numbers that some machines play by name. Candy Break: SFX (after its SND_IDX and ebSND, 30
+    // to 38) and BGM (numbered as their names are); Treasure of Maya: SoundName (its buttons play 0)
+    // and BGMNames (its free spin mode plays 12, its reels the music DF's reels play, 1).
+    public enum SFX
+    {
+        EFF_BTN2 = 39,
+        SLOT_spin1 = 40,
+    }
+
+    public enum BGM
+    {
+        BONUSBGM1 = 1,
+        BONUSBGM3 = 3,
+    }
+
+    public enum SoundName
+    {
+        effect_btnclick = 0,
+    }
+
+    public enum BGMNames
+    {
+        reels = 1,
+        FreeSpin = 12,
+    }
+
     public AudioClip[] soundClips;
 
     private AudioSource oneSoundSource;

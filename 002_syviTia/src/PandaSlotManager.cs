@@ -9,6 +9,14 @@ using SimpleJSON;
 
 public class PandaSlotManager : MonoBehaviour
 {
+    // sndPlayer's clip numbers that no file plays by number; they follow the highest one the Panda
+    // files play (SND's 25), in order
+    public enum SOUND_TYPE
+    {
+        VOICE_BONUS_FAIL = 26,
+        VOICE_BONUS_PERFECT = 27,
+    }
+
     private Dictionary<Type, PacketHandler> handlerTable;
     private Queue<object> packetQueue = new Queue<object>(64);
     private Queue<object> quickPacketQueue = new Queue<object>(64);
