@@ -7,14 +7,14 @@ using Spine;
 
 public class CandyBreakSlotManager : MonoBehaviour
 {
-    // sndPlayer's clip numbers that no file plays by number; they follow SND_IDX's (30 to 33), in order
+    // Sound list indexes of the board's screens: the button click (0, as N_SoundPlayer.SFX.EFF_BTN2), then the first free ones after the board moves (2 to 5)
     public enum ebSND
     {
-        UI = 34,
-        BONUS_START = 35,
-        BONUS_GAME = 36,
-        NO_COMBINATION = 37,
-        PERFECT_COMBINATION = 38,
+        UI = 0,
+        BONUS_START = 6,
+        BONUS_GAME,
+        NO_COMBINATION,
+        PERFECT_COMBINATION,
     }
 
     /// <summary>
@@ -1312,10 +1312,10 @@ public void onBreakEnd()
 }
 
 private static MGASClient.MGASSetParam dsp = (el) => {
-    el.AddParam("A1_CD", MGASClient.MGASMD.CurrentMD._conf_id)
-    .AddParam("A2_CD", MGASClient.MGASMD.CurrentMD.game_id)
-    .AddParam("USN", GlobalData.g_iUSN)
-    .AddParam("login_token", GlobalData.g_strLoginToken);
+    el.AddBodyParam("A1_CD", MGASClient.MGASMD.CurrentMD._conf_id)
+    .AddBodyParam("A2_CD", MGASClient.MGASMD.CurrentMD.game_id)
+    .AddBodyParam("USN", GlobalData.g_iUSN)
+    .AddBodyParam("login_token", GlobalData.g_strLoginToken);
     return true;
 };
 

@@ -10,16 +10,16 @@ using UnityEngine;
 
 public class DFSlotManager : MonoBehaviour
 {
-    // sndPlayer's clip numbers that no file plays by number; they follow eSLSndIdx's (30 to 32), in order
+    // Sound list indexes named by the bonus game and the character; they follow the last index played by number (24)
     public enum eSoundIndex
     {
-        Level_UpStart = 33,
-        Level_5Wild_Start = 34,
-        Item_B_Special = 35,
-        FreezyLvUP_C = 36,
-        BONUS_BOX_IN = 37,
-        BONUS_ITEM_IN = 38,
-        BONUS_ITEM_CLICK = 39,
+        BONUS_BOX_IN = 25,
+        BONUS_ITEM_IN,
+        BONUS_ITEM_CLICK,
+        Level_5Wild_Start,
+        Level_UpStart,
+        Item_B_Special,
+        FreezyLvUP_C,
     }
 
     public enum eSpin

@@ -9,11 +9,11 @@ using Holoville.HOTween;
 /// </summary>
 public class JWObjManager : MonoBehaviour
 {
-	// spinBts indexes that JWRillManager sets by name, numbered in order (no file shows them)
+	// spinBts indexes besides 0 spin, 1 lock and 5 free spin; None shows no button
 	public enum eSpinBtState
 	{
-		None,
-		FreeSpinStop,
+		None = -1,
+		FreeSpinStop = 2,
 		ReState,
 		FreeSpinEnd,
 	}

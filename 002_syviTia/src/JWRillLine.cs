@@ -6,16 +6,14 @@ using Holoville.HOTween;
 
 public class JWRillLine : MonoBehaviour
 {
-    // Symbol ids (result byte - 1) the JW symbols test by name: the jackpot is result byte 11, as
-    // addFindBonusCnt counts it; the three wild parts follow it (JWSymbol.symbolSprNames); the bullet,
-    // which no file shows, comes after them
+    // Sprite ids (result mark - 1): the jackpot is mark 11 (FPDefineSL76.SL76_MARK_OF_JACKPOT), the three wild parts marks 12 to 14
     public enum JWSymbolType
     {
-        Jackpot = 10,
-        Wild_Bottom = 11,
-        Wild_Middle = 12,
-        Wild_Top = 13,
-        Bullet = 14,
+        Jackpot = FPDefineSL76.SL76_MARK_OF_JACKPOT - 1,
+        Wild_Bottom,
+        Wild_Middle,
+        Wild_Top,
+        Bullet,
     }
 
     public Transform[] rillMarkEffPre;

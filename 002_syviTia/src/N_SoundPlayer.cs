@@ -7,30 +7,31 @@ using System.Collections;
 /// </summary>
 public class N_SoundPlayer : MonoBehaviour
 {
-    // Clip numbers that some machines play by name. Candy Break: SFX (after its SND_IDX and ebSND, 30
-    // to 38) and BGM (numbered as their names are); Treasure of Maya: SoundName (its buttons play 0)
-    // and BGMNames (its free spin mode plays 12, its reels the music DF's reels play, 1).
+    // soundClips indexes some machines call by name. Candy Break: the button click and the spin (its board sounds use 2 to 5 and 16).
     public enum SFX
     {
-        EFF_BTN2 = 39,
-        SLOT_spin1 = 40,
+        EFF_BTN2 = 0,
+        SLOT_spin1 = 1,
     }
 
+    // Candy Break's music: first and third of its bonus music series (its bonus game plays 19)
     public enum BGM
     {
-        BONUSBGM1 = 1,
-        BONUSBGM3 = 3,
+        BONUSBGM1 = 0,
+        BONUSBGM3 = 2,
     }
 
+    // Tomb machine: the button click its other buttons play as 0
     public enum SoundName
     {
         effect_btnclick = 0,
     }
 
+    // Tomb machine's music: the reels, then free spins (its bonus game plays 12)
     public enum BGMNames
     {
-        reels = 1,
-        FreeSpin = 12,
+        reels = 0,
+        FreeSpin = 1,
     }
 
     public AudioClip[] soundClips;
