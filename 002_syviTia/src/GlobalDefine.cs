@@ -6,6 +6,13 @@ using UnityEngine;
 /// </summary>
 public class GlobalDefine
 {
+	// AssignManager.iJoinState: a table joined by "play now" seats the player by itself, so the sit
+	// buttons refuse a sit while it is 1 (SitButton, QHSitButton)
+	public enum eJoinState
+	{
+		PLAY_NOW = 1,
+	}
+
 	public static string _szFtpUrl = "https://dev-download.example/casino";
 	public static string _szOldUrl = "";
 	public static string _szCDNUrl = "https://dev-download.example/casino";

@@ -9,6 +9,12 @@ using System.Collections.Generic;
 /// </summary>
 public class PopupManager : MonoBehaviour
 {
+	// CPopupManager.ShowMessageOk's last argument; 0 keeps the message's own font size
+	public class MSG_TYPE
+	{
+		public const int NONE = 0;
+	}
+
 	public GameObject 			_objCamera;
 	public GameObject 			jackpotGuideObj;
 	
