@@ -49,6 +49,24 @@ public class AudioManager : MonoBehaviour
 		BET_CHIP_L = 8,
 	}
 
+	// The daily bonus wheel: the coin count-up and the opening are what N_DailyBonus plays at the same
+	// points (57, 59); the spin start and the ready take the free numbers beside them, in order
+	public enum SOUND
+	{
+		SND_WHEEL_START = 56,
+		SND_WHEEL_COIN = 57,
+		SND_WHEEL_READY = 58,
+		SND_WHEEL_OPEN = 59,
+	}
+
+	// The tournament popup's fireworks, which no file plays by number: after the highest number
+	// played (84), in order
+	public enum eUIAudio
+	{
+		MAIN_GRAND_FIREWORK1 = 85,
+		MAIN_GRAND_FIREWORK2 = 86,
+	}
+
 	public AudioClip[] bgmClips;
 	public AudioClip[] soundClips;
 
