@@ -842,7 +842,7 @@ public class User : MonoBehaviour
 		_Card[bCardNum].SetEdge();
 	}
 
-	public void EvtUserCard_Open(byte bCard, bool isFirstCard)
+	public void EvtUserCard_Open(byte bCard, bool isFirstCard = false)
 	{
 		_Card[isFirstCard ? 0 : 1].transform.parent = (isFirstCard ? _trOpenCardFirst : _trOpenCardSecond);
 		_Card[isFirstCard ? 0 : 1].SetMove(new Vector3(0f, 0f, 0f), 0.1f);
