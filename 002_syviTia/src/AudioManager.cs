@@ -39,6 +39,12 @@ public class AudioManager : MonoBehaviour
 		public const int SOUND_BTN_NORMAL_CLICK = 63;
 	}
 
+	// Vegas machine's bonus wheel start; no file plays it by number, so it follows the last number played (84)
+	public static class eSound
+	{
+		public const int RandomGame_Bonus = 85;
+	}
+
 	public AudioClip[] bgmClips;
 	public AudioClip[] soundClips;
 

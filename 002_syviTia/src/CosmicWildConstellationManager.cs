@@ -373,7 +373,7 @@ public class CosmicWildConstellationManager : MonoBehaviour {
 			UnityEngine.Object.FindObjectOfType<CosmicWildSlotObjManager>().setSpinBt(0);
 		}
 
-		if(SlotManager._espin == eSpinStatus.SpinMode_Auto)
+		if(SlotManager._espin == CosmicWildSlotManager.eSpin.SpinMode_Auto)
 		{
 			SlotManager.checkAutoSpin ();
 		}

@@ -119,7 +119,8 @@ public class CosmicWildSlotManager : MonoBehaviour
     public enum eSpin
     {
         Normal = 0,
-        FreeSpin = 1
+        FreeSpin = 1,
+        SpinMode_Auto = 2
     }
     public eSpin _espin = eSpin.Normal;
 

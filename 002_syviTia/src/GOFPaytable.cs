@@ -130,14 +130,14 @@ public class GOFPaytable : MonoBehaviour
 
         // Korean uses the same English names as the default branch. Only the fourth label differs
         // between the Japanese and default branches.
-        if (ClientInfo.Instance._nLangType == (int)eLanguage.KO_KR)
+        if (ClientInfo.Instance._nLangType == (int)LANG_TYPE.KOR)
         {
             sysNameFonts[0].Text = "JACKPOT";
             sysNameFonts[1].Text = "WILD";
             sysNameFonts[2].Text = "BONUS";
             sysNameFonts[3].Text = "GOD OF FORTUNE BONUS FEATURE";
         }
-        else if (ClientInfo.Instance._nLangType == (int)eLanguage.JA_JP)
+        else if (ClientInfo.Instance._nLangType == (int)LANG_TYPE.JP)
         {
             sysNameFonts[0].Text = "ジャックポット";
             sysNameFonts[1].Text = "WILD";

@@ -172,7 +172,7 @@ public class GOFUserManager : MonoBehaviour {
 	/// <summary>
 	/// This packet carries no social point, so an occupied seat keeps its previous point.
 	/// </summary>
-	public void addUserInfo(sbyte p_seat, MS_SeatData p_userInfo, bool isRefresh)
+	public void addUserInfo(sbyte p_seat, MS_SeatData p_userInfo, bool isRefresh = true)
 	{
 		GOFUserData user = getUserData(p_seat);
 

@@ -958,7 +958,7 @@ public class VegasSlotManager : MonoBehaviour
     {
         MPBT_MSG pck = packet as MPBT_MSG;
 
-        if (pck.bType == (byte)Me_GameBetting.SB_SL63_SERVER_MSG.II)
+        if (pck.bType == (byte)MPBT_MSG.Type.eB_CHAT_PLAYER)
         {
             Debug.Log("Robin Emoticon ________________________________________ : " + pck.pMsg);
             this.userInfoManager.showEmoticon(pck.cSeat, pck.pMsg);

@@ -445,7 +445,7 @@ public class WWObjManager : MonoBehaviour {
 	}
 	
 	//Ghost Slot mode 만 적용 
-	public void Reload(int bulletCnt){
+	public void Reload(int bulletCnt = -1){
 		
 		// Skips restarting when the same reload animation is already playing. Positive counts play
 		// "re_N" at double speed with a sound, 0 idles, -1 readies; other negatives keep the
