@@ -918,7 +918,7 @@ public class JWManager : MonoBehaviour {
 		if(pck.bType == 6)
 		{
 			Debug.Log("Dana Emoticon ________________________________________ : " + pck.pMsg);
-			userInfoManager.showEmoticon((uint)pck.cSeat, pck.pMsg);
+			userInfoManager.showEmoticon(pck.cSeat, pck.pMsg);
 		}
 		yield break;
 	}

@@ -221,7 +221,7 @@ public class PandaSlotManager : MonoBehaviour
         dwTableActionID = pck.dwTableActionID;
         bFreeSpin_Count = (byte)pck.bFreeSpinCnt;
 
-        objManager.setBetChipCurrent((long)pck.dwBetMoney);
+        objManager.setBetChipCurrent(pck.dwBetMoney);
 
         sentBetIndex = objManager.betTabObjs.SelectedIndex;
         isInited = true;
@@ -1478,7 +1478,7 @@ public class PandaSlotManager : MonoBehaviour
             {
                 showCointEffect((long)pck.n64TotalEarnMoney);
 
-                objManager.showBonusResult((int)bonusFreeSpin, (long)pck.n64TotalEarnMoney, bonusResultClose);
+                objManager.showBonusResult(bonusFreeSpin, (long)pck.n64TotalEarnMoney, bonusResultClose);
             }
         }
         else

@@ -284,7 +284,7 @@ public class WOJBonusWheel : MonoBehaviour {
 				// 255*255, does not wrap.
 				byte g_val = board[2,resultIndex];
 				byte h_val = wojBonusGame.wheelItems[1].board[1, wojBonusGame.wheelItems[1].resultIndex];
-				wojBonusGame.wwManager.CurrentBonusGameResultFreeSpin = (uint)(g_val*h_val);
+				wojBonusGame.wwManager.CurrentBonusGameResultFreeSpin = (g_val*h_val);
 			}			
 			
 		}		
