@@ -474,7 +474,7 @@ public class GOFSlotManager : MonoBehaviour {
 		if( spinTimeMsgToast != null ) 
 			Destroy( spinTimeMsgToast );
 		yield return new WaitForSeconds( 10.0f );
-		spinTimeMsgToast = PopupManager.Instance.showToastMsg( StringPack.STRING_CHECK_NET_CONDITION, 10000.0f, NGUIToastUI.ePopType.POP2 );
+		spinTimeMsgToast = PopupManager.Instance.showToastMsg( StringPack.STRING_CHECK_NET_CONDITION, 10000.0f, N_ToastMsg.ePopType.POP2 );
 	}
 	
 	public void startSpinTimeToast()

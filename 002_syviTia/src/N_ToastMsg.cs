@@ -5,6 +5,12 @@ using System.Collections;
 /// Toast that stays fully visible, fades over 0.5 seconds, and then destroys its own object.
 /// </summary>
 public class N_ToastMsg : MonoBehaviour {
+	// Panel depths PopupManager.showToastMsg takes; the other machines show the same network toast at 1000
+	public static class ePopType
+	{
+		public const int POP2 = 1000;
+	}
+
 	public N_SysFontText text;
 	float fadeTime;
 	void Start () {
