@@ -1,11 +1,14 @@
-/// <summary>
-/// AudioManager music numbers under the names the Zeus machine calls them by; every other slot
-/// machine starts its scene on music 3 (AudioManager.Instance.SetBGM(3, false)).
-/// </summary>
-public class DefineLibrary
+namespace ALSALIA.GameData.Types
 {
-    public class BGM_TYPE
-    {
-        public const int SLOT_BG = 3;
-    }
+	/// <summary>
+	/// Sound numbers that ZeusSlotManager names through this namespace. The slot screens play their
+	/// background music at index 3 of AudioManager's list, as the other machines' SetBGM(3) calls do.
+	/// </summary>
+	public static class DefineLibrary
+	{
+		public static class BGM_TYPE
+		{
+			public const int SLOT_BG = 3;
+		}
+	}
 }
