@@ -40,6 +40,12 @@ public class AudioManager : MonoBehaviour
 		public const int SOUND_BTN_NORMAL_CLICK = 63;
 	}
 
+	// Vegas machine's bonus wheel start; no file plays it by number, so it follows the last number played (84)
+	public static class eSound
+	{
+		public const int RandomGame_Bonus = 85;
+	}
+
 	// Bet chips thrown by the hold'em tables, small to large stacks: the numbers between check (5)
 	// and the chip toss (9) that no table plays by number
 	public enum sound
