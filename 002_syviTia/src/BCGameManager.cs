@@ -19,10 +19,10 @@ public partial class BCGameManager : Manager
         MAX_EFFECT_USER = 5,
     }
 
-    // AudioManager sound numbers. The table's own sounds (ALL_04..ALL_07) are the ones the sibling
-    // tables play by number: sit down 29 (BaccaratUserProfile), bet timer tick 31 (SicboBetTimer),
-    // and the button before them. The dealer's voice lines (K/E/M as in BC5Result's win lines)
-    // follow the last voice line, in the order this file first plays them.
+    // AudioManager sound numbers. ALL_04..ALL_07 run in a row, as the sibling tables play them by
+    // number: sit down 29 (BaccaratUserProfile), bet timer tick 31 (SicboBetTimer), so the button
+    // is 28. The dealer's voice lines (K/E/M, as BC5Result picks its win lines) come after the last
+    // of those (84), in the order this file first plays them.
     public static class eSOUND
     {
         public const int THEME_BGM_01_JEETKUNEODO_ALL_04_BUTTON = 28;
