@@ -1,5 +1,8 @@
+using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
+using static NetworkTests;
 
 // The table games' shared card rules.
 public class TableGameTests
@@ -25,6 +28,54 @@ public class TableGameTests
         Assert.False(CardDefine.IS_VALID_CX_CARD_INDEX(CardDefine.CX_CARD_NOTUSE));
         Assert.False(CardDefine.IS_VALID_CX_CARD_INDEX(53));
         Assert.False(CardDefine.IS_VALID_CX_CARD_INDEX(CardDefine.CX_CARD_BLANK));
+    }
+
+    [Fact]
+    public void The_sic_bo_round_arrives_with_the_dice_and_each_seats_win_by_bet_place()
+    {
+        const int seats = 6, places = 35;
+        byte[] Longs(int n, Func<int, long> f) => Enumerable.Range(0, n).SelectMany(i => BitConverter.GetBytes(f(i))).ToArray();
+
+        // The bets and the dice: the action id, every seat's bet per place, the accounts, three dice, the dice seat and force.
+        byte[] select = ServerPacket(FPPacketSB.HPD_SB, FPPacketSB.MPSC_SB_SELECT_RESULT_TAG, BitConverter.GetBytes(77u),
+            Longs(seats * places, i => i == 1 * places + (int)ME_BetPlace.BIG ? 500 : 0), Longs(seats, i => 1000 * i), new byte[] { 4, 5, 6, 2, 90 });
+        var bets = Assert.IsType<MPSC_SB_SELECT_RESULT>(Received(select, FPPacketSB.CreateHeader));
+        Assert.Equal(500, bets.n64Bet[1, (int)ME_BetPlace.BIG]);
+        Assert.Equal(5000, bets.n64Account[5]);
+        Assert.Equal(new byte[] { 4, 5, 6 }, bets.bSelectedDice);
+        Assert.Equal((2, 90), (bets.cSeatIdxForDice, bets.bForceForDice));
+
+        // The result: accounts, gains, each seat's multiplier per place, win streaks, the hot seat.
+        byte[] wins = new byte[seats * places];
+        wins[1 * places + (int)ME_BetPlace.BIG] = 2;
+        wins[1 * places + (int)ME_BetPlace.SUM_15] = 6;
+        byte[] result = ServerPacket(FPPacketSB.HPD_SB, FPPacketSB.MPSC_SB_RESULT_INFO_TAG,
+            Longs(seats, i => 2000 + i), Longs(seats, i => i == 1 ? 1000 : 0), wins, new byte[] { 0, 3, 0, 0, 0, 0 }, new byte[] { 1 });
+        var res = Assert.IsType<MPSC_SB_RESULT_INFO>(Received(result, FPPacketSB.CreateHeader));
+        Assert.Equal((2, 6, 0), (res.bBetPotWin[1, (int)ME_BetPlace.BIG], res.bBetPotWin[1, (int)ME_BetPlace.SUM_15], res.bBetPotWin[1, (int)ME_BetPlace.SMALL]));
+        Assert.Equal((2005L, 1000L, 3, 1), (res.n64Account[5], res.n64GainMoney[1], (int)res.bWinRelayCnt[1], (int)res.cHotPlayerSeatIdx));
+    }
+
+    [Fact]
+    public void A_video_poker_draw_sends_the_held_cards_and_the_result_names_the_hand()
+    {
+        // As VideoPokerManager's draw button sends it: 1 for each held card.
+        var draw = new MPCS_VP_HOLD_AND_DRAW { HWord = 0x100f, LWord = FPPacketVP.MPCS_VP_HOLD_AND_DRAW_TAG, bHoldSelect = new byte[] { 1, 0, 0, 1, 1 } };
+        byte[] raw = Written(draw);
+        Assert.Equal((ushort)FPPacketVP.HPD_VP, BitConverter.ToUInt16(raw, 2));
+        Assert.Equal(new byte[] { 1, 0, 0, 1, 1 }, raw.Skip(HS_PK_HEADER.header_length).ToArray());
+
+        byte[] royal = Enumerable.Range(9, 4).Select(n => (byte)CardDefine.CX_MAKE_CARDNUM(CardDefine.CX_CARD_SPADE, n))
+            .Prepend((byte)CardDefine.CX_MAKE_CARDNUM(CardDefine.CX_CARD_SPADE, 0)).ToArray();
+        byte[] result = ServerPacket(FPPacketVP.HPD_VP, FPPacketVP.MPSC_VP_RESULT_TAG, BitConverter.GetBytes(400000L), new byte[] { 1 },
+            BitConverter.GetBytes(3u), BitConverter.GetBytes(1400000L),
+            royal, new byte[] { 1, 1, 1, 1, 1 }, new byte[] { (byte)MPSC_VP_RESULT.E_HAND_TYPE.ROYAL_FLUSH }, BitConverter.GetBytes(400000L));
+        var res = Assert.IsType<MPSC_VP_RESULT>(Received(result, FPPacketVP.CreateHeader));
+        Assert.Equal((400000L, 3u, 1400000L), (res.n64TotalWin, res.dwTableState, res.i64InPlayMoney));
+        VP_RESULT hand = Assert.Single(res.VPRESULT);
+        Assert.Equal(MPSC_VP_RESULT.E_HAND_TYPE.ROYAL_FLUSH, (MPSC_VP_RESULT.E_HAND_TYPE)hand.bHands);
+        Assert.Equal(new[] { 0, 9, 10, 11, 12 }, hand.bResultCards.Select(c => CardDefine.CX_CARD_NUMBER(c)).ToArray());
+        Assert.Equal(400000L, hand.n64Win);
     }
 
     [Fact]
