@@ -22,18 +22,18 @@ public partial class BCGameManager : Manager
     // AudioManager sound numbers. ALL_04..ALL_07 run in a row, as the sibling tables play them by
     // number: sit down 29 (BaccaratUserProfile), bet timer tick 31 (SicboBetTimer), so the button
     // is 28. The dealer's voice lines (K/E/M, as BC5Result picks its win lines) come after the last
-    // of those (84), in the order this file first plays them.
+    // numbers taken (BC5Result's 84, the Vegas bonus wheel's 85), in the order this file plays them.
     public static class eSOUND
     {
         public const int THEME_BGM_01_JEETKUNEODO_ALL_04_BUTTON = 28;
         public const int THEME_BGM_01_JEETKUNEODO_ALL_05_SITDOWN = 29;
         public const int THEME_BGM_01_JEETKUNEODO_ALL_07_TIMERTICK = 31;
-        public const int BC_PLACE_YOUR_BETS_K = 85;
-        public const int BC_PLACE_YOUR_BETS_E = 86;
-        public const int BC_PLACE_YOUR_BETS_M = 87;
-        public const int BC_NOBET_K = 88;
-        public const int BC_NOBET_E = 89;
-        public const int BC_NOBET_M = 90;
+        public const int BC_PLACE_YOUR_BETS_K = 86;
+        public const int BC_PLACE_YOUR_BETS_E = 87;
+        public const int BC_PLACE_YOUR_BETS_M = 88;
+        public const int BC_NOBET_K = 89;
+        public const int BC_NOBET_E = 90;
+        public const int BC_NOBET_M = 91;
     }
 
     delegate IEnumerator PacketHandler(object packet);
