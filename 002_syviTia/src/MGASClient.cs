@@ -238,6 +238,16 @@ public class MGASClient : CBaseDisposable
         TIME_OUT = -2
     }
 
+    /// <summary>
+    /// The current game's codes that a request body carries as A1_CD and A2_CD.
+    /// </summary>
+    public class MGASMD
+    {
+        public static MGASMD CurrentMD = new MGASMD();
+        public string _conf_id;
+        public string game_id;
+    }
+
     private class LoadTextureElement
     {
         public string aURL;
