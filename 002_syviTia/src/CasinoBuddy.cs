@@ -448,7 +448,7 @@ public class CasinoBuddy : cUIScrollListBase
 		labelNick.text = info.osNickName; // 닉
 		labelChip.text = StringPack.STRING_CASINOBUDDY_INVITE;
 
-		if (ClientInfo.Instance._nLangType == (int)Defines.GameLanguageType.KOREAN)
+		if (ClientInfo.Instance._nLangType == (int)LANG_TYPE.KOR)
 		{
 			labelChip.spacingX = 0;
 		}
@@ -951,6 +951,8 @@ public class CasinoBuddy : cUIScrollListBase
 		Debug.Log("inviteSenderRewardResult 결과 : " + text);
 	}
 
+	// Which Facebook app request appRequestResult answers: a gift or an invitation.
+	private enum RequestType { GIFT, INVITE }
 	int appRequestType = -1;
 	public void appRequestResult( string p_data)
 	{
