@@ -1,6 +1,5 @@
 /// <summary>
-/// Baccarat table definitions: the table's packet family (19, as the baccarat table sends it),
-/// the manual sit-down without buy-in option, and the achievement share types (4 the big win
+/// Baccarat table definitions: the manual sit-down without buy-in option, and the achievement share types (4 the big win
 /// shown to all, 1 one shown to the user).
 /// </summary>
 public enum BD
@@ -9,5 +8,4 @@ public enum BD
     BD_MANUAL_SIT_DOWN = 1,
     BD_ACHIEVE_OPEN_USER = 1,
     BD_ACHIEVE_OPEN_ALL = 4,
-    BC_PROTOCOL = 19,
 }

@@ -46,7 +46,6 @@ public class N_GData {
 
 	// On/off settings
 	public bool isEventNoti = false;
-	public bool isMemorikiLoginOn = false;
 	public bool isMemorikiStoreOn = false;
 	public bool isEvviniaLoginOn = false;
 	public bool isGoldenLine = false;
