@@ -30,6 +30,14 @@ static class TestHost
         PlayerLoop.LoadScene("(empty)");
     }
 
+    // The managers the start (ClientInfo_Request) sets up, for tests of lobby parts that use them.
+    public static void Started()
+    {
+        if (AndroidManager.Instance.mgasclient != null) return;
+        GlobalDefine.Initialize();
+        AndroidManager.Instance.Initialize();
+    }
+
     // Runs frames of the given length until the given game time has passed.
     public static void Frames(float seconds, float step = 0.02f)
     {
