@@ -227,3 +227,36 @@ public class LobbyAttendanceTests
         Assert.Equal(new[] { "done", "today+", "today+" }, popup.items.Select(State).ToArray());
     }
 }
+
+// The gift box, fed the server's /GiftBoxReceive pages as MGASClient hands them over.
+public class LobbyGiftTests
+{
+    static CPopGift_GiftBox GiftBox()
+    {
+        TestHost.NewScene();
+        TestHost.Started();
+        var go = new GameObject("giftBox");
+        go.SetActive(false);
+        var box = go.AddComponent<CPopGift_GiftBox>();
+        box.btnReceiveAll = new GameObject("receiveAll").AddComponent<tk2dUIUpDownButtonExt>();
+        box.btnReceiveAll.gameObject.AddComponent<BoxCollider>();
+        go.SetActive(true);
+        return box;
+    }
+
+    static void Answer(CPopGift_GiftBox box, string list) =>
+        typeof(CPopGift_GiftBox).GetMethod("ApiGiftBoxReceiveCallback", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(box, new object[] { MGASClient.RESULT.SUCCESS, "{\"Result\":{\"PROC_STAT\":\"00\"},\"List\":[" + list + "]}" });
+
+    [Fact]
+    public void A_page_of_gifts_is_read_into_the_gift_list()
+    {
+        var box = GiftBox();
+        string gift(int i) => "{\"SENDER_AVATAR\":\"a" + i + "\",\"SEND_DAY\":\"2026-12-0" + (i % 9 + 1) + "\",\"GIFT_SEQ\":\"" + (900 + i) + "\",\"SUBJECT\":\"Mina\",\"ITEM_NAME\":\"chips\",\"ITEM_QTY\":\"" + (1000 * i) + "\"}";
+        Answer(box, string.Join(",", Enumerable.Range(1, 20).Select(gift)));
+
+        Assert.Equal(20, box.giftList.Count);
+        Gift third = box.giftList[2];
+        Assert.Equal(("Mina", "chips", "903", "2026-12-04", "a3", 3000), (third.sNick, third.sGift, third.sGiftSeq, third.sDay, third.sAvatarUrl, third.iItemQty));
+    }
+}
