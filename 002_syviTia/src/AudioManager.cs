@@ -66,11 +66,11 @@ public class AudioManager : MonoBehaviour
 	}
 
 	// The tournament popup's fireworks, which no file plays by number: after the highest number
-	// played (84), in order
+	// played or named (BCGameManager.eSOUND's 91), in order
 	public enum eUIAudio
 	{
-		MAIN_GRAND_FIREWORK1 = 85,
-		MAIN_GRAND_FIREWORK2 = 86,
+		MAIN_GRAND_FIREWORK1 = 92,
+		MAIN_GRAND_FIREWORK2 = 93,
 	}
 
 	public AudioClip[] bgmClips;
