@@ -1,0 +1,128 @@
+using Spine.Unity;
+using UnityEngine;
+using Xunit;
+
+// The won lines of the slot machines Zeus, BAB, Blazing, CosmicWild, DF, EQ and GD, shown as the
+// machines' reel managers show them after a spin's result is in.
+public class SlotMachineTestsA
+{
+    // A pay line object as the machines' scenes hold it: a Spine animation and the line's behaviour,
+    // past its first frame (Awake and Start have run).
+    static T PayLine<T>(string sceneClip = null) where T : MonoBehaviour
+    {
+        TestHost.NewScene();
+        var go = new GameObject("payLine");
+        var ani = go.AddComponent<SkeletonAnimation>();
+        if (sceneClip != null) ani.AnimationName = sceneClip;
+        T line = go.AddComponent<T>();
+        PlayerLoop.Frame(0.02f);
+        return line;
+    }
+
+    static SkeletonAnimation Ani(MonoBehaviour line) => line.GetComponent<SkeletonAnimation>();
+
+    [Fact]
+    public void Zeus_a_won_line_loops_its_clip_and_stays_up()
+    {
+        var line = PayLine<ZeusPayLine>("1");
+        line.payLineId = 4;
+        line.showNomalAni();
+        Assert.Equal("5", Ani(line).AnimationName);
+        Assert.True(Ani(line).loop);
+
+        TestHost.Frames(2f);
+        Assert.True(line.gameObject.activeSelf);
+        Assert.Equal("5", Ani(line).AnimationName);
+    }
+
+    [Fact]
+    public void BAB_a_won_line_with_a_two_digit_clip_hides_after_its_time()
+    {
+        var line = PayLine<BABPayLine>();
+        line.payLineId = 11;
+        line.showNomalAni();
+        Assert.Equal("12", Ani(line).AnimationName);
+
+        TestHost.Frames(0.5f);
+        Assert.True(line.gameObject.activeSelf);
+        TestHost.Frames(0.2f);
+        Assert.False(line.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void Blazing_a_won_line_plays_its_clip_once()
+    {
+        var line = PayLine<BlazingPayLine>("1");
+        line.payLineId = 2;
+        line.showNomalAni();
+        Assert.Equal("3", Ani(line).AnimationName);
+        Assert.False(Ani(line).loop);
+
+        // Played once, the clip is over after its length; the line is still there.
+        TestHost.Frames(1.1f);
+        Assert.Null(Ani(line).AnimationName);
+        Assert.True(line.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void CosmicWild_the_line_by_line_show_keeps_a_won_line_up()
+    {
+        var line = PayLine<CosmicWildPayLine>();
+        line.payLineId = 0;
+        line.showNomalAni();
+        Assert.Equal("01", Ani(line).AnimationName);
+        // The line-by-line show plays the arrow clip and cancels the hide the normal show started.
+        line.showArrAni();
+        Assert.Equal("animation", Ani(line).AnimationName);
+
+        TestHost.Frames(1f);
+        Assert.True(line.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void DF_a_won_line_plays_on_its_spine_track_and_hides_after_its_time()
+    {
+        var line = PayLine<DFPayLine>();
+        line.payLineId = 6;
+        line.showNomalAni();
+        Assert.Equal("07", Ani(line).AnimationName);
+
+        TestHost.Frames(0.5f);
+        Assert.True(line.gameObject.activeSelf);
+        TestHost.Frames(0.2f);
+        Assert.False(line.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void EQ_a_won_line_blinks_and_the_line_by_line_blink_removes_it_when_done()
+    {
+        var line = PayLine<EQPayLine>();
+        line.payLineId = 4;
+        line.showNomalAni();
+        Assert.Equal("05_blink", Ani(line).AnimationName);
+
+        line.payLineId = 13;
+        line.showArrAni();
+        Assert.Equal("14_blink", Ani(line).AnimationName);
+        TestHost.Frames(0.7f);
+        Assert.True(line != null);
+        TestHost.Frames(0.5f);
+        Assert.True(line == null);
+    }
+
+    [Fact]
+    public void GD_a_won_line_shown_again_hides_its_time_after_the_last_show()
+    {
+        var line = PayLine<GDPayLine>();
+        line.payLineId = 2;
+        line.showNomalAni();
+        Assert.Equal("03", Ani(line).AnimationName);
+
+        TestHost.Frames(0.4f);
+        line.showNomalAni();
+        TestHost.Frames(0.4f);
+        Assert.True(line.gameObject.activeSelf);
+        TestHost.Frames(0.3f);
+        Assert.False(line.gameObject.activeSelf);
+    }
+}
