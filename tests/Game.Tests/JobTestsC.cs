@@ -83,4 +83,87 @@ public class JobTestsC
         Assert.Equal(new[] { 37 }, board.BetAreaAniObjs.Select((a, i) => (a, i)).Where(x => x.a.activeSelf).Select(x => x.i).ToArray());
         Assert.Equal("00_win", board.BetAreaAniObjs[37].GetComponent<SkeletonAnimation>().AnimationName);
     }
+
+    static Transform Mark(string name)
+    {
+        var go = new GameObject(name);
+        return go.transform;
+    }
+
+    [Fact]
+    public void A_called_bingo_ball_flags_its_cell_and_a_marked_row_makes_a_bingo_that_earns_a_bonus_ball()
+    {
+        TestHost.NewScene();
+        // The cell prefab: its number label under graph/num, a button, and the marks it puts up.
+        var cellPre = new GameObject("bingoBt");
+        var graph = new GameObject("graph");
+        graph.transform.parent = cellPre.transform;
+        var num = new GameObject("num");
+        num.transform.parent = graph.transform;
+        num.AddComponent<tk2dTextMesh>();
+        cellPre.AddComponent<tk2dUIItem>();
+        var cell = cellPre.AddComponent<BingoCell>();
+        cell.noticePre = Mark("notice");
+        cell.checkPre = Mark("check");
+        cell.tensionPre = Mark("tension");
+        cell.jackpotNoticePre = Mark("jackpotNotice");
+        var aniPre = new GameObject("bingoAni");
+        aniPre.AddComponent<SkeletonAnimation>();
+
+        var boardGo = new GameObject("board0");
+        var board = boardGo.AddComponent<BingoBoard>();
+        board.bingoBtPre = cellPre.transform;
+        board.bingoAniPre = aniPre.transform;
+        board.hasCellNoticeObj = new GameObject("hasCellNotice");
+        board.hasCellNoticeObj.SetActive(false);
+
+        var go = new GameObject("boardManager");
+        go.SetActive(false);
+        var manager = go.AddComponent<BingoBoardManager>();
+        manager.boards = new[] { board };
+        manager.goldenBallBt = new GameObject("goldenBall").AddComponent<tk2dUIItem>();
+        manager.ballNumTxt = new GameObject("ballNum").AddComponent<tk2dTextMesh>();
+        manager.ballInterval = 1f;
+        go.SetActive(true);
+        PlayerLoop.Frame(0.02f);
+        manager.initBoard();
+
+        // The server's game: the card holds 1..25 by cell, the first balls are 3, 60, 7.
+        var game = new MS_BG_GAME { bBoardsCnt = 1 };
+        for (int i = 0; i < 25; i++) game.bBoard[0, i] = (byte)(i + 1);
+        for (int i = 0; i < 32; i++) game.bNormalNumber[i] = (byte)(40 + i);
+        game.bNormalNumber[0] = 3;
+        game.bNormalNumber[1] = 60;
+        game.bNormalNumber[2] = 7;
+        game.bBonusNumber = new byte[] { 71, 72, 73, 74 };
+        manager.setBoardsData(game);
+        Assert.Equal("25", board.bingoCells[24].transform.Find("graph/num").GetComponent<tk2dTextMesh>().text);
+
+        manager.startBallGet();
+        PlayerLoop.Frame(0.02f);
+        Assert.Equal("3", manager.ballNumTxt.text);
+        Assert.Equal(new[] { 2 }, Enumerable.Range(0, 25).Where(i => i != 12 && board.bingoCells[i].isHasNotice()).ToArray());
+        Assert.True(board.hasCellNoticeObj.activeSelf);
+        TestHost.Frames(1f);
+        Assert.Equal("60", manager.ballNumTxt.text);
+        Assert.Equal(0, manager.getLimitBingoCnt());
+
+        // The game goes on with the top row and three of the first column marked: a bingo on line 1,
+        // the column's last cell waits in tension, and the bingo earns a bonus ball.
+        var process = new MS_BG_GAME_PROCESS { bUsedBallCnt = 2 };
+        foreach (int i in new[] { 0, 1, 2, 3, 4, 5, 10, 15 }) process.bResultBoard[0, i] = 1;
+        manager.setContinueGame(process);
+        PlayerLoop.Frame(0.02f);
+        Assert.Equal(1, board.getBingoCnt());
+        Assert.Equal(1, manager.getLimitBingoCnt());
+        GameObject bingo = Assert.Single(board.bingoAniObjs.Where(a => a != null));
+        Assert.Equal("line_1", bingo.GetComponent<SkeletonAnimation>().AnimationName);
+        Assert.Same(bingo, board.bingoAniObjs[0]);
+        Assert.True(board.bingoCells[0].isSended);
+        Assert.False(board.bingoCells[2].isHasNotice());
+        Assert.NotNull(board.bingoCells[20].transform.Find("tension(Clone)"));
+        Assert.Null(board.bingoCells[19].transform.Find("tension(Clone)"));
+        Assert.Equal("7", manager.ballNumTxt.text);
+        Assert.True(board.bingoCells[6].isHasNotice());
+    }
 }
