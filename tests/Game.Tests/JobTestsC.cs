@@ -166,4 +166,59 @@ public class JobTestsC
         Assert.Equal("7", manager.ballNumTxt.text);
         Assert.True(board.bingoCells[6].isHasNotice());
     }
+
+    [Fact]
+    public void Cards_dealt_to_a_blackjack_hand_fly_to_their_places_and_its_score_counts_an_ace_both_ways()
+    {
+        TestHost.NewScene();
+        // The card prefab (its front and back) and the table's sound, as the blackjack scene has them.
+        var card = new GameObject("BJCard");
+        foreach (string side in new[] { "front", "back" })
+        {
+            var s = new GameObject(side);
+            s.AddComponent<tk2dSprite>();
+            s.transform.parent = card.transform;
+        }
+        var managerGo = new GameObject("BJManager");
+        managerGo.SetActive(false);
+        var manager = managerGo.AddComponent<BJManager>();
+        manager.BJCard = card;
+        manager.sndPlayer = new GameObject("sound").AddComponent<N_SoundPlayer>();
+        manager.sndPlayer.soundClips = new AudioClip[0];
+        BJManager.instance = manager; // as its Awake does; the rest of its Awake needs the logged-in user
+
+        var hand = new GameObject("bundle").AddComponent<BJBundle>();
+        hand.trsCard = new GameObject("cards").transform;
+        hand.trsCard.parent = hand.transform;
+        hand.trsCard.position = new Vector3(100, 0, 0);
+        hand.cardStep = new Vector3(20, 0, 0);
+        hand.scoreOffset = new Vector3(0, 50, 0);
+        hand.score = new GameObject("score").AddComponent<BJScore>();
+        hand.score.scoreTxt = new GameObject("scoreTxt").AddComponent<tk2dTextMesh>();
+        var deck = new GameObject("deck").transform;
+        deck.position = new Vector3(-300, 200, 0);
+        hand.Init(deck, new GameObject("trash").transform, 10);
+        PlayerLoop.Frame(0.02f);
+
+        byte ace = (byte)CardDefine.CX_MAKE_CARDNUM(CardDefine.CX_CARD_HEART, 0);
+        byte six = (byte)CardDefine.CX_MAKE_CARDNUM(CardDefine.CX_CARD_CLOVER, 5);
+        byte king = (byte)CardDefine.CX_MAKE_CARDNUM(CardDefine.CX_CARD_SPADE, 12);
+        hand.DealCard(ace);
+        hand.DealCard(six);
+        Assert.Equal("7/17", hand.score.scoreTxt.text);
+        Transform second = hand.Cards[1].t;
+        Assert.Equal(six.ToString(), second.Find("front").GetComponent<tk2dSprite>().CurrentSprite.name);
+        Assert.Equal((13, 12), (second.Find("front").GetComponent<tk2dSprite>().SortingOrder, second.Find("back").GetComponent<tk2dSprite>().SortingOrder));
+
+        // After the flight the card lies one step along the hand, and the score badge sits over it.
+        TestHost.Frames(0.7f);
+        Assert.Same(hand.trsCard, second.parent);
+        Assert.Equal(new Vector3(120, 0, 0), second.position);
+        Assert.Equal(new Vector3(120, 50, 0), hand.score.transform.position);
+
+        // A king makes the soft total bust, so the ace counts 1: 17.
+        hand.DealCard(king);
+        Assert.Equal("17", hand.score.scoreTxt.text);
+        Assert.Equal(new[] { ace, six, king }, hand.Cards.Select(c => c.card).ToArray());
+    }
 }
