@@ -221,4 +221,48 @@ public class JobTestsC
         Assert.Equal("17", hand.score.scoreTxt.text);
         Assert.Equal(new[] { ace, six, king }, hand.Cards.Select(c => c.card).ToArray());
     }
+
+    [Fact]
+    public void A_holdem_seat_card_is_dealt_face_down_and_turns_to_its_face_after_the_move()
+    {
+        TestHost.NewScene();
+        // The card as the hold'em table's seat has it: the card sprite, its rank edge and its fold mark.
+        var go = new GameObject("card");
+        go.SetActive(false);
+        var card = go.AddComponent<QHCard>();
+        tk2dSprite Part(string name)
+        {
+            var p = new GameObject(name);
+            p.transform.parent = go.transform;
+            p.AddComponent<MeshRenderer>();
+            return p.AddComponent<tk2dSprite>();
+        }
+        card._sprCard = Part("card");
+        card._sprEdge = Part("edge");
+        card._sprFold = Part("fold");
+        card._posStart = new Vector3(0, 300, 0);
+        go.SetActive(true);
+        PlayerLoop.Frame(0.02f);
+        Assert.Equal("card_back", card._sprCard.CurrentSprite.name);
+        Assert.Equal(new Vector3(0, 300, 0), go.transform.position);
+
+        // The seat's king of spades: it flies to the seat face down, then turns.
+        byte king = (byte)CardDefine.CX_MAKE_CARDNUM(CardDefine.CX_CARD_SPADE, 12);
+        card.SetFrontCard(king);
+        card.SetMoveTurn(new Vector3(40, -100, 0), 0.5f);
+        TestHost.Frames(0.4f);
+        Assert.Equal("card_back", card._sprCard.CurrentSprite.name);
+        TestHost.Frames(0.5f);
+        Assert.Equal("sk", card._sprCard.CurrentSprite.name);
+        Assert.Equal(new Vector3(40, -100, 0), go.transform.localPosition);
+        Assert.Equal(Vector3.one, go.transform.localScale);
+        Assert.Equal(king, card.bCardNum);
+
+        // Number cards are named by suit letter and number; a fold shows the fold mark.
+        card.SetCard(Vector3.zero, (byte)CardDefine.CX_MAKE_CARDNUM(CardDefine.CX_CARD_HEART, 6));
+        Assert.Equal("h7", card._sprCard.CurrentSprite.name);
+        Assert.False(card._sprFold.GetComponent<MeshRenderer>().enabled);
+        card.SetFold();
+        Assert.True(card._sprFold.GetComponent<MeshRenderer>().enabled);
+    }
 }
