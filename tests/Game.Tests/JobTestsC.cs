@@ -265,4 +265,57 @@ public class JobTestsC
         card.SetFold();
         Assert.True(card._sprFold.GetComponent<MeshRenderer>().enabled);
     }
+
+    [Fact]
+    public void A_buddy_row_shows_the_buddys_level_name_win_rate_and_chips_with_the_buddy_button()
+    {
+        TestHost.NewScene();
+        TestHost.Started();
+        if (GameManager.Instance == null) new GameObject("GameManager").AddComponent<GameManager>();
+        if (AssignManager.Instance == null) new GameObject("AssignManager").AddComponent<AssignManager>();
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+
+        // A row of the lobby's buddy list, with its labels and its four buttons.
+        var go = new GameObject("buddyRow");
+        go.SetActive(false);
+        var row = go.AddComponent<SetBuddy>();
+        UILabel Label(string field)
+        {
+            var label = new GameObject(field).AddComponent<UILabel>();
+            typeof(SetBuddy).GetField(field, flags).SetValue(row, label);
+            return label;
+        }
+        UILabel index = Label("uiIndex"), level = Label("uiLevel"), name = Label("uiName"), rate = Label("uiPlayrate"), money = Label("uiMoney");
+        GameObject[] buttons = Enumerable.Range(0, 4).Select(i =>
+        {
+            var b = new GameObject("button" + i);
+            b.AddComponent<UIButton>();
+            return b;
+        }).ToArray();
+        typeof(SetBuddy).GetField("goButton", flags).SetValue(row, buttons);
+        row.uiMyProfile = new GameObject("profile").AddComponent<UITexture>();
+        go.SetActive(true);
+        PlayerLoop.Frame(0.02f);
+
+        // A buddy from the server's list, as the lobby's list hands each row its entry.
+        int usn = GlobalData.g_iUSN;
+        GlobalData.g_iUSN = 70000;
+        try
+        {
+        var buddy = new MS_BuddyInfo { bIndex = 3, bUserLevel = 15, osNickName = "Mina", bWinningRateHoldem = 48, n64FP = 2500000000L,
+            nUserNo = 70001, bPosition = (byte)E_TO_ASSIGN_BUDDY.AT_BUDDY };
+        row.SetBuddyLabel(buddy);
+
+        Assert.Equal(("3", "Lv.15", "Mina", "48 %", "2,500,000 FP"), (index.text, level.text, name.text, rate.text, money.text));
+        Assert.Equal(70001, row.iJoinNo);
+        Assert.Equal(new[] { false, false, true, false }, buttons.Select(b => b.activeSelf).ToArray());
+        Assert.Single(buttons[2].GetComponent<UIButton>().onClick);
+
+        // Under a million the chips show in thousands with decimals.
+        buddy.n64FP = 12500;
+        row.SetBuddyLabel(buddy);
+        Assert.Equal("12.5 FP", money.text);
+        }
+        finally { GlobalData.g_iUSN = usn; }
+    }
 }
