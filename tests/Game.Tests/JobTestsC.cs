@@ -318,4 +318,68 @@ public class JobTestsC
         }
         finally { GlobalData.g_iUSN = usn; }
     }
+
+    [Fact]
+    public void The_daily_bonus_shows_the_attendance_then_spins_the_wheel_to_its_slot_and_counts_up_the_rewards()
+    {
+        TestHost.NewScene();
+        TestHost.Started();
+        if (GameManager.Instance == null) new GameObject("GameManager").AddComponent<GameManager>();
+
+        // The daily bonus panel as the lobby has it: the wheel, its spin button, the bonus badge and the reward labels.
+        var go = new GameObject("PanelDailyBonus");
+        go.SetActive(false);
+        var panel = go.AddComponent<PanelDailyBonus>();
+        var wheel = new GameObject("PopupWheel");
+        wheel.transform.parent = go.transform;
+        var spin = new GameObject("Btn_Spin");
+        spin.transform.parent = wheel.transform;
+        var spinBg = new GameObject("Background");
+        spinBg.transform.parent = spin.transform;
+        spinBg.AddComponent<UISprite>();
+        panel.trWheel = wheel.transform;
+        panel.btnSpin = spin.AddComponent<UIButton>();
+        panel.btnClose = new GameObject("close").AddComponent<UIButton>();
+        panel.btnLobbyDaily = new GameObject("lobbyDaily").AddComponent<UIButton>();
+        panel.texWheel = new GameObject("wheel").AddComponent<RotUITexture>();
+        panel.texEffect2 = new GameObject("effect2").AddComponent<UITexture>();
+        panel.trBonus = new GameObject("bonus").transform;
+        panel.trBonus.gameObject.SetActive(false);
+        panel.lblSpinBonus = new GameObject("spinBonus").AddComponent<UILabel>();
+        panel.trBottomUI = new GameObject("bottomUI").transform;
+        panel.lblMoneyDailyBonus = new GameObject("daily").AddComponent<TGLabel>();
+        panel.lblMoneyFriendsBonus = new GameObject("friends").AddComponent<TGLabel>();
+        panel.lblMoneyTotBonus = new GameObject("total").AddComponent<TGLabel>();
+        panel.lblDays = new GameObject("days").AddComponent<UILabel>();
+        panel.lblFriends = new GameObject("friendCnt").AddComponent<UILabel>();
+        panel.lblActiveFriends = new GameObject("activeFriends").AddComponent<UILabel>();
+        go.SetActive(true);
+        PlayerLoop.Frame(0.02f);
+
+        // The server's /api_daily_bonus answer: 4 days in a row, 5 friends of whom 2 came, 600 for the friends.
+        panel.SetDailyBonus(SimpleJSON.JSON.Parse("{\"DAILY_BONUS\":[{\"proc_stat\":\"00\",\"seq_att_cnt\":\"4\",\"tot_friend_reward\":\"600\",\"active_friend_cnt\":\"2\",\"friend_cnt\":\"5\"}]}"));
+        Assert.Equal(("4", "5", "2"), (panel.lblDays.text, panel.lblFriends.text, panel.lblActiveFriends.text));
+        Assert.Equal(("$ 0", "$ 0", "$ 0"), (panel.lblMoneyDailyBonus.text, panel.lblMoneyFriendsBonus.text, panel.lblMoneyTotBonus.text));
+
+        // The spin's result: slot 3 of the 15 (72 degrees past four turns), a base of 1000 times 3.
+        typeof(PanelDailyBonus).GetMethod("CBApiDailyBonusResult", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .Invoke(panel, new object[] { SimpleJSON.JSON.Parse("{\"DAILY_BONUS\":[{\"proc_stat\":\"00\",\"base_reward\":\"1000\",\"att_cnt\":\"3\",\"account_real\":\"99000\",\"wheel_spin\":\"3\"}]}") });
+        TestHost.Frames(6.5f, 0.05f);
+        Assert.InRange(panel.texWheel.angle, 1440f + 72f - 10f, 1440f + 72f + 9f);
+        Assert.False(panel.trBonus.gameObject.activeSelf);
+
+        TestHost.Frames(1f, 0.05f);
+        Assert.True(panel.trBonus.gameObject.activeSelf);
+        Assert.Equal("$ 1,000", panel.lblSpinBonus.text);
+
+        TestHost.Frames(1.3f, 0.05f);
+        Assert.Equal("$ 3,000", panel.lblMoneyDailyBonus.text);
+        TestHost.Frames(1.0f, 0.05f);
+        Assert.Equal("$ 600", panel.lblMoneyFriendsBonus.text);
+        TestHost.Frames(1.1f, 0.05f);
+        Assert.Equal("$ 3,600", panel.lblMoneyTotBonus.text);
+        // The collect after the count needs the lobby's top menu: the panel goes before it.
+        UnityEngine.Object.Destroy(go);
+        PlayerLoop.Frame(0.02f);
+    }
 }
