@@ -382,4 +382,67 @@ public class JobTestsC
         UnityEngine.Object.Destroy(go);
         PlayerLoop.Frame(0.02f);
     }
+
+    [Fact]
+    public void A_tournament_finish_names_the_rank_and_prize_with_fireworks_and_a_rebuy_offer_closes_after_its_time()
+    {
+        TestHost.NewScene();
+        TestHost.Started();
+        if (GameManager.Instance == null) new GameObject("GameManager").AddComponent<GameManager>();
+        // The texts as the string table loads them.
+        string[] saved = { StringPack.STRING_TOURNAMENT_FINISH_THANK_YOU, StringPack.STRING_TOURNAMENT_FINISH_THANK_YOU_MSG, StringPack.STRING_TOURNAMENT_FINISH_PRIZE, StringPack.STRING_TOURNAMENT_REBUY };
+        StringPack.STRING_TOURNAMENT_FINISH_THANK_YOU = "Thank you";
+        StringPack.STRING_TOURNAMENT_FINISH_THANK_YOU_MSG = "You finished #{0}";
+        StringPack.STRING_TOURNAMENT_FINISH_PRIZE = "Prize {0}";
+        StringPack.STRING_TOURNAMENT_REBUY = "Rebuy for {0}?";
+        try
+        {
+            var go = new GameObject("TournamentPopup");
+            go.SetActive(false);
+            var popup = go.AddComponent<TournamentPopup>();
+            popup._Panel = go.AddComponent<UIPanel>();
+            popup._Panel.enabled = false;
+            popup._sprTitle = new GameObject("title").AddComponent<UISprite>();
+            popup._objToggle = new GameObject("toggle");
+            popup._lblDouble = new GameObject("double").AddComponent<UILabel>();
+            popup._lblMsg0 = new GameObject("msg0").AddComponent<UILabel>();
+            popup._lblMsg1 = new GameObject("msg1").AddComponent<UILabel>();
+            popup._lblMsg2 = new GameObject("msg2").AddComponent<UILabel>();
+            popup._btnOk = new GameObject("ok").AddComponent<UIImageButton>();
+            popup._btnCancel = new GameObject("cancel").AddComponent<UIImageButton>();
+            popup._btnClose = new GameObject("close").AddComponent<UIImageButton>();
+            popup._objFirework = new GameObject("firework");
+            popup._objPointFirework = new GameObject("fireworkPoint");
+            popup._objAddon = new GameObject("addon");
+            go.SetActive(true);
+            PlayerLoop.Frame(0.02f);
+
+            // Third place with a prize of 250,000.
+            popup.SetPopupFinishMoney(3, 250000);
+            Assert.True(popup._Panel.enabled);
+            Assert.Equal("popup_title_finished", popup._sprTitle.spriteName);
+            Assert.Equal(("Thank you", "You finished #3", "Prize $ 250,000"), (popup._lblMsg0.text, popup._lblMsg1.text, popup._lblMsg2.text));
+            Assert.Equal((true, false, false), (popup._btnClose.gameObject.activeSelf, popup._btnOk.gameObject.activeSelf, popup._btnCancel.gameObject.activeSelf));
+            Transform bursts = popup._objPointFirework.transform;
+            Assert.Equal(1, bursts.childCount);
+            TestHost.Frames(2.1f);
+            Assert.Equal(new[] { -400f, 450f, -450f }, Enumerable.Range(0, bursts.childCount).Select(i => bursts.GetChild(i).localPosition.x).ToArray());
+
+            // A rebuy with double down offered (bit 2), waiting 3 seconds.
+            popup.SetPopUpRebuy(3, 3);
+            Assert.Equal("popup_title_rebuy", popup._sprTitle.spriteName);
+            Assert.True(popup._objToggle.activeSelf);
+            Assert.False(popup._lblMsg1.enabled);
+            Assert.Equal((false, true, true), (popup._btnClose.gameObject.activeSelf, popup._btnOk.gameObject.activeSelf, popup._btnCancel.gameObject.activeSelf));
+            TestHost.Frames(2.9f);
+            Assert.True(popup._Panel.enabled);
+            TestHost.Frames(0.2f);
+            Assert.False(popup._Panel.enabled);
+        }
+        finally
+        {
+            (StringPack.STRING_TOURNAMENT_FINISH_THANK_YOU, StringPack.STRING_TOURNAMENT_FINISH_THANK_YOU_MSG, StringPack.STRING_TOURNAMENT_FINISH_PRIZE, StringPack.STRING_TOURNAMENT_REBUY)
+                = (saved[0], saved[1], saved[2], saved[3]);
+        }
+    }
 }
