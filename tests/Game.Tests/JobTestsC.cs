@@ -372,11 +372,12 @@ public class JobTestsC
         Assert.True(panel.trBonus.gameObject.activeSelf);
         Assert.Equal("$ 1,000", panel.lblSpinBonus.text);
 
-        TestHost.Frames(1.3f, 0.05f);
+        // Each count runs half a second, a second apart; each is read between two of them.
+        TestHost.Frames(1.6f, 0.05f);
         Assert.Equal("$ 3,000", panel.lblMoneyDailyBonus.text);
         TestHost.Frames(1.0f, 0.05f);
         Assert.Equal("$ 600", panel.lblMoneyFriendsBonus.text);
-        TestHost.Frames(1.1f, 0.05f);
+        TestHost.Frames(0.9f, 0.05f);
         Assert.Equal("$ 3,600", panel.lblMoneyTotBonus.text);
         // The collect after the count needs the lobby's top menu: the panel goes before it.
         UnityEngine.Object.Destroy(go);
