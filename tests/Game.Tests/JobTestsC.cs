@@ -446,4 +446,89 @@ public class JobTestsC
                 = (saved[0], saved[1], saved[2], saved[3]);
         }
     }
+
+    [Fact]
+    public void The_starter_store_fills_its_rows_from_the_offer_table_newest_first_and_counts_down_the_offer()
+    {
+        TestHost.NewScene();
+        TestHost.Started();
+        if (GameManager.Instance == null) new GameObject("GameManager").AddComponent<GameManager>();
+        DataHelper.Instance().Overwrite(new UserNo(70000));
+
+        // The offers as the start downloads them into basic_info, beside the player's data folder; one
+        // regular (type 0) offer is not a starter offer.
+        string db = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.persistentDataPath), "basic_info");
+        using (var c = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + db))
+        {
+            c.Open();
+            var cmd = c.CreateCommand();
+            cmd.CommandText = "DROP TABLE IF EXISTS ALL_OFFER_LIST; CREATE TABLE ALL_OFFER_LIST (SEQ INTEGER, ITEM_NAME TEXT, ITEM_PRICE REAL, ITEM_INFO TEXT, BONUS_RATIO INTEGER, OFFER_TYPE TEXT);"
+                + "INSERT INTO ALL_OFFER_LIST VALUES (11,'a',1.99,'200000',100,'1'),(12,'b',4.99,'1000000',150,'1'),(13,'c',9.99,'3000000',200,'1'),(20,'d',0.99,'50000',0,'0');";
+            cmd.ExecuteNonQuery();
+        }
+        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+        AndroidManager.Instance.sqlitemanager.Init("basic_info");
+
+        var go = new GameObject("N_StarterStore");
+        go.SetActive(false);
+        var store = go.AddComponent<N_StarterStore>();
+        var items = new GameObject("Items").transform;
+        var window = new GameObject("window").transform;
+        window.parent = go.transform;
+        items.parent = window;
+        for (int i = 0; i < 3; i++)
+        {
+            var row = new GameObject("BuyItem" + i);
+            row.transform.parent = items;
+            row.AddComponent<tk2dSlicedSprite>();
+            GameObject Part(string name, Transform parent)
+            {
+                var p = new GameObject(name);
+                p.transform.parent = parent;
+                return p;
+            }
+            Part("best", row.transform).AddComponent<tk2dSprite>();
+            Part("gold", row.transform).AddComponent<tk2dSprite>();
+            Part("chip", Part("chipBg", row.transform).transform).AddComponent<tk2dTextMesh>();
+            Part("per1chip", row.transform).AddComponent<tk2dTextMesh>();
+            Part("price", row.transform).AddComponent<tk2dTextMesh>();
+            Part("bonusPer", row.transform).AddComponent<tk2dTextMesh>();
+            Part("bonusBg", row.transform).AddComponent<tk2dSprite>();
+        }
+        store.lbl_Endsin = Enumerable.Range(0, 3).Select(i => new GameObject("endsin" + i).AddComponent<tk2dTextMesh>()).ToArray();
+        go.SetActive(true);
+        PlayerLoop.Frame(0.02f);
+
+        // The lobby opened the offer 15 minutes ago; the store is shown (nothing is bought).
+        PlayerPrefs.SetString(N_StarterStore.getTimeOfferOpenTimeName(), (DateTime.Now.Ticks - TimeSpan.FromMinutes(15).Ticks).ToString());
+        try
+        {
+            store.setFirstStore();
+            string Text(int row, string path) => items.GetChild(row).Find(path).GetComponent<tk2dTextMesh>().text;
+            string Sprite(int row, string path) => items.GetChild(row).Find(path).GetComponent<tk2dSprite>().CurrentSprite.name;
+
+            // Rows are renamed to their offers' numbers, newest first, so a tap buys that offer.
+            Assert.Equal(new[] { "13", "12", "11" }, Enumerable.Range(0, 3).Select(i => items.GetChild(i).name).ToArray());
+            Assert.Equal(new[] { "$ 9.99", "$ 4.99", "$ 1.99" }, Enumerable.Range(0, 3).Select(i => Text(i, "price")).ToArray());
+            Assert.Equal(new[] { "+200", "+150", "+100" }, Enumerable.Range(0, 3).Select(i => Text(i, "bonusPer")).ToArray());
+            Assert.Equal(GameManager.Instance.ToStringMoney(3000000, GameManager.eMoneyPrintType.MONEY_TYPE_MONEY), Text(0, "chipBg/chip"));
+            Assert.Equal(GameManager.Instance.ToStringMoney(200400, GameManager.eMoneyPrintType.MONEY_TYPE_MONEY), Text(1, "per1chip"));
+            Assert.Equal(new[] { "shop_goods_3", "shop_goods_2", "shop_goods_1" }, Enumerable.Range(0, 3).Select(i => Sprite(i, "gold")).ToArray());
+            Assert.Equal(new[] { "shop_more_gold", "shop_more_silver", "shop_more_brinze" }, Enumerable.Range(0, 3).Select(i => Sprite(i, "bonusBg")).ToArray());
+            // The first row is the best offer, the second the hit; the third has no badge.
+            Assert.Equal("g_shop_specialbarbg_2", items.GetChild(0).GetComponent<tk2dSlicedSprite>().CurrentSprite.name);
+            Assert.Equal("shop_hitgoods", Sprite(1, "best"));
+            Assert.False(items.GetChild(2).Find("best").gameObject.activeSelf);
+
+            // The offer's hour has 45 minutes left.
+            Assert.Equal("0", store.lbl_Endsin[0].text);
+            Assert.Contains(store.lbl_Endsin[1].text, new[] { "44", "45" });
+        }
+        finally
+        {
+            N_StarterStore.resetTime();
+            UnityEngine.Object.Destroy(go);
+            PlayerLoop.Frame(0.02f);
+        }
+    }
 }
