@@ -531,4 +531,42 @@ public class JobTestsC
             PlayerLoop.Frame(0.02f);
         }
     }
+
+    [Fact]
+    public void The_quest_list_joins_the_servers_progress_to_the_quest_texts_and_leaves_out_quests_without_text()
+    {
+        TestHost.NewScene();
+        TestHost.Started();
+        // The quest texts as the start downloads them ({language}_gtql2, beside the player's data folder).
+        string name = ClientInfo.Instance.GetLanguageName() + "_gtql2";
+        string db = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.persistentDataPath), name);
+        using (var c = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + db))
+        {
+            c.Open();
+            var cmd = c.CreateCommand();
+            cmd.CommandText = "DROP TABLE IF EXISTS QUEST; CREATE TABLE QUEST (SEQ INTEGER, REPEAT_YN INTEGER, NESTED_YN INTEGER, REWARD_TYPE INTEGER, REWARD_AMOUNT INTEGER, NEXT_QUEST INTEGER, GAME_TYPE INTEGER, QUEST_NAME TEXT, QUEST_DETAIL TEXT);"
+                + "INSERT INTO QUEST VALUES (243,0,1,2,25000,244,7,'Red wins','Win on red'),(245,1,0,1,3,0,7,'Low wins','Win on 1 to 18');";
+            cmd.ExecuteNonQuery();
+        }
+        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+        AndroidManager.Instance.sqlitemanager.Init(name);
+
+        var manager = new GameObject("QuestManager").AddComponent<QuestManager>();
+        PlayerLoop.Frame(0.02f);
+        string Row(int seq, int complete, int achieve, bool done) =>
+            "{\"USN\":\"70000\",\"QUEST_SEQ\":\"" + seq + "\",\"COMPLETE_CNT\":\"" + complete + "\",\"ACHIEVE_CNT\":\"" + achieve + "\",\"RESET_CHK\":\"false\",\"COMPLETE_YN\":\"" + (done ? "true" : "false") + "\"}";
+        // The server's /DailyQuestComplete answer: quest 999 has no text and is left out.
+        typeof(QuestManager).GetMethod("ApiQuestListCallback", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .Invoke(manager, new object[] { MGASClient.RESULT.SUCCESS, "{\"Result\":{\"PROC_STAT\":\"00\"},\"List\":[" + Row(243, 5, 2, false) + "," + Row(999, 1, 0, false) + "," + Row(245, 3, 3, true) + "]}" });
+
+        Assert.Equal(2, manager.QuestCount);
+        QuestList red = manager.FindQuestSeqNum(243);
+        Assert.Equal(("Red wins", "Win on red", 1, 5, 2, false), (red.sQuestName, red.sQuestContents, red.iIndex, red.iCompleteCnt, red.iAchieveCnt, red.bComplete));
+        // A chips reward (type 2) is kept in thousands; a nested quest names the next one; REPEAT_YN 0 is a main quest.
+        Assert.Equal((2, 25, 244, true, 7), (red.iRewardType, red.iRewardCnt, red.linked, red.isMain, red.iGameType));
+        QuestList low = manager.FindQuestIndex(3);
+        Assert.Equal((245, 3, -1, false, true), (low.iQuestNum, low.iRewardCnt, low.linked, low.isMain, low.bComplete));
+        Assert.Null(manager.FindQuestSeqNum(999));
+        Assert.Null(manager.FindQuestIndex(2));
+    }
 }
