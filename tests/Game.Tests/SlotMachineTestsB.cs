@@ -89,4 +89,75 @@ public class SlotMachineTestsB
         Assert.Equal(1, visible[0].childCount);
         Assert.Equal(1, visible[2].childCount);
     }
+
+    [Fact]
+    public void Hero_three_scatters_in_the_servers_result_are_counted_and_shown_after_the_reels_stop()
+    {
+        TestHost.NewScene();
+        var snd = new GameObject("sound").AddComponent<N_SoundPlayer>();
+        snd.soundClips = new AudioClip[0];
+        HeroSlotManager.sndPlayer = snd;
+
+        // Symbol prefabs and their win effects, one per symbol id; a pay line prefab.
+        var symbols = new Transform[15];
+        var marks = new Transform[15];
+        for (int i = 0; i < 15; i++)
+        {
+            var pre = new GameObject("symbol" + i);
+            new GameObject("spr").transform.parent = pre.transform;
+            pre.AddComponent<HeroSymbol>().symbolId = i;
+            symbols[i] = pre.transform;
+            marks[i] = new GameObject("mark" + i).transform;
+        }
+        var linePre = new GameObject("paylinePre");
+        linePre.AddComponent<Spine.Unity.SkeletonAnimation>();
+        linePre.AddComponent<HeroPayLine>();
+
+        // The machine's reel board: the manager, and its five reels under a holder.
+        var managerGo = new GameObject("rillManager");
+        var manager = managerGo.AddComponent<HeroRillManager>();
+        manager.symbolPre = symbols;
+        manager.symbolMarkPre = marks;
+        manager.paylinePre = linePre.transform;
+        manager.paylineTran = new GameObject("paylines").transform;
+        manager.blackBg = new GameObject("blackBg");
+        var holder = new GameObject("rills").transform;
+        holder.parent = managerGo.transform;
+        manager.rillLines = new HeroRillLine[5];
+        for (int i = 0; i < 5; i++)
+        {
+            var reelGo = new GameObject("rill" + i);
+            reelGo.transform.parent = holder;
+            manager.rillLines[i] = reelGo.AddComponent<HeroRillLine>();
+            manager.rillLines[i].rillLineIndex = i;
+        }
+        PlayerLoop.Frame(0.02f);
+
+        // The server's spin: scatters (id 14) on the top row of reels 0, 2 and 4, no pay line, nothing won.
+        var pck = new MPSC_SL52_RESULT_INFO();
+        for (int i = 0; i < 5; i++)
+            for (int j = 0; j < 3; j++)
+                pck.bSymbols[i, j] = (byte)(1 + (i + j) % 9);
+        pck.bSymbols[0, 0] = 14;
+        pck.bSymbols[2, 0] = 14;
+        pck.bSymbols[4, 0] = 14;
+        manager.setResult(pck);
+        TestHost.Frames(8f);
+
+        Assert.Equal(3, manager.scatterCnt);
+        Assert.All(manager.rillLines, r => Assert.True(r.isRollEnd));
+        for (int i = 0; i < 5; i++)
+        {
+            var cells = Enumerable.Range(0, manager.rillLines[i].transform.childCount).Select(manager.rillLines[i].transform.GetChild)
+                .Where(t => Mathf.Abs(t.localPosition.y) < 151f).OrderBy(t => t.localPosition.y).ToArray();
+            Assert.Equal(3, cells.Length);
+            // Each scatter shows its effect; no other cell does.
+            for (int j = 0; j < 3; j++)
+            {
+                bool scatter = pck.bSymbols[i, j] == 14;
+                Assert.Equal(scatter ? 13 : pck.bSymbols[i, j] - 1, cells[j].GetComponent<HeroSymbol>().symbolId);
+                Assert.Equal(scatter, cells[j].Find("mark13(Clone)") != null);
+            }
+        }
+    }
 }
