@@ -160,4 +160,82 @@ public class SlotMachineTestsB
             }
         }
     }
+
+    [Fact]
+    public void JB_a_bonus_spin_shows_the_scatter_marked_cells_once_the_reels_stop_then_clears_them()
+    {
+        TestHost.NewScene();
+        var snd = new GameObject("sound").AddComponent<N_SoundPlayer>();
+        snd.soundClips = new AudioClip[0];
+        JBSlotManager.sndPlayer = snd;
+        // The machine's managers (the board only asks them for the spin mode and its buttons).
+        var slotManager = new GameObject("slotManager").AddComponent<JBSlotManager>();
+        slotManager.stopBt = new GameObject("stopBt");
+        slotManager.skipBt = new GameObject("skipBt");
+        new GameObject("objManager").AddComponent<JBSlotObjManager>();
+        JBSlotManager.sndPlayer = snd;
+
+        var pre = new GameObject("symbolPre");
+        var symbol = pre.AddComponent<JBSymbol>();
+        symbol.spr = new GameObject("spr");
+        symbol.spr.AddComponent<tk2dSprite>();
+        symbol.spr.transform.parent = pre.transform;
+        var marks = Enumerable.Range(0, 20).Select(i => new GameObject("mark" + i).AddComponent<Spine.Unity.SkeletonAnimation>().transform).ToArray();
+
+        // The reel board as the scene holds it: the manager, its reels under a holder.
+        var managerGo = new GameObject("rillManager");
+        managerGo.SetActive(false);
+        var manager = managerGo.AddComponent<JBRillManager>();
+        manager.symbolPre = pre.transform;
+        manager.symbolMarkPre = marks;
+        manager.paylineTran = new GameObject("paylines").transform;
+        var holder = new GameObject("rills").transform;
+        holder.parent = managerGo.transform;
+        manager.rillLines = new JBRillLine[5];
+        for (int i = 0; i < 5; i++)
+        {
+            var reelGo = new GameObject("rill" + i);
+            reelGo.transform.parent = holder;
+            manager.rillLines[i] = reelGo.AddComponent<JBRillLine>();
+            manager.rillLines[i].thrillBoxLine = new GameObject("thrill" + i);
+        }
+        managerGo.SetActive(true);
+        PlayerLoop.Frame(0.02f);
+
+        // The server's spin: a bonus, won by the bonus symbols marked as scatters in the middle row of reels 0, 1 and 3
+        // (the fifth reel is the machine's own side reel, which this stop doesn't land).
+        int bonus = (int)GameConfigBS.NumType.bonus;
+        var pck = new MPSC_SL78_RESULT_INFO();
+        for (int i = 0; i < 5; i++)
+            for (int j = 0; j < 3; j++)
+                pck.bSymbols[i, j] = (byte)(1 + (i + j) % 5);
+        foreach (int i in new[] { 0, 1, 3 })
+        {
+            pck.bSymbols[i, 1] = (byte)(bonus + 1);
+            pck.bMarkedSymbols[i, 1] = (byte)GameConfig.symbolMarks.SCATTER;
+        }
+        pck.bBonus = 1;
+        manager.setResult(pck);
+        TestHost.Frames(2f);
+
+        Assert.True(manager.isBonusActived);
+        JBSymbol[][] cells = manager.rillLines.Take(4).Select(r => Enumerable.Range(0, r.transform.childCount).Select(r.transform.GetChild)
+            .Where(t => Mathf.Abs(t.localPosition.y) < 151f).OrderBy(t => t.localPosition.y)
+            .Select(t => t.GetComponent<JBSymbol>()).ToArray()).ToArray();
+        for (int i = 0; i < 4; i++)
+        {
+            Assert.Equal(3, cells[i].Length);
+            for (int j = 0; j < 3; j++)
+            {
+                bool marked = pck.bMarkedSymbols[i, j] != 0;
+                Assert.Equal(pck.bSymbols[i, j] - 1, cells[i][j].symbolId);
+                Assert.Equal(marked, !cells[i][j].spr.activeSelf);
+                Assert.Equal(marked, cells[i][j].transform.Find("mark" + bonus + "(Clone)") != null);
+            }
+        }
+
+        // After the show the marks are cleared for the bonus game.
+        TestHost.Frames(2.5f);
+        Assert.All(cells.SelectMany(c => c), c => Assert.True(c.spr.activeSelf));
+    }
 }
