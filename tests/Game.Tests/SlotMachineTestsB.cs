@@ -293,4 +293,75 @@ public class SlotMachineTestsB
         for (int i = 0; i < 4; i++)
             Assert.All(Cells(i), c => Assert.False(Lit(c)));
     }
+
+    [Fact]
+    public void Pirate_marked_cells_are_shown_after_the_reels_stop_even_when_nothing_is_paid()
+    {
+        TestHost.NewScene();
+        var snd = new GameObject("sound").AddComponent<N_SoundPlayer>();
+        snd.soundClips = new AudioClip[0];
+        // The machine's managers (the board only uses their stop and spin buttons).
+        var pirateManager = new GameObject("pirateManager").AddComponent<PirateManager>();
+        pirateManager.stopBt = new GameObject("stopBt");
+        var objManager = new GameObject("objManager").AddComponent<PirateObjManager>();
+        objManager.spinBts = Enumerable.Range(0, 4).Select(i => new GameObject("spinBt" + i)).ToArray();
+        PirateManager.sndPlayer = snd;
+
+        var box = new GameObject("boxLine").transform;
+        var symbols = new Transform[15];
+        var marks = new Transform[15];
+        for (int i = 0; i < 15; i++)
+        {
+            var pre = new GameObject("symbol" + i);
+            new GameObject("spr").transform.parent = pre.transform;
+            var symbol = pre.AddComponent<PirateSymbol>();
+            symbol.symbolId = i;
+            symbol.boxLinePre = box;
+            symbols[i] = pre.transform;
+            marks[i] = new GameObject("mark" + i).transform;
+        }
+
+        // The reel board as the scene holds it: the manager, its three reels under a holder.
+        var managerGo = new GameObject("rillManager");
+        var manager = managerGo.AddComponent<PirateRillManager>();
+        manager.symbolPre = symbols;
+        manager.symbolMarkPre = marks;
+        var holder = new GameObject("rills").transform;
+        holder.parent = managerGo.transform;
+        manager.rillLines = new PirateRillLine[3];
+        for (int i = 0; i < 3; i++)
+        {
+            var reelGo = new GameObject("rill" + i);
+            reelGo.transform.parent = holder;
+            manager.rillLines[i] = reelGo.AddComponent<PirateRillLine>();
+        }
+        PlayerLoop.Frame(0.02f);
+
+        // The server's spin: no money won, but the middle row marked (0 pays nothing, the marks still show).
+        var pck = new MPSC_SL66_RESULT_INFO();
+        for (int i = 0; i < 3; i++)
+            for (int j = 0; j < 3; j++)
+                pck.bSymbols[i, j] = (byte)(1 + (2 * i + j) % 9);
+        for (int i = 0; i < 3; i++)
+            pck.bMarkedSymbols[i, 1] = 1;
+        manager.setResult(pck);
+        TestHost.Frames(1.7f);
+
+        for (int i = 0; i < 3; i++)
+        {
+            var cells = Enumerable.Range(0, manager.rillLines[i].transform.childCount).Select(manager.rillLines[i].transform.GetChild)
+                .Where(t => Mathf.Abs(t.localPosition.y) < 151f).OrderBy(t => t.localPosition.y).ToArray();
+            Assert.Equal(3, cells.Length);
+            for (int j = 0; j < 3; j++)
+            {
+                int id = pck.bSymbols[i, j] - 1;
+                bool marked = j == 1;
+                Assert.Equal(id, cells[j].GetComponent<PirateSymbol>().symbolId);
+                Assert.Equal(marked, cells[j].Find("mark" + id + "(Clone)") != null);
+                Assert.Equal(marked, cells[j].Find("boxLine(Clone)") != null);
+                Assert.Equal(!marked, cells[j].Find("spr").gameObject.activeSelf);
+            }
+        }
+        Assert.True(objManager.spinBts[(int)PirateObjManager.BT_TYPE.SKIP].activeSelf);
+    }
 }
