@@ -364,4 +364,69 @@ public class SlotMachineTestsB
         }
         Assert.True(objManager.spinBts[(int)PirateObjManager.BT_TYPE.SKIP].activeSelf);
     }
+
+    [Fact]
+    public void SG_a_paid_spin_draws_the_servers_winning_pay_lines_once_the_reels_stop()
+    {
+        TestHost.NewScene();
+        var snd = new GameObject("sound").AddComponent<N_SoundPlayer>();
+        snd.soundClips = new AudioClip[0];
+        // The machine's managers (the board uses their buttons and the ball lamps).
+        var slotManager = new GameObject("slotManager").AddComponent<SGSlotManager>();
+        slotManager.stopBt = new GameObject("stopBt");
+        slotManager.skipBt = new GameObject("skipBt");
+        var objManager = new GameObject("objManager").AddComponent<SGSlotObjManager>();
+        objManager.spinBts = Enumerable.Range(0, 5).Select(i => new GameObject("spinBt" + i)).ToArray();
+        objManager.ballObjs = new GameObject[0];
+        objManager.strikeObjs = new GameObject[0];
+        objManager.outObjs = new GameObject[0];
+        SGSlotManager.sndPlayer = snd;
+
+        var pre = new GameObject("symbolPre");
+        var symbol = pre.AddComponent<SGSymbol>();
+        symbol.spr = new GameObject("spr");
+        symbol.spr.AddComponent<tk2dSprite>();
+        symbol.spr.transform.parent = pre.transform;
+        var linePre = new GameObject("paylinePre");
+        linePre.AddComponent<Spine.Unity.SkeletonAnimation>();
+        linePre.AddComponent<SGPayLine>();
+
+        // The reel board as the scene holds it: the manager, its reels under a holder.
+        var managerGo = new GameObject("rillManager");
+        managerGo.SetActive(false);
+        var manager = managerGo.AddComponent<SGRillManager>();
+        manager.symbolPre = pre.transform;
+        manager.symbolMarkPre = Enumerable.Range(0, 20).Select(i => new GameObject("mark" + i).AddComponent<Spine.Unity.SkeletonAnimation>().transform).ToArray();
+        manager.paylinePre = linePre.transform;
+        manager.paylineTran = new GameObject("paylines").transform;
+        var holder = new GameObject("rills").transform;
+        holder.parent = managerGo.transform;
+        manager.rillLines = new SGRillLine[5];
+        for (int i = 0; i < 5; i++)
+        {
+            var reelGo = new GameObject("rill" + i);
+            reelGo.transform.parent = holder;
+            manager.rillLines[i] = reelGo.AddComponent<SGRillLine>();
+            manager.rillLines[i].thrillBoxLine = new GameObject("thrill" + i);
+        }
+        managerGo.SetActive(true);
+        PlayerLoop.Frame(0.02f);
+
+        // The server's spin: money won on pay lines 3 and 10 (0-based).
+        var pck = new MPSC_SL77_RESULT_INFO();
+        for (int i = 0; i < 5; i++)
+            for (int j = 0; j < 3; j++)
+                pck.bSymbols[i, j] = (byte)(1 + (i + 2 * j) % 8);
+        pck.bPayLine_Result[3] = 3;
+        pck.bPayLine_Result[10] = 4;
+        pck.n64GainMoney = 500;
+        manager.setResult(pck);
+        TestHost.Frames(1.6f);
+
+        Assert.Equal(500, manager.getGainMoney());
+        var lines = Enumerable.Range(0, manager.paylineTran.childCount).Select(i => manager.paylineTran.GetChild(i).GetComponent<SGPayLine>()).ToArray();
+        Assert.Equal(new[] { 3, 10 }, lines.Select(l => l.payLineId));
+        Assert.Equal(new[] { "4", "11" }, lines.Select(l => l.GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName));
+        Assert.True(slotManager.skipBt.activeSelf);
+    }
 }
