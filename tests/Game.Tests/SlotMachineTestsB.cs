@@ -429,4 +429,67 @@ public class SlotMachineTestsB
         Assert.Equal(new[] { "4", "11" }, lines.Select(l => l.GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName));
         Assert.True(slotManager.skipBt.activeSelf);
     }
+
+    [Fact]
+    public void SeaStory_a_tension_line_holds_back_its_reel_and_the_later_ones_behind_a_thrill_box()
+    {
+        TestHost.NewScene();
+        var snd = new GameObject("sound").AddComponent<N_SoundPlayer>();
+        snd.soundClips = new AudioClip[0];
+        var slotManager = new GameObject("slotManager").AddComponent<SeaStoryManager>();
+        slotManager.stopBt = new GameObject("stopBt");
+        slotManager.skipBt = new GameObject("skipBt");
+        SeaStoryManager.sndPlayer = snd;
+
+        var pre = new GameObject("symbolPre");
+        var symbol = pre.AddComponent<SeaStorySymbol>();
+        symbol.spr = new GameObject("spr");
+        symbol.spr.AddComponent<tk2dSprite>();
+        symbol.spr.transform.parent = pre.transform;
+
+        // The reel board as the scene holds it: the manager, its reels under a holder.
+        var managerGo = new GameObject("rillManager");
+        managerGo.SetActive(false);
+        var manager = managerGo.AddComponent<SeaStoryRillmanager>();
+        manager.symbolPre = pre.transform;
+        manager.symbolMarkPre = Enumerable.Range(0, 20).Select(i => new GameObject("mark" + i).AddComponent<Spine.Unity.SkeletonAnimation>().transform).ToArray();
+        manager.paylineTran = new GameObject("paylines").transform;
+        var holder = new GameObject("rills").transform;
+        holder.parent = managerGo.transform;
+        manager.rillLines = new SeaStoryRillLine[5];
+        for (int i = 0; i < 5; i++)
+        {
+            var reelGo = new GameObject("rill" + i);
+            reelGo.transform.parent = holder;
+            manager.rillLines[i] = reelGo.AddComponent<SeaStoryRillLine>();
+            manager.rillLines[i].thrillBoxLine = new GameObject("thrill" + i);
+            manager.rillLines[i].thrillBoxLine.SetActive(false);
+        }
+        managerGo.SetActive(true);
+        PlayerLoop.Frame(0.02f);
+
+        // The server's spin: nothing won, a tension line on the third reel.
+        var pck = new MPSC_SL79_RESULT_INFO();
+        for (int i = 0; i < 5; i++)
+            for (int j = 0; j < 3; j++)
+                pck.bSymbols[i, j] = (byte)(1 + (i + 2 * j) % 8);
+        pck.bTensionLine[2] = 1;
+        manager.setResult(pck);
+        int[] Landed(int i) => Enumerable.Range(0, manager.rillLines[i].transform.childCount).Select(manager.rillLines[i].transform.GetChild)
+            .Where(t => Mathf.Abs(t.localPosition.y) < 151f).OrderBy(t => t.localPosition.y).Select(t => t.GetComponent<SeaStorySymbol>().symbolId).ToArray();
+        int[] Result(int i) => Enumerable.Range(0, 3).Select(j => pck.bSymbols[i, j] - 1).ToArray();
+
+        // The first two reels land; the third waits behind its thrill box, the later ones wait too.
+        TestHost.Frames(1.2f);
+        Assert.Equal(Result(0), Landed(0));
+        Assert.Equal(Result(1), Landed(1));
+        Assert.True(manager.rillLines[2].thrillBoxLine.activeSelf);
+        Assert.False(manager.rillLines[3].thrillBoxLine.activeSelf);
+        Assert.True(manager.rillLines[2].thrillTime > 0 && manager.rillLines[4].thrillTime > 0);
+
+        TestHost.Frames(1.8f);
+        for (int i = 2; i < 5; i++)
+            Assert.Equal(Result(i), Landed(i));
+        Assert.False(manager.rillLines[2].thrillBoxLine.activeSelf);
+    }
 }
