@@ -8,9 +8,22 @@ static class Program
 {
     static int Main(string[] args)
     {
-        string scene = args.Length > 0 ? args[0] : "Splash";
-        float seconds = args.Length > 1 ? float.Parse(args[1], CultureInfo.InvariantCulture) : 5f;
+        // --api URL points the game's web API (and the fail-over lookup under it) at URL; without it the game keeps its own.
+        var rest = new System.Collections.Generic.List<string>(args);
+        int at = rest.IndexOf("--api");
+        string api = at >= 0 && at + 1 < rest.Count ? rest[at + 1].TrimEnd('/') : null;
+        if (at >= 0) rest.RemoveRange(at, Math.Min(2, rest.Count - at));
+        string scene = rest.Count > 0 ? rest[0] : "Splash";
+        float seconds = rest.Count > 1 ? float.Parse(rest[1], CultureInfo.InvariantCulture) : 5f;
         Assembly game = Assembly.Load("Game");
+        if (api != null)
+        {
+            Type define = game.GetType("GlobalDefine");
+            foreach (string f in new[] { "_szApiUrlAlpha", "_szApiUrlBeta", "_szApiUrlAlphaOrg", "_szApiUrlBetaOrg" })
+                define.GetField(f).SetValue(null, api);
+            foreach (string f in new[] { "_szApiUrlNeverDie", "_szApiUrlNeverDieOrg" })
+                define.GetField(f).SetValue(null, api + "/nd.txt");
+        }
 
         // A scene stands as one object with the game's behaviour of the scene's name; the loading
         // scene's name differs from its class (CAssetBundleManager sets CMiddleSceneLoader.nextSceneName
