@@ -357,9 +357,10 @@ namespace syviTia
 				
 				_socket							= new Socket( ip_address.AddressFamily, SocketType.Stream, ProtocolType.Tcp );
 				_socket.NoDelay = true;
-				_socket.ConnectAsync( connect_event );
+				if( !_socket.ConnectAsync( connect_event ) ) OnConnect( _socket, connect_event );
 				// Read straight after ConnectAsync; an asynchronous connect usually still reports
-				// Success here, and the real result arrives in OnConnect.
+				// Success here, and the real result arrives in OnConnect (called above when the
+				// connect finished at once).
 				SocketError error = connect_event.SocketError;
 
 				if (error != SocketError.Success) {
@@ -518,7 +519,7 @@ namespace syviTia
 					// what was transferred.
 					int size = Math.Min(_send_buf.Count, Init_Buffer_Size);
 					_send_event.SetBuffer( (byte[])_send_buf.ToArray(typeof(byte)), 0, size);
-					_socket.SendAsync(_send_event);
+					if( !_socket.SendAsync(_send_event) ) OnSend( _socket, _send_event );
 				}
 				catch( Exception e ) {
 					Debug.LogError(e);
@@ -572,7 +573,7 @@ namespace syviTia
 				// Leaves room for the bytes already waiting in _recv_buf, so the total stays
 				// within one buffer's size.
 				_recv_event.SetBuffer(_recv_unit, 0, _recv_unit.Length - _iCurrentSize);
-				_socket.ReceiveAsync(_recv_event);
+				if( !_socket.ReceiveAsync(_recv_event) ) OnReceive( _socket, _recv_event );
 			}
 			catch( Exception e ) {
 				Debug.LogError(e);
