@@ -1,7 +1,10 @@
 using System;
 using System.Collections;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using syviTia;
 using Xunit;
 
@@ -100,6 +103,89 @@ public class NetworkTests
             Assert.Equal(raw, data.Take(BitConverter.ToUInt16(data, 0)).ToArray());
         }
         Assert.Equal(0, recv.EndReadWaiting());
+    }
+
+    // The link's owner, as NetworkManager is to its Networkers.
+    class Receiver : SocketReceiver
+    {
+        public void OnConnected(int id) { }
+        public void OnDisconnected(int id) { }
+    }
+
+    [Fact]
+    public void Packets_sent_or_received_back_to_back_all_cross_the_game_server_link()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        // As NetworkManager sets up a link (Start) and connects it (ConnectToServer).
+        var net = new Networker();
+        net.Initialize(0);
+        net.socket_receiver = new Receiver();
+        Assert.Equal(0, net.Connect(IPAddress.Loopback.ToString(), ((IPEndPoint)listener.LocalEndpoint).Port));
+        using TcpClient client = listener.AcceptTcpClient();
+        NetworkStream stream = client.GetStream();
+        stream.ReadTimeout = 5000;
+        var recv = new HSRecvBuffer();
+        recv.InitBuf();
+        var send = new HSSendBuffer();
+        send.InitBuf();
+        byte[] Read()
+        {
+            var buf = new byte[8192];
+            while (recv.EndReadWaiting() == 0)
+            {
+                int got = stream.Read(buf, 0, buf.Length);
+                Assert.True(got > 0);
+                recv.AddRecvData(buf.Take(got).ToArray());
+            }
+            byte[] data = (byte[])recv.recvPacketData.ToArray(typeof(byte));
+            return data.Take(BitConverter.ToUInt16(data, 0)).ToArray();
+        }
+        void Write(params byte[][] packets)
+        {
+            var wire = new ArrayList();
+            foreach (byte[] raw in packets)
+            {
+                Assert.True(send.ScramblePacket(raw, (uint)raw.Length));
+                wire.AddRange(send.lpPacket);
+            }
+            stream.Write((byte[])wire.ToArray(typeof(byte)));
+        }
+        // As NetworkManager.PopPacket, called each frame.
+        PacketObject Pop()
+        {
+            for (int i = 0; i < 500; i++, Thread.Sleep(10))
+                if (net.PopPacket() is PacketObject po) return po;
+            return null;
+        }
+
+        // The handshake: NetworkManager hands the secret numbers to OnSecretNumRes.
+        Assert.Equal(Written(new MPCS_SecretNumReq()), Read());
+        uint[] n = { 11, 22, 33, 44, 55, 66, 77, 88 };
+        Write(ServerPacket(0xFF00, 0x0002, n.Select(BitConverter.GetBytes).ToArray()));
+        recv.SetState(n[3], n[4], n[5], n[6]);
+        send.SetState(n[0], n[1], n[2], n[7]);
+        net.OnSecretNumRes(Assert.IsType<MPSC_SecretNumRes>(FPFactory.CreatePacket(Pop())).dwSecretNum);
+        Assert.Equal(Written(new MPCS_SecretCLRPT()), Read());
+
+        // Two packets sent one after the other both arrive.
+        var present = new MPCS_PresentSendReq { HWord = 4, LWord = 0x4004, cFromSeat = 1, cToSeat = 2, nPresentCode = 9 };
+        Assert.Equal(0, net.SendPacket(new HSD_AlivePing()));
+        Assert.Equal(0, net.SendPacket(present));
+        Assert.Equal(Written(new HSD_AlivePing()), Read());
+        Assert.Equal(Written(present), Read());
+
+        // Two packets written at once, more than one receive takes (5524 bytes): the rest is
+        // already waiting when the next receive starts.
+        byte[] first = ServerPacket(0xFF00, 0x0000, new byte[3000]);
+        byte[] second = ServerPacket(0xFF00, 0x0000, Enumerable.Repeat((byte)7, 3000).ToArray());
+        Write(first, second);
+        Assert.Equal(first, Pop()?.GetBytes());
+        Assert.Equal(second, Pop()?.GetBytes());
+
+        net.REQUEST_DISCONNECT = true;
+        net.Disconnect(9);
+        listener.Stop();
     }
 
     [Fact]
