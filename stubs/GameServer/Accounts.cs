@@ -9,6 +9,10 @@ namespace GameServer
         public string Id, Token, Nick;
         public long Chips = 1000000;
         public int Level = 1;
+        // The guest's device (its sign-up), the web API's service key (LMSC_APIKEY_INFO), the daily attendance.
+        public string Device, ServiceKey = System.Guid.NewGuid().ToString("N");
+        public System.DateTime AttendedOn;
+        public int AttendCount;
     }
 
     public static class Accounts
