@@ -17,6 +17,7 @@ namespace GameServer
         readonly HSRecvBuffer m_Recv = new HSRecvBuffer();
         readonly HSSendBuffer m_Send = new HSSendBuffer();
         readonly List<string> m_Sent = new List<string>();
+        bool m_Handling;
         static readonly Random s_Random = new Random();
 
         // "lobby", or "game N" once the game link's connect names its game type.
@@ -26,6 +27,8 @@ namespace GameServer
         // The game link's connect request (game type, table, blind option), and the game type's handler.
         public MPCS_R_ConnectReq Connect;
         public IGameHandler Game;
+        // Set once the client has gone; a handler's own timer can stop on it.
+        public bool Closed { get; private set; }
 
         internal Link(Socket socket)
         {
@@ -50,25 +53,32 @@ namespace GameServer
             }
             catch (SocketException) { }
             catch (ObjectDisposedException) { }
+            Closed = true;
             m_Socket.Close();
             Server.Log(Name + " closed");
         }
 
+        // One request at a time per link; its answers make its one log line.
         void Handle(Packet p)
         {
-            m_Sent.Clear();
-            try
+            lock (m_Sent)
             {
-                if (p.HWord == FPPacket_LSMC.HSD_PK_SYSTEM) System(p);
-                else if (Connect != null) GameLink.Request(this, p);
-                else if (p.HWord == FPPacket_R.HPD_CONNECT_R && p.LWord == FPPacket_R.MPCS_R_CONNECT_REQ_TAG) GameLink.Enter(this, p);
-                else Lobby.Answer(this, p);
+                m_Sent.Clear();
+                m_Handling = true;
+                try
+                {
+                    if (p.HWord == FPPacket_LSMC.HSD_PK_SYSTEM) System(p);
+                    else if (Connect != null) GameLink.Request(this, p);
+                    else if (p.HWord == FPPacket_R.HPD_CONNECT_R && p.LWord == FPPacket_R.MPCS_R_CONNECT_REQ_TAG) GameLink.Enter(this, p);
+                    else Lobby.Answer(this, p);
+                }
+                catch (Exception e)
+                {
+                    p.Note += " (" + e.GetType().Name + ": " + e.Message + ")";
+                }
+                m_Handling = false;
+                Server.Log(Name + " " + Tag(p.HWord, p.LWord) + " " + p.Name + p.Note + " -> " + (m_Sent.Count > 0 ? string.Join("; ", m_Sent) : "nothing sent"));
             }
-            catch (Exception e)
-            {
-                p.Note += " (" + e.GetType().Name + ": " + e.Message + ")";
-            }
-            Server.Log(Name + " " + Tag(p.HWord, p.LWord) + " " + p.Name + p.Note + " -> " + (m_Sent.Count > 0 ? string.Join("; ", m_Sent) : "nothing sent"));
         }
 
         // The handshake as Networker.OnSecretNumRes mirrors it, and the ping echoed.
@@ -97,9 +107,21 @@ namespace GameServer
 
         // Sends one answer, its body written field by field as the client's ReadContent reads it.
         // It is first read as the client's socket thread reads it (FPFactory): one the client can't
-        // read to its end is not sent, as it would end the client's process.
+        // read to its end is not sent, as it would end the client's process. Sent outside a request
+        // (from a handler's own timer), it logs a line of its own.
         public void Send(int hword, int lword, Action<Body> write = null, string note = null)
         {
+            lock (m_Sent)
+            {
+                if (!m_Handling) m_Sent.Clear();
+                SendChecked(hword, lword, write, note);
+                if (!m_Handling) Server.Log(Name + " unasked -> " + string.Join("; ", m_Sent));
+            }
+        }
+
+        void SendChecked(int hword, int lword, Action<Body> write, string note)
+        {
+            if (Closed) return;
             var body = new Body();
             write?.Invoke(body);
             byte[] inner = BitConverter.GetBytes((ushort)(HS_PK_HEADER.header_length + body.Bytes.Count))
@@ -125,11 +147,8 @@ namespace GameServer
                 Quiet.Reading = false;
             }
             m_Sent.Add(what + (note == null ? "" : " " + note));
-            lock (m_Send)
-            {
-                m_Send.ScramblePacket(inner, (uint)inner.Length);
-                m_Socket.Send((byte[])m_Send.lpPacket.ToArray(typeof(byte)));
-            }
+            m_Send.ScramblePacket(inner, (uint)inner.Length);
+            m_Socket.Send((byte[])m_Send.lpPacket.ToArray(typeof(byte)));
         }
 
         // A line of the handler's own, beside the one line per request.

@@ -8,7 +8,8 @@
 // class's WriteContent writes them, and answers with link.Send(hword, lword, b => b.U8(..).I64(..),
 // note), writing each field as the client's ReadContent reads it. The user is link.Account (its
 // Chips), the connect request is link.Connect (table, blind option), and the request's log line
-// takes the notes; link.Log writes a line of its own.
+// takes the notes; link.Log writes a line of its own. A table that moves on its own clock may call
+// link.Send from its own timer (that send logs its own line) until link.Closed.
 namespace GameServer.Games
 {
     public interface IGameHandler
