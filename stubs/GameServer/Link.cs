@@ -113,6 +113,7 @@ namespace GameServer
         {
             lock (m_Sent)
             {
+                if (Closed) return;
                 if (!m_Handling) m_Sent.Clear();
                 SendChecked(hword, lword, write, note);
                 if (!m_Handling) Server.Log(Name + " unasked -> " + string.Join("; ", m_Sent));
@@ -121,13 +122,17 @@ namespace GameServer
 
         void SendChecked(int hword, int lword, Action<Body> write, string note)
         {
-            if (Closed) return;
             var body = new Body();
             write?.Invoke(body);
             byte[] inner = BitConverter.GetBytes((ushort)(HS_PK_HEADER.header_length + body.Bytes.Count))
                 .Concat(BitConverter.GetBytes((ushort)hword)).Concat(BitConverter.GetBytes((ushort)lword))
                 .Concat(new byte[4]).Concat(body.Bytes).ToArray();
             string what = Tag(hword, lword) + " ";
+            if (inner.Length > MaxPacket)
+            {
+                m_Sent.Add(what + "NOT SENT, " + inner.Length + " bytes is over the packet buffers' size");
+                return;
+            }
             try
             {
                 Quiet.Reading = true;
@@ -148,8 +153,18 @@ namespace GameServer
             }
             m_Sent.Add(what + (note == null ? "" : " " + note));
             m_Send.ScramblePacket(inner, (uint)inner.Length);
-            m_Socket.Send((byte[])m_Send.lpPacket.ToArray(typeof(byte)));
+            try
+            {
+                m_Socket.Send((byte[])m_Send.lpPacket.ToArray(typeof(byte)));
+            }
+            catch (Exception e) when (e is SocketException || e is ObjectDisposedException)
+            {
+                m_Sent[m_Sent.Count - 1] += " (not delivered, the client has gone)";
+            }
         }
+
+        // HSSendBuffer's limit (HSD_RPK_MAX_SIZE, 4400) less its longest envelope header (12 + 11).
+        const int MaxPacket = 4400 - 23;
 
         // A line of the handler's own, beside the one line per request.
         public void Log(string line)
