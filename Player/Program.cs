@@ -1,4 +1,4 @@
-// The host: maps scene names to the game's root behaviours, switches the game's log on, loads a scene and runs frames.
+// The host: the scene map, typed input on standard input, the game's log switched on; loads the first scene and runs frames.
 using System;
 using System.Globalization;
 using System.Reflection;
@@ -25,14 +25,8 @@ static class Program
                 define.GetField(f).SetValue(null, api + "/nd.txt");
         }
 
-        // A scene stands as one object with the game's behaviour of the scene's name; the loading
-        // scene's name differs from its class (CAssetBundleManager sets CMiddleSceneLoader.nextSceneName
-        // and then loads "middleLoadingScene").
-        PlayerLoop.SceneRoot = name =>
-        {
-            Type t = game.GetType(name == "middleLoadingScene" ? "CMiddleSceneLoader" : name);
-            return t != null && typeof(MonoBehaviour).IsAssignableFrom(t) ? t : null;
-        };
+        SceneMap.Install();
+        TypedInput.Read(Console.In);
 
         Type debug = game.GetType("Debug");
         if (debug != null)
@@ -41,9 +35,9 @@ static class Program
             level.SetValue(null, Enum.Parse(level.FieldType, "ON"));
         }
 
-        if (PlayerLoop.SceneRoot(scene) == null)
+        if (SceneMap.Find(scene) == null)
         {
-            Console.WriteLine("Scene '" + scene + "': its root behaviour is not in the Game assembly yet (left out of the build).");
+            Console.WriteLine("Scene '" + scene + "' is not in the scene map (Player/Scenes/).");
             return 1;
         }
         PlayerLoop.LoadScene(scene);

@@ -38,7 +38,7 @@ namespace UnityEngine
         public static void LoadLevel(string name) => PlayerLoop.RequestLoad(name, false, null);
         public static void LoadLevelAdditive(string name) => PlayerLoop.RequestLoad(name, true, null);
         public static AsyncOperation LoadLevelAsync(string name) { var op = new AsyncOperation(); PlayerLoop.RequestLoad(name, false, op); return op; }
-        // Without build settings, a level index loads the scene named by that number (the host's SceneRoot resolves it).
+        // Without build settings, a level index loads the scene named by that number (the host's scene map resolves it).
         public static AsyncOperation LoadLevelAsync(int index) => LoadLevelAsync(index.ToString(CultureInfo.InvariantCulture));
         public static AsyncOperation LoadLevelAdditiveAsync(string name) { var op = new AsyncOperation(); PlayerLoop.RequestLoad(name, true, op); return op; }
     }
@@ -102,7 +102,7 @@ namespace UnityEngine
         public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(s_Builtin, layerName);
     }
 
-    // No assets are shipped: a load gives a blank placeholder of the asked type.
+    // No assets are shipped: a load gives a blank placeholder of the asked type; an untyped load a blank prefab (a GameObject).
     public static class Resources
     {
         public static Object Load(string path) => Load(path, typeof(Object));
@@ -114,8 +114,8 @@ namespace UnityEngine
 
         internal static Object Placeholder(Type type, string name)
         {
-            if (type == typeof(GameObject)) return GameObject.Asset(name);
-            if (typeof(Component).IsAssignableFrom(type)) return type.IsAbstract ? null : GameObject.Asset(name).AddComponent(type);
+            if (type == typeof(GameObject) || type == typeof(Object)) return GameObject.Asset(name);
+            if (typeof(Component).IsAssignableFrom(type)) return type.IsAbstract ? null : GameObject.Asset(name).GetComponent(type);
             if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(2, 2) { name = name };
             if (type == typeof(Material)) return new Material(Shader.Find("Default")) { name = name };
             var o = (Object)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);

@@ -148,6 +148,8 @@ namespace UnityEngine
         internal static readonly List<GameObject> s_All = new List<GameObject>();
         internal readonly List<Component> m_Components = new List<Component>();
         internal bool m_ActiveSelf = true, m_DontDestroyOnLoad, m_Registered;
+        // Blank content: an object of the host's scene map, a placeholder, a blank prefab or an instance of one.
+        internal bool m_Blank;
         Transform m_Transform;
 
         public GameObject() : this("New Game Object") { }
@@ -162,19 +164,20 @@ namespace UnityEngine
             if (register) Register();
         }
 
-        // A prefab-like object outside the scene: no life cycle until it is instantiated.
-        internal static GameObject Asset(string name) => new GameObject(name, false);
+        // A blank prefab-like object outside the scene: no life cycle until it is instantiated or placed.
+        internal static GameObject Asset(string name) => new GameObject(name, false) { m_Blank = true };
 
-        internal void Register()
+        // Puts the tree in the scene; with activate false its Awake waits (a scene's objects are all there before the first Awake).
+        internal void Register(bool activate = true)
         {
             foreach (var go in SelfAndDescendants())
                 if (!go.m_Registered) { go.m_Registered = true; s_All.Add(go); }
-            if (activeInHierarchy) Activated(this);
+            if (activate && activeInHierarchy) Activated(this);
         }
 
         internal static GameObject CopyStructure(GameObject src, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.name, false) { tag = src.tag, layer = src.layer, m_ActiveSelf = src.m_ActiveSelf };
+            var go = new GameObject(src.name, false) { tag = src.tag, layer = src.layer, m_ActiveSelf = src.m_ActiveSelf, m_Blank = src.m_Blank };
             map[src] = go;
             map[src.transform] = go.transform;
             go.transform.m_LocalPosition = src.transform.m_LocalPosition;
@@ -281,13 +284,17 @@ namespace UnityEngine
             finally { Component.s_Building = outer; }
         }
 
-        public Component AddComponent(Type type)
+        public Component AddComponent(Type type) => AddComponent(type, false);
+
+        // A blank component (blank content's own) gets its inspector references filled before its Awake.
+        internal Component AddComponent(Type type, bool blank)
         {
             if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return null;
             if (type == typeof(Transform)) return null;
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                if (req.m_Type0 != null && GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
+                if (req.m_Type0 != null && Existing(req.m_Type0) == null) AddComponent(req.m_Type0, blank);
             var c = CreateComponent(type);
+            if (blank) Blank.Fill(c);
             if (m_Registered && activeInHierarchy && c is MonoBehaviour mb) mb.OnActivated();
             return c;
         }
@@ -304,7 +311,9 @@ namespace UnityEngine
             c.m_Destroyed = true;
         }
 
-        public Component GetComponent(Type type) => m_Components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.m_Destroyed);
+        internal Component Existing(Type type) => m_Components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.m_Destroyed);
+        // Blank content holds the component asked of it, blank; an object the code made keeps Unity's rule (null when missing).
+        public Component GetComponent(Type type) => Existing(type) ?? Blank.Component(this, type);
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(string type) => m_Components.FirstOrDefault(c => c.GetType().Name == type && !c.m_Destroyed);
         public Component[] GetComponents(Type type) => m_Components.Where(c => type.IsInstanceOfType(c) && !c.m_Destroyed).ToArray();
@@ -317,7 +326,7 @@ namespace UnityEngine
             foreach (var child in m_Transform.m_Children.ToArray())
                 foreach (var c in child.gameObject.InChildren(type, includeInactive)) yield return c;
         }
-        public Component GetComponentInChildren(Type type) => InChildren(type, false).FirstOrDefault();
+        public Component GetComponentInChildren(Type type) => InChildren(type, false).FirstOrDefault() ?? Blank.Component(this, type);
         public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T));
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => InChildren(type, includeInactive).ToArray();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => InChildren(typeof(T), includeInactive).Cast<T>().ToArray();
@@ -326,7 +335,7 @@ namespace UnityEngine
             for (var t = m_Transform; t != null; t = t.m_Parent)
             {
                 if (!t.m_GameObject.activeInHierarchy) continue;
-                var c = t.m_GameObject.GetComponent(type);
+                var c = t.m_GameObject.Existing(type);
                 if (c != null) return c;
             }
             return null;

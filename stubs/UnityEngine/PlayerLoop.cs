@@ -26,8 +26,10 @@ namespace UnityEngine
 
     public static class PlayerLoop
     {
-        // The host's map from a scene name to the type of that scene's root behaviour. Set by the host.
-        public static Func<string, Type> SceneRoot;
+        // The host's scene map: what the scene of a name holds, or null for a scene the host doesn't know. Set by the host.
+        public static Func<string, SceneContent> Scenes;
+        // The host's input, sent at the start of each frame once the frame's Start calls are done. Set by the host.
+        public static Action HostInput;
 
         internal static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
@@ -44,65 +46,22 @@ namespace UnityEngine
 
         static GameObject Load(string sceneName, bool additive)
         {
+            var content = Scenes?.Invoke(sceneName);
             if (!additive)
             {
                 foreach (var go in GameObject.s_All.ToArray())
                     if (go.transform.m_Parent == null && !go.m_DontDestroyOnLoad) go.DestroyTree();
-                s_LoadedScene = sceneName;
+                s_LoadedScene = content?.Names.FirstOrDefault() ?? sceneName;
             }
-            Type root = SceneRoot?.Invoke(sceneName);
-            if (root == null)
+            if (content == null)
             {
-                Debug.LogWarning("Scene '" + sceneName + "' couldn't be loaded: the host knows no root behaviour for it.");
+                Debug.LogWarning("Scene '" + sceneName + "' couldn't be loaded: the host's scene map doesn't hold it.");
                 return null;
             }
-            // Built outside the scene first, so Awake runs once the references stand.
-            var scene = GameObject.Asset(sceneName);
-            var behaviour = scene.AddComponent(root);
-            if (behaviour != null) FillReferences(behaviour, scene.transform);
-            scene.Register();
-            return scene;
+            return content.Build();
         }
 
-        // Where the scene would have set the root behaviour's inspector references, blank placeholders
-        // stand: a child object (with the asked component) per object field, blank assets, empty lists.
-        static void FillReferences(Component behaviour, Transform sceneRoot)
-        {
-            for (Type t = behaviour.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
-                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) continue;
-                    Type ft = f.FieldType;
-                    object value = f.GetValue(behaviour);
-                    if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
-                    {
-                        // An array the class sizes itself holds that many scene objects.
-                        var arr = (Array)value ?? Array.CreateInstance(ft.GetElementType(), 0);
-                        for (int i = 0; i < arr.Length; i++)
-                            if (arr.GetValue(i) == null) arr.SetValue(Placeholder(ft.GetElementType(), f.Name + i, sceneRoot), i);
-                        value = arr;
-                    }
-                    else if (value != null) continue;
-                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(ft.GetGenericArguments()[0])) value = Activator.CreateInstance(ft);
-                    else value = Placeholder(ft, f.Name, sceneRoot);
-                    if (value != null) f.SetValue(behaviour, value);
-                }
-        }
-
-        static object Placeholder(Type type, string name, Transform sceneRoot)
-        {
-            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
-            {
-                if (type.IsAbstract) return null;
-                var child = GameObject.Asset(name);
-                child.transform.SetParent(sceneRoot, false);
-                return type == typeof(GameObject) ? child : type == typeof(Transform) ? child.transform : (object)child.AddComponent(type);
-            }
-            return typeof(Object).IsAssignableFrom(type) && !type.IsAbstract ? Resources.Placeholder(type, name) : null;
-        }
-
-        internal static bool CanLoad(string sceneName) => SceneRoot?.Invoke(sceneName) != null;
+        internal static bool CanLoad(string sceneName) => Scenes?.Invoke(sceneName) != null;
 
         // Level loads from the game: at the end of this frame (sync) or of a later frame (async).
         internal static void RequestLoad(string sceneName, bool additive, AsyncOperation op)
@@ -128,6 +87,7 @@ namespace UnityEngine
                     foreach (var b in toStart)
                         if (!b.m_Started && b.isActiveAndEnabled && !b.m_Destroyed) { b.m_Started = true; LifeCycle.Send(b, "Start"); }
                 }
+                HostInput?.Invoke();
                 EachBehaviour("Update");
                 RunInvokes();
                 RunCoroutines(false);

@@ -10,21 +10,17 @@ using Xunit;
 static class TestHost
 {
     // Before any test touches the engine: the player's data folder (PlayerPrefs, persistent data)
-    // is a fresh temp folder, and scenes map to the game's behaviour of the same name, as Player does.
+    // is a fresh temp folder, and scenes load from the Player's scene map, as the Player loads them.
     [ModuleInitializer]
     internal static void Init()
     {
         string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         Environment.SetEnvironmentVariable("UNITY_PLAYER_DATA", dir);
-        PlayerLoop.SceneRoot = name =>
-        {
-            Type t = string.IsNullOrEmpty(name) ? null : typeof(HS_PK_HEADER).Assembly.GetType(name == "middleLoadingScene" ? "CMiddleSceneLoader" : name);
-            return t != null && typeof(MonoBehaviour).IsAssignableFrom(t) ? t : null;
-        };
+        SceneMap.Install();
     }
 
-    // A fresh, empty scene: the objects of the last test are gone (a scene the host doesn't know loads nothing).
+    // A fresh, empty scene: the objects of the last test are gone (a scene the map doesn't hold loads nothing).
     public static void NewScene()
     {
         PlayerLoop.LoadScene("(empty)");
