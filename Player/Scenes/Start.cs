@@ -14,8 +14,12 @@ public static partial class SceneMap
     static readonly SceneContent MiddleLoadingScene = new SceneContent("middleLoadingScene")
         .Add("middleLoadingScene", typeof(CMiddleSceneLoader));
 
+    // The managers that live on over the loads (each found through its Instance).
     static readonly SceneContent ManagerScene = new SceneContent("ManagerScene")
-        .Add("ManagerScene", typeof(GameManager), typeof(LobbyManager), typeof(AssignManager), typeof(PopupManager), typeof(CPopupManager));
+        .Add("ManagerScene", typeof(GameManager), typeof(LobbyManager), typeof(AssignManager), typeof(PopupManager), typeof(CPopupManager))
+        .Set<AssignManager>(a => a.goPanelTopMenu = GameObject.Find("PanelTopUIMenu")) // the top menu that each scene takes in and SceneManager hands back to AssignManager
+        .Add("ManagerScene/PanelTopUIMenu", typeof(PanelTopUIMenu))  // PopupJackpotGuide: GameObject.Find("PanelTopUIMenu")
+        .Set<PanelTopUIMenu>(p => p.vecTopSlidePos = new Vector3[2]); // its two slide positions (0 hidden, 1 shown), read by Init and the slides
 
     static readonly SceneContent LoginScene = new SceneContent("LoginScene")
         .Add("LoginScene", typeof(LoginScene))             // ButtonFunction.Awake: GameObject.Find("LoginScene")

@@ -21,7 +21,8 @@ namespace UnityEngine
             return this;
         }
 
-        // An inspector value that the scene sets on the last added object's behaviour T.
+        // An inspector value that the scene sets on the last added object's behaviour T, once all the
+        // scene's objects are there (GameObject.Find finds them) and before the blanks and Awake.
         public SceneContent Set<T>(Action<T> value) where T : Component
         {
             m_Objects[m_Objects.Count - 1].values.Add(go => value((T)go.Existing(typeof(T))));
@@ -51,12 +52,12 @@ namespace UnityEngine
                 }
                 foreach (var t in o.behaviours) placed.Add(go.Existing(t) ?? go.AddComponent(t));
             }
+            foreach (var r in roots) r.Register(false);
+            foreach (var o in m_Objects)
+                foreach (var value in o.values) value(made[o.path]);
             Blank.s_Scene = placed;
             try { foreach (var c in placed) Blank.Fill(c); }
             finally { Blank.s_Scene = null; }
-            foreach (var o in m_Objects)
-                foreach (var value in o.values) value(made[o.path]);
-            foreach (var r in roots) r.Register(false);
             foreach (var r in roots) if (r.activeInHierarchy) GameObject.Activated(r);
             return roots.FirstOrDefault();
         }
@@ -80,7 +81,8 @@ namespace UnityEngine
 
         // Each public or [SerializeField] reference left null gets a blank: a child object named as
         // the field (or the child of that name already there), a blank asset, an empty list. An
-        // array the class sizes itself holds that many.
+        // array the class sizes itself holds that many. A field that its own class sets (outside its
+        // constructor) is the class's own state, not the scene's, and stays as the class leaves it.
         internal static void Fill(Component behaviour)
         {
             if (!(behaviour is MonoBehaviour) || s_Filling.Contains(behaviour)) return;
@@ -91,7 +93,7 @@ namespace UnityEngine
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
-                        if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) continue;
+                        if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || SetBy(t).Contains(f.MetadataToken)) continue;
                         Type ft = f.FieldType;
                         object value = f.GetValue(behaviour);
                         if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
@@ -108,6 +110,26 @@ namespace UnityEngine
                     }
             }
             finally { s_Filling.Remove(behaviour); }
+        }
+
+        static readonly Dictionary<Type, HashSet<int>> s_SetBy = new Dictionary<Type, HashSet<int>>();
+
+        // The fields that the methods of a class (its lambdas and coroutines too) store to.
+        static HashSet<int> SetBy(Type type)
+        {
+            if (s_SetBy.TryGetValue(type, out var set)) return set;
+            set = new HashSet<int>();
+            var types = new List<Type> { type };
+            for (int i = 0; i < types.Count; i++) types.AddRange(types[i].GetNestedTypes(BindingFlags.Public | BindingFlags.NonPublic));
+            foreach (var t in types)
+                foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+                    if (il == null) continue;
+                    for (int i = 0; i + 4 < il.Length; i++)
+                        if (il[i] == 0x7D) set.Add(BitConverter.ToInt32(il, i + 1)); // stfld <field token>
+                }
+            return s_SetBy[type] = set;
         }
 
         static object Placeholder(Type type, string name, Transform parent)
