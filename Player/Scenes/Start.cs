@@ -1,0 +1,31 @@
+// The start's scenes: the loading scene (Splash), the middle loading scene, the managers, the log-in and the lobby.
+using UnityEngine;
+
+public static partial class SceneMap
+{
+    // The first scene; the Player takes it as Splash.
+    static readonly SceneContent LoadingScene = new SceneContent("LoadingScene", "Splash")
+        .Add("Splash", typeof(Splash))
+        .Add("BtnHelpDesk", typeof(HelpDesk))              // AndroidManager.Awake: GameObject.Find("BtnHelpDesk").GetComponent<HelpDesk>()
+        .Add("LoadingBF", typeof(ButtonFunction))          // ClientInfo.preLogin, SceneManager: GameObject.Find("LoadingBF")
+        .Set<ButtonFunction>(b => b.isLoadingSceneBF = true); // the loading scene's one: kept over the loads, pumps the packets (ButtonFunction.Awake, Update)
+
+    // CAssetBundleManager.LoadLevelAddScene sets CMiddleSceneLoader.nextSceneName and loads it.
+    static readonly SceneContent MiddleLoadingScene = new SceneContent("middleLoadingScene")
+        .Add("middleLoadingScene", typeof(CMiddleSceneLoader));
+
+    // The managers that live on over the loads (each found through its Instance).
+    static readonly SceneContent ManagerScene = new SceneContent("ManagerScene")
+        .Add("ManagerScene", typeof(GameManager), typeof(LobbyManager), typeof(AssignManager), typeof(PopupManager), typeof(CPopupManager))
+        .Set<AssignManager>(a => a.goPanelTopMenu = GameObject.Find("PanelTopUIMenu")) // the top menu that each scene takes in and SceneManager hands back to AssignManager
+        .Add("ManagerScene/PanelTopUIMenu", typeof(PanelTopUIMenu))  // PopupJackpotGuide: GameObject.Find("PanelTopUIMenu")
+        .Set<PanelTopUIMenu>(p => p.vecTopSlidePos = new Vector3[2]); // its two slide positions (0 hidden, 1 shown), read by Init and the slides
+
+    static readonly SceneContent LoginScene = new SceneContent("LoginScene")
+        .Add("LoginScene", typeof(LoginScene))             // ButtonFunction.Awake: GameObject.Find("LoginScene")
+        .Add("ButtonFunction", typeof(ButtonFunction));    // its buttons' target; CPopDeviceSwitchingInputCode: GameObject.Find("ButtonFunction")
+
+    static readonly SceneContent LobbyScene = new SceneContent("LobbyScene")
+        .Add("CasinoLobby", typeof(CasinoLobby))           // GameObject.Find("CasinoLobby"), FindObjectOfType<CasinoLobby>()
+        .Add("tkLobbyManager", typeof(N_LobbyManager));    // GameObject.Find("tkLobbyManager")
+}
