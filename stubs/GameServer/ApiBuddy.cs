@@ -44,14 +44,14 @@ namespace GameServer
             return Flat("00", new { RECEIVER_USN = usn.ToString() }, "gift to " + usn);
         }
 
-        // GET /GiftBoxReceive/{usn}/{token}[/{page}/{count}]: the gifts waiting.
+        // GET /GiftBoxReceive/{usn}/{token}[/{page from 1}/{count}]: the gifts waiting.
         static Http.Answer GiftBoxReceive(Request r)
         {
             Account a = r.User;
             Gift[] gifts;
             lock (a.Gifts) gifts = a.Gifts.ToArray();
-            if (int.TryParse(r.Arg(2), out int page) && int.TryParse(r.Arg(3), out int count) && count > 0)
-                gifts = gifts.Skip(page * count).Take(count).ToArray();
+            if (int.TryParse(r.Arg(2), out int page) && int.TryParse(r.Arg(3), out int count) && page > 0 && count > 0)
+                gifts = gifts.Skip((page - 1) * count).Take(count).ToArray();
             return Ok(gifts.Select(g => new
             {
                 SENDER_AVATAR = Avatar,
