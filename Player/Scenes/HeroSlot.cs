@@ -1,0 +1,17 @@
+// Hero (game type 52): the scene "Slot", its manager and what its path finds.
+using UnityEngine;
+
+public static partial class SceneMap
+{
+    static readonly SceneContent HeroSlot = new SceneContent("Slot")
+        .Add("HeroSlotManager", typeof(HeroSlotManager), typeof(HeroObjManager))   // Awake: GetComponent<HeroObjManager>()
+        .Set<HeroObjManager>(o => o.autoSpinListItems = new Transform[4])         // its four auto-spin rows (setAutoSpinListLabel)
+        .Set<HeroObjManager>(o => (o.spinBts, o.autoSpinBts) = (new GameObject[5], new GameObject[2])) // the spin button's five states, auto-spin off and on (setSpinBt, setAutoSpin)
+        .Tabs<HeroObjManager>("HeroSlotManager", 4, 5, (o, bets, lines) => (o.betTabObjs, o.payLineTabObjs) = (bets, lines))
+        .Add("N_SoundPlayer", typeof(N_SoundPlayer))                               // Awake: FindObjectOfType<N_SoundPlayer>()
+        .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[32])                // the clips it plays by index, up to sound_list.HERO_FRIENDS2 (31)
+        .Add("rillManager", typeof(HeroRillManager))                               // FindObjectOfType<HeroRillManager>()
+        .Set<HeroRillManager>(m => m.symbolPre = Symbols<HeroSymbol>(15, (s, i) => s.symbolId = i)) // its 15 symbols by id (initRillLine; a result's id less one)
+        .Set<HeroRillManager>(m => m.rillLines = Reels<HeroRillLine>("rillManager/rills/rill", 5, (r, i) => r.rillLineIndex = i))
+        .Reels("rillManager/rills/rill", 5, typeof(HeroRillLine));                 // two below their manager (HeroRillLine: parent.parent.SendMessage)
+}

@@ -1,0 +1,139 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using syviTia;
+using UnityEngine;
+using Xunit;
+using static NetworkTests;
+
+// Slot machines, first group: each machine's scene as the Player loads it, the table's answers
+// handed to its manager as the network hands them, a spin sent from its spin button's method and
+// the result landing on its reels.
+public class SlotsATests
+{
+    // The game server's end of the game link: the client's link (Networker 1) connects to a
+    // loopback listener, and each request is read back through the game's own buffers.
+    sealed class GameServer : IDisposable
+    {
+        readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
+        readonly TcpClient m_Client;
+        readonly NetworkStream m_Stream;
+        readonly HSRecvBuffer m_Recv = new HSRecvBuffer();
+
+        public GameServer()
+        {
+            m_Listener.Start();
+            m_Recv.InitBuf();
+            NetworkManager.getNetworker(1).Connect("127.0.0.1", ((IPEndPoint)m_Listener.LocalEndpoint).Port);
+            m_Client = m_Listener.AcceptTcpClient();
+            m_Stream = m_Client.GetStream();
+            m_Stream.ReadTimeout = 5000;
+            Assert.Equal(Written(new MPCS_SecretNumReq()), Request());
+        }
+
+        public byte[] Request()
+        {
+            var buf = new byte[8192];
+            while (m_Recv.EndReadWaiting() == 0)
+            {
+                int got = m_Stream.Read(buf, 0, buf.Length);
+                Assert.True(got > 0);
+                m_Recv.AddRecvData(buf.Take(got).ToArray());
+            }
+            byte[] data = (byte[])m_Recv.recvPacketData.ToArray(typeof(byte));
+            return data.Take(BitConverter.ToUInt16(data, 0)).ToArray();
+        }
+
+        public void Dispose()
+        {
+            Networker net = NetworkManager.getNetworker(1);
+            net.REQUEST_DISCONNECT = true;
+            net.Disconnect(9);
+            m_Client.Dispose();
+            m_Listener.Stop();
+        }
+    }
+
+    // The machine's scene as the Player loads it after the log-in (the user, the game levels the
+    // start downloads in basic_info, the managers' scene), past its Start.
+    static T Enter<T>(string scene) where T : MonoBehaviour
+    {
+        TestHost.NewScene();
+        TestHost.Started();
+        string db = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.persistentDataPath), "basic_info");
+        using (var c = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + db))
+        {
+            c.Open();
+            var cmd = c.CreateCommand();
+            cmd.CommandText = "DROP TABLE IF EXISTS GAME_LEVEL_INFO; CREATE TABLE GAME_LEVEL_INFO (GAME_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER, BONUS_POINT INTEGER);"
+                + "INSERT INTO GAME_LEVEL_INFO VALUES (0, 0, 1000, 0), (1, 1000, 3000, 0);";
+            cmd.ExecuteNonQuery();
+        }
+        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+        AndroidManager.Instance.sqlitemanager.Init("basic_info");
+        DataHelper.Instance().Overwrite(new UserNo(70000));
+        PlayerLoop.LoadScene("ManagerScene");
+        Application.LoadLevelAdditive(scene);
+        TestHost.Frames(0.06f);
+        return UnityEngine.Object.FindObjectOfType<T>();
+    }
+
+    // An answer as NetworkManager.PopPacket hands it to the scene: read by the client's factory.
+    static void Hand(MonoBehaviour scene, int hword, int lword, params byte[][] body)
+    {
+        byte[] raw = ServerPacket(hword, lword, body);
+        scene.SendMessage("OnPacket", Received(raw, (h, l) => FPFactory.CreatePacket(Po(raw))));
+        TestHost.Frames(0.1f);
+    }
+
+    static PacketObject Po(byte[] raw)
+    {
+        var po = new PacketObject();
+        po.SetBytes(raw, raw.Length);
+        return po;
+    }
+
+    static byte[] B(params int[] v) => v.Select(x => (byte)x).ToArray();
+    static byte[] I64(params long[] v) => v.SelectMany(BitConverter.GetBytes).ToArray();
+    static byte[] U32(params uint[] v) => v.SelectMany(BitConverter.GetBytes).ToArray();
+
+    // A machine's common answers before a spin: its options (no level limits; auto-spin counts),
+    // then, after its table info, all the chips brought into play (MPSC_CHANGE_ACCOUNT).
+    static void Options(MonoBehaviour scene) => Hand(scene, FPPacketSL.HPD_SL_COMMON, FPPacketSL.MPSC_SL_OPTION_INFO_TAG, U32(0, 0, 0, 0), U32(0, 0, 0, 0), U32(10, 25, 50, 100));
+    static void InPlay(MonoBehaviour scene, long chips) => Hand(scene, FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, I64(-chips, chips));
+
+    // The cells a reel shows (its symbols placed within one row of its middle), bottom up.
+    static T[] Shown<T>(Component reel) where T : Component =>
+        Enumerable.Range(0, reel.transform.childCount).Select(reel.transform.GetChild)
+            .Where(t => char.IsDigit(t.name[0]) && Mathf.Abs(t.localPosition.y) < 151f).OrderBy(t => t.localPosition.y)
+            .Select(t => t.GetComponent<T>()).ToArray();
+
+    [Fact]
+    public void Hero_a_spin_sends_the_bet_and_its_reels_land_on_the_servers_symbols()
+    {
+        var hero = Enter<HeroSlotManager>("Slot");
+        using var server = new GameServer();
+        Options(hero);
+        Hand(hero, FPPacketSL52.HPD_SL52, FPPacketSL52.MPSC_SL52_TABLE_INFO_TAG, B(0), U32(1), I64(1000000), I64(100, 1000, 5000, 10000), U32(0));
+        InPlay(hero, 1000000);
+        // The start: seat, money, the bet and lines, no free spins, the table's action id.
+        Hand(hero, FPPacketSL52.HPD_SL52, FPPacketSL52.MPSC_SL52_START_GAME_TAG, B(0), I64(1000000), U32(1000), B(20, 0), U32(7));
+
+        hero.spinClick();
+        // MPCS_SL52_SELECT_REQ: a paid spin (action 0), the chip, the lines, the action id.
+        Assert.Equal(ServerPacket(FPPacketSL52.HPD_SL52, FPPacketSL52.MPCS_SL52_SELECT_REQ_TAG, B(0), U32(1000), B(20), U32(7)), server.Request());
+        Assert.Equal(1000000 - 1000 * 20, GlobalData.g_lGameMoney);
+
+        // The result: reel by reel, bottom up, 1-based symbol ids; nothing won.
+        byte[] symbols = B(1, 8, 2, 9, 3, 10, 4, 11, 5, 12, 6, 13, 7, 1, 8);
+        Hand(hero, FPPacketSL52.HPD_SL52, FPPacketSL52.MPSC_SL52_RESULT_INFO_TAG, B(0, 20), symbols, new byte[20], new byte[15], new byte[40], B(0, 0), I64(0), U32(8));
+        TestHost.Frames(5f);
+        var reels = UnityEngine.Object.FindObjectOfType<HeroRillManager>().rillLines;
+        for (int i = 0; i < 5; i++)
+        {
+            Assert.True(reels[i].isRollEnd);
+            Assert.Equal(symbols.Skip(3 * i).Take(3).Select(s => s - 1), Shown<HeroSymbol>(reels[i]).Select(s => s.symbolId));
+        }
+    }
+}
