@@ -16,10 +16,12 @@ public static partial class SceneMap
 
     // The managers that live on over the loads (each found through its Instance).
     static readonly SceneContent ManagerScene = new SceneContent("ManagerScene")
-        .Add("ManagerScene", typeof(GameManager), typeof(LobbyManager), typeof(AssignManager), typeof(PopupManager), typeof(CPopupManager))
+        .Add("ManagerScene", typeof(GameManager), typeof(LobbyManager), typeof(AssignManager), typeof(PopupManager), typeof(CPopupManager),
+            typeof(QuestManager), typeof(ButtonManager))     // found through their Instance in the lobby and the games
         .Set<AssignManager>(a => a.goPanelTopMenu = GameObject.Find("PanelTopUIMenu")) // the top menu that each scene takes in and SceneManager hands back to AssignManager
         .Add("ManagerScene/PanelTopUIMenu", typeof(PanelTopUIMenu))  // PopupJackpotGuide: GameObject.Find("PanelTopUIMenu")
-        .Set<PanelTopUIMenu>(p => p.vecTopSlidePos = new Vector3[2]); // its two slide positions (0 hidden, 1 shown), read by Init and the slides
+        .Set<PanelTopUIMenu>(p => p.vecTopSlidePos = new Vector3[2]) // its two slide positions (0 hidden, 1 shown), read by Init and the slides
+        .Set<PanelTopUIMenu>(p => p.goChangeBtn = new GameObject[4]); // its four button sets, switched by ChangeButton (0 to 3)
 
     static readonly SceneContent LoginScene = new SceneContent("LoginScene")
         .Add("LoginScene", typeof(LoginScene))             // ButtonFunction.Awake: GameObject.Find("LoginScene")
@@ -27,5 +29,10 @@ public static partial class SceneMap
 
     static readonly SceneContent LobbyScene = new SceneContent("LobbyScene")
         .Add("CasinoLobby", typeof(CasinoLobby))           // GameObject.Find("CasinoLobby"), FindObjectOfType<CasinoLobby>()
-        .Add("tkLobbyManager", typeof(N_LobbyManager));    // GameObject.Find("tkLobbyManager")
+        .Set<CasinoLobby>(c => c.lobbyAnis = new Spine.Unity.SkeletonDataAsset[3]) // one lobby animation a season (0 to 2, as bgImgFileName), read by initSeasonLobby
+        .Inactive<CasinoLobby>("nBlindList", "nBlindListHoldem") // the channel lists, shown when a game is picked (their OnEnable blocks the lobby)
+        .Add("tkLobbyManager", typeof(N_LobbyManager))     // GameObject.Find("tkLobbyManager")
+        .Set<N_LobbyManager>(l => l.listShadowTran = new Transform[2]) // the slot list's two shadows, placed by initGameBtPosScale (0 and 1)
+        .Add("N_SoundPlayer", typeof(N_SoundPlayer))       // CasinoLobby.Awake: FindObjectOfType<N_SoundPlayer>()
+        .Add("TutorialManager", typeof(TutorialManager));  // CasinoLobby, N_LobbyManager, N_GameBlindList: FindObjectOfType<TutorialManager>()
 }

@@ -118,7 +118,8 @@ namespace UnityEngine
             if (typeof(Component).IsAssignableFrom(type)) return type.IsAbstract ? null : GameObject.Asset(name).GetComponent(type);
             if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(2, 2) { name = name };
             if (type == typeof(Material)) return new Material(Shader.Find("Default")) { name = name };
-            var o = (Object)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+            var o = type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? (Object)Activator.CreateInstance(type, true) : (Object)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             o.name = name;
             return o;
         }

@@ -149,7 +149,8 @@ namespace UnityEngine
         internal readonly List<Component> m_Components = new List<Component>();
         internal bool m_ActiveSelf = true, m_DontDestroyOnLoad, m_Registered;
         // Blank content: an object of the host's scene map, a placeholder, a blank prefab or an instance of one.
-        internal bool m_Blank;
+        // A scene map object holds the children the map names; the others hold any child asked of them.
+        internal bool m_Blank, m_Mapped;
         Transform m_Transform;
 
         public GameObject() : this("New Game Object") { }
@@ -295,7 +296,7 @@ namespace UnityEngine
                 if (req.m_Type0 != null && Existing(req.m_Type0) == null) AddComponent(req.m_Type0, blank);
             var c = CreateComponent(type);
             if (blank) Blank.Fill(c);
-            if (m_Registered && activeInHierarchy && c is MonoBehaviour mb) mb.OnActivated();
+            if (m_Registered && activeInHierarchy && !SceneContent.s_Building && c is MonoBehaviour mb) mb.OnActivated();
             return c;
         }
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));

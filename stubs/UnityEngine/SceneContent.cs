@@ -12,6 +12,7 @@ namespace UnityEngine
     {
         public readonly string[] Names;
         readonly List<(string path, Type[] behaviours, List<Action<GameObject>> values)> m_Objects = new List<(string, Type[], List<Action<GameObject>>)>();
+        readonly List<(Action<GameObject> hide, int index)> m_Hidden = new List<(Action<GameObject>, int)>();
 
         public SceneContent(params string[] names) { Names = names; }
 
@@ -28,6 +29,25 @@ namespace UnityEngine
             m_Objects[m_Objects.Count - 1].values.Add(go => value((T)go.Existing(typeof(T))));
             return this;
         }
+
+        // References of the last added object's behaviour T that stand inactive in the scene: parts
+        // the code shows (SetActive(true)) when it needs them.
+        public SceneContent Inactive<T>(params string[] fields) where T : Component
+        {
+            m_Hidden.Add((go =>
+            {
+                var c = go.Existing(typeof(T));
+                foreach (var f in fields)
+                {
+                    var v = typeof(T).GetField(f, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(c);
+                    (v as GameObject ?? (v as Component)?.gameObject).m_ActiveSelf = false;
+                }
+            }, m_Objects.Count - 1));
+            return this;
+        }
+
+        // While a scene is built, the behaviours added to it wait for the scene's first Awake.
+        internal static bool s_Building;
 
         // Builds the scene: every object is there, with its behaviours and their references filled,
         // before the first Awake. Gives the first object.
@@ -46,6 +66,7 @@ namespace UnityEngine
                     if (!made.TryGetValue(path, out var next))
                     {
                         made[path] = next = GameObject.Asset(part);
+                        next.m_Mapped = true;
                         if (go == null) roots.Add(next); else next.transform.SetParent(go.transform, false);
                     }
                     go = next;
@@ -53,11 +74,16 @@ namespace UnityEngine
                 foreach (var t in o.behaviours) placed.Add(go.Existing(t) ?? go.AddComponent(t));
             }
             foreach (var r in roots) r.Register(false);
-            foreach (var o in m_Objects)
-                foreach (var value in o.values) value(made[o.path]);
+            s_Building = true;
             Blank.s_Scene = placed;
-            try { foreach (var c in placed) Blank.Fill(c); }
-            finally { Blank.s_Scene = null; }
+            try
+            {
+                foreach (var o in m_Objects)
+                    foreach (var value in o.values) value(made[o.path]);
+                foreach (var c in placed) Blank.Fill(c);
+                foreach (var h in m_Hidden) h.hide(made[m_Objects[h.index].path]);
+            }
+            finally { Blank.s_Scene = null; s_Building = false; }
             foreach (var r in roots) if (r.activeInHierarchy) GameObject.Activated(r);
             return roots.FirstOrDefault();
         }
@@ -81,8 +107,8 @@ namespace UnityEngine
 
         // Each public or [SerializeField] reference left null gets a blank: a child object named as
         // the field (or the child of that name already there), a blank asset, an empty list. An
-        // array the class sizes itself holds that many. A field that its own class sets (outside its
-        // constructor) is the class's own state, not the scene's, and stays as the class leaves it.
+        // array the class sizes itself holds that many. A field that the code sets (outside
+        // constructors) is the game's own state, not the scene's, and stays as the code leaves it.
         internal static void Fill(Component behaviour)
         {
             if (!(behaviour is MonoBehaviour) || s_Filling.Contains(behaviour)) return;
@@ -93,7 +119,7 @@ namespace UnityEngine
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
-                        if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || SetBy(t).Contains(f.MetadataToken)) continue;
+                        if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || SetBy(t.Module).Contains(f.MetadataToken)) continue;
                         Type ft = f.FieldType;
                         object value = f.GetValue(behaviour);
                         if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
@@ -112,16 +138,14 @@ namespace UnityEngine
             finally { s_Filling.Remove(behaviour); }
         }
 
-        static readonly Dictionary<Type, HashSet<int>> s_SetBy = new Dictionary<Type, HashSet<int>>();
+        static readonly Dictionary<Module, HashSet<int>> s_SetBy = new Dictionary<Module, HashSet<int>>();
 
-        // The fields that the methods of a class (its lambdas and coroutines too) store to.
-        static HashSet<int> SetBy(Type type)
+        // The fields that the methods of a module (lambdas and coroutines too, constructors aside) store to.
+        static HashSet<int> SetBy(Module module)
         {
-            if (s_SetBy.TryGetValue(type, out var set)) return set;
+            if (s_SetBy.TryGetValue(module, out var set)) return set;
             set = new HashSet<int>();
-            var types = new List<Type> { type };
-            for (int i = 0; i < types.Count; i++) types.AddRange(types[i].GetNestedTypes(BindingFlags.Public | BindingFlags.NonPublic));
-            foreach (var t in types)
+            foreach (var t in module.GetTypes())
                 foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     byte[] il = m.GetMethodBody()?.GetILAsByteArray();
@@ -129,7 +153,16 @@ namespace UnityEngine
                     for (int i = 0; i + 4 < il.Length; i++)
                         if (il[i] == 0x7D) set.Add(BitConverter.ToInt32(il, i + 1)); // stfld <field token>
                 }
-            return s_SetBy[type] = set;
+            return s_SetBy[module] = set;
+        }
+
+        // A blank child, in the scene when its parent is.
+        internal static Transform Child(Transform parent, string name)
+        {
+            var child = GameObject.Asset(name);
+            child.transform.SetParent(parent, false);
+            if (parent.gameObject.m_Registered) child.Register(false);
+            return child.transform;
         }
 
         static object Placeholder(Type type, string name, Transform parent)
@@ -142,13 +175,7 @@ namespace UnityEngine
                     if (own != null) return own;
                     if (!CanAdd(type)) return null;
                 }
-                var child = parent.Find(name)?.gameObject;
-                if (child == null)
-                {
-                    child = GameObject.Asset(name);
-                    child.transform.SetParent(parent, false);
-                    if (parent.gameObject.m_Registered) child.Register(false);
-                }
+                var child = parent.Find(name)?.gameObject ?? Child(parent, name).gameObject;
                 return type == typeof(GameObject) ? child : type == typeof(Transform) ? child.transform : (object)child.GetComponent(type);
             }
             return typeof(Object).IsAssignableFrom(type) && !type.IsAbstract ? Resources.Placeholder(type, name) : null;

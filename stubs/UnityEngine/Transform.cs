@@ -48,7 +48,8 @@ namespace UnityEngine
         public Transform GetChild(int index) => m_Children[index];
         public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
 
-        // Finds a child by name or by a "a/b/c" path below this transform (inactive ones too, as Unity).
+        // Finds a child by name or by a "a/b/c" path below this transform (inactive ones too, as Unity);
+        // a blank prefab or placeholder holds, blank, the child asked of it.
         public Transform Find(string path)
         {
             Transform t = this;
@@ -58,6 +59,7 @@ namespace UnityEngine
                 if (part == "..") { t = t.m_Parent; if (t == null) return null; continue; }
                 Transform next = null;
                 foreach (var c in t.m_Children) if (c.name == part && !c.m_Destroyed) { next = c; break; }
+                if (next == null && t.m_GameObject.m_Blank && !t.m_GameObject.m_Mapped && !t.m_GameObject.m_Destroyed) next = Blank.Child(t, part);
                 if (next == null) return null;
                 t = next;
             }
