@@ -4,11 +4,10 @@ using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
     static int Main(string[] args)
     {
-        // --api URL points the game's web API (and the fail-over lookup under it) at URL; without it the game keeps its own.
         var rest = new System.Collections.Generic.List<string>(args);
         int at = rest.IndexOf("--api");
         string api = at >= 0 && at + 1 < rest.Count ? rest[at + 1].TrimEnd('/') : null;
@@ -16,14 +15,7 @@ static class Program
         string scene = rest.Count > 0 ? rest[0] : "Splash";
         float seconds = rest.Count > 1 ? float.Parse(rest[1], CultureInfo.InvariantCulture) : 5f;
         Assembly game = Assembly.Load("Game");
-        if (api != null)
-        {
-            Type define = game.GetType("GlobalDefine");
-            foreach (string f in new[] { "_szApiUrlAlpha", "_szApiUrlBeta", "_szApiUrlAlphaOrg", "_szApiUrlBetaOrg" })
-                define.GetField(f).SetValue(null, api);
-            foreach (string f in new[] { "_szApiUrlNeverDie", "_szApiUrlNeverDieOrg" })
-                define.GetField(f).SetValue(null, api + "/nd.txt");
-        }
+        if (api != null) PointApiAt(api);
 
         SceneMap.Install();
         TypedInput.Read(Console.In);
@@ -44,5 +36,15 @@ static class Program
         PlayerLoop.Run(seconds);
         Application.Quit();
         return 0;
+    }
+
+    // --api URL points the game's web API (and the fail-over lookup under it) at URL; without it the game keeps its own.
+    public static void PointApiAt(string api)
+    {
+        Type define = Assembly.Load("Game").GetType("GlobalDefine");
+        foreach (string f in new[] { "_szApiUrlAlpha", "_szApiUrlBeta", "_szApiUrlAlphaOrg", "_szApiUrlBetaOrg" })
+            define.GetField(f).SetValue(null, api);
+        foreach (string f in new[] { "_szApiUrlNeverDie", "_szApiUrlNeverDieOrg" })
+            define.GetField(f).SetValue(null, api + "/nd.txt");
     }
 }

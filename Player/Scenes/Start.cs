@@ -21,7 +21,8 @@ public static partial class SceneMap
         .Set<AssignManager>(a => a.goPanelTopMenu = GameObject.Find("PanelTopUIMenu")) // the top menu that each scene takes in and SceneManager hands back to AssignManager
         .Add("ManagerScene/PanelTopUIMenu", typeof(PanelTopUIMenu))  // PopupJackpotGuide: GameObject.Find("PanelTopUIMenu")
         .Set<PanelTopUIMenu>(p => p.vecTopSlidePos = new Vector3[2]) // its two slide positions (0 hidden, 1 shown), read by Init and the slides
-        .Set<PanelTopUIMenu>(p => p.goChangeBtn = new GameObject[4]); // its four button sets, switched by ChangeButton (0 to 3)
+        .Set<PanelTopUIMenu>(p => p.goChangeBtn = new GameObject[4]) // its four button sets, switched by ChangeButton (0 to 3)
+        .Set<PanelTopUIMenu>(p => p.goNewImage = new GameObject[5]); // its buttons' five new-marks, shown and hidden by ShowNewImage/HideNewImage (0 to 4)
 
     static readonly SceneContent LoginScene = new SceneContent("LoginScene")
         .Add("LoginScene", typeof(LoginScene))             // ButtonFunction.Awake: GameObject.Find("LoginScene")

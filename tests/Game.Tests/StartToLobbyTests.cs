@@ -1,0 +1,50 @@
+using System.Diagnostics;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// The start as the Player runs it, against the servers' stand-in: Splash, the managers, the log-in
+// scene, the guest log-in typed as the README gives it, the lobby.
+public class StartToLobbyTests
+{
+    [Fact]
+    public void The_guest_log_in_reaches_the_lobby_whose_start_asks_the_servers_for_the_profile()
+    {
+        string[] urls = { GlobalDefine._szApiUrlAlphaOrg, GlobalDefine._szApiUrlBetaOrg, GlobalDefine._szApiUrlNeverDieOrg };
+        GameServer.Server.Start(0, 0);
+        Program.PointApiAt("http://127.0.0.1:" + GameServer.Server.HttpPort);
+        try
+        {
+            PlayerLoop.LoadScene("Splash");
+            TypedInput.Add("0 ButtonFunction OnButtons Btn_Guest");
+
+            // The lobby's Start asks the lobby server for the user's profile; its answer names the
+            // guest in the top menu's profile.
+            CasinoProfile profile = null;
+            var clock = Stopwatch.StartNew();
+            while (clock.Elapsed.TotalSeconds < 60 && (profile == null || string.IsNullOrEmpty(profile.sysFontNick.Text)))
+            {
+                PlayerLoop.Frame(0.05f);
+                Thread.Sleep(5);
+                if (GameObject.Find("CasinoLobby") != null)
+                    profile = AssignManager.Instance.goPanelTopMenu.GetComponent<PanelTopUIMenu>().goUserProfile.GetComponent<CasinoProfile>();
+            }
+
+            Assert.NotNull(profile);
+            Assert.Equal(SceneManager.eScene.CasinoLobby, SceneManager.Instance._eSceneState);
+            Assert.Same(GameObject.Find("CasinoLobby"), NetworkManager.instance._CurrentSceneHandler);
+            Assert.Equal(GameServer.Accounts.Find(GlobalData.g_iUSN).Nick, profile.sysFontNick.Text);
+        }
+        finally
+        {
+            // The other tests start logged out, offline, with no saved prefs.
+            NetworkManager.instance.DisconnectFromLobby();
+            GlobalData.SetUserInfo(null);
+            GlobalDefine._szApiUrlAlpha = GlobalDefine._szApiUrlAlphaOrg = urls[0];
+            GlobalDefine._szApiUrlBeta = GlobalDefine._szApiUrlBetaOrg = urls[1];
+            GlobalDefine._szApiUrlNeverDie = GlobalDefine._szApiUrlNeverDieOrg = urls[2];
+            PlayerPrefs.DeleteAll();
+            TestHost.NewScene();
+        }
+    }
+}
