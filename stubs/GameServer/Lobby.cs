@@ -196,16 +196,18 @@ namespace GameServer
         }
 
         // LMSC_LOGIN_RES2 (and its token twin): the user's record (MS_DBLoginInfo2), then the code;
-        // on code 0 the web API's service key follows.
+        // on code 0 the web API's service key comes before it.
         static void LoggedIn(Link link, Account a, int code, int hword, int lword, int site, int platform)
         {
             if (code != 0) a = null;
             link.Account = a;
+            // The key goes first: the log-in answer makes the client switch scenes, which drops the
+            // packets still queued behind it.
+            if (a != null) link.Send(L.HPD_LM_SYNC, L.LMSC_APIKEY_INFO_TAG, b => b.Text(a.ServiceKey, 65), "service key");
             link.Send(hword, lword, b => b
                 .I32(1).I64(a?.Chips ?? 0).U16(0).I64(0).I64(0).U8(a?.Level ?? 0).I64(0)
                 .Text(a?.Token, 33).I32(a?.Usn ?? 0).Text(a?.Nick, 33).U8(site).U8(platform).U8(0).Text("", 64).U8(0).Text("", 3).U8(0).U8(0)
                 .Raw(new byte[5]).U8(code), "code " + code + (a == null ? " (refused)" : " usn " + a.Usn));
-            if (a != null) link.Send(L.HPD_LM_SYNC, L.LMSC_APIKEY_INFO_TAG, b => b.Text(a.ServiceKey, 65), "service key");
         }
 
         // LMSC_LOGIN_POPUP_CHK_RES: no pending order (a status 0 is one the lobby would show), no
