@@ -195,17 +195,19 @@ namespace GameServer
             LoggedIn(link, a, a == null ? (int)LMSC_LOGIN_RES2.Code.ER_ALREADY_LOGINED : 0, L.HPD_LM_DATA, L.LMSC_LOGIN_BY_TOKEN_RES2_TAG, q.bSiteKey, q.bPlatform);
         }
 
-        // LMSC_LOGIN_RES2 (and its token twin): the user's record (MS_DBLoginInfo2), then the code;
-        // on code 0 the web API's service key follows.
+        // LMSC_LOGIN_RES2 (and its token twin): the user's record (MS_DBLoginInfo2), then the code.
+        // On code 0 the web API's service key goes first: the result sets the lobby scene, which
+        // stops the client taking packets until the lobby is in, and the lobby waits for the key
+        // (SceneManager.GotoSceneWithLoadFromCacheOrDownload).
         static void LoggedIn(Link link, Account a, int code, int hword, int lword, int site, int platform)
         {
             if (code != 0) a = null;
             link.Account = a;
+            if (a != null) link.Send(L.HPD_LM_SYNC, L.LMSC_APIKEY_INFO_TAG, b => b.Text(a.ServiceKey, 65), "service key");
             link.Send(hword, lword, b => b
                 .I32(1).I64(a?.Chips ?? 0).U16(0).I64(0).I64(0).U8(a?.Level ?? 0).I64(0)
                 .Text(a?.Token, 33).I32(a?.Usn ?? 0).Text(a?.Nick, 33).U8(site).U8(platform).U8(0).Text("", 64).U8(0).Text("", 3).U8(0).U8(0)
                 .Raw(new byte[5]).U8(code), "code " + code + (a == null ? " (refused)" : " usn " + a.Usn));
-            if (a != null) link.Send(L.HPD_LM_SYNC, L.LMSC_APIKEY_INFO_TAG, b => b.Text(a.ServiceKey, 65), "service key");
         }
 
         // LMSC_LOGIN_POPUP_CHK_RES: no pending order (a status 0 is one the lobby would show), no
