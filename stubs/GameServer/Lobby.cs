@@ -195,14 +195,14 @@ namespace GameServer
             LoggedIn(link, a, a == null ? (int)LMSC_LOGIN_RES2.Code.ER_ALREADY_LOGINED : 0, L.HPD_LM_DATA, L.LMSC_LOGIN_BY_TOKEN_RES2_TAG, q.bSiteKey, q.bPlatform);
         }
 
-        // LMSC_LOGIN_RES2 (and its token twin): the user's record (MS_DBLoginInfo2), then the code;
-        // on code 0 the web API's service key comes before it.
+        // LMSC_LOGIN_RES2 (and its token twin): the user's record (MS_DBLoginInfo2), then the code.
+        // On code 0 the web API's service key goes first: the result sets the lobby scene, which
+        // stops the client taking packets until the lobby is in, and the lobby waits for the key
+        // (SceneManager.GotoSceneWithLoadFromCacheOrDownload).
         static void LoggedIn(Link link, Account a, int code, int hword, int lword, int site, int platform)
         {
             if (code != 0) a = null;
             link.Account = a;
-            // The key goes first: the log-in answer makes the client switch scenes, which drops the
-            // packets still queued behind it.
             if (a != null) link.Send(L.HPD_LM_SYNC, L.LMSC_APIKEY_INFO_TAG, b => b.Text(a.ServiceKey, 65), "service key");
             link.Send(hword, lword, b => b
                 .I32(1).I64(a?.Chips ?? 0).U16(0).I64(0).I64(0).U8(a?.Level ?? 0).I64(0)
