@@ -122,6 +122,8 @@ namespace UnityEngine
                         if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || SetBy(t.Module).Contains(f.MetadataToken)) continue;
                         Type ft = f.FieldType;
                         object value = f.GetValue(behaviour);
+                        // Unity serializes no multi-dimensional array: such a field is the class's own.
+                        if (ft.IsArray && ft.GetArrayRank() > 1) continue;
                         if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                         {
                             var arr = (Array)value ?? Array.CreateInstance(ft.GetElementType(), 0);
