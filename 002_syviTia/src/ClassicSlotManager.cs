@@ -142,6 +142,7 @@ public class ClassicSlotManager : MonoBehaviour {
         handlerTable.Add(typeof(MPSC_SL_START_GAME), OnStartGame);
         handlerTable.Add(typeof(MPSC_SL_TABLE_INFO), OnResTableInfo);
         handlerTable.Add(typeof(MPSC_SC_BETTING_CHIPS), OnResBettingChips);
+        handlerTable.Add(typeof(MPSC_SL_EXTRAGAME_RESULT), OnExtraGameResult);
         handlerTable.Add(typeof(MPSC_SL62_RESULT_INFO), OnResResultInfo);
         handlerTable.Add(typeof(MPSC_CONNECT_CLOSE_RES), OnCloseInfo);
         handlerTable.Add(typeof(MPSC_BANKRUPT), OnResBankrupt);
@@ -997,7 +998,7 @@ public class ClassicSlotManager : MonoBehaviour {
 
     IEnumerator OnExtraGameResult(object packet)
     {
-        MPSC_SL65_EXTRAGAME_RESULT pck = packet as MPSC_SL65_EXTRAGAME_RESULT;
+        MPSC_SL_EXTRAGAME_RESULT pck = packet as MPSC_SL_EXTRAGAME_RESULT;
 
         objManager.showFreeSpinResult(bFreeSpinedCount, pck.n64TotalEarnMoney, freeSpinResultClose);
 

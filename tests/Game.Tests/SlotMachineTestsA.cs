@@ -2,7 +2,7 @@ using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
-// The slot machines Zeus, BAB, Blazing, Classic, CosmicWild, DF, Derby, EQ, FSB and GD: a reel
+// The slot machines Zeus, BAB, Blazing, CosmicWild, DF, Derby, EQ, FSB and GD: a reel
 // landing on the server's result (and the cells it marks), and the won pay lines shown as the
 // machines' reel managers show them after a spin's result is in.
 public class SlotMachineTestsA
@@ -170,50 +170,6 @@ public class SlotMachineTestsA
         Assert.True(line.gameObject.activeSelf);
         TestHost.Frames(0.3f);
         Assert.False(line.gameObject.activeSelf);
-    }
-
-    // A reel symbol prefab: its child names which symbol it is (the reel renames the clones).
-    static Transform Symbol(int id)
-    {
-        var go = new GameObject("symbolPre" + id);
-        new GameObject("symbol" + id).transform.parent = go.transform;
-        go.SetActive(false);
-        return go.transform;
-    }
-
-    static string SymbolAt(Transform reel, float y)
-    {
-        foreach (Transform child in reel)
-            if (Mathf.Abs(child.localPosition.y - y) < 0.5f) return child.GetChild(0).name;
-        return null;
-    }
-
-    [Fact]
-    public void Classic_a_spun_reel_lands_on_the_servers_three_symbols()
-    {
-        TestHost.NewScene();
-        var snd = new GameObject("sound").AddComponent<N_SoundPlayer>();
-        snd.soundClips = new AudioClip[10];
-        ClassicSlotManager.sndPlayer = snd;
-        var prefabs = new Transform[6];
-        for (int i = 0; i < prefabs.Length; i++) prefabs[i] = Symbol(i + 1);
-
-        var reel = new GameObject("rillLine0").AddComponent<ClassicRillLine>();
-        PlayerLoop.Frame(0.02f);
-        reel.initLine(prefabs, 30);
-        reel.spinTime = 1f;
-        reel.spinLine();
-        Assert.False(reel.isRollEnd);
-
-        TestHost.Frames(0.3f);
-        // The result is 1-based symbol ids; the reel lays them upward around its middle row.
-        reel.setResult(new byte[] { 4, 2, 6 }, new byte[3], 0f);
-        TestHost.Frames(2f);
-
-        Assert.True(reel.isRollEnd);
-        Assert.Equal("symbol4", SymbolAt(reel.transform, -150f));
-        Assert.Equal("symbol2", SymbolAt(reel.transform, 0f));
-        Assert.Equal("symbol6", SymbolAt(reel.transform, 150f));
     }
 
     static DerbySymbol DerbySymbolAt(Transform reel, float y)

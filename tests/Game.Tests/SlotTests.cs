@@ -31,22 +31,6 @@ public class SlotTests
     }
 
     [Fact]
-    public void Pay_line_names_are_two_digits_and_the_line_by_line_show_keeps_it_up()
-    {
-        var line = PayLine<ClassicPayLine>(0);
-        line.payLineId = 0;
-        line.showNomalAni();
-        Assert.Equal("01_line", line.GetComponent<SkeletonAnimation>().AnimationName);
-        line.payLineId = 11;
-        line.showArrAni();
-        Assert.Equal("12_line", line.GetComponent<SkeletonAnimation>().AnimationName);
-
-        // The line-by-line show cancels the hide the normal show had started.
-        TestHost.Frames(1f);
-        Assert.True(line.gameObject.activeSelf);
-    }
-
-    [Fact]
     public void The_social_bet_timer_counts_down_by_the_second_and_fills_its_gauge()
     {
         TestHost.NewScene();

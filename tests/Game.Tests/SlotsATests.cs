@@ -25,7 +25,7 @@ public class SlotsATests
         {
             m_Listener.Start();
             m_Recv.InitBuf();
-            NetworkManager.getNetworker(1).Connect("127.0.0.1", ((IPEndPoint)m_Listener.LocalEndpoint).Port);
+            NetworkManager.ConnectToGame("127.0.0.1", (ushort)((IPEndPoint)m_Listener.LocalEndpoint).Port);
             m_Client = m_Listener.AcceptTcpClient();
             m_Stream = m_Client.GetStream();
             m_Stream.ReadTimeout = 5000;
@@ -47,18 +47,18 @@ public class SlotsATests
 
         public void Dispose()
         {
-            Networker net = NetworkManager.getNetworker(1);
-            net.REQUEST_DISCONNECT = true;
-            net.Disconnect(9);
+            NetworkManager.instance.DisconnectFromGame();
             m_Client.Dispose();
             m_Listener.Stop();
         }
     }
 
-    // The machine's scene as the Player loads it after the log-in (the user, the game levels the
-    // start downloads in basic_info, the managers' scene), past its Start.
+    // The machine's scene as the Player loads it after the log-in: the user, the game levels the
+    // start downloads (basic_info), a fresh managers' scene (the last test's lives on over loads,
+    // with its top menu gone with that test's scene), then the machine's; past its Start.
     static T Enter<T>(string scene) where T : MonoBehaviour
     {
+        if (AssignManager.Instance) UnityEngine.Object.DestroyImmediate(AssignManager.Instance.gameObject);
         TestHost.NewScene();
         TestHost.Started();
         string db = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.persistentDataPath), "basic_info");
@@ -73,7 +73,7 @@ public class SlotsATests
         Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
         AndroidManager.Instance.sqlitemanager.Init("basic_info");
         DataHelper.Instance().Overwrite(new UserNo(70000));
-        PlayerLoop.LoadScene("ManagerScene");
+        Application.LoadLevelAdditive("ManagerScene");
         Application.LoadLevelAdditive(scene);
         TestHost.Frames(0.06f);
         return UnityEngine.Object.FindObjectOfType<T>();
@@ -134,6 +134,33 @@ public class SlotsATests
         {
             Assert.True(reels[i].isRollEnd);
             Assert.Equal(symbols.Skip(3 * i).Take(3).Select(s => s - 1), Shown<HeroSymbol>(reels[i]).Select(s => s.symbolId));
+        }
+    }
+
+    [Fact]
+    public void Classic_a_spin_sends_the_bet_and_its_reels_land_on_the_servers_symbols()
+    {
+        var classic = Enter<ClassicSlotManager>("ClassicSlot");
+        using var server = new GameServer();
+        Options(classic);
+        Hand(classic, FPPacketSL.HPD_SL, FPPacketSL.MPSC_SL_TABLE_INFO_TAG, U32(1), I64(1000000, 100, 200), B(0));
+        Hand(classic, FPPacketSL.HPD_SL, FPPacketSL.MPSC_SC_BETTING_CHIPS_TAG, I64(100, 1000, 5000, 10000));
+        InPlay(classic, 1000000);
+        Hand(classic, FPPacketSL.HPD_SL, FPPacketSL.MPSC_SL_START_GAME_TAG, B(0), I64(1000000), U32(1000), B(20, 0), U32(7));
+
+        classic.spinClick();
+        // MPCS_SL_SELECT_REQ under the machine's own group: the chip, the lines, the action id.
+        Assert.Equal(ServerPacket(FPPacketSL.HPD_SL62, FPPacketSL.MPCS_SL_SELECT_REQ_TAG, U32(1000), B(20), U32(7)), server.Request());
+        Assert.Equal(1000000 - 1000 * 20, GlobalData.g_lGameMoney);
+
+        byte[] symbols = B(1, 8, 2, 9, 3, 10, 4, 11, 5, 6, 6, 7, 7, 1, 8);
+        Hand(classic, FPPacketSL.HPD_SL62, FPPacketSL.MPSC_SL62_RESULT_INFO_TAG, symbols, new byte[20], B(0), I64(0), U32(8));
+        TestHost.Frames(5f);
+        var reels = UnityEngine.Object.FindObjectOfType<ClassicRillManager>().rillLines;
+        for (int i = 0; i < 5; i++)
+        {
+            Assert.True(reels[i].isRollEnd);
+            Assert.Equal(symbols.Skip(3 * i).Take(3).Select(s => s - 1), Shown<ClassicSymbol>(reels[i]).Select(s => s.symbolId));
         }
     }
 }

@@ -4,7 +4,7 @@ using S = FPPacketSL52;
 namespace GameServer.Games
 {
     // Five reels of three, 15 symbols, 20 pay lines.
-    public sealed class HeroSlot : SpinTable
+    public sealed class HeroSlot : ReelTable
     {
         public override int[] GameTypes => new[] { 52 };
 

@@ -8,7 +8,7 @@ namespace GameServer.Games
     // One slot machine's table for this link's user: its chips follow the blind option the user
     // entered with; every spin's symbols are drawn at random and win nothing. Each machine is a
     // subclass in its own file.
-    public abstract class SpinTable : IGameHandler
+    public abstract class ReelTable : IGameHandler
     {
         public abstract int[] GameTypes { get; }
         public abstract void OnEnter(Link link);

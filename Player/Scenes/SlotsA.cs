@@ -1,4 +1,4 @@
-// What the slot machines' scenes share: their bet and line tabs, reels and symbol prefabs.
+// What the first group's slot machines' scenes share: their bet and line tabs, reels and symbol prefabs.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -10,9 +10,9 @@ public static partial class SceneMap
     // "bet0".. each with its "RadioBtn" item (the chip label under "Graphics/chip" on the bet tab),
     // and each tab's "bg" (found by name: initToggleBts, setBetListLock). The line tab's buttons
     // are its toggles (ToggleBtns, its serialized toggleBtns).
-    static SceneContent Tabs<T>(this SceneContent scene, string at, int bets, int lines, Action<T, tk2dUIToggleButtonGroup, tk2dUIToggleButtonGroup> set) where T : Component
+    static SceneContent BetTabs<T>(this SceneContent scene, string at, int bets, int lines, Action<T, tk2dUIToggleButtonGroup, tk2dUIToggleButtonGroup> set) where T : Component
     {
-        scene.Set<T>(o => set(o, GameObject.Find(at + "/betTabObjs").GetComponent<tk2dUIToggleButtonGroup>(), Toggles(at + "/payLineTabObjs", lines)));
+        scene.Set<T>(o => set(o, GameObject.Find(at + "/betTabObjs").GetComponent<tk2dUIToggleButtonGroup>(), LineToggles(at + "/payLineTabObjs", lines)));
         scene.Add(at + "/betTabObjs", typeof(tk2dUIToggleButtonGroup)).Add(at + "/betTabObjs/bg");
         for (int i = 0; i < bets; i++) scene.Add(at + "/betTabObjs/bet" + i + "/RadioBtn", typeof(tk2dUIItem)).Add(at + "/betTabObjs/bet" + i + "/RadioBtn/Graphics/chip", typeof(tk2dTextMesh));
         scene.Add(at + "/payLineTabObjs", typeof(tk2dUIToggleButtonGroup)).Add(at + "/payLineTabObjs/bg");
@@ -20,7 +20,7 @@ public static partial class SceneMap
         return scene;
     }
 
-    static tk2dUIToggleButtonGroup Toggles(string path, int n)
+    static tk2dUIToggleButtonGroup LineToggles(string path, int n)
     {
         var group = GameObject.Find(path).GetComponent<tk2dUIToggleButtonGroup>();
         var toggles = Enumerable.Range(0, n).Select(i => GameObject.Find(path + "/bet" + i + "/RadioBtn")).Select(b => { var t = b.GetComponent<tk2dUIToggleControl>(); t.uiItem = b.GetComponent<tk2dUIItem>(); return t; }).ToArray();
@@ -29,17 +29,17 @@ public static partial class SceneMap
     }
 
     // A machine's reels path0..: objects of the map, each with its reel behaviour.
-    static SceneContent Reels(this SceneContent scene, string path, int n, params Type[] reel)
+    static SceneContent AddReels(this SceneContent scene, string path, int n, params Type[] reel)
     {
         for (int i = 0; i < n; i++) scene.Add(path + i, reel);
         return scene;
     }
 
     // The scene's reels path0.., each given its index.
-    static T[] Reels<T>(string path, int n, Action<T, int> index) where T : Component =>
+    static T[] ReelsAt<T>(string path, int n, Action<T, int> index) where T : Component =>
         Enumerable.Range(0, n).Select(i => { T r = GameObject.Find(path + i).GetComponent<T>(); index(r, i); return r; }).ToArray();
 
     // N blank symbol prefabs, each with its symbol behaviour given its id.
-    static Transform[] Symbols<T>(int n, Action<T, int> id) where T : Component =>
+    static Transform[] SymbolPrefabs<T>(int n, Action<T, int> id) where T : Component =>
         Enumerable.Range(0, n).Select(i => { T s = Resources.Load<T>("symbol" + i); id(s, i); return s.transform; }).ToArray();
 }
