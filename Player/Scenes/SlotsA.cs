@@ -28,6 +28,18 @@ public static partial class SceneMap
         return group;
     }
 
+    // A social machine's six seats under its user manager, user0.. (Find("user" + i)), each with
+    // its profile behaviour and the parts the profile finds by path.
+    static SceneContent UserSeats(this SceneContent scene, string at, Type profile, params string[] parts)
+    {
+        for (int i = 0; i < 6; i++)
+        {
+            scene.Add(at + "/user" + i, profile);
+            foreach (string part in parts) scene.Add(at + "/user" + i + "/" + part);
+        }
+        return scene;
+    }
+
     // A machine's reels path0..: objects of the map, each with its reel behaviour.
     static SceneContent AddReels(this SceneContent scene, string path, int n, params Type[] reel)
     {

@@ -163,4 +163,32 @@ public class SlotsATests
             Assert.Equal(symbols.Skip(3 * i).Take(3).Select(s => s - 1), Shown<ClassicSymbol>(reels[i]).Select(s => s.symbolId));
         }
     }
+
+    [Fact]
+    public void Vegas_a_spin_sends_the_bet_and_its_reels_land_on_the_servers_symbols()
+    {
+        var vegas = Enter<VegasSlotManager>("SocialSlot");
+        using var server = new GameServer();
+        Options(vegas);
+        // The table: table, social round, account, blinds, no bonus or re-spin, table points, six empty seats.
+        Hand(vegas, FPPacketSocialSL.HPD_SL63, FPPacketSocialSL.MPSC_SL63_TABLE_INFO_TAG, U32(1, 0), I64(1000000, 100, 200), B(0, 0, 0), I64(0), new byte[6 * 130]);
+        Hand(vegas, FPPacketSL.HPD_SL, FPPacketSL.MPSC_SC_BETTING_CHIPS_TAG, I64(100, 1000, 5000, 10000));
+        InPlay(vegas, 1000000);
+        Hand(vegas, FPPacketSL.HPD_SL, FPPacketSL.MPSC_SL_START_GAME_TAG, B(0), I64(1000000), U32(1000), B(25, 0), U32(7));
+
+        vegas.spinClick();
+        // MPCS_SL63_SELECT_REQ: the chip, the lines, the action id, a plain spin (SL63_REQ_SELECT).
+        Assert.Equal(ServerPacket(FPPacketSocialSL.HPD_SL63, FPPacketSocialSL.MPCS_SL63_SELECT_REQ_TAG, U32(1000), B(25), U32(7), B(0)), server.Request());
+        Assert.Equal(1000000 - 1000 * 25, GlobalData.g_lGameMoney);
+
+        byte[] symbols = B(1, 8, 2, 9, 3, 10, 4, 11, 5, 12, 6, 13, 7, 1, 8);
+        Hand(vegas, FPPacketSocialSL.HPD_SL63, FPPacketSocialSL.MPSC_SL63_RESULT_INFO_TAG, U32(0), B(0), symbols, new byte[25], B(0, 0, 0, 0), I64(0), U32(8));
+        TestHost.Frames(5f);
+        var reels = UnityEngine.Object.FindObjectOfType<VegasSlotRillManager>().rillLines;
+        for (int i = 0; i < 5; i++)
+        {
+            Assert.True(reels[i].isRollEnd);
+            Assert.Equal(symbols.Skip(3 * i).Take(3).Select(s => s - 1), Shown<VegasSlotSymbol>(reels[i]).Select(s => s.symbolId));
+        }
+    }
 }

@@ -45,6 +45,11 @@ namespace GameServer.Games
         // So many symbols, each drawn among ids 1..count.
         protected static byte[] Draw(int cells, int count) => Enumerable.Range(0, cells).Select(_ => (byte)Random.Shared.Next(1, count + 1)).ToArray();
 
+        // One seat's record (MS_SeatData): the user seated (state 1) with nothing in play yet, or
+        // an empty seat (all zeros).
+        protected static Body Seat(Body b, Account a) => a == null ? b.Raw(new byte[122]) :
+            b.U32(1).I32(a.Usn).I64(0).U8(0).U8(a.Level).I64(0).Text(a.Nick, 33).U8(0).U8(0).Text("", 3).U8(0).I32(0).Text(a.Id, 51).U16(0);
+
         // MPSC_STAGE_CLEAR: the spin is over, the next may go.
         protected static void StageClear(Link link) => link.Send(P.HPD_PLAY, P.MPSC_STAGE_CLEAR_TAG);
     }
