@@ -191,4 +191,29 @@ public class SlotsATests
             Assert.Equal(symbols.Skip(3 * i).Take(3).Select(s => s - 1), Shown<VegasSlotSymbol>(reels[i]).Select(s => s.symbolId));
         }
     }
+
+    [Fact]
+    public void Pang_a_spin_sends_the_bet_and_the_servers_symbols_drop_onto_its_board()
+    {
+        var pang = Enter<PangSlotManager>("PangSlot");
+        using var server = new GameServer();
+        Options(pang);
+        // The table: table, social round, account, chips, social limit, share reward, table points, social time, gauge, six empty seats.
+        Hand(pang, FPPacketSL64.HPD_SL64, FPPacketSL64.MPSC_SL64_TABLE_INFO_TAG, U32(1, 0), I64(1000000, 100, 1000, 5000, 10000), B(88, 2), U32(0), I64(0), B(0, 0, 15), new byte[6 * 130]);
+        InPlay(pang, 1000000);
+        Hand(pang, FPPacketSL64.HPD_SL64, FPPacketSL64.MPSC_SL64_START_GAME_TAG, B(0), I64(1000000), U32(1000), B(30, 0), U32(0), U32(7));
+
+        pang.spinClick();
+        // MPCS_SL64_SELECT_REQ: the chip, the lines, the action id, a paid spin.
+        Assert.Equal(ServerPacket(FPPacketSL64.HPD_SL64, FPPacketSL64.MPCS_SL64_SELECT_REQ_TAG, U32(1000), B(30), U32(7), B(0)), server.Request());
+        Assert.Equal(1000000 - 1000 * 30, GlobalData.g_lGameMoney);
+
+        // One drop that clears nothing: its 30 lines and marks, no gain or jackpot, then the symbols column by column.
+        byte[] symbols = B(1, 8, 2, 9, 3, 10, 4, 11, 5, 12, 6, 12, 7, 1, 8);
+        Hand(pang, FPPacketSL64.HPD_SL64, FPPacketSL64.MPSC_SL64_RESULT_INFO_TAG, U32(0), B(1), U32(0), B(0), I64(0), B(0), U32(8), new byte[30 + 15 + 16], symbols);
+        TestHost.Frames(5f);
+        var board = pang.symbolControler;
+        for (int x = 0; x < 5; x++)
+            Assert.Equal(symbols.Skip(3 * x).Take(3).Select(s => s - 1), Enumerable.Range(0, 3).Select(y => board.pangLines[x, y].symbolIndex));
+    }
 }
