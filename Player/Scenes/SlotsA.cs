@@ -6,17 +6,18 @@ using UnityEngine;
 
 public static partial class SceneMap
 {
-    // A machine's bet tab and pay-line tab under its object manager's object: radio buttons
-    // "bet0".. each with its "RadioBtn" item (the chip label under "Graphics/chip" on the bet tab),
-    // and each tab's "bg" (found by name: initToggleBts, setBetListLock). The line tab's buttons
-    // are its toggles (ToggleBtns, its serialized toggleBtns).
-    static SceneContent BetTabs<T>(this SceneContent scene, string at, int bets, int lines, Action<T, tk2dUIToggleButtonGroup, tk2dUIToggleButtonGroup> set) where T : Component
+    // A machine's bet tab and its line (or game type) tab under its object manager's object: radio
+    // buttons "bet0".. each with its "RadioBtn" item (the chip label under "Graphics/chip" on the
+    // bet tab), and each tab's "bg" (found by name: initToggleBts, setBetListLock). The line tab's
+    // buttons are its toggles (ToggleBtns, its serialized toggleBtns).
+    static SceneContent BetTabs<T>(this SceneContent scene, string at, int bets, int lines, Action<T, tk2dUIToggleButtonGroup, tk2dUIToggleButtonGroup> set,
+        string lineTab = "payLineTabObjs") where T : Component
     {
-        scene.Set<T>(o => set(o, GameObject.Find(at + "/betTabObjs").GetComponent<tk2dUIToggleButtonGroup>(), LineToggles(at + "/payLineTabObjs", lines)));
+        scene.Set<T>(o => set(o, GameObject.Find(at + "/betTabObjs").GetComponent<tk2dUIToggleButtonGroup>(), LineToggles(at + "/" + lineTab, lines)));
         scene.Add(at + "/betTabObjs", typeof(tk2dUIToggleButtonGroup)).Add(at + "/betTabObjs/bg");
         for (int i = 0; i < bets; i++) scene.Add(at + "/betTabObjs/bet" + i + "/RadioBtn", typeof(tk2dUIItem)).Add(at + "/betTabObjs/bet" + i + "/RadioBtn/Graphics/chip", typeof(tk2dTextMesh));
-        scene.Add(at + "/payLineTabObjs", typeof(tk2dUIToggleButtonGroup)).Add(at + "/payLineTabObjs/bg");
-        for (int i = 0; i < lines; i++) scene.Add(at + "/payLineTabObjs/bet" + i + "/RadioBtn", typeof(tk2dUIItem), typeof(tk2dUIToggleControl));
+        scene.Add(at + "/" + lineTab, typeof(tk2dUIToggleButtonGroup)).Add(at + "/" + lineTab + "/bg");
+        for (int i = 0; i < lines; i++) scene.Add(at + "/" + lineTab + "/bet" + i + "/RadioBtn", typeof(tk2dUIItem), typeof(tk2dUIToggleControl));
         return scene;
     }
 

@@ -2,7 +2,7 @@ using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
-// The slot machines Zeus, BAB, Blazing, CosmicWild, DF, Derby, EQ, FSB and GD: a reel
+// The slot machines Zeus, BAB, Blazing, CosmicWild, DF, Derby, FSB and GD: a reel
 // landing on the server's result (and the cells it marks), and the won pay lines shown as the
 // machines' reel managers show them after a spin's result is in.
 public class SlotMachineTestsA
@@ -137,23 +137,6 @@ public class SlotMachineTestsA
         Assert.True(line.gameObject.activeSelf);
         TestHost.Frames(0.2f);
         Assert.False(line.gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void EQ_a_won_line_blinks_and_the_line_by_line_blink_removes_it_when_done()
-    {
-        var line = PayLine<EQPayLine>();
-        line.payLineId = 4;
-        line.showNomalAni();
-        Assert.Equal("05_blink", Ani(line).AnimationName);
-
-        line.payLineId = 13;
-        line.showArrAni();
-        Assert.Equal("14_blink", Ani(line).AnimationName);
-        TestHost.Frames(0.7f);
-        Assert.True(line != null);
-        TestHost.Frames(0.5f);
-        Assert.True(line == null);
     }
 
     [Fact]

@@ -216,4 +216,31 @@ public class SlotsATests
         for (int x = 0; x < 5; x++)
             Assert.Equal(symbols.Skip(3 * x).Take(3).Select(s => s - 1), Enumerable.Range(0, 3).Select(y => board.pangLines[x, y].symbolIndex));
     }
+
+    [Fact]
+    public void EQ_a_spin_sends_the_bet_and_its_reels_land_on_the_servers_symbols()
+    {
+        var eq = Enter<EQManager>("EQSlot");
+        using var server = new GameServer();
+        Options(eq);
+        // The table: table, social round, account, chips, social limit, share reward, table points, social time, six empty seats.
+        Hand(eq, FPPacketSL65.HPD_SL65, FPPacketSL65.MPSC_SL65_TABLE_INFO_TAG, U32(1, 0), I64(1000000, 100, 1000, 5000, 10000), B(88, 2), U32(0), I64(0), B(0, 0), new byte[6 * 130]);
+        InPlay(eq, 1000000);
+        Hand(eq, FPPacketSL65.HPD_SL65, FPPacketSL65.MPSC_SL65_START_GAME_TAG, B(0), I64(1000000), U32(1000), B(15, 0), U32(7));
+
+        eq.spinClick();
+        // MPCS_SL65_SELECT_REQ: the chip, the normal game's spin mode (1, 15 lines), the action id, a paid spin.
+        Assert.Equal(ServerPacket(FPPacketSL65.HPD_SL65, FPPacketSL65.MPCS_SL65_SELECT_REQ_TAG, U32(1000), B(1), U32(7), B(0)), server.Request());
+        Assert.Equal(1000000 - 1000 * 15, GlobalData.g_lGameMoney);
+
+        byte[] symbols = B(1, 8, 2, 9, 3, 10, 4, 11, 5, 12, 6, 13, 7, 1, 8);
+        Hand(eq, FPPacketSL65.HPD_SL65, FPPacketSL65.MPSC_SL65_RESULT_INFO_TAG, U32(0), B(1), symbols, new byte[30 + 15 + 60], B(0, 0), I64(0), U32(8));
+        TestHost.Frames(5f);
+        var reels = UnityEngine.Object.FindObjectOfType<EQRillManager>().rillLines;
+        for (int i = 0; i < 5; i++)
+        {
+            Assert.True(reels[i].isRollEnd);
+            Assert.Equal(symbols.Skip(3 * i).Take(3).Select(s => s - 1), Shown<EQSlotSymbol>(reels[i]).Select(s => s.symbolId));
+        }
+    }
 }
