@@ -189,6 +189,27 @@ public class NetworkTests
     }
 
     [Fact]
+    public void A_link_connects_again_after_it_was_dropped()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        var net = new Networker();
+        net.Initialize(0);
+        net.socket_receiver = new Receiver();
+        // As NetworkManager reconnects a dropped lobby link, or links to a second game.
+        for (int i = 0; i < 2; i++)
+        {
+            Assert.Equal(0, net.Connect(IPAddress.Loopback.ToString(), port));
+            using TcpClient client = listener.AcceptTcpClient();
+            Assert.True(net.CONNECTING && !net.DISCONNECTED);
+            net.REQUEST_DISCONNECT = true;
+            net.Disconnect(9);
+        }
+        listener.Stop();
+    }
+
+    [Fact]
     public void A_tag_is_read_within_its_high_word()
     {
         Assert.IsType<MPSC_CONNECT_RES>(FPPacket.CreateHeader(FPPacket.HPD_CONNECT, 0x0002));
