@@ -243,4 +243,31 @@ public class SlotsATests
             Assert.Equal(symbols.Skip(3 * i).Take(3).Select(s => s - 1), Shown<EQSlotSymbol>(reels[i]).Select(s => s.symbolId));
         }
     }
+
+    [Fact]
+    public void Pirate_a_spin_sends_the_bet_and_its_reels_land_on_the_servers_symbols()
+    {
+        var pirate = Enter<PirateManager>("PirateSlot");
+        using var server = new GameServer();
+        Options(pirate);
+        // The table: table, boss, account, chips, jackpot limit, boss stamina, share reward, table points, social time, six empty seats.
+        Hand(pirate, FPPacketSL66.HPD_SL66, FPPacketSL66.MPSC_SL66_TABLE_INFO_TAG, U32(1, 0), I64(1000000, 100, 1000, 5000, 10000), B(88, 2), I64(0), U32(0), I64(0), B(0, 0), new byte[6 * 130]);
+        InPlay(pirate, 1000000);
+        Hand(pirate, FPPacketSL66.HPD_SL66, FPPacketSL66.MPSC_SL66_START_GAME_TAG, B(0), I64(1000000), U32(1000), B(0), U32(7));
+
+        pirate.spinClick();
+        // MPCS_SL66_SELECT_REQ: the chip (the whole bet), the action id, a paid spin.
+        Assert.Equal(ServerPacket(FPPacketSL66.HPD_SL66, FPPacketSL66.MPCS_SL66_SELECT_REQ_TAG, U32(1000, 7), B(0)), server.Request());
+        Assert.Equal(1000000 - 1000, GlobalData.g_lGameMoney);
+
+        byte[] symbols = B(1, 8, 2, 9, 3, 10, 4, 11, 13);
+        Hand(pirate, FPPacketSL66.HPD_SL66, FPPacketSL66.MPSC_SL66_RESULT_INFO_TAG, U32(0), symbols, new byte[13 + 9 + 26], B(0), I64(0, 0), U32(8));
+        TestHost.Frames(5f);
+        var reels = UnityEngine.Object.FindObjectOfType<PirateRillManager>().rillLines;
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.True(reels[i].isRollEnd);
+            Assert.Equal(symbols.Skip(3 * i).Take(3).Select(s => s - 1), Shown<PirateSymbol>(reels[i]).Select(s => s.symbolId));
+        }
+    }
 }
