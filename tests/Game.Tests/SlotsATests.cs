@@ -270,4 +270,32 @@ public class SlotsATests
             Assert.Equal(symbols.Skip(3 * i).Take(3).Select(s => s - 1), Shown<PirateSymbol>(reels[i]).Select(s => s.symbolId));
         }
     }
+
+    [Fact]
+    public void WW_a_spin_sends_the_bet_and_its_reels_land_on_the_servers_symbols()
+    {
+        var ww = Enter<WWManager>("WildWesternSlot");
+        using var server = new GameServer();
+        Options(ww);
+        // The table: table, social round, account, chips, social limit, share reward, table points, social time, bullets to a bonus, six empty seats.
+        Hand(ww, FPPacketSL67.HPD_SL67, FPPacketSL67.MPSC_SL67_TABLE_INFO_TAG, U32(1, 0), I64(1000000, 100, 1000, 5000, 10000), B(88, 2), U32(0), I64(0), B(0, 0, 7), new byte[6 * 130]);
+        InPlay(ww, 1000000);
+        // The start: seat, money, the bet, no free spins, no bullets, no bonus, the action id.
+        Hand(ww, FPPacketSL67.HPD_SL67, FPPacketSL67.MPSC_SL67_START_GAME_TAG, B(0), I64(1000000), U32(1000), B(0), U32(0), B(0), U32(7));
+
+        ww.spinClick();
+        // MPCS_SL67_SELECT_REQ: a paid spin, the chip (on 25 lines), the action id.
+        Assert.Equal(ServerPacket(FPPacketSL67.HPD_SL67, FPPacketSL67.MPCS_SL67_SELECT_REQ_TAG, B(0), U32(1000, 7)), server.Request());
+        Assert.Equal(1000000 - 1000 * 25, GlobalData.g_lGameMoney);
+
+        byte[] symbols = B(1, 8, 2, 9, 3, 10, 4, 11, 5, 12, 6, 13, 7, 1, 8);
+        Hand(ww, FPPacketSL67.HPD_SL67, FPPacketSL67.MPSC_SL67_RESULT_INFO_TAG, U32(0), B(0), symbols, new byte[25 + 15 + 50 + 4], B(0, 0), I64(0), U32(8));
+        TestHost.Frames(5f);
+        var reels = UnityEngine.Object.FindObjectOfType<WWRillManager>().rillLines;
+        for (int i = 0; i < 5; i++)
+        {
+            Assert.True(reels[i].isRollEnd);
+            Assert.Equal(symbols.Skip(3 * i).Take(3).Select(s => s - 1), Shown<WWSlotSymbol>(reels[i]).Select(s => s.symbolId));
+        }
+    }
 }
