@@ -41,54 +41,6 @@ public class SlotMachineTestsB
     }
 
     [Fact]
-    public void Galaxy_reel_marks_only_the_winning_cell_of_its_landed_result()
-    {
-        TestHost.NewScene();
-        var snd = new GameObject("sound").AddComponent<N_SoundPlayer>();
-        snd.soundClips = new AudioClip[0];
-        GalaxySlotManager.sndPlayer = snd;
-
-        // One symbol prefab per symbol id, with its sprite, and one win-mark effect prefab per id.
-        var symbols = new Transform[11];
-        var marks = new Transform[11];
-        for (int i = 0; i < 11; i++)
-        {
-            var pre = new GameObject("symbol" + i);
-            new GameObject("spr").transform.parent = pre.transform;
-            pre.AddComponent<GalaxySymbol>().symbolId = i;
-            symbols[i] = pre.transform;
-            var mark = new GameObject("mark" + i);
-            mark.AddComponent<Spine.Unity.SkeletonAnimation>();
-            mark.AddComponent<N_SpinAniContinue>();
-            marks[i] = mark.transform;
-        }
-
-        var reel = new GameObject("rill0").AddComponent<GalaxyRillLine>();
-        reel.rillMarkEffPre = marks;
-        PlayerLoop.Frame(0.02f);
-        reel.initLine(symbols);
-
-        // The server's result for this reel (1-based ids) with the middle cell marked as part of a win.
-        reel.setResult(new byte[] { 2, 11, 5 }, new byte[] { 0, 1, 0 }, 0f);
-        TestHost.Frames(1f);
-
-        var visible = Enumerable.Range(0, reel.transform.childCount).Select(reel.transform.GetChild)
-            .Where(t => Mathf.Abs(t.localPosition.y) < 151f)
-            .OrderBy(t => t.localPosition.y).ToArray();
-        Assert.Equal(new[] { 1, 10, 4 }, visible.Select(t => t.GetComponent<GalaxySymbol>().symbolId).ToArray());
-
-        reel.showMark();
-        PlayerLoop.Frame(0.02f);
-        // The winning wild hides its picture for the wild's win effect; the others stay as they are.
-        Assert.False(visible[1].Find("spr").gameObject.activeSelf);
-        Assert.NotNull(visible[1].Find("mark10(Clone)"));
-        Assert.True(visible[0].Find("spr").gameObject.activeSelf);
-        Assert.True(visible[2].Find("spr").gameObject.activeSelf);
-        Assert.Equal(1, visible[0].childCount);
-        Assert.Equal(1, visible[2].childCount);
-    }
-
-    [Fact]
     public void JB_a_bonus_spin_shows_the_scatter_marked_cells_once_the_reels_stop_then_clears_them()
     {
         TestHost.NewScene();

@@ -298,4 +298,31 @@ public class SlotsATests
             Assert.Equal(symbols.Skip(3 * i).Take(3).Select(s => s - 1), Shown<WWSlotSymbol>(reels[i]).Select(s => s.symbolId));
         }
     }
+
+    [Fact]
+    public void Galaxy_a_spin_sends_the_bet_and_its_reels_land_on_the_servers_symbols()
+    {
+        var galaxy = Enter<GalaxySlotManager>("galaxySlot");
+        using var server = new GameServer();
+        Options(galaxy);
+        // The table: table, social round, account, chips, social limit, share reward, table points, twelve empty seats.
+        Hand(galaxy, FPPacketSL68.HPD_SL68, FPPacketSL68.MPSC_SL68_TABLE_INFO_TAG, U32(1, 0), I64(1000000, 100, 1000, 5000, 10000), B(88, 2), U32(0), I64(0), new byte[12 * 130]);
+        InPlay(galaxy, 1000000);
+        Hand(galaxy, FPPacketSL68.HPD_SL68, FPPacketSL68.MPSC_SL68_START_GAME_TAG, B(0), I64(1000000), U32(1000), B(0, 0), U32(7));
+
+        galaxy.spinClick();
+        // MPCS_SL68_SELECT_REQ: action 0, the chip (on 30 lines), the action id.
+        Assert.Equal(ServerPacket(FPPacketSL68.HPD_SL68, FPPacketSL68.MPCS_SL68_SELECT_REQ_TAG, B(0), U32(1000, 7)), server.Request());
+        Assert.Equal(1000000 - 1000 * 30, GlobalData.g_lGameMoney);
+
+        byte[] symbols = B(1, 8, 2, 9, 3, 10, 4, 11, 5, 12, 6, 13, 7, 1, 8);
+        Hand(galaxy, FPPacketSL68.HPD_SL68, FPPacketSL68.MPSC_SL68_RESULT_INFO_TAG, U32(0), B(0), symbols, new byte[30 + 15 + 60], B(0, 0), I64(0), U32(8));
+        TestHost.Frames(5f);
+        var reels = UnityEngine.Object.FindObjectOfType<GalaxyRillManager>().rillLines;
+        for (int i = 0; i < 5; i++)
+        {
+            Assert.True(reels[i].isRollEnd);
+            Assert.Equal(symbols.Skip(3 * i).Take(3).Select(s => s - 1), Shown<GalaxySymbol>(reels[i]).Select(s => s.symbolId));
+        }
+    }
 }
