@@ -66,7 +66,9 @@ namespace GameServer
                 return new Http.Answer(s_BasicInfo, "basic_info, SQLite rows: " + s_BasicInfoRows);
             if (p.Length == 3 && p[0] == "assetbundle" && p[1] == "globalinfo" && p[2].EndsWith("_gtql2.bin", StringComparison.Ordinal))
                 return new Http.Answer(s_QuestList, "quest list, SQLite rows: " + s_QuestListRows);
-            if (p.Length == 3 && p[0] == "assetbundle" && p[1] == "globalinfo" && p[2].EndsWith(".txt", StringComparison.Ordinal)
+            // globalinfo/{name}.txt, and paytable/{table}.txt: a machine's pay table, which the lobby
+            // downloads for the game entered (DataManager.DownloadTableData).
+            if (p.Length == 3 && p[0] == "assetbundle" && (p[1] == "globalinfo" || p[1] == "paytable") && p[2].EndsWith(".txt", StringComparison.Ordinal)
                 && File.Exists(Path.Combine(s_Dir, p[2])))
                 return new Http.Answer(File.ReadAllBytes(Path.Combine(s_Dir, p[2])), p[2]);
             // version/{os}/{dn version}/{lang}.txt: every language gets the same pack versions.
