@@ -73,6 +73,8 @@ public class SlotsATests
         Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
         AndroidManager.Instance.sqlitemanager.Init("basic_info");
         DataHelper.Instance().Overwrite(new UserNo(70000));
+        // No bet remembered from an earlier table (setBetChipCurrent prefers it to the start's).
+        N_GData.instance.defaultBetMoney = 0;
         Application.LoadLevelAdditive("ManagerScene");
         Application.LoadLevelAdditive(scene);
         TestHost.Frames(0.06f);
@@ -324,5 +326,36 @@ public class SlotsATests
             Assert.True(reels[i].isRollEnd);
             Assert.Equal(symbols.Skip(3 * i).Take(3).Select(s => s - 1), Shown<GalaxySymbol>(reels[i]).Select(s => s.symbolId));
         }
+    }
+
+    [Fact]
+    public void CandyBreak_a_spin_sends_the_bet_and_the_servers_candies_fill_its_board()
+    {
+        // The pay table the lobby downloads for the machine (DataManager.DownloadTableData): its seven rates.
+        typeof(DataManager).GetMethod("initTableData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .Invoke(DataManager.Instance, new object[] { "table_candy", "{\"table_candy\":{\"0\":[\"1\"],\"1\":[\"2\"],\"2\":[\"3\"],\"3\":[\"4\"],\"4\":[\"5\"],\"5\":[\"6\"],\"6\":[\"7\"]}}" });
+        var candy = Enter<CandyBreakSlotManager>("CandyBreakSlot");
+        using var server = new GameServer();
+        Options(candy);
+        // The table: table, social round, account, the whole bets (25 lines each), social limit, share reward, table points, twelve empty seats.
+        Hand(candy, FPPacketSL69.HPD_SL69, FPPacketSL69.MPSC_SL69_TABLE_INFO_TAG, U32(1, 0), I64(1000000, 2500, 25000, 125000, 250000), B(88, 2), U32(0), I64(0), new byte[12 * 130]);
+        InPlay(candy, 1000000);
+        // The start: seat, money, the whole bet, no free spins, no specials, no bonus, the action id.
+        Hand(candy, FPPacketSL69.HPD_SL69, FPPacketSL69.MPSC_SL69_START_GAME_TAG, B(0), I64(1000000), U32(25000), B(0), U32(0), B(0), U32(7));
+
+        // The spin goes once the button's click animation completes (OnClickSpin).
+        candy.spinClick();
+        TestHost.Frames(1.1f);
+        // MPCS_SL69_SELECT_REQ: a paid spin, the whole bet, the action id.
+        Assert.Equal(ServerPacket(FPPacketSL69.HPD_SL69, FPPacketSL69.MPCS_SL69_SELECT_REQ_TAG, B(0), U32(25000, 7)), server.Request());
+        Assert.Equal(1000000 - 25000, GlobalData.g_lGameMoney);
+
+        // One step: the board column by column, bottom up, nothing marked or broken.
+        byte[] candies = B(1, 8, 2, 9, 3, 10, 4, 11, 5, 12, 6, 13, 7, 14, 8, 1, 2, 3, 4, 5);
+        Hand(candy, FPPacketSL69.HPD_SL69, FPPacketSL69.MPSC_SL69_RESULT_INFO_TAG, U32(0), B(0, 0, 0, 1, 0), U32(0), I64(0), U32(8), candies, new byte[20 + 7 + 14 + 2]);
+        TestHost.Frames(5f);
+        var board = candy.symbolController.GetComponentsInChildren<CandyBreakSymbolMover>();
+        for (int x = 0; x < 5; x++)
+            Assert.Equal(candies.Skip(4 * x).Take(4).Select(s => (int)s), board.Where(m => m.col == x).OrderBy(m => m.row).Select(m => m.symbolIndex));
     }
 }
