@@ -16,6 +16,7 @@ public static partial class SceneMap
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[55])                  // the clips it plays by index, up to EQSEType.BONUS_RESULT (54)
         .Add("rillManager", typeof(EQRillManager))                                   // FindObjectOfType<EQRillManager>()
         .Set<EQRillManager>(m => m.symbolPre = SymbolPrefabs<EQSlotSymbol>(FPDefineSL65.SL65_MARK_IN_WHEEL, (s, i) => s.symbolId = i)) // its 14 symbols by id (initRillLine; a result's id less one)
+        .Set<EQRillManager>(m => m.symbolMarkPre = new Transform[FPDefineSL65.SL65_MARK_IN_WHEEL])    // the mark each symbol shows, by id (makeRillMarkEff)
         .Set<EQRillManager>(m => m.rillLines = ReelsAt<SlotLineRoller>("rillManager/rills/rill", 5, (r, i) => r.rillLineIndex = i))
         .AddReels("rillManager/rills/rill", 5, typeof(SlotLineRoller));              // two below their manager (SlotLineRoller: parent.parent.SendMessage)
 }

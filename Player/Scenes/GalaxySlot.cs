@@ -20,6 +20,7 @@ public static partial class SceneMap
         .Inactive<GalaxyRillManager>("spaceRill")                                       // the bonus game's reel, shown for a bonus (setBonusResultInterval)
         .Set<GalaxyRillManager>(m => m.charArr = new GameObject[2])                    // its two characters (showUp on a win)
         .Set<GalaxyRillManager>(m => m.symbolPre = SymbolPrefabs<GalaxySymbol>(FPDefineSL68.SL68_MARK_IN_WHEEL, (s, i) => s.symbolId = i)) // its 14 symbols by id (initRillLine; a result's id less one)
+        .Set<GalaxyRillManager>(m => m.symbolMarkPre = new Transform[FPDefineSL68.SL68_MARK_IN_WHEEL])    // the mark each symbol shows, by id (makeRillMarkEff)
         .Set<GalaxyRillManager>(m => m.rillLines = ReelsAt<GalaxyRillLine>("rillManager/rills/rill", 5, (r, i) => r.rillLineIndex = i))
         .AddReels("rillManager/rills/rill", 5, typeof(GalaxyRillLine));
 }

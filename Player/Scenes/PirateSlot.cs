@@ -15,6 +15,7 @@ public static partial class SceneMap
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[33])                   // the clips it plays by index (0 to 32)
         .Add("rillManager", typeof(PirateRillManager))                                // FindObjectOfType<PirateRillManager>()
         .Set<PirateRillManager>(m => m.symbolPre = SymbolPrefabs<PirateSymbol>(FPDefineSL66.SL66_MARK_IN_WHEEL, (s, i) => s.symbolId = i)) // its 13 symbols by id (initRillLine; a result's id less one)
+        .Set<PirateRillManager>(m => m.symbolMarkPre = new Transform[FPDefineSL66.SL66_MARK_IN_WHEEL])    // the mark each symbol shows, by id (makeRillMarkEff)
         .Set<PirateRillManager>(m => m.rillLines = ReelsAt<PirateRillLine>("rillManager/rills/rill", 3, (r, i) => r.rillLineIndex = i))
         .AddReels("rillManager/rills/rill", 3, typeof(PirateRillLine));               // two below their manager (PirateSymbol: parent.parent.parent.SendMessage)
 }

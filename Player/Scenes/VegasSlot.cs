@@ -14,6 +14,7 @@ public static partial class SceneMap
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[20])                      // the clips it plays by index (0 to 19)
         .Add("rillManager", typeof(VegasSlotRillManager))                                // FindObjectOfType<VegasSlotRillManager>()
         .Set<VegasSlotRillManager>(m => m.symbolPre = SymbolPrefabs<VegasSlotSymbol>(FPDefineSocialSL.SL_MARK_IN_WHEEL, (s, i) => s.symbolId = i)) // its 13 symbols by id (initRillLine; a result's id less one)
+        .Set<VegasSlotRillManager>(m => m.symbolMarkPre = new Transform[FPDefineSocialSL.SL_MARK_IN_WHEEL])    // the mark each symbol shows, by id (makeRillMarkEff)
         .Set<VegasSlotRillManager>(m => m.rillLines = ReelsAt<VegasSlotRillLine>("rillManager/rills/rill", 5, (r, i) => r.rillLineIndex = i))
         .AddReels("rillManager/rills/rill", 5, typeof(VegasSlotRillLine));               // two below their manager (VegasSlotRillLine: parent.parent.SendMessage)
 }

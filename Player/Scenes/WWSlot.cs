@@ -13,6 +13,7 @@ public static partial class SceneMap
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[24])                   // the clips it plays by index (0 to 23)
         .Add("rillManager", typeof(WWRillManager))                                    // FindObjectOfType<WWRillManager>()
         .Set<WWRillManager>(m => m.symbolPre = SymbolPrefabs<WWSlotSymbol>(FPDefineSL67.SL67_MARK_IN_WHEEL, (s, i) => s.symbolId = i)) // its 14 symbols by id (initRillLine; a result's id less one)
+        .Set<WWRillManager>(m => m.symbolMarkPre = new Transform[FPDefineSL67.SL67_MARK_IN_WHEEL])    // the mark each symbol shows, by id (makeRillMarkEff)
         .Set<WWRillManager>(m => m.rillLines = ReelsAt<WWRillLine>("rillManager/rills/rill", 5, (r, i) => r.rillLineIndex = i))
         .AddReels("rillManager/rills/rill", 5, typeof(WWRillLine));                   // two below their manager (WWRillLine: parent.parent.SendMessage)
 }
