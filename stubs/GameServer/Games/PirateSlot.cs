@@ -1,10 +1,12 @@
 // Stand-in of the game's game server: the Pirate slot machine's table (game type 66, a social boss slot of six seats).
+using System.Linq;
 using S = FPPacketSL66;
 
 namespace GameServer.Games
 {
     // Three reels of three, 13 symbols, 13 pay lines; the chip is the whole bet (PirateObjManager's
-    // one line). The user alone in seat 0; no boss comes, so no attack lands and nothing is paid.
+    // one line), so the chips cover its 15 lines (nSelectLine). The user alone in seat 0; no boss
+    // comes, so no attack lands and nothing is paid.
     public sealed class PirateSlot : ReelTable
     {
         public override int[] GameTypes => new[] { 66 };
@@ -14,7 +16,7 @@ namespace GameServer.Games
         // play, then the start: the lowest chip, no free spins.
         public override void OnEnter(Link link)
         {
-            long[] chips = Chips(link);
+            long[] chips = Chips(link).Select(c => 15 * c).ToArray();
             Account a = link.Account;
             Options(link);
             link.Send(S.HPD_SL66, S.MPSC_SL66_TABLE_INFO_TAG, b =>

@@ -17,10 +17,12 @@ namespace GameServer.Games
         // The table's action id: each request echoes the last one sent, each result sends a new one.
         protected uint ActionId = 1;
 
-        // The four bet chips: 1, 2, 5 and 10 times the blind option's small bet (100, 1 000, ... as
-        // the lobby lists them).
-        protected static long[] Chips(Link link) =>
-            new long[] { 1, 2, 5, 10 }.Select(x => x * 100L * (long)Math.Pow(10, Math.Clamp((int)link.Connect.wBlindOptionNo, 1, 6) - 1)).ToArray();
+        // The blind option's small bet: 100, 1 000, ... as the lobby lists them (option 0, a join
+        // with no channel picked, is the first).
+        static long Small(Link link) => 100L * (long)Math.Pow(10, Math.Clamp((int)link.Connect.wBlindOptionNo, 1, 6) - 1);
+
+        // The four bet chips: 1, 2, 5 and 10 small bets.
+        protected static long[] Chips(Link link) => new long[] { 1, 2, 5, 10 }.Select(x => x * Small(link)).ToArray();
 
         // MPSC_SL_OPTION_INFO: no bet or auto-spin level limits, and the auto-spin counts.
         protected static void Options(Link link) =>
@@ -30,10 +32,14 @@ namespace GameServer.Games
                 foreach (uint n in new uint[] { 10, 25, 50, 100 }) b.U32(n);
             }, "no limits");
 
-        // MPSC_CHANGE_ACCOUNT, after the table info: all the user's chips brought into play (the
-        // money each spin is checked against).
-        protected static void InPlay(Link link) =>
-            link.Send(P.HPD_SYS, P.MPSC_CHANGE_ACCOUNT_TAG, b => b.I64(-link.Account.Chips).I64(link.Account.Chips), "in play " + link.Account.Chips);
+        // MPSC_CHANGE_ACCOUNT, after the table info: the channel's suited buy-in (100 small bets, as
+        // the lobby lists it), or all the user's chips if fewer, brought into play: the money each
+        // spin is checked against.
+        protected static void InPlay(Link link)
+        {
+            long amount = Math.Min(link.Account.Chips, 100 * Small(link));
+            link.Send(P.HPD_SYS, P.MPSC_CHANGE_ACCOUNT_TAG, b => b.I64(-amount).I64(amount), "in play " + amount + " of " + link.Account.Chips);
+        }
 
         // A spin's bet, taken from the user's chips (the client has checked it against its money).
         protected static string Take(Link link, long bet)
