@@ -32,7 +32,6 @@ public static partial class SceneMap
         .Add("CasinoLobby", typeof(CasinoLobby))           // GameObject.Find("CasinoLobby"), FindObjectOfType<CasinoLobby>()
         .Set<CasinoLobby>(c => c.lobbyAnis = new Spine.Unity.SkeletonDataAsset[3]) // one lobby animation a season (0 to 2, as bgImgFileName), read by initSeasonLobby
         .Inactive<CasinoLobby>("nBlindList", "nBlindListHoldem") // the channel lists, shown when a game is picked (their OnEnable blocks the lobby)
-        .Add("N_gameServerConnector", typeof(N_gameServerConnector)) // FindObjectOfType<N_gameServerConnector>(): a channel's join asks it for the game server
         .Add("tkLobbyManager", typeof(N_LobbyManager))     // GameObject.Find("tkLobbyManager")
         .Set<N_LobbyManager>(l => l.listShadowTran = new Transform[2]) // the slot list's two shadows, placed by initGameBtPosScale (0 and 1)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))       // CasinoLobby.Awake: FindObjectOfType<N_SoundPlayer>()
