@@ -45,6 +45,14 @@ namespace UnityEngine
             if (m_Enabled) LifeCycle.Send(this, "OnEnable");
         }
 
+        // Awake alone, for a behaviour whose object is inactive now but was active when it would have woken.
+        internal void Awoken()
+        {
+            m_Awakened = true;
+            PlayerLoop.s_Behaviours.Add(this);
+            LifeCycle.Send(this, "Awake");
+        }
+
         internal void OnDeactivated()
         {
             if (m_Awakened && m_Enabled) LifeCycle.Send(this, "OnDisable");

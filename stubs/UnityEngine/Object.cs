@@ -151,6 +151,8 @@ namespace UnityEngine
         // Blank content: an object of the host's scene map, a placeholder, a blank prefab or an instance of one.
         // A scene map object holds the children the map names; the others hold any child asked of them.
         internal bool m_Blank, m_Mapped;
+        // Has been active in the hierarchy: the behaviours the asset held have woken.
+        internal bool m_WasActive;
         Transform m_Transform;
 
         public GameObject() : this("New Game Object") { }
@@ -231,6 +233,7 @@ namespace UnityEngine
         internal static void Activated(GameObject go)
         {
             if (!go.m_ActiveSelf || go.m_Destroyed) return;
+            go.m_WasActive = true;
             foreach (var c in go.m_Components.ToArray())
             {
                 if (!go.activeInHierarchy) return;
@@ -297,6 +300,8 @@ namespace UnityEngine
             var c = CreateComponent(type);
             if (blank) Blank.Fill(c);
             if (m_Registered && activeInHierarchy && !SceneContent.s_Building && c is MonoBehaviour mb) mb.OnActivated();
+            // Blank content's component, asked of an object hidden since it woke: the asset's woke with it.
+            else if (blank && m_WasActive && !activeInHierarchy && c is MonoBehaviour hidden) hidden.Awoken();
             return c;
         }
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
