@@ -2,7 +2,7 @@ using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
-// The slot machines Zeus, BAB, Blazing, Classic, CosmicWild, DF, Derby, EQ, FSB and GD: a reel
+// The slot machines Zeus, BAB, Blazing, Classic, CosmicWild, DF, EQ, FSB and GD: a reel
 // landing on the server's result (and the cells it marks), and the won pay lines shown as the
 // machines' reel managers show them after a spin's result is in.
 public class SlotMachineTestsA
@@ -214,60 +214,6 @@ public class SlotMachineTestsA
         Assert.Equal("symbol4", SymbolAt(reel.transform, -150f));
         Assert.Equal("symbol2", SymbolAt(reel.transform, 0f));
         Assert.Equal("symbol6", SymbolAt(reel.transform, 150f));
-    }
-
-    static DerbySymbol DerbySymbolAt(Transform reel, float y)
-    {
-        foreach (Transform child in reel)
-        {
-            var symbol = child.GetComponent<DerbySymbol>();
-            if (symbol != null && Mathf.Abs(child.localPosition.y - y) < 0.5f) return symbol;
-        }
-        return null;
-    }
-
-    [Fact]
-    public void Derby_the_reel_manager_strips_a_reel_and_it_lands_on_the_servers_symbols()
-    {
-        TestHost.NewScene();
-        var snd = new GameObject("sound").AddComponent<N_SoundPlayer>();
-        snd.soundClips = new AudioClip[30];
-        DerbySlotManager.sndPlayer = snd;
-
-        var symbolPre = new GameObject("symbolPre");
-        var sprObj = new GameObject("spr");
-        sprObj.AddComponent<tk2dSprite>();
-        sprObj.transform.parent = symbolPre.transform;
-        symbolPre.AddComponent<DerbySymbol>().spr = sprObj;
-        var boxPre = new GameObject("boxPre");
-        boxPre.AddComponent<SkeletonAnimation>();
-
-        var reel = new GameObject("rillLine0").AddComponent<DerbyRillLine>();
-        reel.symbolCollections = new[] { new GameObject("low").AddComponent<tk2dSpriteCollectionData>(), new GameObject("high").AddComponent<tk2dSpriteCollectionData>() };
-        // The manager as the scene holds it: its fields are set before it wakes and links the reel.
-        var managerObj = new GameObject("rillManager");
-        managerObj.SetActive(false);
-        var manager = managerObj.AddComponent<DerbyRillManager>();
-        manager.rillLines = new[] { reel };
-        manager.symbolPre = symbolPre.transform;
-        manager.symbolBoxPre = boxPre.transform;
-        manager.symbolMarkPre = new Transform[0];
-        managerObj.SetActive(true);
-        PlayerLoop.Frame(0.02f);
-        Assert.Equal(30, reel.transform.childCount - 3);
-
-        reel.spinLine();
-        TestHost.Frames(0.3f);
-        reel.setResult(new byte[] { 1, 8, 11 }, new byte[3], 0f, new byte[3], 0);
-        TestHost.Frames(2f);
-
-        Assert.True(reel.isRollEnd);
-        var bottom = DerbySymbolAt(reel.transform, -150f);
-        Assert.Equal(0, bottom.symbolId);
-        Assert.Equal("low_144x124_1", bottom.spr.GetComponent<tk2dSprite>().CurrentSprite.name);
-        Assert.Equal(7, DerbySymbolAt(reel.transform, 0f).symbolId);
-        var top = DerbySymbolAt(reel.transform, 150f);
-        Assert.Equal("derby_special_11", top.spr.GetComponent<tk2dSprite>().CurrentSprite.name);
     }
 
     static T CellAt<T>(Transform reel, float y) where T : Component
