@@ -1,5 +1,4 @@
 // Derby (game type 85): the machine's scene, as the code looks its objects up.
-using System.Linq;
 using UnityEngine;
 
 public static partial class SceneMap
@@ -17,14 +16,14 @@ public static partial class SceneMap
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                   // FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[27])                     // its clips, played by index (up to 26; playBGM doesn't check the index)
         .Add("DerbyRillManager", typeof(DerbyRillManager))                             // FindObjectOfType<DerbyRillManager>()
-        .Set<DerbyRillManager>(m => m.rillLines = Reels<DerbyRillLine>("DerbyRillManager", 5)) // its five reels (an inspector array the reels can't run without)
+        .Set<DerbyRillManager>(m =>
+        {
+            m.rillLines = Reels<DerbyRillLine>("DerbyRillManager", 5); // its five reels (an inspector array the reels can't run without)
+            m.symbolMarkPre = new Transform[13];                       // a mark effect per symbol id (getSymbolMark indexes it)
+        })
         .Add("DerbyRillManager/rillLine0", typeof(DerbyRillLine))
         .Add("DerbyRillManager/rillLine1", typeof(DerbyRillLine))
         .Add("DerbyRillManager/rillLine2", typeof(DerbyRillLine))
         .Add("DerbyRillManager/rillLine3", typeof(DerbyRillLine))
         .Add("DerbyRillManager/rillLine4", typeof(DerbyRillLine));
-
-    // A reel manager's reels, the children rillLine0.. of the object at that path.
-    static T[] Reels<T>(string path, int count) where T : Component =>
-        Enumerable.Range(0, count).Select(i => GameObject.Find(path + "/rillLine" + i).GetComponent<T>()).ToArray();
 }

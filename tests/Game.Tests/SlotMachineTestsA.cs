@@ -2,7 +2,7 @@ using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
-// The slot machines Zeus, BAB, Blazing, Classic, CosmicWild, DF, EQ, FSB and GD: a reel
+// The slot machines BAB, Blazing, Classic, CosmicWild, DF, EQ, FSB and GD: a reel
 // landing on the server's result (and the cells it marks), and the won pay lines shown as the
 // machines' reel managers show them after a spin's result is in.
 public class SlotMachineTestsA
@@ -21,65 +21,6 @@ public class SlotMachineTestsA
     }
 
     static SkeletonAnimation Ani(MonoBehaviour line) => line.GetComponent<SkeletonAnimation>();
-
-    [Fact]
-    public void Zeus_a_thunder_landing_on_the_first_reel_is_marked_on_its_cell()
-    {
-        TestHost.NewScene();
-        var snd = new GameObject("sound").AddComponent<N_SoundPlayer>();
-        snd.soundClips = new AudioClip[30];
-        ZeusSlotManager.sndPlayer = snd;
-
-        var symbolPre = new GameObject("symbolPre");
-        var symbol = symbolPre.AddComponent<ZeusSymbol>();
-        symbol.spr = new GameObject("spr");
-        symbol.spr.AddComponent<tk2dSprite>();
-        symbol.spr.transform.parent = symbolPre.transform;
-        var gd = new GameObject("gdSpr");
-        gd.transform.parent = symbolPre.transform;
-        symbol.gdSpr = gd.AddComponent<tk2dSprite>();
-        symbol.symbolMask = new GameObject("mask");
-        symbol.symbolMask.transform.parent = symbolPre.transform;
-        var marks = new Transform[14];
-        for (int i = 0; i < marks.Length; i++)
-        {
-            marks[i] = Prefab("mark" + i).transform;
-            marks[i].gameObject.AddComponent<SkeletonAnimation>();
-        }
-
-        var reel = new GameObject("rillLine0").AddComponent<ZeusRillLine>();
-        // The scene's wild grow effect (a serialized private field), turned off when a tall piece is cleared.
-        typeof(ZeusRillLine).GetField("goScaleWildMarkEffect", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-            .SetValue(reel, new GameObject("scaleWildMarkEffect"));
-        reel.symbolCollections = new[] { new GameObject("low").AddComponent<tk2dSpriteCollectionData>(), new GameObject("high").AddComponent<tk2dSpriteCollectionData>() };
-        var managerObj = new GameObject("rillManager");
-        managerObj.SetActive(false);
-        var manager = managerObj.AddComponent<ZeusRillManager>();
-        manager.rillLines = new[] { reel };
-        manager.symbolPre = symbolPre.transform;
-        manager.symbolMarkPre = marks;
-        managerObj.SetActive(true);
-        PlayerLoop.Frame(0.02f);
-
-        reel.spinTime = 1f;
-        reel.spinLine();
-        TestHost.Frames(0.3f);
-        // Id 12 is the thunder the first three reels mark as they land.
-        reel.setResult(new byte[] { 2, 12, 6 }, new byte[3], 0f, new byte[3], 0);
-        TestHost.Frames(2f);
-
-        Assert.True(reel.isRollEnd);
-        var bonus = CellAt<ZeusSymbol>(reel.transform, 0f);
-        Assert.Equal(11, bonus.symbolId);
-        Assert.Equal("zeus_special_12_2", bonus.gdSpr.CurrentSprite.name);
-        Assert.True(bonus.symbolMask.activeSelf);
-        var mark = bonus.transform.Find("mark11(Clone)");
-        Assert.NotNull(mark);
-        Assert.Equal("loop", mark.GetComponent<SkeletonAnimation>().AnimationName);
-        var plain = CellAt<ZeusSymbol>(reel.transform, -150f);
-        Assert.Equal(1, plain.symbolId);
-        Assert.False(plain.symbolMask.activeSelf);
-    }
 
     [Fact]
     public void BAB_a_won_line_with_a_two_digit_clip_hides_after_its_time()

@@ -1,0 +1,32 @@
+// Zeus (game type 86): the machine's scene, as the code looks its objects up.
+using UnityEngine;
+
+public static partial class SceneMap
+{
+    static readonly SceneContent ZeusSlot = new SceneContent("ZeusSlot")
+        .Add("ZeusSlotManager", typeof(ZeusSlotManager), typeof(ZeusSlotObjManager))   // the root; Awake: GetComponent<ZeusSlotObjManager>()
+        .Set<ZeusSlotObjManager>(o =>                                                  // the inspector arrays its code indexes (sizes from those indexes)
+        {
+            o.spinBts = new GameObject[7];          // setSpinBt(0..6)
+            o.autoSpinBts = new GameObject[2];      // setAutoSpin(0/1)
+            o.autoSpinCnts = new int[4];            // setAutoSpinListLabel: one per auto-spin item
+            o.autoSpinListItems = new Transform[4];
+        })
+        .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                   // FindObjectOfType<N_SoundPlayer>()
+        .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[19])                     // its clips, played by index (up to 18; playBGM doesn't check the index)
+        .Add("ZeusUserManager", typeof(ZeusUserManager))                               // FindObjectOfType<ZeusUserManager>(): the table's seats
+        .Seats<ZeusUserProfile>("ZeusUserManager", "profile/pic", "profile/name", "profile/account", "profile/bg/userBox", "profile/rank", "profile/myBg")
+        .Add("ZeusThunderManager", typeof(ZeusThunderManager))                         // ZeusRillManager: FindObjectOfType<ZeusThunderManager>()
+        .Add("autospinOnBt")                                                           // OnStartGame: GameObject.Find("autospinOnBt").GetComponent<BoxCollider>()
+        .Add("ZeusRillManager", typeof(ZeusRillManager))                               // FindObjectOfType<ZeusRillManager>()
+        .Set<ZeusRillManager>(m =>
+        {
+            m.rillLines = Reels<ZeusRillLine>("ZeusRillManager", 5); // its five reels (an inspector array the reels can't run without)
+            m.symbolMarkPre = new Transform[16];                     // a mark effect per symbol id (getSymbolMark indexes it)
+        })
+        .Add("ZeusRillManager/rillLine0", typeof(ZeusRillLine))
+        .Add("ZeusRillManager/rillLine1", typeof(ZeusRillLine))
+        .Add("ZeusRillManager/rillLine2", typeof(ZeusRillLine))
+        .Add("ZeusRillManager/rillLine3", typeof(ZeusRillLine))
+        .Add("ZeusRillManager/rillLine4", typeof(ZeusRillLine));
+}
