@@ -1,5 +1,6 @@
 // The slot machines' scenes: the parts several of them lay out alike.
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static partial class SceneMap
@@ -19,4 +20,8 @@ public static partial class SceneMap
         }
         return scene;
     }
+
+    // An inspector value of a private [SerializeField] field.
+    static void Serialized(Component behaviour, string field, object value) =>
+        behaviour.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(behaviour, value);
 }
