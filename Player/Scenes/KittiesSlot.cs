@@ -14,8 +14,8 @@ public static partial class SceneMap
         })
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                         // FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[18])                           // its clips, played by index (up to 17: the object manager's Start takes clip 17)
-        .Add("KittiesUserManager", typeof(KittiesUserManager))                               // FindObjectOfType<KittiesUserManager>(): the table's seats
-        .Seats<KittiesUserProfile>("KittiesUserManager", "profile/pic", "profile/name", "profile/account", "profile/bg/rankBg", "profile/myBg", "profile/rank")
+        .Add("KittiesUserManager", typeof(KittiesUserManager))                               // FindObjectOfType<KittiesUserManager>(): the table's seats, Find("user" + i)
+        .Seats<KittiesUserProfile>(i => "KittiesUserManager/user" + i, "profile/pic", "profile/name", "profile/account", "profile/bg/rankBg", "profile/myBg", "profile/rank")
         .Add("KittiesRillManager", typeof(KittiesRillManager))                               // FindObjectOfType<KittiesRillManager>()
         .Set<KittiesRillManager>(m =>
         {

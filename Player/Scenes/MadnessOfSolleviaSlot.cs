@@ -21,8 +21,8 @@ public static partial class SceneMap
         .Add("SolleviaBonusGame/WheelGame/WheelArrow/WheelArrow_1")
         .Add("SolleviaBonusGame/WheelGame/WheelArrow/WheelArrow_2")
         .Add("Shake")                                                                           // SolleviaRillLine.ShakeCameraForWild: GameObject.Find("Shake")
-        .Add("SolleviaUserManager", typeof(SolleviaUserManager))                                // FindObjectOfType<SolleviaUserManager>(): the table's seats
-        .Seats<SolleviaUserProfile>("SolleviaUserManager", "profile/pic", "profile/name", "profile/account", "profile/bg", "profile/myBg", "profile/rank")
+        .Add("SolleviaUserManager", typeof(SolleviaUserManager))                                // FindObjectOfType<SolleviaUserManager>(): the table's seats, Find("user" + i)
+        .Seats<SolleviaUserProfile>(i => "SolleviaUserManager/user" + i, "profile/pic", "profile/name", "profile/account", "profile/bg", "profile/myBg", "profile/rank")
         .Add("SolleviaRillManager", typeof(SolleviaRillManager))                                // FindObjectOfType<SolleviaRillManager>()
         .Set<SolleviaRillManager>(m =>
         {

@@ -9,14 +9,14 @@ public static partial class SceneMap
     static T[] Reels<T>(string path, int count) where T : Component =>
         Enumerable.Range(0, count).Select(i => GameObject.Find(path + "/rillLine" + i).GetComponent<T>()).ToArray();
 
-    // A table's six seats under its user manager, user0..user5 (Find("user" + i)), each with its
-    // profile behaviour and the parts the profile finds by path.
-    static SceneContent Seats<T>(this SceneContent scene, string userManager, params string[] parts) where T : Component
+    // A table's six seats (the path of each, by its number), each with its profile behaviour and
+    // the parts the profile finds by path.
+    static SceneContent Seats<T>(this SceneContent scene, System.Func<int, string> seat, params string[] parts) where T : Component
     {
         for (int i = 0; i < 6; i++)
         {
-            scene.Add(userManager + "/user" + i, typeof(T));
-            foreach (string part in parts) scene.Add(userManager + "/user" + i + "/" + part);
+            scene.Add(seat(i), typeof(T));
+            foreach (string part in parts) scene.Add(seat(i) + "/" + part);
         }
         return scene;
     }

@@ -14,8 +14,8 @@ public static partial class SceneMap
         })
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                   // FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[19])                     // its clips, played by index (up to 18; playBGM doesn't check the index)
-        .Add("ZeusUserManager", typeof(ZeusUserManager))                               // FindObjectOfType<ZeusUserManager>(): the table's seats
-        .Seats<ZeusUserProfile>("ZeusUserManager", "profile/pic", "profile/name", "profile/account", "profile/bg/userBox", "profile/rank", "profile/myBg")
+        .Add("ZeusUserManager", typeof(ZeusUserManager))                               // FindObjectOfType<ZeusUserManager>(): the table's seats, Find("user" + i)
+        .Seats<ZeusUserProfile>(i => "ZeusUserManager/user" + i, "profile/pic", "profile/name", "profile/account", "profile/bg/userBox", "profile/rank", "profile/myBg")
         .Add("ZeusThunderManager", typeof(ZeusThunderManager))                         // ZeusRillManager: FindObjectOfType<ZeusThunderManager>()
         .Add("autospinOnBt")                                                           // OnStartGame: GameObject.Find("autospinOnBt").GetComponent<BoxCollider>()
         .Add("ZeusRillManager", typeof(ZeusRillManager))                               // FindObjectOfType<ZeusRillManager>()

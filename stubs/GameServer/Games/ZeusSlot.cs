@@ -38,7 +38,7 @@ namespace GameServer.Games
                     MPCS_SL86_SELECT_REQ q = p.Read(r => new MPCS_SL86_SELECT_REQ { bActionType = r.U8(), bFreeSpinSet = r.U8(), dwBetMoney = r.U32(), dwTableActionID = r.U32() });
                     // A paid spin takes its bet on every line; a free spin costs nothing.
                     if (q.bActionType == 0) link.Account.Chips -= q.dwBetMoney * Lines;
-                    byte[] symbols = G2Slots.Draw(15, 16);
+                    byte[] symbols = G2Slots.Draw(15, 15);
                     m_Action++;
                     // No social index, normal spin mode, the 5x3 symbols, no line results, marks or
                     // tension, no bonus, free spins or gain.
