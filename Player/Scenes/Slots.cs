@@ -24,4 +24,20 @@ public static partial class SceneMap
     // An inspector value of a private [SerializeField] field.
     static void Serialized(Component behaviour, string field, object value) =>
         behaviour.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(behaviour, value);
+
+    // A pool of effects, path0.., each with the behaviour T.
+    static SceneContent Pool<T>(this SceneContent scene, string path, int count) where T : Component
+    {
+        for (int i = 0; i < count; i++) scene.Add(path + i, typeof(T));
+        return scene;
+    }
+
+    // A pool's effects, hidden: the code takes the first hidden one and shows it.
+    static T[] Hidden<T>(string path, int count) where T : Component =>
+        Enumerable.Range(0, count).Select(i =>
+        {
+            GameObject effect = GameObject.Find(path + i);
+            effect.SetActive(false);
+            return effect.GetComponent<T>();
+        }).ToArray();
 }

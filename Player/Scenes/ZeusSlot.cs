@@ -17,6 +17,13 @@ public static partial class SceneMap
         .Add("ZeusUserManager", typeof(ZeusUserManager))                               // FindObjectOfType<ZeusUserManager>(): the table's seats, Find("user" + i)
         .Seats<ZeusUserProfile>(i => "ZeusUserManager/user" + i, "profile/pic", "profile/name", "profile/account", "profile/bg/userBox", "profile/rank", "profile/myBg")
         .Add("ZeusThunderManager", typeof(ZeusThunderManager))                         // ZeusRillManager: FindObjectOfType<ZeusThunderManager>()
+        .Set<ZeusThunderManager>(t =>                                                  // its effect pools, one effect a cell, standing hidden till taken
+        {
+            Serialized(t, "arrSkaThuderChangeEff", Hidden<Spine.Unity.SkeletonAnimation>("ZeusThunderManager/changeEff", 15));
+            Serialized(t, "arrSkaThuderChangeLineEff", Hidden<Spine.Unity.SkeletonAnimation>("ZeusThunderManager/lineEff", 15));
+        })
+        .Pool<Spine.Unity.SkeletonAnimation>("ZeusThunderManager/changeEff", 15)
+        .Pool<Spine.Unity.SkeletonAnimation>("ZeusThunderManager/lineEff", 15)
         .Add("autospinOnBt")                                                           // OnStartGame: GameObject.Find("autospinOnBt").GetComponent<BoxCollider>()
         .Add("ZeusRillManager", typeof(ZeusRillManager))                               // FindObjectOfType<ZeusRillManager>()
         .Set<ZeusRillManager>(m =>
