@@ -1,0 +1,21 @@
+// The seats of the table games' scenes (baccarat, sic bo, roulette): the parts each seat's code finds by path.
+using System;
+using UnityEngine;
+
+public static partial class SceneMap
+{
+    // Twelve seats under the user manager's object "Users" (found by name): "user0".."user11" with
+    // the game's seat behaviour (its seat index is read from the name), their sit buttons under
+    // "sitBts" (each with its "sitAni"), and the profile parts each seat's Start finds, its win gauge "gage/bar0".."bar9".
+    static SceneContent Seats(this SceneContent scene, Type seat, params string[] parts)
+    {
+        for (int i = 0; i < 12; i++)
+        {
+            string user = "Users/user" + i;
+            scene.Add(user, seat).Add("Users/sitBts/user" + i + "/sitAni");
+            foreach (string p in parts) scene.Add(user + "/profile/" + p);
+            for (int b = 0; b < 10; b++) scene.Add(user + "/profile/gage/bar" + b);
+        }
+        return scene;
+    }
+}

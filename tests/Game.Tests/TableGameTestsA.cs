@@ -1,0 +1,92 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using syviTia;
+using Xunit;
+using static NetworkTests;
+
+// The table games' rounds through each game's manager, as the Player loads its scene.
+public class TableGameTestsA
+{
+    static byte[] B(params int[] v) => v.Select(x => (byte)x).ToArray();
+    static byte[] I16(int v) => BitConverter.GetBytes((ushort)v);
+    static byte[] I32(int v) => BitConverter.GetBytes(v);
+    static byte[] I64(long v) => BitConverter.GetBytes(v);
+    static byte[] Many(int n, byte[] one) => Enumerable.Repeat(one, n).SelectMany(b => b).ToArray();
+
+    // One seat's record (MS_SeatData): state, user, chips, nick.
+    static byte[] Seat(uint state, int user, long chips, string nick) =>
+        new[] { BitConverter.GetBytes(state), I32(user), I64(chips), B(1, 5), I64(0), Text(nick, 33), B(0, 0), Text("", 3), B(0), I32(0), Text("", 51), I16(0) }.SelectMany(b => b).ToArray();
+
+    // A server packet as NetworkManager.PopPacket hands it on: made by FPFactory from its words.
+    static HS_PK_HEADER Packet(int hword, int lword, params byte[][] body)
+    {
+        byte[] raw = ServerPacket(hword, lword, body);
+        var po = new PacketObject();
+        po.SetBytes(raw, raw.Length);
+        return Assert.IsAssignableFrom<HS_PK_HEADER>(FPFactory.CreatePacket(po));
+    }
+
+    // Loads the managers and the game's scene as the game link's connect does, for the user 70001.
+    static GameObject Enter(string scene, byte gameType)
+    {
+        TestHost.NewScene();
+        TestHost.Started();
+        PlayerLoop.LoadScene("ManagerScene");
+        // The game levels as the start downloads them into basic_info: the level gauge reads them at each stage end.
+        using (var file = new CDATABASE_INFO("basic_info"))
+        {
+            file.sqlite.NonQuery("DROP TABLE IF EXISTS GAME_LEVEL_INFO;");
+            file.sqlite.NonQuery("CREATE TABLE GAME_LEVEL_INFO (GAME_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER, BONUS_POINT INTEGER);");
+            file.sqlite.NonQuery("INSERT INTO GAME_LEVEL_INFO VALUES (0, 0, 1000, 0), (1, 1000, 5000, 100);");
+        }
+        AndroidManager.Instance.sqlitemanager.Init("basic_info");
+        DataHelper.Instance().Overwrite<UserNo>(new UserNo(70001));
+        LobbyManager.Instance.bGameType = gameType;
+        Application.LoadLevelAdditive(scene);
+        GameObject root = GameObject.Find(scene);
+        TestHost.Frames(0.1f);
+        return root;
+    }
+
+    [Fact]
+    public void A_baccarat_round_takes_the_bets_from_the_place_button_refuses_one_over_the_limit_and_deals_the_cards()
+    {
+        var m = Enter("Baccarat", 51).GetComponent<BaccaratManager>();
+        // The table: bets 100 to 100 000, chips 100 to 10 000, 15 s to bet; every seat empty.
+        m.OnPacket(Packet(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_TABLE_OPTION_TAG, B(12, 51, 0), I64(100), I64(100000), I64(100), I64(500), I64(1000), I64(5000), I64(10000), I16(60), I32(0), B(15, 3)));
+        m.OnPacket(Packet(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_TABLE_INFO2_TAG, I32(1), I32(0), I32(1), B(1, 0xFF), I64(100000), I64(0), I16(0), B(0), I32(0),
+            Many(12, Seat(0, 0, 0, "")), B(0x80, 0x80, 0x80, 0x80, 0x80, 0x80), Many(60, I64(0)), new byte[12], B(0xFF), new byte[64]));
+        TestHost.Frames(0.2f);
+        // Seated at 3, then the stage's betting time.
+        GameObject.Find("Users/user3").SendMessage("sitButtonClick");
+        m.OnQuickPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, B(3), Seat(2, 70001, 100000, "me")));
+        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_INFO_TAG, I32(7), B(0), I32(0)));
+        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_TABLE_STATE_TAG, I32(2)));
+        m.OnPacket(Packet(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_SELECT_REQ_TAG, B(3), I32(99), Many(5, I64(0))));
+        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_TIME_INFO_TAG, B(1, 3, 0xFF)));
+        TestHost.Frames(0.2f);
+        Assert.Equal(3, GlobalData.g_bMySeat);
+
+        // Five 100 chips on the player; a level-1 player may bet five times the table's smallest
+        // bet, so the sixth is refused with a toast and not sent.
+        var player = GameObject.Find("Baccarat/betBtsObj/B_PLAYER").GetComponent<tk2dUIItem>();
+        for (int i = 0; i < 5; i++) { m.SendMessage("betBtDown", player); m.SendMessage("betBtRelease", player); }
+        int toasts = UnityEngine.Object.FindObjectsOfType<N_ToastMsg>().Length;
+        m.SendMessage("betBtDown", player);
+        Assert.Equal((500L, 99500L), (m.myTotalBet, GlobalData.userTotalPlayingAccount));
+        Assert.Equal(toasts + 1, UnityEngine.Object.FindObjectsOfType<N_ToastMsg>().Length);
+
+        // The bet time runs out; the bets, the cards (player king of clubs and ace of hearts,
+        // banker ace of diamonds and king of spades, no third cards), the banker's win and the seat's gain.
+        TestHost.Frames(3.5f);
+        m.OnPacket(Packet(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_SELECT_RESULT_TAG, Many(15, I64(0)), I64(500), Many(44, I64(0)), Many(3, I64(0)), I64(99500), Many(8, I64(0))));
+        m.OnPacket(Packet(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_CARDDEAL_INFO_TAG, B(27, 52, 0x80, 13, 14, 0x80, 2)));
+        m.OnPacket(Packet(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_RESULT_INFO_TAG, Many(15, I64(0)), I64(1000), Many(8, I64(0)), new byte[60], new byte[12], B(0xFF)));
+        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_END_REQ_TAG));
+        TestHost.Frames(15f);
+        Assert.Equal(new[] { "ck", "ha", "da", "sk" }, new[] { 0, 1, 3, 4 }.Select(i => m.cardShower.cardSprs[i].CurrentSprite.name).ToArray());
+        Assert.True(m.objManager.gameTxts[1].activeSelf);
+        Assert.Equal("$ 1,000", m.winBetLabel.text);
+    }
+}
