@@ -41,6 +41,7 @@ public class RLBetArea : MonoBehaviour {
 
 	void onClickArea()
 	{
-		rouletteManager.betToBtn(this, GlobalData.g_bMySeat, transform);
+		if (rouletteManager.isBetable())
+			rouletteManager.betToBtn(this, GlobalData.g_bMySeat, transform);
 	}
 }

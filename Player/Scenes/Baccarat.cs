@@ -20,5 +20,5 @@ public static partial class SceneMap
         .Add("labels/min").Add("labels/max")                    // BaccaratObjManager.setLabels: GameObject.Find("labels")
         .Add("ChannelInfo")                                     // UpdateChannelInfo: GameObject.Find("ChannelInfo")
         .Add("Users", typeof(BCUserManager))                    // GameObject.Find("Users")
-        .Seats(typeof(BCUserProfile), "pic", "name", "myPicAni", "sitAni", "chip", "userAni", "hotPlayer", "mvpPlayer", "fireAni");
+        .Seats(12, typeof(BCUserProfile), "pic", "name", "myPicAni", "sitAni", "chip", "userAni", "hotPlayer", "mvpPlayer", "fireAni");
 }

@@ -1,15 +1,16 @@
 // The seats of the table games' scenes (baccarat, sic bo, roulette): the parts each seat's code finds by path.
 using System;
+using System.Linq;
 using UnityEngine;
 
 public static partial class SceneMap
 {
-    // Twelve seats under the user manager's object "Users" (found by name): "user0".."user11" with
+    // The seats (twelve in baccarat, six in sic bo and roulette) under the user manager's object "Users" (found by name): "user0", "user1"... with
     // the game's seat behaviour (its seat index is read from the name), their sit buttons under
     // "sitBts" (each with its "sitAni"), and the profile parts each seat's Start finds, its win gauge "gage/bar0".."bar9".
-    static SceneContent Seats(this SceneContent scene, Type seat, params string[] parts)
+    static SceneContent Seats(this SceneContent scene, int count, Type seat, params string[] parts)
     {
-        for (int i = 0; i < 12; i++)
+        for (int i = 0; i < count; i++)
         {
             string user = "Users/user" + i;
             scene.Add(user, seat).Add("Users/sitBts/user" + i + "/sitAni");
@@ -18,4 +19,7 @@ public static partial class SceneMap
         }
         return scene;
     }
+
+    // The seats' objects, as a manager's userProfiles holds them (chips fly from and to them).
+    static Transform[] SeatsOf(int count) => Enumerable.Range(0, count).Select(i => GameObject.Find("Users/user" + i).transform).ToArray();
 }

@@ -32,6 +32,8 @@ public class TableGameTestsA
     {
         TestHost.NewScene();
         TestHost.Started();
+        // Fresh managers: an earlier test's live on (DontDestroyOnLoad), their top menu gone with its game's scene.
+        UnityEngine.Object.Destroy(GameObject.Find("ManagerScene"));
         PlayerLoop.LoadScene("ManagerScene");
         // The game levels as the start downloads them into basic_info: the level gauge reads them at each stage end.
         using (var file = new CDATABASE_INFO("basic_info"))
@@ -88,5 +90,44 @@ public class TableGameTestsA
         Assert.Equal(new[] { "ck", "ha", "da", "sk" }, new[] { 0, 1, 3, 4 }.Select(i => m.cardShower.cardSprs[i].CurrentSprite.name).ToArray());
         Assert.True(m.objManager.gameTxts[1].activeSelf);
         Assert.Equal("$ 1,000", m.winBetLabel.text);
+    }
+
+    [Fact]
+    public void A_roulette_round_takes_the_bets_from_the_spot_refuses_one_over_the_limit_and_shows_the_wheels_number()
+    {
+        var m = Enter("Roulette", 14).GetComponent<RouletteManager>();
+        // The table: bets 100 to 100 000, chips 100 to 10 000, 3 s to bet; every seat empty.
+        m.OnPacket(Packet(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_TABLE_OPTION_TAG, B(6, 14), I64(100), I64(100000), I64(100), I64(500), I64(1000), I64(5000), I64(10000), I16(60), I32(0), B(3, 3, 5, 5)));
+        m.OnPacket(Packet(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_TABLE_INFO_TAG, I32(1), I32(0), I32(1), B(1, 0xFF), I64(100000), I64(0), I16(0), B(0), I32(1),
+            Many(6, Seat(0, 0, 0, "")), new byte[6], B(0xFF), I32(0), new byte[14], B(0xFF), Seat(0, 0, 0, ""), I64(0), new byte[100]));
+        TestHost.Frames(0.2f);
+        // Seated at 2 with the chips brought in, then the stage's betting time.
+        GameObject.Find("Users/user2").SendMessage("sitButtonClick");
+        m.OnQuickPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, B(2), Seat(2, 70001, 100000, "me")));
+        m.OnPacket(Packet(FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, I64(-100000), I64(100000)));
+        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_INFO_TAG, I32(7), B(0), I32(0)));
+        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_TABLE_STATE_TAG, I32(4)));
+        m.OnPacket(Packet(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_SELECT_REQ_TAG, I32(99), B(0)));
+        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_TIME_INFO_TAG, B(1, 3, 0xFF)));
+        TestHost.Frames(0.2f);
+        Assert.Equal(2, GlobalData.g_bMySeat);
+
+        // Five 100 chips on red; a level-1 player may bet five times the table's smallest bet, so
+        // the sixth is refused with a toast and not sent.
+        var red = GameObject.Find("gameBoard/red");
+        for (int i = 0; i < 5; i++) red.SendMessage("onClickArea");
+        int toasts = UnityEngine.Object.FindObjectsOfType<N_ToastMsg>().Length;
+        red.SendMessage("onClickArea");
+        Assert.Equal((500L, 99500L), (m.myTotalBet, GlobalData.userTotalPlayingAccount));
+        Assert.Equal(toasts + 1, UnityEngine.Object.FindObjectsOfType<N_ToastMsg>().Length);
+
+        // The bet time runs out; the wheel stops on 14 (red), nothing marked or won, the stage ends.
+        TestHost.Frames(3.5f);
+        m.OnPacket(Packet(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_SELECT_RESULT_TAG, I32(99), B(14), Many(6, I64(0))));
+        m.OnPacket(Packet(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_RESULT_INFO_TAG, Many(12, I64(0)), new byte[12], B(0xFF), new byte[6]));
+        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_END_REQ_TAG));
+        TestHost.Frames(12f);
+        Assert.True(m.rouletteResultTxt.gameObject.activeSelf);
+        Assert.Equal(("14", "roulette_number_bg2"), (m.rouletteResultTxt.text, m.rouletteResultBg.CurrentSprite.name));
     }
 }

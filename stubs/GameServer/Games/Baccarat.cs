@@ -26,7 +26,7 @@ namespace GameServer.Games
             {
                 b.U32(link.Connect.wTableNo).I32(0).U32(Stage).U8(Math.Clamp((int)link.Connect.wBlindOptionNo, 1, 4)).U8(0xFF)
                  .I64(link.Account.Chips).I64(0).U16(0).U8(0).U32(0);
-                Seats(b, link.Account).Raw(0x80, 0x80, 0x80, 0x80, 0x80, 0x80).Raw(new byte[12 * 5 * 8]).Raw(new byte[12]).U8(0xFF).Raw(new byte[64]);
+                Seats(b, link.Account, 12).Raw(0x80, 0x80, 0x80, 0x80, 0x80, 0x80).Raw(new byte[12 * 5 * 8]).Raw(new byte[12]).U8(0xFF).Raw(new byte[64]);
             }, "chips " + link.Account.Chips);
         }
 
@@ -34,7 +34,7 @@ namespace GameServer.Games
         {
             if (IsSitDown(p))
             {
-                SitDown(link, p);
+                SitDown(link, p, false);
                 Open(link);
             }
             else if (p.HWord == B.HPD_BC && p.LWord == B.MPCS_BC_SELECT_RES_TAG)

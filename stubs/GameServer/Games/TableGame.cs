@@ -5,8 +5,8 @@ using P = FPPacket;
 
 namespace GameServer.Games
 {
-    // A table of twelve seats where only this link's user sits (the other seats stay empty); the
-    // stakes follow the blind option the user entered with. Each game is a subclass in its own file.
+    // A table where only this link's user sits (the other seats stay empty); the stakes follow the
+    // blind option the user entered with. Each game is a subclass in its own file.
     public abstract class TableGame : IGameHandler
     {
         public abstract int[] GameTypes { get; }
@@ -30,19 +30,23 @@ namespace GameServer.Games
             return b.U32(2).I32(a.Usn).I64(a.Chips).U8(1).U8(a.Level).I64(0).Text(a.Nick, 33).U8(0).U8(0).Text("", 3).U8(0).I32(0).Text(a.Id, 51).U16(0);
         }
 
-        // The twelve seats, the user's where seated.
-        protected Body Seats(Body b, Account a)
+        // The table's seats, the user's where seated.
+        protected Body Seats(Body b, Account a, int count)
         {
-            for (int i = 0; i < 12; i++) Seat(b, i == MySeat ? a : null);
+            for (int i = 0; i < count; i++) Seat(b, i == MySeat ? a : null);
             return b;
         }
 
-        // MPCS_SitDownReq -> MPSC_SEAT_DOWN3: the user takes the seat asked for.
-        protected void SitDown(Link link, Packet p)
+        // MPCS_SitDownReq -> MPSC_SEAT_DOWN3: the user takes the seat asked for, with all the
+        // user's chips; MPSC_CHANGE_ACCOUNT moves them off the account outside the table (and into
+        // play, where the game doesn't take them from the seat's record: inPlay).
+        protected void SitDown(Link link, Packet p, bool inPlay)
         {
             var q = p.Read(r => new MPCS_SitDownReq { bType = r.U8(), bAutoSitdownType = r.U8(), cSeat = (sbyte)r.U8() });
             MySeat = q.cSeat;
-            link.Send(P.HPD_PLAY, P.MPSC_SEAT_DOWN3_TAG, b => Seat(b.U8(MySeat), link.Account), "seat " + MySeat + " chips " + link.Account.Chips);
+            long chips = link.Account.Chips;
+            link.Send(P.HPD_PLAY, P.MPSC_SEAT_DOWN3_TAG, b => Seat(b.U8(MySeat), link.Account), "seat " + MySeat + " chips " + chips);
+            link.Send(P.HPD_SYS, P.MPSC_CHANGE_ACCOUNT_TAG, b => b.I64(-chips).I64(inPlay ? chips : 0));
         }
 
         // A stage opens (MPSC_STAGE_INFO) with a new action id for its bets.
