@@ -27,7 +27,7 @@ public class TableGameTestsA
         return Assert.IsAssignableFrom<HS_PK_HEADER>(FPFactory.CreatePacket(po));
     }
 
-    // Loads the managers and the game's scene as the game link's connect does, for the user 70001.
+    // Loads the managers and the game's scene as the lobby's connect and the game link's answer do, for the user 70001.
     static GameObject Enter(string scene, byte gameType)
     {
         TestHost.NewScene();
@@ -44,6 +44,7 @@ public class TableGameTestsA
         }
         AndroidManager.Instance.sqlitemanager.Init("basic_info");
         DataHelper.Instance().Overwrite<UserNo>(new UserNo(70001));
+        DataHelper.Instance().Overwrite<TargetGameTable>(new TargetGameTable(0, 0, TargetGameTable.eJoinType.ROOM_CONNECT_JOIN, 0));
         LobbyManager.Instance.bGameType = gameType;
         Application.LoadLevelAdditive(scene);
         GameObject root = GameObject.Find(scene);
@@ -129,5 +130,67 @@ public class TableGameTestsA
         TestHost.Frames(12f);
         Assert.True(m.rouletteResultTxt.gameObject.activeSelf);
         Assert.Equal(("14", "roulette_number_bg2"), (m.rouletteResultTxt.text, m.rouletteResultBg.CurrentSprite.name));
+    }
+
+    // One hold'em seat's record (MS_SEAT_INFO): state, user, chips, nick.
+    static byte[] HSeat(uint state, int user, long chips, string nick) =>
+        new[] { BitConverter.GetBytes(state), I32(user), I64(chips), B(1, 5), I64(0), Text(nick, 33), B(0, 0), Text("", 3), B(0), I32(0), I32(0), Text("", 51), I16(0) }.SelectMany(b => b).ToArray();
+    static byte[] Select(uint flags, long top, long bet, long raise, long maxRaise) =>
+        new[] { BitConverter.GetBytes(flags), I64(top), I64(bet), I64(raise), I64(maxRaise), I64(0), I64(0), I64(0) }.SelectMany(b => b).ToArray();
+    const int HO = FPPacketHO.HPD_HO;
+    const uint CHECK = 1 << 4, BET = 1 << 5, CALL = 1 << 6, RAISE = 1 << 7, FOLD = 1 << 10;
+
+    [Fact]
+    public void A_holdem_hand_calls_from_the_call_button_folds_on_the_flop_and_shows_the_pot_going_to_the_winner()
+    {
+        var m = Enter("Holdem", 1).GetComponent<QHGameScene>();
+        var buttons = m._goBetEventController;
+        void Hand(int hword, int lword, params byte[][] body) => m.SendMessage("OnPacket", Packet(hword, lword, body));
+        // The table: nine seats, blinds 100/200; the stand-in's player at seat 4.
+        Hand(HO, FPPacketHO.MPSC_HO_TABLE_OPTION_TAG, B(9, 1, 0), I64(100), I64(200), I16(100), B(15, 3), I16(200), I16(20));
+        Hand(HO, FPPacketHO.MPSC_HO_TABLE_INFO_TAG, I32(1), I32(0), B(1, 0xFF), I64(100000), B(0), I32(0), B(0xFF, 0xFF, 0, 0),
+            Many(4, HSeat(0, 0, 0, "")), HSeat(2, 9, 50000, "dealer"), Many(4, HSeat(0, 0, 0, "")), Many(9, new byte[3]), new byte[6], Many(18, I64(0)));
+        TestHost.Frames(0.5f);
+        // Seated at 0 with the chips brought in.
+        GameObject.Find("_SitButton(Clone)").SendMessage("OnSitButtonClick");
+        m.SendMessage("OnQuickPacket", Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN2_TAG, B(0), HSeat(2, 70001, 100000, "me")));
+        Hand(FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, I64(-100000), I64(100000));
+        // The hand: the blinds (the user small), the cards, the user's turn to call 100.
+        Hand(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG);
+        Hand(FPPacket.HPD_PLAY, FPPacket.MPSC_TABLE_STATE_TAG, I32(4));
+        Hand(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_INFO_TAG, I32(7), B(0), I32(1 | 1 << 4));
+        Hand(HO, FPPacketHO.MPSC_HO_BLIND_INFO_TAG, B(0), I64(99900), I32(0), I64(100), I64(0), I64(100));
+        Hand(HO, FPPacketHO.MPSC_HO_BLIND_INFO_TAG, B(4), I64(49800), I32(0), I64(200), I64(0), I64(200));
+        Hand(HO, FPPacketHO.MPSC_HO_DEALTCARD_INFO_TAG, B(2, 0, 0), Many(3, new byte[3]), B(2, 0, 0), Many(4, new byte[3]));
+        Hand(HO, FPPacketHO.MPSC_HO_PCARD_INFO_TAG, B(0), B(2, 1, 14));
+        Hand(HO, FPPacketHO.MPSC_HO_SELECT_REQ_TAG, B(0), I64(99900), Select(CALL | RAISE | FOLD, 200, 100, 300, 99900), I32(5));
+        Hand(FPPacket.HPD_PLAY, FPPacket.MPSC_TIME_INFO_TAG, B(1, 15, 0));
+        TestHost.Frames(3f);
+        Assert.Equal(0, GlobalData.g_bMySeat);
+        Assert.True(buttons._objCall.activeSelf);
+        buttons.OnCallButton();
+        Assert.False(buttons._objCall.activeSelf);
+
+        // The call and the stand-in's check, the flop, the user's turn to check or bet: a fold.
+        Hand(HO, FPPacketHO.MPSC_HO_SELECT_INFO_TAG, B(0, 0), I64(99800), I32((int)CALL), I64(100), I64(200));
+        Hand(HO, FPPacketHO.MPSC_HO_SELECT_INFO_TAG, B(0, 4), I64(49800), I32((int)CHECK), I64(0), I64(200));
+        Hand(HO, FPPacketHO.MPSC_HO_CHIPTABLE_INFO_TAG, B(1), I64(400), Many(8, I64(0)), Many(9, I64(0)));
+        Hand(HO, FPPacketHO.MPSC_HO_BCARD3_INFO_TAG, B(20, 30, 40));
+        Hand(HO, FPPacketHO.MPSC_HO_SELECT_INFO_TAG, B(0, 4), I64(49800), I32((int)CHECK), I64(0), I64(0));
+        Hand(HO, FPPacketHO.MPSC_HO_SELECT_REQ_TAG, B(0), I64(99800), Select(CHECK | BET | FOLD, 0, 200, 0, 99800), I32(6));
+        TestHost.Frames(3f);
+        Assert.True(buttons._objFold.activeSelf);
+        buttons.OnFoldButton();
+
+        // The fold, the hands, the pot to the stand-in's seat, nothing paid, the stage's end.
+        Hand(HO, FPPacketHO.MPSC_HO_SELECT_INFO_TAG, B(0, 0), I64(99800), I32((int)FOLD), I64(0), I64(0));
+        Hand(HO, FPPacketHO.MPSC_HO_CHIPTABLE_INFO_TAG, B(1), I64(400), Many(8, I64(0)), Many(9, I64(0)));
+        Hand(HO, FPPacketHO.MPSC_HO_HANDS_INFO_TAG, Many(9, new byte[10]));
+        Hand(HO, FPPacketHO.MPSC_HO_POT_INFO_TAG, B(0), I64(400), Many(4, I64(0)), I64(400), Many(4, I64(0)));
+        Hand(HO, FPPacketHO.MPSC_HO_RESULT_INFO_TAG, Many(18, I64(0)));
+        Hand(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_END_REQ_TAG);
+        TestHost.Frames(4f);
+        QHUser winner = UnityEngine.Object.FindObjectsOfType<QHUser>().Single(u => u._bServerSeatNum == 4);
+        Assert.True(winner._objWinner.activeSelf);
     }
 }
