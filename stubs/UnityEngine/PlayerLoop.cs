@@ -88,6 +88,7 @@ namespace UnityEngine
                         if (!b.m_Started && b.isActiveAndEnabled && !b.m_Destroyed) { b.m_Started = true; LifeCycle.Send(b, "Start"); }
                 }
                 HostInput?.Invoke();
+                Physics.Simulate(Time.deltaTime);
                 EachBehaviour("Update");
                 RunInvokes();
                 RunCoroutines(false);
