@@ -6,8 +6,15 @@ using Xunit;
 using static NetworkTests;
 
 // The table games' rounds through each game's manager, as the Player loads its scene.
-public class TableGameTestsA
+public class TableGameTestsA : IDisposable
 {
+    // The next test starts without this one's managers (they live on over loads) and its game's scene.
+    public void Dispose()
+    {
+        UnityEngine.Object.DestroyImmediate(GameObject.Find("ManagerScene"));
+        TestHost.NewScene();
+    }
+
     static byte[] B(params int[] v) => v.Select(x => (byte)x).ToArray();
     static byte[] I16(int v) => BitConverter.GetBytes((ushort)v);
     static byte[] I32(int v) => BitConverter.GetBytes(v);
@@ -30,10 +37,10 @@ public class TableGameTestsA
     // Loads the managers and the game's scene as the lobby's connect and the game link's answer do, for the user 70001.
     static GameObject Enter(string scene, byte gameType)
     {
+        // Fresh managers: an earlier test's may live on (DontDestroyOnLoad).
+        UnityEngine.Object.DestroyImmediate(GameObject.Find("ManagerScene"));
         TestHost.NewScene();
         TestHost.Started();
-        // Fresh managers: an earlier test's live on (DontDestroyOnLoad), their top menu gone with its game's scene.
-        UnityEngine.Object.Destroy(GameObject.Find("ManagerScene"));
         PlayerLoop.LoadScene("ManagerScene");
         // The game levels as the start downloads them into basic_info: the level gauge reads them at each stage end.
         using (var file = new CDATABASE_INFO("basic_info"))
@@ -44,6 +51,7 @@ public class TableGameTestsA
         }
         AndroidManager.Instance.sqlitemanager.Init("basic_info");
         DataHelper.Instance().Overwrite<UserNo>(new UserNo(70001));
+        GlobalData.g_bMySeat = -1;  // not seated, as at the start (the last test's table left its seat)
         DataHelper.Instance().Overwrite<TargetGameTable>(new TargetGameTable(0, 0, TargetGameTable.eJoinType.ROOM_CONNECT_JOIN, 0));
         LobbyManager.Instance.bGameType = gameType;
         Application.LoadLevelAdditive(scene);
@@ -192,5 +200,51 @@ public class TableGameTestsA
         TestHost.Frames(4f);
         QHUser winner = UnityEngine.Object.FindObjectsOfType<QHUser>().Single(u => u._bServerSeatNum == 4);
         Assert.True(winner._objWinner.activeSelf);
+    }
+
+    [Fact]
+    public void A_sic_bo_round_takes_the_bets_refuses_one_over_the_limit_and_shows_the_result_once_the_thrown_dice_rest()
+    {
+        var m = Enter("Sicbo", 11).GetComponent<SicboManager>();
+        const int SB = FPPacketSB.HPD_SB;
+        // The table: bets 100 to 100 000, chips 100 to 10 000, 3 s to bet and 3 s to throw; every seat empty.
+        m.OnPacket(Packet(SB, FPPacketSB.MPSC_SB_TABLE_OPTION_TAG, B(6, 11, 0), I64(100), I64(100000), I64(100), I64(500), I64(1000), I64(5000), I64(10000), I16(60), I32(0), B(3, 3, 3, 2)));
+        m.OnPacket(Packet(SB, FPPacketSB.MPSC_SB_TABLE_INFO_TAG, I32(1), I32(0), I32(1), B(1, 0xFF), I64(100000), I64(0), I16(0), B(0), I32(0), B(0xFF, 1, 1, 1, 50),
+            Many(6, Seat(0, 0, 0, "")), B(0xFF), Many(6 * 35, I64(0)), new byte[6], new byte[15 * 3]));
+        TestHost.Frames(0.2f);
+        // Seated at 1, then the stage's betting time.
+        GameObject.Find("Users/user1").SendMessage("sitButtonClick");
+        m.OnQuickPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, B(1), Seat(2, 70001, 100000, "me")));
+        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_INFO_TAG, I32(7), B(0), I32(0)));
+        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_TABLE_STATE_TAG, I32(2)));
+        m.OnPacket(Packet(SB, FPPacketSB.MPSC_SB_SELECT_REQ_TAG, I32(99), Many(35, I64(0))));
+        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_TIME_INFO_TAG, B(1, 3, 0xFF)));
+        TestHost.Frames(0.2f);
+        Assert.Equal(1, GlobalData.g_bMySeat);
+
+        // Five 100 chips on big; the sixth, over a level-1 player's five times the smallest bet, is
+        // refused with a toast and not sent.
+        var big = GameObject.Find("Sicbo/betBtsObj/BIG").GetComponent<tk2dUIItem>();
+        for (int i = 0; i < 5; i++) { m.SendMessage("betBtDown", big); m.SendMessage("betBtRelease", big); }
+        int toasts = UnityEngine.Object.FindObjectsOfType<N_ToastMsg>().Length;
+        m.SendMessage("betBtDown", big);
+        Assert.Equal((500L, 99500L), (m.myTotalBet, GlobalData.userTotalPlayingAccount));
+        Assert.Equal(toasts + 1, UnityEngine.Object.FindObjectsOfType<N_ToastMsg>().Length);
+
+        // The bet time runs out; the bets and the dice (2, 5, 5), the user's seat to throw them.
+        TestHost.Frames(3.5f);
+        m.OnPacket(Packet(SB, FPPacketSB.MPSC_SB_SELECT_RESULT_TAG, I32(99), Many(35, I64(0)), I64(0), I64(500), Many(33, I64(0)), Many(4 * 35, I64(0)),
+            I64(0), I64(99500), Many(4, I64(0)), B(2, 5, 5), B(1, 50)));
+        m.OnPacket(Packet(SB, FPPacketSB.MPSC_SB_RESULT_INFO_TAG, Many(6, I64(0)), I64(0), I64(1000), Many(4, I64(0)), new byte[6 * 35], new byte[6], B(0xFF)));
+        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_END_REQ_TAG));
+        TestHost.Frames(3.5f);
+        // The throw: the gauge pressed and let go; the dice fall, rest on the floor, and the result shows.
+        var gauge = m.diceRollBt.GetComponent<DiceGageBtManager>();
+        gauge.gageBtDown();
+        TestHost.Frames(0.3f);
+        gauge.gageBtUp();
+        TestHost.Frames(20f);
+        Assert.Equal("$ 1,000", m.winBetLabel.text);
+        Assert.Equal("12", m.sicboHistory.diceHistoryObj.GetChild(m.sicboHistory.diceHistoryObj.childCount - 1).Find("num").GetComponent<tk2dTextMesh>().text);
     }
 }
