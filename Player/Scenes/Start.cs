@@ -1,4 +1,5 @@
 // The start's scenes: the loading scene (Splash), the middle loading scene, the managers, the log-in and the lobby.
+using System.Linq;
 using UnityEngine;
 
 public static partial class SceneMap
@@ -31,9 +32,36 @@ public static partial class SceneMap
     static readonly SceneContent LobbyScene = new SceneContent("LobbyScene")
         .Add("CasinoLobby", typeof(CasinoLobby))           // GameObject.Find("CasinoLobby"), FindObjectOfType<CasinoLobby>()
         .Set<CasinoLobby>(c => c.lobbyAnis = new Spine.Unity.SkeletonDataAsset[3]) // one lobby animation a season (0 to 2, as bgImgFileName), read by initSeasonLobby
+        // its two channel lists (below), and the lobby manager, read as hold'em's and blackjack's lists open (the code sets it too, so no blank stands for it)
+        .Set<CasinoLobby>(c => { c.nBlindList = ChannelList("nBlindList"); c.nBlindListHoldem = ChannelList("nBlindListHoldem"); c.nLobbyManager = GameObject.Find("tkLobbyManager").GetComponent<N_LobbyManager>(); })
         .Inactive<CasinoLobby>("nBlindList", "nBlindListHoldem") // the channel lists, shown when a game is picked (their OnEnable blocks the lobby)
         .Add("tkLobbyManager", typeof(N_LobbyManager))     // GameObject.Find("tkLobbyManager")
         .Set<N_LobbyManager>(l => l.listShadowTran = new Transform[2]) // the slot list's two shadows, placed by initGameBtPosScale (0 and 1)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))       // CasinoLobby.Awake: FindObjectOfType<N_SoundPlayer>()
-        .Add("TutorialManager", typeof(TutorialManager));  // CasinoLobby, N_LobbyManager, N_GameBlindList: FindObjectOfType<TutorialManager>()
+        .Add("TutorialManager", typeof(TutorialManager))   // CasinoLobby, N_LobbyManager, N_GameBlindList: FindObjectOfType<TutorialManager>()
+        .Add("N_gameServerConnector", typeof(N_gameServerConnector)) // a channel's join: FindObjectOfType<N_gameServerConnector>().connectGame
+        .Channels("nBlindList", 4).Channels("nBlindListHoldem", 6);
+
+    static N_GameBlindList ChannelList(string name) => GameObject.Find("CasinoLobby/" + name).GetComponent<N_GameBlindList>();
+
+    // A channel list (N_GameBlindList) under CasinoLobby: its rows (lCommonTable, a channel each by
+    // its blind step: four, six in hold'em's), each an N_GameBlindItem with its "bg" and its join
+    // button, named by the game class GoRoomIn reads from it (int.Parse); Start finds "PopupGameList/bg_black".
+    static SceneContent Channels(this SceneContent scene, string name, int rows)
+    {
+        string list = "CasinoLobby/" + name;
+        scene.Add(list, typeof(N_GameBlindList))
+            .Set<N_GameBlindList>(l => l.lCommonTable = Enumerable.Range(0, rows).Select(i => GameObject.Find(list + "/row" + i)).ToList())
+            .Add(list + "/PopupGameList/bg_black")
+            .Add(list + "/PopupGameList/channelUI", typeof(N_ChannelList)) // hold'em's list snaps its "channelList/Content" and shows its five suited labels
+            .Set<N_ChannelList>(c => c.suitedLabel = new GameObject[5])
+            .Add(list + "/PopupGameList/channelUI/channelList/Content");
+        for (int i = 0; i < rows; i++)
+        {
+            string row = list + "/row" + i, join = row + "/" + i;
+            scene.Add(row, typeof(N_GameBlindItem)).Set<N_GameBlindItem>(b => b.joinBt = GameObject.Find(join).GetComponent<tk2dUIItem>())
+                .Add(row + "/bg").Add(join);
+        }
+        return scene;
+    }
 }
