@@ -9,7 +9,7 @@ namespace GameServer.Games
     {
         public override int[] GameTypes => new[] { 51 };
 
-        const int BetSeconds = 10;
+        const int BetSeconds = 15;
         // The user's bets this round and last round (for a rebet), by place (player, banker, tie, player pair, banker pair).
         long[] m_Bets = new long[5], m_Last = new long[5];
 
@@ -40,7 +40,11 @@ namespace GameServer.Games
             else if (p.HWord == B.HPD_BC && p.LWord == B.MPCS_BC_SELECT_RES_TAG)
             {
                 var q = p.Read(r => new MPCS_BC_SELECT_RES { dwTableActionID = r.U32(), wMoneyType = r.U16(), wBetTarget = r.U16(), wBetAmount = r.U16() });
-                if (q.wMoneyType == 256) Deal(link);
+                if (q.wMoneyType == 256)
+                {
+                    p.Note = " (betting over)";
+                    Deal(link);
+                }
                 else Bet(link, p, q);
             }
             else if (IsStageEnd(p))

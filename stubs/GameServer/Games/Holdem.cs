@@ -74,9 +74,10 @@ namespace GameServer.Games
                 ReadStageEnd(p);
                 if (!m_InHand) Deal(link);
             }
-            // The client's own settings and its quick fold (quick hold'em moves to another table;
-            // here there is none, so the next hand is dealt at this one): noted, nothing to answer.
-            else if (p.HWord == m_HWord && p.LWord == 259) p.Read(r => new MPCS_HO_CLIENTOPTION_INFO { bUseAutoRebuy = r.U8(), bRebuyPercent = r.U8() });
+            // The client's own settings (under its words 0x2001 or 0x2002) and its quick fold (quick
+            // hold'em moves to another table; here there is none, so the next hand is dealt at this
+            // one): noted, nothing to answer.
+            else if (p.HWord == m_HWord + 0x1000 && p.LWord == 259) p.Read(r => new MPCS_HO_CLIENTOPTION_INFO { bUseAutoRebuy = r.U8(), bRebuyPercent = r.U8() });
             else if (p.HWord == FPPacket_R.HPD_PLAY_R && p.LWord == FPPacket_R.MPCS_AUTO_REBUY_TAG) p.Read(r => new MPCS_AUTO_REBUY { bAutoRebuy = r.U8(), n64RebuyMoney = r.I64() });
             else if (p.HWord == m_HWord && p.LWord == H.MPCS_HO_QUICKFOLD_REQ_TAG) p.Read(r => new MPCS_HO_QUICKFOLD_REQ());
             else return false;

@@ -94,6 +94,7 @@ namespace GameServer.Games
             }
             else if (bet.bChipType == 8 && m_Open)
             {
+                p.Note = " (betting over)";
                 m_Open = false;
                 Spin(link);
             }

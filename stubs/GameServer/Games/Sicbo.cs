@@ -43,13 +43,14 @@ namespace GameServer.Games
                 var q = p.Read(r => new MPCS_SB_SELECT_RES { dwTableActionID = r.U32(), bMoneyType = r.U8(), bBetTarget = r.U8(), wBetAmount = r.U16() });
                 if (q.bMoneyType == FPDefineSB.SB_BTN_TIMEOUT)
                 {
+                    p.Note = " (betting over)";
                     if (m_Open) Throw(link);
                 }
                 else Bet(link, p, q);
             }
             // The thrower's force on the gauge: the dice are already drawn, nothing to answer.
             else if (p.HWord == S.HPD_SB && p.LWord == S.MPBT_SB_DICE_POWER_TAG)
-                p.Read(r => new MPBT_SB_DICE_POWER { dwTableActionID = r.U32(), bForceForDice = r.U8() });
+                p.Note = " force " + p.Read(r => new MPBT_SB_DICE_POWER { dwTableActionID = r.U32(), bForceForDice = r.U8() }).bForceForDice;
             else if (IsStageEnd(p))
             {
                 ReadStageEnd(p);
