@@ -1,0 +1,164 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using syviTia;
+using UnityEngine;
+using Xunit;
+using static NetworkTests;
+
+// Slot machines C (SG, JB, SeaStory, WA, Panda, Alice, FSB): a spin as the Player plays it. The
+// machine's scene is loaded from the scene map beside the managers' scene; the game server's
+// answers come over the game link to the client's own Networker and reach the manager's OnPacket
+// through NetworkManager.PopPacket; the spin button's method sends the request over that link.
+public class SlotMachineTestsC
+{
+    static byte[] B(params byte[] b) => b;
+    static byte[] B(params byte[][] parts) => parts.SelectMany(p => p).ToArray();
+    static byte[] I16(int v) => BitConverter.GetBytes((ushort)v);
+    static byte[] I32(int v) => BitConverter.GetBytes(v);
+    static byte[] I64(long v) => BitConverter.GetBytes(v);
+    static byte[] Zero(int n) => new byte[n];
+
+    // The game link: a listener on this machine that the client's game Networker (NetworkManager's
+    // link 1) connects to; both sides stay in their first packet states (no handshake is asked for).
+    sealed class GameLink : IDisposable
+    {
+        readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
+        readonly TcpClient m_Client;
+        readonly NetworkStream m_Stream;
+        readonly HSRecvBuffer m_Recv = new HSRecvBuffer();
+        readonly HSSendBuffer m_Send = new HSSendBuffer();
+
+        public GameLink()
+        {
+            m_Listener.Start();
+            m_Recv.InitBuf();
+            m_Send.InitBuf();
+            NetworkManager.getNetworker(1).Connect(IPAddress.Loopback.ToString(), ((IPEndPoint)m_Listener.LocalEndpoint).Port);
+            m_Client = m_Listener.AcceptTcpClient();
+            m_Stream = m_Client.GetStream();
+            m_Stream.ReadTimeout = 5000;
+            Assert.Equal(Written(new MPCS_SecretNumReq()), Read());
+        }
+
+        // The next request the client sent.
+        public byte[] Read()
+        {
+            var buf = new byte[8192];
+            while (m_Recv.EndReadWaiting() == 0)
+            {
+                int got = m_Stream.Read(buf, 0, buf.Length);
+                Assert.True(got > 0);
+                m_Recv.AddRecvData(buf.Take(got).ToArray());
+            }
+            byte[] data = (byte[])m_Recv.recvPacketData.ToArray(typeof(byte));
+            return data.Take(BitConverter.ToUInt16(data, 0)).ToArray();
+        }
+
+        public void Answer(int hword, int lword, params byte[][] body)
+        {
+            byte[] raw = ServerPacket(hword, lword, body);
+            Assert.True(m_Send.ScramblePacket(raw, (uint)raw.Length));
+            m_Stream.Write((byte[])m_Send.lpPacket.ToArray(typeof(byte)));
+        }
+
+        public void Dispose()
+        {
+            // The scene is left as SetScene leaves it (the top menu goes back to the managers), and
+            // the next test's game link is a new NetworkManager's (its OnDestroy closes this one).
+            SceneManager.Instance.setScenePro(SceneManager.eScene.CasinoLobby);
+            UnityEngine.Object.DestroyImmediate(NetworkManager.instance.gameObject);
+            m_Client.Dispose();
+            m_Listener.Stop();
+        }
+    }
+
+    // The user after the log-in, the managers' scene, then the machine's scene as the middle loading
+    // scene adds it; the manager past its Start.
+    static T Enter<T>(string scene, int gameType) where T : MonoBehaviour
+    {
+        TestHost.NewScene();
+        TestHost.Started();
+        DataHelper.Instance().Overwrite(new UserNo(70000));
+        // The managers' scene lives on over the loads (as after the log-in).
+        if (AssignManager.Instance == null) Application.LoadLevelAdditive("ManagerScene");
+        LobbyManager.Instance.bGameType = (byte)gameType;
+        NetworkManager net = NetworkManager.instance;
+        Application.LoadLevelAdditive(scene);
+        TestHost.Frames(0.1f);
+        return UnityEngine.Object.FindObjectOfType<T>();
+    }
+
+    // Runs frames until the condition holds (the link's packets arrive on the socket's thread).
+    static void Until(Func<bool> done, float seconds = 5f)
+    {
+        for (float t = 0; t < seconds && !done(); t += 0.02f)
+        {
+            PlayerLoop.Frame(0.02f);
+            System.Threading.Thread.Sleep(2);
+        }
+        Assert.True(done());
+    }
+
+    // The table as the server opens it: every bet open (option info), the table info, the user's
+    // million chips brought to the table, then the start with table action 7.
+    static void Open(GameLink link, int hword, byte[] table, byte[] start)
+    {
+        link.Answer(FPPacketSL.HPD_SL_COMMON, FPPacketSL.MPSC_SL_OPTION_INFO_TAG, Zero(48));
+        link.Answer(hword, 0x01, table);
+        link.Answer(FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, I64(-1000000), I64(1000000));
+        link.Answer(hword, 0x02, start);
+    }
+
+    // The table's four bets per line.
+    static readonly byte[] Bets = new[] { I64(100), I64(1000), I64(10000), I64(100000) }.SelectMany(b => b).ToArray();
+
+    // The spin button's method sends the spin request with the start's table action (its last field).
+    static void Spun(GameLink link, Action spinClick, int hword)
+    {
+        spinClick();
+        TestHost.Frames(0.1f);
+        byte[] req = link.Read();
+        Assert.Equal((hword, 0x0B), (BitConverter.ToUInt16(req, 2), BitConverter.ToUInt16(req, 4)));
+        Assert.Equal(7u, BitConverter.ToUInt32(req, req.Length - 4));
+    }
+
+    // The result (table action 8, nothing won), then the stage cleared; the reels then stop.
+    static void Answered(GameLink link, int hword, Func<uint> actionId, params byte[][] result)
+    {
+        link.Answer(hword, 0x0C, result.Append(I32(8)).ToArray());
+        link.Answer(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG);
+        Until(() => actionId() == 8);
+        TestHost.Frames(3f);
+    }
+
+    // Each reel's visible cells hold the result's symbols, reel by reel (a result id is its symbol id + 1).
+    static void Landed<TSymbol>(byte[] symbols, Component[] reels, Func<TSymbol, int> id, int rows = 3, float half = 151f) where TSymbol : Component
+    {
+        for (int i = 0; i < reels.Length; i++)
+            Assert.Equal(symbols.Skip(rows * i).Take(rows).Select(s => s - 1), Cells(reels[i].transform, id, half));
+    }
+
+    // A reel's visible cells in the order of the result's rows (the reel places them upwards), as
+    // the symbols' own ids; the reel's cells are named by their place on its strip.
+    static int[] Cells<TSymbol>(Transform reel, Func<TSymbol, int> id, float half) where TSymbol : Component =>
+        Enumerable.Range(0, reel.childCount).Select(reel.GetChild).Where(t => int.TryParse(t.name, out _) && Mathf.Abs(t.localPosition.y) < half)
+            .OrderBy(t => t.localPosition.y).Select(t => id(t.GetComponent<TSymbol>())).ToArray();
+
+    static readonly byte[] Symbols5x3 = { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 1, 2, 3, 4 };
+
+    [Fact]
+    public void SG_a_spin_is_sent_from_its_button_and_lands_on_the_servers_result()
+    {
+        var manager = Enter<SGSlotManager>("SluggerSlot", 77);
+        using var link = new GameLink();
+        Open(link, FPPacketSL77.HPD_SL77, B(I32(1), I32(0), I64(1000000), Bets, I16(600), I32(0), I64(0), Zero(12 * 132), Zero(16 * 5 * 4)),
+            B(B(0), I64(1000000), I32(100), B(0, 0, 0), Zero(4), I32(7)));
+        Until(() => manager.dwTableActionID == 7);
+        Spun(link, manager.spinClick, FPPacketSL77.HPD_SL77);
+        Answered(link, FPPacketSL77.HPD_SL77, () => manager.dwTableActionID, I32(0), B(0), Symbols5x3, Zero(25 + 15 + 50 + 15 + 5 + 4 + 4 + 8));
+        Landed<SGSymbol>(Symbols5x3, manager.rillManager.rillLines, s => s.symbolId);
+    }
+}
