@@ -115,8 +115,7 @@ public class JBRillLine : MonoBehaviour
         resultSymbols = p_result;
         tensionMark = p_tensionMark;
         thrillTime = p_thrillTime;
-        // In free spin, reel 4 is not stopped here. HeaderMoveCheckRollTime would also return at
-        // once for that reel.
+        // In free spin, reel 4 is not stopped here.
         if (jbSlotManager._espin == JBSlotManager.eSpin.FreeSpin)
         {
             if (rillLineIndex != 4)
@@ -243,12 +242,10 @@ public class JBRillLine : MonoBehaviour
     /// <summary>
     /// Stop sequence. It waits until spinTimer runs out, then spends thrillTime. Above 1.2 s it is
     /// plain extra spin time. The last 1.2 s play the tension effects once per spin, guarded by
-    /// isTensionSndPlay, which spinLine resets. Reel index 4 never stops through this path.
+    /// isTensionSndPlay, which spinLine resets.
     /// </summary>
     IEnumerator HeaderMoveCheckRollTime()
     {
-        if (rillLineIndex == 4)
-            yield break;
         while (spinTimer > 0)
         {
             yield return 0;
