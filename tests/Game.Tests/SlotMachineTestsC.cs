@@ -174,4 +174,17 @@ public class SlotMachineTestsC
         Answered(link, FPPacketSL78.HPD_SL78, () => manager.dwTableActionID, I32(0), B(0), Symbols5x3, Zero(50 + 15 + 100 + 15 + 5 + 1 + 8 + 1 + 1 + 8));
         Landed<JBSymbol>(Symbols5x3, manager.rillManager.rillLines, s => s.symbolId);
     }
+
+    [Fact]
+    public void SeaStory_a_spin_is_sent_from_its_button_and_lands_on_the_servers_result()
+    {
+        var manager = Enter<SeaStoryManager>("SeaStorySlot", 79);
+        using var link = new GameLink();
+        Open(link, FPPacketSL79.HPD_SL79, B(I32(1), I64(1000000), Bets, I32(0), B(30, 15, 10, 5), Zero(13 * 5 * 4)),
+            B(B(0), I64(1000000), I32(100), B(0, 0), I32(7)));
+        Until(() => manager.dwTableActionID == 7);
+        Spun(link, manager.spinClick, FPPacketSL79.HPD_SL79);
+        Answered(link, FPPacketSL79.HPD_SL79, () => manager.dwTableActionID, I32(0), B(0), Symbols5x3, Zero(50 + 15 + 100 + 15 + 5 + 1 + 1 + 8));
+        Landed<SeaStorySymbol>(Symbols5x3, manager.rillManager.rillLines, s => s.symbolId);
+    }
 }
