@@ -135,16 +135,18 @@ public class SlotMachineTestsC
     }
 
     // Each reel's visible cells hold the result's symbols, reel by reel (a result id is its symbol id + 1).
-    static void Landed<TSymbol>(byte[] symbols, Component[] reels, Func<TSymbol, int> id, int rows = 3, float half = 151f) where TSymbol : Component
+    static void Landed<TSymbol>(byte[] symbols, Component[] reels, Func<TSymbol, int> id, int rows = 3) where TSymbol : Component
     {
         for (int i = 0; i < reels.Length; i++)
-            Assert.Equal(symbols.Skip(rows * i).Take(rows).Select(s => s - 1), Cells(reels[i].transform, id, half));
+            Assert.Equal(symbols.Skip(rows * i).Take(rows).Select(s => s - 1), Cells(reels[i].transform, id, rows));
     }
 
-    // A reel's visible cells in the order of the result's rows (the reel places them upwards), as
-    // the symbols' own ids; the reel's cells are named by their place on its strip.
-    static int[] Cells<TSymbol>(Transform reel, Func<TSymbol, int> id, float half) where TSymbol : Component =>
-        Enumerable.Range(0, reel.childCount).Select(reel.GetChild).Where(t => int.TryParse(t.name, out _) && Mathf.Abs(t.localPosition.y) < half)
+    // A reel's visible cells in the order of the result's rows, as the symbols' own ids: the reel
+    // places the rows upwards 150 apart, the top one at 150; its cells are named by their place on
+    // its strip.
+    static int[] Cells<TSymbol>(Transform reel, Func<TSymbol, int> id, int rows) where TSymbol : Component =>
+        Enumerable.Range(0, reel.childCount).Select(reel.GetChild)
+            .Where(t => int.TryParse(t.name, out _) && t.localPosition.y > 299f - 150f * rows && t.localPosition.y < 151f)
             .OrderBy(t => t.localPosition.y).Select(t => id(t.GetComponent<TSymbol>())).ToArray();
 
     static readonly byte[] Symbols5x3 = { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 1, 2, 3, 4 };
@@ -186,5 +188,18 @@ public class SlotMachineTestsC
         Spun(link, manager.spinClick, FPPacketSL79.HPD_SL79);
         Answered(link, FPPacketSL79.HPD_SL79, () => manager.dwTableActionID, I32(0), B(0), Symbols5x3, Zero(50 + 15 + 100 + 15 + 5 + 1 + 1 + 8));
         Landed<SeaStorySymbol>(Symbols5x3, manager.rillManager.rillLines, s => s.symbolId);
+    }
+
+    [Fact]
+    public void WA_a_spin_is_sent_from_its_button_and_lands_on_the_servers_result()
+    {
+        var manager = Enter<WASlotManager>("WildAfricaSlot", 80);
+        using var link = new GameLink();
+        Open(link, FPPacketSL80.HPD_SL80, B(I32(1), I64(1000000), Bets, I32(0), Zero(13 * 5 * 4)), B(B(0), I64(1000000), I32(100), B(0, 0), I32(7)));
+        Until(() => manager.dwTableActionID == 7);
+        Spun(link, manager.spinClick, FPPacketSL80.HPD_SL80);
+        byte[] symbols = Symbols5x3.Concat(B(5, 6, 7, 8, 9)).ToArray();
+        Answered(link, FPPacketSL80.HPD_SL80, () => manager.dwTableActionID, B(0), symbols, Zero(20 + 26 + 20 + 5 + 1 + 8));
+        Landed<WASlotSymbol>(symbols, manager.rillManager.rillLines, s => s.symbolId, 4);
     }
 }
