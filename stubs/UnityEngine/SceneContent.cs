@@ -122,7 +122,8 @@ namespace UnityEngine
                         if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || SetBy(t.Module).Contains(f.MetadataToken)) continue;
                         Type ft = f.FieldType;
                         object value = f.GetValue(behaviour);
-                        if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
+                        // (Unity serializes no array of more than one dimension: those stay as the class made them.)
+                        if (ft.IsArray && ft.GetArrayRank() == 1 && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                         {
                             var arr = (Array)value ?? Array.CreateInstance(ft.GetElementType(), 0);
                             for (int i = 0; i < arr.Length; i++)
