@@ -202,4 +202,22 @@ public class SlotMachineTestsC
         Answered(link, FPPacketSL80.HPD_SL80, () => manager.dwTableActionID, B(0), symbols, Zero(20 + 26 + 20 + 5 + 1 + 8));
         Landed<WASlotSymbol>(symbols, manager.rillManager.rillLines, s => s.symbolId, 4);
     }
+
+    [Fact]
+    public void Panda_a_spin_is_sent_from_its_button_and_lands_on_the_servers_result()
+    {
+        var manager = Enter<PandaSlotManager>("PandaSlot", 81);
+        using var link = new GameLink();
+        Open(link, FPPacketSL81.HPD_SL81, B(I32(1), I32(0), I64(1000000), Bets, I16(600), I32(0), I64(0), Zero(12 * 132), Zero((10 * 5 + 7) * 4)),
+            B(B(0), I64(1000000), I32(100), B(0), I32(7)));
+        Until(() => manager.dwTableActionID == 7);
+        Spun(link, manager.spinClick, FPPacketSL81.HPD_SL81);
+        // One screen, no cascade: its record (nothing marked or won), then its symbols.
+        byte[] symbols = Symbols5x3.Select(s => (byte)(1 + s % 10)).ToArray();
+        link.Answer(FPPacketSL81.HPD_SL81, 0x0C, I32(0), B(0), Zero(20), B(1, 0, 0, 0, 0), I64(0), I32(8), Zero(15 + 30 + 8 + 1), symbols);
+        link.Answer(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG);
+        Until(() => manager.dwTableActionID == 8);
+        TestHost.Frames(3f);
+        Landed<PandaSlotSymbol>(symbols, manager.rillManager.rillLines, s => s.symbolId);
+    }
 }
