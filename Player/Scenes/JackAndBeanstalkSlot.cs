@@ -5,6 +5,7 @@ public static partial class SceneMap
 {
     static readonly SceneContent JackAndBeanstalkSlot = new SceneContent("JackAndBeanstalkSlot")
         .Add("JBSlotManager", typeof(JBSlotManager), typeof(JBSlotObjManager))  // the root; Awake: GetComponent<JBSlotObjManager>()
+        .Inactive<JBSlotManager>("bonusGame")                                   // the bonus game, shown when one is won (its OnEnable starts it)
         .Set<JBSlotObjManager>(o => o.autoSpinListItems = new Transform[4])     // the four auto-spin choices (setAutoSpinListLabel)
         .Set<JBSlotObjManager>(o => o.spinBts = new GameObject[6])              // the spin button's states 0 to 5 (setSpinBt)
         .Add("JBSlotManager/jack", typeof(JBSlotJackMover))                    // JBSlotObjManager.jack, the bonus gauge's runner

@@ -5,6 +5,7 @@ public static partial class SceneMap
 {
     static readonly SceneContent PandaSlot = new SceneContent("PandaSlot")
         .Add("PandaSlotManager", typeof(PandaSlotManager), typeof(PandaSlotObjManager)) // the root; Awake: GetComponent<PandaSlotObjManager>()
+        .Inactive<PandaSlotManager>("bonusGame")                                        // the bonus game, shown when one is won (its OnEnable starts it)
         .Set<PandaSlotObjManager>(o => o.autoSpinListItems = new Transform[4])          // the four auto-spin choices (setAutoSpinListLabel)
         .Set<PandaSlotObjManager>(o => o.spinBts = new GameObject[7])                   // the spin button's states 0 to 6 (setSpinBt)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                   // FindObjectOfType<N_SoundPlayer>()

@@ -5,6 +5,7 @@ public static partial class SceneMap
 {
     static readonly SceneContent SluggerSlot = new SceneContent("SluggerSlot")
         .Add("SGSlotManager", typeof(SGSlotManager), typeof(SGSlotObjManager))  // the root; Awake: GetComponent<SGSlotObjManager>()
+        .Inactive<SGSlotManager>("bonusGame")                                   // the bonus game, shown when one is won (its OnEnable starts it)
         .Set<SGSlotObjManager>(o => o.autoSpinListItems = new Transform[4])     // the four auto-spin choices (setAutoSpinListLabel)
         .Set<SGSlotObjManager>(o => o.spinBts = new GameObject[7])              // the spin button's states 0 to 6 (setSpinBt)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                           // FindObjectOfType<N_SoundPlayer>()
