@@ -220,4 +220,17 @@ public class SlotMachineTestsC
         TestHost.Frames(3f);
         Landed<PandaSlotSymbol>(symbols, manager.rillManager.rillLines, s => s.symbolId);
     }
+
+    [Fact]
+    public void Alice_a_spin_is_sent_from_its_button_and_lands_on_the_servers_result()
+    {
+        var manager = Enter<AliceSlotManager>("AliceSlot", 82);
+        using var link = new GameLink();
+        Open(link, FPPacketSL82.HPD_SL82, B(I32(1), I64(1000000), Bets, I32(0), Zero(11 * 6 * 4)), B(B(0), I64(1000000), I32(100), B(0, 0), Zero(4), I32(7)));
+        Until(() => manager.dwTableActionID == 7);
+        Spun(link, manager.spinClick, FPPacketSL82.HPD_SL82);
+        byte[] symbols = Symbols5x3.Concat(Symbols5x3).Take(24).ToArray();
+        Answered(link, FPPacketSL82.HPD_SL82, () => manager.dwTableActionID, I32(0), B(0), symbols, Zero(50 + 24 + 24 + 6 + 1 + 8 + 1 + 1 + 8));
+        Landed<AliceSlotSymbol>(symbols, manager.rillManager.rillLines, s => s.symbolId, 4);
+    }
 }

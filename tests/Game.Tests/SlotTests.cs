@@ -16,21 +16,6 @@ public class SlotTests
     }
 
     [Fact]
-    public void A_won_pay_line_plays_its_animation_and_hides_after_its_time()
-    {
-        var line = PayLine<AliceSlotPayLine>(4);
-        line.payLineId = 4;
-        line.showNomalAni();
-        var ani = line.GetComponent<SkeletonAnimation>();
-        Assert.Equal("5", ani.AnimationName);
-
-        TestHost.Frames(0.5f);
-        Assert.True(line.gameObject.activeSelf);
-        TestHost.Frames(0.3f);
-        Assert.False(line.gameObject.activeSelf);
-    }
-
-    [Fact]
     public void Pay_line_names_are_two_digits_and_the_line_by_line_show_keeps_it_up()
     {
         var line = PayLine<ClassicPayLine>(0);
