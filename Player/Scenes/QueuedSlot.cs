@@ -16,4 +16,11 @@ public static partial class SceneMap
         return scene.Add(manager, typeof(TManager))
             .Set<TManager>(m => set(m, Enumerable.Range(0, count).Select(i => m.transform.Find("rills/rill" + i).GetComponent<TReel>()).ToArray()));
     }
+
+    // The same objects for each of count numbered parts (a seat, a row).
+    static SceneContent Each(this SceneContent scene, int count, Func<SceneContent, int, SceneContent> add)
+    {
+        for (int i = 0; i < count; i++) scene = add(scene, i);
+        return scene;
+    }
 }

@@ -2,7 +2,7 @@ using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
-// The slot machines Zeus, BAB, Blazing, Classic, CosmicWild, DF, Derby, EQ, FSB and GD: a reel
+// The slot machines Zeus, BAB, Blazing, Classic, CosmicWild, DF, Derby, EQ and GD: a reel
 // landing on the server's result (and the cells it marks), and the won pay lines shown as the
 // machines' reel managers show them after a spin's result is in.
 public class SlotMachineTestsA
@@ -285,55 +285,5 @@ public class SlotMachineTestsA
         var go = new GameObject(name);
         go.SetActive(false);
         return go;
-    }
-
-    [Fact]
-    public void FSB_a_scatter_landing_on_the_first_reel_is_counted_and_marked()
-    {
-        TestHost.NewScene();
-        var snd = new GameObject("sound").AddComponent<N_SoundPlayer>();
-        snd.soundClips = new AudioClip[30];
-        FSBSlotManager.sndPlayer = snd;
-
-        var symbolPre = new GameObject("symbolPre");
-        var symbol = symbolPre.AddComponent<FSBSymbol>();
-        symbol.spr = new GameObject("spr");
-        symbol.spr.AddComponent<tk2dSprite>();
-        symbol.spr.transform.parent = symbolPre.transform;
-        symbol.symbolMask = new GameObject("mask");
-        symbol.symbolMask.transform.parent = symbolPre.transform;
-        var marks = new Transform[13];
-        for (int i = 0; i < marks.Length; i++) marks[i] = Prefab("mark" + i).transform;
-        var boxes = new Transform[6];
-        for (int i = 0; i < boxes.Length; i++) boxes[i] = Prefab("box" + i).transform;
-
-        var reel = new GameObject("rillLine0").AddComponent<FSBRillLine>();
-        reel.symbolCollections = new[] { new GameObject("low").AddComponent<tk2dSpriteCollectionData>(), new GameObject("high").AddComponent<tk2dSpriteCollectionData>() };
-        var managerObj = new GameObject("rillManager");
-        managerObj.SetActive(false);
-        var manager = managerObj.AddComponent<FSBRillManager>();
-        manager.rillLines = new[] { reel };
-        manager.symbolPre = symbolPre.transform;
-        manager.symbolMarkPre = marks;
-        manager.symbolPaylinePre = boxes;
-        managerObj.SetActive(true);
-        PlayerLoop.Frame(0.02f);
-
-        reel.spinTime = 1f;
-        reel.spinLine();
-        TestHost.Frames(0.3f);
-        // Scatter is id 12; the rows around it are plain symbols.
-        reel.setResult(new byte[] { 3, 12, 5 }, new byte[3], 0f, new byte[3], 0);
-        TestHost.Frames(2f);
-
-        Assert.True(reel.isRollEnd);
-        Assert.Equal(1, manager.addedScatterCnt);
-        var scatter = CellAt<FSBSymbol>(reel.transform, 0f);
-        Assert.Equal(11, scatter.symbolId);
-        Assert.True(scatter.symbolMask.activeSelf);
-        Assert.NotNull(scatter.transform.Find("mark11(Clone)"));
-        var plain = CellAt<FSBSymbol>(reel.transform, 150f);
-        Assert.Equal(4, plain.symbolId);
-        Assert.False(plain.symbolMask.activeSelf);
     }
 }

@@ -233,4 +233,17 @@ public class SlotMachineTestsC
         Answered(link, FPPacketSL82.HPD_SL82, () => manager.dwTableActionID, I32(0), B(0), symbols, Zero(50 + 24 + 24 + 6 + 1 + 8 + 1 + 1 + 8));
         Landed<AliceSlotSymbol>(symbols, manager.rillManager.rillLines, s => s.symbolId, 4);
     }
+
+    [Fact]
+    public void FSB_a_spin_is_sent_from_its_button_and_lands_on_the_servers_result()
+    {
+        var manager = Enter<FSBSlotManager>("FengShenBangSlot", 83);
+        using var link = new GameLink();
+        Open(link, FPPacketSL83.HPD_SL83, B(I32(1), I32(0), I64(1000000), Bets, I16(600), I32(0), I64(0), Zero(6 * 132), Zero(12 * 5 * 4 + 6 * 3 * 2)),
+            B(B(0), I64(1000000), I32(100), B(0, 0, 0), I32(7)));
+        Until(() => manager.dwTableActionID == 7);
+        Spun(link, manager.spinClick, FPPacketSL83.HPD_SL83);
+        Answered(link, FPPacketSL83.HPD_SL83, () => manager.dwTableActionID, I32(0), B(0), Symbols5x3, Zero(11 + 15 + 15 + 5 + 3 + 8));
+        Landed<FSBSymbol>(Symbols5x3, manager.rillManager.rillLines, s => s.symbolId);
+    }
 }
