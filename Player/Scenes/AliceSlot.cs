@@ -10,5 +10,5 @@ public static partial class SceneMap
         .Set<AliceSlotObjManager>(o => o.spinBts = new GameObject[7])                   // the spin button's states 0 to 6 (setSpinBt)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                   // FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[24])                       // the machine's sounds, by the numbers it plays
-        .Reels<AliceSlotRillmanager, AliceSlotRillLine>(6, (m, r) => m.rillLines = r);  // FindObjectOfType<AliceSlotRillmanager>(), its six reels
+        .HeldReels<AliceSlotRillmanager, AliceSlotRillLine>(6, (m, r) => m.rillLines = r);  // FindObjectOfType<AliceSlotRillmanager>(), its six reels
 }

@@ -11,15 +11,8 @@ public static partial class SceneMap
         .Set<FSBSlotObjManager>(o => o.autoSpinBts = new GameObject[2])           // the auto-spin button off and on (spinContinue, setAutoSpin)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                             // FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[36])                 // the machine's sounds, by the numbers it plays (EFSBSound up to 35)
-        .Reels<FSBRillManager, FSBRillLine>(5, (m, r) => m.rillLines = r)         // FindObjectOfType<FSBRillManager>(), its five reels
+        .HeldReels<FSBRillManager, FSBRillLine>(5, (m, r) => m.rillLines = r)     // FindObjectOfType<FSBRillManager>(), its five reels
         .Set<FSBRillManager>(m => m.symbolPaylinePre = new Transform[6])           // the win boxes a reel places (initSymbolBox: 1, 4 and 5)
         .Add("FSBUserManager2", typeof(FSBUserManager2))                         // FindObjectOfType<FSBUserManager2>()
-        .Each(6, (scene, i) => scene                                              // its six seats (initUserProfiles: Find("user" + i))
-            .Add("FSBUserManager2/user" + i, typeof(FSBUserProfile2))
-            .Add("FSBUserManager2/user" + i + "/profile/pic")                     // FSBUserProfile2.Start: each found by name under "profile"
-            .Add("FSBUserManager2/user" + i + "/profile/name")
-            .Add("FSBUserManager2/user" + i + "/profile/account")
-            .Add("FSBUserManager2/user" + i + "/profile/bg/rankBg")
-            .Add("FSBUserManager2/user" + i + "/profile/myBg")
-            .Add("FSBUserManager2/user" + i + "/profile/rank"));
+        .Seats<FSBUserProfile2>(i => "FSBUserManager2/user" + i, "profile/pic", "profile/name", "profile/account", "profile/bg/rankBg", "profile/myBg", "profile/rank"); // its six seats, Find("user" + i), and the parts each finds
 }

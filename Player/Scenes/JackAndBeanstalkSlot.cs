@@ -12,5 +12,5 @@ public static partial class SceneMap
         .Set<JBSlotJackMover>(j => j.jackPosPoint = new Transform[6])            // its six points (setFirstPos)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                           // FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[24])               // the machine's sounds, by the numbers it plays
-        .Reels<JBRillManager, JBRillLine>(5, (m, r) => m.rillLines = r);        // FindObjectOfType<JBRillManager>(), its five reels
+        .HeldReels<JBRillManager, JBRillLine>(5, (m, r) => m.rillLines = r);    // FindObjectOfType<JBRillManager>(), its five reels
 }

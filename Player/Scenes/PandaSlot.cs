@@ -13,6 +13,6 @@ public static partial class SceneMap
         .Add("PandaSlotRillManager/comboMaker", typeof(PandaComboMaker))               // PandaSlotRillManager.comboMaker, the grid the cascades play on
         .Set<PandaComboMaker>(c => c.symbolMarkPre = new Transform[4])                   // the four letter marks it loads (loadCommonSymbolMark)
         .Set<PandaComboMaker>(c => c.commonSymbolCollectionData = new tk2dSpriteCollectionData[2]) // its two symbol atlases (changeSpr; initRillLine loads the first)
-        .Reels<PandaSlotRillManager, PandaSlotRillLine>(5, (m, r) => m.rillLines = r)    // FindObjectOfType<PandaSlotRillManager>(), its five reels
+        .HeldReels<PandaSlotRillManager, PandaSlotRillLine>(5, (m, r) => m.rillLines = r)    // FindObjectOfType<PandaSlotRillManager>(), its five reels
         .Add("PandaSlotUserManager", typeof(PandaSlotUserManager));                     // FindObjectOfType<PandaSlotUserManager>()
 }

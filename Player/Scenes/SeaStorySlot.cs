@@ -10,5 +10,5 @@ public static partial class SceneMap
         .Set<SeaStoryObjManager>(o => o.spinBts = new GameObject[7])                  // the spin button's states 0 to 6 (setSpinBt)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                 // FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[35])                     // the machine's sounds, by the numbers it plays (eCommonSESound up to 34)
-        .Reels<SeaStoryRillmanager, SeaStoryRillLine>(5, (m, r) => m.rillLines = r);  // FindObjectOfType<SeaStoryRillmanager>(), its five reels
+        .HeldReels<SeaStoryRillmanager, SeaStoryRillLine>(5, (m, r) => m.rillLines = r);  // FindObjectOfType<SeaStoryRillmanager>(), its five reels
 }

@@ -10,6 +10,6 @@ public static partial class SceneMap
         .Set<SGSlotObjManager>(o => o.spinBts = new GameObject[7])              // the spin button's states 0 to 6 (setSpinBt)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                           // FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[26])               // the machine's sounds, by the numbers it plays
-        .Reels<SGRillManager, SGRillLine>(5, (m, r) => m.rillLines = r)         // FindObjectOfType<SGRillManager>(), its five reels
+        .HeldReels<SGRillManager, SGRillLine>(5, (m, r) => m.rillLines = r)     // FindObjectOfType<SGRillManager>(), its five reels
         .Add("SGSlotUserManager", typeof(SGSlotUserManager));                  // FindObjectOfType<SGSlotUserManager>()
 }

@@ -9,5 +9,5 @@ public static partial class SceneMap
         .Set<WASlotObjManager>(o => o.spinBts = new GameObject[6])              // the spin button's states 0 to 5 (setSpinBt)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                           // FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[26])               // the machine's sounds, by the numbers it plays (SND up to 25)
-        .Reels<WASlotRillManager, WASlotRillLine>(5, (m, r) => m.rillLines = r); // FindObjectOfType<WASlotRillManager>(), its five reels
+        .HeldReels<WASlotRillManager, WASlotRillLine>(5, (m, r) => m.rillLines = r); // FindObjectOfType<WASlotRillManager>(), its five reels
 }

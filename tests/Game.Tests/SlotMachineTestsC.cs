@@ -66,26 +66,27 @@ public class SlotMachineTestsC
 
         public void Dispose()
         {
-            // The scene is left as SetScene leaves it (the top menu goes back to the managers), and
-            // the next test's game link is a new NetworkManager's (its OnDestroy closes this one).
-            SceneManager.Instance.setScenePro(SceneManager.eScene.CasinoLobby);
+            // The managers (they live on over the loads) and the NetworkManager go with the machine:
+            // the next test makes its own (the NetworkManager's OnDestroy closes this link).
+            UnityEngine.Object.DestroyImmediate(AssignManager.Instance.gameObject);
             UnityEngine.Object.DestroyImmediate(NetworkManager.instance.gameObject);
+            TestHost.NewScene();
             m_Client.Dispose();
             m_Listener.Stop();
         }
     }
 
-    // The user after the log-in, the managers' scene, then the machine's scene as the middle loading
+    // The user after the log-in, fresh managers, then the machine's scene as the middle loading
     // scene adds it; the manager past its Start.
     static T Enter<T>(string scene, int gameType) where T : MonoBehaviour
     {
+        if (AssignManager.Instance) UnityEngine.Object.DestroyImmediate(AssignManager.Instance.gameObject);
         TestHost.NewScene();
         TestHost.Started();
         DataHelper.Instance().Overwrite(new UserNo(70000));
-        // The managers' scene lives on over the loads (as after the log-in).
-        if (AssignManager.Instance == null) Application.LoadLevelAdditive("ManagerScene");
+        Application.LoadLevelAdditive("ManagerScene");
         LobbyManager.Instance.bGameType = (byte)gameType;
-        NetworkManager net = NetworkManager.instance;
+        _ = NetworkManager.instance; // the game link's, its links made in its Start
         Application.LoadLevelAdditive(scene);
         TestHost.Frames(0.1f);
         return UnityEngine.Object.FindObjectOfType<T>();
