@@ -157,7 +157,7 @@ public class SlotMachineTestsC
     {
         var manager = Enter<SGSlotManager>("SluggerSlot", 77);
         using var link = new GameLink();
-        Open(link, FPPacketSL77.HPD_SL77, B(I32(1), I32(0), I64(1000000), Bets, I16(600), I32(0), I64(0), Zero(12 * 132), Zero(16 * 5 * 4)),
+        Open(link, FPPacketSL77.HPD_SL77, B(I32(1), I32(0), I64(1000000), Bets, I16(600), I32(0), I64(0), Zero(12 * 130), Zero(16 * 5 * 4)),
             B(B(0), I64(1000000), I32(100), B(0, 0, 0), Zero(4), I32(7)));
         Until(() => manager.dwTableActionID == 7);
         Spun(link, manager.spinClick, FPPacketSL77.HPD_SL77);
@@ -209,7 +209,7 @@ public class SlotMachineTestsC
     {
         var manager = Enter<PandaSlotManager>("PandaSlot", 81);
         using var link = new GameLink();
-        Open(link, FPPacketSL81.HPD_SL81, B(I32(1), I32(0), I64(1000000), Bets, I16(600), I32(0), I64(0), Zero(12 * 132), Zero((10 * 5 + 7) * 4)),
+        Open(link, FPPacketSL81.HPD_SL81, B(I32(1), I32(0), I64(1000000), Bets, I16(600), I32(0), I64(0), Zero(12 * 130), Zero((10 * 5 + 7) * 4)),
             B(B(0), I64(1000000), I32(100), B(0), I32(7)));
         Until(() => manager.dwTableActionID == 7);
         Spun(link, manager.spinClick, FPPacketSL81.HPD_SL81);
@@ -240,7 +240,7 @@ public class SlotMachineTestsC
     {
         var manager = Enter<FSBSlotManager>("FengShenBangSlot", 83);
         using var link = new GameLink();
-        Open(link, FPPacketSL83.HPD_SL83, B(I32(1), I32(0), I64(1000000), Bets, I16(600), I32(0), I64(0), Zero(6 * 132), Zero(12 * 5 * 4 + 6 * 3 * 2)),
+        Open(link, FPPacketSL83.HPD_SL83, B(I32(1), I32(0), I64(1000000), Bets, I16(600), I32(0), I64(0), Zero(6 * 130), Zero(12 * 5 * 4 + 6 * 3 * 2)),
             B(B(0), I64(1000000), I32(100), B(0, 0, 0), I32(7)));
         Until(() => manager.dwTableActionID == 7);
         Spun(link, manager.spinClick, FPPacketSL83.HPD_SL83);

@@ -6,8 +6,7 @@ namespace GameServer.Games
         public override int[] GameTypes => new[] { 82 };
         // AliceSlotObjManager.getSelectedLine; the reel strip's plain symbols (AliceSlotRillmanager: those below the wild).
         protected override int Lines => 50;
-        protected override int FirstSymbol => 1;
-        protected override int LastSymbol => 11;
+        protected override int Symbols => 11;
         protected override int Reels => FPDefineSL82.SL82_NUM_OF_WHEEL;
         protected override int Rows => FPDefineSL82.SL82_VIEW_LINE;
 
@@ -32,10 +31,10 @@ namespace GameServer.Games
 
         // MPSC_SL82_RESULT_INFO: social index, spin mode, 6 x 4 symbols, 50 lines, marks, tension,
         // gauge, reserve, bonus, free spins, gain, action id.
-        protected override void Result(Body b, byte[,] symbols)
+        protected override void Result(Body b, byte[] symbols)
         {
             b.I32(0).U8(0);
-            Symbols(b, symbols);
+            b.Raw(symbols);
             Zero(b, 50 + 24 + 24 + 6 + 1 + 8 + 1 + 1 + 8);
             b.U32(ActionId);
         }

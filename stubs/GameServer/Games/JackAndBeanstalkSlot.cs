@@ -6,8 +6,7 @@ namespace GameServer.Games
         public override int[] GameTypes => new[] { 78 };
         // JBSlotObjManager.getSelectedLine; the reel strip's symbols (JBRillManager: those below the bonus).
         protected override int Lines => 50;
-        protected override int FirstSymbol => 1;
-        protected override int LastSymbol => 12;
+        protected override int Symbols => 12;
 
         // MPSC_SL78_TABLE_INFO: table, chips, bets, share, the pay table.
         protected override void TableInfo(Body b, Link link)
@@ -30,10 +29,10 @@ namespace GameServer.Games
 
         // MPSC_SL78_RESULT_INFO: social index, spin mode, symbols, 50 lines, marks, line powers,
         // tension, beans, reserve, bonus, free spins, gain, action id.
-        protected override void Result(Body b, byte[,] symbols)
+        protected override void Result(Body b, byte[] symbols)
         {
             b.I32(0).U8(0);
-            Symbols(b, symbols);
+            b.Raw(symbols);
             Zero(b, 50 + 15 + 50 * 2 + 15 + 5 + 1 + 8 + 1 + 1 + 8);
             b.U32(ActionId);
         }

@@ -6,8 +6,7 @@ namespace GameServer.Games
         public override int[] GameTypes => new[] { 81 };
         // PandaSlotObjManager.getSelectedLine (LINECOUNT); the reel strip's symbols (SL81_MARK_IN_NORMAL).
         protected override int Lines => 30;
-        protected override int FirstSymbol => 1;
-        protected override int LastSymbol => FPDefineSL81.SL81_MARK_IN_NORMAL;
+        protected override int Symbols => FPDefineSL81.SL81_MARK_IN_NORMAL;
 
         // MPSC_SL81_TABLE_INFO: table, social index, chips, bets, social time, share, point, 12 empty
         // seats, the pay table and its combo table.
@@ -16,7 +15,7 @@ namespace GameServer.Games
             b.U32(link.Connect.wTableNo).I32(0).I64(link.Account.Chips);
             foreach (long bet in Bets) b.I64(bet);
             b.U16(FPDefineSL81.SL81_SOCIAL_LIMIT_TIME).U32(0).I64(0);
-            Zero(b, 12 * 132 + (FPDefineSL81.SL81_MARK_IN_NORMAL * FPDefineSL81.SL81_NUM_OF_WHEEL + FPDefineSL81.SL81_MAX_COMBO_COUNT) * 4);
+            Zero(b, 12 * Seat + (FPDefineSL81.SL81_MARK_IN_NORMAL * FPDefineSL81.SL81_NUM_OF_WHEEL + FPDefineSL81.SL81_MAX_COMBO_COUNT) * 4);
         }
 
         // MPSC_SL81_START_GAME: seat, money, bet, free spins, action id.
@@ -32,13 +31,13 @@ namespace GameServer.Games
         // MPSC_SL81_RESULT_INFO: social index, spin mode, tension, one screen (no cascade), no combo,
         // retry, free spin or bonus, gain, action id; the screen's record (no marks, lines, gain or
         // bonus), then its symbols.
-        protected override void Result(Body b, byte[,] symbols)
+        protected override void Result(Body b, byte[] symbols)
         {
             b.I32(0).U8(0);
             Zero(b, 15 + 5);
             b.U8(1).U8(0).U8(0).U8(0).U8(0).I64(0).U32(ActionId);
             Zero(b, 15 + FPDefineSL81.SL81_MAX_PAYLINE + 8 + 1);
-            Symbols(b, symbols);
+            b.Raw(symbols);
         }
     }
 }

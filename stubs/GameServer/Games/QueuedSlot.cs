@@ -13,19 +13,17 @@ namespace GameServer.Games
     // type other than 0) takes no bet.
     public abstract class QueuedSlot : IGameHandler
     {
-        static readonly Random s_Random = new Random();
-
         public abstract int[] GameTypes { get; }
-        // What a bet per line is multiplied by (the client's own spin cost), and the ids a reel shows.
+        // What a bet per line is multiplied by (the client's own spin cost), and the ids a reel shows (1 to Symbols).
         protected abstract int Lines { get; }
-        protected abstract int FirstSymbol { get; }
-        protected abstract int LastSymbol { get; }
+        protected abstract int Symbols { get; }
 
         protected abstract void TableInfo(Body b, Link link);
         protected abstract void StartGame(Body b, Link link);
         // The spin request read into the machine's request class: its action type and bet per line.
         protected abstract (int action, long bet) ReadSpin(Packet p);
-        protected abstract void Result(Body b, byte[,] symbols);
+        // The result, the symbols drawn reel by reel (as the client reads them).
+        protected abstract void Result(Body b, byte[] symbols);
 
         // The table's four bets per line, from its blind step's small bet (100, 1 000, ...): 1, 10, 100
         // and 1 000 of them.
@@ -39,9 +37,9 @@ namespace GameServer.Games
             long small = 100L * (long)Math.Pow(10, Math.Max(1, (int)link.Connect.wBlindOptionNo) - 1);
             Bets = new[] { small, 10 * small, 100 * small, 1000 * small };
             long chips = link.Account.Chips;
-            link.Send(FPPacketSL.HPD_SL_COMMON, FPPacketSL.MPSC_SL_OPTION_INFO_TAG, b => b.Raw(new byte[12 * 4]), "every bet open");
-            link.Send(HWord, 0x01, b => TableInfo(b, link), "bets " + string.Join("/", Bets));
-            link.Send(FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, b => b.I64(-chips).I64(chips), chips + " chips to play");
+            G2Slots.Options(link);
+            link.Send(HWord, 0x01, b => TableInfo(b, link), "chips " + chips + ", bets " + string.Join("/", Bets));
+            G2Slots.IntoPlay(link);
             link.Send(HWord, 0x02, b => StartGame(b, link), "table action " + ActionId);
         }
 
@@ -49,34 +47,21 @@ namespace GameServer.Games
         {
             if (p.HWord != HWord || p.LWord != 0x0B) return false;
             (int action, long bet) = ReadSpin(p);
-            long cost = action == 0 ? bet * Lines : 0;
-            if (cost > link.Account.Chips)
-            {
-                p.Note = " (" + cost + " is more than the user's " + link.Account.Chips + " chips)";
-                return true;
-            }
-            link.Account.Chips -= cost;
+            if (action == 0) link.Account.Chips -= bet * Lines;
             ActionId++;
-            byte[,] symbols = new byte[Reels, Rows];
-            for (int i = 0; i < Reels; i++)
-                for (int j = 0; j < Rows; j++) symbols[i, j] = (byte)s_Random.Next(FirstSymbol, LastSymbol + 1);
+            byte[] symbols = G2Slots.Draw(Reels * Rows, Symbols);
             p.Note = " action " + action + ", bet " + bet + " x " + Lines + " lines";
             link.Send(HWord, 0x0C, b => Result(b, symbols), "symbols " + string.Join("/", Enumerable.Range(0, Reels)
-                .Select(i => string.Join(",", Enumerable.Range(0, Rows).Select(j => symbols[i, j])))) + ", no win, chips " + link.Account.Chips);
-            link.Send(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG);
+                .Select(i => string.Join(",", symbols.Skip(i * Rows).Take(Rows)))) + ", no win, chips " + link.Account.Chips);
+            G2Slots.StageClear(link);
             return true;
         }
 
         protected virtual int Reels => 5;
         protected virtual int Rows => 3;
 
-        // Empty seats, pay tables and counters.
+        // Empty seats, pay tables and counters; a seat's record as SL_SeatData reads it.
         protected static void Zero(Body b, int bytes) => b.Raw(new byte[bytes]);
-
-        protected static void Symbols(Body b, byte[,] symbols)
-        {
-            for (int i = 0; i < symbols.GetLength(0); i++)
-                for (int j = 0; j < symbols.GetLength(1); j++) b.U8(symbols[i, j]);
-        }
+        protected static readonly int Seat = new SL_SeatData().ReadContents(new byte[4096], 0);
     }
 }

@@ -6,8 +6,7 @@ namespace GameServer.Games
         public override int[] GameTypes => new[] { 79 };
         // SeaStoryObjManager.getSelectedLine; the reel strip's plain symbols (SeaStoryRillmanager: those below the wild).
         protected override int Lines => 50;
-        protected override int FirstSymbol => 1;
-        protected override int LastSymbol => 11;
+        protected override int Symbols => 11;
 
         // MPSC_SL79_TABLE_INFO: table, chips, bets, share, the jackpots' shares (SeaStoryObjManager's own), the pay table.
         protected override void TableInfo(Body b, Link link)
@@ -30,10 +29,10 @@ namespace GameServer.Games
 
         // MPSC_SL79_RESULT_INFO: social index, spin mode, symbols, 50 lines, marks, line powers,
         // tension, free and re-spins, gain, action id.
-        protected override void Result(Body b, byte[,] symbols)
+        protected override void Result(Body b, byte[] symbols)
         {
             b.I32(0).U8(0);
-            Symbols(b, symbols);
+            b.Raw(symbols);
             Zero(b, 50 + 15 + 50 * 2 + 15 + 5 + 1 + 1 + 8);
             b.U32(ActionId);
         }

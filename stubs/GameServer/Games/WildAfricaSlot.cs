@@ -6,8 +6,7 @@ namespace GameServer.Games
         public override int[] GameTypes => new[] { 80 };
         // WASlotObjManager.getSelectedLine; the reel strip's plain symbols (WASlotRillManager: those below the wild).
         protected override int Lines => 100;
-        protected override int FirstSymbol => 1;
-        protected override int LastSymbol => 11;
+        protected override int Symbols => 11;
         protected override int Rows => 4;
 
         // MPSC_SL80_TABLE_INFO: table, chips, bets, share, the pay table.
@@ -30,10 +29,10 @@ namespace GameServer.Games
         }
 
         // MPSC_SL80_RESULT_INFO: spin mode, 5 x 4 symbols, marks, 13 line powers, tension, free spins, gain, action id.
-        protected override void Result(Body b, byte[,] symbols)
+        protected override void Result(Body b, byte[] symbols)
         {
             b.U8(0);
-            Symbols(b, symbols);
+            b.Raw(symbols);
             Zero(b, 20 + 13 * 2 + 20 + 5 + 1 + 8);
             b.U32(ActionId);
         }
