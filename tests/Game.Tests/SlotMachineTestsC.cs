@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -114,7 +113,7 @@ public class SlotMachineTestsC
     }
 
     // The table's four bets per line.
-    static readonly byte[] Bets = new[] { I64(100), I64(1000), I64(10000), I64(100000) }.SelectMany(b => b).ToArray();
+    static readonly byte[] Bets = B(I64(100), I64(1000), I64(10000), I64(100000));
 
     // The spin button's method sends the spin request with the start's table action (its last field).
     static void Spun(GameLink link, Action spinClick, int hword)
