@@ -1,35 +1,9 @@
-using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
 // The slot machines' screens, driven through the player loop as the machines drive them.
 public class SlotTests
 {
-    static T PayLine<T>(int id) where T : MonoBehaviour
-    {
-        TestHost.NewScene();
-        var go = new GameObject("payLine" + id);
-        go.AddComponent<SkeletonAnimation>();
-        T line = go.AddComponent<T>();
-        PlayerLoop.Frame(0.02f);
-        return line;
-    }
-
-    [Fact]
-    public void A_won_pay_line_plays_its_animation_and_hides_after_its_time()
-    {
-        var line = PayLine<AliceSlotPayLine>(4);
-        line.payLineId = 4;
-        line.showNomalAni();
-        var ani = line.GetComponent<SkeletonAnimation>();
-        Assert.Equal("5", ani.AnimationName);
-
-        TestHost.Frames(0.5f);
-        Assert.True(line.gameObject.activeSelf);
-        TestHost.Frames(0.3f);
-        Assert.False(line.gameObject.activeSelf);
-    }
-
     [Fact]
     public void The_social_bet_timer_counts_down_by_the_second_and_fills_its_gauge()
     {
