@@ -45,17 +45,21 @@ public class SlotsATests
             return data.Take(BitConverter.ToUInt16(data, 0)).ToArray();
         }
 
+        // The managers (they live on over the loads), the NetworkManager and the bet remembered go
+        // with the machine, so the next test makes its own (the NetworkManager's OnDestroy closes the link).
         public void Dispose()
         {
-            NetworkManager.instance.DisconnectFromGame();
+            N_GData.instance.defaultBetMoney = 0;
+            UnityEngine.Object.DestroyImmediate(AssignManager.Instance.gameObject);
+            UnityEngine.Object.DestroyImmediate(NetworkManager.instance.gameObject);
+            TestHost.NewScene();
             m_Client.Dispose();
             m_Listener.Stop();
         }
     }
 
     // The machine's scene as the Player loads it after the log-in: the user, the game levels the
-    // start downloads (basic_info), a fresh managers' scene (the last test's lives on over loads,
-    // with its top menu gone with that test's scene), then the machine's; past its Start.
+    // start downloads (basic_info), the managers' scene, then the machine's; past its Start.
     static T Enter<T>(string scene) where T : MonoBehaviour
     {
         if (AssignManager.Instance) UnityEngine.Object.DestroyImmediate(AssignManager.Instance.gameObject);
@@ -76,6 +80,7 @@ public class SlotsATests
         // No bet remembered from an earlier table (setBetChipCurrent prefers it to the start's).
         N_GData.instance.defaultBetMoney = 0;
         Application.LoadLevelAdditive("ManagerScene");
+        _ = NetworkManager.instance; // the game link's, its links made in its Start
         Application.LoadLevelAdditive(scene);
         TestHost.Frames(0.06f);
         return UnityEngine.Object.FindObjectOfType<T>();
