@@ -102,7 +102,7 @@ namespace UnityEngine
         public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(s_Builtin, layerName);
     }
 
-    // No assets are shipped: a load gives a blank placeholder of the asked type; an untyped load a blank prefab (a GameObject).
+    // No assets are shipped: a load gives a blank placeholder of the asked type; an untyped load a blank prefab (a GameObject), or the host's map's content of that name.
     public static class Resources
     {
         public static Object Load(string path) => Load(path, typeof(Object));
@@ -114,7 +114,7 @@ namespace UnityEngine
 
         internal static Object Placeholder(Type type, string name)
         {
-            if (type == typeof(GameObject) || type == typeof(Object)) return GameObject.Asset(name);
+            if (type == typeof(GameObject) || type == typeof(Object)) return PlayerLoop.Scenes?.Invoke(name)?.Build(true) ?? GameObject.Asset(name);
             if (typeof(Component).IsAssignableFrom(type)) return type.IsAbstract ? null : GameObject.Asset(name).GetComponent(type);
             if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(2, 2) { name = name };
             if (type == typeof(Material)) return new Material(Shader.Find("Default")) { name = name };

@@ -13,6 +13,7 @@ namespace UnityEngine
         public readonly string[] Names;
         readonly List<(string path, Type[] behaviours, List<Action<GameObject>> values)> m_Objects = new List<(string, Type[], List<Action<GameObject>>)>();
         readonly List<(Action<GameObject> hide, int index)> m_Hidden = new List<(Action<GameObject>, int)>();
+        readonly HashSet<string> m_Open = new HashSet<string>(), m_Plain = new HashSet<string>();
 
         public SceneContent(params string[] names) { Names = names; }
 
@@ -30,8 +31,24 @@ namespace UnityEngine
             return this;
         }
 
-        // References of the last added object's behaviour T that stand inactive in the scene: parts
-        // the code shows (SetActive(true)) when it needs them.
+        // The last added object also holds any other child asked of it, as blank content does (a
+        // panel whose parts the map doesn't name).
+        public SceneContent Open()
+        {
+            m_Open.Add(m_Objects[m_Objects.Count - 1].path);
+            return this;
+        }
+
+        // The last added object holds only the behaviours the map gives it: another asked of it is
+        // null, as Unity gives it (a line that looks for one the scene never put there).
+        public SceneContent Plain()
+        {
+            m_Plain.Add(m_Objects[m_Objects.Count - 1].path);
+            return this;
+        }
+
+        // References of the last added object's behaviour T (or arrays of them) that stand inactive
+        // in the scene: parts the code shows (SetActive(true)) when it needs them.
         public SceneContent Inactive<T>(params string[] fields) where T : Component
         {
             m_Hidden.Add((go =>
@@ -40,7 +57,8 @@ namespace UnityEngine
                 foreach (var f in fields)
                 {
                     var v = typeof(T).GetField(f, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(c);
-                    (v as GameObject ?? (v as Component)?.gameObject).m_ActiveSelf = false;
+                    foreach (var o in v is Array a ? a.Cast<object>() : new[] { v })
+                        (o as GameObject ?? (o as Component)?.gameObject).m_ActiveSelf = false;
                 }
             }, m_Objects.Count - 1));
             return this;
@@ -50,8 +68,9 @@ namespace UnityEngine
         internal static bool s_Building;
 
         // Builds the scene: every object is there, with its behaviours and their references filled,
-        // before the first Awake. Gives the first object.
-        internal GameObject Build()
+        // before the first Awake. Gives the first object. A prefab (an asset loaded by the name) is
+        // built the same, out of the scene, and holds any other child asked of it.
+        internal GameObject Build(bool prefab = false)
         {
             var made = new Dictionary<string, GameObject>();
             var roots = new List<GameObject>();
@@ -66,14 +85,15 @@ namespace UnityEngine
                     if (!made.TryGetValue(path, out var next))
                     {
                         made[path] = next = GameObject.Asset(part);
-                        next.m_Mapped = true;
+                        next.m_Mapped = !prefab && !m_Open.Contains(path);
+                        next.m_Blank = !m_Plain.Contains(path);
                         if (go == null) roots.Add(next); else next.transform.SetParent(go.transform, false);
                     }
                     go = next;
                 }
                 foreach (var t in o.behaviours) placed.Add(go.Existing(t) ?? go.AddComponent(t));
             }
-            foreach (var r in roots) r.Register(false);
+            if (!prefab) foreach (var r in roots) r.Register(false);
             s_Building = true;
             Blank.s_Scene = placed;
             try
@@ -84,7 +104,7 @@ namespace UnityEngine
                 foreach (var h in m_Hidden) h.hide(made[m_Objects[h.index].path]);
             }
             finally { Blank.s_Scene = null; s_Building = false; }
-            foreach (var r in roots) if (r.activeInHierarchy) GameObject.Activated(r);
+            if (!prefab) foreach (var r in roots) if (r.activeInHierarchy) GameObject.Activated(r);
             return roots.FirstOrDefault();
         }
     }
@@ -107,7 +127,8 @@ namespace UnityEngine
 
         // Each public or [SerializeField] reference left null gets a blank: a child object named as
         // the field (or the child of that name already there), a blank asset, an empty list. An
-        // array the class sizes itself holds that many. A field that the code sets (outside
+        // array the class sizes itself holds that many; one the code reads at constant indices holds
+        // as many as it reads. A field that the code sets (outside
         // constructors) is the game's own state, not the scene's, and stays as the code leaves it.
         internal static void Fill(Component behaviour)
         {
@@ -125,6 +146,12 @@ namespace UnityEngine
                         if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                         {
                             var arr = (Array)value ?? Array.CreateInstance(ft.GetElementType(), 0);
+                            if (Indexed(t.Module).TryGetValue(f.MetadataToken, out int size) && size > arr.Length)
+                            {
+                                var longer = Array.CreateInstance(ft.GetElementType(), size);
+                                Array.Copy(arr, longer, arr.Length);
+                                arr = longer;
+                            }
                             for (int i = 0; i < arr.Length; i++)
                                 if (arr.GetValue(i) == null) arr.SetValue(Placeholder(ft.GetElementType(), f.Name + i, behaviour.transform), i);
                             value = arr;
@@ -154,6 +181,71 @@ namespace UnityEngine
                         if (il[i] == 0x7D) set.Add(BitConverter.ToInt32(il, i + 1)); // stfld <field token>
                 }
             return s_SetBy[module] = set;
+        }
+
+        static readonly Dictionary<Module, Dictionary<int, int>> s_Indexed = new Dictionary<Module, Dictionary<int, int>>();
+
+        // The length an inspector array needs for the code of a module to read it: the highest
+        // constant index read from it (field[N], field[c ? 1 : 0], Helper(field, N)), plus one.
+        static Dictionary<int, int> Indexed(Module module)
+        {
+            if (s_Indexed.TryGetValue(module, out var sizes)) return sizes;
+            sizes = new Dictionary<int, int>();
+            foreach (var t in module.GetTypes())
+                foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+                    if (il == null) continue;
+                    int field = 0, max = -1, steps = 0;
+                    for (int i = 0; i < il.Length; i += OpSize(il, i), steps++)
+                    {
+                        byte op = il[i];
+                        if (op == 0x7B && IsArray(module, BitConverter.ToInt32(il, i + 1))) { field = BitConverter.ToInt32(il, i + 1); max = -1; steps = 0; } // ldfld of an array
+                        else if (field == 0 || steps > 8) field = 0;
+                        else if (op >= 0x16 && op <= 0x1E) max = Math.Max(max, op - 0x16);                  // ldc.i4.N
+                        else if (op == 0x1F) max = Math.Max(max, (sbyte)il[i + 1]);                          // ldc.i4.s
+                        else if (op == 0x8F || op >= 0x90 && op <= 0x9A || op == 0xA3                       // ldelema, ldelem,
+                            || op == 0x28 && TakesIndex(module, BitConverter.ToInt32(il, i + 1)))               // or a helper given (array, index)
+                        {
+                            if (max >= 0) sizes[field] = Math.Max(max + 1, sizes.TryGetValue(field, out int had) ? had : 0);
+                            field = 0;
+                        }
+                    }
+                }
+            return s_Indexed[module] = sizes;
+        }
+
+        static bool IsArray(Module module, int token)
+        {
+            try { return module.ResolveField(token).FieldType.IsArray; }
+            catch (Exception) { return false; }
+        }
+
+        static bool TakesIndex(Module module, int token)
+        {
+            try
+            {
+                var p = module.ResolveMethod(token).GetParameters();
+                return p.Length == 2 && p[0].ParameterType.IsArray && p[1].ParameterType == typeof(int);
+            }
+            catch (Exception) { return false; }
+        }
+
+        // The length of the IL instruction at i, its operand included.
+        static int OpSize(byte[] il, int i)
+        {
+            byte op = il[i];
+            if (op == 0xFE)
+            {
+                byte op2 = il[i + 1];
+                return 2 + (op2 == 0x06 || op2 == 0x07 || op2 == 0x15 || op2 == 0x16 || op2 == 0x1C ? 4 : op2 >= 0x09 && op2 <= 0x0E ? 2 : op2 == 0x12 || op2 == 0x19 ? 1 : 0);
+            }
+            if (op == 0x45) return 5 + 4 * BitConverter.ToInt32(il, i + 1);                              // switch
+            if (op >= 0x0E && op <= 0x13 || op == 0x1F || op >= 0x2B && op <= 0x37 || op == 0xDE) return 2;
+            if (op == 0x21 || op == 0x23) return 9;
+            if (op == 0x20 || op == 0x22 || op >= 0x27 && op <= 0x29 || op >= 0x38 && op <= 0x44 || op >= 0x6F && op <= 0x75 || op == 0x79
+                || op >= 0x7B && op <= 0x81 || op == 0x8C || op == 0x8D || op == 0x8F || op >= 0xA3 && op <= 0xA5 || op == 0xC2 || op == 0xC6 || op == 0xD0 || op == 0xDD) return 5;
+            return 1;
         }
 
         // A blank child, in the scene when its parent is.
