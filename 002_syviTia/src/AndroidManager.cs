@@ -440,7 +440,7 @@ public class AndroidManager : MonoBehaviour
 			strFBShareKey = string.Empty;
 			return tRet;
 		}
-		return CommonPlugin.Call<string>("getFacebookShareRewardKey");
+		return CommonPlugin != null ? CommonPlugin.Call<string>("getFacebookShareRewardKey") : string.Empty;
 
 	}
 
@@ -459,7 +459,7 @@ public class AndroidManager : MonoBehaviour
 		}
 
 		string rewardInfoString = null;
-		rewardInfoString = CommonPlugin.Call<string>("getRewardInfo");
+		rewardInfoString = CommonPlugin != null ? CommonPlugin.Call<string>("getRewardInfo") : null;
 		// Returns null when the plugin gives no text, when the text does not parse, or when any
 		// required field is missing.
 		if (string.IsNullOrEmpty(rewardInfoString)) {

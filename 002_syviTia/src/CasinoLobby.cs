@@ -1372,6 +1372,7 @@ public class CasinoLobby : MonoBehaviour
         }
 
         N_TournamentListPop.tServerTime = packet.tServerTime;
+        N_TournamentListPop.checkDateOver();
     }
 
     void OnResponse( LMSC_TOURNAMENT_INFO packet )

@@ -260,3 +260,44 @@ public class LobbyGiftTests
         Assert.Equal(("Mina", "chips", "903", "2026-12-04", "a3", 3000), (third.sNick, third.sGift, third.sGiftSeq, third.sDay, third.sAvatarUrl, third.iItemQty));
     }
 }
+
+// The lobby's start against the servers' stand-in, as the Player runs it with the guest log-in line.
+public class LobbyStartTests
+{
+    [Fact]
+    public void The_lobby_asks_for_the_tournament_list_and_its_log_in_popup_check_goes_on_without_the_Android_plug_in()
+    {
+        string[] urls = { GlobalDefine._szApiUrlAlphaOrg, GlobalDefine._szApiUrlBetaOrg, GlobalDefine._szApiUrlNeverDieOrg };
+        GameServer.Server.Start(0, 0);
+        Program.PointApiAt("http://127.0.0.1:" + GameServer.Server.HttpPort);
+        N_TournamentListPop._tournamentListPck = null;
+        TutorialManager.lobbyTutorialActived = false;
+        try
+        {
+            PlayerLoop.LoadScene("Splash");
+            TypedInput.Add("0 ButtonFunction OnButtons Btn_Guest");
+            // The tournament report's server time makes the lobby ask for the day's tournaments; the
+            // log-in popup check asks the plug-in (none here) for a share or link reward, then a new
+            // guest (no level points) gets the first tutorial.
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (clock.Elapsed.TotalSeconds < 60 && (N_TournamentListPop._tournamentListPck == null || !TutorialManager.lobbyTutorialActived))
+            {
+                PlayerLoop.Frame(0.05f);
+                System.Threading.Thread.Sleep(5);
+            }
+            Assert.NotNull(N_TournamentListPop._tournamentListPck);
+            Assert.False(N_TournamentListPop.isTournaActived());
+            Assert.True(TutorialManager.lobbyTutorialActived);
+        }
+        finally
+        {
+            NetworkManager.instance.DisconnectFromLobby();
+            GlobalData.SetUserInfo(null);
+            GlobalDefine._szApiUrlAlpha = GlobalDefine._szApiUrlAlphaOrg = urls[0];
+            GlobalDefine._szApiUrlBeta = GlobalDefine._szApiUrlBetaOrg = urls[1];
+            GlobalDefine._szApiUrlNeverDie = GlobalDefine._szApiUrlNeverDieOrg = urls[2];
+            PlayerPrefs.DeleteAll();
+            TestHost.NewScene();
+        }
+    }
+}
