@@ -35,6 +35,11 @@ namespace GameServer
             lock (s_ByUsn) return s_ByUsn.TryGetValue(usn, out var a) ? a : null;
         }
 
+        public static Account[] All()
+        {
+            lock (s_ByUsn) return new List<Account>(s_ByUsn.Values).ToArray();
+        }
+
         public static Account FindBy(System.Func<Account, bool> match)
         {
             lock (s_ByUsn) foreach (var a in s_ByUsn.Values) if (match(a)) return a;

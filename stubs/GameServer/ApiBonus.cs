@@ -60,11 +60,22 @@ namespace GameServer
             Account a = r.User;
             bool chips = r.Int("reward_type") == 1;
             if ((chips ? a.VipChipDay : a.VipExpDay) == DateTime.UtcNow.Date) return Flat2("01", "VIP daily bonus already taken");
-            long n = chips ? 10000L * a.VipLevel : 100000L * a.VipLevel;
+            long n = chips ? 10000L * a.VipLevel : 100000L * a.VipLevel, bonus = 0;
             if (chips) { a.VipChipDay = DateTime.UtcNow.Date; a.Chips += n; }
-            else { a.VipExpDay = DateTime.UtcNow.Date; a.LevelPoint += n; }
-            return Ok(new { REWARD_CNT = n, USER_LEVEL_POINT = a.LevelPoint, LEVEL_UP_YN = false, VIP_LEVELUP_YN = false, LEVELUP_BONUS_MONEY = 0 },
-                "VIP daily " + (chips ? "chips " : "points ") + n);
+            else { a.VipExpDay = DateTime.UtcNow.Date; bonus = AddLevelPoints(a, n); }
+            return Ok(new { REWARD_CNT = n, USER_LEVEL_POINT = a.LevelPoint, LEVEL_UP_YN = bonus > 0, VIP_LEVELUP_YN = false, LEVELUP_BONUS_MONEY = bonus },
+                "VIP daily " + (chips ? "chips " : "points ") + n + (bonus > 0 ? ", level " + a.Level : ""));
+        }
+
+        // Level points reach level L at 500 * (L - 1) * L (ProfileInfo's START_POINT); each level up
+        // pays ProfileInfo's LEVELUP_BONUS. Gives the chips paid.
+        static long AddLevelPoints(Account a, long points)
+        {
+            a.LevelPoint += points;
+            long paid = 0;
+            while (a.LevelPoint >= 500L * a.Level * (a.Level + 1)) { a.Level++; paid += 10000L * a.Level; }
+            a.Chips += paid;
+            return paid;
         }
 
         // The beginner attendance: event 1, seven days, one a day.
@@ -74,12 +85,15 @@ namespace GameServer
             return Ok(new { USN_CHECK = a.AttendanceDays < 7 ? 1 : 0 }, "attendance day " + a.AttendanceDays);
         }
 
-        // GET /AttendanceEvent/{usn}/{token}/{event}: each day's state (1 taken, 0 not); POST (event_day) takes today's.
+        // GET /AttendanceEvent/{usn}/{token}/{event}: each day's state (1 taken, 2 today's to take, 3 not
+        // yet due, as CPopUpAttendance reads them); POST (event_day) takes today's.
         static Http.Answer AttendanceEvent(Request r)
         {
             Account a = r.User;
+            bool today = a.AttendanceDay == DateTime.UtcNow.Date;
             if (!r.Body.ContainsKey("event_day"))
-                return Ok(Enumerable.Range(1, 7).Select(d => new { ORDER_STATUS = d <= a.AttendanceDays ? 1 : 0 }).ToArray(), "attendance day " + a.AttendanceDays);
+                return Ok(Enumerable.Range(1, 7).Select(d => new { ORDER_STATUS = d <= a.AttendanceDays ? 1 : d == a.AttendanceDays + 1 && !today ? 2 : 3 }).ToArray(),
+                    "attendance day " + a.AttendanceDays + (today ? ", taken today" : ", today's due"));
             if (a.AttendanceDay == DateTime.UtcNow.Date || a.AttendanceDays >= 7) return Flat2("01", "attendance already taken today");
             a.AttendanceDay = DateTime.UtcNow.Date;
             a.AttendanceDays++;
@@ -151,13 +165,22 @@ namespace GameServer
             return r.User.Events.Add(ev) ? Flat("00", new { List = new { EVENT_NO = ev } }, "event " + ev + " joined") : Flat("01", null, "event " + ev + " already joined");
         }
 
-        // Rankings: nobody is ranked on this stand-in; the week resets on Monday, UTC.
+        // Rankings: every user by chips (no game's winnings are kept here), with the asking user's own
+        // row; a user outside the first 100 is 10000 and up, which the lobby shows as "-". The week
+        // resets on Monday, UTC.
         static Http.Answer Ranking(Request r)
         {
+            Account me = r.User;
             DateTime now = DateTime.UtcNow, monday = now.Date.AddDays(((int)DayOfWeek.Monday - (int)now.DayOfWeek + 7) % 7);
             if (monday <= now) monday = monday.AddDays(7);
-            return new Http.Answer("{\"Result\":{\"PROC_STAT\":\"00\",\"PROC_MSG\":\"\",\"RANK_RESET\":" + (long)(monday - now).TotalSeconds
-                + "},\"List\":{\"MY_RANK\":[],\"RANK_LIST\":[],\"GRAND_RANK_LIST\":[]}}", "no rankings");
+            var rows = Accounts.All().OrderByDescending(a => a.Chips).Take(100).Select((a, i) => new
+            {
+                USN = a.Usn, RANK = i + 1, RANK_VALUE = a.Chips, REWARD_CHIP = 0, SCREEN_NAME = a.Nick ?? "Guest" + a.Usn,
+                AVATAR_URL = Avatar, USER_LEVEL = a.Level, VIP_LEVEL = a.VipLevel,
+            }).ToArray();
+            int mine = Array.FindIndex(rows, x => x.USN == me.Usn);
+            return Ok(new { MY_RANK = new[] { new { USN = me.Usn, RANK = mine < 0 ? 10000 : mine + 1, RANK_VALUE = me.Chips, REWARD_CHIP = 0 } }, RANK_LIST = rows, GRAND_RANK_LIST = new object[0] },
+                rows.Length + " ranked, " + me.Usn + " at " + (mine < 0 ? "-" : (mine + 1).ToString()), new { Result = new { PROC_STAT = "00", PROC_MSG = "", RANK_RESET = (long)(monday - now).TotalSeconds } });
         }
 
         static Http.Answer DailyRankInfo(Request r) => new Http.Answer(

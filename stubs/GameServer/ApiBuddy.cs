@@ -44,7 +44,8 @@ namespace GameServer
             return Flat("00", new { RECEIVER_USN = usn.ToString() }, "gift to " + usn);
         }
 
-        // GET /GiftBoxReceive/{usn}/{token}[/{page from 1}/{count}]: the gifts waiting.
+        // GET /GiftBoxReceive/{usn}/{token}[/{page from 1}/{count}]: the gifts waiting, each as its
+        // days since sent and a quantity of 1K chips (the row reads "1K CHIP" times the quantity).
         static Http.Answer GiftBoxReceive(Request r)
         {
             Account a = r.User;
@@ -55,11 +56,11 @@ namespace GameServer
             return Ok(gifts.Select(g => new
             {
                 SENDER_AVATAR = Avatar,
-                SEND_DAY = g.Sent.ToString("yyyy-MM-dd"),
+                SEND_DAY = ((int)(DateTime.UtcNow - g.Sent).TotalDays).ToString(),
                 GIFT_SEQ = g.Seq.ToString(),
                 SUBJECT = g.Sender,
-                ITEM_NAME = "CHIP",
-                ITEM_QTY = g.Chips.ToString(),
+                ITEM_NAME = "1K CHIP",
+                ITEM_QTY = (g.Chips / 1000).ToString(),
             }).ToArray(), gifts.Length + " gifts");
         }
 

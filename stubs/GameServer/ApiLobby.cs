@@ -113,12 +113,14 @@ namespace GameServer
         // The games' levels: none played here, so the list is empty.
         static Http.Answer GameLevelInfo(Request r) => Ok(new object[0], "no game levels");
 
-        // GET gives each game downloaded; POST (game_type) records one, and its first download brings a gift.
+        // GET gives each of the lobby's games and whether it was downloaded (the lobby marks the others
+        // with the download gift's coin); POST (game_type) records one, and its first download brings a gift.
         static Http.Answer GameDownloadInfo(Request r)
         {
             Account a = r.User;
             if (!r.Body.ContainsKey("game_type"))
-                return Ok(a.Downloads.Select(g => new { GAME_TYPE = g.ToString(), DOWNLOAD_YN = "1" }).ToArray(), a.Downloads.Count + " games downloaded");
+                return Ok(N_LobbyManager.tableGameInfo.Concat(N_LobbyManager.slotGameInfo).Select(g => g.gameNo).Distinct()
+                    .Select(g => new { GAME_TYPE = g.ToString(), DOWNLOAD_YN = a.Downloads.Contains(g) ? "1" : "0" }).ToArray(), a.Downloads.Count + " games downloaded");
             int game = r.Int("game_type");
             if (!a.Downloads.Add(game)) return Flat("01", null, "game " + game + " already downloaded");
             Give(a, 0, "Download gift", 10000);
