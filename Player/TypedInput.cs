@@ -58,7 +58,7 @@ public static class TypedInput
     // As a scene's button: a tk2dUIItem sends its message with itself, a UIButtonMessage with its
     // object, an NGUI UIButton runs its method with itself as UIButton.current. ARGUMENT names that
     // button (found by name or path, else a blank one of that name), or is the plain value (text,
-    // number) for a message that takes one.
+    // number) for a message that takes one. MESSAGE naming a text property (a text field's Text) sets it to ARGUMENT.
     static void Press(GameObject target, string message, string argument)
     {
         object value = null;
@@ -69,6 +69,12 @@ public static class TypedInput
         if (type == typeof(string)) value = argument;
         else if (type != null && (type.IsPrimitive || type.IsEnum)) value = type.IsEnum ? Enum.Parse(type, argument) : Convert.ChangeType(argument, type, CultureInfo.InvariantCulture);
         else if (type != null) value = Button(argument, type);
+        MonoBehaviour field = type == null ? target.GetComponents<MonoBehaviour>().FirstOrDefault(c => c.GetType().GetProperty(message)?.SetMethod?.IsPublic == true && c.GetType().GetProperty(message).PropertyType == typeof(string)) : null;
+        if (field != null)
+        {
+            field.GetType().GetProperty(message).SetValue(field, argument ?? "");  // a text field typed in, as the device's keyboard would
+            return;
+        }
         UIButton previous = UIButton.current;
         if (argument != null && type == null) UIButton.current = (UIButton)Button(argument, typeof(UIButton));
         try { target.SendMessage(message, value); }

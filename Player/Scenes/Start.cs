@@ -31,9 +31,17 @@ public static partial class SceneMap
     static readonly SceneContent LobbyScene = new SceneContent("LobbyScene")
         .Add("CasinoLobby", typeof(CasinoLobby))           // GameObject.Find("CasinoLobby"), FindObjectOfType<CasinoLobby>()
         .Set<CasinoLobby>(c => c.lobbyAnis = new Spine.Unity.SkeletonDataAsset[3]) // one lobby animation a season (0 to 2, as bgImgFileName), read by initSeasonLobby
-        .Inactive<CasinoLobby>("nBlindList", "nBlindListHoldem") // the channel lists, shown when a game is picked (their OnEnable blocks the lobby)
-        .Add("tkLobbyManager", typeof(N_LobbyManager))     // GameObject.Find("tkLobbyManager")
+        .Inactive<CasinoLobby>("nBlindList", "nBlindListHoldem", "panelDailyBonus") // the channel lists, shown when a game is picked (their OnEnable blocks the lobby), and the daily bonus
+        .Set<CasinoLobby>(c => c.nLobbyManager = GameObject.Find("tkLobbyManager").GetComponent<N_LobbyManager>()) // the game list (the code also sets it itself, so blank content leaves it)
+        .Set<CasinoLobby>(c => c.nBlindListHoldem = GameObject.Find("CasinoLobby/nBlindListHoldem").GetComponent<N_GameBlindList>())
+        .Add("CasinoLobby/panelDailyBonus", typeof(N_DailyBonus)).Open() // ShowDailyBonus, RewardDailyBonus: panelDailyBonus.SendMessage("SetDailyBonus"/"DailyBonusResultResPck", the packet)
+        .Set<N_DailyBonus>(d => d.casinoLobbyObj = GameObject.Find("CasinoLobby")) // its collect hands on to the lobby's next popup
+        .Add("CasinoLobby/panelTimeBonus", typeof(N_TimeBonusUI)).Open() // the lobby's time bonus: asks /TimeBonusInfo at Start, its button sends the message the answer set
+        .BlindList("CasinoLobby/nBlindList").BlindList("CasinoLobby/nBlindListHoldem") // holdem's and the others' channel lists
+        .Add("tkLobbyManager", typeof(N_LobbyManager)).Plain() // GameObject.Find("tkLobbyManager"); the top menu's balance skips while it holds a LuckyChipBoxSelection, which the scene doesn't put there
         .Set<N_LobbyManager>(l => l.listShadowTran = new Transform[2]) // the slot list's two shadows, placed by initGameBtPosScale (0 and 1)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))       // CasinoLobby.Awake: FindObjectOfType<N_SoundPlayer>()
-        .Add("TutorialManager", typeof(TutorialManager));  // CasinoLobby, N_LobbyManager, N_GameBlindList: FindObjectOfType<TutorialManager>()
+        .Add("TutorialManager", typeof(TutorialManager))   // CasinoLobby, N_LobbyManager, N_GameBlindList: FindObjectOfType<TutorialManager>()
+        .Set<TutorialManager>(t => t.tutorialObjArr = new GameObject[3])     // one step a TutorialItem (0 to 2), shown by showTutorialItem
+        .Set<TutorialManager>(t => t.tutorial3X4ObjArr = new GameObject[3]); // the same for 4:3 screens
 }
