@@ -133,6 +133,7 @@ namespace UnityEngine
         internal static void Fill(Component behaviour)
         {
             if (!(behaviour is MonoBehaviour) || s_Filling.Contains(behaviour)) return;
+            s_Modules.Add(behaviour.GetType().Module);
             s_Filling.Add(behaviour);
             try
             {
@@ -181,6 +182,38 @@ namespace UnityEngine
                         if (il[i] == 0x7D) set.Add(BitConverter.ToInt32(il, i + 1)); // stfld <field token>
                 }
             return s_SetBy[module] = set;
+        }
+
+        static readonly HashSet<Module> s_Modules = new HashSet<Module>();
+        static readonly Dictionary<Module, HashSet<string>> s_Named = new Dictionary<Module, HashSet<string>>();
+
+        // A name the game's code gives an object it makes itself (obj.name = "..."): no prefab holds it.
+        internal static bool NamedByCode(string name)
+        {
+            foreach (var module in s_Modules.ToArray())
+            {
+                if (!s_Named.TryGetValue(module, out var names))
+                {
+                    s_Named[module] = names = new HashSet<string>();
+                    foreach (var t in module.GetTypes())
+                        foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        {
+                            byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+                            if (il == null) continue;
+                            for (int i = 0; i + 10 <= il.Length; i += OpSize(il, i))
+                                if (il[i] == 0x72 && (il[i + 5] == 0x6F || il[i + 5] == 0x28) && IsNameSetter(module, BitConverter.ToInt32(il, i + 6))) // ldstr, then call set_name
+                                    names.Add(module.ResolveString(BitConverter.ToInt32(il, i + 1)));
+                        }
+                }
+                if (names.Contains(name)) return true;
+            }
+            return false;
+        }
+
+        static bool IsNameSetter(Module module, int token)
+        {
+            try { var m = module.ResolveMethod(token); return m.Name == "set_name" && m.DeclaringType == typeof(Object); }
+            catch (Exception) { return false; }
         }
 
         static readonly Dictionary<Module, Dictionary<int, int>> s_Indexed = new Dictionary<Module, Dictionary<int, int>>();

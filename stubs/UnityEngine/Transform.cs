@@ -49,7 +49,8 @@ namespace UnityEngine
         public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
 
         // Finds a child by name or by a "a/b/c" path below this transform (inactive ones too, as Unity);
-        // a blank prefab or placeholder holds, blank, the child asked of it.
+        // a blank prefab or placeholder holds, blank, the child asked of it, unless the code names
+        // objects of its own making so (one it looks for before it makes it, a loading indicator).
         public Transform Find(string path)
         {
             Transform t = this;
@@ -59,7 +60,7 @@ namespace UnityEngine
                 if (part == "..") { t = t.m_Parent; if (t == null) return null; continue; }
                 Transform next = null;
                 foreach (var c in t.m_Children) if (c.name == part && !c.m_Destroyed) { next = c; break; }
-                if (next == null && t.m_GameObject.m_Blank && !t.m_GameObject.m_Mapped && !t.m_GameObject.m_Destroyed) next = Blank.Child(t, part);
+                if (next == null && t.m_GameObject.m_Blank && !t.m_GameObject.m_Mapped && !t.m_GameObject.m_Destroyed && !Blank.NamedByCode(part)) next = Blank.Child(t, part);
                 if (next == null) return null;
                 t = next;
             }
