@@ -1372,7 +1372,6 @@ public class CasinoLobby : MonoBehaviour
         }
 
         N_TournamentListPop.tServerTime = packet.tServerTime;
-        N_TournamentListPop.checkDateOver();
     }
 
     void OnResponse( LMSC_TOURNAMENT_INFO packet )
@@ -1704,6 +1703,7 @@ public class CasinoLobby : MonoBehaviour
         CPopupManager.Instance.bigwinNoticeManager.Start();
 
         N_TournamentListPop.sendPlayingUserReq();
+        N_TournamentListPop.checkDateOver();
     }
 
     private IEnumerator testDisConnect()

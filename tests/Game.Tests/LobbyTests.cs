@@ -286,12 +286,14 @@ public class LobbyStartTests
                 System.Threading.Thread.Sleep(5);
             }
             Assert.NotNull(N_TournamentListPop._tournamentListPck);
-            Assert.False(N_TournamentListPop.isTournaActived());
+            Assert.True(N_TournamentListPop.isTournaActived()); // the stand-in's tournament of the day
             Assert.True(TutorialManager.lobbyTutorialActived);
         }
         finally
         {
             NetworkManager.instance.DisconnectFromLobby();
+            SceneManager.Instance.setScenePro(SceneManager.eScene.Login);   // the managers back to the log-in, as a log-out leaves them
+            SceneManager.Instance._eSceneState = SceneManager.eScene.Login;
             GlobalData.SetUserInfo(null);
             GlobalDefine._szApiUrlAlpha = GlobalDefine._szApiUrlAlphaOrg = urls[0];
             GlobalDefine._szApiUrlBeta = GlobalDefine._szApiUrlBetaOrg = urls[1];
