@@ -13,6 +13,8 @@ namespace GameServer
         public string Device, ServiceKey = System.Guid.NewGuid().ToString("N");
         public System.DateTime AttendedOn;
         public int AttendCount;
+        // The user's lobby link, for what the server tells the user unasked (a gift arrived).
+        public Link Lobby;
     }
 
     public static class Accounts

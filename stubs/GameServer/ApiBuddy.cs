@@ -8,10 +8,11 @@ namespace GameServer
     {
         static int s_GiftSeq;
 
-        // Puts a gift of chips in a user's gift box.
+        // Puts a gift of chips in a user's gift box, and tells the user's lobby link (LMBT_NOTICE_NEWTHING, a gift).
         static void Give(Account to, int fromUsn, string from, long chips)
         {
             lock (to.Gifts) to.Gifts.Add(new Gift { Seq = System.Threading.Interlocked.Increment(ref s_GiftSeq), SenderUsn = fromUsn, Sender = from, Chips = chips, Sent = DateTime.UtcNow });
+            to.Lobby?.Send(FPPacket_LSMC.HPD_NOTICE, FPPacket_LSMC.LMBT_NOTICE_NEWTHING_TAG, b => b.U8((int)LMBT_NOTICE_NEWTHING.Code.EN_GIFT).I32(fromUsn), "a gift from " + from);
         }
 
         static Http.Answer Friends(Request r)

@@ -84,10 +84,21 @@ namespace GameServer
                         b => b.U8(0).I32(1).I64(a.Chips).I32(a.AttendCount).I32(q.nBuddyCount).U8(slot).I32(reward), "slot " + slot + " chips " + a.Chips);
                     return;
                 }
+                // One tournament a day, all day (UTC), on the lobby's first five slot machines at blind step 1.
                 case (L.HPD_LOBBY, L.LMCS_TOURNAMENT_LIST_REQ_TAG):
+                {
                     p.Read(r => new MPCS_EMPTY());
-                    link.Send(L.HPD_LOBBY, L.LMSC_TOURNAMENT_LIST_RES_TAG, b => b.U16(0), "no tournaments");
+                    long day = new DateTimeOffset(DateTime.UtcNow.Date).ToUnixTimeSeconds();
+                    link.Send(L.HPD_LOBBY, L.LMSC_TOURNAMENT_LIST_RES_TAG, b =>
+                    {
+                        b.U16(1).U8((int)MS_TOUR_STATE.STATE.On).I32((int)(day / 86400)).I64(10000000).U8(1);
+                        for (int i = 0; i < 5; i++) b.U8(N_LobbyManager.slotGameInfo[i].gameNo);
+                        for (int i = 0; i < 5; i++) b.U16(1);
+                        for (int i = 0; i < 5; i++) b.I64(Small(1));
+                        b.Text("Daily Cup", 64).I32((int)day).I32((int)(day + 86400));
+                    }, "the day's tournament");
                     return;
+                }
                 case (L.HPD_LOBBY, L.LMCS_TOURNAMENT_REPORT_REQ_TAG):
                     p.Read(r => new MPCS_EMPTY());
                     link.Send(L.HPD_LOBBY, L.LMSC_TOURNAMENT_REPORT_RES_TAG, b => b.I32((int)DateTimeOffset.UtcNow.ToUnixTimeSeconds()).U16(0), "no tournaments");
@@ -203,6 +214,7 @@ namespace GameServer
         {
             if (code != 0) a = null;
             link.Account = a;
+            if (a != null) a.Lobby = link;
             if (a != null) link.Send(L.HPD_LM_SYNC, L.LMSC_APIKEY_INFO_TAG, b => b.Text(a.ServiceKey, 65), "service key");
             link.Send(hword, lword, b => b
                 .I32(1).I64(a?.Chips ?? 0).U16(0).I64(0).I64(0).U8(a?.Level ?? 0).I64(0)
