@@ -67,8 +67,14 @@ public static partial class SceneMap
     static readonly SceneContent ChallangePop = new SceneContent("ChallangePop")
         .Add("ChallangePop", typeof(N_ChallangePop))
         .Set<N_ChallangePop>(p => { p.rankObjs = new GameObject[4]; p.contents = new Transform[4]; p.topMasks = new Transform[4]; })
-        .Set<N_ChallangePop>(p => { p.rankScrollAreas = new tk2dUIScrollableArea[4]; p.myRanks = new N_ChallangeListItem[4]; })
-        .Add("ChallangePop/window/bg").Plain(); // the list's loading indicator goes here: LoadingIndicator.Create looks for one already there
+        .Set<N_ChallangePop>(p => { p.rankScrollAreas = new tk2dUIScrollableArea[4]; p.myRanks = new N_ChallangeListItem[4]; });
+
+    // N_LobbyManager.onClickTournament: CreatePopup("lobby/TournamentListPop"); a row (tournaListItemPre) has a
+    // button for each of the tournament's five games (bGSNo), which initGameBts names and fills.
+    static readonly SceneContent TournamentListPop = new SceneContent("TournamentListPop")
+        .Add("TournamentListPop", typeof(N_TournamentListPop))
+        .Add("TournamentListPop/tournaListItemPre", typeof(N_TournamentListItem))
+        .Set<N_TournamentListItem>(i => i.gameBts = new Transform[5]);
 
     // CPopGift_GiftBox.InitPanel: bundleManager.Load("lobby/GiftBoxItem"), then SendMessage("Set", gift).
     static readonly SceneContent GiftBoxItem = new SceneContent("GiftBoxItem")
