@@ -222,17 +222,21 @@ namespace GameServer
                 .Raw(new byte[5]).U8(code), "code " + code + (a == null ? " (refused)" : " usn " + a.Usn));
         }
 
-        // LMSC_LOGIN_POPUP_CHK_RES: no pending order (a status 0 is one the lobby would show), no
-        // events; the order table holds the daily bonus at turn 1, due unless taken today.
+        // LMSC_LOGIN_POPUP_CHK_RES: no pending order (a status 0 is one the lobby would show), the
+        // beginner attendance (event 1) while its seven days aren't all taken; the order table (a
+        // turn for each of the lobby's popups, by place) holds the daily bonus at turn 1 (due unless
+        // taken today), the beginner attendance at turn 2 and the daily big wheel's offer at turn 3.
         static void PopupCheck(Body b, Account a)
         {
-            b.U8(0).U8(a.AttendedOn == DateTime.Today ? 1 : 0).I32(0).U8(0).I32(0).I32(0).U8(0).I32(0).Text("", 64)
+            b.U8(0).U8(a.AttendedOn == DateTime.Today ? 1 : 0).I32(a.AttendanceDays < 7 ? 1 : 0).U8(0).I32(0).I32(0).U8(0).I32(0).Text("", 64)
              .U8(0).U8(0).U8(0).U8(0).Text("", 64).U8(1).I64(0).I64(0).I64(0).F32(0).I32(0)
              .I32(0).I32(0).Text("", 32).I64(0)
              .U8(0).I64(0).I64(0).I64(0).Text("", 100)
              .U8(0).Text("", 64).U8(1).I64(0).I64(0).I64(0).F32(0).I32(0)
              .U8(0).Text("", 64).U8(1).U8(0).I64(0).I32(0)
-             .U16(1).U16(1);
+             .U16(14).U16(1).U16(2);
+            for (int i = 2; i < 13; i++) b.U16(0);
+            b.U16(3);
         }
     }
 }
