@@ -76,6 +76,12 @@ public static partial class SceneMap
         .Add("TournamentListPop/tournaListItemPre", typeof(N_TournamentListItem))
         .Set<N_TournamentListItem>(i => i.gameBts = new Transform[5]);
 
+    // CPopupManager.showDailyBigWheel: CreatePopup("lobby/DailyBigWheel"); its two looks (typeObjs by showType:
+    // 0 the wheel on sale, 1 the bought wheel's spin).
+    static readonly SceneContent DailyBigWheel = new SceneContent("DailyBigWheel")
+        .Add("DailyBigWheel", typeof(N_Lobby_BigWheel))
+        .Set<N_Lobby_BigWheel>(w => w.typeObjs = new GameObject[2]);
+
     // CPopGift_GiftBox.InitPanel: bundleManager.Load("lobby/GiftBoxItem"), then SendMessage("Set", gift).
     static readonly SceneContent GiftBoxItem = new SceneContent("GiftBoxItem")
         .Add("GiftBoxItem", typeof(CPopGift_GiftBox_Item));
