@@ -5,20 +5,6 @@ using UnityEngine;
 
 public static partial class SceneMap
 {
-    // A channel list (N_GameBlindList): its rows (lCommonTable, one a blind step: the six the lobby
-    // server lists), each an N_GameBlindItem whose join button is named for the room class that
-    // GoRoomIn parses from it (0, Beginner).
-    static SceneContent BlindList(this SceneContent scene, string list)
-    {
-        scene.Add(list, typeof(N_GameBlindList)).Open()
-            .Set<N_GameBlindList>(b => b.lCommonTable = Enumerable.Range(0, 6).Select(i => b.transform.Find("row" + i).gameObject).ToList());
-        for (int i = 0; i < 6; i++)
-            scene.Add(list + "/row" + i, typeof(N_GameBlindItem)).Open()
-                .Set<N_GameBlindItem>(r => r.joinBt = r.transform.Find("0").GetComponent<tk2dUIItem>())
-                .Add(list + "/row" + i + "/0", typeof(tk2dUIItem));
-        return scene;
-    }
-
     // N_GameBlindList.SetCasinoPop: bundleManager.Load("lobby/blindListTitle"), its first child the game's title animation.
     static readonly SceneContent BlindListTitle = new SceneContent("blindListTitle")
         .Add("blindListTitle/title", typeof(SkeletonAnimation));
