@@ -114,7 +114,7 @@ namespace UnityEngine
 
         internal static Object Placeholder(Type type, string name)
         {
-            if (type == typeof(GameObject) || type == typeof(Object)) return PlayerLoop.Scenes?.Invoke(name)?.Build(true) ?? GameObject.Asset(name);
+            if (type == typeof(GameObject) || type == typeof(Object)) return PlayerLoop.Scenes?.Invoke(name) is SceneContent c && c.Prefab ? c.Build(true) : GameObject.Asset(name);
             if (typeof(Component).IsAssignableFrom(type)) return type.IsAbstract ? null : GameObject.Asset(name).GetComponent(type);
             if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(2, 2) { name = name };
             if (type == typeof(Material)) return new Material(Shader.Find("Default")) { name = name };

@@ -11,6 +11,8 @@ namespace UnityEngine
     public sealed class SceneContent
     {
         public readonly string[] Names;
+        // A prefab's content (an asset loaded by the name), not a scene's.
+        public bool Prefab;
         readonly List<(string path, Type[] behaviours, List<Action<GameObject>> values)> m_Objects = new List<(string, Type[], List<Action<GameObject>>)>();
         readonly List<(Action<GameObject> hide, int index)> m_Hidden = new List<(Action<GameObject>, int)>();
         readonly HashSet<string> m_Open = new HashSet<string>(), m_Plain = new HashSet<string>();
@@ -127,8 +129,9 @@ namespace UnityEngine
 
         // Each public or [SerializeField] reference left null gets a blank: a child object named as
         // the field (or the child of that name already there), a blank asset, an empty list. An
-        // array the class sizes itself holds that many; one the code reads at constant indices holds
-        // as many as it reads. A field that the code sets (outside
+        // array the class (or the scene's map) sizes itself holds that many; an empty one the code reads
+        // at constant indices holds as many as it reads, but on an object the scene's map names (whose
+        // arrays the map sets). A field that the code sets (outside
         // constructors) is the game's own state, not the scene's, and stays as the code leaves it.
         internal static void Fill(Component behaviour)
         {
@@ -148,7 +151,7 @@ namespace UnityEngine
                         if (ft.IsArray && ft.GetArrayRank() == 1 && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                         {
                             var arr = (Array)value ?? Array.CreateInstance(ft.GetElementType(), 0);
-                            if (Indexed(t.Module).TryGetValue(f.MetadataToken, out int size) && size > arr.Length)
+                            if (arr.Length == 0 && !behaviour.gameObject.m_Mapped && Indexed(t.Module).TryGetValue(f.MetadataToken, out int size))
                             {
                                 var longer = Array.CreateInstance(ft.GetElementType(), size);
                                 Array.Copy(arr, longer, arr.Length);

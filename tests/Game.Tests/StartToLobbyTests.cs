@@ -39,8 +39,6 @@ public class StartToLobbyTests
         {
             // The other tests start logged out, offline, with no saved prefs.
             NetworkManager.instance.DisconnectFromLobby();
-            SceneManager.Instance.setScenePro(SceneManager.eScene.Login);   // the managers back to the log-in, as a log-out leaves them
-            SceneManager.Instance._eSceneState = SceneManager.eScene.Login;
             GlobalData.SetUserInfo(null);
             GlobalDefine._szApiUrlAlpha = GlobalDefine._szApiUrlAlphaOrg = urls[0];
             GlobalDefine._szApiUrlBeta = GlobalDefine._szApiUrlBetaOrg = urls[1];
