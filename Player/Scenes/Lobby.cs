@@ -6,11 +6,11 @@ using UnityEngine;
 public static partial class SceneMap
 {
     // N_GameBlindList.SetCasinoPop: bundleManager.Load("lobby/blindListTitle"), its first child the game's title animation.
-    static readonly SceneContent BlindListTitle = new SceneContent("blindListTitle")
+    static readonly SceneContent BlindListTitle = new SceneContent("blindListTitle") { Prefab = true }
         .Add("blindListTitle/title", typeof(SkeletonAnimation));
 
     // CPopupManager.ShowGiftBox: CreatePopup("lobby/Gift"); CPopGift shows its tabs (tapObjs) by SetActive.
-    static readonly SceneContent Gift = new SceneContent("Gift")
+    static readonly SceneContent Gift = new SceneContent("Gift") { Prefab = true }
         .Add("Gift", typeof(CPopGift))
         .Inactive<CPopGift>("tapObjs")                        // both tabs hidden: onShow shows the gift box's
         .Add("Gift/tapObjs0", typeof(CPopGift_GiftBox))       // the gift box tab: loads the gifts OnEnable
@@ -19,7 +19,7 @@ public static partial class SceneMap
         .Add("Gift/tapObjs1", typeof(CPopGift_SendGift));     // the send-gift tab: the Facebook friends
 
     // CPopupManager.showAccount: CreatePopup("manager/PopupMyAccount"); its tabs (accountObjs) are shown by SetActive.
-    static readonly SceneContent PopupMyAccount = new SceneContent("PopupMyAccount")
+    static readonly SceneContent PopupMyAccount = new SceneContent("PopupMyAccount") { Prefab = true }
         .Add("PopupMyAccount", typeof(N_MyAccountPop))
         .Set<N_MyAccountPop>(p => p.accountObjs = new[] { p.transform.Find("window/accountObjs0").gameObject, null, p.transform.Find("window/accountObjs2").gameObject })
         .Add("PopupMyAccount/window/accountObjs0", typeof(N_AccountProfile)) // the profile tab: asks /ProfileInfo OnEnable, finds the popup two parents up
@@ -31,7 +31,7 @@ public static partial class SceneMap
 
     // CasinoLobby's beginner attendance event: ShowPopUp("lobby/PanelBeginnerAttendance"); its seven days
     // (items), each named for its place, which OnClickItem parses back.
-    static readonly SceneContent PanelBeginnerAttendance = Days(new SceneContent("PanelBeginnerAttendance")
+    static readonly SceneContent PanelBeginnerAttendance = Days(new SceneContent("PanelBeginnerAttendance") { Prefab = true }
         .Add("PanelBeginnerAttendance", typeof(CPopUpAttendance))
         .Set<CPopUpAttendance>(p => p.items = Enumerable.Range(0, 7).Select(i => p.transform.Find("days/" + i).gameObject).ToArray()));
 
@@ -43,32 +43,32 @@ public static partial class SceneMap
 
     // PopupManager.ShowQuest: CreatePopup("manager/PopupQuest"): the daily tab's countdown, three labels in
     // a row that the popup shows and hides by the first label's parent.
-    static readonly SceneContent PopupQuest = new SceneContent("PopupQuest")
+    static readonly SceneContent PopupQuest = new SceneContent("PopupQuest") { Prefab = true }
         .Add("PopupQuest", typeof(N_QuestPopup))
         .Set<N_QuestPopup>(p => p.lbl_Endsin = new[] { p.transform.Find("endsIn/lbl_Endsin0").GetComponent<tk2dTextMesh>() })
         .Add("PopupQuest/endsIn/lbl_Endsin0", typeof(tk2dTextMesh));
 
     // N_LobbyManager.showRanking: CPopupManager.ShowChallangePop, CreatePopup("lobby/ChallangePop"): the weekly
     // rankings, four lists (rankType 0 to 3) whose parts its code takes by that index.
-    static readonly SceneContent ChallangePop = new SceneContent("ChallangePop")
+    static readonly SceneContent ChallangePop = new SceneContent("ChallangePop") { Prefab = true }
         .Add("ChallangePop", typeof(N_ChallangePop))
         .Set<N_ChallangePop>(p => { p.rankObjs = new GameObject[4]; p.contents = new Transform[4]; p.topMasks = new Transform[4]; })
         .Set<N_ChallangePop>(p => { p.rankScrollAreas = new tk2dUIScrollableArea[4]; p.myRanks = new N_ChallangeListItem[4]; });
 
     // N_LobbyManager.onClickTournament: CreatePopup("lobby/TournamentListPop"); a row (tournaListItemPre) has a
     // button for each of the tournament's five games (bGSNo), which initGameBts names and fills.
-    static readonly SceneContent TournamentListPop = new SceneContent("TournamentListPop")
+    static readonly SceneContent TournamentListPop = new SceneContent("TournamentListPop") { Prefab = true }
         .Add("TournamentListPop", typeof(N_TournamentListPop))
         .Add("TournamentListPop/tournaListItemPre", typeof(N_TournamentListItem))
         .Set<N_TournamentListItem>(i => i.gameBts = new Transform[5]);
 
     // CPopupManager.showDailyBigWheel: CreatePopup("lobby/DailyBigWheel"); its two looks (typeObjs by showType:
     // 0 the wheel on sale, 1 the bought wheel's spin).
-    static readonly SceneContent DailyBigWheel = new SceneContent("DailyBigWheel")
+    static readonly SceneContent DailyBigWheel = new SceneContent("DailyBigWheel") { Prefab = true }
         .Add("DailyBigWheel", typeof(N_Lobby_BigWheel))
         .Set<N_Lobby_BigWheel>(w => w.typeObjs = new GameObject[2]);
 
     // CPopGift_GiftBox.InitPanel: bundleManager.Load("lobby/GiftBoxItem"), then SendMessage("Set", gift).
-    static readonly SceneContent GiftBoxItem = new SceneContent("GiftBoxItem")
+    static readonly SceneContent GiftBoxItem = new SceneContent("GiftBoxItem") { Prefab = true }
         .Add("GiftBoxItem", typeof(CPopGift_GiftBox_Item));
 }

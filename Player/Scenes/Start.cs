@@ -41,6 +41,7 @@ public static partial class SceneMap
         .Add("tkLobbyManager", typeof(N_LobbyManager)).Plain() // GameObject.Find("tkLobbyManager"); the top menu's balance skips while it holds a LuckyChipBoxSelection, which the scene doesn't put there
         .Set<N_LobbyManager>(l => l.listShadowTran = new Transform[2]) // the slot list's two shadows, placed by initGameBtPosScale (0 and 1)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))       // CasinoLobby.Awake: FindObjectOfType<N_SoundPlayer>()
+        .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[7]) // the lobby's sounds by index: its music 1 (playBGMFadeIn), the daily bonus and attendance up to 6
         .Add("TutorialManager", typeof(TutorialManager))   // CasinoLobby, N_LobbyManager, N_GameBlindList: FindObjectOfType<TutorialManager>()
         .Set<TutorialManager>(t => t.tutorialObjArr = new GameObject[3])     // one step a TutorialItem (0 to 2), shown by showTutorialItem
         .Set<TutorialManager>(t => t.tutorial3X4ObjArr = new GameObject[3])  // the same for 4:3 screens
