@@ -272,6 +272,7 @@ public class LobbyStartTests
         Program.PointApiAt("http://127.0.0.1:" + GameServer.Server.HttpPort);
         N_TournamentListPop._tournamentListPck = null;
         TutorialManager.lobbyTutorialActived = false;
+        Leave();
         try
         {
             PlayerLoop.LoadScene("Splash");
@@ -292,14 +293,21 @@ public class LobbyStartTests
         finally
         {
             NetworkManager.instance.DisconnectFromLobby();
-            SceneManager.Instance.setScenePro(SceneManager.eScene.Login);   // the managers back to the log-in, as a log-out leaves them
-            SceneManager.Instance._eSceneState = SceneManager.eScene.Login;
             GlobalData.SetUserInfo(null);
             GlobalDefine._szApiUrlAlpha = GlobalDefine._szApiUrlAlphaOrg = urls[0];
             GlobalDefine._szApiUrlBeta = GlobalDefine._szApiUrlBetaOrg = urls[1];
             GlobalDefine._szApiUrlNeverDie = GlobalDefine._szApiUrlNeverDieOrg = urls[2];
             PlayerPrefs.DeleteAll();
-            TestHost.NewScene();
+            Leave();
         }
+    }
+
+    // A start leaves the managers (they live on over the loads) with the top menu under the lobby it
+    // ends in: they go, and the scene state goes back to the log-in, for the next start.
+    static void Leave()
+    {
+        if (AssignManager.Instance) UnityEngine.Object.DestroyImmediate(AssignManager.Instance.gameObject);
+        SceneManager.Instance._eSceneState = SceneManager.eScene.Login;
+        TestHost.NewScene();
     }
 }
