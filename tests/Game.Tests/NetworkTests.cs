@@ -205,6 +205,8 @@ public class NetworkTests
             Assert.True(net.CONNECTING && !net.DISCONNECTED);
             net.REQUEST_DISCONNECT = true;
             net.Disconnect(9);
+            // The dropped socket's last receive ends before the next connect.
+            Thread.Sleep(200);
         }
         listener.Stop();
     }
