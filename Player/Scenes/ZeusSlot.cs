@@ -13,7 +13,7 @@ public static partial class SceneMap
             o.autoSpinListItems = new Transform[4];
         })
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                   // FindObjectOfType<N_SoundPlayer>()
-        .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[19])                     // its clips, played by index (up to 18; playBGM doesn't check the index)
+        .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[25])                     // its clips, played by index (up to 24: eSND.THUNDER_EVENT; playBGM doesn't check the index)
         .Add("ZeusUserManager", typeof(ZeusUserManager))                               // FindObjectOfType<ZeusUserManager>(): the table's seats, Find("user" + i)
         .Seats<ZeusUserProfile>(i => "ZeusUserManager/user" + i, "profile/pic", "profile/name", "profile/account", "profile/bg/userBox", "profile/rank", "profile/myBg")
         .Add("ZeusThunderManager", typeof(ZeusThunderManager))                         // ZeusRillManager: FindObjectOfType<ZeusThunderManager>()
