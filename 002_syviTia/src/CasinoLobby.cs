@@ -1703,6 +1703,7 @@ public class CasinoLobby : MonoBehaviour
         CPopupManager.Instance.bigwinNoticeManager.Start();
 
         N_TournamentListPop.sendPlayingUserReq();
+        N_TournamentListPop.checkDateOver();
     }
 
     private IEnumerator testDisConnect()

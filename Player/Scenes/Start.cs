@@ -34,11 +34,17 @@ public static partial class SceneMap
         .Set<CasinoLobby>(c => c.lobbyAnis = new Spine.Unity.SkeletonDataAsset[3]) // one lobby animation a season (0 to 2, as bgImgFileName), read by initSeasonLobby
         // its two channel lists (below), and the lobby manager, read as hold'em's and blackjack's lists open (the code sets it too, so no blank stands for it)
         .Set<CasinoLobby>(c => { c.nBlindList = ChannelList("nBlindList"); c.nBlindListHoldem = ChannelList("nBlindListHoldem"); c.nLobbyManager = GameObject.Find("tkLobbyManager").GetComponent<N_LobbyManager>(); })
-        .Inactive<CasinoLobby>("nBlindList", "nBlindListHoldem") // the channel lists, shown when a game is picked (their OnEnable blocks the lobby)
-        .Add("tkLobbyManager", typeof(N_LobbyManager))     // GameObject.Find("tkLobbyManager")
+        .Inactive<CasinoLobby>("nBlindList", "nBlindListHoldem", "panelDailyBonus") // the channel lists, shown when a game is picked (their OnEnable blocks the lobby), and the daily bonus
+        .Add("CasinoLobby/panelDailyBonus", typeof(N_DailyBonus)).Open() // ShowDailyBonus, RewardDailyBonus: panelDailyBonus.SendMessage("SetDailyBonus"/"DailyBonusResultResPck", the packet)
+        .Set<N_DailyBonus>(d => d.casinoLobbyObj = GameObject.Find("CasinoLobby")) // its collect hands on to the lobby's next popup
+        .Add("CasinoLobby/panelTimeBonus", typeof(N_TimeBonusUI)).Open() // the lobby's time bonus: asks /TimeBonusInfo at Start, its button sends the message the answer set
+        .Add("tkLobbyManager", typeof(N_LobbyManager)).Plain() // GameObject.Find("tkLobbyManager"); the top menu's balance skips while it holds a LuckyChipBoxSelection, which the scene doesn't put there
         .Set<N_LobbyManager>(l => l.listShadowTran = new Transform[2]) // the slot list's two shadows, placed by initGameBtPosScale (0 and 1)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))       // CasinoLobby.Awake: FindObjectOfType<N_SoundPlayer>()
+        .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[7]) // the lobby's sounds by index: its music 1 (playBGMFadeIn), the daily bonus and attendance up to 6
         .Add("TutorialManager", typeof(TutorialManager))   // CasinoLobby, N_LobbyManager, N_GameBlindList: FindObjectOfType<TutorialManager>()
+        .Set<TutorialManager>(t => t.tutorialObjArr = new GameObject[3])     // one step a TutorialItem (0 to 2), shown by showTutorialItem
+        .Set<TutorialManager>(t => t.tutorial3X4ObjArr = new GameObject[3])  // the same for 4:3 screens
         .Add("N_gameServerConnector", typeof(N_gameServerConnector)) // a channel's join: FindObjectOfType<N_gameServerConnector>().connectGame
         .Channels("nBlindList", 4).Channels("nBlindListHoldem", 6);
 

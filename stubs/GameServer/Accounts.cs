@@ -13,6 +13,8 @@ namespace GameServer
         public string Device, ServiceKey = System.Guid.NewGuid().ToString("N");
         public System.DateTime AttendedOn;
         public int AttendCount;
+        // The user's lobby link, for what the server tells the user unasked (a gift arrived).
+        public Link Lobby;
     }
 
     public static class Accounts
@@ -33,6 +35,11 @@ namespace GameServer
         public static Account Find(int usn)
         {
             lock (s_ByUsn) return s_ByUsn.TryGetValue(usn, out var a) ? a : null;
+        }
+
+        public static Account[] All()
+        {
+            lock (s_ByUsn) return new List<Account>(s_ByUsn.Values).ToArray();
         }
 
         public static Account FindBy(System.Func<Account, bool> match)
