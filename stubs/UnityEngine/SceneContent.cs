@@ -106,9 +106,10 @@ namespace UnityEngine
             go.m_Blank && !go.m_Destroyed && CanAdd(type) ? go.AddComponent(type, true) : null;
 
         // Each public or [SerializeField] reference left null gets a blank: a child object named as
-        // the field (or the child of that name already there), a blank asset, an empty list. An
-        // array the class sizes itself holds that many. A field that the code sets (outside
-        // constructors) is the game's own state, not the scene's, and stays as the code leaves it.
+        // the field (or the child of that name already there), a blank asset, an empty list; any
+        // other (one-dimensional) array is empty, never null, as Unity loads it. An array the class
+        // sizes itself holds that many. A field that the code sets (outside constructors) is the
+        // game's own state, not the scene's, and stays as the code leaves it.
         internal static void Fill(Component behaviour)
         {
             if (!(behaviour is MonoBehaviour) || s_Filling.Contains(behaviour)) return;
@@ -131,6 +132,7 @@ namespace UnityEngine
                         }
                         else if (value != null) continue;
                         else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(ft.GetGenericArguments()[0])) value = Activator.CreateInstance(ft);
+                        else if (ft.IsSZArray) value = Array.CreateInstance(ft.GetElementType(), 0);
                         else value = Placeholder(ft, f.Name, behaviour.transform);
                         if (value != null) f.SetValue(behaviour, value);
                     }
