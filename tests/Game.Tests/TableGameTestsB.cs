@@ -1,0 +1,166 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using UnityEngine;
+using Xunit;
+using static NetworkTests;
+
+// Blackjack, bingo and video poker: a round through each game's manager as the Player loads its
+// scene, the requests its buttons send read off the game link, the answers written to the link and
+// handed to the scene by NetworkManager as the network hands them.
+public class TableGameTestsB
+{
+    const int Usn = 4321;
+
+    // The game link as the game server sees it: the client's game networker connected to a
+    // loopback listener. The handshake's first request is left unanswered, so both sides keep
+    // their first scramble states.
+    sealed class GameLink : IDisposable
+    {
+        readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
+        readonly TcpClient m_Client;
+        readonly NetworkStream m_Stream;
+        readonly HSRecvBuffer m_Recv = new HSRecvBuffer();
+        readonly HSSendBuffer m_Send = new HSSendBuffer();
+
+        public GameLink()
+        {
+            m_Recv.InitBuf();
+            m_Send.InitBuf();
+            m_Listener.Start();
+            Assert.Equal(0, NetworkManager.getNetworker(1).Connect("127.0.0.1", ((IPEndPoint)m_Listener.LocalEndpoint).Port));
+            m_Client = m_Listener.AcceptTcpClient();
+            m_Stream = m_Client.GetStream();
+            m_Stream.ReadTimeout = 5000;
+            Assert.Equal((FPPacket_LSMC.HSD_PK_SYSTEM, FPPacket_LSMC.HSD_PK_REQ_SECRET_NUM), Words(Next()));
+        }
+
+        // The next request the client sent, whole (header and body).
+        public byte[] Next()
+        {
+            var buf = new byte[8192];
+            while (m_Recv.EndReadWaiting() == 0)
+            {
+                int got = m_Stream.Read(buf, 0, buf.Length);
+                Assert.True(got > 0);
+                m_Recv.AddRecvData(buf.Take(got).ToArray());
+            }
+            byte[] data = (byte[])m_Recv.recvPacketData.ToArray(typeof(byte));
+            return data.Take(BitConverter.ToUInt16(data, 0)).ToArray();
+        }
+
+        // The next request of these words (others, such as the quest list, are passed over).
+        public byte[] Next(int hword, int lword)
+        {
+            for (int i = 0; i < 20; i++)
+            {
+                byte[] raw = Next();
+                if (Words(raw) == (hword, lword)) return raw;
+            }
+            throw new Xunit.Sdk.XunitException("no request " + hword + "/" + lword);
+        }
+
+        public void Answer(int hword, int lword, params object[] fields)
+        {
+            byte[] raw = ServerPacket(hword, lword, Body(fields));
+            Assert.True(m_Send.ScramblePacket(raw, (uint)raw.Length));
+            m_Stream.Write((byte[])m_Send.lpPacket.ToArray(typeof(byte)));
+            // Until the client's receive has taken it.
+            System.Threading.Thread.Sleep(50);
+        }
+
+        public void Dispose()
+        {
+            syviTia.Networker net = NetworkManager.getNetworker(1);
+            net.REQUEST_DISCONNECT = true;
+            net.Disconnect(9);
+            m_Client.Dispose();
+            m_Listener.Stop();
+        }
+    }
+
+    static (int, int) Words(byte[] raw) => (BitConverter.ToUInt16(raw, 2), BitConverter.ToUInt16(raw, 4));
+
+    // A packet body from its fields in wire order: bytes, words, ints, longs, byte arrays.
+    static byte[] Body(object[] fields)
+    {
+        var m = new MemoryStream();
+        var w = new BinaryWriter(m);
+        foreach (object f in fields)
+            switch (f)
+            {
+                case byte b: w.Write(b); break;
+                case sbyte b: w.Write(b); break;
+                case ushort s: w.Write(s); break;
+                case int i: w.Write(i); break;
+                case uint u: w.Write(u); break;
+                case long l: w.Write(l); break;
+                case byte[] a: w.Write(a); break;
+                default: throw new ArgumentException(f?.GetType().Name);
+            }
+        return m.ToArray();
+    }
+
+    // MS_SeatData: an empty seat, or the player seated (state 2) with these chips.
+    static byte[] Seat(int usn, long chips) => Body(new object[] { usn == 0 ? 0u : 2u, usn, chips, (byte)0, (byte)1, 0L,
+        Text(usn == 0 ? "" : "Guest", 33), (byte)0, (byte)0, Text("", 3), (byte)0, 0, Text("", 51), (ushort)0 });
+
+    // The managers' scene, then the game's scene added as the middle loading scene adds it, its
+    // manager past Start, and the game link up.
+    static GameLink Table(string scene)
+    {
+        TestHost.NewScene();
+        TestHost.Started();
+        DataHelper.Instance().Overwrite(new UserNo(Usn));
+        PlayerLoop.LoadScene("ManagerScene");
+        PlayerLoop.Frame(0.02f);
+        Application.LoadLevelAdditive(scene);
+        TestHost.Frames(0.1f);
+        return new GameLink();
+    }
+
+    [Fact]
+    public void Blackjack_sends_the_bet_from_the_deal_button_and_shows_the_hand_lost()
+    {
+        using GameLink link = Table("BlackJack");
+        BJManager bj = BJManager.instance;
+        long[] chips = { 100, 500, 1000, 5000, 10000 };
+        link.Answer(FPPacketBJ.HPD_BJ, FPPacketBJ.MPSC_BJ_TABLE_INFO_TAG, 1u, 1, (sbyte)-1, 1000000L, (byte)1, chips.SelectMany(BitConverter.GetBytes).ToArray(),
+            100L, 10000L, (ushort)600, 0u, 0L, (ushort)600, 0u, Enumerable.Range(0, 6).SelectMany(i => Seat(0, 0).Concat(new byte[8])).ToArray());
+        link.Answer(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, (sbyte)0, Seat(Usn, 1000000));
+        link.Answer(FPPacketBJ.HPD_BJ, FPPacketBJ.MPSC_BJ_BET_REQ_TAG, new byte[24], 0x1Fu, 0);
+        TestHost.Frames(1f);
+
+        // The first chip (100) on the first area, then the deal: one chip of kind 1 on area 0.
+        bj.SendMessage("OnDownChipSelection", GameObject.Find("BlackJack/0").GetComponent<tk2dUIItem>());
+        var area = GameObject.Find("BlackJack/BettingArea0/BetArea").GetComponent<BJBetArea>();
+        bj.SendMessage("OnClickBetChipArea", area.GetComponent<tk2dUIItem>());
+        TestHost.Frames(0.5f);
+        bj.OnClickDeal();
+        Assert.Equal(new byte[] { 1, 0, 1, 0 }, link.Next(FPPacketBJ.HPD_BJ, FPPacketBJ.MPCS_BJ_BET_RES_TAG).Skip(HS_PK_HEADER.header_length));
+        link.Next(FPPacketBJ.HPD_BJ, FPPacketBJ.MPCS_BJ_DEAL_REQ_TAG);
+
+        // Five and six to the area, ten to the dealer; the area stands.
+        link.Answer(FPPacketBJ.HPD_BJ, FPPacketBJ.MPSC_BJ_FIRST_CARD_INFO_TAG, new byte[] { 1, 0, 0, 10, 5, 6, 0, 0, 0, 0, 11, 0, 0 });
+        link.Answer(FPPacketBJ.HPD_BJ, FPPacketBJ.MPSC_BJ_COMMAND_REQ_TAG, (byte)0, (byte)0, 3u);
+        TestHost.Frames(4f);
+        Assert.Equal("11", area.bundles[0].score.scoreTxt.text);
+        bj.OnClickCommand(GameObject.Find("BtnStand").GetComponent<tk2dUIItem>());
+        TestHost.Frames(0.1f);
+        Assert.Equal(new byte[] { 0, 0, 2, 0, 0, 0 }, link.Next(FPPacketBJ.HPD_BJ, FPPacketBJ.MPCS_BJ_COMMAND_RES_TAG).Skip(HS_PK_HEADER.header_length));
+
+        // The dealer's hidden four, the area lost with nothing paid, the round's result.
+        link.Answer(FPPacketBJ.HPD_BJ, FPPacketBJ.MPSC_BJ_DEALERCARD_INFO_TAG, (byte)2, new byte[] { 10, 30, 0, 0, 0, 0, 0, 0, 0, 0, 0 });
+        link.Answer(FPPacketBJ.HPD_BJ, FPPacketBJ.MPSC_BJ_PLACERESULT_INFO_TAG, (byte)0, (byte)0, (byte)ME_BJResult.LOSE, (byte)11, (byte)0, 0L, 0L);
+        link.Answer(FPPacketBJ.HPD_BJ, FPPacketBJ.MPSC_BJ_RESULT_INFO_TAG, 1, 0L);
+        TestHost.Frames(6f);
+        Assert.Equal("14", GameObject.Find("/tk2dCamera/DealerArea/Result/playpos/2/s").GetComponentInChildren<BJScore>().scoreTxt.text);
+        Assert.True(area.bundles[0].score.resultAni.gameObject.activeSelf);
+        Assert.False(area.bundles[0].chipbundle.gameObject.activeSelf);
+        Assert.Equal(999900L, bj.userInfoManager.myProfile.userAccount);
+    }
+}
