@@ -18,7 +18,7 @@ public class TableGameTestsB
 
     // The game link as the game server sees it: the client's game networker connected to a
     // loopback listener. The handshake's first request is left unanswered, so both sides keep
-    // their first scramble states.
+    // their first scramble states; the link counts as up, as the handshake's end leaves it.
     sealed class GameLink : IDisposable
     {
         readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
@@ -37,6 +37,7 @@ public class TableGameTestsB
             m_Stream = m_Client.GetStream();
             m_Stream.ReadTimeout = 5000;
             Assert.Equal((FPPacket_LSMC.HSD_PK_SYSTEM, FPPacket_LSMC.HSD_PK_REQ_SECRET_NUM), Words(Next()));
+            NetworkManager.getNetworker(1).CONNECTED = true;
         }
 
         // The next request the client sent, whole (header and body).
@@ -73,8 +74,10 @@ public class TableGameTestsB
             System.Threading.Thread.Sleep(50);
         }
 
+        // The table left as the game leaves a scene: the top menu back with the managers, the link closed.
         public void Dispose()
         {
+            SceneManager.Instance.setScenePro(SceneManager.eScene.CasinoLobby);
             syviTia.Networker net = NetworkManager.getNetworker(1);
             net.REQUEST_DISCONNECT = true;
             net.Disconnect(9);
@@ -110,13 +113,26 @@ public class TableGameTestsB
         Text(usn == 0 ? "" : "Guest", 33), (byte)0, (byte)0, Text("", 3), (byte)0, 0, Text("", 51), (ushort)0 });
 
     // The managers' scene, then the game's scene added as the middle loading scene adds it, its
-    // manager past Start, and the game link up.
+    // manager past Start, and the game link up. The level gauges read basic_info, as the start
+    // downloads it: level 1 of the user and of the game.
     static GameLink Table(string scene)
     {
         TestHost.NewScene();
         TestHost.Started();
         DataHelper.Instance().Overwrite(new UserNo(Usn));
-        PlayerLoop.LoadScene("ManagerScene");
+        string db = Path.Combine(Path.GetDirectoryName(Application.persistentDataPath), "basic_info");
+        using (var c = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + db))
+        {
+            c.Open();
+            var cmd = c.CreateCommand();
+            cmd.CommandText = "DROP TABLE IF EXISTS LEVEL_INFO; CREATE TABLE LEVEL_INFO (STD_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER);"
+                + "DROP TABLE IF EXISTS GAME_LEVEL_INFO; CREATE TABLE GAME_LEVEL_INFO (GAME_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER);"
+                + "INSERT INTO LEVEL_INFO VALUES (1, 0, 1000); INSERT INTO GAME_LEVEL_INFO VALUES (1, 0, 1000);";
+            cmd.ExecuteNonQuery();
+        }
+        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+        AndroidManager.Instance.sqlitemanager.Init("basic_info");
+        if (AssignManager.Instance == null) PlayerLoop.LoadScene("ManagerScene");
         PlayerLoop.Frame(0.02f);
         Application.LoadLevelAdditive(scene);
         TestHost.Frames(0.1f);
@@ -162,5 +178,45 @@ public class TableGameTestsB
         Assert.True(area.bundles[0].score.resultAni.gameObject.activeSelf);
         Assert.False(area.bundles[0].chipbundle.gameObject.activeSelf);
         Assert.Equal(999900L, bj.userInfoManager.myProfile.userAccount);
+    }
+
+    [Fact]
+    public void Bingo_buys_the_boards_from_the_start_button_and_shows_the_result_when_the_balls_run_out()
+    {
+        using GameLink link = Table("Bingo");
+        var obj = UnityEngine.Object.FindObjectOfType<BingoObjManager>();
+        var boards = UnityEngine.Object.FindObjectOfType<BingoBoardManager>();
+        long[] chips = { 100, 200, 500, 1000 };
+        link.Answer(FPPacketBG.HPD_BG, FPPacketBG.MPSC_BG_OPTION_INFO_TAG, 1u, 1u, 1u, 1u);
+        link.Answer(FPPacketBG.HPD_BG, FPPacketBG.MPSC_BG_TABLE_INFO_TAG, 1u, (byte)1, 0u, (byte)0, (ushort)1, (ushort)2, (ushort)5, (ushort)10,
+            chips.SelectMany(BitConverter.GetBytes).ToArray(), new byte[4], new byte[] { 10, 30, 100 }, new byte[] { 1, 2, 3, 4, 5, 6 });
+        link.Answer(FPPacket.HPD_PLAY, FPPacket.MPSC_SEATDOWN_CASINO_TAG, (sbyte)0, 2u, 0L, 1000000L, (byte)1, 0L, (byte)1, 0L);
+        TestHost.Frames(0.5f);
+        link.Next(FPPacket.HPD_CASINO_SYS, FPPacket.MPCS_SOCIAL_INFO_REQ_TAG);
+        link.Next(FPPacketBG.HPD_BG, FPPacketBG.MPCS_BG_CHECK_INDEX_TAG);
+        link.Answer(FPPacketBG.HPD_BG, FPPacketBG.MPSC_BG_INDEX_INFO_TAG, (byte)0, 0, 0);
+        link.Answer(FPPacketBG.HPD_BG, FPPacketBG.MPBT_BG_NEXT_GAME_TAG);
+        TestHost.Frames(1f);
+
+        // The choice offered at level 1 with a million chips: two cards of 100.
+        Assert.True(obj.boardSelectPopUI.activeSelf);
+        obj.onClickStartGame();
+        TestHost.Frames(0.1f);
+        Assert.Equal(new byte[] { 2, 0 }, link.Next(FPPacketBG.HPD_BG, FPPacketBG.MPCS_BGIDX_BUY_BOARDS_TAG).Skip(HS_PK_HEADER.header_length));
+        Assert.Equal(999800L, GlobalData.g_lGameMoney);
+
+        // Cards 1 to 25 and 26 to 50 (the centre free), balls 1 to 36; the 32 balls are called 3 s
+        // apart, the golden ball's offer passes, and the client tells the balls it used.
+        byte[] cards = Enumerable.Range(0, 4).SelectMany(b => Enumerable.Range(1, 25).Select(n => (byte)(n == 13 ? 0 : b * 25 + n))).ToArray();
+        link.Answer(FPPacketBG.HPD_BG, FPPacketBG.MPSC_BGIDX_START_GAME_TAG, (byte)2, (byte)0, new byte[6], cards, Enumerable.Range(1, 36).Select(n => (byte)n).ToArray());
+        TestHost.Frames(100f, 0.5f);
+        Assert.Equal(26, boards.boards[1].bingoCells[0].num);
+        Assert.Equal(new byte[] { 32, 0 }, link.Next(FPPacketBG.HPD_BG, FPPacketBG.MPCS_BGIDX_SELECT_CELL_TAG).Skip(HS_PK_HEADER.header_length));
+
+        // No bingo, nothing paid: each card's line shows it.
+        link.Answer(FPPacketBG.HPD_BG, FPPacketBG.MPSC_BGIDX_RESULT_INFO_TAG, new byte[4], new byte[32], new byte[4], 0L, 0L);
+        TestHost.Frames(4f);
+        Assert.True(obj.resultPopUI.activeSelf);
+        Assert.Equal(new[] { "-", "-" }, obj.bingoTxts.Take(2).Select(t => t.text).ToArray());
     }
 }
