@@ -219,4 +219,42 @@ public class TableGameTestsB
         Assert.True(obj.resultPopUI.activeSelf);
         Assert.Equal(new[] { "-", "-" }, obj.bingoTxts.Take(2).Select(t => t.text).ToArray());
     }
+
+    [Fact]
+    public void Video_poker_deals_from_the_deal_button_draws_around_the_held_card_and_ends_the_hand()
+    {
+        using GameLink link = Table("VideoPoker");
+        var vp = UnityEngine.Object.FindObjectOfType<VideoPokerManager>();
+        var obj = vp.GetComponent<VideoPokerObjManager>();
+        long[] chips = { 100, 200, 500, 1000 };
+        link.Answer(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, (sbyte)1, Seat(Usn, 1000000));
+        link.Answer(FPPacketVP.HPD_VP, FPPacketVP.MPSC_VP_TABLE_INFO_TAG, 1u, (byte)1, 0L, 1000000L, (byte)1, chips.SelectMany(BitConverter.GetBytes).ToArray(), 100L, 1000L,
+            new byte[48], Enumerable.Range(0, 6).SelectMany(i => Seat(i == 1 ? Usn : 0, 1000000).Append((byte)0)).ToArray(), 1, (ushort)600, (ushort)600, 0L);
+        link.Answer(FPPacketVP.HPD_VP, FPPacketVP.MPSC_VP_STANDBY_TAG, 1u);
+        TestHost.Frames(2f);
+
+        // A million chips in play take the highest chip a hundred times: 1 000 on one hand.
+        vp.onClickDeal();
+        TestHost.Frames(0.1f);
+        Assert.Equal(new byte[] { 3, 1 }, link.Next(FPPacketVP.HPD_VP, FPPacketVP.MPCS_VP_BET_TAG).Skip(HS_PK_HEADER.header_length));
+        link.Answer(FPPacketVP.HPD_VP, FPPacketVP.MPSC_VP_DEAL_TAG, new byte[] { 0, 14, 27, 40, 5 }, new byte[5], (byte)0, 2u, 999000L);
+        TestHost.Frames(2f);
+
+        // The third card held, the others drawn.
+        vp.CardSelectBtn(new GameObject("holdcard2").AddComponent<tk2dUIItem>());
+        vp.onClickDrawBT();
+        TestHost.Frames(0.1f);
+        Assert.Equal(new byte[] { 0, 0, 1, 0, 0 }, link.Next(FPPacketVP.HPD_VP, FPPacketVP.MPCS_VP_HOLD_AND_DRAW_TAG).Skip(HS_PK_HEADER.header_length));
+        link.Answer(FPPacketVP.HPD_VP, FPPacketVP.MPSC_VP_RESULT_TAG, 0L, (byte)1, 1u, 999000L, new byte[] { 1, 2, 27, 3, 4 }, new byte[5], (byte)0, 0L);
+        link.Answer(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG);
+        TestHost.Frames(4f);
+
+        // No hand, nothing won: the hand-over banner, the chips in play as the result gives them,
+        // and the bet buttons back.
+        Assert.Equal("video_handover", obj.SEObj.transform.Find("textSpr").GetComponent<tk2dSprite>().CurrentSprite.name);
+        Assert.Equal(0f, obj.SEObj.transform.localPosition.x);
+        Assert.Equal(0L, vp.totalWinchipUpdater.originalValue);
+        Assert.Equal(999000L, GlobalData.g_lGameMoney);
+        Assert.True(obj.betBt.activeSelf && obj.handBt.activeSelf);
+    }
 }
