@@ -130,7 +130,8 @@ namespace UnityEngine
             return s_Plain[(type, name)] = m;
         }
 
-        // A method for SendMessage: one taking the value when there is one, else one without parameters.
+        // A method for SendMessage: one taking the value when there is one (a number widened to the
+        // parameter's number type, as the invoke converts it), else one without parameters.
         internal static MethodInfo FindMessage(Type type, string name, object value)
         {
             MethodInfo none = null, one = null;
@@ -140,7 +141,8 @@ namespace UnityEngine
                     if (m.Name != name || m.IsGenericMethodDefinition) continue;
                     var ps = m.GetParameters();
                     if (ps.Length == 0 && none == null) none = m;
-                    else if (ps.Length == 1 && one == null && (value == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(value))) one = m;
+                    else if (ps.Length == 1 && one == null && (value == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(value)
+                        || ps[0].ParameterType.IsPrimitive && value.GetType().IsPrimitive)) one = m;
                 }
             return value != null ? one ?? none : none ?? one;
         }
