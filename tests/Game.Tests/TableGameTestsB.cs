@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Text;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static NetworkTests;
@@ -65,13 +65,16 @@ public class TableGameTestsB
             throw new Xunit.Sdk.XunitException("no request " + hword + "/" + lword);
         }
 
+        // An answer written to the link; it returns once the client's receive has queued it for
+        // NetworkManager.PopPacket.
         public void Answer(int hword, int lword, params object[] fields)
         {
             byte[] raw = ServerPacket(hword, lword, Body(fields));
             Assert.True(m_Send.ScramblePacket(raw, (uint)raw.Length));
+            var queue = (ICollection)typeof(syviTia.Networker).GetField("_just_received", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(NetworkManager.getNetworker(1));
+            int queued = queue.Count;
             m_Stream.Write((byte[])m_Send.lpPacket.ToArray(typeof(byte)));
-            // Until the client's receive has taken it.
-            System.Threading.Thread.Sleep(50);
+            for (int i = 0; i < 500 && queue.Count == queued; i++) System.Threading.Thread.Sleep(10);
         }
 
         // The table left as the game leaves a scene: the top menu back with the managers, the link closed.
@@ -113,10 +116,13 @@ public class TableGameTestsB
         Text(usn == 0 ? "" : "Guest", 33), (byte)0, (byte)0, Text("", 3), (byte)0, 0, Text("", 51), (ushort)0 });
 
     // The managers' scene, then the game's scene added as the middle loading scene adds it, its
-    // manager past Start, and the game link up. The level gauges read basic_info, as the start
-    // downloads it: level 1 of the user and of the game.
+    // manager past Start, and the game link up; what earlier tests left (the managers live on over
+    // loads) goes first. The level gauges read basic_info, as the start downloads it: level 1 of
+    // the user and of the game.
     static GameLink Table(string scene)
     {
+        foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+            if (go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
         TestHost.NewScene();
         TestHost.Started();
         DataHelper.Instance().Overwrite(new UserNo(Usn));
@@ -132,7 +138,7 @@ public class TableGameTestsB
         }
         Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
         AndroidManager.Instance.sqlitemanager.Init("basic_info");
-        if (AssignManager.Instance == null) PlayerLoop.LoadScene("ManagerScene");
+        PlayerLoop.LoadScene("ManagerScene");
         PlayerLoop.Frame(0.02f);
         Application.LoadLevelAdditive(scene);
         TestHost.Frames(0.1f);
