@@ -70,7 +70,8 @@ namespace GameServer.Games
                 case V.MPCS_VP_HOLD_AND_DRAW_TAG:
                 {
                     var q = p.Read(r => new MPCS_VP_HOLD_AND_DRAW { bHoldSelect = Enumerable.Range(0, Cards).Select(i => r.U8()).ToArray() });
-                    p.Note = " holds " + string.Join("", q.bHoldSelect);
+                    p.Note = " holds " + string.Join("", q.bHoldSelect) + (m_Deck == null ? " (no hand dealt)" : "");
+                    if (m_Deck == null) return true;
                     // Each hand keeps the held cards and draws the others from the rest of its own deck.
                     byte[][] hands = Enumerable.Range(0, m_Hands).Select(h =>
                     {
@@ -83,6 +84,7 @@ namespace GameServer.Games
                         foreach (byte[] h in hands) b.Raw(h).Raw(new byte[Cards]).U8((int)MPSC_VP_RESULT.E_HAND_TYPE.INVALID_HAND).I64(0);
                     }, string.Join(" ", hands.Select(h => "[" + string.Join(",", h) + "]")) + ", won 0");
                     link.Send(F.HPD_PLAY, F.MPSC_STAGE_CLEAR_TAG, null, "stage end");
+                    m_Deck = null;
                     return true;
                 }
             }
