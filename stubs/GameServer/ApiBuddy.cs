@@ -8,10 +8,11 @@ namespace GameServer
     {
         static int s_GiftSeq;
 
-        // Puts a gift of chips in a user's gift box.
+        // Puts a gift of chips in a user's gift box, and tells the user's lobby link (LMBT_NOTICE_NEWTHING, a gift).
         static void Give(Account to, int fromUsn, string from, long chips)
         {
             lock (to.Gifts) to.Gifts.Add(new Gift { Seq = System.Threading.Interlocked.Increment(ref s_GiftSeq), SenderUsn = fromUsn, Sender = from, Chips = chips, Sent = DateTime.UtcNow });
+            to.Lobby?.Send(FPPacket_LSMC.HPD_NOTICE, FPPacket_LSMC.LMBT_NOTICE_NEWTHING_TAG, b => b.U8((int)LMBT_NOTICE_NEWTHING.Code.EN_GIFT).I32(fromUsn), "a gift from " + from);
         }
 
         static Http.Answer Friends(Request r)
@@ -44,7 +45,8 @@ namespace GameServer
             return Flat("00", new { RECEIVER_USN = usn.ToString() }, "gift to " + usn);
         }
 
-        // GET /GiftBoxReceive/{usn}/{token}[/{page from 1}/{count}]: the gifts waiting.
+        // GET /GiftBoxReceive/{usn}/{token}[/{page from 1}/{count}]: the gifts waiting, each as its
+        // days since sent and a quantity of 1K chips (the row reads "1K CHIP" times the quantity).
         static Http.Answer GiftBoxReceive(Request r)
         {
             Account a = r.User;
@@ -55,11 +57,11 @@ namespace GameServer
             return Ok(gifts.Select(g => new
             {
                 SENDER_AVATAR = Avatar,
-                SEND_DAY = g.Sent.ToString("yyyy-MM-dd"),
+                SEND_DAY = ((int)(DateTime.UtcNow - g.Sent).TotalDays).ToString(),
                 GIFT_SEQ = g.Seq.ToString(),
                 SUBJECT = g.Sender,
-                ITEM_NAME = "CHIP",
-                ITEM_QTY = g.Chips.ToString(),
+                ITEM_NAME = "1K CHIP",
+                ITEM_QTY = (g.Chips / 1000).ToString(),
             }).ToArray(), gifts.Length + " gifts");
         }
 
