@@ -11,9 +11,9 @@ namespace GameServer.Games
     // called. A game: the boards bought (the bet taken from the chips), the boards' numbers and the
     // balls drawn at random, the player's marked cells, and when the balls have run out the result:
     // no bingo is counted and nothing is paid. The client's next-game call is answered in kind.
-    public sealed class Bingo : IGameHandler
+    public sealed class Bingo : TableGame
     {
-        public int[] GameTypes => new[] { 13 };
+        public override int[] GameTypes => new[] { 13 };
 
         const int Boards = FPDefineBG.BG_MAX_BOARDS_COUNT, Balls = 75;
         // The four bet steps are the table's minimum bet times these.
@@ -23,12 +23,10 @@ namespace GameServer.Games
         byte[] m_Jackpot;
         bool m_Playing;
 
-        public void OnEnter(Link link)
+        public override void OnEnter(Link link)
         {
-            // The blind option is the lobby's blind step (1..6): its small blind is the table's minimum bet.
             int step = Math.Clamp((int)link.Connect.wBlindOptionNo, 1, 6);
-            long min = 100L * (long)Math.Pow(10, step - 1);
-            m_Chips = ChipTimes.Select(t => t * min).ToArray();
+            m_Chips = ChipTimes.Select(t => t * MinBet(link)).ToArray();
             m_Jackpot = Draw(6);
             Account a = link.Account;
             // The level each bet step asks for: none locked.
@@ -41,11 +39,12 @@ namespace GameServer.Games
                 b.Raw(new byte[Boards]).Raw(10, 30, 100).Raw(m_Jackpot);
             }, "step " + step + ", cards of " + string.Join("/", m_Chips));
             // Auto-sit: all the chips into play.
+            MySeat = 0;
             link.Send(F.HPD_PLAY, F.MPSC_SEATDOWN_CASINO_TAG,
-                b => b.U8(0).U32(FPDefine.MD_ST_SITDOWN).I64(0).I64(a.Chips).U8(a.Level).I64(0).U8(a.Level).I64(0), "seat 0, chips " + a.Chips);
+                b => b.U8(MySeat).U32(FPDefine.MD_ST_SITDOWN).I64(0).I64(a.Chips).U8(a.Level).I64(0).U8(a.Level).I64(0), "seat " + MySeat + ", chips " + a.Chips);
         }
 
-        public bool OnRequest(Link link, Packet p)
+        public override bool OnRequest(Link link, Packet p)
         {
             Account a = link.Account;
             switch ((p.HWord, p.LWord))
@@ -73,7 +72,7 @@ namespace GameServer.Games
                     var q = p.Read(r => new MPCS_BGIDX_BUY_BOARDS { bBoardsCnt = r.U8(), bBetPerCardIdx = r.U8() });
                     int boards = Math.Clamp((int)q.bBoardsCnt, 1, Boards);
                     long bet = m_Chips[Math.Clamp((int)q.bBetPerCardIdx, 0, m_Chips.Length - 1)] * boards;
-                    a.Chips -= bet;
+                    Take(link, bet);
                     m_Playing = true;
                     p.Note = " " + boards + " boards, bet " + bet + ", chips " + a.Chips;
                     // Each board's 24 numbers (the centre is free), then the 32 balls and the 4 bonus balls.

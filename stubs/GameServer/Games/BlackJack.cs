@@ -13,15 +13,12 @@ namespace GameServer.Games
     // and after the last one the dealer's two cards, each area's result, the round's result and
     // the stage end, then the next BET_REQ. Cards come from a deck shuffled each round; every
     // hand is reported lost and nothing is paid: this is no blackjack dealer.
-    public sealed class BlackJack : IGameHandler
+    public sealed class BlackJack : TableGame
     {
-        public int[] GameTypes => new[] { 12 };
+        public override int[] GameTypes => new[] { 12 };
 
-        const int Seat = 0, Areas = FPDefineBJ.BJ_MAX_AREA_COUNT;
-        // The chip values are the table's minimum bet times these (BJManager's chip sprites 100, 500, 1k, 5k, 10k).
-        static readonly long[] ChipTimes = { 1, 5, 10, 50, 100 };
+        const int Areas = FPDefineBJ.BJ_MAX_AREA_COUNT;
 
-        long m_MinBet;
         long[] m_Chips;
         readonly long[] m_Bets = new long[Areas], m_LastBets = new long[Areas];
         readonly List<byte>[] m_Hands = Enumerable.Range(0, Areas).Select(i => new List<byte>()).ToArray();
@@ -29,26 +26,24 @@ namespace GameServer.Games
         readonly Queue<byte> m_Deck = new Queue<byte>();
         int m_Area = -1;
 
-        public void OnEnter(Link link)
+        public override void OnEnter(Link link)
         {
-            // The blind option is the lobby's blind step (1..6): its small blind is the table's minimum bet.
-            int step = Math.Clamp((int)link.Connect.wBlindOptionNo, 1, 6);
-            m_MinBet = 100L * (long)Math.Pow(10, step - 1);
-            m_Chips = ChipTimes.Select(t => t * m_MinBet).ToArray();
+            m_Chips = Chips(link);
             Account a = link.Account;
             // Not yet seated (seat -1, no hand in play); the seat answer follows.
             link.Send(B.HPD_BJ, B.MPSC_BJ_TABLE_INFO_TAG, b =>
             {
-                b.U32(link.Connect.wTableNo).I32(1).U8(0xFF).I64(a.Chips).U8(step);
+                b.U32(link.Connect.wTableNo).I32(1).U8(0xFF).I64(a.Chips).U8(Math.Clamp((int)link.Connect.wBlindOptionNo, 1, 6));
                 foreach (long c in m_Chips) b.I64(c);
-                b.I64(m_MinBet).I64(100 * m_MinBet).U16(FPDefineBJ.BJ_SOCIAL_LIMIT_TIME).U32(0).I64(0).U16(FPDefineBJ.BJ_SOCIAL_LIMIT_TIME).U32(FPDefineBJ.BJ_STATE_NONE);
-                for (int i = 0; i < FPDefineBJ.BJ_MAX_SEAT; i++) SeatData(b, null).I64(0);
-            }, "step " + step + ", bets " + m_MinBet + " to " + 100 * m_MinBet);
-            link.Send(F.HPD_PLAY, F.MPSC_SEAT_DOWN3_TAG, b => SeatData(b.U8(Seat), a), "seat " + Seat);
+                b.I64(MinBet(link)).I64(MaxBet(link)).U16(FPDefineBJ.BJ_SOCIAL_LIMIT_TIME).U32(0).I64(0).U16(FPDefineBJ.BJ_SOCIAL_LIMIT_TIME).U32(FPDefineBJ.BJ_STATE_NONE);
+                for (int i = 0; i < FPDefineBJ.BJ_MAX_SEAT; i++) Seat(b, null).I64(0);
+            }, "bets " + MinBet(link) + " to " + MaxBet(link));
+            MySeat = 0;
+            link.Send(F.HPD_PLAY, F.MPSC_SEAT_DOWN3_TAG, b => Seat(b.U8(MySeat), a), "seat " + MySeat);
             BetRequest(link);
         }
 
-        public bool OnRequest(Link link, Packet p)
+        public override bool OnRequest(Link link, Packet p)
         {
             if (p.HWord != B.HPD_BJ) return false;
             switch (p.LWord)
@@ -106,12 +101,11 @@ namespace GameServer.Games
         // The bets are taken from the chips, the deck shuffled, two cards dealt to each area bet on and one to the dealer.
         void Deal(Link link, Packet p)
         {
-            long total = m_Bets.Sum();
-            link.Account.Chips -= total;
+            Take(link, m_Bets.Sum());
             Array.Copy(m_Bets, m_LastBets, Areas);
             p.Note = " bets " + string.Join(", ", m_Bets) + ", chips " + link.Account.Chips;
             m_Deck.Clear();
-            foreach (byte c in Enumerable.Range(1, CardDefine.CX_CARD_SET).Select(c => (byte)c).OrderBy(c => Random.Shared.Next())) m_Deck.Enqueue(c);
+            foreach (byte c in Deck()) m_Deck.Enqueue(c);
             m_Dealer.Clear();
             m_Dealer.Add(m_Deck.Dequeue());
             m_Dealer.Add(m_Deck.Dequeue());
@@ -160,16 +154,12 @@ namespace GameServer.Games
                 link.Send(B.HPD_BJ, B.MPSC_BJ_PLACERESULT_INFO_TAG, b => b.U8(area).U8(0).U8((int)ME_BJResult.LOSE).U8(Sum(m_Hands[area])).U8(0).I64(0).I64(0), "area " + area + " lost");
             }
             link.Send(B.HPD_BJ, B.MPSC_BJ_RESULT_INFO_TAG, b => b.I32(1).I64(0), "paid 0");
-            link.Send(F.HPD_PLAY, F.MPSC_STAGE_END_REQ_TAG, null, "stage end");
+            EndStage(link);
             Array.Clear(m_Bets, 0, Areas);
             BetRequest(link);
         }
 
         // A hand's total as the client counts it (FPDefineBJ.CardScore), aces as 1.
         static int Sum(List<byte> hand) => hand.Sum(c => FPDefineBJ.CardScore(c));
-
-        // MS_BJ_SEAT_DATA's seat part (MS_SeatData): an empty seat, or the player seated with the chips at the table.
-        static Body SeatData(Body b, Account a) => b.U32(a == null ? 0u : FPDefine.MD_ST_SITDOWN).I32(a?.Usn ?? 0).I64(a?.Chips ?? 0).U8(0).U8(a?.Level ?? 0).I64(0)
-            .Text(a?.Nick, 33).U8(0).U8(0).Text("", 3).U8(0).I32(0).Text(a?.Id, 51).U16(0);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in of the game's game server: what the dealt table games (baccarat, sic bo, roulette, hold'em) share on the game link.
+// Stand-in of the game's game server: what the table games (baccarat, sic bo, roulette, hold'em, blackjack, bingo, video poker) share on the game link.
 using System;
 using System.Linq;
 using P = FPPacket;

@@ -12,11 +12,11 @@ namespace GameServer.Games
     // cards from a shuffled deck, the player's holds, then each hand's five cards (the held ones,
     // the others drawn from its own deck) with no hand named and nothing won, and the stage's end.
     // Nothing is won, so the double-up (table state 3) is never offered.
-    public sealed class VideoPoker : IGameHandler
+    public sealed class VideoPoker : TableGame
     {
-        public int[] GameTypes => new[] { 15 };
+        public override int[] GameTypes => new[] { 15 };
 
-        const int Seat = 1, Cards = FPDefineVP.VP_TABLE_CARD_SIZE, Deck = 52;
+        const int Cards = FPDefineVP.VP_TABLE_CARD_SIZE;
         // The table's states as the client reads them: 3 would offer the double-up, 4 play it.
         const uint Standby = 1, Dealt = 2;
         // The four bet chips are the table's minimum bet times these; the hands are the client's own (1, 3, 5, 10).
@@ -27,28 +27,27 @@ namespace GameServer.Games
         List<byte> m_Deck;
         int m_Hands;
 
-        public void OnEnter(Link link)
+        public override void OnEnter(Link link)
         {
-            // The blind option is the lobby's blind step (1..6): its small blind is the table's minimum bet.
             int step = Math.Clamp((int)link.Connect.wBlindOptionNo, 1, 6);
-            long min = 100L * (long)Math.Pow(10, step - 1);
-            m_Chips = ChipTimes.Select(t => t * min).ToArray();
+            m_Chips = ChipTimes.Select(t => t * MinBet(link)).ToArray();
             Account a = link.Account;
-            link.Send(F.HPD_PLAY, F.MPSC_SEAT_DOWN3_TAG, b => SeatData(b.U8(Seat), a), "seat " + Seat);
+            MySeat = 1;
+            link.Send(F.HPD_PLAY, F.MPSC_SEAT_DOWN3_TAG, b => Seat(b.U8(MySeat), a), "seat " + MySeat);
             // All the chips into play; no bet step asks for a level.
             link.Send(V.HPD_VP, V.MPSC_VP_TABLE_INFO_TAG, b =>
             {
-                b.U32(link.Connect.wTableNo).U8(Seat).I64(0).I64(a.Chips).U8(step);
+                b.U32(link.Connect.wTableNo).U8(MySeat).I64(0).I64(a.Chips).U8(step);
                 foreach (long c in m_Chips) b.I64(c);
-                b.I64(min).I64(m_Chips.Last());
+                b.I64(MinBet(link)).I64(m_Chips.Last());
                 for (int i = 0; i < 3 * (int)SL_RULE.CHIP_MAX; i++) b.U32(0);
-                for (int i = 0; i < FPDefineVP.VP_MAX_SEAT; i++) SeatData(b, i == Seat ? a : null).U8(0);
+                for (int i = 0; i < FPDefineVP.VP_MAX_SEAT; i++) Seat(b, i == MySeat ? a : null).U8(0);
                 b.I32(1).U16(600).U16(600).I64(0);
             }, "step " + step + ", chips " + string.Join("/", m_Chips));
             link.Send(V.HPD_VP, V.MPSC_VP_STANDBY_TAG, b => b.U32(Standby), "stand-by");
         }
 
-        public bool OnRequest(Link link, Packet p)
+        public override bool OnRequest(Link link, Packet p)
         {
             if (p.HWord != V.HPD_VP) return false;
             Account a = link.Account;
@@ -59,9 +58,10 @@ namespace GameServer.Games
                     var q = p.Read(r => new MPCS_VP_BET { bBetChipIndex = r.U8(), bPlayModeHand = r.U8() });
                     m_Hands = Math.Max(1, (int)q.bPlayModeHand);
                     long bet = m_Chips[Math.Clamp((int)q.bBetChipIndex, 0, m_Chips.Length - 1)] * m_Hands;
-                    a.Chips -= bet;
+                    Take(link, bet);
                     p.Note = " " + m_Hands + " hands, bet " + bet + ", chips " + a.Chips;
-                    m_Deck = Enumerable.Range(0, Deck).Select(c => (byte)c).OrderBy(c => Random.Shared.Next()).ToList();
+                    // The client shows card c as sprite c + 1 (VideoPokerManager.changeCardSpr): 0..51.
+                    m_Deck = Deck().Select(c => (byte)(c - 1)).ToList();
                     m_Cards = m_Deck.Take(Cards).ToArray();
                     // No card is held for the player.
                     link.Send(V.HPD_VP, V.MPSC_VP_DEAL_TAG, b => b.Raw(m_Cards).Raw(new byte[Cards]).U8(0).U32(Dealt).I64(a.Chips), "cards " + string.Join(",", m_Cards));
@@ -90,9 +90,5 @@ namespace GameServer.Games
             }
             return false;
         }
-
-        // MS_VP_SEAT_DATA's seat part (MS_SeatData): an empty seat, or the player seated with the chips at the table.
-        static Body SeatData(Body b, Account a) => b.U32(a == null ? 0u : FPDefine.MD_ST_SITDOWN).I32(a?.Usn ?? 0).I64(a?.Chips ?? 0).U8(0).U8(a?.Level ?? 0).I64(0)
-            .Text(a?.Nick, 33).U8(0).U8(0).Text("", 3).U8(0).I32(0).Text(a?.Id, 51).U16(0);
     }
 }
