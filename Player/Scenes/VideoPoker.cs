@@ -18,16 +18,12 @@ public static partial class SceneMap
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[15])       // the scene's sound list: video poker plays 0 to 14 (playBGM(2) in Start)
         .Add("VideoPokerUserManager", typeof(VideoPokerUserManager)));   // VideoPokerManager.Awake: FindObjectOfType<VideoPokerUserManager>()
 
-    // The six seats under the user manager (initUserProfiles: Find("user" + i)), each with the
-    // parts its profile finds in Start.
+    // The six seats under the user manager (initUserProfiles: Find("user" + i)), each holding the
+    // parts its profile finds in Start ("profile/pic", "profile/name", ...).
     static SceneContent VideoPokerSeats(SceneContent scene)
     {
         for (int i = 0; i < FPDefineVP.VP_MAX_SEAT; i++)
-        {
-            scene.Add("VideoPokerUserManager/user" + i, typeof(VideoPokerUserProfile));
-            foreach (string part in new[] { "pic", "name", "account", "bg/rankBg", "myBg", "rank", "fireani" })
-                scene.Add("VideoPokerUserManager/user" + i + "/profile/" + part);
-        }
+            scene.Add("VideoPokerUserManager/user" + i, typeof(VideoPokerUserProfile)).Open();
         return scene;
     }
 }
