@@ -13,16 +13,22 @@ public class StartToLobbyTests
         string[] urls = { GlobalDefine._szApiUrlAlphaOrg, GlobalDefine._szApiUrlBetaOrg, GlobalDefine._szApiUrlNeverDieOrg };
         GameServer.Server.Start(0, 0);
         Program.PointApiAt("http://127.0.0.1:" + GameServer.Server.HttpPort);
+        N_TournamentListPop._tournamentListPck = null;
+        TutorialManager.lobbyTutorialActived = false;
+        Leave();
         try
         {
             PlayerLoop.LoadScene("Splash");
             TypedInput.Add("0 ButtonFunction OnButtons Btn_Guest");
 
             // The lobby's Start asks the lobby server for the user's profile; its answer names the
-            // guest in the top menu's profile.
+            // guest in the top menu's profile. The tournament report's server time makes the lobby ask
+            // for the day's tournaments; the log-in popup check asks the plug-in (none here) for a
+            // share or link reward, then a new guest (no level points) gets the first tutorial.
             CasinoProfile profile = null;
             var clock = Stopwatch.StartNew();
-            while (clock.Elapsed.TotalSeconds < 60 && (profile == null || string.IsNullOrEmpty(profile.sysFontNick.Text)))
+            while (clock.Elapsed.TotalSeconds < 90 && (profile == null || string.IsNullOrEmpty(profile.sysFontNick.Text)
+                   || N_TournamentListPop._tournamentListPck == null || !TutorialManager.lobbyTutorialActived))
             {
                 PlayerLoop.Frame(0.05f);
                 Thread.Sleep(5);
@@ -34,6 +40,8 @@ public class StartToLobbyTests
             Assert.Equal(SceneManager.eScene.CasinoLobby, SceneManager.Instance._eSceneState);
             Assert.Same(GameObject.Find("CasinoLobby"), NetworkManager.instance._CurrentSceneHandler);
             Assert.Equal(GameServer.Accounts.Find(GlobalData.g_iUSN).Nick, profile.sysFontNick.Text);
+            Assert.True(N_TournamentListPop.isTournaActived()); // the stand-in's tournament of the day
+            Assert.True(TutorialManager.lobbyTutorialActived);
         }
         finally
         {
@@ -44,7 +52,16 @@ public class StartToLobbyTests
             GlobalDefine._szApiUrlBeta = GlobalDefine._szApiUrlBetaOrg = urls[1];
             GlobalDefine._szApiUrlNeverDie = GlobalDefine._szApiUrlNeverDieOrg = urls[2];
             PlayerPrefs.DeleteAll();
-            TestHost.NewScene();
+            Leave();
         }
+    }
+
+    // A start leaves the managers (they live on over the loads) with the top menu under the lobby it
+    // ends in: they go, and the scene state goes back to the log-in, for the next start.
+    static void Leave()
+    {
+        if (AssignManager.Instance) Object.DestroyImmediate(AssignManager.Instance.gameObject);
+        SceneManager.Instance._eSceneState = SceneManager.eScene.Login;
+        TestHost.NewScene();
     }
 }
