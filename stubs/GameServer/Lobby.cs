@@ -144,7 +144,7 @@ namespace GameServer
         }
 
         // The stand-in's own amounts: a blind step's small bet (100, 1000, ...) and the bonus per friend.
-        static long Small(int step) => 100L * (long)Math.Pow(10, step - 1);
+        internal static long Small(int step) => 100L * (long)Math.Pow(10, step - 1);
         const long FriendBonus = 1000;
 
         // A new guest, or the one this device signed up before.
