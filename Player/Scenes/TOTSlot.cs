@@ -1,0 +1,28 @@
+// The trick-or-treat slot machine's scene (game type 70, TOTSlotManager): what the manager and its parts find.
+using UnityEngine;
+
+public static partial class SceneMap
+{
+    static readonly SceneContent TrickOrTreatSlot = new SceneContent("TrickOrTreatSlot")
+        .Add("TOTSlotManager", typeof(TOTSlotManager), typeof(TOTSlotObjManager))  // the root; its ObjManager by GetComponent
+        // The spin button lights one of six states (setSpinBt 0..5), the auto-spin list has four counts.
+        .Set<TOTSlotObjManager>(o => { o.spinBts = new GameObject[6]; o.autoSpinBts = new GameObject[2]; o.autoSpinListItems = new Transform[4]; })
+        .Add("TOTSlotUserManager", typeof(TOTSlotUserManager))                      // FindObjectOfType
+        .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                // FindObjectOfType
+        .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[23])                  // the machine's sounds, played by index (0..22)
+        .Add("TOTRillManager", typeof(TOTRillManager))                              // FindObjectOfType
+        // The five reels (a reel tells its manager, its parent's parent, of scatters), each knowing
+        // its index (its stop sounds), and one symbol prefab per symbol id (a result's id n lands
+        // as symbolPre[n - 1]).
+        .Set<TOTRillManager>(m =>
+        {
+            m.rillLines = new TOTRillLine[5];
+            for (int i = 0; i < 5; i++) (m.rillLines[i] = GameObject.Find("TOTRillManager/rillObj/rill" + i).GetComponent<TOTRillLine>()).rillLineIndex = i;
+            m.symbolPre = new Transform[FPDefineSL70.SL70_MARK_IN_WHEEL];
+        })
+        .Add("TOTRillManager/rillObj/rill0", typeof(TOTRillLine))
+        .Add("TOTRillManager/rillObj/rill1", typeof(TOTRillLine))
+        .Add("TOTRillManager/rillObj/rill2", typeof(TOTRillLine))
+        .Add("TOTRillManager/rillObj/rill3", typeof(TOTRillLine))
+        .Add("TOTRillManager/rillObj/rill4", typeof(TOTRillLine));
+}

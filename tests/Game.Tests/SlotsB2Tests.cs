@@ -1,0 +1,135 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using syviTia;
+using UnityEngine;
+using Xunit;
+using static NetworkTests;
+
+// The slot machines TOT, BAB, TOM, DF, GD, WOJ, JW and CosmicWild: each scene as the Player loads
+// it, its table and start answers handed to the manager's OnPacket as the network hands them, the
+// spin button's spinClick sending the spin request on the game link, and the reels landing on the
+// result's symbols.
+public class SlotsB2Tests
+{
+    const int Usn = 1001;
+
+    // The game link as NetworkManager holds it, connected to this test: the requests the client sends.
+    sealed class GameLink : IDisposable
+    {
+        readonly TcpClient m_Client;
+        readonly NetworkStream m_Stream;
+        readonly HSRecvBuffer m_Recv = new HSRecvBuffer();
+
+        public GameLink()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            NetworkManager.getNetworker(1).Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+            m_Client = listener.AcceptTcpClient();
+            listener.Stop();
+            m_Stream = m_Client.GetStream();
+            m_Stream.ReadTimeout = 5000;
+            m_Recv.InitBuf();
+            Assert.Equal(Written(new MPCS_SecretNumReq()), Request());
+        }
+
+        // The next request, as the client wrote it (the handshake's own scrambling undone).
+        public byte[] Request()
+        {
+            var buf = new byte[8192];
+            while (m_Recv.EndReadWaiting() == 0)
+            {
+                int got = m_Stream.Read(buf, 0, buf.Length);
+                Assert.True(got > 0);
+                m_Recv.AddRecvData(buf.Take(got).ToArray());
+            }
+            return ((byte[])m_Recv.recvPacketData.ToArray(typeof(byte))).Take((int)m_Recv.recvPacketSize).ToArray();
+        }
+
+        public void Dispose()
+        {
+            NetworkManager.getNetworker(1).REQUEST_DISCONNECT = true;
+            NetworkManager.getNetworker(1).Disconnect(9);
+            m_Client.Dispose();
+        }
+    }
+
+    // The log-in's user, the managers' scene, then the machine's scene added as the middle loading
+    // scene adds it; its first frames run (Awake, Start: the manager takes packets from then on).
+    static GameObject Enter(string scene)
+    {
+        TestHost.NewScene();
+        TestHost.Started();
+        DataHelper.Instance().Overwrite(new UserNo(Usn));
+        PlayerLoop.LoadScene("ManagerScene");
+        Application.LoadLevelAdditive(scene);
+        TestHost.Frames(0.1f);
+        return SceneManager.Instance.goOpenScene;
+    }
+
+    // A packet handed to the open scene as NetworkManager.PopPacket hands it.
+    static void Answer(GameObject scene, byte[] raw, Func<int, int, HS_PK_HEADER> factory = null)
+    {
+        scene.SendMessage("OnPacket", Received(raw, factory));
+    }
+
+    static byte[] Longs(params long[] v) => v.SelectMany(BitConverter.GetBytes).ToArray();
+
+    // Seat records (MS_SeatData and the machine's tail): the user in seat 0, the others empty.
+    static byte[] Seats(int count, int tail)
+    {
+        byte[] seats = new byte[count * (122 + tail)];
+        BitConverter.GetBytes(1u).CopyTo(seats, 0);
+        BitConverter.GetBytes(Usn).CopyTo(seats, 4);
+        return seats;
+    }
+
+    // The table's options (every bet open), then the chips moved to the table.
+    static void OptionsAndMoney(GameObject scene, long money)
+    {
+        Answer(scene, ServerPacket(FPPacketSL.HPD_SL_COMMON, FPPacketSL.MPSC_SL_OPTION_INFO_TAG, new byte[48]), FPPacketSL.CreateHeader);
+        Answer(scene, ServerPacket(FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, Longs(-money, money)));
+    }
+
+    // The reel's cells that show (those nearest its middle), bottom up, by their symbols' ids.
+    static int[] Shown<T>(Component reel, int rows, Func<T, int> id) where T : Component
+    {
+        return Enumerable.Range(0, reel.transform.childCount).Select(reel.transform.GetChild)
+            .Where(t => int.TryParse(t.name, out _))
+            .OrderBy(t => Mathf.Abs(t.localPosition.y)).Take(rows).OrderBy(t => t.localPosition.y)
+            .Select(t => id(t.GetComponent<T>())).ToArray();
+    }
+
+    [Fact]
+    public void TOT_a_spin_sends_its_request_and_the_reels_land_on_the_results_symbols()
+    {
+        GameObject scene = Enter("TrickOrTreatSlot");
+        var manager = scene.GetComponent<TOTSlotManager>();
+        using var link = new GameLink();
+        const int H = FPPacketSL70.HPD_SL70;
+        // The table (the user seated with no money in play yet; bets 100 to 1000 a line), the chips brought in, the start.
+        Answer(scene, ServerPacket(H, 1, new byte[16], Longs(100, 200, 500, 1000), new byte[14], Seats(12, 8)), FPPacketSL70.CreateHeader);
+        OptionsAndMoney(scene, 100000);
+        Answer(scene, ServerPacket(H, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), new byte[2], BitConverter.GetBytes(7u)), FPPacketSL70.CreateHeader);
+        TestHost.Frames(0.2f);
+        // The machine's symbol prefabs, each with its id as the asset holds it.
+        for (int i = 0; i < manager.rillManager.symbolPre.Length; i++) manager.rillManager.symbolPre[i].GetComponent<TOTSymbol>().symbolId = i;
+
+        scene.SendMessage("spinClick");
+        TestHost.Frames(0.1f);
+        Assert.Equal(Written(new MPCS_SL70_SELECT_REQ { HWord = H, LWord = 11, bActionType = 0, dwBetMoney = 100, dwTableActionID = 7 }), link.Request());
+        // The bet (100 a line, 20 lines) is taken from the play money as the request goes.
+        Assert.Equal(98000, GlobalData.g_lGameMoney);
+
+        byte[,] symbols = { { 1, 2, 3 }, { 4, 5, 6 }, { 7, 8, 9 }, { 10, 1, 2 }, { 3, 4, 5 } };
+        Answer(scene, ServerPacket(H, 12, new byte[5], symbols.Cast<byte>().ToArray(), new byte[20 + 15 + 40 + 2], Longs(0), BitConverter.GetBytes(8u)), FPPacketSL70.CreateHeader);
+        Answer(scene, ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG));
+        TestHost.Frames(3f);
+
+        for (int reel = 0; reel < 5; reel++)
+            Assert.Equal(new[] { symbols[reel, 0] - 1, symbols[reel, 1] - 1, symbols[reel, 2] - 1 }, Shown<TOTSymbol>(manager.rillManager.rillLines[reel], 3, s => s.symbolId));
+        Assert.Equal(8u, manager.dwTableActionID);
+    }
+}
