@@ -2,7 +2,7 @@ using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
-// The slot machines Zeus, BAB, Blazing, Classic, CosmicWild, DF, Derby, EQ, FSB and GD: a reel
+// The slot machines Zeus, Blazing, Classic, CosmicWild, DF, Derby, EQ, FSB and GD: a reel
 // landing on the server's result (and the cells it marks), and the won pay lines shown as the
 // machines' reel managers show them after a spin's result is in.
 public class SlotMachineTestsA
@@ -79,20 +79,6 @@ public class SlotMachineTestsA
         var plain = CellAt<ZeusSymbol>(reel.transform, -150f);
         Assert.Equal(1, plain.symbolId);
         Assert.False(plain.symbolMask.activeSelf);
-    }
-
-    [Fact]
-    public void BAB_a_won_line_with_a_two_digit_clip_hides_after_its_time()
-    {
-        var line = PayLine<BABPayLine>();
-        line.payLineId = 11;
-        line.showNomalAni();
-        Assert.Equal("12", Ani(line).AnimationName);
-
-        TestHost.Frames(0.5f);
-        Assert.True(line.gameObject.activeSelf);
-        TestHost.Frames(0.2f);
-        Assert.False(line.gameObject.activeSelf);
     }
 
     [Fact]

@@ -93,13 +93,13 @@ public class SlotsB2Tests
         Answer(scene, ServerPacket(FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, Longs(-money, money)));
     }
 
-    // The reel's cells that show (those nearest its middle), bottom up, by their symbols' ids.
-    static int[] Shown<T>(Component reel, int rows, Func<T, int> id) where T : Component
+    // The reel's cells where a result lands (rows spaced by the reel's item distance, the middle
+    // one at 0, as insertCurrectSymbol places them), bottom up, by their symbols' ids.
+    static int[] Shown<T>(Component reel, int rows, Func<T, int> id, float spacing = 150f) where T : Component
     {
-        return Enumerable.Range(0, reel.transform.childCount).Select(reel.transform.GetChild)
-            .Where(t => int.TryParse(t.name, out _))
-            .OrderBy(t => Mathf.Abs(t.localPosition.y)).Take(rows).OrderBy(t => t.localPosition.y)
-            .Select(t => id(t.GetComponent<T>())).ToArray();
+        var cells = Enumerable.Range(0, reel.transform.childCount).Select(reel.transform.GetChild).Where(t => int.TryParse(t.name, out _)).ToArray();
+        return Enumerable.Range(0, rows).Select(k => spacing * (k - rows / 2))
+            .Select(y => id(cells.Single(t => Mathf.Abs(t.localPosition.y - y) < 1f).GetComponent<T>())).ToArray();
     }
 
     [Fact]
@@ -130,6 +130,35 @@ public class SlotsB2Tests
 
         for (int reel = 0; reel < 5; reel++)
             Assert.Equal(new[] { symbols[reel, 0] - 1, symbols[reel, 1] - 1, symbols[reel, 2] - 1 }, Shown<TOTSymbol>(manager.rillManager.rillLines[reel], 3, s => s.symbolId));
+        Assert.Equal(8u, manager.dwTableActionID);
+    }
+
+    [Fact]
+    public void BAB_a_spin_sends_its_request_and_the_reels_land_on_the_results_symbols()
+    {
+        GameObject scene = Enter("BeautyAndBeastSlot");
+        var manager = scene.GetComponent<BABSlotManager>();
+        using var link = new GameLink();
+        const int H = FPPacketSL71.HPD_SL71;
+        Answer(scene, ServerPacket(H, 1, new byte[16], Longs(100, 200, 500, 1000), new byte[14], Seats(12, 8)), FPPacketSL71.CreateHeader);
+        OptionsAndMoney(scene, 100000);
+        Answer(scene, ServerPacket(H, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), new byte[2], BitConverter.GetBytes(7u)), FPPacketSL71.CreateHeader);
+        TestHost.Frames(0.2f);
+        for (int i = 0; i < manager.rillManager.symbolPre.Length; i++) manager.rillManager.symbolPre[i].GetComponent<BABSymbol>().symbolId = i;
+
+        scene.SendMessage("spinClick");
+        TestHost.Frames(0.1f);
+        Assert.Equal(Written(new MPCS_SL71_SELECT_REQ { HWord = H, LWord = 11, bActionType = 0, dwBetMoney = 100, dwTableActionID = 7 }), link.Request());
+        // 100 a line, 40 lines.
+        Assert.Equal(96000, GlobalData.g_lGameMoney);
+
+        byte[,] symbols = { { 1, 2, 3, 4 }, { 5, 6, 1, 2 }, { 3, 4, 5, 6 }, { 2, 1, 4, 3 }, { 6, 5, 2, 1 } };
+        Answer(scene, ServerPacket(H, 12, new byte[5], symbols.Cast<byte>().ToArray(), new byte[40 + 20 + 80 + 2], Longs(0), BitConverter.GetBytes(8u)), FPPacketSL71.CreateHeader);
+        Answer(scene, ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG));
+        TestHost.Frames(3f);
+
+        for (int reel = 0; reel < 5; reel++)
+            Assert.Equal(Enumerable.Range(0, 4).Select(row => symbols[reel, row] - 1), Shown<BABSymbol>(manager.rillManager.rillLines[reel], 4, s => s.symbolId));
         Assert.Equal(8u, manager.dwTableActionID);
     }
 }

@@ -1,0 +1,27 @@
+// The beauty-and-beast slot machine's scene (game type 71, BABSlotManager): what the manager and its parts find.
+using UnityEngine;
+
+public static partial class SceneMap
+{
+    static readonly SceneContent BeautyAndBeastSlot = new SceneContent("BeautyAndBeastSlot")
+        .Add("BABSlotManager", typeof(BABSlotManager), typeof(BABSlotObjManager))  // the root; its ObjManager by GetComponent
+        // The spin button lights one of six states (setSpinBt 0..5), the auto-spin list has four counts.
+        .Set<BABSlotObjManager>(o => { o.spinBts = new GameObject[6]; o.autoSpinBts = new GameObject[2]; o.autoSpinListItems = new Transform[4]; })
+        .Add("BABSlotUserManager", typeof(BABSlotUserManager))                      // FindObjectOfType
+        .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                // FindObjectOfType
+        .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[27])                  // the machine's sounds, played by index (0..26)
+        .Add("BABRillManager", typeof(BABRillManager))                              // FindObjectOfType
+        // The five reels (a reel tells its manager, its parent's parent, of its marks), each knowing
+        // its index, and one symbol prefab per symbol id (a result's id n lands as symbolPre[n - 1]).
+        .Set<BABRillManager>(m =>
+        {
+            m.rillLines = new BABRillLine[5];
+            for (int i = 0; i < 5; i++) (m.rillLines[i] = GameObject.Find("BABRillManager/rillObj/rill" + i).GetComponent<BABRillLine>()).rillLineIndex = i;
+            m.symbolPre = new Transform[FPDefineSL71.SL71_MARK_IN_WHEEL];
+        })
+        .Add("BABRillManager/rillObj/rill0", typeof(BABRillLine))
+        .Add("BABRillManager/rillObj/rill1", typeof(BABRillLine))
+        .Add("BABRillManager/rillObj/rill2", typeof(BABRillLine))
+        .Add("BABRillManager/rillObj/rill3", typeof(BABRillLine))
+        .Add("BABRillManager/rillObj/rill4", typeof(BABRillLine));
+}
