@@ -371,9 +371,8 @@ namespace syviTia
 				} else {
 					if (timer_connection != null) {
 						timer_connection.Dispose();
-					} else {
-						timer_connection = new Timer();
 					}
+					timer_connection = new Timer();
 
 
 					// Connection timeout of 20000 ms = 20 s; the elapsed handler disconnects if
