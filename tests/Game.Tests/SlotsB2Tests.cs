@@ -26,7 +26,7 @@ public class SlotsB2Tests
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            NetworkManager.getNetworker(1).Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+            NetworkManager.ConnectToGame("127.0.0.1", (ushort)((IPEndPoint)listener.LocalEndpoint).Port);
             m_Client = listener.AcceptTcpClient();
             listener.Stop();
             m_Stream = m_Client.GetStream();
@@ -50,19 +50,20 @@ public class SlotsB2Tests
 
         public void Dispose()
         {
-            NetworkManager.getNetworker(1).REQUEST_DISCONNECT = true;
-            NetworkManager.getNetworker(1).Disconnect(9);
+            NetworkManager.instance.DisconnectFromGame();
             m_Client.Dispose();
         }
     }
 
-    // The log-in's user, the managers' scene, then the machine's scene added as the middle loading
-    // scene adds it; its first frames run (Awake, Start: the manager takes packets from then on).
+    // The log-in's user, the managers' scene (a fresh one: the last test's lives on over loads, as
+    // Unity keeps it), then the machine's scene added as the middle loading scene adds it; its
+    // first frames run (Awake, Start: the manager takes packets from then on).
     static GameObject Enter(string scene)
     {
         TestHost.NewScene();
         TestHost.Started();
         DataHelper.Instance().Overwrite(new UserNo(Usn));
+        if (AssignManager.Instance != null) UnityEngine.Object.DestroyImmediate(AssignManager.Instance.gameObject);
         PlayerLoop.LoadScene("ManagerScene");
         Application.LoadLevelAdditive(scene);
         TestHost.Frames(0.1f);
