@@ -162,4 +162,34 @@ public class SlotsB2Tests
             Assert.Equal(Enumerable.Range(0, 4).Select(row => symbols[reel, row] - 1), Shown<BABSymbol>(manager.rillManager.rillLines[reel], 4, s => s.symbolId));
         Assert.Equal(8u, manager.dwTableActionID);
     }
+
+    [Fact]
+    public void TOM_a_spin_sends_its_request_and_the_reels_land_on_the_results_symbols()
+    {
+        GameObject scene = Enter("TreasureOfMayaSlot");
+        var manager = scene.GetComponent<TOMSlotManager>();
+        using var link = new GameLink();
+        const int H = FPPacketSL72.HPD_SL72;
+        Answer(scene, ServerPacket(H, 1, new byte[16], Longs(100, 200, 500, 1000), new byte[14], Seats(12, 8)), FPPacketSL72.CreateHeader);
+        OptionsAndMoney(scene, 100000);
+        // The start: seat, remaining money, bet, free spins, gauge, bonus, action id.
+        Answer(scene, ServerPacket(H, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), new byte[3], BitConverter.GetBytes(7u)), FPPacketSL72.CreateHeader);
+        TestHost.Frames(0.2f);
+        for (int i = 0; i < manager.rillManager.symbolPre.Length; i++) manager.rillManager.symbolPre[i].GetComponent<TOMSymbol>().symbolId = i;
+
+        scene.SendMessage("spinClick");
+        TestHost.Frames(0.1f);
+        Assert.Equal(Written(new MPCS_SL72_SELECT_REQ { HWord = H, LWord = 11, bActionType = 0, dwBetMoney = 100, dwTableActionID = 7 }), link.Request());
+        // 100 a line, 40 lines.
+        Assert.Equal(96000, GlobalData.g_lGameMoney);
+
+        byte[,] symbols = { { 1, 2, 3, 4 }, { 5, 6, 1, 2 }, { 3, 4, 5, 6 }, { 2, 1, 4, 3 }, { 6, 5, 2, 1 } };
+        Answer(scene, ServerPacket(H, 12, new byte[5], symbols.Cast<byte>().ToArray(), new byte[40 + 20 + 80 + 3], Longs(0), BitConverter.GetBytes(8u)), FPPacketSL72.CreateHeader);
+        Answer(scene, ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG));
+        TestHost.Frames(3f);
+
+        for (int reel = 0; reel < 5; reel++)
+            Assert.Equal(Enumerable.Range(0, 4).Select(row => symbols[reel, row] - 1), Shown<TOMSymbol>(manager.rillManager.rillLines[reel], 4, s => s.symbolId));
+        Assert.Equal(8u, manager.dwTableActionID);
+    }
 }

@@ -1,0 +1,32 @@
+// Stand-in of the game's game server: the treasure-of-maya slot machine's table (game type 72, TOMSlotManager).
+namespace GameServer.Games
+{
+    public sealed class TOMSlot : SpinTable
+    {
+        public override int[] GameTypes => new[] { 72 };
+        protected override int Group => FPPacketSL72.HPD_SL72;
+        protected override int Reels => FPDefineSL72.SL72_NUM_OF_WHEEL;
+        protected override int Rows => FPDefineSL72.SL72_VIEW_LINE;
+        protected override int Lines => FPDefineSL72.SL72_MAX_PAYLINE;
+        protected override int Symbols => FPDefineSL72.SL72_MARK_IN_WHEEL;
+
+        protected override (byte action, uint bet) ReadSpin(Packet p)
+        {
+            var q = p.Read(r => new MPCS_SL72_SELECT_REQ { bActionType = r.U8(), dwBetMoney = r.U32(), dwTableActionID = r.U32() });
+            return (q.bActionType, q.dwBetMoney);
+        }
+
+        // MPSC_SL72_TABLE_INFO: 12 seats, each with its points.
+        protected override void Table(Body b, Account a) => SocialTable(b, a, 12, s => s.I64(0));
+
+        // MPSC_SL72_START_GAME: seat, remaining money, bet, free spins, gauge, bonus, action id.
+        protected override void Start(Body b, Account a) => b.U8(0).I64(a.Chips).U32((uint)Bets[0]).U8(0).U8(0).U8(0).U32(ActionId);
+
+        // MPSC_SL72_RESULT_INFO: social round, spin mode, symbols, pay lines, marks, line wins, bonus, free spins, gauge, gain, action id.
+        protected override void Result(Body b, byte[,] symbols, byte action)
+        {
+            Cells(b.I32(0).U8(action), symbols);
+            Zeros(b, Lines + Reels * Rows + 2 * Lines).U8(0).U8(0).U8(0).I64(0).U32(ActionId);
+        }
+    }
+}
