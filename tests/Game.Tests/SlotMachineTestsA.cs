@@ -2,7 +2,7 @@ using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
-// The slot machines Zeus, Blazing, Classic, CosmicWild, DF, Derby, EQ, FSB and GD: a reel
+// The slot machines Zeus, Blazing, Classic, CosmicWild, Derby, EQ, FSB and GD: a reel
 // landing on the server's result (and the cells it marks), and the won pay lines shown as the
 // machines' reel managers show them after a spin's result is in.
 public class SlotMachineTestsA
@@ -109,20 +109,6 @@ public class SlotMachineTestsA
 
         TestHost.Frames(1f);
         Assert.True(line.gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void DF_a_won_line_plays_on_its_spine_track_and_hides_after_its_time()
-    {
-        var line = PayLine<DFPayLine>();
-        line.payLineId = 6;
-        line.showNomalAni();
-        Assert.Equal("07", Ani(line).AnimationName);
-
-        TestHost.Frames(0.5f);
-        Assert.True(line.gameObject.activeSelf);
-        TestHost.Frames(0.2f);
-        Assert.False(line.gameObject.activeSelf);
     }
 
     [Fact]

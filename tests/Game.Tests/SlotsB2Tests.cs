@@ -94,13 +94,20 @@ public class SlotsB2Tests
         Answer(scene, ServerPacket(FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, Longs(-money, money)));
     }
 
+    // The machine's symbol prefabs, each marked (its layer) with its index, so that a reel's cell
+    // shows which prefab it was made from.
+    static void Mark(Transform[] symbolPre)
+    {
+        for (int i = 0; i < symbolPre.Length; i++) symbolPre[i].gameObject.layer = i;
+    }
+
     // The reel's cells where a result lands (rows spaced by the reel's item distance, the middle
-    // one at 0, as insertCurrectSymbol places them), bottom up, by their symbols' ids.
-    static int[] Shown<T>(Component reel, int rows, Func<T, int> id, float spacing = 150f) where T : Component
+    // one at 0, as insertCurrectSymbol places them), bottom up, by the prefab each was made from.
+    static int[] Shown(Component reel, int rows, float spacing = 150f)
     {
         var cells = Enumerable.Range(0, reel.transform.childCount).Select(reel.transform.GetChild).Where(t => int.TryParse(t.name, out _)).ToArray();
         return Enumerable.Range(0, rows).Select(k => spacing * (k - rows / 2))
-            .Select(y => id(cells.Single(t => Mathf.Abs(t.localPosition.y - y) < 1f).GetComponent<T>())).ToArray();
+            .Select(y => cells.Single(t => Mathf.Abs(t.localPosition.y - y) < 1f).gameObject.layer).ToArray();
     }
 
     [Fact]
@@ -115,8 +122,7 @@ public class SlotsB2Tests
         OptionsAndMoney(scene, 100000);
         Answer(scene, ServerPacket(H, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), new byte[2], BitConverter.GetBytes(7u)), FPPacketSL70.CreateHeader);
         TestHost.Frames(0.2f);
-        // The machine's symbol prefabs, each with its id as the asset holds it.
-        for (int i = 0; i < manager.rillManager.symbolPre.Length; i++) manager.rillManager.symbolPre[i].GetComponent<TOTSymbol>().symbolId = i;
+        Mark(manager.rillManager.symbolPre);
 
         scene.SendMessage("spinClick");
         TestHost.Frames(0.1f);
@@ -130,7 +136,7 @@ public class SlotsB2Tests
         TestHost.Frames(3f);
 
         for (int reel = 0; reel < 5; reel++)
-            Assert.Equal(new[] { symbols[reel, 0] - 1, symbols[reel, 1] - 1, symbols[reel, 2] - 1 }, Shown<TOTSymbol>(manager.rillManager.rillLines[reel], 3, s => s.symbolId));
+            Assert.Equal(new[] { symbols[reel, 0] - 1, symbols[reel, 1] - 1, symbols[reel, 2] - 1 }, Shown(manager.rillManager.rillLines[reel], 3));
         Assert.Equal(8u, manager.dwTableActionID);
     }
 
@@ -145,7 +151,7 @@ public class SlotsB2Tests
         OptionsAndMoney(scene, 100000);
         Answer(scene, ServerPacket(H, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), new byte[2], BitConverter.GetBytes(7u)), FPPacketSL71.CreateHeader);
         TestHost.Frames(0.2f);
-        for (int i = 0; i < manager.rillManager.symbolPre.Length; i++) manager.rillManager.symbolPre[i].GetComponent<BABSymbol>().symbolId = i;
+        Mark(manager.rillManager.symbolPre);
 
         scene.SendMessage("spinClick");
         TestHost.Frames(0.1f);
@@ -159,7 +165,7 @@ public class SlotsB2Tests
         TestHost.Frames(3f);
 
         for (int reel = 0; reel < 5; reel++)
-            Assert.Equal(Enumerable.Range(0, 4).Select(row => symbols[reel, row] - 1), Shown<BABSymbol>(manager.rillManager.rillLines[reel], 4, s => s.symbolId));
+            Assert.Equal(Enumerable.Range(0, 4).Select(row => symbols[reel, row] - 1), Shown(manager.rillManager.rillLines[reel], 4));
         Assert.Equal(8u, manager.dwTableActionID);
     }
 
@@ -175,7 +181,7 @@ public class SlotsB2Tests
         // The start: seat, remaining money, bet, free spins, gauge, bonus, action id.
         Answer(scene, ServerPacket(H, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), new byte[3], BitConverter.GetBytes(7u)), FPPacketSL72.CreateHeader);
         TestHost.Frames(0.2f);
-        for (int i = 0; i < manager.rillManager.symbolPre.Length; i++) manager.rillManager.symbolPre[i].GetComponent<TOMSymbol>().symbolId = i;
+        Mark(manager.rillManager.symbolPre);
 
         scene.SendMessage("spinClick");
         TestHost.Frames(0.1f);
@@ -189,7 +195,37 @@ public class SlotsB2Tests
         TestHost.Frames(3f);
 
         for (int reel = 0; reel < 5; reel++)
-            Assert.Equal(Enumerable.Range(0, 4).Select(row => symbols[reel, row] - 1), Shown<TOMSymbol>(manager.rillManager.rillLines[reel], 4, s => s.symbolId));
+            Assert.Equal(Enumerable.Range(0, 4).Select(row => symbols[reel, row] - 1), Shown(manager.rillManager.rillLines[reel], 4));
+        Assert.Equal(8u, manager.dwTableActionID);
+    }
+
+    [Fact]
+    public void DF_a_spin_sends_its_request_and_the_reels_land_on_the_results_symbols()
+    {
+        GameObject scene = Enter("DreamingFreezySlot");
+        var manager = scene.GetComponent<DFSlotManager>();
+        using var link = new GameLink();
+        const int H = FPPacketSL73.HPD_SL73;
+        Answer(scene, ServerPacket(H, 1, new byte[16], Longs(100, 200, 500, 1000), new byte[14], Seats(12, 8)), FPPacketSL73.CreateHeader);
+        OptionsAndMoney(scene, 100000);
+        // The start: seat, remaining money, bet, re-spins, free spins, four gauges, bonus, action id.
+        Answer(scene, ServerPacket(H, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), new byte[7], BitConverter.GetBytes(7u)), FPPacketSL73.CreateHeader);
+        TestHost.Frames(0.2f);
+        Mark(manager.rillManager.symbolPre);
+
+        scene.SendMessage("spinClick");
+        TestHost.Frames(0.1f);
+        Assert.Equal(Written(new MPCS_SL73_SELECT_REQ { HWord = H, LWord = 11, bActionType = 0, dwBetMoney = 100, dwTableActionID = 7 }), link.Request());
+        // 100 a line, 20 lines.
+        Assert.Equal(98000, GlobalData.g_lGameMoney);
+
+        byte[,] symbols = { { 1, 2, 3 }, { 4, 5, 6 }, { 1, 3, 5 }, { 2, 4, 6 }, { 6, 5, 4 } };
+        Answer(scene, ServerPacket(H, 12, new byte[5], symbols.Cast<byte>().ToArray(), new byte[20 + 15 + 40 + 4], Longs(0), BitConverter.GetBytes(8u)), FPPacketSL73.CreateHeader);
+        Answer(scene, ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG));
+        TestHost.Frames(3f);
+
+        for (int reel = 0; reel < 5; reel++)
+            Assert.Equal(Enumerable.Range(0, 3).Select(row => symbols[reel, row] - 1), Shown(manager.rillManager.rillLines[reel], 3));
         Assert.Equal(8u, manager.dwTableActionID);
     }
 }
