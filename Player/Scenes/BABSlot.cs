@@ -5,6 +5,7 @@ public static partial class SceneMap
 {
     static readonly SceneContent BeautyAndBeastSlot = new SceneContent("BeautyAndBeastSlot")
         .Add("BABSlotManager", typeof(BABSlotManager), typeof(BABSlotObjManager))  // the root; its ObjManager by GetComponent
+        .Inactive<BABSlotManager>("bonusGame")            // the bonus game, shown when a bonus result comes (enabled, it starts its intro)
         // The spin button lights one of six states (setSpinBt 0..5), the auto-spin list has four counts.
         .Set<BABSlotObjManager>(o => { o.spinBts = new GameObject[6]; o.autoSpinBts = new GameObject[2]; o.autoSpinListItems = new Transform[4]; })
         .Add("BABSlotUserManager", typeof(BABSlotUserManager))                      // FindObjectOfType

@@ -5,7 +5,8 @@ public static partial class SceneMap
 {
     static readonly SceneContent DreamingFreezySlot = new SceneContent("DreamingFreezySlot")
         .Add("DFSlotManager", typeof(DFSlotManager), typeof(DFSlotObjManager))    // the root; its ObjManager by GetComponent
-        .Inactive<DFSlotManager>("leftSideCon")  // a TOM gauge the manager declares and never uses (enabled, it looks for TOM's manager)
+        .Inactive<DFSlotManager>("bonusGame", "leftSideCon")  // the bonus game, shown when a bonus result comes (enabled, it starts its
+        // intro), and a TOM gauge the manager declares and never uses (enabled, it looks for TOM's manager)
         // The spin button lights one of seven states (setSpinBt 0..6), the auto-spin list has four
         // counts, the background (mainBg[0]) shakes.
         .Set<DFSlotObjManager>(o => { o.spinBts = new GameObject[7]; o.autoSpinBts = new GameObject[2]; o.autoSpinListItems = new Transform[4]; o.mainBg = new GameObject[1]; })

@@ -5,6 +5,7 @@ public static partial class SceneMap
 {
     static readonly SceneContent TreasureOfMayaSlot = new SceneContent("TreasureOfMayaSlot")
         .Add("TOMSlotManager", typeof(TOMSlotManager), typeof(TOMSlotObjManager))  // the root; its ObjManager by GetComponent
+        .Inactive<TOMSlotManager>("bonusGame")            // the bonus game, shown when a bonus result comes (enabled, it starts its intro)
         // The spin button lights one of six states (setSpinBt 0..5), the auto-spin list has four
         // counts, the background (mainBg[0]) shakes in the earthquake.
         .Set<TOMSlotObjManager>(o => { o.spinBts = new GameObject[6]; o.autoSpinBts = new GameObject[2]; o.autoSpinListItems = new Transform[4]; o.mainBg = new GameObject[1]; })
