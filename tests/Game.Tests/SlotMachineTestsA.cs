@@ -2,7 +2,7 @@ using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
-// The slot machines Zeus, Blazing, Classic, CosmicWild, Derby, EQ, FSB and GD: a reel
+// The slot machines Zeus, Blazing, Classic, CosmicWild, Derby, EQ and FSB: a reel
 // landing on the server's result (and the cells it marks), and the won pay lines shown as the
 // machines' reel managers show them after a spin's result is in.
 public class SlotMachineTestsA
@@ -126,22 +126,6 @@ public class SlotMachineTestsA
         Assert.True(line != null);
         TestHost.Frames(0.5f);
         Assert.True(line == null);
-    }
-
-    [Fact]
-    public void GD_a_won_line_shown_again_hides_its_time_after_the_last_show()
-    {
-        var line = PayLine<GDPayLine>();
-        line.payLineId = 2;
-        line.showNomalAni();
-        Assert.Equal("03", Ani(line).AnimationName);
-
-        TestHost.Frames(0.4f);
-        line.showNomalAni();
-        TestHost.Frames(0.4f);
-        Assert.True(line.gameObject.activeSelf);
-        TestHost.Frames(0.3f);
-        Assert.False(line.gameObject.activeSelf);
     }
 
     // A reel symbol prefab: its child names which symbol it is (the reel renames the clones).

@@ -102,12 +102,13 @@ public class SlotsB2Tests
     }
 
     // The reel's cells where a result lands (rows spaced by the reel's item distance, the middle
-    // one at 0, as insertCurrectSymbol places them), bottom up, by the prefab each was made from.
-    static int[] Shown(Component reel, int rows, float spacing = 150f)
+    // one at 0, as insertCurrectSymbol places them), bottom up, by the prefab each was made from
+    // (or by what id gives).
+    static int[] Shown(Component reel, int rows, Func<Transform, int> id = null, float spacing = 150f)
     {
         var cells = Enumerable.Range(0, reel.transform.childCount).Select(reel.transform.GetChild).Where(t => int.TryParse(t.name, out _)).ToArray();
         return Enumerable.Range(0, rows).Select(k => spacing * (k - rows / 2))
-            .Select(y => cells.Single(t => Mathf.Abs(t.localPosition.y - y) < 1f).gameObject.layer).ToArray();
+            .Select(y => cells.Single(t => Mathf.Abs(t.localPosition.y - y) < 1f)).Select(id ?? (t => t.gameObject.layer)).ToArray();
     }
 
     [Fact]
@@ -226,6 +227,37 @@ public class SlotsB2Tests
 
         for (int reel = 0; reel < 5; reel++)
             Assert.Equal(Enumerable.Range(0, 3).Select(row => symbols[reel, row] - 1), Shown(manager.rillManager.rillLines[reel], 3));
+        Assert.Equal(8u, manager.dwTableActionID);
+    }
+
+    [Fact]
+    public void GD_a_spin_sends_its_request_and_the_reels_land_on_the_results_symbols()
+    {
+        GameObject scene = Enter("GoldenDragonSlot");
+        var manager = scene.GetComponent<GDSlotManager>();
+        using var link = new GameLink();
+        const int H = FPPacketSL74.HPD_SL74;
+        // The table (its pay table after the seats), the chips brought in, the start (seat,
+        // remaining money, bet, four gauges, bonus, free spins, action id).
+        Answer(scene, ServerPacket(H, 1, new byte[16], Longs(100, 200, 500, 1000), new byte[14], Seats(12, 8), new byte[4 * 11 * 5]), FPPacketSL74.CreateHeader);
+        OptionsAndMoney(scene, 100000);
+        Answer(scene, ServerPacket(H, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), new byte[6], BitConverter.GetBytes(7u)), FPPacketSL74.CreateHeader);
+        TestHost.Frames(0.2f);
+
+        scene.SendMessage("spinClick");
+        TestHost.Frames(0.1f);
+        Assert.Equal(Written(new MPCS_SL74_SELECT_REQ { HWord = H, LWord = 11, bActionType = 0, dwBetMoney = 100, dwTableActionID = 7 }), link.Request());
+        // 100 a line, 50 lines.
+        Assert.Equal(95000, GlobalData.g_lGameMoney);
+
+        byte[,] symbols = { { 1, 2, 3, 4 }, { 5, 6, 7, 8 }, { 9, 10, 1, 2 }, { 3, 4, 5, 6 }, { 7, 8, 9, 10 } };
+        Answer(scene, ServerPacket(H, 12, new byte[5], symbols.Cast<byte>().ToArray(), new byte[50 + 20 + 100 + 3], Longs(0), BitConverter.GetBytes(8u)), FPPacketSL74.CreateHeader);
+        Answer(scene, ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG));
+        TestHost.Frames(3f);
+
+        // Each cell is the one symbol prefab, its picture and id set from the result (ids from 0).
+        for (int reel = 0; reel < 5; reel++)
+            Assert.Equal(Enumerable.Range(0, 4).Select(row => symbols[reel, row] - 1), Shown(manager.rillManager.rillLines[reel], 4, t => t.GetComponent<GDSymbol>().symbolId));
         Assert.Equal(8u, manager.dwTableActionID);
     }
 }

@@ -33,7 +33,7 @@ namespace GameServer.Games
             Account a = link.Account;
             long small = Lobby.Small(Math.Max(1, (int)link.Connect.wBlindOptionNo));
             Bets = new[] { small, 2 * small, 5 * small, 10 * small };
-            link.Send(Group, TableInfo, b => Table(b, a), "bets " + string.Join("/", Bets) + " a line, " + Lines + " lines, seat 0");
+            link.Send(Group, TableInfo, b => Table(b, a), "bets " + string.Join("/", Bets) + " a line, " + Lines + " lines, the player in seat 0 (the connect asked auto-sit type " + link.Connect.bAutoSitdownType + ")");
             // MPSC_SL_OPTION_INFO: each bet and auto-spin count open from level 0, and the auto-spin counts.
             link.Send(FPPacketSL.HPD_SL_COMMON, FPPacketSL.MPSC_SL_OPTION_INFO_TAG, b =>
             {
