@@ -44,6 +44,7 @@ public class WOJManager : MonoBehaviour
         handlerTable.Add(typeof(MPSC_SL75_BONUS_INFO), OnResBonusInfo);
         handlerTable.Add(typeof(MPSC_SL75_BONUS_DOUBLE_RES), OnResBonusDoubleUp);
         handlerTable.Add(typeof(MPSC_SEAT_INFO), OnResSeatInfo);
+        handlerTable.Add(typeof(MPSC_SEAT_DOWN3), OnResSitDown);
         handlerTable.Add(typeof(MS_SL75_SEAT_DATA), OnResSeatInfo);
         handlerTable.Add(typeof(MPSC_SL_OPTION_INFO), OnUserLevelLimit);
     }

@@ -260,4 +260,37 @@ public class SlotsB2Tests
             Assert.Equal(Enumerable.Range(0, 4).Select(row => symbols[reel, row] - 1), Shown(manager.rillManager.rillLines[reel], 4, t => t.GetComponent<GDSymbol>().symbolId));
         Assert.Equal(8u, manager.dwTableActionID);
     }
+
+    [Fact]
+    public void WOJ_a_spin_sends_its_request_and_the_reels_land_on_the_results_symbols()
+    {
+        GameObject scene = Enter("WheelOfJackpotSlot");
+        var manager = scene.GetComponent<WOJManager>();
+        using var link = new GameLink();
+        const int H = FPPacketSL75.HPD_SL75;
+        // The table (no seats; its pay table), the player seated, the chips brought in, the start
+        // (seat, remaining money, bet, bonus, free spins, action id).
+        Answer(scene, ServerPacket(H, 1, new byte[12], Longs(100, 200, 500, 1000), new byte[4 + 4 * 11 * 3]), FPPacketSL75.CreateHeader);
+        scene.SendMessage("OnQuickPacket", Received(ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, new byte[1], Seats(1, 0))));
+        OptionsAndMoney(scene, 100000);
+        Answer(scene, ServerPacket(H, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), new byte[2], BitConverter.GetBytes(7u)), FPPacketSL75.CreateHeader);
+        TestHost.Frames(0.2f);
+        // The user list shows the seated player.
+        Assert.Equal(Usn, UnityEngine.Object.FindObjectOfType<WWUserManager>().userDatas.Single(u => u.seatNo == 0).userNo);
+        Mark(manager.rillManager.symbolPre);
+
+        scene.SendMessage("spinClick");
+        TestHost.Frames(0.1f);
+        Assert.Equal(Written(new MPCS_SL75_SELECT_REQ { HWord = H, LWord = 11, bActionType = 0, dwBetMoney = 100, dwTableActionID = 7 }), link.Request());
+        // 100 a line, 5 lines.
+        Assert.Equal(99500, GlobalData.g_lGameMoney);
+
+        byte[,] symbols = { { 1, 2, 3 }, { 4, 5, 6 }, { 7, 1, 2 } };
+        Answer(scene, ServerPacket(H, 12, new byte[5], symbols.Cast<byte>().ToArray(), new byte[5 + 9 + 10 + 9 + 3 + 3], Longs(0), BitConverter.GetBytes(8u)), FPPacketSL75.CreateHeader);
+        Answer(scene, ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG));
+        TestHost.Frames(3f);
+
+        for (int reel = 0; reel < 3; reel++)
+            Assert.Equal(Enumerable.Range(0, 3).Select(row => symbols[reel, row] - 1), Shown(manager.rillManager.rillLines[reel], 3));
+    }
 }

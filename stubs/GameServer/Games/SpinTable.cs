@@ -34,6 +34,7 @@ namespace GameServer.Games
             long small = Lobby.Small(Math.Max(1, (int)link.Connect.wBlindOptionNo));
             Bets = new[] { small, 2 * small, 5 * small, 10 * small };
             link.Send(Group, TableInfo, b => Table(b, a), "bets " + string.Join("/", Bets) + " a line, " + Lines + " lines, the player in seat 0 (the connect asked auto-sit type " + link.Connect.bAutoSitdownType + ")");
+            Seated(link);
             // MPSC_SL_OPTION_INFO: each bet and auto-spin count open from level 0, and the auto-spin counts.
             link.Send(FPPacketSL.HPD_SL_COMMON, FPPacketSL.MPSC_SL_OPTION_INFO_TAG, b =>
             {
@@ -64,6 +65,9 @@ namespace GameServer.Games
             return true;
         }
 
+        // What a machine whose table info lists no seats is told of the player's seat.
+        protected virtual void Seated(Link link) { }
+
         // The spin request in the machine's own request class: its action type and bet per line.
         protected abstract (byte action, uint bet) ReadSpin(Packet p);
         protected abstract void Table(Body b, Account a);
@@ -85,12 +89,15 @@ namespace GameServer.Games
         {
             for (int i = 0; i < seats; i++)
             {
-                Account u = i == 0 ? a : null;
-                b.U32(u == null ? 0u : 1u).I32(u?.Usn ?? 0).I64(0).U8(0).U8(u?.Level ?? 0).I64(0).Text(u?.Nick, 33)
-                    .U8(0).U8(0).Text("", 3).U8(0).I32(0).Text(u?.Id, 51).U16(0);
+                Seat(b, i == 0 ? a : null);
                 seatTail(b);
             }
         }
+
+        // One seat record (MS_SeatData): the user's, or an empty seat's.
+        protected static Body Seat(Body b, Account u) =>
+            b.U32(u == null ? 0u : 1u).I32(u?.Usn ?? 0).I64(0).U8(0).U8(u?.Level ?? 0).I64(0).Text(u?.Nick, 33)
+             .U8(0).U8(0).Text("", 3).U8(0).I32(0).Text(u?.Id, 51).U16(0);
 
         // The reels' cells, reel by reel, as the results' readers take them.
         protected static Body Cells(Body b, byte[,] cells)

@@ -1,0 +1,41 @@
+// The wheel-of-jackpot slot machine's scene (game type 75, WOJManager): what the manager and its parts find.
+using UnityEngine;
+
+public static partial class SceneMap
+{
+    static readonly SceneContent WheelOfJackpotSlot = UserRows(new SceneContent("WheelOfJackpotSlot")
+        .Add("WOJManager", typeof(WOJManager), typeof(WOJObjManager))              // the root; its ObjManager by GetComponent
+        .Set<WOJObjManager>(o => o.autoSpinListItems = new Transform[4])            // the auto-spin list's four counts
+        .Add("WOJManager/wojTopDisplayObj", typeof(WOJTopDisplay))                  // the top display (the manager's wojTopDisplayObj)
+        .Set<WOJTopDisplay>(d => d.displayObj = new GameObject[9])                  // its nine screens (StartDisplay 0..8)
+        .Add("WOJManager/wojElectronic", typeof(WOJElectronic))                     // the jackpot board (the manager's wojElectronic)
+        .Set<WOJElectronic>(e => { e.betInfo = new GameObject[9]; e.betInfoBack = new GameObject[4]; }) // its nine bet labels and four backs
+        .Add("WOJManager/wojElectronic/9")                                          // beside the backs: the mark a jackpot shows (FindChild("9"))
+        .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                // FindObjectOfType
+        .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[22])                  // the machine's sounds, played by index (0..21)
+        .Add("WOJRillManager", typeof(WOJRillManager))                              // FindObjectOfType
+        // The three reels (a reel tells its manager, its parent's parent, of its marks), each
+        // knowing its index, and one symbol prefab per symbol id (a result's id n lands as symbolPre[n - 1]).
+        .Set<WOJRillManager>(m =>
+        {
+            m.rillLines = new WOJRillLine[3];
+            for (int i = 0; i < 3; i++) (m.rillLines[i] = GameObject.Find("WOJRillManager/rillObj/rill" + i).GetComponent<WOJRillLine>()).rillLineIndex = i;
+            m.symbolPre = new Transform[FPDefineSL75.SL75_MARK_IN_WHEEL];
+        })
+        .Add("WOJRillManager/rillObj/rill0", typeof(WOJRillLine))
+        .Add("WOJRillManager/rillObj/rill1", typeof(WOJRillLine))
+        .Add("WOJRillManager/rillObj/rill2", typeof(WOJRillLine))
+        .Add("WWUserManager", typeof(WWUserManager)));                              // FindObjectOfType: the user list it shares with WW
+
+    // The user list's six rows (WWUserManager: Find("user" + i)), each with the parts its profile finds.
+    static SceneContent UserRows(SceneContent scene)
+    {
+        for (int i = 0; i < 6; i++)
+        {
+            string row = "WWUserManager/user" + i;
+            scene.Add(row, typeof(WWSlotUserProfile)).Add(row + "/profile/pic").Add(row + "/profile/name")
+                 .Add(row + "/profile/account").Add(row + "/profile/rank");
+        }
+        return scene;
+    }
+}
