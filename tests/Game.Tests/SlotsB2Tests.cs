@@ -293,4 +293,34 @@ public class SlotsB2Tests
         for (int reel = 0; reel < 3; reel++)
             Assert.Equal(Enumerable.Range(0, 3).Select(row => symbols[reel, row] - 1), Shown(manager.rillManager.rillLines[reel], 3));
     }
+
+    [Fact]
+    public void JW_a_spin_sends_its_request_and_the_reels_land_on_the_results_symbols()
+    {
+        GameObject scene = Enter("JourneyToTheWestSlot");
+        var manager = scene.GetComponent<JWManager>();
+        using var link = new GameLink();
+        const int H = FPPacketSL76.HPD_SL76;
+        // The table (its pay table and plain board after the seats), the chips brought in, the
+        // start (seat, remaining money, bet, bonus, re-spins, free spins, four tiles, action id).
+        Answer(scene, ServerPacket(H, 1, new byte[16], Longs(100, 200, 500, 1000), new byte[14], Seats(12, 8), new byte[4 * 14 * 5 + 32]), FPPacketSL76.CreateHeader);
+        OptionsAndMoney(scene, 100000);
+        Answer(scene, ServerPacket(H, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), new byte[7], BitConverter.GetBytes(7u)), FPPacketSL76.CreateHeader);
+        TestHost.Frames(0.2f);
+
+        scene.SendMessage("spinClick");
+        TestHost.Frames(0.1f);
+        Assert.Equal(Written(new MPCS_SL76_SELECT_REQ { HWord = H, LWord = 11, bActionType = 0, dwBetMoney = 100, dwTableActionID = 7 }), link.Request());
+        // 100 a line, 30 lines.
+        Assert.Equal(97000, GlobalData.g_lGameMoney);
+
+        byte[,] symbols = { { 1, 2, 3 }, { 4, 5, 6 }, { 7, 8, 9 }, { 10, 1, 2 }, { 3, 4, 5 } };
+        Answer(scene, ServerPacket(H, 12, new byte[5], symbols.Cast<byte>().ToArray(), new byte[30 + 15 + 60 + 15 + 5 + 3], Longs(0), BitConverter.GetBytes(8u)), FPPacketSL76.CreateHeader);
+        Answer(scene, ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG));
+        TestHost.Frames(3f);
+
+        // Each cell is the one symbol prefab, its picture and id set from the result (ids from 0).
+        for (int reel = 0; reel < 5; reel++)
+            Assert.Equal(Enumerable.Range(0, 3).Select(row => symbols[reel, row] - 1), Shown(manager.rillManager.rillLines[reel], 3, t => t.GetComponent<JWSymbol>().symbolId));
+    }
 }
