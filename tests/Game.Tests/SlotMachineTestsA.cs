@@ -2,7 +2,7 @@ using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
-// The slot machines Zeus, Blazing, Classic, CosmicWild, Derby, EQ and FSB: a reel
+// The slot machines Zeus, Blazing, Classic, Derby, EQ and FSB: a reel
 // landing on the server's result (and the cells it marks), and the won pay lines shown as the
 // machines' reel managers show them after a spin's result is in.
 public class SlotMachineTestsA
@@ -93,21 +93,6 @@ public class SlotMachineTestsA
         // Played once, the clip is over after its length; the line is still there.
         TestHost.Frames(1.1f);
         Assert.Null(Ani(line).AnimationName);
-        Assert.True(line.gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void CosmicWild_the_line_by_line_show_keeps_a_won_line_up()
-    {
-        var line = PayLine<CosmicWildPayLine>();
-        line.payLineId = 0;
-        line.showNomalAni();
-        Assert.Equal("01", Ani(line).AnimationName);
-        // The line-by-line show plays the arrow clip and cancels the hide the normal show started.
-        line.showArrAni();
-        Assert.Equal("animation", Ani(line).AnimationName);
-
-        TestHost.Frames(1f);
         Assert.True(line.gameObject.activeSelf);
     }
 

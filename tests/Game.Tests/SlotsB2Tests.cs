@@ -323,4 +323,35 @@ public class SlotsB2Tests
         for (int reel = 0; reel < 5; reel++)
             Assert.Equal(Enumerable.Range(0, 3).Select(row => symbols[reel, row] - 1), Shown(manager.rillManager.rillLines[reel], 3, t => t.GetComponent<JWSymbol>().symbolId));
     }
+
+    [Fact]
+    public void CosmicWild_a_spin_sends_its_request_and_the_reels_land_on_the_results_symbols()
+    {
+        GameObject scene = Enter("CosmicSlot");
+        var manager = scene.GetComponent<CosmicWildSlotManager>();
+        using var link = new GameLink();
+        const int H = FPPacketSL84.HPD_SL84;
+        // The table (six seats, each with points and gauge; its pay table and star counts), the
+        // chips brought in, the start (seat, remaining money, bet, action id).
+        Answer(scene, ServerPacket(H, 1, new byte[16], Longs(100, 200, 500, 1000), new byte[4], Seats(6, 9), new byte[4 * 7 * 3 + 4]), FPPacketSL84.CreateHeader);
+        OptionsAndMoney(scene, 100000);
+        Answer(scene, ServerPacket(H, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), BitConverter.GetBytes(7u)), FPPacketSL84.CreateHeader);
+        TestHost.Frames(0.2f);
+
+        scene.SendMessage("spinClick");
+        TestHost.Frames(0.1f);
+        Assert.Equal(Written(new MPCS_SL84_SELECT_REQ { HWord = H, LWord = 11, dwBetMoney = 100, dwTableActionID = 7 }), link.Request());
+        // 100 on its one line.
+        Assert.Equal(99900, GlobalData.g_lGameMoney);
+
+        // Each reel's five cells alternate symbol and gap (0).
+        byte[,] symbols = { { 1, 0, 2, 0, 3 }, { 0, 4, 0, 5, 0 }, { 6, 0, 7, 0, 1 } };
+        Answer(scene, ServerPacket(H, 12, new byte[4], symbols.Cast<byte>().ToArray(), new byte[1 + 12], Longs(0), BitConverter.GetBytes(8u)), FPPacketSL84.CreateHeader);
+        Answer(scene, ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG));
+        TestHost.Frames(3f);
+
+        // Each cell is the one symbol prefab, its picture and id set from the result (ids from 0, a gap -1).
+        for (int reel = 0; reel < 3; reel++)
+            Assert.Equal(Enumerable.Range(0, 5).Select(row => symbols[reel, row] - 1), Shown(manager.rillManager.rillLines[reel], 5, t => t.GetComponent<CosmicWildSymbol>().symbolId));
+    }
 }

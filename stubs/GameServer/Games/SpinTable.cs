@@ -24,7 +24,7 @@ namespace GameServer.Games
         protected uint ActionId = 1;
         // The table's four bet chips (per line), from the blind option the lobby joined.
         protected long[] Bets;
-        static readonly Random s_Random = new Random();
+        protected static readonly Random Random = new Random();
 
         const int TableInfo = 1, StartGame = 2, SelectReq = 11, ResultInfo = 12;
 
@@ -33,7 +33,7 @@ namespace GameServer.Games
             Account a = link.Account;
             long small = Lobby.Small(Math.Max(1, (int)link.Connect.wBlindOptionNo));
             Bets = new[] { small, 2 * small, 5 * small, 10 * small };
-            link.Send(Group, TableInfo, b => Table(b, a), "bets " + string.Join("/", Bets) + " a line, " + Lines + " lines, the player in seat 0 (the connect asked auto-sit type " + link.Connect.bAutoSitdownType + ")");
+            link.Send(Group, TableInfo, b => Table(b, a), "bets " + string.Join("/", Bets) + " a line, " + Lines + (Lines == 1 ? " line" : " lines") + ", the player in seat 0 (the connect asked auto-sit type " + link.Connect.bAutoSitdownType + ")");
             Seated(link);
             // MPSC_SL_OPTION_INFO: each bet and auto-spin count open from level 0, and the auto-spin counts.
             link.Send(FPPacketSL.HPD_SL_COMMON, FPPacketSL.MPSC_SL_OPTION_INFO_TAG, b =>
@@ -54,15 +54,22 @@ namespace GameServer.Games
             // Action 0 is a paid spin; free spins and re-spins cost nothing.
             long cost = action == 0 ? bet * (long)Lines : 0;
             a.Chips -= cost;
-            var symbols = new byte[Reels, Rows];
-            for (int i = 0; i < Reels; i++)
-                for (int j = 0; j < Rows; j++) symbols[i, j] = (byte)s_Random.Next(1, Symbols + 1);
+            byte[,] symbols = Draw();
             ActionId++;
             link.Send(Group, ResultInfo, b => Result(b, symbols, action), "symbols " + string.Join(" ",
                 Enumerable.Range(0, Reels).Select(i => string.Join(",", Enumerable.Range(0, Rows).Select(j => symbols[i, j])))) +
-                ", no win, " + (cost > 0 ? bet + " x " + Lines + " lines taken" : "free") + ", chips " + a.Chips);
+                ", no win, " + (cost > 0 ? bet + " x " + Lines + (Lines == 1 ? " line" : " lines") + " taken" : "free") + ", chips " + a.Chips);
             link.Send(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG);
             return true;
+        }
+
+        // The reels' cells: a symbol id drawn at random for each.
+        protected virtual byte[,] Draw()
+        {
+            var symbols = new byte[Reels, Rows];
+            for (int i = 0; i < Reels; i++)
+                for (int j = 0; j < Rows; j++) symbols[i, j] = (byte)Random.Next(1, Symbols + 1);
+            return symbols;
         }
 
         // What a machine whose table info lists no seats is told of the player's seat.

@@ -1,0 +1,40 @@
+// The cosmic-wild slot machine's scene (game type 84, CosmicWildSlotManager): what the manager and its parts find.
+using UnityEngine;
+
+public static partial class SceneMap
+{
+    static readonly SceneContent CosmicSlot = CosmicUserRows(new SceneContent("CosmicSlot")
+        .Add("CosmicWildSlotManager", typeof(CosmicWildSlotManager), typeof(CosmicWildSlotObjManager)) // the root; its ObjManager by GetComponent
+        // The spin button lights one of six states (setSpinBt 0..5), the auto-spin list has four counts.
+        .Set<CosmicWildSlotObjManager>(o => { o.spinBts = new GameObject[6]; o.autoSpinBts = new GameObject[2]; o.autoSpinListItems = new Transform[4]; })
+        .Add("CosmicWildConstellationManager", typeof(CosmicWildConstellationManager)) // FindObjectOfType: the star signs
+        .Add("CosmicWildSocialManager", typeof(CosmicWildSocialManager))           // FindObjectOfType
+        .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                // FindObjectOfType
+        .Set<N_SoundPlayer>(s => { s.soundClips = new AudioClip[18]; s.arrAudioStraightBgm = new AudioClip[1]; }) // its sounds by index (0..17), its music played in turn
+        .Add("CosmicWildRillManager", typeof(CosmicWildRillManager))                // FindObjectOfType
+        // The three reels and the wild reel (the reel named rillLine3; a reel tells its manager,
+        // its parent's parent, of its marks); the manager gives each its index. Each cell is the
+        // one symbol prefab with its picture set by id.
+        .Set<CosmicWildRillManager>(m =>
+        {
+            m.rillLines = new CosmicWildRillLine[4];
+            for (int i = 0; i < 4; i++) m.rillLines[i] = GameObject.Find("CosmicWildRillManager/rillObj/rillLine" + i).GetComponent<CosmicWildRillLine>();
+        })
+        .Add("CosmicWildRillManager/rillObj/rillLine0", typeof(CosmicWildRillLine))
+        .Add("CosmicWildRillManager/rillObj/rillLine1", typeof(CosmicWildRillLine))
+        .Add("CosmicWildRillManager/rillObj/rillLine2", typeof(CosmicWildRillLine))
+        .Add("CosmicWildRillManager/rillObj/rillLine3", typeof(CosmicWildRillLine))
+        .Add("CosmicWildUserManager", typeof(CosmicWildUserManager)));             // FindObjectOfType: the user list
+
+    // The user list's six rows (Find("userObj").Find("user" + i)), each with the parts its profile finds.
+    static SceneContent CosmicUserRows(SceneContent scene)
+    {
+        for (int i = 0; i < 6; i++)
+        {
+            string row = "CosmicWildUserManager/userObj/user" + i;
+            scene.Add(row, typeof(CosmicWildUserProfile)).Add(row + "/profile/pic").Add(row + "/profile/name")
+                 .Add(row + "/profile/account").Add(row + "/profile/myBg");
+        }
+        return scene;
+    }
+}
