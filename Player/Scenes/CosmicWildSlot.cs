@@ -3,7 +3,7 @@ using UnityEngine;
 
 public static partial class SceneMap
 {
-    static readonly SceneContent CosmicSlot = CosmicUserRows(new SceneContent("CosmicSlot")
+    static readonly SceneContent CosmicSlot = new SceneContent("CosmicSlot")
         .Add("CosmicWildSlotManager", typeof(CosmicWildSlotManager), typeof(CosmicWildSlotObjManager)) // the root; its ObjManager by GetComponent
         // The spin button lights one of six states (setSpinBt 0..5), the auto-spin list has four counts.
         .Set<CosmicWildSlotObjManager>(o => { o.spinBts = new GameObject[6]; o.autoSpinBts = new GameObject[2]; o.autoSpinListItems = new Transform[4]; })
@@ -24,17 +24,6 @@ public static partial class SceneMap
         .Add("CosmicWildRillManager/rillObj/rillLine1", typeof(CosmicWildRillLine))
         .Add("CosmicWildRillManager/rillObj/rillLine2", typeof(CosmicWildRillLine))
         .Add("CosmicWildRillManager/rillObj/rillLine3", typeof(CosmicWildRillLine))
-        .Add("CosmicWildUserManager", typeof(CosmicWildUserManager)));             // FindObjectOfType: the user list
-
-    // The user list's six rows (Find("userObj").Find("user" + i)), each with the parts its profile finds.
-    static SceneContent CosmicUserRows(SceneContent scene)
-    {
-        for (int i = 0; i < 6; i++)
-        {
-            string row = "CosmicWildUserManager/userObj/user" + i;
-            scene.Add(row, typeof(CosmicWildUserProfile)).Add(row + "/profile/pic").Add(row + "/profile/name")
-                 .Add(row + "/profile/account").Add(row + "/profile/myBg");
-        }
-        return scene;
-    }
+        .Add("CosmicWildUserManager", typeof(CosmicWildUserManager))               // FindObjectOfType: the user list
+        .Seats<CosmicWildUserProfile>(i => "CosmicWildUserManager/userObj/user" + i, "profile/pic", "profile/name", "profile/account", "profile/myBg"); // Find("userObj").Find("user" + i)
 }

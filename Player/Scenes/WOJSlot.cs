@@ -3,7 +3,7 @@ using UnityEngine;
 
 public static partial class SceneMap
 {
-    static readonly SceneContent WheelOfJackpotSlot = UserRows(new SceneContent("WheelOfJackpotSlot")
+    static readonly SceneContent WheelOfJackpotSlot = new SceneContent("WheelOfJackpotSlot")
         .Add("WOJManager", typeof(WOJManager), typeof(WOJObjManager))              // the root; its ObjManager by GetComponent
         .Set<WOJObjManager>(o => o.autoSpinListItems = new Transform[4])            // the auto-spin list's four counts
         .Add("WOJManager/wojTopDisplayObj", typeof(WOJTopDisplay))                  // the top display (the manager's wojTopDisplayObj)
@@ -25,17 +25,6 @@ public static partial class SceneMap
         .Add("WOJRillManager/rillObj/rill0", typeof(WOJRillLine))
         .Add("WOJRillManager/rillObj/rill1", typeof(WOJRillLine))
         .Add("WOJRillManager/rillObj/rill2", typeof(WOJRillLine))
-        .Add("WWUserManager", typeof(WWUserManager)));                              // FindObjectOfType: the user list it shares with WW
-
-    // The user list's six rows (WWUserManager: Find("user" + i)), each with the parts its profile finds.
-    static SceneContent UserRows(SceneContent scene)
-    {
-        for (int i = 0; i < 6; i++)
-        {
-            string row = "WWUserManager/user" + i;
-            scene.Add(row, typeof(WWSlotUserProfile)).Add(row + "/profile/pic").Add(row + "/profile/name")
-                 .Add(row + "/profile/account").Add(row + "/profile/rank");
-        }
-        return scene;
-    }
+        .Add("WWUserManager", typeof(WWUserManager))                                // FindObjectOfType: the user list it shares with WW
+        .Seats<WWSlotUserProfile>(i => "WWUserManager/user" + i, "profile/pic", "profile/name", "profile/account", "profile/rank"); // Find("user" + i)
 }

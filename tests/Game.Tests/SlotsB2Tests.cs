@@ -77,6 +77,7 @@ public class SlotsB2Tests
     }
 
     static byte[] Longs(params long[] v) => v.SelectMany(BitConverter.GetBytes).ToArray();
+    static readonly byte[] Bets = Longs(100, 200, 500, 1000);
 
     // Seat records (MS_SeatData and the machine's tail): the user in seat 0, the others empty.
     static byte[] Seats(int count, int tail)
@@ -87,11 +88,35 @@ public class SlotsB2Tests
         return seats;
     }
 
-    // The table's options (every bet open), then the chips moved to the table.
-    static void OptionsAndMoney(GameObject scene, long money)
+    // The table info as most of these machines have it: table, social round, account, the bets
+    // (100 to 1000 a line), social time, share reward, table points, twelve seats with their
+    // points, then what the machine adds.
+    static byte[] SocialTable(int tail = 0) => new byte[16].Concat(Bets).Concat(new byte[14]).Concat(Seats(12, 8)).Concat(new byte[tail]).ToArray();
+
+    // A round as the network hands it to the machine's manager: its table, the options (every bet
+    // open), the chips brought in (100,000), its start (bet 100 a line, action id 7: seat,
+    // remaining money, bet, then the machine's counts); the spin button's spinClick, whose
+    // request goes out on the game link and whose bet (on each line) is taken from the play money;
+    // then its result (social round, the machine's fields before the symbols, the symbols, those
+    // after them, no gain, action id 8) and the stage clear. The reels then land.
+    static void Round(GameObject scene, GameLink link, Func<int, int, HS_PK_HEADER> factory, byte[] table, int startCounts,
+        HS_PK_HEADER request, int lines, byte[,] symbols, int beforeSymbols, int afterSymbols)
     {
+        int group = request.HWord;
+        Answer(scene, ServerPacket(group, 1, table), factory);
         Answer(scene, ServerPacket(FPPacketSL.HPD_SL_COMMON, FPPacketSL.MPSC_SL_OPTION_INFO_TAG, new byte[48]), FPPacketSL.CreateHeader);
-        Answer(scene, ServerPacket(FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, Longs(-money, money)));
+        Answer(scene, ServerPacket(FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, Longs(-100000, 100000)));
+        Answer(scene, ServerPacket(group, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), new byte[startCounts], BitConverter.GetBytes(7u)), factory);
+        TestHost.Frames(0.2f);
+
+        scene.SendMessage("spinClick");
+        TestHost.Frames(0.1f);
+        Assert.Equal(Written(request), link.Request());
+        Assert.Equal(100000 - 100 * lines, GlobalData.g_lGameMoney);
+
+        Answer(scene, ServerPacket(group, 12, new byte[4 + beforeSymbols], symbols.Cast<byte>().ToArray(), new byte[afterSymbols], Longs(0), BitConverter.GetBytes(8u)), factory);
+        Answer(scene, ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG));
+        TestHost.Frames(3f);
     }
 
     // The machine's symbol prefabs, each marked (its layer) with its index, so that a reel's cell
@@ -101,14 +126,18 @@ public class SlotsB2Tests
         for (int i = 0; i < symbolPre.Length; i++) symbolPre[i].gameObject.layer = i;
     }
 
-    // The reel's cells where a result lands (rows spaced by the reel's item distance, the middle
-    // one at 0, as insertCurrectSymbol places them), bottom up, by the prefab each was made from
-    // (or by what id gives).
-    static int[] Shown(Component reel, int rows, Func<Transform, int> id = null, float spacing = 150f)
+    // Each reel's cells where the result lands (rows spaced 150 apart, the middle one at 0, as
+    // insertCurrectSymbol places them), bottom up, by the prefab each was made from (or by what id
+    // gives), against the result's symbols (ids from 1).
+    static void Landed(Component[] reels, byte[,] symbols, Func<Transform, int> id = null)
     {
-        var cells = Enumerable.Range(0, reel.transform.childCount).Select(reel.transform.GetChild).Where(t => int.TryParse(t.name, out _)).ToArray();
-        return Enumerable.Range(0, rows).Select(k => spacing * (k - rows / 2))
-            .Select(y => cells.Single(t => Mathf.Abs(t.localPosition.y - y) < 1f)).Select(id ?? (t => t.gameObject.layer)).ToArray();
+        int rows = symbols.GetLength(1);
+        for (int reel = 0; reel < symbols.GetLength(0); reel++)
+        {
+            var cells = Enumerable.Range(0, reels[reel].transform.childCount).Select(reels[reel].transform.GetChild).Where(t => int.TryParse(t.name, out _)).ToArray();
+            Assert.Equal(Enumerable.Range(0, rows).Select(row => symbols[reel, row] - 1),
+                Enumerable.Range(0, rows).Select(k => cells.Single(t => Mathf.Abs(t.localPosition.y - 150f * (k - rows / 2)) < 1f)).Select(id ?? (t => t.gameObject.layer)));
+        }
     }
 
     [Fact]
@@ -116,28 +145,13 @@ public class SlotsB2Tests
     {
         GameObject scene = Enter("TrickOrTreatSlot");
         var manager = scene.GetComponent<TOTSlotManager>();
-        using var link = new GameLink();
-        const int H = FPPacketSL70.HPD_SL70;
-        // The table (the user seated with no money in play yet; bets 100 to 1000 a line), the chips brought in, the start.
-        Answer(scene, ServerPacket(H, 1, new byte[16], Longs(100, 200, 500, 1000), new byte[14], Seats(12, 8)), FPPacketSL70.CreateHeader);
-        OptionsAndMoney(scene, 100000);
-        Answer(scene, ServerPacket(H, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), new byte[2], BitConverter.GetBytes(7u)), FPPacketSL70.CreateHeader);
-        TestHost.Frames(0.2f);
         Mark(manager.rillManager.symbolPre);
-
-        scene.SendMessage("spinClick");
-        TestHost.Frames(0.1f);
-        Assert.Equal(Written(new MPCS_SL70_SELECT_REQ { HWord = H, LWord = 11, bActionType = 0, dwBetMoney = 100, dwTableActionID = 7 }), link.Request());
-        // The bet (100 a line, 20 lines) is taken from the play money as the request goes.
-        Assert.Equal(98000, GlobalData.g_lGameMoney);
-
+        using var link = new GameLink();
+        // The start's free spins and bonus; the result's spin mode, then its pay lines, marks, line wins, bonus, free spins.
         byte[,] symbols = { { 1, 2, 3 }, { 4, 5, 6 }, { 7, 8, 9 }, { 10, 1, 2 }, { 3, 4, 5 } };
-        Answer(scene, ServerPacket(H, 12, new byte[5], symbols.Cast<byte>().ToArray(), new byte[20 + 15 + 40 + 2], Longs(0), BitConverter.GetBytes(8u)), FPPacketSL70.CreateHeader);
-        Answer(scene, ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG));
-        TestHost.Frames(3f);
-
-        for (int reel = 0; reel < 5; reel++)
-            Assert.Equal(new[] { symbols[reel, 0] - 1, symbols[reel, 1] - 1, symbols[reel, 2] - 1 }, Shown(manager.rillManager.rillLines[reel], 3));
+        Round(scene, link, FPPacketSL70.CreateHeader, SocialTable(), 2,
+            new MPCS_SL70_SELECT_REQ { HWord = FPPacketSL70.HPD_SL70, LWord = 11, dwBetMoney = 100, dwTableActionID = 7 }, 20, symbols, 1, 20 + 15 + 40 + 2);
+        Landed(manager.rillManager.rillLines, symbols);
         Assert.Equal(8u, manager.dwTableActionID);
     }
 
@@ -146,27 +160,12 @@ public class SlotsB2Tests
     {
         GameObject scene = Enter("BeautyAndBeastSlot");
         var manager = scene.GetComponent<BABSlotManager>();
-        using var link = new GameLink();
-        const int H = FPPacketSL71.HPD_SL71;
-        Answer(scene, ServerPacket(H, 1, new byte[16], Longs(100, 200, 500, 1000), new byte[14], Seats(12, 8)), FPPacketSL71.CreateHeader);
-        OptionsAndMoney(scene, 100000);
-        Answer(scene, ServerPacket(H, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), new byte[2], BitConverter.GetBytes(7u)), FPPacketSL71.CreateHeader);
-        TestHost.Frames(0.2f);
         Mark(manager.rillManager.symbolPre);
-
-        scene.SendMessage("spinClick");
-        TestHost.Frames(0.1f);
-        Assert.Equal(Written(new MPCS_SL71_SELECT_REQ { HWord = H, LWord = 11, bActionType = 0, dwBetMoney = 100, dwTableActionID = 7 }), link.Request());
-        // 100 a line, 40 lines.
-        Assert.Equal(96000, GlobalData.g_lGameMoney);
-
+        using var link = new GameLink();
         byte[,] symbols = { { 1, 2, 3, 4 }, { 5, 6, 1, 2 }, { 3, 4, 5, 6 }, { 2, 1, 4, 3 }, { 6, 5, 2, 1 } };
-        Answer(scene, ServerPacket(H, 12, new byte[5], symbols.Cast<byte>().ToArray(), new byte[40 + 20 + 80 + 2], Longs(0), BitConverter.GetBytes(8u)), FPPacketSL71.CreateHeader);
-        Answer(scene, ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG));
-        TestHost.Frames(3f);
-
-        for (int reel = 0; reel < 5; reel++)
-            Assert.Equal(Enumerable.Range(0, 4).Select(row => symbols[reel, row] - 1), Shown(manager.rillManager.rillLines[reel], 4));
+        Round(scene, link, FPPacketSL71.CreateHeader, SocialTable(), 2,
+            new MPCS_SL71_SELECT_REQ { HWord = FPPacketSL71.HPD_SL71, LWord = 11, dwBetMoney = 100, dwTableActionID = 7 }, 40, symbols, 1, 40 + 20 + 80 + 2);
+        Landed(manager.rillManager.rillLines, symbols);
         Assert.Equal(8u, manager.dwTableActionID);
     }
 
@@ -175,28 +174,13 @@ public class SlotsB2Tests
     {
         GameObject scene = Enter("TreasureOfMayaSlot");
         var manager = scene.GetComponent<TOMSlotManager>();
-        using var link = new GameLink();
-        const int H = FPPacketSL72.HPD_SL72;
-        Answer(scene, ServerPacket(H, 1, new byte[16], Longs(100, 200, 500, 1000), new byte[14], Seats(12, 8)), FPPacketSL72.CreateHeader);
-        OptionsAndMoney(scene, 100000);
-        // The start: seat, remaining money, bet, free spins, gauge, bonus, action id.
-        Answer(scene, ServerPacket(H, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), new byte[3], BitConverter.GetBytes(7u)), FPPacketSL72.CreateHeader);
-        TestHost.Frames(0.2f);
         Mark(manager.rillManager.symbolPre);
-
-        scene.SendMessage("spinClick");
-        TestHost.Frames(0.1f);
-        Assert.Equal(Written(new MPCS_SL72_SELECT_REQ { HWord = H, LWord = 11, bActionType = 0, dwBetMoney = 100, dwTableActionID = 7 }), link.Request());
-        // 100 a line, 40 lines.
-        Assert.Equal(96000, GlobalData.g_lGameMoney);
-
+        using var link = new GameLink();
+        // The start's free spins, gauge and bonus; the result's bonus, free spins and gauge after the line wins.
         byte[,] symbols = { { 1, 2, 3, 4 }, { 5, 6, 1, 2 }, { 3, 4, 5, 6 }, { 2, 1, 4, 3 }, { 6, 5, 2, 1 } };
-        Answer(scene, ServerPacket(H, 12, new byte[5], symbols.Cast<byte>().ToArray(), new byte[40 + 20 + 80 + 3], Longs(0), BitConverter.GetBytes(8u)), FPPacketSL72.CreateHeader);
-        Answer(scene, ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG));
-        TestHost.Frames(3f);
-
-        for (int reel = 0; reel < 5; reel++)
-            Assert.Equal(Enumerable.Range(0, 4).Select(row => symbols[reel, row] - 1), Shown(manager.rillManager.rillLines[reel], 4));
+        Round(scene, link, FPPacketSL72.CreateHeader, SocialTable(), 3,
+            new MPCS_SL72_SELECT_REQ { HWord = FPPacketSL72.HPD_SL72, LWord = 11, dwBetMoney = 100, dwTableActionID = 7 }, 40, symbols, 1, 40 + 20 + 80 + 3);
+        Landed(manager.rillManager.rillLines, symbols);
         Assert.Equal(8u, manager.dwTableActionID);
     }
 
@@ -205,28 +189,13 @@ public class SlotsB2Tests
     {
         GameObject scene = Enter("DreamingFreezySlot");
         var manager = scene.GetComponent<DFSlotManager>();
-        using var link = new GameLink();
-        const int H = FPPacketSL73.HPD_SL73;
-        Answer(scene, ServerPacket(H, 1, new byte[16], Longs(100, 200, 500, 1000), new byte[14], Seats(12, 8)), FPPacketSL73.CreateHeader);
-        OptionsAndMoney(scene, 100000);
-        // The start: seat, remaining money, bet, re-spins, free spins, four gauges, bonus, action id.
-        Answer(scene, ServerPacket(H, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), new byte[7], BitConverter.GetBytes(7u)), FPPacketSL73.CreateHeader);
-        TestHost.Frames(0.2f);
         Mark(manager.rillManager.symbolPre);
-
-        scene.SendMessage("spinClick");
-        TestHost.Frames(0.1f);
-        Assert.Equal(Written(new MPCS_SL73_SELECT_REQ { HWord = H, LWord = 11, bActionType = 0, dwBetMoney = 100, dwTableActionID = 7 }), link.Request());
-        // 100 a line, 20 lines.
-        Assert.Equal(98000, GlobalData.g_lGameMoney);
-
+        using var link = new GameLink();
+        // The start's re-spins, free spins, four gauges and bonus; the result's bonus, re-spins, free spins and gauge.
         byte[,] symbols = { { 1, 2, 3 }, { 4, 5, 6 }, { 1, 3, 5 }, { 2, 4, 6 }, { 6, 5, 4 } };
-        Answer(scene, ServerPacket(H, 12, new byte[5], symbols.Cast<byte>().ToArray(), new byte[20 + 15 + 40 + 4], Longs(0), BitConverter.GetBytes(8u)), FPPacketSL73.CreateHeader);
-        Answer(scene, ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG));
-        TestHost.Frames(3f);
-
-        for (int reel = 0; reel < 5; reel++)
-            Assert.Equal(Enumerable.Range(0, 3).Select(row => symbols[reel, row] - 1), Shown(manager.rillManager.rillLines[reel], 3));
+        Round(scene, link, FPPacketSL73.CreateHeader, SocialTable(), 7,
+            new MPCS_SL73_SELECT_REQ { HWord = FPPacketSL73.HPD_SL73, LWord = 11, dwBetMoney = 100, dwTableActionID = 7 }, 20, symbols, 1, 20 + 15 + 40 + 4);
+        Landed(manager.rillManager.rillLines, symbols);
         Assert.Equal(8u, manager.dwTableActionID);
     }
 
@@ -236,28 +205,12 @@ public class SlotsB2Tests
         GameObject scene = Enter("GoldenDragonSlot");
         var manager = scene.GetComponent<GDSlotManager>();
         using var link = new GameLink();
-        const int H = FPPacketSL74.HPD_SL74;
-        // The table (its pay table after the seats), the chips brought in, the start (seat,
-        // remaining money, bet, four gauges, bonus, free spins, action id).
-        Answer(scene, ServerPacket(H, 1, new byte[16], Longs(100, 200, 500, 1000), new byte[14], Seats(12, 8), new byte[4 * 11 * 5]), FPPacketSL74.CreateHeader);
-        OptionsAndMoney(scene, 100000);
-        Answer(scene, ServerPacket(H, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), new byte[6], BitConverter.GetBytes(7u)), FPPacketSL74.CreateHeader);
-        TestHost.Frames(0.2f);
-
-        scene.SendMessage("spinClick");
-        TestHost.Frames(0.1f);
-        Assert.Equal(Written(new MPCS_SL74_SELECT_REQ { HWord = H, LWord = 11, bActionType = 0, dwBetMoney = 100, dwTableActionID = 7 }), link.Request());
-        // 100 a line, 50 lines.
-        Assert.Equal(95000, GlobalData.g_lGameMoney);
-
-        byte[,] symbols = { { 1, 2, 3, 4 }, { 5, 6, 7, 8 }, { 9, 10, 1, 2 }, { 3, 4, 5, 6 }, { 7, 8, 9, 10 } };
-        Answer(scene, ServerPacket(H, 12, new byte[5], symbols.Cast<byte>().ToArray(), new byte[50 + 20 + 100 + 3], Longs(0), BitConverter.GetBytes(8u)), FPPacketSL74.CreateHeader);
-        Answer(scene, ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG));
-        TestHost.Frames(3f);
-
+        // The table's pay table after the seats; the start's four gauges, bonus and free spins.
         // Each cell is the one symbol prefab, its picture and id set from the result (ids from 0).
-        for (int reel = 0; reel < 5; reel++)
-            Assert.Equal(Enumerable.Range(0, 4).Select(row => symbols[reel, row] - 1), Shown(manager.rillManager.rillLines[reel], 4, t => t.GetComponent<GDSymbol>().symbolId));
+        byte[,] symbols = { { 1, 2, 3, 4 }, { 5, 6, 7, 8 }, { 9, 10, 1, 2 }, { 3, 4, 5, 6 }, { 7, 8, 9, 10 } };
+        Round(scene, link, FPPacketSL74.CreateHeader, SocialTable(4 * 11 * 5), 6,
+            new MPCS_SL74_SELECT_REQ { HWord = FPPacketSL74.HPD_SL74, LWord = 11, dwBetMoney = 100, dwTableActionID = 7 }, 50, symbols, 1, 50 + 20 + 100 + 3);
+        Landed(manager.rillManager.rillLines, symbols, t => t.GetComponent<GDSymbol>().symbolId);
         Assert.Equal(8u, manager.dwTableActionID);
     }
 
@@ -266,32 +219,18 @@ public class SlotsB2Tests
     {
         GameObject scene = Enter("WheelOfJackpotSlot");
         var manager = scene.GetComponent<WOJManager>();
-        using var link = new GameLink();
-        const int H = FPPacketSL75.HPD_SL75;
-        // The table (no seats; its pay table), the player seated, the chips brought in, the start
-        // (seat, remaining money, bet, bonus, free spins, action id).
-        Answer(scene, ServerPacket(H, 1, new byte[12], Longs(100, 200, 500, 1000), new byte[4 + 4 * 11 * 3]), FPPacketSL75.CreateHeader);
-        scene.SendMessage("OnQuickPacket", Received(ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, new byte[1], Seats(1, 0))));
-        OptionsAndMoney(scene, 100000);
-        Answer(scene, ServerPacket(H, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), new byte[2], BitConverter.GetBytes(7u)), FPPacketSL75.CreateHeader);
-        TestHost.Frames(0.2f);
-        // The user list shows the seated player.
-        Assert.Equal(Usn, UnityEngine.Object.FindObjectOfType<WWUserManager>().userDatas.Single(u => u.seatNo == 0).userNo);
         Mark(manager.rillManager.symbolPre);
-
-        scene.SendMessage("spinClick");
+        using var link = new GameLink();
+        // No seats in its table: the seat comes as the player sits down, and the user list shows it.
+        scene.SendMessage("OnQuickPacket", Received(ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, new byte[1], Seats(1, 0))));
         TestHost.Frames(0.1f);
-        Assert.Equal(Written(new MPCS_SL75_SELECT_REQ { HWord = H, LWord = 11, bActionType = 0, dwBetMoney = 100, dwTableActionID = 7 }), link.Request());
-        // 100 a line, 5 lines.
-        Assert.Equal(99500, GlobalData.g_lGameMoney);
-
+        Assert.Equal(Usn, UnityEngine.Object.FindObjectOfType<WWUserManager>().userDatas.Single(u => u.seatNo == 0).userNo);
+        // The table: table, account, bets, share reward, pay table; the start's bonus and free
+        // spins; the result's tension cells and lines, gauge, bonus, free spins after the line wins.
         byte[,] symbols = { { 1, 2, 3 }, { 4, 5, 6 }, { 7, 1, 2 } };
-        Answer(scene, ServerPacket(H, 12, new byte[5], symbols.Cast<byte>().ToArray(), new byte[5 + 9 + 10 + 9 + 3 + 3], Longs(0), BitConverter.GetBytes(8u)), FPPacketSL75.CreateHeader);
-        Answer(scene, ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG));
-        TestHost.Frames(3f);
-
-        for (int reel = 0; reel < 3; reel++)
-            Assert.Equal(Enumerable.Range(0, 3).Select(row => symbols[reel, row] - 1), Shown(manager.rillManager.rillLines[reel], 3));
+        Round(scene, link, FPPacketSL75.CreateHeader, new byte[12].Concat(Bets).Concat(new byte[4 + 4 * 11 * 3]).ToArray(), 2,
+            new MPCS_SL75_SELECT_REQ { HWord = FPPacketSL75.HPD_SL75, LWord = 11, dwBetMoney = 100, dwTableActionID = 7 }, 5, symbols, 1, 5 + 9 + 10 + 9 + 3 + 3);
+        Landed(manager.rillManager.rillLines, symbols);
     }
 
     [Fact]
@@ -300,28 +239,12 @@ public class SlotsB2Tests
         GameObject scene = Enter("JourneyToTheWestSlot");
         var manager = scene.GetComponent<JWManager>();
         using var link = new GameLink();
-        const int H = FPPacketSL76.HPD_SL76;
-        // The table (its pay table and plain board after the seats), the chips brought in, the
-        // start (seat, remaining money, bet, bonus, re-spins, free spins, four tiles, action id).
-        Answer(scene, ServerPacket(H, 1, new byte[16], Longs(100, 200, 500, 1000), new byte[14], Seats(12, 8), new byte[4 * 14 * 5 + 32]), FPPacketSL76.CreateHeader);
-        OptionsAndMoney(scene, 100000);
-        Answer(scene, ServerPacket(H, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), new byte[7], BitConverter.GetBytes(7u)), FPPacketSL76.CreateHeader);
-        TestHost.Frames(0.2f);
-
-        scene.SendMessage("spinClick");
-        TestHost.Frames(0.1f);
-        Assert.Equal(Written(new MPCS_SL76_SELECT_REQ { HWord = H, LWord = 11, bActionType = 0, dwBetMoney = 100, dwTableActionID = 7 }), link.Request());
-        // 100 a line, 30 lines.
-        Assert.Equal(97000, GlobalData.g_lGameMoney);
-
+        // The table's pay table and plain board after the seats; the start's bonus, re-spins, free
+        // spins and four tiles; the result's tension cells and lines, bonus, free spins, re-spins.
         byte[,] symbols = { { 1, 2, 3 }, { 4, 5, 6 }, { 7, 8, 9 }, { 10, 1, 2 }, { 3, 4, 5 } };
-        Answer(scene, ServerPacket(H, 12, new byte[5], symbols.Cast<byte>().ToArray(), new byte[30 + 15 + 60 + 15 + 5 + 3], Longs(0), BitConverter.GetBytes(8u)), FPPacketSL76.CreateHeader);
-        Answer(scene, ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG));
-        TestHost.Frames(3f);
-
-        // Each cell is the one symbol prefab, its picture and id set from the result (ids from 0).
-        for (int reel = 0; reel < 5; reel++)
-            Assert.Equal(Enumerable.Range(0, 3).Select(row => symbols[reel, row] - 1), Shown(manager.rillManager.rillLines[reel], 3, t => t.GetComponent<JWSymbol>().symbolId));
+        Round(scene, link, FPPacketSL76.CreateHeader, SocialTable(4 * 14 * 5 + 32), 7,
+            new MPCS_SL76_SELECT_REQ { HWord = FPPacketSL76.HPD_SL76, LWord = 11, dwBetMoney = 100, dwTableActionID = 7 }, 30, symbols, 1, 30 + 15 + 60 + 15 + 5 + 3);
+        Landed(manager.rillManager.rillLines, symbols, t => t.GetComponent<JWSymbol>().symbolId);
     }
 
     [Fact]
@@ -330,28 +253,13 @@ public class SlotsB2Tests
         GameObject scene = Enter("CosmicSlot");
         var manager = scene.GetComponent<CosmicWildSlotManager>();
         using var link = new GameLink();
-        const int H = FPPacketSL84.HPD_SL84;
-        // The table (six seats, each with points and gauge; its pay table and star counts), the
-        // chips brought in, the start (seat, remaining money, bet, action id).
-        Answer(scene, ServerPacket(H, 1, new byte[16], Longs(100, 200, 500, 1000), new byte[4], Seats(6, 9), new byte[4 * 7 * 3 + 4]), FPPacketSL84.CreateHeader);
-        OptionsAndMoney(scene, 100000);
-        Answer(scene, ServerPacket(H, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), BitConverter.GetBytes(7u)), FPPacketSL84.CreateHeader);
-        TestHost.Frames(0.2f);
-
-        scene.SendMessage("spinClick");
-        TestHost.Frames(0.1f);
-        Assert.Equal(Written(new MPCS_SL84_SELECT_REQ { HWord = H, LWord = 11, dwBetMoney = 100, dwTableActionID = 7 }), link.Request());
-        // 100 on its one line.
-        Assert.Equal(99900, GlobalData.g_lGameMoney);
-
-        // Each reel's five cells alternate symbol and gap (0).
+        // The table: table, social round, account, bets, share reward, six seats (points and
+        // gauge), pay table, star counts; the start has no counts; the result's pay line, marks,
+        // tension cells and lines, multiplier rows after the symbols. Each reel's five cells
+        // alternate symbol and gap (0, id -1 on the reel).
         byte[,] symbols = { { 1, 0, 2, 0, 3 }, { 0, 4, 0, 5, 0 }, { 6, 0, 7, 0, 1 } };
-        Answer(scene, ServerPacket(H, 12, new byte[4], symbols.Cast<byte>().ToArray(), new byte[1 + 12], Longs(0), BitConverter.GetBytes(8u)), FPPacketSL84.CreateHeader);
-        Answer(scene, ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG));
-        TestHost.Frames(3f);
-
-        // Each cell is the one symbol prefab, its picture and id set from the result (ids from 0, a gap -1).
-        for (int reel = 0; reel < 3; reel++)
-            Assert.Equal(Enumerable.Range(0, 5).Select(row => symbols[reel, row] - 1), Shown(manager.rillManager.rillLines[reel], 5, t => t.GetComponent<CosmicWildSymbol>().symbolId));
+        Round(scene, link, FPPacketSL84.CreateHeader, new byte[16].Concat(Bets).Concat(new byte[4]).Concat(Seats(6, 9)).Concat(new byte[4 * 7 * 3 + 4]).ToArray(), 0,
+            new MPCS_SL84_SELECT_REQ { HWord = FPPacketSL84.HPD_SL84, LWord = 11, dwBetMoney = 100, dwTableActionID = 7 }, 1, symbols, 0, 1 + 12);
+        Landed(manager.rillManager.rillLines, symbols, t => t.GetComponent<CosmicWildSymbol>().symbolId);
     }
 }
