@@ -5,8 +5,10 @@ public static partial class SceneMap
 {
     static readonly SceneContent CosmicSlot = new SceneContent("CosmicSlot")
         .Add("CosmicWildSlotManager", typeof(CosmicWildSlotManager), typeof(CosmicWildSlotObjManager)) // the root; its ObjManager by GetComponent
-        // The spin button lights one of six states (setSpinBt 0..5), the auto-spin list has four counts.
-        .Set<CosmicWildSlotObjManager>(o => { o.spinBts = new GameObject[6]; o.autoSpinBts = new GameObject[2]; o.autoSpinListItems = new Transform[4]; })
+        // The spin button lights one of six states (setSpinBt 0..5), the auto-spin list has four
+        // counts, each bet tab its gauge (bGauge, which no line fills: maxBetClick's setMaxbetBall
+        // and setDgauge index it by tab).
+        .Set<CosmicWildSlotObjManager>(o => { o.spinBts = new GameObject[6]; o.autoSpinBts = new GameObject[2]; o.autoSpinListItems = new Transform[4]; o.bGauge = new byte[4]; })
         .Add("CosmicWildConstellationManager", typeof(CosmicWildConstellationManager)) // FindObjectOfType: the star signs
         .Add("CosmicWildSocialManager", typeof(CosmicWildSocialManager))           // FindObjectOfType
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                // FindObjectOfType
