@@ -11,7 +11,7 @@ using static NetworkTests;
 // it, its table and start answers handed to the manager's OnPacket as the network hands them, the
 // spin button's spinClick sending the spin request on the game link, and the reels landing on the
 // result's symbols.
-public class SlotsB2Tests
+public class SlotsB2Tests : IDisposable
 {
     const int Usn = 1001;
 
@@ -55,15 +55,23 @@ public class SlotsB2Tests
         }
     }
 
-    // The log-in's user, the managers' scene (a fresh one: the last test's lives on over loads, as
-    // Unity keeps it), then the machine's scene added as the middle loading scene adds it; its
-    // first frames run (Awake, Start: the manager takes packets from then on).
+    // The managers' object lives on over the loads, as Unity keeps it: it goes with the machine,
+    // so that the next test starts without it.
+    public void Dispose() => Leave();
+
+    static void Leave()
+    {
+        if (AssignManager.Instance) UnityEngine.Object.DestroyImmediate(AssignManager.Instance.gameObject);
+        TestHost.NewScene();
+    }
+
+    // The log-in's user, the managers' scene, then the machine's scene added as the middle loading
+    // scene adds it; its first frames run (Awake, Start: the manager takes packets from then on).
     static GameObject Enter(string scene)
     {
-        TestHost.NewScene();
+        Leave();
         TestHost.Started();
         DataHelper.Instance().Overwrite(new UserNo(Usn));
-        if (AssignManager.Instance != null) UnityEngine.Object.DestroyImmediate(AssignManager.Instance.gameObject);
         PlayerLoop.LoadScene("ManagerScene");
         Application.LoadLevelAdditive(scene);
         TestHost.Frames(0.1f);
