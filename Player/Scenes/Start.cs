@@ -20,6 +20,7 @@ public static partial class SceneMap
         .Add("ManagerScene", typeof(GameManager), typeof(LobbyManager), typeof(AssignManager), typeof(PopupManager), typeof(CPopupManager),
             typeof(QuestManager), typeof(ButtonManager))     // found through their Instance in the lobby and the games
         .Set<AssignManager>(a => a.goPanelTopMenu = GameObject.Find("PanelTopUIMenu")) // the top menu that each scene takes in and SceneManager hands back to AssignManager
+        .Add("ManagerScene/Camera", typeof(Camera))                 // PopupManager: transform.FindChild("Camera"), its depth lowered behind a jackpot guide and back
         .Add("ManagerScene/PanelTopUIMenu", typeof(PanelTopUIMenu))  // PopupJackpotGuide: GameObject.Find("PanelTopUIMenu")
         .Set<PanelTopUIMenu>(p => p.vecTopSlidePos = new Vector3[2]) // its two slide positions (0 hidden, 1 shown), read by Init and the slides
         .Set<PanelTopUIMenu>(p => p.goChangeBtn = new GameObject[4]) // its four button sets, switched by ChangeButton (0 to 3)
