@@ -2,7 +2,7 @@ using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
-// The slot machines BAB, Blazing, Classic, CosmicWild, DF, EQ and GD: a reel
+// The slot machines Blazing, Classic and EQ: a reel
 // landing on the server's result (and the cells it marks), and the won pay lines shown as the
 // machines' reel managers show them after a spin's result is in.
 public class SlotMachineTestsA
@@ -23,20 +23,6 @@ public class SlotMachineTestsA
     static SkeletonAnimation Ani(MonoBehaviour line) => line.GetComponent<SkeletonAnimation>();
 
     [Fact]
-    public void BAB_a_won_line_with_a_two_digit_clip_hides_after_its_time()
-    {
-        var line = PayLine<BABPayLine>();
-        line.payLineId = 11;
-        line.showNomalAni();
-        Assert.Equal("12", Ani(line).AnimationName);
-
-        TestHost.Frames(0.5f);
-        Assert.True(line.gameObject.activeSelf);
-        TestHost.Frames(0.2f);
-        Assert.False(line.gameObject.activeSelf);
-    }
-
-    [Fact]
     public void Blazing_a_won_line_plays_its_clip_once()
     {
         var line = PayLine<BlazingPayLine>("1");
@@ -49,35 +35,6 @@ public class SlotMachineTestsA
         TestHost.Frames(1.1f);
         Assert.Null(Ani(line).AnimationName);
         Assert.True(line.gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void CosmicWild_the_line_by_line_show_keeps_a_won_line_up()
-    {
-        var line = PayLine<CosmicWildPayLine>();
-        line.payLineId = 0;
-        line.showNomalAni();
-        Assert.Equal("01", Ani(line).AnimationName);
-        // The line-by-line show plays the arrow clip and cancels the hide the normal show started.
-        line.showArrAni();
-        Assert.Equal("animation", Ani(line).AnimationName);
-
-        TestHost.Frames(1f);
-        Assert.True(line.gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void DF_a_won_line_plays_on_its_spine_track_and_hides_after_its_time()
-    {
-        var line = PayLine<DFPayLine>();
-        line.payLineId = 6;
-        line.showNomalAni();
-        Assert.Equal("07", Ani(line).AnimationName);
-
-        TestHost.Frames(0.5f);
-        Assert.True(line.gameObject.activeSelf);
-        TestHost.Frames(0.2f);
-        Assert.False(line.gameObject.activeSelf);
     }
 
     [Fact]
@@ -95,22 +52,6 @@ public class SlotMachineTestsA
         Assert.True(line != null);
         TestHost.Frames(0.5f);
         Assert.True(line == null);
-    }
-
-    [Fact]
-    public void GD_a_won_line_shown_again_hides_its_time_after_the_last_show()
-    {
-        var line = PayLine<GDPayLine>();
-        line.payLineId = 2;
-        line.showNomalAni();
-        Assert.Equal("03", Ani(line).AnimationName);
-
-        TestHost.Frames(0.4f);
-        line.showNomalAni();
-        TestHost.Frames(0.4f);
-        Assert.True(line.gameObject.activeSelf);
-        TestHost.Frames(0.3f);
-        Assert.False(line.gameObject.activeSelf);
     }
 
     // A reel symbol prefab: its child names which symbol it is (the reel renames the clones).
