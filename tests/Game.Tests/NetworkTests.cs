@@ -201,8 +201,10 @@ public class NetworkTests
         for (int i = 0; i < 2; i++)
         {
             Assert.Equal(0, net.Connect(IPAddress.Loopback.ToString(), port));
-            using TcpClient client = listener.AcceptTcpClient();
             Assert.True(net.CONNECTING && !net.DISCONNECTED);
+            using TcpClient client = listener.AcceptTcpClient();
+            // Once up, the link asks for the secret numbers; then it is dropped.
+            Assert.True(client.GetStream().Read(new byte[64], 0, 64) > 0);
             net.REQUEST_DISCONNECT = true;
             net.Disconnect(9);
             // The dropped socket's last receive ends before the next connect.
