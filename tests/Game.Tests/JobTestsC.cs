@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 // Table games and lobby jobs not covered elsewhere, driven through the game's own classes.
-public class JobTestsC
+public class JobTestsC : WorldTest
 {
     // An area of the roulette board, with a collider as the scene gives it.
     static RLBetArea Area(Transform board, string name, byte target)

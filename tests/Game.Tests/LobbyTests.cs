@@ -120,7 +120,7 @@ public class LobbyTests
 }
 
 // The lobby's time bonus widget, fed the server's /TimeBonusInfo answer as MGASClient hands it over.
-public class LobbyTimeBonusTests
+public class LobbyTimeBonusTests : WorldTest
 {
     static N_TimeBonusUI Widget(string answer)
     {
@@ -179,7 +179,7 @@ public class LobbyTimeBonusTests
 }
 
 // The lobby's attendance popup, fed the server's /AttendanceEvent answer as MGASClient hands it over.
-public class LobbyAttendanceTests
+public class LobbyAttendanceTests : WorldTest
 {
     static GameObject Day(int i)
     {
@@ -229,7 +229,7 @@ public class LobbyAttendanceTests
 }
 
 // The gift box, fed the server's /GiftBoxReceive pages as MGASClient hands them over.
-public class LobbyGiftTests
+public class LobbyGiftTests : WorldTest
 {
     static CPopGift_GiftBox GiftBox()
     {

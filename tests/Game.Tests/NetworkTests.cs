@@ -9,7 +9,7 @@ using syviTia;
 using Xunit;
 
 // The game's packets: how the client writes a request, and how a received packet finds its class and is read.
-public class NetworkTests
+public class NetworkTests : WorldTest
 {
     // What Networker.SendPacket hands to the scrambler: the packet written into a PacketObject's buffer.
     internal static byte[] Written(HS_PK_HEADER packet)

@@ -4,7 +4,7 @@ using Xunit;
 
 // The slot machine Blazing: a won pay line shown as its reel manager shows it after a spin's result
 // is in.
-public class SlotMachineTestsA
+public class SlotMachineTestsA : WorldTest
 {
     // A pay line object as the machines' scenes hold it: a Spine animation and the line's behaviour,
     // past its first frame (Awake and Start have run).

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using syviTia;
 using UnityEngine;
 using Xunit;
@@ -11,7 +9,7 @@ using static NetworkTests;
 // machine's scene is loaded from the scene map beside the managers' scene; the game server's
 // answers come over the game link to the client's own Networker and reach the manager's OnPacket
 // through NetworkManager.PopPacket; the spin button's method sends the request over that link.
-public class SlotMachineTestsC
+public class SlotMachineTestsC : WorldTest
 {
     static byte[] B(params byte[] b) => b;
     static byte[] B(params byte[][] parts) => parts.SelectMany(p => p).ToArray();
@@ -20,67 +18,10 @@ public class SlotMachineTestsC
     static byte[] I64(long v) => BitConverter.GetBytes(v);
     static byte[] Zero(int n) => new byte[n];
 
-    // The game link: a listener on this machine that the client's game Networker (NetworkManager's
-    // link 1) connects to; both sides stay in their first packet states (no handshake is asked for).
-    sealed class GameLink : IDisposable
-    {
-        readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
-        readonly TcpClient m_Client;
-        readonly NetworkStream m_Stream;
-        readonly HSRecvBuffer m_Recv = new HSRecvBuffer();
-        readonly HSSendBuffer m_Send = new HSSendBuffer();
-
-        public GameLink()
-        {
-            m_Listener.Start();
-            m_Recv.InitBuf();
-            m_Send.InitBuf();
-            NetworkManager.getNetworker(1).Connect(IPAddress.Loopback.ToString(), ((IPEndPoint)m_Listener.LocalEndpoint).Port);
-            m_Client = m_Listener.AcceptTcpClient();
-            m_Stream = m_Client.GetStream();
-            m_Stream.ReadTimeout = 5000;
-            Assert.Equal(Written(new MPCS_SecretNumReq()), Read());
-        }
-
-        // The next request the client sent.
-        public byte[] Read()
-        {
-            var buf = new byte[8192];
-            while (m_Recv.EndReadWaiting() == 0)
-            {
-                int got = m_Stream.Read(buf, 0, buf.Length);
-                Assert.True(got > 0);
-                m_Recv.AddRecvData(buf.Take(got).ToArray());
-            }
-            byte[] data = (byte[])m_Recv.recvPacketData.ToArray(typeof(byte));
-            return data.Take(BitConverter.ToUInt16(data, 0)).ToArray();
-        }
-
-        public void Answer(int hword, int lword, params byte[][] body)
-        {
-            byte[] raw = ServerPacket(hword, lword, body);
-            Assert.True(m_Send.ScramblePacket(raw, (uint)raw.Length));
-            m_Stream.Write((byte[])m_Send.lpPacket.ToArray(typeof(byte)));
-        }
-
-        public void Dispose()
-        {
-            // The managers (they live on over the loads) and the NetworkManager go with the machine:
-            // the next test makes its own (the NetworkManager's OnDestroy closes this link).
-            UnityEngine.Object.DestroyImmediate(AssignManager.Instance.gameObject);
-            UnityEngine.Object.DestroyImmediate(NetworkManager.instance.gameObject);
-            TestHost.NewScene();
-            m_Client.Dispose();
-            m_Listener.Stop();
-        }
-    }
-
     // The user after the log-in, fresh managers, then the machine's scene as the middle loading
     // scene adds it; the manager past its Start.
     static T Enter<T>(string scene, int gameType) where T : MonoBehaviour
     {
-        if (AssignManager.Instance) UnityEngine.Object.DestroyImmediate(AssignManager.Instance.gameObject);
-        TestHost.NewScene();
         TestHost.Started();
         DataHelper.Instance().Overwrite(new UserNo(70000));
         Application.LoadLevelAdditive("ManagerScene");
@@ -120,7 +61,7 @@ public class SlotMachineTestsC
     {
         spinClick();
         TestHost.Frames(0.1f);
-        byte[] req = link.Read();
+        byte[] req = link.Request();
         Assert.Equal((hword, 0x0B), (BitConverter.ToUInt16(req, 2), BitConverter.ToUInt16(req, 4)));
         Assert.Equal(7u, BitConverter.ToUInt32(req, req.Length - 4));
     }

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // The slot machines' screens, driven through the player loop as the machines drive them.
-public class SlotTests
+public class SlotTests : WorldTest
 {
     [Fact]
     public void The_social_bet_timer_counts_down_by_the_second_and_fills_its_gauge()

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using syviTia;
 using UnityEngine;
 using Xunit;
@@ -10,60 +8,12 @@ using static NetworkTests;
 // Slot machines, first group: each machine's scene as the Player loads it, the table's answers
 // handed to its manager as the network hands them, a spin sent from its spin button's method and
 // the result landing on its reels.
-public class SlotsATests
+public class SlotsATests : WorldTest
 {
-    // The game server's end of the game link: the client's link (Networker 1) connects to a
-    // loopback listener, and each request is read back through the game's own buffers.
-    sealed class GameServer : IDisposable
-    {
-        readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
-        readonly TcpClient m_Client;
-        readonly NetworkStream m_Stream;
-        readonly HSRecvBuffer m_Recv = new HSRecvBuffer();
-
-        public GameServer()
-        {
-            m_Listener.Start();
-            m_Recv.InitBuf();
-            NetworkManager.ConnectToGame("127.0.0.1", (ushort)((IPEndPoint)m_Listener.LocalEndpoint).Port);
-            m_Client = m_Listener.AcceptTcpClient();
-            m_Stream = m_Client.GetStream();
-            m_Stream.ReadTimeout = 5000;
-            Assert.Equal(Written(new MPCS_SecretNumReq()), Request());
-        }
-
-        public byte[] Request()
-        {
-            var buf = new byte[8192];
-            while (m_Recv.EndReadWaiting() == 0)
-            {
-                int got = m_Stream.Read(buf, 0, buf.Length);
-                Assert.True(got > 0);
-                m_Recv.AddRecvData(buf.Take(got).ToArray());
-            }
-            byte[] data = (byte[])m_Recv.recvPacketData.ToArray(typeof(byte));
-            return data.Take(BitConverter.ToUInt16(data, 0)).ToArray();
-        }
-
-        // The managers (they live on over the loads), the NetworkManager and the bet remembered go
-        // with the machine, so the next test makes its own (the NetworkManager's OnDestroy closes the link).
-        public void Dispose()
-        {
-            N_GData.instance.defaultBetMoney = 0;
-            UnityEngine.Object.DestroyImmediate(AssignManager.Instance.gameObject);
-            UnityEngine.Object.DestroyImmediate(NetworkManager.instance.gameObject);
-            TestHost.NewScene();
-            m_Client.Dispose();
-            m_Listener.Stop();
-        }
-    }
-
     // The machine's scene as the Player loads it after the log-in: the user, the game levels the
     // start downloads (basic_info), the managers' scene, then the machine's; past its Start.
     static T Enter<T>(string scene) where T : MonoBehaviour
     {
-        if (AssignManager.Instance) UnityEngine.Object.DestroyImmediate(AssignManager.Instance.gameObject);
-        TestHost.NewScene();
         TestHost.Started();
         string db = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.persistentDataPath), "basic_info");
         using (var c = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + db))
@@ -77,8 +27,6 @@ public class SlotsATests
         Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
         AndroidManager.Instance.sqlitemanager.Init("basic_info");
         DataHelper.Instance().Overwrite(new UserNo(70000));
-        // No bet remembered from an earlier table (setBetChipCurrent prefers it to the start's).
-        N_GData.instance.defaultBetMoney = 0;
         Application.LoadLevelAdditive("ManagerScene");
         _ = NetworkManager.instance; // the game link's, its links made in its Start
         Application.LoadLevelAdditive(scene);
@@ -120,7 +68,7 @@ public class SlotsATests
     public void Hero_a_spin_sends_the_bet_and_its_reels_land_on_the_servers_symbols()
     {
         var hero = Enter<HeroSlotManager>("Slot");
-        using var server = new GameServer();
+        using var link = new GameLink();
         Options(hero);
         Hand(hero, FPPacketSL52.HPD_SL52, FPPacketSL52.MPSC_SL52_TABLE_INFO_TAG, B(0), U32(1), I64(1000000), I64(100, 1000, 5000, 10000), U32(0));
         InPlay(hero, 1000000);
@@ -129,7 +77,7 @@ public class SlotsATests
 
         hero.spinClick();
         // MPCS_SL52_SELECT_REQ: a paid spin (action 0), the chip, the lines, the action id.
-        Assert.Equal(ServerPacket(FPPacketSL52.HPD_SL52, FPPacketSL52.MPCS_SL52_SELECT_REQ_TAG, B(0), U32(1000), B(20), U32(7)), server.Request());
+        Assert.Equal(ServerPacket(FPPacketSL52.HPD_SL52, FPPacketSL52.MPCS_SL52_SELECT_REQ_TAG, B(0), U32(1000), B(20), U32(7)), link.Request());
         Assert.Equal(1000000 - 1000 * 20, GlobalData.g_lGameMoney);
 
         // The result: reel by reel, bottom up, 1-based symbol ids; nothing won.
@@ -148,7 +96,7 @@ public class SlotsATests
     public void Classic_a_spin_sends_the_bet_and_its_reels_land_on_the_servers_symbols()
     {
         var classic = Enter<ClassicSlotManager>("ClassicSlot");
-        using var server = new GameServer();
+        using var link = new GameLink();
         Options(classic);
         Hand(classic, FPPacketSL.HPD_SL, FPPacketSL.MPSC_SL_TABLE_INFO_TAG, U32(1), I64(1000000, 100, 200), B(0));
         Hand(classic, FPPacketSL.HPD_SL, FPPacketSL.MPSC_SC_BETTING_CHIPS_TAG, I64(100, 1000, 5000, 10000));
@@ -157,7 +105,7 @@ public class SlotsATests
 
         classic.spinClick();
         // MPCS_SL_SELECT_REQ under the machine's own group: the chip, the lines, the action id.
-        Assert.Equal(ServerPacket(FPPacketSL.HPD_SL62, FPPacketSL.MPCS_SL_SELECT_REQ_TAG, U32(1000), B(20), U32(7)), server.Request());
+        Assert.Equal(ServerPacket(FPPacketSL.HPD_SL62, FPPacketSL.MPCS_SL_SELECT_REQ_TAG, U32(1000), B(20), U32(7)), link.Request());
         Assert.Equal(1000000 - 1000 * 20, GlobalData.g_lGameMoney);
 
         byte[] symbols = B(1, 8, 2, 9, 3, 10, 4, 11, 5, 6, 6, 7, 7, 1, 8);
@@ -175,7 +123,7 @@ public class SlotsATests
     public void Vegas_a_spin_sends_the_bet_and_its_reels_land_on_the_servers_symbols()
     {
         var vegas = Enter<VegasSlotManager>("SocialSlot");
-        using var server = new GameServer();
+        using var link = new GameLink();
         Options(vegas);
         // The table: table, social round, account, blinds, no bonus or re-spin, table points, six empty seats.
         Hand(vegas, FPPacketSocialSL.HPD_SL63, FPPacketSocialSL.MPSC_SL63_TABLE_INFO_TAG, U32(1, 0), I64(1000000, 100, 200), B(0, 0, 0), I64(0), new byte[6 * 130]);
@@ -185,7 +133,7 @@ public class SlotsATests
 
         vegas.spinClick();
         // MPCS_SL63_SELECT_REQ: the chip, the lines, the action id, a plain spin (SL63_REQ_SELECT).
-        Assert.Equal(ServerPacket(FPPacketSocialSL.HPD_SL63, FPPacketSocialSL.MPCS_SL63_SELECT_REQ_TAG, U32(1000), B(25), U32(7), B(0)), server.Request());
+        Assert.Equal(ServerPacket(FPPacketSocialSL.HPD_SL63, FPPacketSocialSL.MPCS_SL63_SELECT_REQ_TAG, U32(1000), B(25), U32(7), B(0)), link.Request());
         Assert.Equal(1000000 - 1000 * 25, GlobalData.g_lGameMoney);
 
         byte[] symbols = B(1, 8, 2, 9, 3, 10, 4, 11, 5, 12, 6, 13, 7, 1, 8);
@@ -203,7 +151,7 @@ public class SlotsATests
     public void Pang_a_spin_sends_the_bet_and_the_servers_symbols_drop_onto_its_board()
     {
         var pang = Enter<PangSlotManager>("PangSlot");
-        using var server = new GameServer();
+        using var link = new GameLink();
         Options(pang);
         // The table: table, social round, account, chips, social limit, share reward, table points, social time, gauge, six empty seats.
         Hand(pang, FPPacketSL64.HPD_SL64, FPPacketSL64.MPSC_SL64_TABLE_INFO_TAG, U32(1, 0), I64(1000000, 100, 1000, 5000, 10000), B(88, 2), U32(0), I64(0), B(0, 0, 15), new byte[6 * 130]);
@@ -212,7 +160,7 @@ public class SlotsATests
 
         pang.spinClick();
         // MPCS_SL64_SELECT_REQ: the chip, the lines, the action id, a paid spin.
-        Assert.Equal(ServerPacket(FPPacketSL64.HPD_SL64, FPPacketSL64.MPCS_SL64_SELECT_REQ_TAG, U32(1000), B(30), U32(7), B(0)), server.Request());
+        Assert.Equal(ServerPacket(FPPacketSL64.HPD_SL64, FPPacketSL64.MPCS_SL64_SELECT_REQ_TAG, U32(1000), B(30), U32(7), B(0)), link.Request());
         Assert.Equal(1000000 - 1000 * 30, GlobalData.g_lGameMoney);
 
         // One drop that clears nothing: its 30 lines and marks, no gain or jackpot, then the symbols column by column.
@@ -228,7 +176,7 @@ public class SlotsATests
     public void EQ_a_spin_sends_the_bet_and_its_reels_land_on_the_servers_symbols()
     {
         var eq = Enter<EQManager>("EQSlot");
-        using var server = new GameServer();
+        using var link = new GameLink();
         Options(eq);
         // The table: table, social round, account, chips, social limit, share reward, table points, social time, six empty seats.
         Hand(eq, FPPacketSL65.HPD_SL65, FPPacketSL65.MPSC_SL65_TABLE_INFO_TAG, U32(1, 0), I64(1000000, 100, 1000, 5000, 10000), B(88, 2), U32(0), I64(0), B(0, 0), new byte[6 * 130]);
@@ -237,7 +185,7 @@ public class SlotsATests
 
         eq.spinClick();
         // MPCS_SL65_SELECT_REQ: the chip, the normal game's spin mode (1, 15 lines), the action id, a paid spin.
-        Assert.Equal(ServerPacket(FPPacketSL65.HPD_SL65, FPPacketSL65.MPCS_SL65_SELECT_REQ_TAG, U32(1000), B(1), U32(7), B(0)), server.Request());
+        Assert.Equal(ServerPacket(FPPacketSL65.HPD_SL65, FPPacketSL65.MPCS_SL65_SELECT_REQ_TAG, U32(1000), B(1), U32(7), B(0)), link.Request());
         Assert.Equal(1000000 - 1000 * 15, GlobalData.g_lGameMoney);
 
         byte[] symbols = B(1, 8, 2, 9, 3, 10, 4, 11, 5, 12, 6, 13, 7, 1, 8);
@@ -255,7 +203,7 @@ public class SlotsATests
     public void Pirate_a_spin_sends_the_bet_and_its_reels_land_on_the_servers_symbols()
     {
         var pirate = Enter<PirateManager>("PirateSlot");
-        using var server = new GameServer();
+        using var link = new GameLink();
         Options(pirate);
         // The table: table, boss, account, chips, jackpot limit, boss stamina, share reward, table points, social time, six empty seats.
         Hand(pirate, FPPacketSL66.HPD_SL66, FPPacketSL66.MPSC_SL66_TABLE_INFO_TAG, U32(1, 0), I64(1000000, 100, 1000, 5000, 10000), B(88, 2), I64(0), U32(0), I64(0), B(0, 0), new byte[6 * 130]);
@@ -264,7 +212,7 @@ public class SlotsATests
 
         pirate.spinClick();
         // MPCS_SL66_SELECT_REQ: the chip (the whole bet), the action id, a paid spin.
-        Assert.Equal(ServerPacket(FPPacketSL66.HPD_SL66, FPPacketSL66.MPCS_SL66_SELECT_REQ_TAG, U32(1000, 7), B(0)), server.Request());
+        Assert.Equal(ServerPacket(FPPacketSL66.HPD_SL66, FPPacketSL66.MPCS_SL66_SELECT_REQ_TAG, U32(1000, 7), B(0)), link.Request());
         Assert.Equal(1000000 - 1000, GlobalData.g_lGameMoney);
 
         byte[] symbols = B(1, 8, 2, 9, 3, 10, 4, 11, 13);
@@ -282,7 +230,7 @@ public class SlotsATests
     public void WW_a_spin_sends_the_bet_and_its_reels_land_on_the_servers_symbols()
     {
         var ww = Enter<WWManager>("WildWesternSlot");
-        using var server = new GameServer();
+        using var link = new GameLink();
         Options(ww);
         // The table: table, social round, account, chips, social limit, share reward, table points, social time, bullets to a bonus, six empty seats.
         Hand(ww, FPPacketSL67.HPD_SL67, FPPacketSL67.MPSC_SL67_TABLE_INFO_TAG, U32(1, 0), I64(1000000, 100, 1000, 5000, 10000), B(88, 2), U32(0), I64(0), B(0, 0, 7), new byte[6 * 130]);
@@ -292,7 +240,7 @@ public class SlotsATests
 
         ww.spinClick();
         // MPCS_SL67_SELECT_REQ: a paid spin, the chip (on 25 lines), the action id.
-        Assert.Equal(ServerPacket(FPPacketSL67.HPD_SL67, FPPacketSL67.MPCS_SL67_SELECT_REQ_TAG, B(0), U32(1000, 7)), server.Request());
+        Assert.Equal(ServerPacket(FPPacketSL67.HPD_SL67, FPPacketSL67.MPCS_SL67_SELECT_REQ_TAG, B(0), U32(1000, 7)), link.Request());
         Assert.Equal(1000000 - 1000 * 25, GlobalData.g_lGameMoney);
 
         byte[] symbols = B(1, 8, 2, 9, 3, 10, 4, 11, 5, 12, 6, 13, 7, 1, 8);
@@ -310,7 +258,7 @@ public class SlotsATests
     public void Galaxy_a_spin_sends_the_bet_and_its_reels_land_on_the_servers_symbols()
     {
         var galaxy = Enter<GalaxySlotManager>("galaxySlot");
-        using var server = new GameServer();
+        using var link = new GameLink();
         Options(galaxy);
         // The table: table, social round, account, chips, social limit, share reward, table points, twelve empty seats.
         Hand(galaxy, FPPacketSL68.HPD_SL68, FPPacketSL68.MPSC_SL68_TABLE_INFO_TAG, U32(1, 0), I64(1000000, 100, 1000, 5000, 10000), B(88, 2), U32(0), I64(0), new byte[12 * 130]);
@@ -319,7 +267,7 @@ public class SlotsATests
 
         galaxy.spinClick();
         // MPCS_SL68_SELECT_REQ: action 0, the chip (on 30 lines), the action id.
-        Assert.Equal(ServerPacket(FPPacketSL68.HPD_SL68, FPPacketSL68.MPCS_SL68_SELECT_REQ_TAG, B(0), U32(1000, 7)), server.Request());
+        Assert.Equal(ServerPacket(FPPacketSL68.HPD_SL68, FPPacketSL68.MPCS_SL68_SELECT_REQ_TAG, B(0), U32(1000, 7)), link.Request());
         Assert.Equal(1000000 - 1000 * 30, GlobalData.g_lGameMoney);
 
         byte[] symbols = B(1, 8, 2, 9, 3, 10, 4, 11, 5, 12, 6, 13, 7, 1, 8);
@@ -340,7 +288,7 @@ public class SlotsATests
         typeof(DataManager).GetMethod("initTableData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
             .Invoke(DataManager.Instance, new object[] { "table_candy", "{\"table_candy\":{\"0\":[\"1\"],\"1\":[\"2\"],\"2\":[\"3\"],\"3\":[\"4\"],\"4\":[\"5\"],\"5\":[\"6\"],\"6\":[\"7\"]}}" });
         var candy = Enter<CandyBreakSlotManager>("CandyBreakSlot");
-        using var server = new GameServer();
+        using var link = new GameLink();
         Options(candy);
         // The table: table, social round, account, the whole bets (25 lines each), social limit, share reward, table points, twelve empty seats.
         Hand(candy, FPPacketSL69.HPD_SL69, FPPacketSL69.MPSC_SL69_TABLE_INFO_TAG, U32(1, 0), I64(1000000, 2500, 25000, 125000, 250000), B(88, 2), U32(0), I64(0), new byte[12 * 130]);
@@ -352,7 +300,7 @@ public class SlotsATests
         candy.spinClick();
         TestHost.Frames(1.1f);
         // MPCS_SL69_SELECT_REQ: a paid spin, the whole bet, the action id.
-        Assert.Equal(ServerPacket(FPPacketSL69.HPD_SL69, FPPacketSL69.MPCS_SL69_SELECT_REQ_TAG, B(0), U32(25000, 7)), server.Request());
+        Assert.Equal(ServerPacket(FPPacketSL69.HPD_SL69, FPPacketSL69.MPCS_SL69_SELECT_REQ_TAG, B(0), U32(25000, 7)), link.Request());
         Assert.Equal(1000000 - 25000, GlobalData.g_lGameMoney);
 
         // One step: the board column by column, bottom up, nothing marked or broken.

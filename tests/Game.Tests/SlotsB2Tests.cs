@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using syviTia;
 using UnityEngine;
 using Xunit;
@@ -11,65 +9,14 @@ using static NetworkTests;
 // it, its table and start answers handed to the manager's OnPacket as the network hands them, the
 // spin button's spinClick sending the spin request on the game link, and the reels landing on the
 // result's symbols.
-public class SlotsB2Tests : IDisposable
+public class SlotsB2Tests : WorldTest
 {
     const int Usn = 1001;
-
-    // The game link as NetworkManager holds it, connected to this test: the requests the client sends.
-    sealed class GameLink : IDisposable
-    {
-        readonly TcpClient m_Client;
-        readonly NetworkStream m_Stream;
-        readonly HSRecvBuffer m_Recv = new HSRecvBuffer();
-
-        public GameLink()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            NetworkManager.ConnectToGame("127.0.0.1", (ushort)((IPEndPoint)listener.LocalEndpoint).Port);
-            m_Client = listener.AcceptTcpClient();
-            listener.Stop();
-            m_Stream = m_Client.GetStream();
-            m_Stream.ReadTimeout = 5000;
-            m_Recv.InitBuf();
-            Assert.Equal(Written(new MPCS_SecretNumReq()), Request());
-        }
-
-        // The next request, as the client wrote it (the handshake's own scrambling undone).
-        public byte[] Request()
-        {
-            var buf = new byte[8192];
-            while (m_Recv.EndReadWaiting() == 0)
-            {
-                int got = m_Stream.Read(buf, 0, buf.Length);
-                Assert.True(got > 0);
-                m_Recv.AddRecvData(buf.Take(got).ToArray());
-            }
-            return ((byte[])m_Recv.recvPacketData.ToArray(typeof(byte))).Take((int)m_Recv.recvPacketSize).ToArray();
-        }
-
-        public void Dispose()
-        {
-            NetworkManager.instance.DisconnectFromGame();
-            m_Client.Dispose();
-        }
-    }
-
-    // The managers' object lives on over the loads, as Unity keeps it: it goes with the machine,
-    // so that the next test starts without it.
-    public void Dispose() => Leave();
-
-    static void Leave()
-    {
-        if (AssignManager.Instance) UnityEngine.Object.DestroyImmediate(AssignManager.Instance.gameObject);
-        TestHost.NewScene();
-    }
 
     // The log-in's user, the managers' scene, then the machine's scene added as the middle loading
     // scene adds it; its first frames run (Awake, Start: the manager takes packets from then on).
     static GameObject Enter(string scene)
     {
-        Leave();
         TestHost.Started();
         DataHelper.Instance().Overwrite(new UserNo(Usn));
         PlayerLoop.LoadScene("ManagerScene");

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // The start: the first scene, Splash, as the host loads it.
-public class StartTests
+public class StartTests : WorldTest
 {
     [Fact]
     public void Splash_starts_the_client_info_request_and_fails_over_to_the_saved_CDN_when_offline()

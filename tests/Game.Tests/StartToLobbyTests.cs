@@ -5,7 +5,7 @@ using Xunit;
 
 // The start as the Player runs it, against the servers' stand-in: Splash, the managers, the log-in
 // scene, the guest log-in typed as the README gives it, the lobby.
-public class StartToLobbyTests
+public class StartToLobbyTests : WorldTest
 {
     [Fact]
     public void The_guest_log_in_reaches_the_lobby_whose_start_asks_the_servers_for_the_profile()
@@ -15,7 +15,6 @@ public class StartToLobbyTests
         Program.PointApiAt("http://127.0.0.1:" + GameServer.Server.HttpPort);
         N_TournamentListPop._tournamentListPck = null;
         TutorialManager.lobbyTutorialActived = false;
-        Leave();
         try
         {
             PlayerLoop.LoadScene("Splash");
@@ -45,23 +44,10 @@ public class StartToLobbyTests
         }
         finally
         {
-            // The other tests start logged out, offline, with no saved prefs.
-            NetworkManager.instance.DisconnectFromLobby();
-            GlobalData.SetUserInfo(null);
+            // The other tests start with the API where the build points it (the rest is TestHost.Clean's).
             GlobalDefine._szApiUrlAlpha = GlobalDefine._szApiUrlAlphaOrg = urls[0];
             GlobalDefine._szApiUrlBeta = GlobalDefine._szApiUrlBetaOrg = urls[1];
             GlobalDefine._szApiUrlNeverDie = GlobalDefine._szApiUrlNeverDieOrg = urls[2];
-            PlayerPrefs.DeleteAll();
-            Leave();
         }
-    }
-
-    // A start leaves the managers (they live on over the loads) with the top menu under the lobby it
-    // ends in: they go, and the scene state goes back to the log-in, for the next start.
-    static void Leave()
-    {
-        if (AssignManager.Instance) Object.DestroyImmediate(AssignManager.Instance.gameObject);
-        SceneManager.Instance._eSceneState = SceneManager.eScene.Login;
-        TestHost.NewScene();
     }
 }

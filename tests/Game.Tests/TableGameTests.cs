@@ -5,7 +5,7 @@ using Xunit;
 using static NetworkTests;
 
 // The table games' shared card rules.
-public class TableGameTests
+public class TableGameTests : WorldTest
 {
     [Fact]
     public void A_card_number_splits_into_suit_and_rank_and_back()

@@ -6,15 +6,8 @@ using Xunit;
 using static NetworkTests;
 
 // The table games' rounds through each game's manager, as the Player loads its scene.
-public class TableGameTestsA : IDisposable
+public class TableGameTestsA : WorldTest
 {
-    // The next test starts without this one's managers (they live on over loads) and its game's scene.
-    public void Dispose()
-    {
-        UnityEngine.Object.DestroyImmediate(GameObject.Find("ManagerScene"));
-        TestHost.NewScene();
-    }
-
     static byte[] B(params int[] v) => v.Select(x => (byte)x).ToArray();
     static byte[] I16(int v) => BitConverter.GetBytes((ushort)v);
     static byte[] I32(int v) => BitConverter.GetBytes(v);

@@ -1,10 +1,6 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static NetworkTests;
@@ -12,118 +8,19 @@ using static NetworkTests;
 // Blackjack, bingo and video poker: a round through each game's manager as the Player loads its
 // scene, the requests its buttons send read off the game link, the answers written to the link and
 // handed to the scene by NetworkManager as the network hands them.
-public class TableGameTestsB
+public class TableGameTestsB : WorldTest
 {
     const int Usn = 4321;
 
-    // The game link as the game server sees it: the client's game networker connected to a
-    // loopback listener. The handshake's first request is left unanswered, so both sides keep
-    // their first scramble states; the link counts as up, as the handshake's end leaves it.
-    sealed class GameLink : IDisposable
-    {
-        readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
-        readonly TcpClient m_Client;
-        readonly NetworkStream m_Stream;
-        readonly HSRecvBuffer m_Recv = new HSRecvBuffer();
-        readonly HSSendBuffer m_Send = new HSSendBuffer();
-
-        public GameLink()
-        {
-            m_Recv.InitBuf();
-            m_Send.InitBuf();
-            m_Listener.Start();
-            Assert.Equal(0, NetworkManager.getNetworker(1).Connect("127.0.0.1", ((IPEndPoint)m_Listener.LocalEndpoint).Port));
-            m_Client = m_Listener.AcceptTcpClient();
-            m_Stream = m_Client.GetStream();
-            m_Stream.ReadTimeout = 5000;
-            Assert.Equal((FPPacket_LSMC.HSD_PK_SYSTEM, FPPacket_LSMC.HSD_PK_REQ_SECRET_NUM), Words(Next()));
-            NetworkManager.getNetworker(1).CONNECTED = true;
-        }
-
-        // The next request the client sent, whole (header and body).
-        public byte[] Next()
-        {
-            var buf = new byte[8192];
-            while (m_Recv.EndReadWaiting() == 0)
-            {
-                int got = m_Stream.Read(buf, 0, buf.Length);
-                Assert.True(got > 0);
-                m_Recv.AddRecvData(buf.Take(got).ToArray());
-            }
-            byte[] data = (byte[])m_Recv.recvPacketData.ToArray(typeof(byte));
-            return data.Take(BitConverter.ToUInt16(data, 0)).ToArray();
-        }
-
-        // The next request of these words (others, such as the quest list, are passed over).
-        public byte[] Next(int hword, int lword)
-        {
-            for (int i = 0; i < 20; i++)
-            {
-                byte[] raw = Next();
-                if (Words(raw) == (hword, lword)) return raw;
-            }
-            throw new Xunit.Sdk.XunitException("no request " + hword + "/" + lword);
-        }
-
-        // An answer written to the link; it returns once the client's receive has queued it for
-        // NetworkManager.PopPacket.
-        public void Answer(int hword, int lword, params object[] fields)
-        {
-            byte[] raw = ServerPacket(hword, lword, Body(fields));
-            Assert.True(m_Send.ScramblePacket(raw, (uint)raw.Length));
-            var queue = (ICollection)typeof(syviTia.Networker).GetField("_just_received", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(NetworkManager.getNetworker(1));
-            int queued = queue.Count;
-            m_Stream.Write((byte[])m_Send.lpPacket.ToArray(typeof(byte)));
-            for (int i = 0; i < 500 && queue.Count == queued; i++) System.Threading.Thread.Sleep(10);
-        }
-
-        // The table left as the game leaves a scene: the top menu back with the managers, the link closed.
-        public void Dispose()
-        {
-            SceneManager.Instance.setScenePro(SceneManager.eScene.CasinoLobby);
-            syviTia.Networker net = NetworkManager.getNetworker(1);
-            net.REQUEST_DISCONNECT = true;
-            net.Disconnect(9);
-            m_Client.Dispose();
-            m_Listener.Stop();
-        }
-    }
-
-    static (int, int) Words(byte[] raw) => (BitConverter.ToUInt16(raw, 2), BitConverter.ToUInt16(raw, 4));
-
-    // A packet body from its fields in wire order: bytes, words, ints, longs, byte arrays.
-    static byte[] Body(object[] fields)
-    {
-        var m = new MemoryStream();
-        var w = new BinaryWriter(m);
-        foreach (object f in fields)
-            switch (f)
-            {
-                case byte b: w.Write(b); break;
-                case sbyte b: w.Write(b); break;
-                case ushort s: w.Write(s); break;
-                case int i: w.Write(i); break;
-                case uint u: w.Write(u); break;
-                case long l: w.Write(l); break;
-                case byte[] a: w.Write(a); break;
-                default: throw new ArgumentException(f?.GetType().Name);
-            }
-        return m.ToArray();
-    }
-
     // MS_SeatData: an empty seat, or the player seated (state 2) with these chips.
-    static byte[] Seat(int usn, long chips) => Body(new object[] { usn == 0 ? 0u : 2u, usn, chips, (byte)0, (byte)1, 0L,
+    static byte[] Seat(int usn, long chips) => GameLink.Body(new object[] { usn == 0 ? 0u : 2u, usn, chips, (byte)0, (byte)1, 0L,
         Text(usn == 0 ? "" : "Guest", 33), (byte)0, (byte)0, Text("", 3), (byte)0, 0, Text("", 51), (ushort)0 });
 
     // The managers' scene, then the game's scene added as the middle loading scene adds it, its
-    // manager past Start, and the game link up; what earlier tests left (the managers live on over
-    // loads) goes first. The level gauges read basic_info, as the start downloads it: level 1 of
+    // manager past Start, and the game link up (as the handshake's end leaves it). The level gauges read basic_info, as the start downloads it: level 1 of
     // the user and of the game.
     static GameLink Table(string scene)
     {
-        foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
-            if (go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
-        TestHost.NewScene();
         TestHost.Started();
         DataHelper.Instance().Overwrite(new UserNo(Usn));
         string db = Path.Combine(Path.GetDirectoryName(Application.persistentDataPath), "basic_info");
@@ -142,7 +39,9 @@ public class TableGameTestsB
         PlayerLoop.Frame(0.02f);
         Application.LoadLevelAdditive(scene);
         TestHost.Frames(0.1f);
-        return new GameLink();
+        var link = new GameLink();
+        NetworkManager.getNetworker(1).CONNECTED = true;
+        return link;
     }
 
     [Fact]
@@ -163,8 +62,8 @@ public class TableGameTestsB
         bj.SendMessage("OnClickBetChipArea", area.GetComponent<tk2dUIItem>());
         TestHost.Frames(0.5f);
         bj.OnClickDeal();
-        Assert.Equal(new byte[] { 1, 0, 1, 0 }, link.Next(FPPacketBJ.HPD_BJ, FPPacketBJ.MPCS_BJ_BET_RES_TAG).Skip(HS_PK_HEADER.header_length));
-        link.Next(FPPacketBJ.HPD_BJ, FPPacketBJ.MPCS_BJ_DEAL_REQ_TAG);
+        Assert.Equal(new byte[] { 1, 0, 1, 0 }, link.Request(FPPacketBJ.HPD_BJ, FPPacketBJ.MPCS_BJ_BET_RES_TAG).Skip(HS_PK_HEADER.header_length));
+        link.Request(FPPacketBJ.HPD_BJ, FPPacketBJ.MPCS_BJ_DEAL_REQ_TAG);
 
         // Five and six to the area, ten to the dealer; the area stands.
         link.Answer(FPPacketBJ.HPD_BJ, FPPacketBJ.MPSC_BJ_FIRST_CARD_INFO_TAG, new byte[] { 1, 0, 0, 10, 5, 6, 0, 0, 0, 0, 11, 0, 0 });
@@ -173,7 +72,7 @@ public class TableGameTestsB
         Assert.Equal("11", area.bundles[0].score.scoreTxt.text);
         bj.OnClickCommand(GameObject.Find("BtnStand").GetComponent<tk2dUIItem>());
         TestHost.Frames(0.1f);
-        Assert.Equal(new byte[] { 0, 0, 2, 0, 0, 0 }, link.Next(FPPacketBJ.HPD_BJ, FPPacketBJ.MPCS_BJ_COMMAND_RES_TAG).Skip(HS_PK_HEADER.header_length));
+        Assert.Equal(new byte[] { 0, 0, 2, 0, 0, 0 }, link.Request(FPPacketBJ.HPD_BJ, FPPacketBJ.MPCS_BJ_COMMAND_RES_TAG).Skip(HS_PK_HEADER.header_length));
 
         // The dealer's hidden four, the area lost with nothing paid, the round's result.
         link.Answer(FPPacketBJ.HPD_BJ, FPPacketBJ.MPSC_BJ_DEALERCARD_INFO_TAG, (byte)2, new byte[] { 10, 30, 0, 0, 0, 0, 0, 0, 0, 0, 0 });
@@ -198,8 +97,8 @@ public class TableGameTestsB
             chips.SelectMany(BitConverter.GetBytes).ToArray(), new byte[4], new byte[] { 10, 30, 100 }, new byte[] { 1, 2, 3, 4, 5, 6 });
         link.Answer(FPPacket.HPD_PLAY, FPPacket.MPSC_SEATDOWN_CASINO_TAG, (sbyte)0, 2u, 0L, 1000000L, (byte)1, 0L, (byte)1, 0L);
         TestHost.Frames(0.5f);
-        link.Next(FPPacket.HPD_CASINO_SYS, FPPacket.MPCS_SOCIAL_INFO_REQ_TAG);
-        link.Next(FPPacketBG.HPD_BG, FPPacketBG.MPCS_BG_CHECK_INDEX_TAG);
+        link.Request(FPPacket.HPD_CASINO_SYS, FPPacket.MPCS_SOCIAL_INFO_REQ_TAG);
+        link.Request(FPPacketBG.HPD_BG, FPPacketBG.MPCS_BG_CHECK_INDEX_TAG);
         link.Answer(FPPacketBG.HPD_BG, FPPacketBG.MPSC_BG_INDEX_INFO_TAG, (byte)0, 0, 0);
         link.Answer(FPPacketBG.HPD_BG, FPPacketBG.MPBT_BG_NEXT_GAME_TAG);
         TestHost.Frames(1f);
@@ -208,7 +107,7 @@ public class TableGameTestsB
         Assert.True(obj.boardSelectPopUI.activeSelf);
         obj.onClickStartGame();
         TestHost.Frames(0.1f);
-        Assert.Equal(new byte[] { 2, 0 }, link.Next(FPPacketBG.HPD_BG, FPPacketBG.MPCS_BGIDX_BUY_BOARDS_TAG).Skip(HS_PK_HEADER.header_length));
+        Assert.Equal(new byte[] { 2, 0 }, link.Request(FPPacketBG.HPD_BG, FPPacketBG.MPCS_BGIDX_BUY_BOARDS_TAG).Skip(HS_PK_HEADER.header_length));
         Assert.Equal(999800L, GlobalData.g_lGameMoney);
 
         // Cards 1 to 25 and 26 to 50 (the centre free), balls 1 to 36; the 32 balls are called 3 s
@@ -217,7 +116,7 @@ public class TableGameTestsB
         link.Answer(FPPacketBG.HPD_BG, FPPacketBG.MPSC_BGIDX_START_GAME_TAG, (byte)2, (byte)0, new byte[6], cards, Enumerable.Range(1, 36).Select(n => (byte)n).ToArray());
         TestHost.Frames(100f, 0.5f);
         Assert.Equal(26, boards.boards[1].bingoCells[0].num);
-        Assert.Equal(new byte[] { 32, 0 }, link.Next(FPPacketBG.HPD_BG, FPPacketBG.MPCS_BGIDX_SELECT_CELL_TAG).Skip(HS_PK_HEADER.header_length));
+        Assert.Equal(new byte[] { 32, 0 }, link.Request(FPPacketBG.HPD_BG, FPPacketBG.MPCS_BGIDX_SELECT_CELL_TAG).Skip(HS_PK_HEADER.header_length));
 
         // No bingo, nothing paid: each card's line shows it.
         link.Answer(FPPacketBG.HPD_BG, FPPacketBG.MPSC_BGIDX_RESULT_INFO_TAG, new byte[4], new byte[32], new byte[4], 0L, 0L);
@@ -242,7 +141,7 @@ public class TableGameTestsB
         // A million chips in play take the highest chip a hundred times: 1 000 on one hand.
         vp.onClickDeal();
         TestHost.Frames(0.1f);
-        Assert.Equal(new byte[] { 3, 1 }, link.Next(FPPacketVP.HPD_VP, FPPacketVP.MPCS_VP_BET_TAG).Skip(HS_PK_HEADER.header_length));
+        Assert.Equal(new byte[] { 3, 1 }, link.Request(FPPacketVP.HPD_VP, FPPacketVP.MPCS_VP_BET_TAG).Skip(HS_PK_HEADER.header_length));
         link.Answer(FPPacketVP.HPD_VP, FPPacketVP.MPSC_VP_DEAL_TAG, new byte[] { 0, 14, 27, 40, 5 }, new byte[5], (byte)0, 2u, 999000L);
         TestHost.Frames(2f);
 
@@ -250,7 +149,7 @@ public class TableGameTestsB
         vp.CardSelectBtn(new GameObject("holdcard2").AddComponent<tk2dUIItem>());
         vp.onClickDrawBT();
         TestHost.Frames(0.1f);
-        Assert.Equal(new byte[] { 0, 0, 1, 0, 0 }, link.Next(FPPacketVP.HPD_VP, FPPacketVP.MPCS_VP_HOLD_AND_DRAW_TAG).Skip(HS_PK_HEADER.header_length));
+        Assert.Equal(new byte[] { 0, 0, 1, 0, 0 }, link.Request(FPPacketVP.HPD_VP, FPPacketVP.MPCS_VP_HOLD_AND_DRAW_TAG).Skip(HS_PK_HEADER.header_length));
         link.Answer(FPPacketVP.HPD_VP, FPPacketVP.MPSC_VP_RESULT_TAG, 0L, (byte)1, 1u, 999000L, new byte[] { 1, 2, 27, 3, 4 }, new byte[5], (byte)0, 0L);
         link.Answer(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG);
         TestHost.Frames(4f);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
@@ -20,7 +21,33 @@ static class TestHost
         SceneMap.Install();
     }
 
-    // A fresh, empty scene: the objects of the last test are gone (a scene the map doesn't hold loads nothing).
+    // The world as the program finds it at its start, for each test to begin in and to leave (see
+    // WorldTest): no user logged in or seated, no bet remembered (a level left set takes a machine's spin through the
+    // level gauge, which reads basic_info); every object gone, those kept over the loads too, each
+    // through its OnDestroy. The NetworkManager's closes the game's links; the AndroidManager,
+    // through which a link logs its end, goes last, and its OnDestroy disposes the web client with
+    // the pool its requests are drawn from. Left over, that pool fills with the requests that tests
+    // leave unanswered, and a later test's requests get none (the start's Initialize never asked, a
+    // popup's NRE). No saved prefs; the clock at its rate.
+    public static void Clean()
+    {
+        GlobalData.SetUserInfo(null);
+        GlobalData.g_bMySeat = -1;
+        N_GData.instance.defaultBetMoney = 0;
+        // An OnDestroy may call a manager up again through its Instance: it goes in the next round.
+        for (int round = 0; round < 3; round++)
+        {
+            GameObject[] roots = Resources.FindObjectsOfTypeAll(typeof(GameObject)).Cast<GameObject>()
+                .Where(go => go.transform.parent == null).OrderBy(go => go.GetComponent<AndroidManager>() != null).ToArray();
+            if (roots.Length == 0) break;
+            foreach (GameObject go in roots) UnityEngine.Object.DestroyImmediate(go);
+        }
+        Time.timeScale = 1;
+        PlayerPrefs.DeleteAll();
+    }
+
+    // A fresh, empty scene: the scene's objects go (those kept over the loads stay; a scene the
+    // map doesn't hold loads nothing).
     public static void NewScene()
     {
         PlayerLoop.LoadScene("(empty)");
@@ -39,4 +66,11 @@ static class TestHost
     {
         for (float t = 0; t < seconds - 1e-4f; t += step) PlayerLoop.Frame(step);
     }
+}
+
+// A test in the game's world: it starts in a clean one, and leaves one for the next (TestHost.Clean).
+public abstract class WorldTest : IDisposable
+{
+    protected WorldTest() => TestHost.Clean();
+    public void Dispose() => TestHost.Clean();
 }
