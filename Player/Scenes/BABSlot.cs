@@ -16,13 +16,8 @@ public static partial class SceneMap
         // its index, and one symbol prefab per symbol id (a result's id n lands as symbolPre[n - 1]).
         .Set<BABRillManager>(m =>
         {
-            m.rillLines = new BABRillLine[5];
-            for (int i = 0; i < 5; i++) (m.rillLines[i] = GameObject.Find("BABRillManager/rillObj/rill" + i).GetComponent<BABRillLine>()).rillLineIndex = i;
+            m.rillLines = FindNumbered<BABRillLine>("BABRillManager/rillObj/rill", 5, (r, i) => r.rillLineIndex = i);
             m.symbolPre = new Transform[FPDefineSL71.SL71_MARK_IN_WHEEL];
         })
-        .Add("BABRillManager/rillObj/rill0", typeof(BABRillLine))
-        .Add("BABRillManager/rillObj/rill1", typeof(BABRillLine))
-        .Add("BABRillManager/rillObj/rill2", typeof(BABRillLine))
-        .Add("BABRillManager/rillObj/rill3", typeof(BABRillLine))
-        .Add("BABRillManager/rillObj/rill4", typeof(BABRillLine));
+        .Numbered<BABRillLine>("BABRillManager/rillObj/rill", 5);
 }

@@ -1,6 +1,5 @@
 // Blackjack's scene (pack BlackJack, game type 12): BJManager and what it finds by name, path and type.
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 public static partial class SceneMap
@@ -43,8 +42,4 @@ public static partial class SceneMap
         a.bundles = new BJBundle[FPDefineBJ.BJ_MAX_SPLIT_COUNT];
         Serialized(a, "pos", new Transform[3]);
     }
-
-    // An inspector value of a private [SerializeField] field.
-    static void Serialized(object o, string field, object value) =>
-        o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, value);
 }

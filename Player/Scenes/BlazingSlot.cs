@@ -31,12 +31,8 @@ public static partial class SceneMap
         .Add("BlazingRillManager", typeof(BlazingRillManager))                               // FindObjectOfType<BlazingRillManager>()
         .Set<BlazingRillManager>(m =>
         {
-            m.rillLines = Reels<BlazingRillLine>("BlazingRillManager", 5); // its five reels (an inspector array the reels can't run without)
+            m.rillLines = FindNumbered<BlazingRillLine>("BlazingRillManager/rillLine", 5); // its five reels (an inspector array the reels can't run without)
             m.symbolMarkPre = new Transform[12];                           // a mark effect per symbol id (getSymbolMark indexes it)
         })
-        .Add("BlazingRillManager/rillLine0", typeof(BlazingRillLine))
-        .Add("BlazingRillManager/rillLine1", typeof(BlazingRillLine))
-        .Add("BlazingRillManager/rillLine2", typeof(BlazingRillLine))
-        .Add("BlazingRillManager/rillLine3", typeof(BlazingRillLine))
-        .Add("BlazingRillManager/rillLine4", typeof(BlazingRillLine));
+        .Numbered<BlazingRillLine>("BlazingRillManager/rillLine", 5);
 }

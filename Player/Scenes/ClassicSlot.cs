@@ -13,6 +13,6 @@ public static partial class SceneMap
         .Add("rillManager", typeof(ClassicRillManager))                               // FindObjectOfType<ClassicRillManager>()
         .Set<ClassicRillManager>(m => m.symbolPre = SymbolPrefabs<ClassicSymbol>(FPDefineClassicSL.CS_MARK_IN_WHEEL, (s, i) => s.symbolId = i)) // its 11 symbols by id (initRillLine; a result's id less one)
         .Set<ClassicRillManager>(m => m.symbolMarkPre = new Transform[FPDefineClassicSL.CS_MARK_IN_WHEEL])    // the mark each symbol shows, by id (makeRillMarkEff)
-        .Set<ClassicRillManager>(m => m.rillLines = ReelsAt<ClassicRillLine>("rillManager/rills/rill", 5, (r, i) => r.rillLineIndex = i))
-        .AddReels("rillManager/rills/rill", 5, typeof(ClassicRillLine));
+        .Set<ClassicRillManager>(m => m.rillLines = FindNumbered<ClassicRillLine>("rillManager/rills/rill", 5, (r, i) => r.rillLineIndex = i))
+        .Numbered<ClassicRillLine>("rillManager/rills/rill", 5);
 }

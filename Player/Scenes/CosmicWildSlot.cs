@@ -17,15 +17,8 @@ public static partial class SceneMap
         // The three reels and the wild reel (the reel named rillLine3; a reel tells its manager,
         // its parent's parent, of its marks); the manager gives each its index. Each cell is the
         // one symbol prefab with its picture set by id.
-        .Set<CosmicWildRillManager>(m =>
-        {
-            m.rillLines = new CosmicWildRillLine[4];
-            for (int i = 0; i < 4; i++) m.rillLines[i] = GameObject.Find("CosmicWildRillManager/rillObj/rillLine" + i).GetComponent<CosmicWildRillLine>();
-        })
-        .Add("CosmicWildRillManager/rillObj/rillLine0", typeof(CosmicWildRillLine))
-        .Add("CosmicWildRillManager/rillObj/rillLine1", typeof(CosmicWildRillLine))
-        .Add("CosmicWildRillManager/rillObj/rillLine2", typeof(CosmicWildRillLine))
-        .Add("CosmicWildRillManager/rillObj/rillLine3", typeof(CosmicWildRillLine))
+        .Set<CosmicWildRillManager>(m => m.rillLines = FindNumbered<CosmicWildRillLine>("CosmicWildRillManager/rillObj/rillLine", 4))
+        .Numbered<CosmicWildRillLine>("CosmicWildRillManager/rillObj/rillLine", 4)
         .Add("CosmicWildUserManager", typeof(CosmicWildUserManager))               // FindObjectOfType: the user list
         .Seats<CosmicWildUserProfile>(i => "CosmicWildUserManager/userObj/user" + i, "profile/pic", "profile/name", "profile/account", "profile/myBg"); // Find("userObj").Find("user" + i)
 }

@@ -19,13 +19,8 @@ public static partial class SceneMap
         // as symbolPre[n - 1]).
         .Set<DFRillManager>(m =>
         {
-            m.rillLines = new DFRillLine[5];
-            for (int i = 0; i < 5; i++) (m.rillLines[i] = GameObject.Find("DFRillManager/rillObj/rill" + i).GetComponent<DFRillLine>()).rillLineIndex = i;
+            m.rillLines = FindNumbered<DFRillLine>("DFRillManager/rillObj/rill", 5, (r, i) => r.rillLineIndex = i);
             m.symbolPre = new Transform[FPDefineSL73.SL73_MARK_IN_WHEEL];
         })
-        .Add("DFRillManager/rillObj/rill0", typeof(DFRillLine))
-        .Add("DFRillManager/rillObj/rill1", typeof(DFRillLine))
-        .Add("DFRillManager/rillObj/rill2", typeof(DFRillLine))
-        .Add("DFRillManager/rillObj/rill3", typeof(DFRillLine))
-        .Add("DFRillManager/rillObj/rill4", typeof(DFRillLine));
+        .Numbered<DFRillLine>("DFRillManager/rillObj/rill", 5);
 }

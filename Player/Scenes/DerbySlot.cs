@@ -18,12 +18,8 @@ public static partial class SceneMap
         .Add("DerbyRillManager", typeof(DerbyRillManager))                             // FindObjectOfType<DerbyRillManager>()
         .Set<DerbyRillManager>(m =>
         {
-            m.rillLines = Reels<DerbyRillLine>("DerbyRillManager", 5); // its five reels (an inspector array the reels can't run without)
+            m.rillLines = FindNumbered<DerbyRillLine>("DerbyRillManager/rillLine", 5); // its five reels (an inspector array the reels can't run without)
             m.symbolMarkPre = new Transform[13];                       // a mark effect per symbol id (getSymbolMark indexes it)
         })
-        .Add("DerbyRillManager/rillLine0", typeof(DerbyRillLine))
-        .Add("DerbyRillManager/rillLine1", typeof(DerbyRillLine))
-        .Add("DerbyRillManager/rillLine2", typeof(DerbyRillLine))
-        .Add("DerbyRillManager/rillLine3", typeof(DerbyRillLine))
-        .Add("DerbyRillManager/rillLine4", typeof(DerbyRillLine));
+        .Numbered<DerbyRillLine>("DerbyRillManager/rillLine", 5);
 }

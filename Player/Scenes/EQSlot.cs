@@ -10,13 +10,13 @@ public static partial class SceneMap
         .Set<EQObjManager>(o => (o.spinBts, o.autoSpinBts) = (new GameObject[5], new GameObject[2])) // the spin button's five states, auto-spin off and on (setSpinBt, setAutoSpin)
         .BetTabs<EQObjManager>("EQManager", 4, 3, (o, bets, types) => (o.betTabObjs, o.gameTypeTabObjs) = (bets, types), "gameTypeTabObjs") // its three game types stand for the line tab
         .Add("userManager", typeof(EQUserManager), typeof(UserPicDownLoader))       // FindObjectOfType<EQUserManager>(); its GetComponent<UserPicDownLoader>()
-        .UserSeats("userManager", typeof(EQSlotUserProfile), "profile/pic", "profile/name", "profile/account", "profile/bg", "profile/myBg", "profile/rank")
+        .Seats<EQSlotUserProfile>(i => "userManager/user" + i, "profile/pic", "profile/name", "profile/account", "profile/bg", "profile/myBg", "profile/rank")
         .Add("bgScaler", typeof(EQBGScaler))                                         // FindObjectOfType<EQBGScaler>()
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                 // Awake: FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[55])                  // the clips it plays by index, up to EQSEType.BONUS_RESULT (54)
         .Add("rillManager", typeof(EQRillManager))                                   // FindObjectOfType<EQRillManager>()
         .Set<EQRillManager>(m => m.symbolPre = SymbolPrefabs<EQSlotSymbol>(FPDefineSL65.SL65_MARK_IN_WHEEL, (s, i) => s.symbolId = i)) // its 14 symbols by id (initRillLine; a result's id less one)
         .Set<EQRillManager>(m => m.symbolMarkPre = new Transform[FPDefineSL65.SL65_MARK_IN_WHEEL])    // the mark each symbol shows, by id (makeRillMarkEff)
-        .Set<EQRillManager>(m => m.rillLines = ReelsAt<SlotLineRoller>("rillManager/rills/rill", 5, (r, i) => r.rillLineIndex = i))
-        .AddReels("rillManager/rills/rill", 5, typeof(SlotLineRoller));              // two below their manager (SlotLineRoller: parent.parent.SendMessage)
+        .Set<EQRillManager>(m => m.rillLines = FindNumbered<SlotLineRoller>("rillManager/rills/rill", 5, (r, i) => r.rillLineIndex = i))
+        .Numbered<SlotLineRoller>("rillManager/rills/rill", 5);                      // two below their manager (SlotLineRoller: parent.parent.SendMessage)
 }

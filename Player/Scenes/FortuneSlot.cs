@@ -21,12 +21,8 @@ public static partial class SceneMap
         .Add("GOFRillManager", typeof(GOFRillManager))                              // FindObjectOfType<GOFRillManager>()
         .Set<GOFRillManager>(m =>
         {
-            m.rillLines = Reels<GOFRillLine>("GOFRillManager", 5); // its five reels (an inspector array the reels can't run without)
+            m.rillLines = FindNumbered<GOFRillLine>("GOFRillManager/rillLine", 5); // its five reels (an inspector array the reels can't run without)
             m.symbolMarkPre = new Transform[16];                   // a mark effect per symbol id (getSymbolMark indexes it)
         })
-        .Add("GOFRillManager/rillLine0", typeof(GOFRillLine))
-        .Add("GOFRillManager/rillLine1", typeof(GOFRillLine))
-        .Add("GOFRillManager/rillLine2", typeof(GOFRillLine))
-        .Add("GOFRillManager/rillLine3", typeof(GOFRillLine))
-        .Add("GOFRillManager/rillLine4", typeof(GOFRillLine));
+        .Numbered<GOFRillLine>("GOFRillManager/rillLine", 5);
 }

@@ -14,14 +14,6 @@ public static partial class SceneMap
         .Add("GDRillManager", typeof(GDRillManager))                                // FindObjectOfType
         // The five reels (a reel tells its manager, its parent's parent, of its marks); the manager
         // gives each its index. Each cell is the one symbol prefab with its picture set by id.
-        .Set<GDRillManager>(m =>
-        {
-            m.rillLines = new GDRillLine[5];
-            for (int i = 0; i < 5; i++) m.rillLines[i] = GameObject.Find("GDRillManager/rillObj/rill" + i).GetComponent<GDRillLine>();
-        })
-        .Add("GDRillManager/rillObj/rill0", typeof(GDRillLine))
-        .Add("GDRillManager/rillObj/rill1", typeof(GDRillLine))
-        .Add("GDRillManager/rillObj/rill2", typeof(GDRillLine))
-        .Add("GDRillManager/rillObj/rill3", typeof(GDRillLine))
-        .Add("GDRillManager/rillObj/rill4", typeof(GDRillLine));
+        .Set<GDRillManager>(m => m.rillLines = FindNumbered<GDRillLine>("GDRillManager/rillObj/rill", 5))
+        .Numbered<GDRillLine>("GDRillManager/rillObj/rill", 5);
 }

@@ -21,6 +21,6 @@ public static partial class SceneMap
         .Set<GalaxyRillManager>(m => m.charArr = new GameObject[2])                    // its two characters (showUp on a win)
         .Set<GalaxyRillManager>(m => m.symbolPre = SymbolPrefabs<GalaxySymbol>(FPDefineSL68.SL68_MARK_IN_WHEEL, (s, i) => s.symbolId = i)) // its 14 symbols by id (initRillLine; a result's id less one)
         .Set<GalaxyRillManager>(m => m.symbolMarkPre = new Transform[FPDefineSL68.SL68_MARK_IN_WHEEL])    // the mark each symbol shows, by id (makeRillMarkEff)
-        .Set<GalaxyRillManager>(m => m.rillLines = ReelsAt<GalaxyRillLine>("rillManager/rills/rill", 5, (r, i) => r.rillLineIndex = i))
-        .AddReels("rillManager/rills/rill", 5, typeof(GalaxyRillLine));
+        .Set<GalaxyRillManager>(m => m.rillLines = FindNumbered<GalaxyRillLine>("rillManager/rills/rill", 5, (r, i) => r.rillLineIndex = i))
+        .Numbered<GalaxyRillLine>("rillManager/rills/rill", 5);
 }

@@ -13,6 +13,6 @@ public static partial class SceneMap
         .Add("rillManager", typeof(HeroRillManager))                               // FindObjectOfType<HeroRillManager>()
         .Set<HeroRillManager>(m => m.symbolPre = SymbolPrefabs<HeroSymbol>(15, (s, i) => s.symbolId = i)) // its 15 symbols by id (initRillLine; a result's id less one)
         .Set<HeroRillManager>(m => m.symbolMarkPre = new Transform[15])    // the mark each symbol shows, by id (makeRillMarkEff)
-        .Set<HeroRillManager>(m => m.rillLines = ReelsAt<HeroRillLine>("rillManager/rills/rill", 5, (r, i) => r.rillLineIndex = i))
-        .AddReels("rillManager/rills/rill", 5, typeof(HeroRillLine));                 // two below their manager (HeroRillLine: parent.parent.SendMessage)
+        .Set<HeroRillManager>(m => m.rillLines = FindNumbered<HeroRillLine>("rillManager/rills/rill", 5, (r, i) => r.rillLineIndex = i))
+        .Numbered<HeroRillLine>("rillManager/rills/rill", 5);                         // two below their manager (HeroRillLine: parent.parent.SendMessage)
 }

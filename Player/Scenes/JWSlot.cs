@@ -25,15 +25,10 @@ public static partial class SceneMap
         // knowing its index, and a mark prefab per symbol id (the first five loaded from the pack).
         .Set<JWRillManager>(m =>
         {
-            m.rillLines = new JWRillLine[5];
-            for (int i = 0; i < 5; i++) (m.rillLines[i] = GameObject.Find("JWRillManager/rillObj/rill" + i).GetComponent<JWRillLine>()).rillLineIndex = i;
+            m.rillLines = FindNumbered<JWRillLine>("JWRillManager/rillObj/rill", 5, (r, i) => r.rillLineIndex = i);
             m.symbolMarkPre = new Transform[FPDefineSL76.SL76_MARK_IN_WHEEL];
         })
-        .Add("JWRillManager/rillObj/rill0", typeof(JWRillLine))
-        .Add("JWRillManager/rillObj/rill1", typeof(JWRillLine))
-        .Add("JWRillManager/rillObj/rill2", typeof(JWRillLine))
-        .Add("JWRillManager/rillObj/rill3", typeof(JWRillLine))
-        .Add("JWRillManager/rillObj/rill4", typeof(JWRillLine)));
+        .Numbered<JWRillLine>("JWRillManager/rillObj/rill", 5));
 
     // The board game's sixteen tiles (parent/board/<i>, each with its count) and the marks the
     // character stands on (parent/emptyPosInfo/<i>), found by index as a bet's position is shown.

@@ -19,12 +19,8 @@ public static partial class SceneMap
         .Add("KittiesRillManager", typeof(KittiesRillManager))                               // FindObjectOfType<KittiesRillManager>()
         .Set<KittiesRillManager>(m =>
         {
-            m.rillLines = Reels<KittiesRillLine>("KittiesRillManager", 5); // its five reels (an inspector array the reels can't run without)
+            m.rillLines = FindNumbered<KittiesRillLine>("KittiesRillManager/rillLine", 5); // its five reels (an inspector array the reels can't run without)
             m.symbolMarkPre = new Transform[13];                           // a mark effect per symbol id (getSymbolMark indexes it)
         })
-        .Add("KittiesRillManager/rillLine0", typeof(KittiesRillLine))
-        .Add("KittiesRillManager/rillLine1", typeof(KittiesRillLine))
-        .Add("KittiesRillManager/rillLine2", typeof(KittiesRillLine))
-        .Add("KittiesRillManager/rillLine3", typeof(KittiesRillLine))
-        .Add("KittiesRillManager/rillLine4", typeof(KittiesRillLine));
+        .Numbered<KittiesRillLine>("KittiesRillManager/rillLine", 5);
 }

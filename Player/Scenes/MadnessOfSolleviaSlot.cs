@@ -26,12 +26,8 @@ public static partial class SceneMap
         .Add("SolleviaRillManager", typeof(SolleviaRillManager))                                // FindObjectOfType<SolleviaRillManager>()
         .Set<SolleviaRillManager>(m =>
         {
-            m.rillLines = Reels<SolleviaRillLine>("SolleviaRillManager", 5); // its five reels (an inspector array the reels can't run without)
+            m.rillLines = FindNumbered<SolleviaRillLine>("SolleviaRillManager/rillLine", 5); // its five reels (an inspector array the reels can't run without)
             m.symbolMarkPre = new Transform[23];                             // a mark effect per symbol id (getSymbolMark indexes it)
         })
-        .Add("SolleviaRillManager/rillLine0", typeof(SolleviaRillLine))
-        .Add("SolleviaRillManager/rillLine1", typeof(SolleviaRillLine))
-        .Add("SolleviaRillManager/rillLine2", typeof(SolleviaRillLine))
-        .Add("SolleviaRillManager/rillLine3", typeof(SolleviaRillLine))
-        .Add("SolleviaRillManager/rillLine4", typeof(SolleviaRillLine));
+        .Numbered<SolleviaRillLine>("SolleviaRillManager/rillLine", 5);
 }

@@ -8,7 +8,7 @@ public static partial class SceneMap
         .Set<PangSlotObjManager>(o => o.autoSpinListItems = new Transform[4])       // its four auto-spin rows (setAutoSpinListLabel)
         .Set<PangSlotObjManager>(o => (o.spinBts, o.autoSpinBts) = (new GameObject[5], new GameObject[3])) // the spin button's five states, the three auto-spin modes (setSpinBt, setAutoSpin)
         .Add("userManager", typeof(PangSlotUserManager), typeof(UserPicDownLoader))  // FindObjectOfType<PangSlotUserManager>(); its GetComponent<UserPicDownLoader>()
-        .UserSeats("userManager", typeof(PangSlotUserProfile), "profile/pic", "profile/name", "profile/account", "profile/bg", "profile/myBg", "profile/rank")
+        .Seats<PangSlotUserProfile>(i => "userManager/user" + i, "profile/pic", "profile/name", "profile/account", "profile/bg", "profile/myBg", "profile/rank")
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                  // Awake: FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[20])                   // the clips it plays by index (0 to 18)
         .Add("symbolControler", typeof(PangSymboGenerator))                           // PangSlotManager.symbolControler, the board its symbols fall on

@@ -19,13 +19,8 @@ public static partial class SceneMap
         // its index, and one symbol prefab per symbol id (a result's id n lands as symbolPre[n - 1]).
         .Set<TOMRillManager>(m =>
         {
-            m.rillLines = new TOMRillLine[5];
-            for (int i = 0; i < 5; i++) (m.rillLines[i] = GameObject.Find("TOMRillManager/rillObj/rill" + i).GetComponent<TOMRillLine>()).rillLineIndex = i;
+            m.rillLines = FindNumbered<TOMRillLine>("TOMRillManager/rillObj/rill", 5, (r, i) => r.rillLineIndex = i);
             m.symbolPre = new Transform[FPDefineSL72.SL72_MARK_IN_WHEEL];
         })
-        .Add("TOMRillManager/rillObj/rill0", typeof(TOMRillLine))
-        .Add("TOMRillManager/rillObj/rill1", typeof(TOMRillLine))
-        .Add("TOMRillManager/rillObj/rill2", typeof(TOMRillLine))
-        .Add("TOMRillManager/rillObj/rill3", typeof(TOMRillLine))
-        .Add("TOMRillManager/rillObj/rill4", typeof(TOMRillLine));
+        .Numbered<TOMRillLine>("TOMRillManager/rillObj/rill", 5);
 }

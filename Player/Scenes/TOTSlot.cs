@@ -17,13 +17,8 @@ public static partial class SceneMap
         // as symbolPre[n - 1]).
         .Set<TOTRillManager>(m =>
         {
-            m.rillLines = new TOTRillLine[5];
-            for (int i = 0; i < 5; i++) (m.rillLines[i] = GameObject.Find("TOTRillManager/rillObj/rill" + i).GetComponent<TOTRillLine>()).rillLineIndex = i;
+            m.rillLines = FindNumbered<TOTRillLine>("TOTRillManager/rillObj/rill", 5, (r, i) => r.rillLineIndex = i);
             m.symbolPre = new Transform[FPDefineSL70.SL70_MARK_IN_WHEEL];
         })
-        .Add("TOTRillManager/rillObj/rill0", typeof(TOTRillLine))
-        .Add("TOTRillManager/rillObj/rill1", typeof(TOTRillLine))
-        .Add("TOTRillManager/rillObj/rill2", typeof(TOTRillLine))
-        .Add("TOTRillManager/rillObj/rill3", typeof(TOTRillLine))
-        .Add("TOTRillManager/rillObj/rill4", typeof(TOTRillLine));
+        .Numbered<TOTRillLine>("TOTRillManager/rillObj/rill", 5);
 }

@@ -18,13 +18,10 @@ public static partial class SceneMap
         // knowing its index, and one symbol prefab per symbol id (a result's id n lands as symbolPre[n - 1]).
         .Set<WOJRillManager>(m =>
         {
-            m.rillLines = new WOJRillLine[3];
-            for (int i = 0; i < 3; i++) (m.rillLines[i] = GameObject.Find("WOJRillManager/rillObj/rill" + i).GetComponent<WOJRillLine>()).rillLineIndex = i;
+            m.rillLines = FindNumbered<WOJRillLine>("WOJRillManager/rillObj/rill", 3, (r, i) => r.rillLineIndex = i);
             m.symbolPre = new Transform[FPDefineSL75.SL75_MARK_IN_WHEEL];
         })
-        .Add("WOJRillManager/rillObj/rill0", typeof(WOJRillLine))
-        .Add("WOJRillManager/rillObj/rill1", typeof(WOJRillLine))
-        .Add("WOJRillManager/rillObj/rill2", typeof(WOJRillLine))
+        .Numbered<WOJRillLine>("WOJRillManager/rillObj/rill", 3)
         .Add("WWUserManager", typeof(WWUserManager))                                // FindObjectOfType: the user list it shares with WW
         .Seats<WWSlotUserProfile>(i => "WWUserManager/user" + i, "profile/pic", "profile/name", "profile/account", "profile/rank"); // Find("user" + i)
 }

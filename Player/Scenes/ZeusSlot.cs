@@ -22,18 +22,14 @@ public static partial class SceneMap
             Serialized(t, "arrSkaThuderChangeEff", Hidden<Spine.Unity.SkeletonAnimation>("ZeusThunderManager/changeEff", 15));
             Serialized(t, "arrSkaThuderChangeLineEff", Hidden<Spine.Unity.SkeletonAnimation>("ZeusThunderManager/lineEff", 15));
         })
-        .Pool<Spine.Unity.SkeletonAnimation>("ZeusThunderManager/changeEff", 15)
-        .Pool<Spine.Unity.SkeletonAnimation>("ZeusThunderManager/lineEff", 15)
+        .Numbered<Spine.Unity.SkeletonAnimation>("ZeusThunderManager/changeEff", 15)
+        .Numbered<Spine.Unity.SkeletonAnimation>("ZeusThunderManager/lineEff", 15)
         .Add("autospinOnBt")                                                           // OnStartGame: GameObject.Find("autospinOnBt").GetComponent<BoxCollider>()
         .Add("ZeusRillManager", typeof(ZeusRillManager))                               // FindObjectOfType<ZeusRillManager>()
         .Set<ZeusRillManager>(m =>
         {
-            m.rillLines = Reels<ZeusRillLine>("ZeusRillManager", 5); // its five reels (an inspector array the reels can't run without)
+            m.rillLines = FindNumbered<ZeusRillLine>("ZeusRillManager/rillLine", 5); // its five reels (an inspector array the reels can't run without)
             m.symbolMarkPre = new Transform[16];                     // a mark effect per symbol id (getSymbolMark indexes it)
         })
-        .Add("ZeusRillManager/rillLine0", typeof(ZeusRillLine))
-        .Add("ZeusRillManager/rillLine1", typeof(ZeusRillLine))
-        .Add("ZeusRillManager/rillLine2", typeof(ZeusRillLine))
-        .Add("ZeusRillManager/rillLine3", typeof(ZeusRillLine))
-        .Add("ZeusRillManager/rillLine4", typeof(ZeusRillLine));
+        .Numbered<ZeusRillLine>("ZeusRillManager/rillLine", 5);
 }

@@ -9,44 +9,43 @@ namespace GameServer.Games
         protected override int Rows => FPDefineSL84.SL84_VIEW_LINE;
         protected override int Lines => 1;
         protected override int Symbols => FPDefineSL84.SL84_MARK_IN_WHEEL;
+        protected override bool TableFirst => true;
 
         // A reel's five cells alternate symbol and gap (0, an empty cell), as its strip does; where
         // it stops (a symbol or a gap in the middle) is drawn too.
-        protected override byte[,] Draw()
+        protected override byte[] Draw()
         {
-            byte[,] cells = base.Draw();
+            byte[] cells = base.Draw();
             for (int i = 0; i < Reels; i++)
             {
                 int gaps = Random.Next(2);
-                for (int j = gaps; j < Rows; j += 2) cells[i, j] = 0;
+                for (int j = gaps; j < Rows; j += 2) cells[i * Rows + j] = 0;
             }
             return cells;
         }
 
         // MPCS_SL84_SELECT_REQ has no action type: every spin is paid.
-        protected override (byte action, uint bet) ReadSpin(Packet p)
+        protected override Spin ReadSpin(Packet p)
         {
             var q = p.Read(r => new MPCS_SL84_SELECT_REQ { dwBetMoney = r.U32(), dwTableActionID = r.U32() });
-            return (0, q.dwBetMoney);
+            return new Spin(0, q.dwBetMoney, Lines);
         }
 
         // MPSC_SL84_TABLE_INFO: table, social round, account, bets, share reward, 6 seats (each
         // with its points and gauge), the pay table (no pays here), the four star-sign counts.
-        protected override void Table(Body b, Account a)
+        protected override void Table(Body b, Link link)
         {
-            b.U32(0).I32(0).I64(a.Chips);
-            foreach (long bet in Bets) b.I64(bet);
-            Seats(b.U32(0), a, FPDefineSL84.SL84_MAX_SEAT, s => s.I64(0).U8(0));
+            Seats(Head(b, 0, link.Account).U32(0), link.Account, FPDefineSL84.SL84_MAX_SEAT, s => s.I64(0).U8(0));
             Zeros(b, 4 * FPDefineSL84.SL84_MARK_IN_NORMAL * (FPDefineSL84.SL84_VIEW_LINE - FPDefineSL84.SL84_MIDDLE_LINE) + 4);
         }
 
         // MPSC_SL84_START_GAME: seat, remaining money, bet, action id.
-        protected override void Start(Body b, Account a) => b.U8(0).I64(a.Chips).U32((uint)Bets[0]).U32(ActionId);
+        protected override void Start(Body b, Account a) => StartHead(b, a).U32(ActionId);
 
         // MPSC_SL84_RESULT_INFO: social round, symbols, pay line, marks, tension cells and lines, multiplier rows, gain, action id.
-        protected override void Result(Body b, byte[,] symbols, byte action)
+        protected override void Result(Body b, byte[] symbols, Spin s)
         {
-            Cells(b.I32(0), symbols);
+            b.I32(0).Raw(symbols);
             Zeros(b, 1 + 4 * 3).I64(0).U32(ActionId);
         }
     }

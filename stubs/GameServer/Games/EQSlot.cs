@@ -3,43 +3,39 @@ using S = FPPacketSL65;
 
 namespace GameServer.Games
 {
-    // Five reels of three, 14 symbols, 30 pay lines; the user alone in seat 0. A spin's lines
-    // follow its spin mode (1 normal and 16 free: 15 lines, 17 bonus: 30), as EQObjManager pairs them.
-    public sealed class EQSlot : ReelTable
+    // Five reels of three, 14 symbols, 30 pay lines; the user alone in seat 0; the channel's buy-in
+    // in play. A spin's lines follow its spin mode (1 normal and 16 free: 15 lines, 17 bonus: 30),
+    // as EQObjManager pairs them.
+    public sealed class EQSlot : SpinTable
     {
         public override int[] GameTypes => new[] { 65 };
+        protected override int Group => S.HPD_SL65;
+        protected override int Lines => 15;
+        protected override int Symbols => FPDefineSL65.SL65_MARK_IN_WHEEL;
+        protected override bool BuyIn => true;
+        byte m_SpinMode;
 
-        // Options, the table (table, no social round, the user's chips, the bet chips, a ten-minute
-        // social limit, no share reward or table points, the six seats), the chips into play, then
-        // the start: the lowest chip, no free spins.
-        public override void OnEnter(Link link)
+        // MPCS_SL65_SELECT_REQ: type 0 a paid spin, 1 a free one.
+        protected override Spin ReadSpin(Packet p)
         {
-            long[] chips = Chips(link);
-            Account a = link.Account;
-            Options(link);
-            link.Send(S.HPD_SL65, S.MPSC_SL65_TABLE_INFO_TAG, b =>
-            {
-                b.U32(link.Connect.wTableNo).I32(0).I64(a.Chips);
-                foreach (long c in chips) b.I64(c);
-                b.U16(600).U32(0).I64(0).U16(0);
-                for (int i = 0; i < 6; i++) Seat(b, i == 0 ? a : null).I64(0);
-            }, "seat 0, chips " + string.Join("/", chips));
-            InPlay(link);
-            link.Send(S.HPD_SL65, S.MPSC_SL65_START_GAME_TAG, b => b.U8(0).I64(a.Chips).U32((uint)chips[0]).U8(15).U8(0).U32(ActionId), "action " + ActionId);
-        }
-
-        // MPCS_SL65_SELECT_REQ (type 0 a paid spin, 1 a free one) -> MPSC_SL65_RESULT_INFO, then the stage clear.
-        public override bool OnRequest(Link link, Packet p)
-        {
-            if (p.HWord != S.HPD_SL65 || p.LWord != S.MPCS_SL65_SELECT_REQ_TAG) return false;
             var q = p.Read(r => new MPCS_SL65_SELECT_REQ { dwBetMoney = r.U32(), bSpinMode = r.U8(), dwTableActionID = r.U32(), bType = r.U8() });
-            p.Note = " " + (q.bType == 0 ? Take(link, (long)q.dwBetMoney * (q.bSpinMode == 17 ? 30 : 15)) : "free spin");
-            byte[] symbols = Draw(15, FPDefineSL65.SL65_MARK_IN_WHEEL);
-            ActionId++;
-            link.Send(S.HPD_SL65, S.MPSC_SL65_RESULT_INFO_TAG,
-                b => b.I32(0).U8(q.bSpinMode).Raw(symbols).Raw(new byte[30 + 15 + 60]).U8(0).U8(0).I64(0).U32(ActionId), "symbols " + string.Join(",", symbols) + ", nothing won");
-            StageClear(link);
-            return true;
+            m_SpinMode = q.bSpinMode;
+            return new Spin(q.bType, q.dwBetMoney, q.bSpinMode == 17 ? 30 : 15);
         }
+
+        // MPSC_SL65_TABLE_INFO: table, no social round, the user's chips, the bet chips, a ten-minute
+        // social limit, no share reward or table points, the six seats.
+        protected override void Table(Body b, Link link)
+        {
+            Head(b, link.Connect.wTableNo, link.Account).U16(600).U32(0).I64(0).U16(0);
+            Seats(b, link.Account, 6, s => s.I64(0));
+        }
+
+        // MPSC_SL65_START_GAME: the lowest chip, no free spins.
+        protected override void Start(Body b, Account a) => StartHead(b, a).U8(15).U8(0).U32(ActionId);
+
+        // MPSC_SL65_RESULT_INFO: the spin mode asked, the symbols, nothing won.
+        protected override void Result(Body b, byte[] symbols, Spin s) =>
+            b.I32(0).U8(m_SpinMode).Raw(symbols).Raw(new byte[30 + 15 + 60]).U8(0).U8(0).I64(0).U32(ActionId);
     }
 }

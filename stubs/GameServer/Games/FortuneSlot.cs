@@ -1,51 +1,45 @@
 // Stand-in of the game's game server: God of Fortune (game type 90), its table and each spin answered with random symbols and no win.
 namespace GameServer.Games
 {
-    public sealed class FortuneSlot : IGameHandler
+    public sealed class FortuneSlot : SpinTable
     {
-        const int H = FPPacketSL90.HPD_SL90, Lines = 40;
-        // The four bets a line; the last ones over the start chips for 40 lines.
-        static readonly long[] Bets = { 1000, 5000, 20000, 100000 };
-        static readonly int Seats = 6 * new SL_SeatData().ReadContents(new byte[4096], 0);
+        const int H = FPPacketSL90.HPD_SL90;
         static readonly int PayTable = new MS_SL90_MS_PAYTABLE().ReadContents(new byte[4096], 0);
         static readonly int BonusInfo = new MS_SL90_BONUS_INFO().ReadContents(new byte[4096], 0);
-        uint m_Action = 1;
 
-        public int[] GameTypes => new[] { 90 };
+        public override int[] GameTypes => new[] { 90 };
+        protected override int Group => H;
+        protected override int Rows => 4;
+        protected override int Lines => 40;
+        protected override int Symbols => 13;
+        protected override bool TableFirst => true;
+        protected override uint[] AutoSpins => new uint[] { 10, 20, 50, 100 };
+        // The four bets a line; the last ones over the start chips for 40 lines.
+        protected override long[] Chips(long small) => new long[] { 1000, 5000, 20000, 100000 };
 
-        // The table (chips, bets, six empty seats, a blank pay table), every bet open, the chips into play, the start.
-        public void OnEnter(Link link)
+        protected override Spin ReadSpin(Packet p)
         {
-            long chips = link.Account.Chips;
-            link.Send(H, FPPacketSL90.MPSC_SL90_TABLE_INFO_TAG, b =>
-            {
-                b.U32(link.Connect.wTableNo).I32(0).I64(chips);
-                foreach (long bet in Bets) b.I64(bet);
-                b.U16(0).U32(0).I64(0).Raw(new byte[Seats + PayTable]);
-            }, "chips " + chips);
-            G2Slots.Options(link);
-            G2Slots.IntoPlay(link);
-            // Seat, money, bet, no bonus, free spins, re-spins or multiplied free spins.
-            link.Send(H, FPPacketSL90.MPSC_SL90_START_GAME_TAG, b => b.U8(0).I64(chips).U32((uint)Bets[0]).U8(0).U8(0).U8(0).U8(0).U32(m_Action));
+            var q = p.Read(r => new MPCS_SL90_SELECT_REQ { bActionType = r.U8(), bRespinSet = r.U8(), dwBetMoney = r.U32(), dwTableActionID = r.U32() });
+            return new Spin(q.bActionType, q.dwBetMoney, Lines);
         }
 
-        public bool OnRequest(Link link, Packet p)
+        // The table: chips, bets, six empty seats, a blank pay table.
+        protected override void Table(Body b, Link link) => Head(b, link.Connect.wTableNo, link.Account).U16(0).U32(0).I64(0).Raw(new byte[6 * SeatBytes + PayTable]);
+
+        // Seat, money, bet, no bonus, free spins, re-spins or multiplied free spins.
+        protected override void Start(Body b, Account a) => StartHead(b, a).U8(0).U8(0).U8(0).U8(0).U32(ActionId);
+
+        // Normal spin mode, the 5x4 symbols, no pay lines, marks or tension, no bonus, free spins,
+        // re-spins or gain.
+        protected override void Result(Body b, byte[] symbols, Spin s) =>
+            b.U8(0).Raw(symbols).Raw(new byte[40 + 20 + 20 + 5]).U8(0).U8(0).U8(0).U8(0).I64(0).U32(ActionId);
+
+        // The pick bonus's requests, answered with nothing won.
+        protected override bool OtherRequest(Link link, Packet p)
         {
             if (p.HWord != H) return false;
             switch (p.LWord)
             {
-                case FPPacketSL90.MPCS_SL90_SELECT_REQ_TAG:
-                    MPCS_SL90_SELECT_REQ q = p.Read(r => new MPCS_SL90_SELECT_REQ { bActionType = r.U8(), bRespinSet = r.U8(), dwBetMoney = r.U32(), dwTableActionID = r.U32() });
-                    // A paid spin takes its bet on every line; re-spins and free spins cost nothing.
-                    if (q.bActionType == 0) link.Account.Chips -= q.dwBetMoney * Lines;
-                    byte[] symbols = G2Slots.Draw(20, 13);
-                    m_Action++;
-                    // Normal spin mode, the 5x4 symbols, no pay lines, marks or tension, no bonus,
-                    // free spins, re-spins or gain.
-                    link.Send(H, FPPacketSL90.MPSC_SL90_RESULT_INFO_TAG, b => b.U8(0).Raw(symbols).Raw(new byte[40 + 20 + 20 + 5]).U8(0).U8(0).U8(0).U8(0).I64(0).U32(m_Action),
-                        "bet " + q.dwBetMoney + " x " + Lines + ", symbols " + string.Join(",", symbols) + ", chips " + link.Account.Chips);
-                    G2Slots.StageClear(link);
-                    return true;
                 case FPPacketSL90.MPCS_SL90_BONUS_INFO_REQ_TAG:
                     p.Read(r => new MPCS_EMPTY());
                     link.Send(H, FPPacketSL90.MPSC_SL90_BONUS_INFO_TAG, b => b.Raw(new byte[BonusInfo]), "nothing won");

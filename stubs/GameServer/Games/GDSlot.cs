@@ -13,27 +13,28 @@ namespace GameServer.Games
         protected override int Rows => FPDefineSL74.SL74_VIEW_LINE;
         protected override int Lines => FPDefineSL74.SL74_MAX_PAYLINE;
         protected override int Symbols => FPDefineSL74.SL74_MARK_IN_WHEEL;
+        protected override bool TableFirst => true;
 
-        protected override (byte action, uint bet) ReadSpin(Packet p)
+        protected override Spin ReadSpin(Packet p)
         {
             var q = p.Read(r => new MPCS_SL74_SELECT_REQ { bActionType = r.U8(), dwBetMoney = r.U32(), dwTableActionID = r.U32() });
-            return (q.bActionType, q.dwBetMoney);
+            return new Spin(q.bActionType, q.dwBetMoney, Lines);
         }
 
         // MPSC_SL74_TABLE_INFO: 12 seats, each with its points, then the pay table (no pays here).
-        protected override void Table(Body b, Account a)
+        protected override void Table(Body b, Link link)
         {
-            SocialTable(b, a, 12, s => s.I64(0));
+            SocialTable(b, 0, link.Account, 12, s => s.I64(0));
             Zeros(b, 4 * FPDefineSL74.SL74_MARK_IN_NORMAL * FPDefineSL74.SL74_NUM_OF_WHEEL);
         }
 
         // MPSC_SL74_START_GAME: seat, remaining money, bet, four gauges, bonus, free spins, action id.
-        protected override void Start(Body b, Account a) => Zeros(b.U8(0).I64(a.Chips).U32((uint)Bets[0]), 4).U8(0).U8(0).U32(ActionId);
+        protected override void Start(Body b, Account a) => Zeros(StartHead(b, a), 4).U8(0).U8(0).U32(ActionId);
 
         // MPSC_SL74_RESULT_INFO: social round, spin mode, symbols, pay lines, marks, line wins, gauge, bonus, free spins, gain, action id.
-        protected override void Result(Body b, byte[,] symbols, byte action)
+        protected override void Result(Body b, byte[] symbols, Spin s)
         {
-            Cells(b.I32(0).U8(action), symbols);
+            b.I32(0).U8(s.Action).Raw(symbols);
             Zeros(b, Lines + Reels * Rows + 2 * Lines).U8(0).U8(0).U8(0).I64(0).U32(ActionId);
         }
     }

@@ -1,51 +1,44 @@
 // Stand-in of the game's game server: Zeus (game type 86), its table and each spin answered with random symbols and no win.
 namespace GameServer.Games
 {
-    public sealed class ZeusSlot : IGameHandler
+    public sealed class ZeusSlot : SpinTable
     {
-        const int H = FPPacketSL86.HPD_SL86, Lines = 25;
-        // The four bets a line; the last one over the start chips for 25 lines.
-        static readonly long[] Bets = { 1000, 5000, 20000, 100000 };
-        static readonly int Seats = 6 * new SL_SeatData().ReadContents(new byte[4096], 0);
+        const int H = FPPacketSL86.HPD_SL86;
         static readonly int PayTable = new MS_SL86_MS_PAYTALBE().ReadContents(new byte[4096], 0);
         static readonly int BonusInfo = new MS_SL86_BONUS_INFO().ReadContents(new byte[4096], 0);
-        uint m_Action = 1;
 
-        public int[] GameTypes => new[] { 86 };
+        public override int[] GameTypes => new[] { 86 };
+        protected override int Group => H;
+        protected override int Lines => 25;
+        protected override int Symbols => 15;
+        protected override bool TableFirst => true;
+        protected override uint[] AutoSpins => new uint[] { 10, 20, 50, 100 };
+        // The four bets a line; the last one over the start chips for 25 lines.
+        protected override long[] Chips(long small) => new long[] { 1000, 5000, 20000, 100000 };
 
-        // The table (chips, bets, six empty seats, a blank pay table), every bet open, the chips into play, the start.
-        public void OnEnter(Link link)
+        protected override Spin ReadSpin(Packet p)
         {
-            long chips = link.Account.Chips;
-            link.Send(H, FPPacketSL86.MPSC_SL86_TABLE_INFO_TAG, b =>
-            {
-                b.U32(link.Connect.wTableNo).I32(0).I64(chips);
-                foreach (long bet in Bets) b.I64(bet);
-                b.U16(0).U32(0).I64(0).Raw(new byte[Seats + PayTable]);
-            }, "chips " + chips);
-            G2Slots.Options(link);
-            G2Slots.IntoPlay(link);
-            // Seat, money, bet, no bonus or free spins.
-            link.Send(H, FPPacketSL86.MPSC_SL86_START_GAME_TAG, b => b.U8(0).I64(chips).U32((uint)Bets[0]).U8(0).U8(0).U8(0).U32(m_Action));
+            var q = p.Read(r => new MPCS_SL86_SELECT_REQ { bActionType = r.U8(), bFreeSpinSet = r.U8(), dwBetMoney = r.U32(), dwTableActionID = r.U32() });
+            return new Spin(q.bActionType, q.dwBetMoney, Lines);
         }
 
-        public bool OnRequest(Link link, Packet p)
+        // The table: chips, bets, six empty seats, a blank pay table.
+        protected override void Table(Body b, Link link) => Head(b, link.Connect.wTableNo, link.Account).U16(0).U32(0).I64(0).Raw(new byte[6 * SeatBytes + PayTable]);
+
+        // Seat, money, bet, no bonus or free spins.
+        protected override void Start(Body b, Account a) => StartHead(b, a).U8(0).U8(0).U8(0).U32(ActionId);
+
+        // No social index, normal spin mode, the 5x3 symbols, no line results, marks or tension, no
+        // bonus, free spins or gain.
+        protected override void Result(Body b, byte[] symbols, Spin s) =>
+            b.I32(0).U8(0).Raw(symbols).Raw(new byte[25 + 15 + 15 + 5]).U8(0).U8(0).U8(0).I64(0).U32(ActionId);
+
+        // The bonus's requests, answered with no bonus and nothing won.
+        protected override bool OtherRequest(Link link, Packet p)
         {
             if (p.HWord != H) return false;
             switch (p.LWord)
             {
-                case FPPacketSL86.MPCS_SL86_SELECT_REQ_TAG:
-                    MPCS_SL86_SELECT_REQ q = p.Read(r => new MPCS_SL86_SELECT_REQ { bActionType = r.U8(), bFreeSpinSet = r.U8(), dwBetMoney = r.U32(), dwTableActionID = r.U32() });
-                    // A paid spin takes its bet on every line; a free spin costs nothing.
-                    if (q.bActionType == 0) link.Account.Chips -= q.dwBetMoney * Lines;
-                    byte[] symbols = G2Slots.Draw(15, 15);
-                    m_Action++;
-                    // No social index, normal spin mode, the 5x3 symbols, no line results, marks or
-                    // tension, no bonus, free spins or gain.
-                    link.Send(H, FPPacketSL86.MPSC_SL86_RESULT_INFO_TAG, b => b.I32(0).U8(0).Raw(symbols).Raw(new byte[25 + 15 + 15 + 5]).U8(0).U8(0).U8(0).I64(0).U32(m_Action),
-                        "bet " + q.dwBetMoney + " x " + Lines + ", symbols " + string.Join(",", symbols) + ", chips " + link.Account.Chips);
-                    G2Slots.StageClear(link);
-                    return true;
                 case FPPacketSL86.MPCS_SL86_BONUS_CHECK_REQ_TAG:
                     p.Read(r => new MPCS_EMPTY());
                     link.Send(H, FPPacketSL86.MPSC_SL86_BONUS_CHECK_TAG, b => b.Raw(new byte[BonusInfo]), "no bonus");
