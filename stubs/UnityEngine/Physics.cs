@@ -68,11 +68,13 @@ namespace UnityEngine
         internal static void Simulate(float dt)
         {
             var objects = GameObject.s_All.Where(go => go.activeInHierarchy).ToList();
-            var statics = objects.Where(go => go.Existing(typeof(Rigidbody)) == null)
+            var bodies = objects.Where(go => go.Existing(typeof(Rigidbody)) != null).ToList();
+            if (bodies.Count == 0) return;
+            var statics = objects.Except(bodies)
                 .SelectMany(go => go.GetComponents(typeof(Collider)).Cast<Collider>()).Where(c => c.enabled).ToList();
-            foreach (var go in objects)
+            foreach (var go in bodies)
             {
-                if (!(go.Existing(typeof(Rigidbody)) is Rigidbody body)) continue;
+                var body = (Rigidbody)go.Existing(typeof(Rigidbody));
                 body.velocity += Gravity * dt;
                 go.transform.position += body.velocity * dt;
                 if (!(go.Existing(typeof(Collider)) is Collider own) || !own.enabled) continue;
