@@ -179,14 +179,9 @@ namespace UnityEngine
         {
             if (s_SetBy.TryGetValue(module, out var set)) return set;
             set = new HashSet<int>();
-            foreach (var t in module.GetTypes())
-                foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    byte[] il = m.GetMethodBody()?.GetILAsByteArray();
-                    if (il == null) continue;
-                    for (int i = 0; i + 4 < il.Length; i++)
-                        if (il[i] == 0x7D) set.Add(BitConverter.ToInt32(il, i + 1)); // stfld <field token>
-                }
+            foreach (byte[] il in Bodies(module))
+                for (int i = 0; i + 4 < il.Length; i++)
+                    if (il[i] == 0x7D) set.Add(BitConverter.ToInt32(il, i + 1)); // stfld <field token>
             return s_SetBy[module] = set;
         }
 
@@ -201,15 +196,10 @@ namespace UnityEngine
                 if (!s_Named.TryGetValue(module, out var names))
                 {
                     s_Named[module] = names = new HashSet<string>();
-                    foreach (var t in module.GetTypes())
-                        foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        {
-                            byte[] il = m.GetMethodBody()?.GetILAsByteArray();
-                            if (il == null) continue;
-                            for (int i = 0; i + 10 <= il.Length; i += OpSize(il, i))
-                                if (il[i] == 0x72 && (il[i + 5] == 0x6F || il[i + 5] == 0x28) && IsNameSetter(module, BitConverter.ToInt32(il, i + 6))) // ldstr, then call set_name
-                                    names.Add(module.ResolveString(BitConverter.ToInt32(il, i + 1)));
-                        }
+                    foreach (byte[] il in Bodies(module))
+                        for (int i = 0; i + 10 <= il.Length; i += OpSize(il, i))
+                            if (il[i] == 0x72 && (il[i + 5] == 0x6F || il[i + 5] == 0x28) && IsNameSetter(module, BitConverter.ToInt32(il, i + 6))) // ldstr, then call set_name
+                                names.Add(module.ResolveString(BitConverter.ToInt32(il, i + 1)));
                 }
                 if (names.Contains(name)) return true;
             }
@@ -230,29 +220,31 @@ namespace UnityEngine
         {
             if (s_Indexed.TryGetValue(module, out var sizes)) return sizes;
             sizes = new Dictionary<int, int>();
-            foreach (var t in module.GetTypes())
-                foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            foreach (byte[] il in Bodies(module))
+            {
+                int field = 0, max = -1, steps = 0;
+                for (int i = 0; i < il.Length; i += OpSize(il, i), steps++)
                 {
-                    byte[] il = m.GetMethodBody()?.GetILAsByteArray();
-                    if (il == null) continue;
-                    int field = 0, max = -1, steps = 0;
-                    for (int i = 0; i < il.Length; i += OpSize(il, i), steps++)
+                    byte op = il[i];
+                    if (op == 0x7B && IsArray(module, BitConverter.ToInt32(il, i + 1))) { field = BitConverter.ToInt32(il, i + 1); max = -1; steps = 0; } // ldfld of an array
+                    else if (field == 0 || steps > 8) field = 0;
+                    else if (op >= 0x16 && op <= 0x1E) max = Math.Max(max, op - 0x16);                  // ldc.i4.N
+                    else if (op == 0x1F) max = Math.Max(max, (sbyte)il[i + 1]);                          // ldc.i4.s
+                    else if (op == 0x8F || op >= 0x90 && op <= 0x9A || op == 0xA3                       // ldelema, ldelem,
+                        || op == 0x28 && TakesIndex(module, BitConverter.ToInt32(il, i + 1)))               // or a helper given (array, index)
                     {
-                        byte op = il[i];
-                        if (op == 0x7B && IsArray(module, BitConverter.ToInt32(il, i + 1))) { field = BitConverter.ToInt32(il, i + 1); max = -1; steps = 0; } // ldfld of an array
-                        else if (field == 0 || steps > 8) field = 0;
-                        else if (op >= 0x16 && op <= 0x1E) max = Math.Max(max, op - 0x16);                  // ldc.i4.N
-                        else if (op == 0x1F) max = Math.Max(max, (sbyte)il[i + 1]);                          // ldc.i4.s
-                        else if (op == 0x8F || op >= 0x90 && op <= 0x9A || op == 0xA3                       // ldelema, ldelem,
-                            || op == 0x28 && TakesIndex(module, BitConverter.ToInt32(il, i + 1)))               // or a helper given (array, index)
-                        {
-                            if (max >= 0) sizes[field] = Math.Max(max + 1, sizes.TryGetValue(field, out int had) ? had : 0);
-                            field = 0;
-                        }
+                        if (max >= 0) sizes[field] = Math.Max(max + 1, sizes.TryGetValue(field, out int had) ? had : 0);
+                        field = 0;
                     }
                 }
+            }
             return s_Indexed[module] = sizes;
         }
+
+        // The IL of every method of a module (lambdas and coroutines too).
+        static IEnumerable<byte[]> Bodies(Module module) =>
+            module.GetTypes().SelectMany(t => t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                .Select(m => m.GetMethodBody()?.GetILAsByteArray()).Where(il => il != null);
 
         static bool IsArray(Module module, int token)
         {
