@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using syviTia;
 using UnityEngine;
 using Xunit;
 using static NetworkTests;
