@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using System.Reflection;
 using Spine.Unity;
@@ -9,11 +8,6 @@ using static NetworkTests;
 // The lobby's jobs as their packets carry them: buddies, quests, attendance, tournaments, store.
 public class LobbyTests
 {
-    static byte[] B(params byte[] b) => b;
-    static byte[] I16(ushort v) => BitConverter.GetBytes(v);
-    static byte[] I32(int v) => BitConverter.GetBytes(v);
-    static byte[] I64(long v) => BitConverter.GetBytes(v);
-
     static byte[] Buddy(byte index, ushort table, string nick, int userNo, byte level, long fbNo, byte winRate, long fp, byte pos) =>
         new[] { B(index), I16(table), Text(nick, 33), I32(userNo), B(level), I64(fbNo), B(winRate), I64(fp), B(pos) }.SelectMany(b => b).ToArray();
 

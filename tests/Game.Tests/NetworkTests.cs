@@ -60,6 +60,23 @@ public class NetworkTests : WorldTest
         return b;
     }
 
+    // A body's fields as the wire holds them: bytes, words, ints and longs (little-endian), or parts joined.
+    internal static byte[] B(params int[] v) => v.Select(x => (byte)x).ToArray();
+    internal static byte[] B(params byte[][] parts) => parts.SelectMany(p => p).ToArray();
+    internal static byte[] I16(int v) => BitConverter.GetBytes((ushort)v);
+    internal static byte[] I32(params int[] v) => v.SelectMany(BitConverter.GetBytes).ToArray();
+    internal static byte[] U32(params uint[] v) => v.SelectMany(BitConverter.GetBytes).ToArray();
+    internal static byte[] I64(params long[] v) => v.SelectMany(BitConverter.GetBytes).ToArray();
+
+    // A server packet as NetworkManager.PopPacket hands it on: made and read by FPFactory from its words.
+    internal static HS_PK_HEADER Popped(int hword, int lword, params byte[][] body)
+    {
+        byte[] raw = ServerPacket(hword, lword, body);
+        var po = new PacketObject();
+        po.SetBytes(raw, raw.Length);
+        return Assert.IsAssignableFrom<HS_PK_HEADER>(FPFactory.CreatePacket(po));
+    }
+
     [Fact]
     public void A_present_sent_at_the_table_comes_back_as_the_servers_present_result()
     {

@@ -10,13 +10,6 @@ using static NetworkTests;
 // through NetworkManager.PopPacket; the spin button's method sends the request over that link.
 public class SlotMachineTestsC : WorldTest
 {
-    static byte[] B(params byte[] b) => b;
-    static byte[] B(params byte[][] parts) => parts.SelectMany(p => p).ToArray();
-    static byte[] I16(int v) => BitConverter.GetBytes((ushort)v);
-    static byte[] I32(int v) => BitConverter.GetBytes(v);
-    static byte[] I64(long v) => BitConverter.GetBytes(v);
-    static byte[] Zero(int n) => new byte[n];
-
     // The user after the log-in, fresh managers, then the machine's scene as the middle loading
     // scene adds it; the manager past its Start.
     static T Enter<T>(string scene, int gameType) where T : MonoBehaviour
@@ -46,7 +39,7 @@ public class SlotMachineTestsC : WorldTest
     // million chips brought to the table, then the start with table action 7.
     static void Open(GameLink link, int hword, byte[] table, byte[] start)
     {
-        link.Answer(FPPacketSL.HPD_SL_COMMON, FPPacketSL.MPSC_SL_OPTION_INFO_TAG, Zero(48));
+        link.Answer(FPPacketSL.HPD_SL_COMMON, FPPacketSL.MPSC_SL_OPTION_INFO_TAG, new byte[48]);
         link.Answer(hword, 0x01, table);
         link.Answer(FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, I64(-1000000), I64(1000000));
         link.Answer(hword, 0x02, start);
@@ -96,11 +89,11 @@ public class SlotMachineTestsC : WorldTest
     {
         var manager = Enter<SGSlotManager>("SluggerSlot", 77);
         using var link = new GameLink();
-        Open(link, FPPacketSL77.HPD_SL77, B(I32(1), I32(0), I64(1000000), Bets, I16(600), I32(0), I64(0), Zero(12 * 130), Zero(16 * 5 * 4)),
-            B(B(0), I64(1000000), I32(100), B(0, 0, 0), Zero(4), I32(7)));
+        Open(link, FPPacketSL77.HPD_SL77, B(I32(1), I32(0), I64(1000000), Bets, I16(600), I32(0), I64(0), new byte[12 * 130], new byte[16 * 5 * 4]),
+            B(B(0), I64(1000000), I32(100), B(0, 0, 0), new byte[4], I32(7)));
         Until(() => manager.dwTableActionID == 7);
         Spun(link, manager.spinClick, FPPacketSL77.HPD_SL77);
-        Answered(link, FPPacketSL77.HPD_SL77, () => manager.dwTableActionID, I32(0), B(0), Symbols5x3, Zero(25 + 15 + 50 + 15 + 5 + 4 + 4 + 8));
+        Answered(link, FPPacketSL77.HPD_SL77, () => manager.dwTableActionID, I32(0), B(0), Symbols5x3, new byte[25 + 15 + 50 + 15 + 5 + 4 + 4 + 8]);
         Landed<SGSymbol>(Symbols5x3, manager.rillManager.rillLines, s => s.symbolId);
     }
 
@@ -109,11 +102,11 @@ public class SlotMachineTestsC : WorldTest
     {
         var manager = Enter<JBSlotManager>("JackAndBeanstalkSlot", 78);
         using var link = new GameLink();
-        Open(link, FPPacketSL78.HPD_SL78, B(I32(1), I64(1000000), Bets, I32(0), Zero(11 * 5 * 4)),
+        Open(link, FPPacketSL78.HPD_SL78, B(I32(1), I64(1000000), Bets, I32(0), new byte[11 * 5 * 4]),
             B(B(0), I64(1000000), I32(100), B(0, 0, 0), I64(0), I32(7)));
         Until(() => manager.dwTableActionID == 7);
         Spun(link, manager.spinClick, FPPacketSL78.HPD_SL78);
-        Answered(link, FPPacketSL78.HPD_SL78, () => manager.dwTableActionID, I32(0), B(0), Symbols5x3, Zero(50 + 15 + 100 + 15 + 5 + 1 + 8 + 1 + 1 + 8));
+        Answered(link, FPPacketSL78.HPD_SL78, () => manager.dwTableActionID, I32(0), B(0), Symbols5x3, new byte[50 + 15 + 100 + 15 + 5 + 1 + 8 + 1 + 1 + 8]);
         Landed<JBSymbol>(Symbols5x3, manager.rillManager.rillLines, s => s.symbolId);
     }
 
@@ -122,11 +115,11 @@ public class SlotMachineTestsC : WorldTest
     {
         var manager = Enter<SeaStoryManager>("SeaStorySlot", 79);
         using var link = new GameLink();
-        Open(link, FPPacketSL79.HPD_SL79, B(I32(1), I64(1000000), Bets, I32(0), B(30, 15, 10, 5), Zero(13 * 5 * 4)),
+        Open(link, FPPacketSL79.HPD_SL79, B(I32(1), I64(1000000), Bets, I32(0), B(30, 15, 10, 5), new byte[13 * 5 * 4]),
             B(B(0), I64(1000000), I32(100), B(0, 0), I32(7)));
         Until(() => manager.dwTableActionID == 7);
         Spun(link, manager.spinClick, FPPacketSL79.HPD_SL79);
-        Answered(link, FPPacketSL79.HPD_SL79, () => manager.dwTableActionID, I32(0), B(0), Symbols5x3, Zero(50 + 15 + 100 + 15 + 5 + 1 + 1 + 8));
+        Answered(link, FPPacketSL79.HPD_SL79, () => manager.dwTableActionID, I32(0), B(0), Symbols5x3, new byte[50 + 15 + 100 + 15 + 5 + 1 + 1 + 8]);
         Landed<SeaStorySymbol>(Symbols5x3, manager.rillManager.rillLines, s => s.symbolId);
     }
 
@@ -135,11 +128,11 @@ public class SlotMachineTestsC : WorldTest
     {
         var manager = Enter<WASlotManager>("WildAfricaSlot", 80);
         using var link = new GameLink();
-        Open(link, FPPacketSL80.HPD_SL80, B(I32(1), I64(1000000), Bets, I32(0), Zero(13 * 5 * 4)), B(B(0), I64(1000000), I32(100), B(0, 0), I32(7)));
+        Open(link, FPPacketSL80.HPD_SL80, B(I32(1), I64(1000000), Bets, I32(0), new byte[13 * 5 * 4]), B(B(0), I64(1000000), I32(100), B(0, 0), I32(7)));
         Until(() => manager.dwTableActionID == 7);
         Spun(link, manager.spinClick, FPPacketSL80.HPD_SL80);
         byte[] symbols = Symbols5x3.Concat(B(5, 6, 7, 8, 9)).ToArray();
-        Answered(link, FPPacketSL80.HPD_SL80, () => manager.dwTableActionID, B(0), symbols, Zero(20 + 26 + 20 + 5 + 1 + 8));
+        Answered(link, FPPacketSL80.HPD_SL80, () => manager.dwTableActionID, B(0), symbols, new byte[20 + 26 + 20 + 5 + 1 + 8]);
         Landed<WASlotSymbol>(symbols, manager.rillManager.rillLines, s => s.symbolId, 4);
     }
 
@@ -148,13 +141,13 @@ public class SlotMachineTestsC : WorldTest
     {
         var manager = Enter<PandaSlotManager>("PandaSlot", 81);
         using var link = new GameLink();
-        Open(link, FPPacketSL81.HPD_SL81, B(I32(1), I32(0), I64(1000000), Bets, I16(600), I32(0), I64(0), Zero(12 * 130), Zero((10 * 5 + 7) * 4)),
+        Open(link, FPPacketSL81.HPD_SL81, B(I32(1), I32(0), I64(1000000), Bets, I16(600), I32(0), I64(0), new byte[12 * 130], new byte[(10 * 5 + 7) * 4]),
             B(B(0), I64(1000000), I32(100), B(0), I32(7)));
         Until(() => manager.dwTableActionID == 7);
         Spun(link, manager.spinClick, FPPacketSL81.HPD_SL81);
         // One screen, no cascade: its record (nothing marked or won), then its symbols.
         byte[] symbols = Symbols5x3.Select(s => (byte)(1 + s % 10)).ToArray();
-        link.Answer(FPPacketSL81.HPD_SL81, 0x0C, I32(0), B(0), Zero(20), B(1, 0, 0, 0, 0), I64(0), I32(8), Zero(15 + 30 + 8 + 1), symbols);
+        link.Answer(FPPacketSL81.HPD_SL81, 0x0C, I32(0), B(0), new byte[20], B(1, 0, 0, 0, 0), I64(0), I32(8), new byte[15 + 30 + 8 + 1], symbols);
         link.Answer(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG);
         Until(() => manager.dwTableActionID == 8);
         TestHost.Frames(3f);
@@ -166,11 +159,11 @@ public class SlotMachineTestsC : WorldTest
     {
         var manager = Enter<AliceSlotManager>("AliceSlot", 82);
         using var link = new GameLink();
-        Open(link, FPPacketSL82.HPD_SL82, B(I32(1), I64(1000000), Bets, I32(0), Zero(11 * 6 * 4)), B(B(0), I64(1000000), I32(100), B(0, 0), Zero(4), I32(7)));
+        Open(link, FPPacketSL82.HPD_SL82, B(I32(1), I64(1000000), Bets, I32(0), new byte[11 * 6 * 4]), B(B(0), I64(1000000), I32(100), B(0, 0), new byte[4], I32(7)));
         Until(() => manager.dwTableActionID == 7);
         Spun(link, manager.spinClick, FPPacketSL82.HPD_SL82);
         byte[] symbols = Symbols5x3.Concat(Symbols5x3).Take(24).ToArray();
-        Answered(link, FPPacketSL82.HPD_SL82, () => manager.dwTableActionID, I32(0), B(0), symbols, Zero(50 + 24 + 24 + 6 + 1 + 8 + 1 + 1 + 8));
+        Answered(link, FPPacketSL82.HPD_SL82, () => manager.dwTableActionID, I32(0), B(0), symbols, new byte[50 + 24 + 24 + 6 + 1 + 8 + 1 + 1 + 8]);
         Landed<AliceSlotSymbol>(symbols, manager.rillManager.rillLines, s => s.symbolId, 4);
     }
 
@@ -179,11 +172,11 @@ public class SlotMachineTestsC : WorldTest
     {
         var manager = Enter<FSBSlotManager>("FengShenBangSlot", 83);
         using var link = new GameLink();
-        Open(link, FPPacketSL83.HPD_SL83, B(I32(1), I32(0), I64(1000000), Bets, I16(600), I32(0), I64(0), Zero(6 * 130), Zero(12 * 5 * 4 + 6 * 3 * 2)),
+        Open(link, FPPacketSL83.HPD_SL83, B(I32(1), I32(0), I64(1000000), Bets, I16(600), I32(0), I64(0), new byte[6 * 130], new byte[12 * 5 * 4 + 6 * 3 * 2]),
             B(B(0), I64(1000000), I32(100), B(0, 0, 0), I32(7)));
         Until(() => manager.dwTableActionID == 7);
         Spun(link, manager.spinClick, FPPacketSL83.HPD_SL83);
-        Answered(link, FPPacketSL83.HPD_SL83, () => manager.dwTableActionID, I32(0), B(0), Symbols5x3, Zero(11 + 15 + 15 + 5 + 3 + 8));
+        Answered(link, FPPacketSL83.HPD_SL83, () => manager.dwTableActionID, I32(0), B(0), Symbols5x3, new byte[11 + 15 + 15 + 5 + 3 + 8]);
         Landed<FSBSymbol>(Symbols5x3, manager.rillManager.rillLines, s => s.symbolId);
     }
 }

@@ -1,6 +1,4 @@
-using System;
 using System.Linq;
-using syviTia;
 using UnityEngine;
 using Xunit;
 using static NetworkTests;
@@ -37,21 +35,9 @@ public class SlotsATests : WorldTest
     // An answer as NetworkManager.PopPacket hands it to the scene: read by the client's factory.
     static void Hand(MonoBehaviour scene, int hword, int lword, params byte[][] body)
     {
-        byte[] raw = ServerPacket(hword, lword, body);
-        scene.SendMessage("OnPacket", Received(raw, (h, l) => FPFactory.CreatePacket(Po(raw))));
+        scene.SendMessage("OnPacket", Received(ServerPacket(hword, lword, body), (h, l) => Popped(hword, lword, body)));
         TestHost.Frames(0.1f);
     }
-
-    static PacketObject Po(byte[] raw)
-    {
-        var po = new PacketObject();
-        po.SetBytes(raw, raw.Length);
-        return po;
-    }
-
-    static byte[] B(params int[] v) => v.Select(x => (byte)x).ToArray();
-    static byte[] I64(params long[] v) => v.SelectMany(BitConverter.GetBytes).ToArray();
-    static byte[] U32(params uint[] v) => v.SelectMany(BitConverter.GetBytes).ToArray();
 
     // A machine's common answers before a spin: its options (no level limits; auto-spin counts),
     // then, after its table info, all the chips brought into play (MPSC_CHANGE_ACCOUNT).

@@ -30,8 +30,7 @@ public class SlotsB2Tests : WorldTest
         scene.SendMessage("OnPacket", Received(raw, factory));
     }
 
-    static byte[] Longs(params long[] v) => v.SelectMany(BitConverter.GetBytes).ToArray();
-    static readonly byte[] Bets = Longs(100, 200, 500, 1000);
+    static readonly byte[] Bets = I64(100, 200, 500, 1000);
 
     // Seat records (MS_SeatData and the machine's tail): the user in seat 0, the others empty.
     static byte[] Seats(int count, int tail)
@@ -59,8 +58,8 @@ public class SlotsB2Tests : WorldTest
         int group = request.HWord;
         Answer(scene, ServerPacket(group, 1, table), factory);
         Answer(scene, ServerPacket(FPPacketSL.HPD_SL_COMMON, FPPacketSL.MPSC_SL_OPTION_INFO_TAG, new byte[48]), FPPacketSL.CreateHeader);
-        Answer(scene, ServerPacket(FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, Longs(-100000, 100000)));
-        Answer(scene, ServerPacket(group, 2, new byte[1], Longs(100000), BitConverter.GetBytes(100u), new byte[startCounts], BitConverter.GetBytes(7u)), factory);
+        Answer(scene, ServerPacket(FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, I64(-100000, 100000)));
+        Answer(scene, ServerPacket(group, 2, new byte[1], I64(100000), BitConverter.GetBytes(100u), new byte[startCounts], BitConverter.GetBytes(7u)), factory);
         TestHost.Frames(0.2f);
 
         scene.SendMessage("spinClick");
@@ -68,7 +67,7 @@ public class SlotsB2Tests : WorldTest
         Assert.Equal(Written(request), link.Request());
         Assert.Equal(100000 - 100 * lines, GlobalData.g_lGameMoney);
 
-        Answer(scene, ServerPacket(group, 12, new byte[4 + beforeSymbols], symbols.Cast<byte>().ToArray(), new byte[afterSymbols], Longs(0), BitConverter.GetBytes(8u)), factory);
+        Answer(scene, ServerPacket(group, 12, new byte[4 + beforeSymbols], symbols.Cast<byte>().ToArray(), new byte[afterSymbols], I64(0), BitConverter.GetBytes(8u)), factory);
         Answer(scene, ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG));
         TestHost.Frames(3f);
     }

@@ -1,31 +1,17 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using syviTia;
 using Xunit;
 using static NetworkTests;
 
 // The table games' rounds through each game's manager, as the Player loads its scene.
 public class TableGameTestsA : WorldTest
 {
-    static byte[] B(params int[] v) => v.Select(x => (byte)x).ToArray();
-    static byte[] I16(int v) => BitConverter.GetBytes((ushort)v);
-    static byte[] I32(int v) => BitConverter.GetBytes(v);
-    static byte[] I64(long v) => BitConverter.GetBytes(v);
     static byte[] Many(int n, byte[] one) => Enumerable.Repeat(one, n).SelectMany(b => b).ToArray();
 
     // One seat's record (MS_SeatData): state, user, chips, nick.
     static byte[] Seat(uint state, int user, long chips, string nick) =>
-        new[] { BitConverter.GetBytes(state), I32(user), I64(chips), B(1, 5), I64(0), Text(nick, 33), B(0, 0), Text("", 3), B(0), I32(0), Text("", 51), I16(0) }.SelectMany(b => b).ToArray();
-
-    // A server packet as NetworkManager.PopPacket hands it on: made by FPFactory from its words.
-    static HS_PK_HEADER Packet(int hword, int lword, params byte[][] body)
-    {
-        byte[] raw = ServerPacket(hword, lword, body);
-        var po = new PacketObject();
-        po.SetBytes(raw, raw.Length);
-        return Assert.IsAssignableFrom<HS_PK_HEADER>(FPFactory.CreatePacket(po));
-    }
+        B(BitConverter.GetBytes(state), I32(user), I64(chips), B(1, 5), I64(0), Text(nick, 33), B(0, 0), Text("", 3), B(0), I32(0), Text("", 51), I16(0));
 
     // Loads the managers and the game's scene as the lobby's connect and the game link's answer do, for the user 70001.
     static GameObject Enter(string scene, byte gameType)
@@ -58,17 +44,17 @@ public class TableGameTestsA : WorldTest
     {
         var m = Enter("Baccarat", 51).GetComponent<BaccaratManager>();
         // The table: bets 100 to 100 000, chips 100 to 10 000, 15 s to bet; every seat empty.
-        m.OnPacket(Packet(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_TABLE_OPTION_TAG, B(12, 51, 0), I64(100), I64(100000), I64(100), I64(500), I64(1000), I64(5000), I64(10000), I16(60), I32(0), B(15, 3)));
-        m.OnPacket(Packet(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_TABLE_INFO2_TAG, I32(1), I32(0), I32(1), B(1, 0xFF), I64(100000), I64(0), I16(0), B(0), I32(0),
+        m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_TABLE_OPTION_TAG, B(12, 51, 0), I64(100), I64(100000), I64(100), I64(500), I64(1000), I64(5000), I64(10000), I16(60), I32(0), B(15, 3)));
+        m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_TABLE_INFO2_TAG, I32(1), I32(0), I32(1), B(1, 0xFF), I64(100000), I64(0), I16(0), B(0), I32(0),
             Many(12, Seat(0, 0, 0, "")), B(0x80, 0x80, 0x80, 0x80, 0x80, 0x80), Many(60, I64(0)), new byte[12], B(0xFF), new byte[64]));
         TestHost.Frames(0.2f);
         // Seated at 3, then the stage's betting time.
         GameObject.Find("Users/user3").SendMessage("sitButtonClick");
-        m.OnQuickPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, B(3), Seat(2, 70001, 100000, "me")));
-        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_INFO_TAG, I32(7), B(0), I32(0)));
-        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_TABLE_STATE_TAG, I32(2)));
-        m.OnPacket(Packet(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_SELECT_REQ_TAG, B(3), I32(99), Many(5, I64(0))));
-        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_TIME_INFO_TAG, B(1, 3, 0xFF)));
+        m.OnQuickPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, B(3), Seat(2, 70001, 100000, "me")));
+        m.OnPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_INFO_TAG, I32(7), B(0), I32(0)));
+        m.OnPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_TABLE_STATE_TAG, I32(2)));
+        m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_SELECT_REQ_TAG, B(3), I32(99), Many(5, I64(0))));
+        m.OnPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_TIME_INFO_TAG, B(1, 3, 0xFF)));
         TestHost.Frames(0.2f);
         Assert.Equal(3, GlobalData.g_bMySeat);
 
@@ -84,10 +70,10 @@ public class TableGameTestsA : WorldTest
         // The bet time runs out; the bets, the cards (player king of clubs and ace of hearts,
         // banker ace of diamonds and king of spades, no third cards), the banker's win and the seat's gain.
         TestHost.Frames(3.5f);
-        m.OnPacket(Packet(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_SELECT_RESULT_TAG, Many(15, I64(0)), I64(500), Many(44, I64(0)), Many(3, I64(0)), I64(99500), Many(8, I64(0))));
-        m.OnPacket(Packet(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_CARDDEAL_INFO_TAG, B(27, 52, 0x80, 13, 14, 0x80, 2)));
-        m.OnPacket(Packet(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_RESULT_INFO_TAG, Many(15, I64(0)), I64(1000), Many(8, I64(0)), new byte[60], new byte[12], B(0xFF)));
-        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_END_REQ_TAG));
+        m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_SELECT_RESULT_TAG, Many(15, I64(0)), I64(500), Many(44, I64(0)), Many(3, I64(0)), I64(99500), Many(8, I64(0))));
+        m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_CARDDEAL_INFO_TAG, B(27, 52, 0x80, 13, 14, 0x80, 2)));
+        m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_RESULT_INFO_TAG, Many(15, I64(0)), I64(1000), Many(8, I64(0)), new byte[60], new byte[12], B(0xFF)));
+        m.OnPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_END_REQ_TAG));
         TestHost.Frames(15f);
         Assert.Equal(new[] { "ck", "ha", "da", "sk" }, new[] { 0, 1, 3, 4 }.Select(i => m.cardShower.cardSprs[i].CurrentSprite.name).ToArray());
         Assert.True(m.objManager.gameTxts[1].activeSelf);
@@ -99,18 +85,18 @@ public class TableGameTestsA : WorldTest
     {
         var m = Enter("Roulette", 14).GetComponent<RouletteManager>();
         // The table: bets 100 to 100 000, chips 100 to 10 000, 3 s to bet; every seat empty.
-        m.OnPacket(Packet(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_TABLE_OPTION_TAG, B(6, 14), I64(100), I64(100000), I64(100), I64(500), I64(1000), I64(5000), I64(10000), I16(60), I32(0), B(3, 3, 5, 5)));
-        m.OnPacket(Packet(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_TABLE_INFO_TAG, I32(1), I32(0), I32(1), B(1, 0xFF), I64(100000), I64(0), I16(0), B(0), I32(1),
+        m.OnPacket(Popped(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_TABLE_OPTION_TAG, B(6, 14), I64(100), I64(100000), I64(100), I64(500), I64(1000), I64(5000), I64(10000), I16(60), I32(0), B(3, 3, 5, 5)));
+        m.OnPacket(Popped(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_TABLE_INFO_TAG, I32(1), I32(0), I32(1), B(1, 0xFF), I64(100000), I64(0), I16(0), B(0), I32(1),
             Many(6, Seat(0, 0, 0, "")), new byte[6], B(0xFF), I32(0), new byte[14], B(0xFF), Seat(0, 0, 0, ""), I64(0), new byte[100]));
         TestHost.Frames(0.2f);
         // Seated at 2 with the chips brought in, then the stage's betting time.
         GameObject.Find("Users/user2").SendMessage("sitButtonClick");
-        m.OnQuickPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, B(2), Seat(2, 70001, 100000, "me")));
-        m.OnPacket(Packet(FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, I64(-100000), I64(100000)));
-        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_INFO_TAG, I32(7), B(0), I32(0)));
-        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_TABLE_STATE_TAG, I32(4)));
-        m.OnPacket(Packet(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_SELECT_REQ_TAG, I32(99), B(0)));
-        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_TIME_INFO_TAG, B(1, 3, 0xFF)));
+        m.OnQuickPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, B(2), Seat(2, 70001, 100000, "me")));
+        m.OnPacket(Popped(FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, I64(-100000), I64(100000)));
+        m.OnPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_INFO_TAG, I32(7), B(0), I32(0)));
+        m.OnPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_TABLE_STATE_TAG, I32(4)));
+        m.OnPacket(Popped(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_SELECT_REQ_TAG, I32(99), B(0)));
+        m.OnPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_TIME_INFO_TAG, B(1, 3, 0xFF)));
         TestHost.Frames(0.2f);
         Assert.Equal(2, GlobalData.g_bMySeat);
 
@@ -125,9 +111,9 @@ public class TableGameTestsA : WorldTest
 
         // The bet time runs out; the wheel stops on 14 (red), nothing marked or won, the stage ends.
         TestHost.Frames(3.5f);
-        m.OnPacket(Packet(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_SELECT_RESULT_TAG, I32(99), B(14), Many(6, I64(0))));
-        m.OnPacket(Packet(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_RESULT_INFO_TAG, Many(12, I64(0)), new byte[12], B(0xFF), new byte[6]));
-        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_END_REQ_TAG));
+        m.OnPacket(Popped(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_SELECT_RESULT_TAG, I32(99), B(14), Many(6, I64(0))));
+        m.OnPacket(Popped(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_RESULT_INFO_TAG, Many(12, I64(0)), new byte[12], B(0xFF), new byte[6]));
+        m.OnPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_END_REQ_TAG));
         TestHost.Frames(12f);
         Assert.True(m.rouletteResultTxt.gameObject.activeSelf);
         Assert.Equal(("14", "roulette_number_bg2"), (m.rouletteResultTxt.text, m.rouletteResultBg.CurrentSprite.name));
@@ -135,9 +121,9 @@ public class TableGameTestsA : WorldTest
 
     // One hold'em seat's record (MS_SEAT_INFO): state, user, chips, nick.
     static byte[] HSeat(uint state, int user, long chips, string nick) =>
-        new[] { BitConverter.GetBytes(state), I32(user), I64(chips), B(1, 5), I64(0), Text(nick, 33), B(0, 0), Text("", 3), B(0), I32(0), I32(0), Text("", 51), I16(0) }.SelectMany(b => b).ToArray();
+        B(BitConverter.GetBytes(state), I32(user), I64(chips), B(1, 5), I64(0), Text(nick, 33), B(0, 0), Text("", 3), B(0), I32(0), I32(0), Text("", 51), I16(0));
     static byte[] Select(uint flags, long top, long bet, long raise, long maxRaise) =>
-        new[] { BitConverter.GetBytes(flags), I64(top), I64(bet), I64(raise), I64(maxRaise), I64(0), I64(0), I64(0) }.SelectMany(b => b).ToArray();
+        B(BitConverter.GetBytes(flags), I64(top), I64(bet), I64(raise), I64(maxRaise), I64(0), I64(0), I64(0));
     const int HO = FPPacketHO.HPD_HO;
     const uint CHECK = 1 << 4, BET = 1 << 5, CALL = 1 << 6, RAISE = 1 << 7, FOLD = 1 << 10;
 
@@ -146,7 +132,7 @@ public class TableGameTestsA : WorldTest
     {
         var m = Enter("Holdem", 1).GetComponent<QHGameScene>();
         var buttons = m._goBetEventController;
-        void Hand(int hword, int lword, params byte[][] body) => m.SendMessage("OnPacket", Packet(hword, lword, body));
+        void Hand(int hword, int lword, params byte[][] body) => m.SendMessage("OnPacket", Popped(hword, lword, body));
         // The table: nine seats, blinds 100/200; the stand-in's player at seat 4.
         Hand(HO, FPPacketHO.MPSC_HO_TABLE_OPTION_TAG, B(9, 1, 0), I64(100), I64(200), I16(100), B(15, 3), I16(200), I16(20));
         Hand(HO, FPPacketHO.MPSC_HO_TABLE_INFO_TAG, I32(1), I32(0), B(1, 0xFF), I64(100000), B(0), I32(0), B(0xFF, 0xFF, 0, 0),
@@ -154,7 +140,7 @@ public class TableGameTestsA : WorldTest
         TestHost.Frames(0.5f);
         // Seated at 0 with the chips brought in.
         GameObject.Find("_SitButton(Clone)").SendMessage("OnSitButtonClick");
-        m.SendMessage("OnQuickPacket", Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN2_TAG, B(0), HSeat(2, 70001, 100000, "me")));
+        m.SendMessage("OnQuickPacket", Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN2_TAG, B(0), HSeat(2, 70001, 100000, "me")));
         Hand(FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, I64(-100000), I64(100000));
         // The hand: the blinds (the user small), the cards, the user's turn to call 100.
         Hand(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG);
@@ -201,17 +187,17 @@ public class TableGameTestsA : WorldTest
         var m = Enter("Sicbo", 11).GetComponent<SicboManager>();
         const int SB = FPPacketSB.HPD_SB;
         // The table: bets 100 to 100 000, chips 100 to 10 000, 3 s to bet and 3 s to throw; every seat empty.
-        m.OnPacket(Packet(SB, FPPacketSB.MPSC_SB_TABLE_OPTION_TAG, B(6, 11, 0), I64(100), I64(100000), I64(100), I64(500), I64(1000), I64(5000), I64(10000), I16(60), I32(0), B(3, 3, 3, 2)));
-        m.OnPacket(Packet(SB, FPPacketSB.MPSC_SB_TABLE_INFO_TAG, I32(1), I32(0), I32(1), B(1, 0xFF), I64(100000), I64(0), I16(0), B(0), I32(0), B(0xFF, 1, 1, 1, 50),
+        m.OnPacket(Popped(SB, FPPacketSB.MPSC_SB_TABLE_OPTION_TAG, B(6, 11, 0), I64(100), I64(100000), I64(100), I64(500), I64(1000), I64(5000), I64(10000), I16(60), I32(0), B(3, 3, 3, 2)));
+        m.OnPacket(Popped(SB, FPPacketSB.MPSC_SB_TABLE_INFO_TAG, I32(1), I32(0), I32(1), B(1, 0xFF), I64(100000), I64(0), I16(0), B(0), I32(0), B(0xFF, 1, 1, 1, 50),
             Many(6, Seat(0, 0, 0, "")), B(0xFF), Many(6 * 35, I64(0)), new byte[6], new byte[15 * 3]));
         TestHost.Frames(0.2f);
         // Seated at 1, then the stage's betting time.
         GameObject.Find("Users/user1").SendMessage("sitButtonClick");
-        m.OnQuickPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, B(1), Seat(2, 70001, 100000, "me")));
-        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_INFO_TAG, I32(7), B(0), I32(0)));
-        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_TABLE_STATE_TAG, I32(2)));
-        m.OnPacket(Packet(SB, FPPacketSB.MPSC_SB_SELECT_REQ_TAG, I32(99), Many(35, I64(0))));
-        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_TIME_INFO_TAG, B(1, 3, 0xFF)));
+        m.OnQuickPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, B(1), Seat(2, 70001, 100000, "me")));
+        m.OnPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_INFO_TAG, I32(7), B(0), I32(0)));
+        m.OnPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_TABLE_STATE_TAG, I32(2)));
+        m.OnPacket(Popped(SB, FPPacketSB.MPSC_SB_SELECT_REQ_TAG, I32(99), Many(35, I64(0))));
+        m.OnPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_TIME_INFO_TAG, B(1, 3, 0xFF)));
         TestHost.Frames(0.2f);
         Assert.Equal(1, GlobalData.g_bMySeat);
 
@@ -226,10 +212,10 @@ public class TableGameTestsA : WorldTest
 
         // The bet time runs out; the bets and the dice (2, 5, 5), the user's seat to throw them.
         TestHost.Frames(3.5f);
-        m.OnPacket(Packet(SB, FPPacketSB.MPSC_SB_SELECT_RESULT_TAG, I32(99), Many(35, I64(0)), I64(0), I64(500), Many(33, I64(0)), Many(4 * 35, I64(0)),
+        m.OnPacket(Popped(SB, FPPacketSB.MPSC_SB_SELECT_RESULT_TAG, I32(99), Many(35, I64(0)), I64(0), I64(500), Many(33, I64(0)), Many(4 * 35, I64(0)),
             I64(0), I64(99500), Many(4, I64(0)), B(2, 5, 5), B(1, 50)));
-        m.OnPacket(Packet(SB, FPPacketSB.MPSC_SB_RESULT_INFO_TAG, Many(6, I64(0)), I64(0), I64(1000), Many(4, I64(0)), new byte[6 * 35], new byte[6], B(0xFF)));
-        m.OnPacket(Packet(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_END_REQ_TAG));
+        m.OnPacket(Popped(SB, FPPacketSB.MPSC_SB_RESULT_INFO_TAG, Many(6, I64(0)), I64(0), I64(1000), Many(4, I64(0)), new byte[6 * 35], new byte[6], B(0xFF)));
+        m.OnPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_END_REQ_TAG));
         TestHost.Frames(3.5f);
         // The throw: the gauge pressed and let go; the dice fall, rest on the floor, and the result shows.
         var gauge = m.diceRollBt.GetComponent<DiceGageBtManager>();
