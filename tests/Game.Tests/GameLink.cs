@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -33,18 +32,7 @@ sealed class GameLink : IDisposable
     }
 
     // The next request the client sent, whole (header and body).
-    public byte[] Request()
-    {
-        var buf = new byte[8192];
-        while (m_Recv.EndReadWaiting() == 0)
-        {
-            int got = m_Stream.Read(buf, 0, buf.Length);
-            Assert.True(got > 0);
-            m_Recv.AddRecvData(buf.Take(got).ToArray());
-        }
-        byte[] data = (byte[])m_Recv.recvPacketData.ToArray(typeof(byte));
-        return data.Take(BitConverter.ToUInt16(data, 0)).ToArray();
-    }
+    public byte[] Request() => NextPacket(m_Stream, m_Recv);
 
     // The next request of these words (others, such as the quest list, are passed over).
     public byte[] Request(int hword, int lword)
@@ -64,11 +52,9 @@ sealed class GameLink : IDisposable
     // NetworkManager.PopPacket.
     public void Answer(int hword, int lword, params object[] fields)
     {
-        byte[] raw = ServerPacket(hword, lword, Body(fields));
-        Assert.True(m_Send.ScramblePacket(raw, (uint)raw.Length));
         var queue = (ICollection)typeof(syviTia.Networker).GetField("_just_received", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(NetworkManager.getNetworker(1));
         int queued = queue.Count;
-        m_Stream.Write((byte[])m_Send.lpPacket.ToArray(typeof(byte)));
+        m_Stream.Write(Wire(m_Send, ServerPacket(hword, lword, Body(fields))));
         for (int i = 0; i < 500 && queue.Count == queued; i++) System.Threading.Thread.Sleep(10);
     }
 

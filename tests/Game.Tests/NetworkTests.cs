@@ -40,6 +40,32 @@ public class NetworkTests : WorldTest
         return pck;
     }
 
+    // Packets as HSSendBuffer scrambles them one after the other, to go over the wire at once.
+    internal static byte[] Wire(HSSendBuffer send, params byte[][] packets)
+    {
+        var wire = new ArrayList();
+        foreach (byte[] raw in packets)
+        {
+            Assert.True(send.ScramblePacket(raw, (uint)raw.Length));
+            wire.AddRange(send.lpPacket);
+        }
+        return (byte[])wire.ToArray(typeof(byte));
+    }
+
+    // The next whole packet off a link, taken back by HSRecvBuffer (header and body).
+    internal static byte[] NextPacket(NetworkStream stream, HSRecvBuffer recv)
+    {
+        var buf = new byte[8192];
+        while (recv.EndReadWaiting() == 0)
+        {
+            int got = stream.Read(buf, 0, buf.Length);
+            Assert.True(got > 0);
+            recv.AddRecvData(buf.Take(got).ToArray());
+        }
+        byte[] data = (byte[])recv.recvPacketData.ToArray(typeof(byte));
+        return data.Take(BitConverter.ToUInt16(data, 0)).ToArray();
+    }
+
     // A server packet: header words, then the body.
     internal static byte[] ServerPacket(int hword, int lword, params byte[][] body)
     {
@@ -102,16 +128,9 @@ public class NetworkTests : WorldTest
         byte[] second = Written(new MPCS_PresentSendReq { HWord = 4, LWord = 0x4004, cFromSeat = 1, cToSeat = 2, nPresentCode = 9 });
         var send = new HSSendBuffer();
         send.InitBuf();
-        var wire = new ArrayList();
-        foreach (byte[] raw in new[] { first, second })
-        {
-            Assert.True(send.ScramblePacket(raw, (uint)raw.Length));
-            wire.AddRange(send.lpPacket);
-        }
-
         var recv = new HSRecvBuffer();
         recv.InitBuf();
-        recv.AddRecvData((byte[])wire.ToArray(typeof(byte)));
+        recv.AddRecvData(Wire(send, first, second));
         // As Networker's receive loop: each whole packet in turn, its own length first.
         foreach (byte[] raw in new[] { first, second })
         {
@@ -146,28 +165,8 @@ public class NetworkTests : WorldTest
         recv.InitBuf();
         var send = new HSSendBuffer();
         send.InitBuf();
-        byte[] Read()
-        {
-            var buf = new byte[8192];
-            while (recv.EndReadWaiting() == 0)
-            {
-                int got = stream.Read(buf, 0, buf.Length);
-                Assert.True(got > 0);
-                recv.AddRecvData(buf.Take(got).ToArray());
-            }
-            byte[] data = (byte[])recv.recvPacketData.ToArray(typeof(byte));
-            return data.Take(BitConverter.ToUInt16(data, 0)).ToArray();
-        }
-        void Write(params byte[][] packets)
-        {
-            var wire = new ArrayList();
-            foreach (byte[] raw in packets)
-            {
-                Assert.True(send.ScramblePacket(raw, (uint)raw.Length));
-                wire.AddRange(send.lpPacket);
-            }
-            stream.Write((byte[])wire.ToArray(typeof(byte)));
-        }
+        byte[] Read() => NextPacket(stream, recv);
+        void Write(params byte[][] packets) => stream.Write(Wire(send, packets));
         // As NetworkManager.PopPacket, called each frame.
         PacketObject Pop()
         {
