@@ -16,9 +16,6 @@ public class TableGameTestsA : WorldTest
     // Loads the managers and the game's scene as the lobby's connect and the game link's answer do, for the user 70001.
     static GameObject Enter(string scene, byte gameType)
     {
-        // Fresh managers: an earlier test's may live on (DontDestroyOnLoad).
-        UnityEngine.Object.DestroyImmediate(GameObject.Find("ManagerScene"));
-        TestHost.NewScene();
         TestHost.Started();
         PlayerLoop.LoadScene("ManagerScene");
         // The game levels as the start downloads them into basic_info: the level gauge reads them at each stage end.
@@ -30,7 +27,6 @@ public class TableGameTestsA : WorldTest
         }
         AndroidManager.Instance.sqlitemanager.Init("basic_info");
         DataHelper.Instance().Overwrite<UserNo>(new UserNo(70001));
-        GlobalData.g_bMySeat = -1;  // not seated, as at the start (the last test's table left its seat)
         DataHelper.Instance().Overwrite<TargetGameTable>(new TargetGameTable(0, 0, TargetGameTable.eJoinType.ROOM_CONNECT_JOIN, 0));
         LobbyManager.Instance.bGameType = gameType;
         Application.LoadLevelAdditive(scene);
