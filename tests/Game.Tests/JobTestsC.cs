@@ -457,17 +457,8 @@ public class JobTestsC : WorldTest
 
         // The offers as the start downloads them into basic_info, beside the player's data folder; one
         // regular (type 0) offer is not a starter offer.
-        string db = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.persistentDataPath), "basic_info");
-        using (var c = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + db))
-        {
-            c.Open();
-            var cmd = c.CreateCommand();
-            cmd.CommandText = "DROP TABLE IF EXISTS ALL_OFFER_LIST; CREATE TABLE ALL_OFFER_LIST (SEQ INTEGER, ITEM_NAME TEXT, ITEM_PRICE REAL, ITEM_INFO TEXT, BONUS_RATIO INTEGER, OFFER_TYPE TEXT);"
-                + "INSERT INTO ALL_OFFER_LIST VALUES (11,'a',1.99,'200000',100,'1'),(12,'b',4.99,'1000000',150,'1'),(13,'c',9.99,'3000000',200,'1'),(20,'d',0.99,'50000',0,'0');";
-            cmd.ExecuteNonQuery();
-        }
-        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
-        AndroidManager.Instance.sqlitemanager.Init("basic_info");
+        TestHost.Downloaded("basic_info", "DROP TABLE IF EXISTS ALL_OFFER_LIST; CREATE TABLE ALL_OFFER_LIST (SEQ INTEGER, ITEM_NAME TEXT, ITEM_PRICE REAL, ITEM_INFO TEXT, BONUS_RATIO INTEGER, OFFER_TYPE TEXT);"
+            + "INSERT INTO ALL_OFFER_LIST VALUES (11,'a',1.99,'200000',100,'1'),(12,'b',4.99,'1000000',150,'1'),(13,'c',9.99,'3000000',200,'1'),(20,'d',0.99,'50000',0,'0');");
 
         var go = new GameObject("N_StarterStore");
         go.SetActive(false);
@@ -538,18 +529,8 @@ public class JobTestsC : WorldTest
         TestHost.NewScene();
         TestHost.Started();
         // The quest texts as the start downloads them ({language}_gtql2, beside the player's data folder).
-        string name = ClientInfo.Instance.GetLanguageName() + "_gtql2";
-        string db = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.persistentDataPath), name);
-        using (var c = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + db))
-        {
-            c.Open();
-            var cmd = c.CreateCommand();
-            cmd.CommandText = "DROP TABLE IF EXISTS QUEST; CREATE TABLE QUEST (SEQ INTEGER, REPEAT_YN INTEGER, NESTED_YN INTEGER, REWARD_TYPE INTEGER, REWARD_AMOUNT INTEGER, NEXT_QUEST INTEGER, GAME_TYPE INTEGER, QUEST_NAME TEXT, QUEST_DETAIL TEXT);"
-                + "INSERT INTO QUEST VALUES (243,0,1,2,25000,244,7,'Red wins','Win on red'),(245,1,0,1,3,0,7,'Low wins','Win on 1 to 18');";
-            cmd.ExecuteNonQuery();
-        }
-        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
-        AndroidManager.Instance.sqlitemanager.Init(name);
+        TestHost.Downloaded(ClientInfo.Instance.GetLanguageName() + "_gtql2", "DROP TABLE IF EXISTS QUEST; CREATE TABLE QUEST (SEQ INTEGER, REPEAT_YN INTEGER, NESTED_YN INTEGER, REWARD_TYPE INTEGER, REWARD_AMOUNT INTEGER, NEXT_QUEST INTEGER, GAME_TYPE INTEGER, QUEST_NAME TEXT, QUEST_DETAIL TEXT);"
+            + "INSERT INTO QUEST VALUES (243,0,1,2,25000,244,7,'Red wins','Win on red'),(245,1,0,1,3,0,7,'Low wins','Win on 1 to 18');");
 
         var manager = new GameObject("QuestManager").AddComponent<QuestManager>();
         PlayerLoop.Frame(0.02f);

@@ -13,17 +13,8 @@ public class SlotsATests : WorldTest
     static T Enter<T>(string scene) where T : MonoBehaviour
     {
         TestHost.Started();
-        string db = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.persistentDataPath), "basic_info");
-        using (var c = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + db))
-        {
-            c.Open();
-            var cmd = c.CreateCommand();
-            cmd.CommandText = "DROP TABLE IF EXISTS GAME_LEVEL_INFO; CREATE TABLE GAME_LEVEL_INFO (GAME_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER, BONUS_POINT INTEGER);"
-                + "INSERT INTO GAME_LEVEL_INFO VALUES (0, 0, 1000, 0), (1, 1000, 3000, 0);";
-            cmd.ExecuteNonQuery();
-        }
-        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
-        AndroidManager.Instance.sqlitemanager.Init("basic_info");
+        TestHost.Downloaded("basic_info", "DROP TABLE IF EXISTS GAME_LEVEL_INFO; CREATE TABLE GAME_LEVEL_INFO (GAME_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER, BONUS_POINT INTEGER);"
+            + "INSERT INTO GAME_LEVEL_INFO VALUES (0, 0, 1000, 0), (1, 1000, 3000, 0);");
         DataHelper.Instance().Overwrite(new UserNo(70000));
         Application.LoadLevelAdditive("ManagerScene");
         _ = NetworkManager.instance; // the game link's, its links made in its Start

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -23,18 +22,9 @@ public class TableGameTestsB : WorldTest
     {
         TestHost.Started();
         DataHelper.Instance().Overwrite(new UserNo(Usn));
-        string db = Path.Combine(Path.GetDirectoryName(Application.persistentDataPath), "basic_info");
-        using (var c = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + db))
-        {
-            c.Open();
-            var cmd = c.CreateCommand();
-            cmd.CommandText = "DROP TABLE IF EXISTS LEVEL_INFO; CREATE TABLE LEVEL_INFO (STD_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER);"
-                + "DROP TABLE IF EXISTS GAME_LEVEL_INFO; CREATE TABLE GAME_LEVEL_INFO (GAME_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER);"
-                + "INSERT INTO LEVEL_INFO VALUES (1, 0, 1000); INSERT INTO GAME_LEVEL_INFO VALUES (1, 0, 1000);";
-            cmd.ExecuteNonQuery();
-        }
-        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
-        AndroidManager.Instance.sqlitemanager.Init("basic_info");
+        TestHost.Downloaded("basic_info", "DROP TABLE IF EXISTS LEVEL_INFO; CREATE TABLE LEVEL_INFO (STD_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER);"
+            + "DROP TABLE IF EXISTS GAME_LEVEL_INFO; CREATE TABLE GAME_LEVEL_INFO (GAME_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER);"
+            + "INSERT INTO LEVEL_INFO VALUES (1, 0, 1000); INSERT INTO GAME_LEVEL_INFO VALUES (1, 0, 1000);");
         PlayerLoop.LoadScene("ManagerScene");
         PlayerLoop.Frame(0.02f);
         Application.LoadLevelAdditive(scene);

@@ -61,6 +61,22 @@ static class TestHost
         AndroidManager.Instance.Initialize();
     }
 
+    // A database as the start downloads it beside the player's data folder (basic_info, the quest
+    // texts), written by the given SQL; then the sqlite manager the start set up opens it.
+    public static void Downloaded(string file, string sql)
+    {
+        string db = Path.Combine(Path.GetDirectoryName(Application.persistentDataPath), file);
+        using (var c = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + db))
+        {
+            c.Open();
+            var cmd = c.CreateCommand();
+            cmd.CommandText = sql;
+            cmd.ExecuteNonQuery();
+        }
+        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+        AndroidManager.Instance.sqlitemanager.Init(file);
+    }
+
     // Runs frames of the given length until the given game time has passed.
     public static void Frames(float seconds, float step = 0.02f)
     {
