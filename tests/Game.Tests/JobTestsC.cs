@@ -379,9 +379,6 @@ public class JobTestsC : WorldTest
         Assert.Equal("$ 600", panel.lblMoneyFriendsBonus.text);
         TestHost.Frames(0.9f, 0.05f);
         Assert.Equal("$ 3,600", panel.lblMoneyTotBonus.text);
-        // The collect after the count needs the lobby's top menu: the panel goes before it.
-        UnityEngine.Object.Destroy(go);
-        PlayerLoop.Frame(0.02f);
     }
 
     [Fact]
@@ -492,35 +489,26 @@ public class JobTestsC : WorldTest
 
         // The lobby opened the offer 15 minutes ago; the store is shown (nothing is bought).
         PlayerPrefs.SetString(N_StarterStore.getTimeOfferOpenTimeName(), (DateTime.Now.Ticks - TimeSpan.FromMinutes(15).Ticks).ToString());
-        try
-        {
-            store.setFirstStore();
-            string Text(int row, string path) => items.GetChild(row).Find(path).GetComponent<tk2dTextMesh>().text;
-            string Sprite(int row, string path) => items.GetChild(row).Find(path).GetComponent<tk2dSprite>().CurrentSprite.name;
+        store.setFirstStore();
+        string Text(int row, string path) => items.GetChild(row).Find(path).GetComponent<tk2dTextMesh>().text;
+        string Sprite(int row, string path) => items.GetChild(row).Find(path).GetComponent<tk2dSprite>().CurrentSprite.name;
 
-            // Rows are renamed to their offers' numbers, newest first, so a tap buys that offer.
-            Assert.Equal(new[] { "13", "12", "11" }, Enumerable.Range(0, 3).Select(i => items.GetChild(i).name).ToArray());
-            Assert.Equal(new[] { "$ 9.99", "$ 4.99", "$ 1.99" }, Enumerable.Range(0, 3).Select(i => Text(i, "price")).ToArray());
-            Assert.Equal(new[] { "+200", "+150", "+100" }, Enumerable.Range(0, 3).Select(i => Text(i, "bonusPer")).ToArray());
-            Assert.Equal(GameManager.Instance.ToStringMoney(3000000, GameManager.eMoneyPrintType.MONEY_TYPE_MONEY), Text(0, "chipBg/chip"));
-            Assert.Equal(GameManager.Instance.ToStringMoney(200400, GameManager.eMoneyPrintType.MONEY_TYPE_MONEY), Text(1, "per1chip"));
-            Assert.Equal(new[] { "shop_goods_3", "shop_goods_2", "shop_goods_1" }, Enumerable.Range(0, 3).Select(i => Sprite(i, "gold")).ToArray());
-            Assert.Equal(new[] { "shop_more_gold", "shop_more_silver", "shop_more_brinze" }, Enumerable.Range(0, 3).Select(i => Sprite(i, "bonusBg")).ToArray());
-            // The first row is the best offer, the second the hit; the third has no badge.
-            Assert.Equal("g_shop_specialbarbg_2", items.GetChild(0).GetComponent<tk2dSlicedSprite>().CurrentSprite.name);
-            Assert.Equal("shop_hitgoods", Sprite(1, "best"));
-            Assert.False(items.GetChild(2).Find("best").gameObject.activeSelf);
+        // Rows are renamed to their offers' numbers, newest first, so a tap buys that offer.
+        Assert.Equal(new[] { "13", "12", "11" }, Enumerable.Range(0, 3).Select(i => items.GetChild(i).name).ToArray());
+        Assert.Equal(new[] { "$ 9.99", "$ 4.99", "$ 1.99" }, Enumerable.Range(0, 3).Select(i => Text(i, "price")).ToArray());
+        Assert.Equal(new[] { "+200", "+150", "+100" }, Enumerable.Range(0, 3).Select(i => Text(i, "bonusPer")).ToArray());
+        Assert.Equal(GameManager.Instance.ToStringMoney(3000000, GameManager.eMoneyPrintType.MONEY_TYPE_MONEY), Text(0, "chipBg/chip"));
+        Assert.Equal(GameManager.Instance.ToStringMoney(200400, GameManager.eMoneyPrintType.MONEY_TYPE_MONEY), Text(1, "per1chip"));
+        Assert.Equal(new[] { "shop_goods_3", "shop_goods_2", "shop_goods_1" }, Enumerable.Range(0, 3).Select(i => Sprite(i, "gold")).ToArray());
+        Assert.Equal(new[] { "shop_more_gold", "shop_more_silver", "shop_more_brinze" }, Enumerable.Range(0, 3).Select(i => Sprite(i, "bonusBg")).ToArray());
+        // The first row is the best offer, the second the hit; the third has no badge.
+        Assert.Equal("g_shop_specialbarbg_2", items.GetChild(0).GetComponent<tk2dSlicedSprite>().CurrentSprite.name);
+        Assert.Equal("shop_hitgoods", Sprite(1, "best"));
+        Assert.False(items.GetChild(2).Find("best").gameObject.activeSelf);
 
-            // The offer's hour has 45 minutes left.
-            Assert.Equal("0", store.lbl_Endsin[0].text);
-            Assert.Contains(store.lbl_Endsin[1].text, new[] { "44", "45" });
-        }
-        finally
-        {
-            N_StarterStore.resetTime();
-            UnityEngine.Object.Destroy(go);
-            PlayerLoop.Frame(0.02f);
-        }
+        // The offer's hour has 45 minutes left.
+        Assert.Equal("0", store.lbl_Endsin[0].text);
+        Assert.Contains(store.lbl_Endsin[1].text, new[] { "44", "45" });
     }
 
     [Fact]
