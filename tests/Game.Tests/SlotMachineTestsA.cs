@@ -8,13 +8,12 @@ public class SlotMachineTestsA : WorldTest
 {
     // A pay line object as the machines' scenes hold it: a Spine animation and the line's behaviour,
     // past its first frame (Awake and Start have run).
-    static T PayLine<T>(string sceneClip = null) where T : MonoBehaviour
+    static BlazingPayLine PayLine(string sceneClip)
     {
         TestHost.NewScene();
         var go = new GameObject("payLine");
-        var ani = go.AddComponent<SkeletonAnimation>();
-        if (sceneClip != null) ani.AnimationName = sceneClip;
-        T line = go.AddComponent<T>();
+        go.AddComponent<SkeletonAnimation>().AnimationName = sceneClip;
+        var line = go.AddComponent<BlazingPayLine>();
         PlayerLoop.Frame(0.02f);
         return line;
     }
@@ -24,7 +23,7 @@ public class SlotMachineTestsA : WorldTest
     [Fact]
     public void Blazing_a_won_line_plays_its_clip_once()
     {
-        var line = PayLine<BlazingPayLine>("1");
+        var line = PayLine("1");
         line.payLineId = 2;
         line.showNomalAni();
         Assert.Equal("3", Ani(line).AnimationName);
