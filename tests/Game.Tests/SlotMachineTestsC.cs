@@ -54,7 +54,7 @@ public class SlotMachineTestsC : WorldTest
         spinClick();
         TestHost.Frames(0.1f);
         byte[] req = link.Request();
-        Assert.Equal((hword, 0x0B), (BitConverter.ToUInt16(req, 2), BitConverter.ToUInt16(req, 4)));
+        Assert.Equal((hword, 0x0B), GameLink.Words(req));
         Assert.Equal(7u, BitConverter.ToUInt32(req, req.Length - 4));
     }
 
