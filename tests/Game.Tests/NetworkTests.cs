@@ -40,6 +40,32 @@ public class NetworkTests : WorldTest
         return pck;
     }
 
+    // Packets as HSSendBuffer scrambles them one after the other, to go over the wire at once.
+    internal static byte[] Wire(HSSendBuffer send, params byte[][] packets)
+    {
+        var wire = new ArrayList();
+        foreach (byte[] raw in packets)
+        {
+            Assert.True(send.ScramblePacket(raw, (uint)raw.Length));
+            wire.AddRange(send.lpPacket);
+        }
+        return (byte[])wire.ToArray(typeof(byte));
+    }
+
+    // The next whole packet off a link, taken back by HSRecvBuffer (header and body).
+    internal static byte[] NextPacket(NetworkStream stream, HSRecvBuffer recv)
+    {
+        var buf = new byte[8192];
+        while (recv.EndReadWaiting() == 0)
+        {
+            int got = stream.Read(buf, 0, buf.Length);
+            Assert.True(got > 0);
+            recv.AddRecvData(buf.Take(got).ToArray());
+        }
+        byte[] data = (byte[])recv.recvPacketData.ToArray(typeof(byte));
+        return data.Take(BitConverter.ToUInt16(data, 0)).ToArray();
+    }
+
     // A server packet: header words, then the body.
     internal static byte[] ServerPacket(int hword, int lword, params byte[][] body)
     {
@@ -58,6 +84,23 @@ public class NetworkTests : WorldTest
         byte[] b = new byte[size];
         Encoding.UTF8.GetBytes(s).CopyTo(b, 0);
         return b;
+    }
+
+    // A body's fields as the wire holds them: bytes, words, ints and longs (little-endian), or parts joined.
+    internal static byte[] B(params int[] v) => v.Select(x => (byte)x).ToArray();
+    internal static byte[] B(params byte[][] parts) => parts.SelectMany(p => p).ToArray();
+    internal static byte[] I16(int v) => BitConverter.GetBytes((ushort)v);
+    internal static byte[] I32(params int[] v) => v.SelectMany(BitConverter.GetBytes).ToArray();
+    internal static byte[] U32(params uint[] v) => v.SelectMany(BitConverter.GetBytes).ToArray();
+    internal static byte[] I64(params long[] v) => v.SelectMany(BitConverter.GetBytes).ToArray();
+
+    // A server packet as NetworkManager.PopPacket hands it on: made and read by FPFactory from its words.
+    internal static HS_PK_HEADER Popped(int hword, int lword, params byte[][] body)
+    {
+        byte[] raw = ServerPacket(hword, lword, body);
+        var po = new PacketObject();
+        po.SetBytes(raw, raw.Length);
+        return Assert.IsAssignableFrom<HS_PK_HEADER>(FPFactory.CreatePacket(po));
     }
 
     [Fact]
@@ -85,16 +128,9 @@ public class NetworkTests : WorldTest
         byte[] second = Written(new MPCS_PresentSendReq { HWord = 4, LWord = 0x4004, cFromSeat = 1, cToSeat = 2, nPresentCode = 9 });
         var send = new HSSendBuffer();
         send.InitBuf();
-        var wire = new ArrayList();
-        foreach (byte[] raw in new[] { first, second })
-        {
-            Assert.True(send.ScramblePacket(raw, (uint)raw.Length));
-            wire.AddRange(send.lpPacket);
-        }
-
         var recv = new HSRecvBuffer();
         recv.InitBuf();
-        recv.AddRecvData((byte[])wire.ToArray(typeof(byte)));
+        recv.AddRecvData(Wire(send, first, second));
         // As Networker's receive loop: each whole packet in turn, its own length first.
         foreach (byte[] raw in new[] { first, second })
         {
@@ -129,28 +165,8 @@ public class NetworkTests : WorldTest
         recv.InitBuf();
         var send = new HSSendBuffer();
         send.InitBuf();
-        byte[] Read()
-        {
-            var buf = new byte[8192];
-            while (recv.EndReadWaiting() == 0)
-            {
-                int got = stream.Read(buf, 0, buf.Length);
-                Assert.True(got > 0);
-                recv.AddRecvData(buf.Take(got).ToArray());
-            }
-            byte[] data = (byte[])recv.recvPacketData.ToArray(typeof(byte));
-            return data.Take(BitConverter.ToUInt16(data, 0)).ToArray();
-        }
-        void Write(params byte[][] packets)
-        {
-            var wire = new ArrayList();
-            foreach (byte[] raw in packets)
-            {
-                Assert.True(send.ScramblePacket(raw, (uint)raw.Length));
-                wire.AddRange(send.lpPacket);
-            }
-            stream.Write((byte[])wire.ToArray(typeof(byte)));
-        }
+        byte[] Read() => NextPacket(stream, recv);
+        void Write(params byte[][] packets) => stream.Write(Wire(send, packets));
         // As NetworkManager.PopPacket, called each frame.
         PacketObject Pop()
         {

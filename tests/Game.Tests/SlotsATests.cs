@@ -1,6 +1,4 @@
-using System;
 using System.Linq;
-using syviTia;
 using UnityEngine;
 using Xunit;
 using static NetworkTests;
@@ -15,17 +13,8 @@ public class SlotsATests : WorldTest
     static T Enter<T>(string scene) where T : MonoBehaviour
     {
         TestHost.Started();
-        string db = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.persistentDataPath), "basic_info");
-        using (var c = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + db))
-        {
-            c.Open();
-            var cmd = c.CreateCommand();
-            cmd.CommandText = "DROP TABLE IF EXISTS GAME_LEVEL_INFO; CREATE TABLE GAME_LEVEL_INFO (GAME_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER, BONUS_POINT INTEGER);"
-                + "INSERT INTO GAME_LEVEL_INFO VALUES (0, 0, 1000, 0), (1, 1000, 3000, 0);";
-            cmd.ExecuteNonQuery();
-        }
-        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
-        AndroidManager.Instance.sqlitemanager.Init("basic_info");
+        TestHost.Downloaded("basic_info", "DROP TABLE IF EXISTS GAME_LEVEL_INFO; CREATE TABLE GAME_LEVEL_INFO (GAME_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER, BONUS_POINT INTEGER);"
+            + "INSERT INTO GAME_LEVEL_INFO VALUES (0, 0, 1000, 0), (1, 1000, 3000, 0);");
         DataHelper.Instance().Overwrite(new UserNo(70000));
         Application.LoadLevelAdditive("ManagerScene");
         _ = NetworkManager.instance; // the game link's, its links made in its Start
@@ -37,21 +26,9 @@ public class SlotsATests : WorldTest
     // An answer as NetworkManager.PopPacket hands it to the scene: read by the client's factory.
     static void Hand(MonoBehaviour scene, int hword, int lword, params byte[][] body)
     {
-        byte[] raw = ServerPacket(hword, lword, body);
-        scene.SendMessage("OnPacket", Received(raw, (h, l) => FPFactory.CreatePacket(Po(raw))));
+        scene.SendMessage("OnPacket", Received(ServerPacket(hword, lword, body), (h, l) => Popped(hword, lword, body)));
         TestHost.Frames(0.1f);
     }
-
-    static PacketObject Po(byte[] raw)
-    {
-        var po = new PacketObject();
-        po.SetBytes(raw, raw.Length);
-        return po;
-    }
-
-    static byte[] B(params int[] v) => v.Select(x => (byte)x).ToArray();
-    static byte[] I64(params long[] v) => v.SelectMany(BitConverter.GetBytes).ToArray();
-    static byte[] U32(params uint[] v) => v.SelectMany(BitConverter.GetBytes).ToArray();
 
     // A machine's common answers before a spin: its options (no level limits; auto-spin counts),
     // then, after its table info, all the chips brought into play (MPSC_CHANGE_ACCOUNT).
