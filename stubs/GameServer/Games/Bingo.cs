@@ -25,7 +25,7 @@ namespace GameServer.Games
 
         public override void OnEnter(Link link)
         {
-            int step = Math.Clamp((int)link.Connect.wBlindOptionNo, 1, 6);
+            int step = Step(link);
             m_Chips = ChipTimes.Select(t => t * MinBet(link)).ToArray();
             m_Jackpot = Draw(6);
             Account a = link.Account;

@@ -33,7 +33,7 @@ namespace GameServer.Games
             // Not yet seated (seat -1, no hand in play); the seat answer follows.
             link.Send(B.HPD_BJ, B.MPSC_BJ_TABLE_INFO_TAG, b =>
             {
-                b.U32(link.Connect.wTableNo).I32(1).U8(0xFF).I64(a.Chips).U8(Math.Clamp((int)link.Connect.wBlindOptionNo, 1, 6));
+                b.U32(link.Connect.wTableNo).I32(1).U8(0xFF).I64(a.Chips).U8(Step(link));
                 foreach (long c in m_Chips) b.I64(c);
                 b.I64(MinBet(link)).I64(MaxBet(link)).U16(FPDefineBJ.BJ_SOCIAL_LIMIT_TIME).U32(0).I64(0).U16(FPDefineBJ.BJ_SOCIAL_LIMIT_TIME).U32(FPDefineBJ.BJ_STATE_NONE);
                 for (int i = 0; i < FPDefineBJ.BJ_MAX_SEAT; i++) Seat(b, null).I64(0);

@@ -33,7 +33,7 @@ namespace GameServer.Games
                 "blinds " + m_Small + "/" + m_Big);
             link.Send(m_HWord, H.MPSC_HO_TABLE_INFO_TAG, b =>
             {
-                b.U32(link.Connect.wTableNo).U32(Stage).U8(Math.Clamp((int)link.Connect.wBlindOptionNo, 1, 6)).U8(0xFF).I64(link.Account.Chips).U8(0)
+                b.U32(link.Connect.wTableNo).U32(Stage).U8(Step(link)).U8(0xFF).I64(link.Account.Chips).U8(0)
                  .U32(0).U8(0xFF).U8(0xFF).U8(0).U8(0);
                 for (int s = 0; s < 9; s++) SeatInfo(b, s == Bot ? s_Bot : null, m_BotChips);
                 b.Raw(new byte[9 * 3]).Raw(new byte[6]).Raw(new byte[18 * 8]);

@@ -17,8 +17,10 @@ namespace GameServer.Games
         protected sbyte MySeat = -1;
         protected uint Stage, ActionId;
 
-        // The table's stakes, from the blind option (1: 100, 2: 1 000, ... as the lobby lists them).
-        protected static long MinBet(Link link) => 100L * (long)Math.Pow(10, Math.Clamp((int)link.Connect.wBlindOptionNo, 1, 6) - 1);
+        // The blind step the user entered with (1 to 6), and the table's stakes from it: its small
+        // bet as the lobby lists it (1: 100, 2: 1 000, ...).
+        protected static int Step(Link link) => Math.Clamp((int)link.Connect.wBlindOptionNo, 1, 6);
+        protected static long MinBet(Link link) => Lobby.Small(Step(link));
         protected static long MaxBet(Link link) => 100 * MinBet(link);
         // The five chips the table offers: 1, 5, 10, 50 and 100 times its smallest bet.
         protected static long[] Chips(Link link) => new long[] { 1, 5, 10, 50, 100 }.Select(x => x * MinBet(link)).ToArray();

@@ -29,7 +29,7 @@ namespace GameServer.Games
 
         public override void OnEnter(Link link)
         {
-            int step = Math.Clamp((int)link.Connect.wBlindOptionNo, 1, 6);
+            int step = Step(link);
             m_Chips = ChipTimes.Select(t => t * MinBet(link)).ToArray();
             Account a = link.Account;
             MySeat = 1;
