@@ -61,7 +61,6 @@ namespace GameServer.Games
         // A stage: betting time (state 2), the seat's rebet amounts, the timer.
         void Open(Link link)
         {
-            if (Stage > 0) link.Send(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG);
             OpenStage(link);
             State(link, 2);
             link.Send(B.HPD_BC, B.MPSC_BC_SELECT_REQ_TAG, b => { b.U8(MySeat).U32(ActionId); foreach (long v in m_Last) b.I64(v); }, "bet time, action " + ActionId);

@@ -63,7 +63,6 @@ namespace GameServer.Games
         // A stage: betting time (state 4), last stage's bets to repeat, the timer.
         void Open(Link link)
         {
-            if (Stage > 0) link.Send(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG);
             OpenStage(link);
             State(link, 4);
             link.Send(R.HPD_RL, R.MPSC_RL_SELECT_REQ_TAG, b => { b.U32(ActionId).U8(m_Last.Count); foreach (var i in m_Last) Info(b, i); }, "bet time, action " + ActionId);

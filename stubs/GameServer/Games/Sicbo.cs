@@ -65,7 +65,6 @@ namespace GameServer.Games
         // A stage: betting time (state 2), the seat's rebet amounts, the timer.
         void Open(Link link)
         {
-            if (Stage > 0) link.Send(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG);
             OpenStage(link);
             State(link, FPDefineSB.SB_STATE_BET_TIME);
             link.Send(S.HPD_SB, S.MPSC_SB_SELECT_REQ_TAG, b => { b.U32(ActionId); foreach (long v in m_Last) b.I64(v); }, "bet time, action " + ActionId);

@@ -51,9 +51,10 @@ namespace GameServer.Games
             link.Send(P.HPD_SYS, P.MPSC_CHANGE_ACCOUNT_TAG, b => b.I64(-chips).I64(inPlay ? chips : 0));
         }
 
-        // A stage opens (MPSC_STAGE_INFO) with a new action id for its bets.
+        // A stage opens (MPSC_STAGE_INFO) with a new action id for its bets, the last one cleared first.
         protected void OpenStage(Link link)
         {
+            if (Stage > 0) link.Send(P.HPD_PLAY, P.MPSC_STAGE_CLEAR_TAG);
             Stage++;
             ActionId++;
             link.Send(P.HPD_PLAY, P.MPSC_STAGE_INFO_TAG, b => b.U32(Stage).U8(0xFF).U32(0), "stage " + Stage);
