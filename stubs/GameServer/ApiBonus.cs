@@ -94,7 +94,7 @@ namespace GameServer
             if (!r.Body.ContainsKey("event_day"))
                 return Ok(Enumerable.Range(1, 7).Select(d => new { ORDER_STATUS = d <= a.AttendanceDays ? 1 : d == a.AttendanceDays + 1 && !today ? 2 : 3 }).ToArray(),
                     "attendance day " + a.AttendanceDays + (today ? ", taken today" : ", today's due"));
-            if (a.AttendanceDay == DateTime.UtcNow.Date || a.AttendanceDays >= 7) return Flat2("01", "attendance already taken today");
+            if (today || a.AttendanceDays >= 7) return Flat2("01", "attendance already taken today");
             a.AttendanceDay = DateTime.UtcNow.Date;
             a.AttendanceDays++;
             long n = 10000L * a.AttendanceDays;
