@@ -18,7 +18,6 @@ namespace GameServer
         readonly HSSendBuffer m_Send = new HSSendBuffer();
         readonly List<string> m_Sent = new List<string>();
         bool m_Handling;
-        static readonly Random s_Random = new Random();
 
         // "lobby", or "game N" once the game link's connect names its game type.
         public string Name = "lobby";
@@ -88,7 +87,7 @@ namespace GameServer
             {
                 case FPPacket_LSMC.HSD_PK_REQ_SECRET_NUM:
                     p.Read(r => new MPCS_SecretNumReq());
-                    uint[] n = Enumerable.Range(0, 8).Select(i => (uint)s_Random.Next(1, int.MaxValue)).ToArray();
+                    uint[] n = Enumerable.Range(0, 8).Select(i => (uint)Random.Shared.Next(1, int.MaxValue)).ToArray();
                     Send(FPPacket_LSMC.HSD_PK_SYSTEM, FPPacket_LSMC.HSD_PK_RES_SECRET_NUM, b => { foreach (uint v in n) b.U32(v); });
                     // The client receives with n0, n1, n2, n7 and sends with n3..n6.
                     m_Send.SetState(n[0], n[1], n[2], n[7]);

@@ -43,7 +43,7 @@ namespace GameServer.Games
         protected uint ActionId = 1;
         // The table's four bets, from the blind option the lobby joined.
         protected long[] Bets;
-        protected static readonly Random Random = new Random();
+        protected static readonly Random Random = Random.Shared;
         // One seat's record as SL_SeatData reads it (MS_SeatData and its points), for empty seats.
         protected static readonly int SeatBytes = new SL_SeatData().ReadContents(new byte[4096], 0);
 
