@@ -17,8 +17,10 @@ namespace GameServer.Games
         protected sbyte MySeat = -1;
         protected uint Stage, ActionId;
 
-        // The table's stakes, from the blind option (1: 100, 2: 1 000, ... as the lobby lists them).
-        protected static long MinBet(Link link) => 100L * (long)Math.Pow(10, Math.Clamp((int)link.Connect.wBlindOptionNo, 1, 6) - 1);
+        // The blind step the user entered with (1 to 6), and the table's stakes from it: its small
+        // bet as the lobby lists it (1: 100, 2: 1 000, ...).
+        protected static int Step(Link link) => Math.Clamp((int)link.Connect.wBlindOptionNo, 1, 6);
+        protected static long MinBet(Link link) => Lobby.Small(Step(link));
         protected static long MaxBet(Link link) => 100 * MinBet(link);
         // The five chips the table offers: 1, 5, 10, 50 and 100 times its smallest bet.
         protected static long[] Chips(Link link) => new long[] { 1, 5, 10, 50, 100 }.Select(x => x * MinBet(link)).ToArray();
@@ -49,9 +51,10 @@ namespace GameServer.Games
             link.Send(P.HPD_SYS, P.MPSC_CHANGE_ACCOUNT_TAG, b => b.I64(-chips).I64(inPlay ? chips : 0));
         }
 
-        // A stage opens (MPSC_STAGE_INFO) with a new action id for its bets.
+        // A stage opens (MPSC_STAGE_INFO) with a new action id for its bets, the last one cleared first.
         protected void OpenStage(Link link)
         {
+            if (Stage > 0) link.Send(P.HPD_PLAY, P.MPSC_STAGE_CLEAR_TAG);
             Stage++;
             ActionId++;
             link.Send(P.HPD_PLAY, P.MPSC_STAGE_INFO_TAG, b => b.U32(Stage).U8(0xFF).U32(0), "stage " + Stage);
