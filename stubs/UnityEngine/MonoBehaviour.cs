@@ -111,8 +111,7 @@ namespace UnityEngine
         public void StopAllCoroutines() => PlayerLoop.StopCoroutines(this, null);
 
         // ---- invoke by name ----
-        public void Invoke(string methodName, float time) => PlayerLoop.AddInvoke(this, methodName, time, -1f);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => PlayerLoop.AddInvoke(this, methodName, time, repeatRate);
+        public void Invoke(string methodName, float time) => PlayerLoop.AddInvoke(this, methodName, time);
         public void CancelInvoke() => PlayerLoop.CancelInvokes(this, null);
         public void CancelInvoke(string methodName) => PlayerLoop.CancelInvokes(this, methodName);
         public bool IsInvoking() => PlayerLoop.IsInvoking(this, null);

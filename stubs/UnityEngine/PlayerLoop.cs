@@ -39,7 +39,7 @@ namespace UnityEngine
         static bool s_InFrame;
         internal static string s_LoadedScene = "";
 
-        class Invocation { public MonoBehaviour owner; public string name; public float due, rate; }
+        class Invocation { public MonoBehaviour owner; public string name; public float due; }
 
         // ---- scenes ----
         public static GameObject LoadScene(string sceneName) => Load(sceneName, false);
@@ -185,8 +185,8 @@ namespace UnityEngine
         }
 
         // ---- invokes ----
-        internal static void AddInvoke(MonoBehaviour owner, string name, float delay, float rate) =>
-            s_Invokes.Add(new Invocation { owner = owner, name = name, due = Time.time + delay, rate = rate });
+        internal static void AddInvoke(MonoBehaviour owner, string name, float delay) =>
+            s_Invokes.Add(new Invocation { owner = owner, name = name, due = Time.time + delay });
 
         internal static void CancelInvokes(MonoBehaviour owner, string name) =>
             s_Invokes.RemoveAll(i => i.owner == (object)owner && (name == null || i.name == name));
@@ -200,7 +200,7 @@ namespace UnityEngine
             {
                 if (i.owner.m_Destroyed) { s_Invokes.Remove(i); continue; }
                 if (Time.time < i.due || !s_Invokes.Contains(i)) continue;
-                if (i.rate > 0) i.due += i.rate; else s_Invokes.Remove(i);
+                s_Invokes.Remove(i);
                 var m = LifeCycle.Find(i.owner.GetType(), i.name);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.name + " couldn't be called.");
                 else LifeCycle.Call(i.owner, m, null);

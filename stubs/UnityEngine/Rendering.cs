@@ -1,7 +1,4 @@
 // Stand-in for Unity's drawing types (Texture, Texture2D, Material, Shader, Renderer, Mesh, Sprite, TextMesh, Light, Camera, GL, Gizmos, GUI): keep their state, draw nothing.
-using System;
-using System.IO;
-using System.IO.Compression;
 using System.Linq;
 
 namespace UnityEngine
@@ -36,35 +33,8 @@ namespace UnityEngine
         public void ReadPixels(Rect source, int destX, int destY) { m_Encoded = null; }
         public void Apply() { }
 
-        // The loaded PNG as it came, else a blank (transparent) PNG of this size.
-        public byte[] EncodeToPNG()
-        {
-            if (m_Encoded != null && m_Encoded.Length > 8 && m_Encoded[0] == 0x89) return (byte[])m_Encoded.Clone();
-            int w = Math.Max(width, 1), h = Math.Max(height, 1);
-            var raw = new MemoryStream();
-            using (var z = new ZLibStream(raw, CompressionLevel.Fastest, true))
-            {
-                var row = new byte[1 + w * 4];
-                for (int y = 0; y < h; y++) z.Write(row, 0, row.Length);
-            }
-            var png = new MemoryStream();
-            png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, 0, 8);
-            Chunk(png, "IHDR", BE(w).Concat(BE(h)).Concat(new byte[] { 8, 6, 0, 0, 0 }).ToArray());
-            Chunk(png, "IDAT", raw.ToArray());
-            Chunk(png, "IEND", new byte[0]);
-            return png.ToArray();
-        }
-
-        static byte[] BE(int v) => new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v };
-        static void Chunk(Stream s, string type, byte[] data)
-        {
-            var td = System.Text.Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
-            s.Write(BE(data.Length), 0, 4);
-            s.Write(td, 0, td.Length);
-            uint c = 0xFFFFFFFF;
-            foreach (byte b in td) { c ^= b; for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1; }
-            s.Write(BE((int)~c), 0, 4);
-        }
+        // The loaded PNG as it came; nothing is drawn, so else none.
+        public byte[] EncodeToPNG() => m_Encoded != null && m_Encoded.Length > 8 && m_Encoded[0] == 0x89 ? (byte[])m_Encoded.Clone() : new byte[0];
 
         static (int w, int h)? ImageSize(byte[] b)
         {
