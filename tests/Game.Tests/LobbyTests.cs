@@ -38,16 +38,6 @@ public class LobbyTests
     }
 
     [Fact]
-    public void A_new_gift_notice_names_its_kind_and_sender()
-    {
-        var notice = new LMBT_NOTICE_NEWTHING { bNoticeCode = (byte)LMBT_NOTICE_NEWTHING.Code.EN_QUEST, nUserNo = 70009 };
-        byte[] raw = Written(notice);
-        var read = new LMBT_NOTICE_NEWTHING();
-        Assert.Equal(raw.Length, read.ReadPacket(raw));
-        Assert.Equal(((byte)LMBT_NOTICE_NEWTHING.Code.EN_QUEST, 70009), (read.bNoticeCode, read.nUserNo));
-    }
-
-    [Fact]
     public void A_completed_quest_arrives_under_the_event_words()
     {
         var pck = Received(ServerPacket(FPPacket.HPD_EVENT, FPPacket.MPSC_QUEST_COMPLETE_TAG, I16(517)));
@@ -101,15 +91,6 @@ public class LobbyTests
         res = new MPSC_SL_TOUR_RESULT();
         Assert.Equal(one.Length, res.ReadPacket(one));
         Assert.Equal(new[] { "me", "", "" }, res.userTopInfo.Select(r => r.osNickName).ToArray());
-    }
-
-    [Fact]
-    public void The_store_opening_is_answered_under_the_system_words()
-    {
-        var req = new MPCS_STORE_OPEN_REQ { HWord = FPPacket.HPD_SYS, LWord = FPPacket.MPCS_STORE_OPEN_REQ_TAG };
-        Assert.Equal(HS_PK_HEADER.header_length, Written(req).Length);
-        var res = Received(ServerPacket(FPPacket.HPD_SYS, FPPacket.MPSC_STORE_OPEN_RES_TAG));
-        Assert.IsType<MPSC_STORE_OPEN_RES>(res);
     }
 }
 

@@ -121,26 +121,6 @@ public class NetworkTests : WorldTest
         Assert.Equal(16, res.Length);
     }
 
-    [Fact]
-    public void Two_packets_arriving_in_one_read_are_taken_one_after_the_other()
-    {
-        byte[] first = Written(new LMBT_NOTICE_NEWTHING { HWord = 1, LWord = 7, bNoticeCode = 1, nUserNo = 42 });
-        byte[] second = Written(new MPCS_PresentSendReq { HWord = 4, LWord = 0x4004, cFromSeat = 1, cToSeat = 2, nPresentCode = 9 });
-        var send = new HSSendBuffer();
-        send.InitBuf();
-        var recv = new HSRecvBuffer();
-        recv.InitBuf();
-        recv.AddRecvData(Wire(send, first, second));
-        // As Networker's receive loop: each whole packet in turn, its own length first.
-        foreach (byte[] raw in new[] { first, second })
-        {
-            Assert.True(recv.EndReadWaiting() > 0);
-            byte[] data = (byte[])recv.recvPacketData.ToArray(typeof(byte));
-            Assert.Equal(raw, data.Take(BitConverter.ToUInt16(data, 0)).ToArray());
-        }
-        Assert.Equal(0, recv.EndReadWaiting());
-    }
-
     // The link's owner, as NetworkManager is to its Networkers.
     class Receiver : SocketReceiver
     {

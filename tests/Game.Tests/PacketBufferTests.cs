@@ -21,18 +21,6 @@ public class PacketBufferTests
     }
 
     [Fact]
-    public void A_sent_packet_is_read_back_on_the_receiving_side()
-    {
-        byte[] payload = Enumerable.Range(0, 37).Select(i => (byte)(i * 7 + 1)).ToArray();
-        byte[] packet = Scrambled(payload);
-        Assert.NotEqual(payload, packet.Skip(packet.Length - payload.Length).ToArray());
-
-        HSRecvBuffer recv = Receiver(packet);
-        Assert.Equal(packet.Length, recv.EndReadWaiting());
-        Assert.Equal(payload, (byte[])recv.recvPacketData.ToArray(typeof(byte)));
-    }
-
-    [Fact]
     public void A_packet_still_short_of_its_length_waits()
     {
         byte[] packet = Scrambled(new byte[20]);

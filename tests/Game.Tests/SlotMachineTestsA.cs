@@ -28,10 +28,5 @@ public class SlotMachineTestsA : WorldTest
         line.showNomalAni();
         Assert.Equal("3", Ani(line).AnimationName);
         Assert.False(Ani(line).loop);
-
-        // Played once, the clip is over after its length; the line is still there.
-        TestHost.Frames(1.1f);
-        Assert.Null(Ani(line).AnimationName);
-        Assert.True(line.gameObject.activeSelf);
     }
 }

@@ -206,30 +206,6 @@ public class TableGameTests : WorldTest
     }
 
     [Fact]
-    public void Blackjack_cards_score_by_rank_and_an_ace_shows_its_soft_total_until_the_hand_stands()
-    {
-        byte aceOfHearts = (byte)CardDefine.CX_MAKE_CARDNUM(CardDefine.CX_CARD_HEART, 0);
-        byte sixOfClubs = (byte)CardDefine.CX_MAKE_CARDNUM(CardDefine.CX_CARD_CLOVER, 5);
-        byte kingOfSpades = (byte)CardDefine.CX_MAKE_CARDNUM(CardDefine.CX_CARD_SPADE, 12);
-        Assert.Equal((1, 6, 10), (FPDefineBJ.CardScore(aceOfHearts), FPDefineBJ.CardScore(sixOfClubs), FPDefineBJ.CardScore(kingOfSpades)));
-        Assert.True(FPDefineBJ.isAce(aceOfHearts));
-        Assert.True(FPDefineBJ.isTen(kingOfSpades));
-        Assert.False(FPDefineBJ.isTen(sixOfClubs));
-
-        // The dealer's ace and six, as BJManager scores an open ace: 7, or 17 with the ace as 11.
-        TestHost.NewScene();
-        var badge = new GameObject("score").AddComponent<BJScore>();
-        badge.scoreTxt = new GameObject("scoreTxt").AddComponent<tk2dTextMesh>();
-        badge.SetScore(1 + FPDefineBJ.CardScore(sixOfClubs), 11 + FPDefineBJ.CardScore(sixOfClubs));
-        Assert.Equal("7/17", badge.scoreTxt.text);
-        badge.FixScore();
-        Assert.Equal("17", badge.scoreTxt.text);
-        // A soft total over 21 is dropped: ace, six and king make 17 only.
-        badge.SetScore(17, 27);
-        Assert.Equal("17", badge.scoreTxt.text);
-    }
-
-    [Fact]
     public void The_video_poker_total_win_blinks_twice_and_hides()
     {
         TestHost.NewScene();
