@@ -242,12 +242,13 @@ namespace UnityEngine
             foreach (var child in go.transform.m_Children.ToArray()) Activated(child.gameObject);
         }
 
+        // Runs OnDisable on the components of a subtree that was active in the hierarchy (its root already set inactive).
         internal static void Deactivated(GameObject go)
         {
-            if (!go.m_ActiveSelf) return;
             foreach (var c in go.m_Components.ToArray())
                 if (c is MonoBehaviour mb && !mb.m_Destroyed) mb.OnDeactivated();
-            foreach (var child in go.transform.m_Children.ToArray()) Deactivated(child.gameObject);
+            foreach (var child in go.transform.m_Children.ToArray())
+                if (child.gameObject.m_ActiveSelf) Deactivated(child.gameObject);
         }
 
         internal IEnumerable<GameObject> SelfAndDescendants()
