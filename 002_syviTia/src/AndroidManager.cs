@@ -422,12 +422,12 @@ public class AndroidManager : MonoBehaviour
 
 	public string GetOSVersion()
 	{
-		return CommonPlugin.Call<string>("GetOSVersion");
+		return CommonPlugin != null ? CommonPlugin.Call<string>("GetOSVersion") : string.Empty;
 	}
 
 	public string GetDeviceModelName()
 	{
-		return CommonPlugin.Call<string>("GetDeviceModelName");
+		return CommonPlugin != null ? CommonPlugin.Call<string>("GetDeviceModelName") : string.Empty;
 	}
 
 	public string GetFacebookShareRewardKey()
@@ -554,7 +554,7 @@ public class AndroidManager : MonoBehaviour
 		// The choice is stored before the plugin is told, so a plugin failure still leaves the
 		// stored preference changed.
 		PlayerPrefs.SetInt("isPushAlarm", p_notiActive ? 1 : 0);
-		CommonPlugin.Call ("setPushAlram", p_notiActive);
+		if (CommonPlugin != null) CommonPlugin.Call ("setPushAlram", p_notiActive);
 	}
 
 	public void evviniaLogout()
