@@ -71,4 +71,11 @@ public static partial class SceneMap
     // CPopGift_GiftBox.InitPanel: bundleManager.Load("lobby/GiftBoxItem"), then SendMessage("Set", gift).
     static readonly SceneContent GiftBoxItem = new SceneContent("GiftBoxItem") { Prefab = true }
         .Add("GiftBoxItem", typeof(CPopGift_GiftBox_Item));
+
+    // Popups that CPopupManager.ShowPopUp (or CreatePopup) opens and their opener then takes by their own class
+    // (N_TimeBonusUI.OnCollect, PopupManager.ShowLimmitedOffer, CasinoLobby's special day boxes): each holds it.
+    static readonly SceneContent TimeBonus = new SceneContent("TimeBonus") { Prefab = true }.Add("TimeBonus", typeof(CPopUpTimeBonus));
+    static readonly SceneContent LimitedTimeOffer = new SceneContent("LimitedTimeOffer") { Prefab = true }.Add("LimitedTimeOffer", typeof(LimmitedOfferPop));
+    static readonly SceneContent SpecialDayEvent_Free = new SceneContent("SpecialDayEvent_Free") { Prefab = true }.Add("SpecialDayEvent_Free", typeof(SpecialDayFree));
+    static readonly SceneContent SpecialDayEvent_Cash = new SceneContent("SpecialDayEvent_Cash") { Prefab = true }.Add("SpecialDayEvent_Cash", typeof(SpecialDayCash));
 }

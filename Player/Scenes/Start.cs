@@ -20,11 +20,24 @@ public static partial class SceneMap
         .Add("ManagerScene", typeof(GameManager), typeof(LobbyManager), typeof(AssignManager), typeof(PopupManager), typeof(CPopupManager),
             typeof(QuestManager), typeof(ButtonManager))     // found through their Instance in the lobby and the games
         .Set<AssignManager>(a => a.goPanelTopMenu = GameObject.Find("PanelTopUIMenu")) // the top menu that each scene takes in and SceneManager hands back to AssignManager
+        .Set<PopupManager>(p => { p._goPopup = Resources.Load<GameObject>("Popup"); p.goHelpDesk = Resources.Load<GameObject>("PopupHelpDesk"); }) // the prefabs of its message box and help desk (below)
         .Add("ManagerScene/Camera", typeof(Camera))                 // PopupManager: transform.FindChild("Camera"), its depth lowered behind a jackpot guide and back
         .Add("ManagerScene/PanelTopUIMenu", typeof(PanelTopUIMenu))  // PopupJackpotGuide: GameObject.Find("PanelTopUIMenu")
         .Set<PanelTopUIMenu>(p => p.vecTopSlidePos = new Vector3[2]) // its two slide positions (0 hidden, 1 shown), read by Init and the slides
         .Set<PanelTopUIMenu>(p => p.goChangeBtn = new GameObject[4]) // its four button sets, switched by ChangeButton (0 to 3)
         .Set<PanelTopUIMenu>(p => p.goNewImage = new GameObject[5]); // its buttons' five new-marks, shown and hidden by ShowNewImage/HideNewImage (0 to 4)
+
+    // PopupManager's message box (CreatePopup_Ok and its siblings copy it, then send it SetPopup), its help desk
+    // (ShowHelpDesk: the copy is named "HelpDesk", which the prefab's name must not be) and its toast
+    // (showToastMsg: Resources.Load("Atlas/MessageBox/TostMsg"), whose text and sprite fade out by messages).
+    static readonly SceneContent Popup = new SceneContent("Popup") { Prefab = true }
+        .Add("Popup", typeof(SetPopUp));
+    static readonly SceneContent PopupHelpDesk = new SceneContent("PopupHelpDesk") { Prefab = true }
+        .Add("PopupHelpDesk", typeof(HelpDeskPop));
+    static readonly SceneContent TostMsg = new SceneContent("TostMsg") { Prefab = true }
+        .Add("TostMsg", typeof(N_ToastMsg))
+        .Add("TostMsg/Text", typeof(N_SpriteFadeOut))
+        .Add("TostMsg/Sprite", typeof(N_SpriteFadeOut));
 
     static readonly SceneContent LoginScene = new SceneContent("LoginScene")
         .Add("LoginScene", typeof(LoginScene))             // ButtonFunction.Awake: GameObject.Find("LoginScene")
@@ -41,6 +54,7 @@ public static partial class SceneMap
         .Add("CasinoLobby/panelTimeBonus", typeof(N_TimeBonusUI)).Open() // the lobby's time bonus: asks /TimeBonusInfo at Start, its button sends the message the answer set
         .Add("tkLobbyManager", typeof(N_LobbyManager)).Plain() // GameObject.Find("tkLobbyManager"); the top menu's balance skips while it holds a LuckyChipBoxSelection, which the scene doesn't put there
         .Set<N_LobbyManager>(l => l.listShadowTran = new Transform[2]) // the slot list's two shadows, placed by initGameBtPosScale (0 and 1)
+        .Set<N_LobbyManager>(l => l.newIcons = new GameObject[2]) // its two new-marks, shown by showNewIcon (0 and 1; 2 returns before)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))       // CasinoLobby.Awake: FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[7]) // the lobby's sounds by index: its music 1 (playBGMFadeIn), the daily bonus and attendance up to 6
         .Add("TutorialManager", typeof(TutorialManager))   // CasinoLobby, N_LobbyManager, N_GameBlindList: FindObjectOfType<TutorialManager>()

@@ -96,6 +96,7 @@ namespace UnityEngine
                 foreach (var t in o.behaviours) placed.Add(go.Existing(t) ?? go.AddComponent(t));
             }
             if (!prefab) foreach (var r in roots) r.Register(false);
+            var outer = (Blank.s_Scene, s_Building); // a prefab a scene's Set loads is built inside the scene's build
             s_Building = true;
             Blank.s_Scene = placed;
             try
@@ -105,7 +106,7 @@ namespace UnityEngine
                 foreach (var c in placed) Blank.Fill(c);
                 foreach (var h in m_Hidden) h.hide(made[m_Objects[h.index].path]);
             }
-            finally { Blank.s_Scene = null; s_Building = false; }
+            finally { (Blank.s_Scene, s_Building) = outer; }
             if (!prefab) foreach (var r in roots) if (r.activeInHierarchy) GameObject.Activated(r);
             return roots.FirstOrDefault();
         }
