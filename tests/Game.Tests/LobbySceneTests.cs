@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The lobby's shared parts as the Player builds them (the managers' scene, then the lobby's), pressed
+// as the typed input presses the scene's buttons.
+public class LobbySceneTests : WorldTest
+{
+    static CasinoLobby Lobby()
+    {
+        TestHost.Started();
+        PlayerLoop.LoadScene("ManagerScene");
+        Application.LoadLevelAdditive("LobbyScene");
+        TestHost.Frames(0.1f);
+        return GameObject.Find("CasinoLobby").GetComponent<CasinoLobby>();
+    }
+
+    static void Press(string line)
+    {
+        TypedInput.Add("0 " + line);
+        TestHost.Frames(0.3f);
+    }
+
+    [Fact]
+    public void The_channel_list_blocks_the_lobby_until_it_closes()
+    {
+        CasinoLobby lobby = Lobby();
+        lobby.nBlindList.gameObject.SetActive(true); // shown as a game is picked
+        Assert.True(lobby.nLobbyManager.nguiBlock.activeSelf);
+
+        // Its close shrinks it, then hides it: its OnDisable lifts the block.
+        lobby.nBlindList.ClosePop();
+        TestHost.Frames(0.5f);
+        Assert.False(lobby.nBlindList.gameObject.activeSelf);
+        Assert.False(lobby.nLobbyManager.nguiBlock.activeSelf);
+    }
+
+    [Fact]
+    public void The_gift_box_clears_the_gift_marks_and_a_pending_gift_at_the_lobbys_start_lights_them()
+    {
+        CasinoLobby lobby = Lobby();
+        GameObject topMark = AssignManager.Instance.goPanelTopMenu.GetComponent<PanelTopUIMenu>().goNewImage[1];
+        lobby.nLobbyManager.showGiftBox();
+        Assert.False(lobby.nLobbyManager.newIcons[1].activeSelf);
+        Assert.False(topMark.activeSelf);
+
+        // The server's /NotificationInfo answer: a gift waits.
+        typeof(CasinoLobby).GetMethod("ApiNotificationCallback", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(lobby, new object[] { MGASClient.RESULT.SUCCESS, "{\"Result\":{\"PROC_STAT\":\"00\"},\"List\":[{\"NEW_TYPE\":\"GIFT\",\"NEW_YN\":1}]}" });
+        Assert.True(lobby.nLobbyManager.newIcons[1].activeSelf);
+        Assert.True(topMark.activeSelf);
+    }
+
+    [Fact]
+    public void Turning_the_last_notice_off_saves_every_notice_off_and_the_help_desk_mails_the_support()
+    {
+        Lobby();
+        Array.Fill(SceneManager.Instance.fOption, 1f); // every option on, as a new user's start reads them
+        CPopupManager.Instance.ShowOption();
+        TestHost.Frames(0.3f);
+        Press("PopupOption(Clone)0 OnButtons SystemOn");
+        Press("PopupOption(Clone)0 OnButtons FriendOn");
+        Assert.Equal((0f, 0f, 0f), (PlayerPrefs.GetFloat("gcm"), PlayerPrefs.GetFloat("system"), PlayerPrefs.GetFloat("friend")));
+        Assert.Equal(0, PlayerPrefs.GetInt("isPushAlarm"));
+
+        // The help desk's OK opens a mail to the support address, the device's details in its body.
+        Press("PopupOption(Clone)0 OnButtons BtnHelpDesk");
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try { Press("HelpDesk OnOkButton"); }
+        finally { Console.SetOut(console); }
+        Assert.Contains("Application.OpenURL: mailto:support@helpdesk.example?body=", log.ToString());
+        Assert.Contains("OS%20%3A%20", log.ToString());
+        Assert.Null(GameObject.Find("HelpDesk"));
+    }
+}
