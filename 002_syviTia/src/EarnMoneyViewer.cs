@@ -2,8 +2,10 @@ using UnityEngine;
 
 /// <summary>
 /// Shows what the user just earned on the top menu: flying coins (their number from the win
-/// against the bet), the earned amount, and the balance counting up unless the caller updates it
-/// itself. Earned experience is shown as text and refreshes the profile's level gauge.
+/// against the bet), the earned amount, and, unless the caller updates it itself, the balance
+/// counting up to its new total, the amount added to the user's money (the win to the play money,
+/// the paid amount to the account). Earned experience is shown as text and refreshes the profile's
+/// level gauge.
 /// </summary>
 public class EarnMoneyViewer : MonoBehaviour
 {
@@ -20,6 +22,8 @@ public class EarnMoneyViewer : MonoBehaviour
 		PassCoin coin = makeCoin(p_playMoney, p_dbMoney, p_totalBet);
 		topMenu.CoinEffectWithMoneyUpdate(coin);
 		topMenu.showEarnTxt(coin.lEarn, EARN_MONEY);
+		GlobalData.SetUserGameMoney(GlobalData.g_lGameMoney + p_playMoney);
+		GlobalData.SetUserAccount(GlobalData.g_lAccountMoney + p_dbMoney);
 	}
 
 	public void showCointEffectNoMoneyUpdate(long p_playMoney, long p_dbMoney, long p_totalBet)

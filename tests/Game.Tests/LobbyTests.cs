@@ -254,3 +254,21 @@ public class LobbyGiftTests : WorldTest
         Assert.Equal(("Mina", "chips", "903", "2026-12-04", "a3", 3000), (third.sNick, third.sGift, third.sGiftSeq, third.sDay, third.sAvatarUrl, third.iItemQty));
     }
 }
+
+// A bonus reaches the chips shown: its callers (the daily bonus's collect, the rewards) leave the new
+// total to the top menu's coin effect, which adds what was paid to the account and a win to the play money.
+public class LobbyEarnMoneyTests : WorldTest
+{
+    [Fact]
+    public void A_bonus_paid_adds_to_the_account_and_a_win_to_the_play_money()
+    {
+        TestHost.Started();
+        PlayerLoop.LoadScene("ManagerScene");
+        GlobalData.SetUserInfo(new MS_DBLoginInfo2 { n64TotalAccount = 1000000 });
+
+        CPopupManager.Instance.showEarnMoneyCoinEff(0, 4000);
+        CPopupManager.Instance.showEarnMoneyCoinEff(6000, 0, 1000);
+
+        Assert.Equal((1004000L, 6000L, 1010000L), (GlobalData.g_lAccountMoney, GlobalData.g_lGameMoney, GlobalData.g_lTotAccount));
+    }
+}
