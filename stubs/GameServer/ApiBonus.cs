@@ -60,7 +60,7 @@ namespace GameServer
             Account a = r.User;
             bool chips = r.Int("reward_type") == 1;
             if ((chips ? a.VipChipDay : a.VipExpDay) == DateTime.UtcNow.Date) return Flat2("01", "VIP daily bonus already taken");
-            long n = chips ? 10000L * a.VipLevel : 100000L * a.VipLevel, bonus = 0;
+            long n = chips ? 10000L * a.VipLevel : VipDailyPoints[a.VipLevel - 1], bonus = 0;
             if (chips) { a.VipChipDay = DateTime.UtcNow.Date; a.Chips += n; }
             else { a.VipExpDay = DateTime.UtcNow.Date; bonus = AddLevelPoints(a, n); }
             return Ok(new { REWARD_CNT = n, USER_LEVEL_POINT = a.LevelPoint, LEVEL_UP_YN = bonus > 0, VIP_LEVELUP_YN = false, LEVELUP_BONUS_MONEY = bonus },

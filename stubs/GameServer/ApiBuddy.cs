@@ -9,7 +9,7 @@ namespace GameServer
         static int s_GiftSeq;
 
         // Puts a gift of chips in a user's gift box, and tells the user's lobby link (LMBT_NOTICE_NEWTHING, a gift).
-        static void Give(Account to, int fromUsn, string from, long chips)
+        internal static void Give(Account to, int fromUsn, string from, long chips)
         {
             lock (to.Gifts) to.Gifts.Add(new Gift { Seq = System.Threading.Interlocked.Increment(ref s_GiftSeq), SenderUsn = fromUsn, Sender = from, Chips = chips, Sent = DateTime.UtcNow });
             to.Lobby?.Send(FPPacket_LSMC.HPD_NOTICE, FPPacket_LSMC.LMBT_NOTICE_NEWTHING_TAG, b => b.U8((int)LMBT_NOTICE_NEWTHING.Code.EN_GIFT).I32(fromUsn), "a gift from " + from);
@@ -65,7 +65,7 @@ namespace GameServer
             }).ToArray(), gifts.Length + " gifts");
         }
 
-        // POST (gift_seq; 0 takes them all): the gifts' chips go to the account.
+        // POST (gift_seq; 0 takes them all): the gifts' chips go to the account; nothing taken is refused.
         static Http.Answer GiftReceive(Request r)
         {
             Account a = r.User;
@@ -76,6 +76,7 @@ namespace GameServer
                 taken = a.Gifts.Where(g => seq == 0 || g.Seq == seq).ToArray();
                 a.Gifts.RemoveAll(taken.Contains);
             }
+            if (taken.Length == 0) return Flat("01", null, "no gift taken");
             long chips = taken.Sum(g => g.Chips);
             a.Chips += chips;
             return Flat("00", new { RCV_CNT = taken.Length.ToString(), RECEIVE_CHP = chips, ACCOUNT_REAL = a.Chips }, taken.Length + " gifts taken, chips " + a.Chips);

@@ -59,9 +59,8 @@ namespace GameServer
             return Ok(new { REMAIN_SECOND = (long)left, STD_TIME = "00:00" }, (long)left + " s to the daily reset");
         }
 
-        // The jackpot total shown in the top menu.
-        public static long Jackpot = 50000000;
-        static Http.Answer TotalJackpotMoney(Request r) => Ok(new[] { new { TOT_JACKPOT_MONEY = Jackpot } }, "jackpot " + Jackpot);
+        // The jackpot total shown in the top menu: the stand-in keeps no jackpot and pays none.
+        static Http.Answer TotalJackpotMoney(Request r) => Ok(new[] { new { TOT_JACKPOT_MONEY = 0 } }, "no jackpot");
 
         // GET /MemberAvatar/{usn}: a JSON array whose first row holds the picture's URL.
         static Http.Answer MemberAvatar(Request r) => new Http.Answer("[{\"AVATAR\":\"" + Avatar + "\"}]", "guest picture");
@@ -93,8 +92,10 @@ namespace GameServer
             });
         }
 
-        // VIP levels run from Vip[n - 1] to Vip[n] points (the rows of bi.sql's VIP_INFO).
+        // VIP levels run from Vip[n - 1] to Vip[n] points, and VIP level n gives VipDailyPoints[n - 1] level
+        // points a day (the rows of bi.sql's VIP_INFO: DAILY_LEVEL_BONUS).
         static readonly long[] Vip = { 0, 100, 500, 2000, 10000, 50000, 200000, 1000000, 100000000 };
+        static readonly long[] VipDailyPoints = { 100, 200, 500, 1000, 2000, 5000, 10000, 20000 };
 
         static Http.Answer UserLevelInfoOptimized(Request r)
         {
