@@ -13,8 +13,10 @@ namespace GameServer
         public string Device, ServiceKey = System.Guid.NewGuid().ToString("N");
         public System.DateTime AttendedOn;
         public int AttendCount;
-        // The user's lobby link, for what the server tells the user unasked (a gift arrived).
-        public Link Lobby;
+        // The user's lobby link, for what the server tells the user unasked (a gift arrived), and the
+        // user's last game link (the tournament's players); the coupons the user has used.
+        public Link Lobby, Game;
+        public readonly HashSet<string> Coupons = new HashSet<string>();
     }
 
     public static class Accounts

@@ -67,7 +67,7 @@ namespace GameServer
             ["/QuestRewardComplete"] = QuestRewardComplete,
             ["/EventApplicantCheck"] = EventApplicantCheck,
             ["/EventApplicant"] = EventApplicant,
-            ["/CouponUse"] = r => Flat("01", null, "no coupon " + r["coupon_no"]),
+            ["/CouponUse"] = r => { int code = Lobby.UseCoupon(r.User, r["coupon_no"], null); return Flat(code.ToString("00"), null, "coupon " + r["coupon_no"] + ", code " + code); },
             ["/LinkReward"] = r => Flat2("01", "no reward link " + r["reward_no"]),
             ["/WeeklyInfo"] = Ranking,
             ["/WeeklyEarnChipRankInfo"] = Ranking,

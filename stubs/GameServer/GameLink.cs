@@ -38,6 +38,7 @@ namespace GameServer
             }
             link.Account = a;
             link.Connect = q;
+            a.Game = link;
             link.Send(FPPacket.HPD_CONNECT, FPPacket.MPSC_CONNECT_RES_TAG,
                 b => b.I32(a.Usn).U8(a.Level).I64(0).U8(1).I64(0), "game " + q.wClientType);
             if (s_Handlers.TryGetValue(q.wClientType, out Type t)) link.Game = (IGameHandler)Activator.CreateInstance(t);

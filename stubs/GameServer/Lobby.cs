@@ -1,5 +1,7 @@
 // Stand-in of the game's game server: the lobby link's answers (the log-in, and the lobby's requests that CasinoLobby.OnPacket takes).
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using L = FPPacket_LSMC;
 
 namespace GameServer
@@ -54,12 +56,12 @@ namespace GameServer
                     return;
                 case (L.HPD_MOBILE, L.LMCS_LOGIN_POPUP_CHK_REQ_TAG):
                     p.Read(r => new LMCS_LOGIN_POPUP_CHK_REQ { nBuddyCount = r.I32(), nEventSeq = r.I32(), nEventSeq2 = r.I32() });
-                    link.Send(L.HPD_MOBILE, L.LMSC_LOGIN_POPUP_CHK_RES_TAG, b => PopupCheck(b, a), "daily bonus " + (a.AttendedOn == DateTime.Today ? "taken" : "due"));
+                    link.Send(L.HPD_MOBILE, L.LMSC_LOGIN_POPUP_CHK_RES_TAG, b => PopupCheck(b, a), "daily bonus " + (a.AttendedOn == DateTime.UtcNow.Date ? "taken" : "due"));
                     return;
                 case (L.HPD_MOBILE, L.LMCS_ATTENDANCE_INFO_REQ_TAG):
                 {
                     var q = p.Read(r => new LMCS_ATTENDANCE_INFO_REQ { nBuddyCount = r.I32() });
-                    bool taken = a.AttendedOn == DateTime.Today;
+                    bool taken = a.AttendedOn == DateTime.UtcNow.Date;
                     // 22: today's reward is taken (CasinoLobby.DailyCheckCallback).
                     link.Send(L.HPD_MOBILE, L.LMSC_ATTENDANCE_INFO_RES_TAG,
                         b => b.U8(taken ? 22 : 0).I32(a.AttendCount + (taken ? 0 : 1)).I32(q.nBuddyCount).I64(0).I64(FriendBonus * q.nBuddyCount).I64(FriendBonus * q.nBuddyCount),
@@ -69,7 +71,7 @@ namespace GameServer
                 case (L.HPD_MOBILE, L.LMCS_ATTENDANCE_REWARD_REQ_TAG):
                 {
                     var q = p.Read(r => new LMCS_ATTENDANCE_REWARD_REQ { nBuddyCount = r.I32() });
-                    if (a.AttendedOn == DateTime.Today)
+                    if (a.AttendedOn == DateTime.UtcNow.Date)
                     {
                         link.Send(L.HPD_MOBILE, L.LMSC_ATTENDANCE_REWARD_RES_TAG, b => b.U8(22).I32(0).I64(a.Chips).I32(a.AttendCount).I32(q.nBuddyCount).U8(0).I32(0), "taken today");
                         return;
@@ -77,7 +79,7 @@ namespace GameServer
                     // The wheel (N_DailyBonus) has 15 slots; a slot's day reward is the stand-in's own,
                     // times the days attended, plus the friends' bonus.
                     int slot = Random.Shared.Next(15), reward = 1000 * (slot + 1);
-                    a.AttendedOn = DateTime.Today;
+                    a.AttendedOn = DateTime.UtcNow.Date;
                     a.AttendCount++;
                     a.Chips += (long)reward * a.AttendCount + FriendBonus * q.nBuddyCount;
                     link.Send(L.HPD_MOBILE, L.LMSC_ATTENDANCE_REWARD_RES_TAG,
@@ -92,26 +94,38 @@ namespace GameServer
                     link.Send(L.HPD_LOBBY, L.LMSC_TOURNAMENT_LIST_RES_TAG, b =>
                     {
                         b.U16(1).U8((int)MS_TOUR_STATE.STATE.On).I32((int)(day / 86400)).I64(10000000).U8(1);
-                        for (int i = 0; i < 5; i++) b.U8(N_LobbyManager.slotGameInfo[i].gameNo);
+                        for (int i = 0; i < 5; i++) b.U8(TourGames[i]);
                         for (int i = 0; i < 5; i++) b.U16(1);
                         for (int i = 0; i < 5; i++) b.I64(Small(1));
                         b.Text("Daily Cup", 64).I32((int)day).I32((int)(day + 86400));
                     }, "the day's tournament");
                     return;
                 }
+                // The day's tournament and its players: the users whose game link is in one of its games at its blind option.
                 case (L.HPD_LOBBY, L.LMCS_TOURNAMENT_REPORT_REQ_TAG):
+                {
                     p.Read(r => new MPCS_EMPTY());
-                    link.Send(L.HPD_LOBBY, L.LMSC_TOURNAMENT_REPORT_RES_TAG, b => b.I32((int)DateTimeOffset.UtcNow.ToUnixTimeSeconds()).U16(0), "no tournaments");
+                    long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                    int players = Accounts.All().Count(x => x.Game != null && !x.Game.Closed && x.Game.Connect.wBlindOptionNo == 1 && TourGames.Contains((byte)x.Game.Connect.wClientType));
+                    link.Send(L.HPD_LOBBY, L.LMSC_TOURNAMENT_REPORT_RES_TAG, b => b.I32((int)now).U16(1).I32((int)(now / 86400)).I32(players), "the day's tournament, " + players + " playing");
                     return;
-                // No coupon is known here: each class's own error code.
+                }
+                // A known coupon passes the check (asking its serial if it has one); an unknown one is 2 (CasinoLobby's STRING_COUPON_FAIL3).
                 case (L.HPD_LOBBY_SYS, L.LMCS_COUPONE_CHECK_REQ_TAG):
-                    p.Read(r => new LMCS_COUPONE_CHECK_REQ { nUserNo = r.I32(), szCouponNo = r.Text(33) });
-                    link.Send(L.HPD_LOBBY_SYS, L.LMSC_COUPONE_CHECK_RES_TAG, b => b.I32((int)LMSC_COUPONE_CHECK_RES.ResultCode.eR_ETC_ERROR).U8(0), "no such coupon");
+                {
+                    var q = p.Read(r => new LMCS_COUPONE_CHECK_REQ { nUserNo = r.I32(), szCouponNo = r.Text(33) });
+                    bool known = Coupons.TryGetValue(q.szCouponNo, out var c);
+                    link.Send(L.HPD_LOBBY_SYS, L.LMSC_COUPONE_CHECK_RES_TAG, b => b.I32(known ? 0 : 2).U8(c.Serial != null ? 1 : 0),
+                        !known ? "no such coupon" : c.Serial != null ? "coupon known, its serial asked" : "coupon known");
                     return;
+                }
                 case (L.HPD_LOBBY_SYS, L.LMCS_COUPONE_USE_REQ_TAG):
-                    p.Read(r => new LMCS_COUPONE_USE_REQ { nUserNo = r.I32(), szCouponNo = r.Text(33), szSerialNo = r.Text(33) });
-                    link.Send(L.HPD_LOBBY_SYS, L.LMSC_COUPONE_USE_RES_TAG, b => b.I32((int)LMSC_COUPONE_USE_RES.ResultCode.eR_ETC_ERROR).I64(0), "no such coupon");
+                {
+                    var q = p.Read(r => new LMCS_COUPONE_USE_REQ { nUserNo = r.I32(), szCouponNo = r.Text(33), szSerialNo = r.Text(33) });
+                    int code = UseCoupon(a, q.szCouponNo, q.szSerialNo);
+                    link.Send(L.HPD_LOBBY_SYS, L.LMSC_COUPONE_USE_RES_TAG, b => b.I32(code).I64(code == 0 ? Coupons[q.szCouponNo].Chips : 0), "code " + code);
                     return;
+                }
                 case (L.HPD_MOBILE, L.LMCS_M_BLINDLIST_GET_REQ_TAG):
                 {
                     var q = p.Read(r => new LMCS_M_BLINDLIST_GET_REQ { dwReqIndex = r.U32(), bGameType = r.U8() });
@@ -152,6 +166,26 @@ namespace GameServer
                 }
             }
             p.Note = " (no answer in the stand-in)";
+        }
+
+        // The day's tournament's games: the lobby's first five slot machines.
+        static readonly byte[] TourGames = N_LobbyManager.slotGameInfo.Take(5).Select(g => (byte)g.gameNo).ToArray();
+
+        // The coupons known here (a code of 16 letters): their chips, a gift in the box, and the serial asked
+        // after the check (none: the web API's /CouponUse takes the code).
+        static readonly Dictionary<string, (long Chips, string Serial)> Coupons = new Dictionary<string, (long, string)>
+        {
+            ["WELCOMECHIPS2024"] = (50000, null), ["LUCKYSERIAL77777"] = (77000, "777777"),
+        };
+
+        // Uses a coupon, once for each user: 0, 22 (no such coupon, or not its serial) or 27 (used already),
+        // the codes the game handles (CasinoLobby and N_CouponPop: STRING_COUPON_FAIL3, STRING_COUPON_FAIL2).
+        internal static int UseCoupon(Account a, string code, string serial)
+        {
+            if (!Coupons.TryGetValue(code, out var c) || c.Serial != serial) return 22;
+            lock (a.Coupons) if (!a.Coupons.Add(code)) return 27;
+            Api.Give(a, 0, "Coupon", c.Chips);
+            return 0;
         }
 
         // The stand-in's own amounts: a blind step's small bet (100, 1000, ...) and the bonus per friend.
@@ -228,7 +262,7 @@ namespace GameServer
         // taken today), the beginner attendance at turn 2 and the daily big wheel's offer at turn 3.
         static void PopupCheck(Body b, Account a)
         {
-            b.U8(0).U8(a.AttendedOn == DateTime.Today ? 1 : 0).I32(a.AttendanceDays < 7 ? 1 : 0).U8(0).I32(0).I32(0).U8(0).I32(0).Text("", 64)
+            b.U8(0).U8(a.AttendedOn == DateTime.UtcNow.Date ? 1 : 0).I32(a.AttendanceDays < 7 ? 1 : 0).U8(0).I32(0).I32(0).U8(0).I32(0).Text("", 64)
              .U8(0).U8(0).U8(0).U8(0).Text("", 64).U8(1).I64(0).I64(0).I64(0).F32(0).I32(0)
              .I32(0).I32(0).Text("", 32).I64(0)
              .U8(0).I64(0).I64(0).I64(0).Text("", 100)
