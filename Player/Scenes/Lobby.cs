@@ -56,11 +56,13 @@ public static partial class SceneMap
         .Set<N_ChallangePop>(p => { p.rankScrollAreas = new tk2dUIScrollableArea[4]; p.myRanks = new N_ChallangeListItem[4]; });
 
     // N_LobbyManager.onClickTournament: CreatePopup("lobby/TournamentListPop"); a row (tournaListItemPre) has a
-    // button for each of the tournament's five games (bGSNo), which initGameBts names and fills.
+    // button for each of the tournament's five games (bGSNo), gameBt0 to gameBt4, which initGameBts names and fills;
+    // each button's level lock (levelLimit) starts hidden: checkUserLvLimit shows it when the user's level is too low.
     static readonly SceneContent TournamentListPop = new SceneContent("TournamentListPop") { Prefab = true }
         .Add("TournamentListPop", typeof(N_TournamentListPop))
         .Add("TournamentListPop/tournaListItemPre", typeof(N_TournamentListItem))
-        .Set<N_TournamentListItem>(i => i.gameBts = new Transform[5]);
+        .Set<N_TournamentListItem>(i => i.gameBts = Enumerable.Range(0, 5).Select(n => i.transform.Find("gameBt" + n)).ToArray())
+        .Set<N_TournamentListItem>(i => { foreach (Transform b in i.gameBts) b.Find("levelLimit").gameObject.SetActive(false); });
 
     // CPopupManager.showDailyBigWheel: CreatePopup("lobby/DailyBigWheel"); its two looks (typeObjs by showType:
     // 0 the wheel on sale, 1 the bought wheel's spin).
