@@ -18,5 +18,6 @@ public static partial class SceneMap
         .Set<QHEventBetButtonController>(b => { b._qbtnBet = new QHUIQuickBetButton[3]; b._qbtnPot = new QHUIQuickBetButton[3]; })
         .Add("Holdem/_goTableCard", typeof(QHTableCard))       // the five board cards: the places they are dealt to (blank positions)
         .Set<QHTableCard>(t => t._posTargetList = new Vector3[5])
-        .Add("Holdem/Anchor_TopLeft/ChannelInfo");             // Awake: transform.Find("Anchor_TopLeft/ChannelInfo"), the channel's badge
+        .Add("Holdem/Anchor_TopLeft/ChannelInfo")              // Awake: transform.Find("Anchor_TopLeft/ChannelInfo"), the channel's badge
+        .Add("Holdem/ChatLabel", typeof(ChatLabel));           // the table's chat input: its text field's submit sends OnSubmit (the seats show the relayed line, QHUserSlot.EvtUser_Chat)
 }

@@ -45,11 +45,64 @@ namespace GameServer
             else p.Note += " (no handler for game type " + q.wClientType + " yet)";
         }
 
-        // Each later request goes to the game type's handler.
+        // Each later request goes to the game type's handler, but for those every game type sends alike.
         public static void Request(Link link, Packet p)
         {
+            if (Common(link, p)) return;
             if (link.Game == null || !link.Game.OnRequest(link, p))
                 p.Note += link.Game == null ? " (no handler for this game type yet)" : " (not taken by " + link.Game.GetType().Name + ")";
+        }
+
+        // What every game's scene sends alike: leaving, a chat line or emoticon, a change of table,
+        // the store's opening, a present to a seat.
+        static bool Common(Link link, Packet p)
+        {
+            Account a = link.Account;
+            sbyte seat = link.Game?.UserSeat ?? -1;
+            switch ((p.HWord, p.LWord))
+            {
+                // AndroidManager.sendConnectClose: the user's chips as the server holds them. The client drops
+                // the link on it (OnGotoCasinoLobby), which ends this one; a close from this side first would
+                // read to the client as a lost link, which it connects again.
+                case (FPPacket.HPD_CONNECT, FPPacket.MPCS_CONNECT_CLOSE_REQ_TAG):
+                    p.Read(r => new MPCS_CONNECT_CLOSE_REQ());
+                    link.Send(FPPacket.HPD_CONNECT, FPPacket.MPSC_CONNECT_CLOSE_RES_TAG, b => b.U8(seat).I64(a.Chips), "seat " + seat + " chips " + a.Chips);
+                    return true;
+                // ChatLabel.OnSubmit, CasinoEmoticon.OnEmoticon (type 1): relayed to the table as a player's (type 6) from the sender's seat.
+                case (FPPacket.HPD_SYS, FPPacket.MPBT_MSG_TAG):
+                    var m = p.Read(r =>
+                    {
+                        var q = new MPBT_MSG { bType = r.U8(), cSeat = (sbyte)r.U8(), bSiteKey = r.U8(), bPlatform = r.U8(), wAddedNullLength = r.U16() };
+                        q.pMsg = r.Utf16(2 * q.wAddedNullLength);
+                        return q;
+                    });
+                    link.Send(FPPacket.HPD_SYS, FPPacket.MPBT_MSG_TAG, b => b.U8((int)MPBT_MSG.Type.eB_CHAT_PLAYER).U8(seat).U8(m.bSiteKey).U8(m.bPlatform)
+                        .U16(m.pMsg.Length + 1).Raw(System.Text.Encoding.Unicode.GetBytes(m.pMsg)).U16(0), "\"" + m.pMsg + "\" from seat " + seat);
+                    return true;
+                // A change of table: the lobby's table of the blind option (Lobby: one a blind option, numbered
+                // as the option), unless the user sits there already: then none (table 0, the game's failure box).
+                case (FPPacket_R.HPD_PLAY_R, FPPacket_R.MPCS_TRANSFER_REQ_TAG):
+                    p.Read(r => new MPCS_TransferReq());
+                    int table = Math.Max(1, (int)link.Connect.wBlindOptionNo);
+                    if (table == link.Connect.wTableNo) table = 0;
+                    link.Send(FPPacket_R.HPD_PLAY_R, FPPacket_R.MPSC_TRANSFER_INFO_TAG, b => b.Raw(127, 0, 0, 1).U16(Server.TcpPort).U8(1).U16(table),
+                        table == 0 ? "no other table" : "table " + table + " at 127.0.0.1:" + Server.TcpPort);
+                    return true;
+                // AndroidManager.sendInAppReqPack: the store may open; the purchase goes on to billing (unpaid).
+                case (FPPacket.HPD_SYS, FPPacket.MPCS_STORE_OPEN_REQ_TAG):
+                    p.Read(r => new MPCS_STORE_OPEN_REQ());
+                    link.Send(FPPacket.HPD_SYS, FPPacket.MPSC_STORE_OPEN_RES_TAG);
+                    return true;
+                // BCPopupGift.OnClickSend: the present's price (BC5StaticValue, by its code) taken from the sender's chips.
+                case (FPPacket.HPD_EVENT, FPPacket.MPCS_PRESENT_SEND_REQ_TAG):
+                    var g = p.Read(r => new MPCS_PresentSendReq { cFromSeat = (sbyte)r.U8(), cToSeat = (sbyte)r.U8(), nPresentCode = r.I32() });
+                    long price = BC5StaticValue.playerGiftListPrice[Math.Max(0, Array.IndexOf(BC5StaticValue.playerGiftListSpriteName, g.nPresentCode.ToString()))];
+                    a.Chips -= price;
+                    link.Send(FPPacket.HPD_EVENT, FPPacket.MPSC_PRESENT_SEND_RES_TAG, b => b.U8(g.cFromSeat).U8(g.cToSeat).I32(g.nPresentCode),
+                        "present " + g.nPresentCode + " to seat " + g.cToSeat + ", " + price + " taken, chips " + a.Chips);
+                    return true;
+            }
+            return false;
         }
     }
 }

@@ -197,6 +197,7 @@ namespace GameServer
         public uint U32() { m_At += 4; return BitConverter.ToUInt32(Bytes, m_At - 4); }
         public long I64() { m_At += 8; return BitConverter.ToInt64(Bytes, m_At - 8); }
         public string Text(int width) { m_At += width; return HS_PK_HEADER.ReadASCIIArray(Bytes, m_At - width, width); }
+        public string Utf16(int width) { m_At += width; return HS_PK_HEADER.ReadUTF16Array(Bytes, m_At - width, width); }
 
         // Fills the request class from the fields; written again by its own WriteContent, it must
         // give the bytes the client sent, else the log line says so.

@@ -80,6 +80,13 @@ namespace GameServer.Games
             else if (p.HWord == m_HWord + 0x1000 && p.LWord == 259) p.Read(r => new MPCS_HO_CLIENTOPTION_INFO { bUseAutoRebuy = r.U8(), bRebuyPercent = r.U8() });
             else if (p.HWord == FPPacket_R.HPD_PLAY_R && p.LWord == FPPacket_R.MPCS_AUTO_REBUY_TAG) p.Read(r => new MPCS_AUTO_REBUY { bAutoRebuy = r.U8(), n64RebuyMoney = r.I64() });
             else if (p.HWord == m_HWord && p.LWord == H.MPCS_HO_QUICKFOLD_REQ_TAG) p.Read(r => new MPCS_HO_QUICKFOLD_REQ());
+            // A check option (sitting out, back, waiting for the big blind; the wait goes under hold'em's words
+            // in quick hold'em too): echoed with the user's seat, as the table tells it.
+            else if ((p.HWord == m_HWord || p.HWord == H.HPD_HO) && p.LWord == H.MPBT_HO_CHECKOPTION_INFO_TAG)
+            {
+                var q = p.Read(r => new MPBT_HO_CHECKOPTION_INFO { bType = r.U8(), bCheck = r.U8(), cSeat = (sbyte)r.U8() });
+                link.Send(p.HWord, H.MPBT_HO_CHECKOPTION_INFO_TAG, b => b.U8(q.bType).U8(q.bCheck).U8(MySeat), "option " + q.bType + " " + q.bCheck + ", seat " + MySeat);
+            }
             else return false;
             return true;
         }

@@ -16,6 +16,9 @@ namespace GameServer.Games
     {
         int[] GameTypes { get; }
 
+        // The user's seat at the table (-1 before one is taken).
+        sbyte UserSeat { get; }
+
         // Right after MPSC_CONNECT_RES: what the table sends unasked (its table info, the seat, the start).
         void OnEnter(Link link);
 

@@ -12,6 +12,8 @@ namespace GameServer.Games
     public abstract class SpinTable : IGameHandler
     {
         public abstract int[] GameTypes { get; }
+        // The user sits alone in seat 0.
+        public sbyte UserSeat => 0;
         // The machine's packet group (HWord), its reels and rows, its pay lines (a spin's bet is
         // per line, as the machine's getSelectedLine; 1 where the bet is the whole bet) and its
         // highest symbol id (ids start at 1).

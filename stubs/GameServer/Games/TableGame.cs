@@ -16,6 +16,7 @@ namespace GameServer.Games
         // The user's seat once seated (-1 before), the stage's number, the round's action id.
         protected sbyte MySeat = -1;
         protected uint Stage, ActionId;
+        public sbyte UserSeat => MySeat;
 
         // The blind step the user entered with (1 to 6), and the table's stakes from it: its small
         // bet as the lobby lists it (1: 100, 2: 1 000, ...).
