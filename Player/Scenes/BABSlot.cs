@@ -4,6 +4,8 @@ using UnityEngine;
 public static partial class SceneMap
 {
     static readonly SceneContent BeautyAndBeastSlot = new SceneContent("BeautyAndBeastSlot")
+        .PayTable<BABSlotObjManager, BABSlotPayTable>("BABSlotManager", 5) // showPayTable: its pay table popup and pages (Slots.cs)
+        .Numbered<MeshRenderer>("BABSlotManager/payTable/pages0/bg2/mark", 8)       // BABSlotPayTable.OnEnable: its first page's marks, by child index (GetChild(2), (7))
         .Add("BABSlotManager", typeof(BABSlotManager), typeof(BABSlotObjManager))  // the root; its ObjManager by GetComponent
         .Inactive<BABSlotManager>("bonusGame")            // the bonus game, shown when a bonus result comes (enabled, it starts its intro)
         // The spin button lights one of six states (setSpinBt 0..5), the auto-spin list has four counts.

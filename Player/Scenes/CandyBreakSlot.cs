@@ -4,6 +4,7 @@ using UnityEngine;
 public static partial class SceneMap
 {
     static readonly SceneContent CandyBreakSlot = new SceneContent("CandyBreakSlot")
+        .PayTable<CandyBreakSlotObjManager, CandyBreakSlotPayTable>("CandyBreakSlotManager", 3, t => t.candyBreakSlotSysFonts = new SysFontText[StringPack.STRING_CANDYBREAKSLOT_PAYTABLE.Length]) // showPayTable: its pay table popup and pages (Slots.cs)
         .Add("CandyBreakSlotManager", typeof(CandyBreakSlotManager), typeof(CandyBreakSlotObjManager)) // Awake: GetComponent<CandyBreakSlotObjManager>(); CandyBreakSlotPayTable: GameObject.Find("CandyBreakSlotManager")
         .Set<CandyBreakSlotObjManager>(o => o.autoSpinListItems = new Transform[4])       // its four auto-spin rows (setAutoSpinListLabel)
         .Set<CandyBreakSlotObjManager>(o => o.specialSymbols = new Transform[FPDefineSL69.SL69_MAX_SPECIAL_COUNT]) // the seven special candies collected per bet (setCollectedSpecial)

@@ -4,6 +4,7 @@ using UnityEngine;
 public static partial class SceneMap
 {
     static readonly SceneContent ClassicSlot = new SceneContent("ClassicSlot")
+        .PayTable<ClassicObjManager, CSLPayTable>("ClassicSlotManager", 3) // showPayTable: its pay table popup and pages (Slots.cs)
         .Add("ClassicSlotManager", typeof(ClassicSlotManager), typeof(ClassicObjManager)) // Awake: GetComponent<ClassicObjManager>()
         .Set<ClassicObjManager>(o => o.autoSpinListItems = new Transform[4])         // its four auto-spin rows (setAutoSpinListLabel)
         .Set<ClassicObjManager>(o => (o.spinBts, o.autoSpinBts) = (new GameObject[5], new GameObject[2])) // the spin button's five states, auto-spin off and on (setSpinBt, setAutoSpin)

@@ -4,6 +4,7 @@ using UnityEngine;
 public static partial class SceneMap
 {
     static readonly SceneContent DreamingFreezySlot = new SceneContent("DreamingFreezySlot")
+        .PayTable<DFSlotObjManager, DFSlotPayTable>("DFSlotManager", 5) // showPayTable: its pay table popup and pages (Slots.cs)
         .Add("DFSlotManager", typeof(DFSlotManager), typeof(DFSlotObjManager))    // the root; its ObjManager by GetComponent
         .Inactive<DFSlotManager>("bonusGame", "leftSideCon")  // the bonus game, shown when a bonus result comes (enabled, it starts its
         // intro), and a TOM gauge the manager declares and never uses (enabled, it looks for TOM's manager)

@@ -4,6 +4,7 @@ using UnityEngine;
 public static partial class SceneMap
 {
     static readonly SceneContent EQSlot = new SceneContent("EQSlot")
+        .PayTable<EQObjManager, EQPayTable>("EQManager", 5) // showPayTable: its pay table popup and pages (Slots.cs)
         .Add("EQManager", typeof(EQManager), typeof(EQObjManager))                  // Awake: GetComponent<EQObjManager>()
         .Inactive<EQManager>("doubleUpObj", "moneyWheel")                             // the double-up and money-wheel games, shown when won (onClickDoubleUp, moneyWheelShowInterval)
         .Set<EQObjManager>(o => o.autoSpinListItems = new Transform[4])            // its four auto-spin rows (setAutoSpinListLabel)

@@ -4,6 +4,7 @@ using UnityEngine;
 public static partial class SceneMap
 {
     static readonly SceneContent GalaxySlot = new SceneContent("galaxySlot")
+        .PayTable<GalaxyObjManager, GalaxySlotPayTable>("GalaxySlotManager", 5) // showPayTable: its pay table popup and pages (Slots.cs)
         .Add("GalaxySlotManager", typeof(GalaxySlotManager), typeof(GalaxyObjManager)) // Awake: GetComponent<GalaxyObjManager>()
         .Inactive<GalaxySlotManager>("doubleUpObj")                                     // the double-up game, shown when won (onClickDoubleUp)
         .Set<GalaxyObjManager>(o => o.autoSpinListItems = new Transform[4])           // its four auto-spin rows (setAutoSpinListLabel)

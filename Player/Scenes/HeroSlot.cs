@@ -4,6 +4,7 @@ using UnityEngine;
 public static partial class SceneMap
 {
     static readonly SceneContent HeroSlot = new SceneContent("Slot")
+        .PayTable<HeroObjManager, SLPopupPayTable>("HeroSlotManager", 4) // showPayTable: its pay table popup and pages (Slots.cs)
         .Add("HeroSlotManager", typeof(HeroSlotManager), typeof(HeroObjManager))   // Awake: GetComponent<HeroObjManager>()
         .Set<HeroObjManager>(o => o.autoSpinListItems = new Transform[4])         // its four auto-spin rows (setAutoSpinListLabel)
         .Set<HeroObjManager>(o => (o.spinBts, o.autoSpinBts) = (new GameObject[5], new GameObject[2])) // the spin button's five states, auto-spin off and on (setSpinBt, setAutoSpin)

@@ -4,6 +4,7 @@ using UnityEngine;
 public static partial class SceneMap
 {
     static readonly SceneContent PangSlot = new SceneContent("PangSlot")
+        .PayTable<PangSlotObjManager, N_Paytable>("PangSlotManager", 4) // showPayTable: its pay table popup and pages (Slots.cs)
         .Add("PangSlotManager", typeof(PangSlotManager), typeof(PangSlotObjManager))  // Awake: GetComponent<PangSlotObjManager>()
         .Set<PangSlotObjManager>(o => o.autoSpinListItems = new Transform[4])       // its four auto-spin rows (setAutoSpinListLabel)
         .Set<PangSlotObjManager>(o => (o.spinBts, o.autoSpinBts) = (new GameObject[5], new GameObject[3])) // the spin button's five states, the three auto-spin modes (setSpinBt, setAutoSpin)

@@ -4,6 +4,7 @@ using UnityEngine;
 public static partial class SceneMap
 {
     static readonly SceneContent PirateSlot = new SceneContent("PirateSlot")
+        .PayTable<PirateObjManager, PiratePayTable>("PirateManager", 5, t => { for (int r = 0; r < 9; r++) Serialized(t, "bet" + r, new tk2dTextMesh[r < 5 ? 7 : 6]); }) // showPayTable: its pay table popup and pages (Slots.cs)
         .Add("PirateManager", typeof(PirateManager), typeof(PirateObjManager))       // Awake: GetComponent<PirateObjManager>()
         .Inactive<PirateManager>("doubleUpObj")                                       // the double-up game, shown when won (onClickDoubleUp)
         .Set<PirateObjManager>(o => o.autoSpinListItems = new Transform[4])         // its four auto-spin rows (setAutoSpinListLabel)

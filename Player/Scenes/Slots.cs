@@ -67,6 +67,20 @@ public static partial class SceneMap
         return group;
     }
 
+    // A machine's pay table popup (TPopup) under its object manager's object (T at path at), as its
+    // payTable, hidden until showPayTable shows it: its pages (and their toggles, where it has them),
+    // which its code turns by a running index; its other parts stand blank, its arrays as many as its
+    // code reads (Open), and set what it reads by a running index.
+    static SceneContent PayTable<T, TPopup>(this SceneContent scene, string at, int pages, Action<TPopup> set = null) where T : Component where TPopup : Component =>
+        scene.Add(at + "/payTable", typeof(TPopup)).Open().Set<TPopup>(p =>
+        {
+            Serialized(GameObject.Find(at).GetComponent<T>(), "payTable", p.gameObject);
+            p.gameObject.SetActive(false);
+            foreach (FieldInfo f in new[] { "pages", "tgl_Page" }.Select(typeof(TPopup).GetField).Where(f => f != null))
+                f.SetValue(p, Array.CreateInstance(f.FieldType.GetElementType(), pages));
+            set?.Invoke(p);
+        });
+
     // N blank symbol prefabs, each with its symbol behaviour given its id.
     static Transform[] SymbolPrefabs<T>(int n, Action<T, int> id) where T : Component =>
         Enumerable.Range(0, n).Select(i => { T s = Resources.Load<T>("symbol" + i); id(s, i); return s.transform; }).ToArray();

@@ -4,6 +4,7 @@ using UnityEngine;
 public static partial class SceneMap
 {
     static readonly SceneContent TrickOrTreatSlot = new SceneContent("TrickOrTreatSlot")
+        .PayTable<TOTSlotObjManager, TOTSlotPayTable>("TOTSlotManager", 5) // showPayTable: its pay table popup and pages (Slots.cs)
         .Add("TOTSlotManager", typeof(TOTSlotManager), typeof(TOTSlotObjManager))  // the root; its ObjManager by GetComponent
         .Inactive<TOTSlotManager>("bonusGame")            // the bonus game, shown when a bonus result comes (enabled, it starts its intro)
         // The spin button lights one of six states (setSpinBt 0..5), the auto-spin list has four counts.

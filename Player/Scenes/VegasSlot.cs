@@ -4,6 +4,7 @@ using UnityEngine;
 public static partial class SceneMap
 {
     static readonly SceneContent VegasSlot = new SceneContent("SocialSlot")
+        .PayTable<VegasSlotObjManager, SSPayTable>("VegasSlotManager", 4) // showPayTable: its pay table popup and pages (Slots.cs)
         .Add("VegasSlotManager", typeof(VegasSlotManager), typeof(VegasSlotObjManager)) // Awake: GetComponent<VegasSlotObjManager>()
         .Set<VegasSlotObjManager>(o => o.autoSpinListItems = new Transform[4])          // its four auto-spin rows (setAutoSpinListLabel)
         .Set<VegasSlotObjManager>(o => (o.spinBts, o.autoSpinBts) = (new GameObject[6], new GameObject[2])) // the spin button's six states, auto-spin off and on (setSpinBt, setAutoSpin)

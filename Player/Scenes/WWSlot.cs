@@ -4,6 +4,7 @@ using UnityEngine;
 public static partial class SceneMap
 {
     static readonly SceneContent WWSlot = new SceneContent("WildWesternSlot")
+        .PayTable<WWObjManager, WWPayTable>("WWManager", 5) // showPayTable: its pay table popup and pages (Slots.cs)
         .Add("WWManager", typeof(WWManager), typeof(WWObjManager))                   // Awake: GetComponent<WWObjManager>()
         .Inactive<WWManager>("doubleUpObj", "bonusGameObj")                           // the double-up and bonus games, shown when won (onClickDoubleUp, bonusGameShowInterval)
         .Set<WWObjManager>(o => o.autoSpinListItems = new Transform[4])             // its four auto-spin rows (setAutoSpinListLabel)

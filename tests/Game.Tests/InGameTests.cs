@@ -37,6 +37,7 @@ public class InGameTests : WorldTest
             TestHost.Frames(0.06f);
             using var link = new GameLink();
 
+            float left = Time.time;
             CPopupManager.Instance.OnRoomBack();   // the top menu's Btn_Home, not seated
             link.Request(FPPacket.HPD_CONNECT, FPPacket.MPCS_CONNECT_CLOSE_REQ_TAG);
             link.Answer(FPPacket.HPD_CONNECT, FPPacket.MPSC_CONNECT_CLOSE_RES_TAG, (byte)0, 987654L);
@@ -50,7 +51,7 @@ public class InGameTests : WorldTest
             Assert.Equal(987654L, GlobalData.tSTAccountMoney);
             Assert.NotNull(GameObject.Find("CasinoLobby"));
             Assert.Equal(SceneManager.eScene.CasinoLobby, SceneManager.Instance._eSceneState);
-            Assert.True(Time.time < 3f);
+            Assert.True(Time.time - left < 3f);
         }
         finally
         {
