@@ -77,7 +77,7 @@ public class TableGameTestsA : WorldTest
     }
 
     [Fact]
-    public void A_roulette_round_takes_the_bets_from_the_spot_refuses_one_over_the_limit_and_shows_the_wheels_number()
+    public void A_roulette_round_takes_the_bets_from_the_spots_refuses_one_over_the_limit_shows_the_wheels_number_and_lights_the_won_straight()
     {
         var m = Enter("Roulette", 14).GetComponent<RouletteManager>();
         // The table: bets 100 to 100 000, chips 100 to 10 000, 3 s to bet; every seat empty.
@@ -96,23 +96,30 @@ public class TableGameTestsA : WorldTest
         TestHost.Frames(0.2f);
         Assert.Equal(2, GlobalData.g_bMySeat);
 
-        // Five 100 chips on red; a level-1 player may bet five times the table's smallest bet, so
-        // the sixth is refused with a toast and not sent.
+        // A 100 chip on 14 and four on red; a level-1 player may bet five times the table's smallest
+        // bet, so the sixth is refused with a toast and not sent.
         var red = GameObject.Find("gameBoard/red");
-        for (int i = 0; i < 5; i++) red.SendMessage("onClickArea");
+        GameObject.Find("gameBoard/14").SendMessage("onClickArea");
+        for (int i = 0; i < 4; i++) red.SendMessage("onClickArea");
         int toasts = UnityEngine.Object.FindObjectsOfType<N_ToastMsg>().Length;
         red.SendMessage("onClickArea");
         Assert.Equal((500L, 99500L), (m.myTotalBet, GlobalData.userTotalPlayingAccount));
         Assert.Equal(toasts + 1, UnityEngine.Object.FindObjectsOfType<N_ToastMsg>().Length);
 
-        // The bet time runs out; the wheel stops on 14 (red), nothing marked or won, the stage ends.
+        // The bet time runs out; the wheel stops on 14, which marks its areas (14, second column and
+        // dozen, low, even, red), nothing won; the stage ends.
         TestHost.Frames(3.5f);
         m.OnPacket(Popped(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_SELECT_RESULT_TAG, I32(99), B(14), Many(6, I64(0))));
-        m.OnPacket(Popped(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_RESULT_INFO_TAG, Many(12, I64(0)), new byte[12], B(0xFF), new byte[6]));
+        m.OnPacket(Popped(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_RESULT_INFO_TAG, Many(12, I64(0)), B(14, 2, 2, 1, 1, 1), new byte[6], B(0xFF), new byte[6]));
         m.OnPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_END_REQ_TAG));
         TestHost.Frames(12f);
         Assert.True(m.rouletteResultTxt.gameObject.activeSelf);
         Assert.Equal(("14", "roulette_number_bg2"), (m.rouletteResultTxt.text, m.rouletteResultBg.CurrentSprite.name));
+
+        // Once the wheel has stopped the board slides back and the straight's win lights 14.
+        TestHost.Frames(2.5f);
+        Assert.Equal(-210.4f, m.GetComponent<RouletteObjManager>().gameBoardTran.localPosition.x, 2);
+        Assert.True(m.gameBoard.BetAreaAniObjs[14].activeSelf && m.gameBoard.myWinAnis[0].activeSelf);
     }
 
     // One hold'em seat's record (MS_SEAT_INFO): state, user, chips, nick.

@@ -1,4 +1,4 @@
-// Stand-in of the game's game server: roulette's table (game type 14): the bets taken, the wheel's number drawn at random, nothing marked or paid.
+// Stand-in of the game's game server: roulette's table (game type 14): the bets taken, the wheel's number drawn at random and the areas it marks, nothing paid.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -99,15 +99,20 @@ namespace GameServer.Games
             }
         }
 
-        // The wheel: a number drawn at random (1 to 36, 50 for 0, 51 for 00); no area marked,
-        // nothing won; the stage's end.
+        // The wheel: a number drawn at random (1 to 36, 50 for 0, 51 for 00) and the areas it marks,
+        // in RLGameBoard.showWinAreas' order: the number, its column (k for k, k+3, ...), dozen,
+        // high or low, even or odd and colour (1, 2, 3 as the board's spots number them; 0 and 00
+        // mark only themselves); nothing won; the stage's end.
         void Spin(Link link)
         {
             int n = Random.Shared.Next(38);
             int cell = n < 36 ? n + 1 : 50 + n - 36;
+            bool red = cell < 11 || cell > 18 && cell < 29 ? cell % 2 == 1 : cell % 2 == 0;
+            int[] marks = n < 36 ? new[] { cell, n % 3 + 1, n / 12 + 1, n / 18 + 1, cell % 2 + 1, red ? 1 : 2 } : new[] { cell, 0, 0, 0, 0, 0 };
             link.Send(R.HPD_RL, R.MPSC_RL_SELECT_RESULT_TAG, b => { b.U32(ActionId).U8(cell); for (int s = 0; s < 6; s++) b.I64(s == MySeat ? link.Account.Chips : 0); },
                 "number " + (cell == 50 ? "0" : cell == 51 ? "00" : cell.ToString()));
-            link.Send(R.HPD_RL, R.MPSC_RL_RESULT_INFO_TAG, b => b.Raw(new byte[6 * 8]).Raw(new byte[6 * 8]).Raw(new byte[6]).Raw(new byte[6]).U8(0xFF).Raw(new byte[6]), "nothing won");
+            link.Send(R.HPD_RL, R.MPSC_RL_RESULT_INFO_TAG, b => b.Raw(new byte[6 * 8]).Raw(new byte[6 * 8]).Raw(marks.Select(m => (byte)m).ToArray()).Raw(new byte[6]).U8(0xFF).Raw(new byte[6]),
+                "marked " + string.Join(",", marks) + ", nothing won");
             EndStage(link);
         }
     }
