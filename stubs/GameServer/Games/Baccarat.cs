@@ -1,4 +1,4 @@
-// Stand-in of the game's game server: baccarat's table (game type 51): the bets taken, the cards dealt from a shuffled deck, a winner drawn at random, nothing paid.
+// Stand-in of the game's game server: baccarat's table (game type 51): the bets taken, the cards dealt from a shuffled deck, the winner counted from them, nothing paid.
 using System;
 using System.Linq;
 using B = FPPacketBC;
@@ -86,8 +86,9 @@ namespace GameServer.Games
 
         static int Bit(int v) => Math.Clamp(System.Numerics.BitOperations.Log2((uint)Math.Max(v, 1)), 0, 4);
 
-        // Betting closed: the bets as taken, the cards (a third card or none, 0x80, at random), a
-        // winner drawn at random (1, 2 or 4), nothing won, and the stage's end.
+        // Betting closed: the bets as taken, the cards (a third card or none, 0x80, at random), the
+        // result from them as BCCardShower counts a hand (player 1, banker 2, tie 4; a pair in the
+        // first two cards adds 16 for the player's, 8 for the banker's), nothing won, and the stage's end.
         void Deal(Link link)
         {
             link.Send(B.HPD_BC, B.MPSC_BC_SELECT_RESULT_TAG, b =>
@@ -99,12 +100,16 @@ namespace GameServer.Games
             byte[] deck = Deck();
             byte[] banker = { deck[0], deck[1], Random.Shared.Next(2) == 0 ? (byte)0x80 : deck[2] };
             byte[] player = { deck[3], deck[4], Random.Shared.Next(2) == 0 ? (byte)0x80 : deck[5] };
-            int winner = 1 << Random.Shared.Next(3);
+            int p = Points(player), k = Points(banker);
+            int winner = (p > k ? 1 : p < k ? 2 : 4) | (player[0] % 13 == player[1] % 13 ? 16 : 0) | (banker[0] % 13 == banker[1] % 13 ? 8 : 0);
             link.Send(B.HPD_BC, B.MPSC_BC_CARDDEAL_INFO_TAG, b => b.Raw(banker).Raw(player).U8(winner),
                 "banker " + string.Join(",", banker) + " player " + string.Join(",", player) + " result " + winner);
             link.Send(B.HPD_BC, B.MPSC_BC_RESULT_INFO_TAG, b => b.Raw(new byte[12 * 8]).Raw(new byte[12 * 8]).Raw(new byte[12 * 5]).Raw(new byte[12]).U8(0xFF), "nothing won");
             State(link, 8);
             EndStage(link);
         }
+
+        // A hand's points: aces to nines their rank, tens and faces none, the total's last digit.
+        static int Points(byte[] hand) => hand.Where(c => c != 0x80).Sum(c => c % 13 < 10 ? c % 13 : 0) % 10;
     }
 }
