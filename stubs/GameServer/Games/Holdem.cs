@@ -1,4 +1,4 @@
-// Stand-in of the game's game server: hold'em's table (game types 1 and 2, quick hold'em): the user against the stand-in's own seat, which only checks or calls; cards from a shuffled deck, a winner drawn at random, nothing paid.
+// Stand-in of the game's game server: hold'em's table (game types 1 and 2, quick hold'em): the user against the stand-in's own seat, which only checks or calls; cards from a shuffled deck, a winner drawn at random, paid the pot.
 using System;
 using System.Linq;
 using H = FPPacketHO;
@@ -165,14 +165,16 @@ namespace GameServer.Games
         }
 
         // The hands (none named: the client reads them before the pot), the pot shown going to the
-        // winner (drawn at random at a showdown); nothing paid; the stage's end.
+        // winner (drawn at random at a showdown) and paid to its seat (the result's money each seat
+        // adds, then its gain); the stage's end.
         void Win(Link link, sbyte winner)
         {
             m_InHand = false;
+            if (winner == MySeat) link.Account.Chips += m_Pot; else m_BotChips += m_Pot;
             link.Send(m_HWord, H.MPSC_HO_HANDS_INFO_TAG, b => b.Raw(new byte[9 * 10]));
             link.Send(m_HWord, H.MPSC_HO_POT_INFO_TAG, b => { b.U8(0).I64(m_Pot); for (int s = 0; s < 9; s++) b.I64(s == winner ? m_Pot : 0); },
                 "pot " + m_Pot + " to seat " + winner + (winner == Bot ? " (the stand-in)" : ""));
-            link.Send(m_HWord, H.MPSC_HO_RESULT_INFO_TAG, b => b.Raw(new byte[18 * 8]), "nothing paid");
+            link.Send(m_HWord, H.MPSC_HO_RESULT_INFO_TAG, b => { for (int i = 0; i < 18; i++) b.I64(i % 9 == winner ? m_Pot : 0); }, "seat " + winner + " paid " + m_Pot + ", chips " + link.Account.Chips);
             EndStage(link);
         }
     }
