@@ -9,10 +9,10 @@ namespace GameServer.Games
 {
     // The player alone at the table, in seat 0, the other seats empty. A round: BET_REQ, the
     // player's bets (BET_RES per chip kind, or rebet) and DEAL_REQ, then the first cards and a
-    // command request for each area bet on; a hit gets a card, a stand moves on to the next area,
-    // and after the last one the dealer's two cards, each area's result, the round's result and
-    // the stage end, then the next BET_REQ. Cards come from a deck shuffled each round; every
-    // hand is reported lost and nothing is paid: this is no blackjack dealer.
+    // command request for each area bet on; a hit gets a card, a stand (or a hand past 21) moves
+    // on to the next area, and after the last one the dealer's two cards, each area's result, the
+    // round's result and the stage end, then the next BET_REQ. Cards come from a deck shuffled each
+    // round; every hand is reported bust (past 21) or lost and nothing is paid: this is no blackjack dealer.
     public sealed class BlackJack : TableGame
     {
         public override int[] GameTypes => new[] { 12 };
@@ -75,7 +75,7 @@ namespace GameServer.Games
                         byte card = m_Deck.Dequeue();
                         hand.Add(card);
                         link.Send(B.HPD_BJ, B.MPSC_BJ_CARD_INFO_TAG, b => b.U8(m_Area).U8(0).U8(0).U8(card).U8(Sum(hand)).U8(0), "card " + card);
-                        if (hand.Count < FPDefineBJ.BJ_MAX_CARD_LIST)
+                        if (hand.Count < FPDefineBJ.BJ_MAX_CARD_LIST && Sum(hand) <= 21)
                         {
                             Command(link);
                             return true;
@@ -139,7 +139,7 @@ namespace GameServer.Games
             link.Send(B.HPD_BJ, B.MPSC_BJ_COMMAND_REQ_TAG, b => b.U8(area).U8(0).U32(FPDefineBJ.MD_BTN_HIT | FPDefineBJ.MD_BTN_STAND), "area " + area + ": hit or stand");
         }
 
-        // The dealer's hidden card, each hand lost with nothing paid, the round's result, the stage end, and the next bets.
+        // The dealer's hidden card, each hand bust or lost with nothing paid, the round's result, the stage end, and the next bets.
         void End(Link link)
         {
             link.Send(B.HPD_BJ, B.MPSC_BJ_DEALERCARD_INFO_TAG, b =>
@@ -151,7 +151,9 @@ namespace GameServer.Games
             {
                 if (m_Bets[i] == 0) continue;
                 int area = i;
-                link.Send(B.HPD_BJ, B.MPSC_BJ_PLACERESULT_INFO_TAG, b => b.U8(area).U8(0).U8((int)ME_BJResult.LOSE).U8(Sum(m_Hands[area])).U8(0).I64(0).I64(0), "area " + area + " lost");
+                bool bust = Sum(m_Hands[area]) > 21;
+                link.Send(B.HPD_BJ, B.MPSC_BJ_PLACERESULT_INFO_TAG, b => b.U8(area).U8(0).U8((int)(bust ? ME_BJResult.BUST : ME_BJResult.LOSE)).U8(Sum(m_Hands[area])).U8(0).I64(0).I64(0),
+                    "area " + area + (bust ? " bust" : " lost"));
             }
             link.Send(B.HPD_BJ, B.MPSC_BJ_RESULT_INFO_TAG, b => b.I32(1).I64(0), "paid 0");
             EndStage(link);
