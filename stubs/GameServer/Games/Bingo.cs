@@ -8,9 +8,10 @@ namespace GameServer.Games
 {
     // The player alone at the table. On entry the bet steps' levels, the table info and the seat;
     // the client then asks its social board and checks its packet counts, and the first game is
-    // called. A game: the boards bought (the bet taken from the chips), the boards' numbers and the
-    // balls drawn at random, the player's marked cells, and when the balls have run out the result:
-    // no bingo is counted and nothing is paid. The client's next-game call is answered in kind.
+    // called. A game: the boards bought (the bet taken from the chips and added to the level points
+    // the seat and the result give), the boards' numbers and the balls drawn at random, the player's
+    // marked cells, and when the balls have run out the result: no bingo is counted and nothing is
+    // paid. The client's next-game call is answered in kind.
     public sealed class Bingo : TableGame
     {
         public override int[] GameTypes => new[] { 13 };
@@ -41,7 +42,7 @@ namespace GameServer.Games
             // Auto-sit: all the chips into play.
             MySeat = 0;
             link.Send(F.HPD_PLAY, F.MPSC_SEATDOWN_CASINO_TAG,
-                b => b.U8(MySeat).U32(FPDefine.MD_ST_SITDOWN).I64(0).I64(a.Chips).U8(a.Level).I64(0).U8(a.Level).I64(0), "seat " + MySeat + ", chips " + a.Chips);
+                b => b.U8(MySeat).U32(FPDefine.MD_ST_SITDOWN).I64(0).I64(a.Chips).U8(a.Level).I64(a.LevelPoint).U8(a.Level).I64(0), "seat " + MySeat + ", chips " + a.Chips);
         }
 
         public override bool OnRequest(Link link, Packet p)
@@ -73,6 +74,7 @@ namespace GameServer.Games
                     int boards = Math.Clamp((int)q.bBoardsCnt, 1, Boards);
                     long bet = m_Chips[Math.Clamp((int)q.bBetPerCardIdx, 0, m_Chips.Length - 1)] * boards;
                     Take(link, bet);
+                    a.LevelPoint += bet;
                     m_Playing = true;
                     p.Note = " " + boards + " boards, bet " + bet + ", chips " + a.Chips;
                     // Each board's 24 numbers (the centre is free), then the 32 balls and the 4 bonus balls.
@@ -101,7 +103,8 @@ namespace GameServer.Games
                     if (q.bSelectCnt == 0 && m_Playing)
                     {
                         m_Playing = false;
-                        link.Send(G.HPD_BG, G.MPSC_BGIDX_RESULT_INFO_TAG, b => b.Raw(new byte[Boards]).I64(0).I64(0).I64(0).I64(0).Raw(new byte[Boards]).I64(0).I64(0), "no bingo, paid 0");
+                        link.Send(G.HPD_BG, G.MPSC_BGIDX_RESULT_INFO_TAG, b => b.Raw(new byte[Boards]).I64(0).I64(0).I64(0).I64(0).Raw(new byte[Boards]).I64(0).I64(a.LevelPoint),
+                            "no bingo, paid 0, level points " + a.LevelPoint);
                     }
                     return true;
                 }
