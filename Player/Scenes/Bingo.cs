@@ -17,7 +17,12 @@ public static partial class SceneMap
             o.bingoTxts = new tk2dTextMesh[FPDefineBG.BG_MAX_BOARDS_COUNT];
             o.rewardTxts = new N_UITKTextNumUpdater[FPDefineBG.BG_MAX_BOARDS_COUNT];
             o.resultBoardCards = new GameObject[FPDefineBG.BG_MAX_BOARDS_COUNT];
+            // The card count's and the bet's choices: "board0".."board3" (the bet's by initButtons; the
+            // count's named alike, as no line names them).
+            o.boardSelectGroup = LineToggles("BingoObjManager/boardSelectGroup", 4, "board");
+            o.boardBetSelectGroup = LineToggles("BingoObjManager/boardBetSelectGroup", 4, "board");
         })
+        .ChoiceTab("BingoObjManager/boardSelectGroup", "board").ChoiceTab("BingoObjManager/boardBetSelectGroup", "board")
         .Add("BingoBoardManager", typeof(BingoBoardManager))          // BingoManager.Awake: FindObjectOfType(typeof(BingoBoardManager))
         .Set<BingoBoardManager>(m => m.boards = new BingoBoard[FPDefineBG.BG_MAX_BOARDS_COUNT]) // the four cards
         .Add("BingoUserManager", typeof(BingoUserManager));           // BingoManager.Awake: FindObjectOfType(typeof(BingoUserManager))

@@ -59,10 +59,10 @@ public static partial class SceneMap
         return scene;
     }
 
-    static tk2dUIToggleButtonGroup LineToggles(string path, int n)
+    static tk2dUIToggleButtonGroup LineToggles(string path, int n, string button = "bet")
     {
         var group = GameObject.Find(path).GetComponent<tk2dUIToggleButtonGroup>();
-        var toggles = Enumerable.Range(0, n).Select(i => GameObject.Find(path + "/bet" + i + "/RadioBtn")).Select(b => { var t = b.GetComponent<tk2dUIToggleControl>(); t.uiItem = b.GetComponent<tk2dUIItem>(); return t; }).ToArray();
+        var toggles = Enumerable.Range(0, n).Select(i => GameObject.Find(path + "/" + button + i + "/RadioBtn")).Select(b => { var t = b.GetComponent<tk2dUIToggleControl>(); t.uiItem = b.GetComponent<tk2dUIItem>(); return t; }).ToArray();
         Serialized(group, "toggleBtns", toggles);
         return group;
     }

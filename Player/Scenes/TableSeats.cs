@@ -1,4 +1,4 @@
-// The seats of the table games' scenes (baccarat, sic bo, roulette): the parts each seat's code finds by path.
+// The seats of the table games' scenes (baccarat, sic bo, roulette): the parts each seat's code finds by path; and their choice tabs.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -17,6 +17,16 @@ public static partial class SceneMap
             foreach (string p in parts) scene.Add(user + "/profile/" + p);
             for (int b = 0; b < 10; b++) scene.Add(user + "/profile/gage/bar" + b);
         }
+        return scene;
+    }
+
+    // A tab of four choices (a toggle button group) at a path: radio buttons "<button>0".. each with
+    // its "RadioBtn" item and toggle (the group's toggles, LineToggles), the tab and its buttons
+    // holding any other part asked of them (a dim, a label).
+    static SceneContent ChoiceTab(this SceneContent scene, string path, string button)
+    {
+        scene.Add(path, typeof(tk2dUIToggleButtonGroup)).Open();
+        for (int i = 0; i < 4; i++) scene.Add(path + "/" + button + i + "/RadioBtn", typeof(tk2dUIItem), typeof(tk2dUIToggleControl)).Open();
         return scene;
     }
 

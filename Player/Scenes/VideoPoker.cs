@@ -13,7 +13,13 @@ public static partial class SceneMap
             m.activeHoldBts = new GameObject[FPDefineVP.VP_TABLE_CARD_SIZE];
             m.deactiveHoldBts = new GameObject[FPDefineVP.VP_TABLE_CARD_SIZE];
         })
-        .Set<VideoPokerObjManager>(o => o.mainBts = new GameObject[6]) // the bottom buttons' six sets, switched by setmainBt (0 to 5)
+        .Set<VideoPokerObjManager>(o =>
+        {
+            o.mainBts = new GameObject[6];                               // the bottom buttons' six sets, switched by setmainBt (0 to 5)
+            o.betTabObjs = LineToggles("VideoPoker/betTabObjs", 4);      // the bet and hand tabs' choices "bet0".."bet3" (initToggleBts)
+            o.handTabObjs = LineToggles("VideoPoker/handTabObjs", 4);
+        })
+        .ChoiceTab("VideoPoker/betTabObjs", "bet").ChoiceTab("VideoPoker/handTabObjs", "bet")
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                     // VideoPokerManager.Awake: FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[15])       // the scene's sound list: video poker plays 0 to 14 (playBGM(2) in Start)
         .Add("VideoPokerUserManager", typeof(VideoPokerUserManager)));   // VideoPokerManager.Awake: FindObjectOfType<VideoPokerUserManager>()

@@ -76,7 +76,7 @@ public class TableGameTestsB : WorldTest
     }
 
     [Fact]
-    public void Bingo_buys_the_boards_from_the_start_button_and_shows_the_result_when_the_balls_run_out()
+    public void Bingo_buys_the_boards_chosen_from_the_start_button_and_shows_the_result_when_the_balls_run_out()
     {
         using GameLink link = Table("Bingo");
         var obj = UnityEngine.Object.FindObjectOfType<BingoObjManager>();
@@ -93,30 +93,38 @@ public class TableGameTestsB : WorldTest
         link.Answer(FPPacketBG.HPD_BG, FPPacketBG.MPBT_BG_NEXT_GAME_TAG);
         TestHost.Frames(1f);
 
-        // The choice offered at level 1 with a million chips: two cards of 100.
+        // The choice offered at level 1 with a million chips, two cards of 100; three are refused
+        // below level 3 (the choice stays), one is taken.
         Assert.True(obj.boardSelectPopUI.activeSelf);
+        foreach (int card in new[] { 2, 0 })
+        {
+            GameObject.Find("BingoObjManager/boardSelectGroup/board" + card + "/RadioBtn").SendMessage("ButtonClick");
+            obj.onClickSelCard();
+            Assert.Equal(card == 2 ? 1 : 0, obj.boardSelectGroup.SelectedIndex);
+        }
         obj.onClickStartGame();
         TestHost.Frames(0.1f);
-        Assert.Equal(new byte[] { 2, 0 }, link.Request(FPPacketBG.HPD_BG, FPPacketBG.MPCS_BGIDX_BUY_BOARDS_TAG).Skip(HS_PK_HEADER.header_length));
-        Assert.Equal(999800L, GlobalData.g_lGameMoney);
+        Assert.Equal(new byte[] { 1, 0 }, link.Request(FPPacketBG.HPD_BG, FPPacketBG.MPCS_BGIDX_BUY_BOARDS_TAG).Skip(HS_PK_HEADER.header_length));
+        Assert.Equal(999900L, GlobalData.g_lGameMoney);
 
-        // Cards 1 to 25 and 26 to 50 (the centre free), balls 1 to 36; the 32 balls are called 3 s
+        // Cards 1 to 25, 26 to 50, ... (the centre free), balls 1 to 36; the 32 balls are called 3 s
         // apart, the golden ball's offer passes, and the client tells the balls it used.
         byte[] cards = Enumerable.Range(0, 4).SelectMany(b => Enumerable.Range(1, 25).Select(n => (byte)(n == 13 ? 0 : b * 25 + n))).ToArray();
-        link.Answer(FPPacketBG.HPD_BG, FPPacketBG.MPSC_BGIDX_START_GAME_TAG, (byte)2, (byte)0, new byte[6], cards, Enumerable.Range(1, 36).Select(n => (byte)n).ToArray());
+        link.Answer(FPPacketBG.HPD_BG, FPPacketBG.MPSC_BGIDX_START_GAME_TAG, (byte)1, (byte)0, new byte[6], cards, Enumerable.Range(1, 36).Select(n => (byte)n).ToArray());
         TestHost.Frames(100f, 0.5f);
-        Assert.Equal(26, boards.boards[1].bingoCells[0].num);
+        Assert.Equal(25, boards.boards[0].bingoCells[24].num);
+        Assert.False(boards.boards[1].gameObject.activeSelf);
         Assert.Equal(new byte[] { 32, 0 }, link.Request(FPPacketBG.HPD_BG, FPPacketBG.MPCS_BGIDX_SELECT_CELL_TAG).Skip(HS_PK_HEADER.header_length));
 
-        // No bingo, nothing paid: each card's line shows it.
+        // No bingo, nothing paid: the card's line shows it.
         link.Answer(FPPacketBG.HPD_BG, FPPacketBG.MPSC_BGIDX_RESULT_INFO_TAG, new byte[4], new byte[32], new byte[4], 0L, 0L);
         TestHost.Frames(4f);
         Assert.True(obj.resultPopUI.activeSelf);
-        Assert.Equal(new[] { "-", "-" }, obj.bingoTxts.Take(2).Select(t => t.text).ToArray());
+        Assert.Equal(new[] { "-", "" }, obj.bingoTxts.Take(2).Select(t => t.text).ToArray());
     }
 
     [Fact]
-    public void Video_poker_deals_from_the_deal_button_draws_around_the_held_card_and_ends_the_hand()
+    public void Video_poker_deals_the_hands_chosen_from_the_deal_button_draws_around_the_held_card_and_ends_the_hand()
     {
         using GameLink link = Table("VideoPoker");
         var vp = UnityEngine.Object.FindObjectOfType<VideoPokerManager>();
@@ -128,10 +136,14 @@ public class TableGameTestsB : WorldTest
         link.Answer(FPPacketVP.HPD_VP, FPPacketVP.MPSC_VP_STANDBY_TAG, 1u);
         TestHost.Frames(2f);
 
-        // A million chips in play take the highest chip a hundred times: 1 000 on one hand.
+        // A million chips in play take the highest chip a hundred times (1 000); the hand tab's
+        // second choice, three hands.
+        obj.onClickHands();
+        GameObject.Find("VideoPoker/handTabObjs/bet1/RadioBtn").SendMessage("ButtonClick");
+        obj.onSelectHandTap();
         vp.onClickDeal();
         TestHost.Frames(0.1f);
-        Assert.Equal(new byte[] { 3, 1 }, link.Request(FPPacketVP.HPD_VP, FPPacketVP.MPCS_VP_BET_TAG).Skip(HS_PK_HEADER.header_length));
+        Assert.Equal(new byte[] { 3, 3 }, link.Request(FPPacketVP.HPD_VP, FPPacketVP.MPCS_VP_BET_TAG).Skip(HS_PK_HEADER.header_length));
         link.Answer(FPPacketVP.HPD_VP, FPPacketVP.MPSC_VP_DEAL_TAG, new byte[] { 0, 14, 27, 40, 5 }, new byte[5], (byte)0, 2u, 999000L);
         TestHost.Frames(2f);
 
