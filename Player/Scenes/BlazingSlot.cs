@@ -13,6 +13,7 @@ public static partial class SceneMap
             o.autoSpinListItems = new Transform[4];
             o.arrGoPayTableBtn = new GameObject[3]; // the pay table button's states (0..2)
         })
+        .BetTab<BlazingSlotObjManager>("BlazingSlotManager", (o, bets) => o.betTabObjs = bets)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                         // FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[19])                           // its clips, played by index (up to 18; playBGM doesn't check the index)
         .Add("autospinOnBt")                                                                 // GameObject.Find("autospinOnBt").GetComponent<BoxCollider>()

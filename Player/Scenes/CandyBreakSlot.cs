@@ -7,6 +7,7 @@ public static partial class SceneMap
         .Add("CandyBreakSlotManager", typeof(CandyBreakSlotManager), typeof(CandyBreakSlotObjManager)) // Awake: GetComponent<CandyBreakSlotObjManager>(); CandyBreakSlotPayTable: GameObject.Find("CandyBreakSlotManager")
         .Set<CandyBreakSlotObjManager>(o => o.autoSpinListItems = new Transform[4])       // its four auto-spin rows (setAutoSpinListLabel)
         .Set<CandyBreakSlotObjManager>(o => o.specialSymbols = new Transform[FPDefineSL69.SL69_MAX_SPECIAL_COUNT]) // the seven special candies collected per bet (setCollectedSpecial)
+        .BetTab<CandyBreakSlotObjManager>("CandyBreakSlotManager", (o, bets) => o.betTabObjs = bets)
         .Add("CandyBreakSlotManager/spinBt")                                                 // GameObject.Find("spinBt").GetComponent<BoxCollider>()
         .Add("userManager", typeof(CandyBreakSlotUserManager), typeof(UserPicDownLoader))   // FindObjectOfType<CandyBreakSlotUserManager>(); its GetComponent<UserPicDownLoader>(); its twelve rows come from a prefab
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                         // Awake: FindObjectOfType<N_SoundPlayer>()

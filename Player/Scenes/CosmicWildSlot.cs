@@ -9,6 +9,7 @@ public static partial class SceneMap
         // counts, each bet tab its gauge (bGauge, which no line fills: maxBetClick's setMaxbetBall
         // and setDgauge index it by tab).
         .Set<CosmicWildSlotObjManager>(o => { o.spinBts = new GameObject[6]; o.autoSpinBts = new GameObject[2]; o.autoSpinListItems = new Transform[4]; o.bGauge = new byte[4]; })
+        .BetTab<CosmicWildSlotObjManager>("CosmicWildSlotManager", (o, bets) => o.betTabObjs = bets)
         .Add("CosmicWildConstellationManager", typeof(CosmicWildConstellationManager)) // FindObjectOfType: the star signs
         .Add("CosmicWildSocialManager", typeof(CosmicWildSocialManager))           // FindObjectOfType
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                // FindObjectOfType

@@ -13,6 +13,7 @@ public static partial class SceneMap
             o.autoSpinListItems = new Transform[4];
             o.horseMover = new GameObject[3];       // the three horses
         })
+        .BetTab<DerbySlotObjManager>("DerbySlotManager", (o, bets) => o.betTabObjs = bets)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                   // FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[27])                     // its clips, played by index (up to 26; playBGM doesn't check the index)
         .Add("DerbyRillManager", typeof(DerbyRillManager))                             // FindObjectOfType<DerbyRillManager>()

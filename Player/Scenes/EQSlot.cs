@@ -8,7 +8,7 @@ public static partial class SceneMap
         .Inactive<EQManager>("doubleUpObj", "moneyWheel")                             // the double-up and money-wheel games, shown when won (onClickDoubleUp, moneyWheelShowInterval)
         .Set<EQObjManager>(o => o.autoSpinListItems = new Transform[4])            // its four auto-spin rows (setAutoSpinListLabel)
         .Set<EQObjManager>(o => (o.spinBts, o.autoSpinBts) = (new GameObject[5], new GameObject[2])) // the spin button's five states, auto-spin off and on (setSpinBt, setAutoSpin)
-        .BetTabs<EQObjManager>("EQManager", 4, 3, (o, bets, types) => (o.betTabObjs, o.gameTypeTabObjs) = (bets, types), "gameTypeTabObjs") // its three game types stand for the line tab
+        .BetTabs<EQObjManager>("EQManager", 4, 3, (o, bets, types) => (o.betTabObjs, o.gameTypeTabObjs, types.sendMessageTarget) = (bets, types, o.gameObject), "gameTypeTabObjs") // its three game types stand for the line tab; a change is told to it (gameTypeChanged)
         .Add("userManager", typeof(EQUserManager), typeof(UserPicDownLoader))       // FindObjectOfType<EQUserManager>(); its GetComponent<UserPicDownLoader>()
         .Seats<EQSlotUserProfile>(i => "userManager/user" + i, "profile/pic", "profile/name", "profile/account", "profile/bg", "profile/myBg", "profile/rank")
         .Add("bgScaler", typeof(EQBGScaler))                                         // FindObjectOfType<EQBGScaler>()

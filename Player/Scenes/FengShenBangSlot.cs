@@ -9,6 +9,7 @@ public static partial class SceneMap
         .Set<FSBSlotObjManager>(o => o.autoSpinListItems = new Transform[4])      // the four auto-spin choices (setAutoSpinListLabel)
         .Set<FSBSlotObjManager>(o => o.spinBts = new GameObject[7])               // the spin button's states 0 to 6 (setSpinBt)
         .Set<FSBSlotObjManager>(o => o.autoSpinBts = new GameObject[2])           // the auto-spin button off and on (spinContinue, setAutoSpin)
+        .BetTab<FSBSlotObjManager>("FSBSlotManager", (o, bets) => o.betTabObjs = bets)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                             // FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[36])                 // the machine's sounds, by the numbers it plays (EFSBSound up to 35)
         .HeldReels<FSBRillManager, FSBRillLine>(5, (m, r) => m.rillLines = r)     // FindObjectOfType<FSBRillManager>(), its five reels

@@ -14,6 +14,7 @@ public static partial class SceneMap
             o.autoSpinListItems = new Transform[4];
         })
         .Inactive<GOFSlotManager>("bonusGame")                                      // the pick bonus stands hidden until one is won
+        .BetTab<GOFSlotObjManager>("GOFSlotManager", (o, bets) => o.betTabObjs = bets)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                // FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[30])                  // its clips, played by index (up to 29: the object manager's Start takes clip 29)
         .Add("GOFUserManager", typeof(GOFUserManager))                              // FindObjectOfType<GOFUserManager>(): the table's seats, three on its left and three on its right

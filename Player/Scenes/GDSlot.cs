@@ -8,6 +8,7 @@ public static partial class SceneMap
         .Inactive<GDSlotManager>("bonusGame")            // the bonus game, shown when a bonus result comes (enabled, it starts its intro)
         // The spin button lights one of six states (setSpinBt 0..5), the auto-spin list has four counts.
         .Set<GDSlotObjManager>(o => { o.spinBts = new GameObject[6]; o.autoSpinBts = new GameObject[2]; o.autoSpinListItems = new Transform[4]; })
+        .BetTab<GDSlotObjManager>("GDSlotManager", (o, bets) => o.betTabObjs = bets)
         .Add("GDSlotUserManager", typeof(GDSlotUserManager))                        // FindObjectOfType
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                // FindObjectOfType
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[27])                  // the machine's sounds, played by index (0..26)
@@ -15,5 +16,6 @@ public static partial class SceneMap
         // The five reels (a reel tells its manager, its parent's parent, of its marks); the manager
         // gives each its index. Each cell is the one symbol prefab with its picture set by id.
         .Set<GDRillManager>(m => m.rillLines = FindNumbered<GDRillLine>("GDRillManager/rillObj/rill", 5))
+        .Set<GDRillManager>(m => m.symbolMarkPre = new Transform[FPDefineSL74.SL74_MARK_IN_WHEEL]) // the mark each symbol id shows (makeRillMarkEff)
         .Numbered<GDRillLine>("GDRillManager/rillObj/rill", 5);
 }

@@ -9,6 +9,7 @@ public static partial class SceneMap
         .Set<GalaxyObjManager>(o => o.autoSpinListItems = new Transform[4])           // its four auto-spin rows (setAutoSpinListLabel)
         .Set<GalaxyObjManager>(o => (o.spinBts, o.autoSpinBts) = (new GameObject[6], new GameObject[2])) // the spin button's six states, auto-spin off and on (setSpinBt, setAutoSpin)
         .Set<GalaxyObjManager>(o => o.betBt = GameObject.Find("GalaxySlotManager/betBt").GetComponent<N_SpineButton>())
+        .BetTab<GalaxyObjManager>("GalaxySlotManager", (o, bets) => o.betTabObjs = bets)
         .Add("GalaxySlotManager/betBt", typeof(N_SpineButton))                        // the bet and double-up buttons: each one's two states by index (setBtIndex 0 and 1),
         .Set<N_SpineButton>(b => b.btAniNames = new string[2])                         // no animation named for either in blank art
         .Add("GalaxySlotManager/doubleUpBt", typeof(N_SpineButton))                   // GalaxyObjManager.doubleUpBt: GetComponent<N_SpineButton>()

@@ -8,6 +8,7 @@ public static partial class SceneMap
         .Inactive<JWManager>("bonusGameObj")  // a WW bonus game the manager declares and never uses (enabled, it starts its intro)
         // The spin button lights one of six states (setSpinBt 0..5), the auto-spin list has four counts.
         .Set<JWObjManager>(o => { o.spinBts = new GameObject[6]; o.autoSpinBts = new GameObject[2]; o.autoSpinListItems = new Transform[4]; })
+        .BetTab<JWObjManager>("JWManager", (o, bets) => o.betTabObjs = bets)
         .Add("JWUserManager", typeof(JWUserManager))                                // FindObjectOfType
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                // FindObjectOfType
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[27])                  // the machine's sounds, played by index (0..26)

@@ -8,6 +8,7 @@ public static partial class SceneMap
         .Inactive<JBSlotManager>("bonusGame")                                   // the bonus game, shown when one is won (its OnEnable starts it)
         .Set<JBSlotObjManager>(o => o.autoSpinListItems = new Transform[4])     // the four auto-spin choices (setAutoSpinListLabel)
         .Set<JBSlotObjManager>(o => o.spinBts = new GameObject[6])              // the spin button's states 0 to 5 (setSpinBt)
+        .BetTab<JBSlotObjManager>("JBSlotManager", (o, bets) => o.betTabObjs = bets)
         .Add("JBSlotManager/jack", typeof(JBSlotJackMover))                    // JBSlotObjManager.jack, the bonus gauge's runner
         .Set<JBSlotJackMover>(j => j.jackPosPoint = new Transform[6])            // its six points (setFirstPos)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                           // FindObjectOfType<N_SoundPlayer>()

@@ -12,6 +12,7 @@ public static partial class SceneMap
             o.autoSpinCnts = new int[4];            // setAutoSpinListLabel: one per auto-spin item
             o.autoSpinListItems = new Transform[4];
         })
+        .BetTab<KittiesSlotObjManager>("KittiesSlotManager", (o, bets) => o.betTabObjs = bets)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                         // FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[18])                           // its clips, played by index (up to 17: the object manager's Start takes clip 17)
         .Add("KittiesUserManager", typeof(KittiesUserManager))                               // FindObjectOfType<KittiesUserManager>(): the table's seats, Find("user" + i)

@@ -13,6 +13,7 @@ public static partial class SceneMap
             o.autoSpinListItems = new Transform[4];
         })
         .Inactive<SolleviaSlotManager>("bonusGame")                                             // the wheel bonus stands hidden until one is won
+        .BetTab<SolleviaSlotObjManager>("SolleviaSlotManager", (o, bets) => o.betTabObjs = bets)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                            // FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[26])                              // its clips, played by index (up to 25; playBGM doesn't check the index)
         .Add("SolleviaBonusGame", typeof(SolleviaBonusGame))                                    // the manager's bonusGame: the table's wheel types go to it

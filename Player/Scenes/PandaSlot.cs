@@ -8,6 +8,7 @@ public static partial class SceneMap
         .Inactive<PandaSlotManager>("bonusGame")                                        // the bonus game, shown when one is won (its OnEnable starts it)
         .Set<PandaSlotObjManager>(o => o.autoSpinListItems = new Transform[4])          // the four auto-spin choices (setAutoSpinListLabel)
         .Set<PandaSlotObjManager>(o => o.spinBts = new GameObject[7])                   // the spin button's states 0 to 6 (setSpinBt)
+        .BetTab<PandaSlotObjManager>("PandaSlotManager", (o, bets) => o.betTabObjs = bets)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                   // FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[26])                       // the machine's sounds, by the numbers it plays (SND up to 25)
         .Add("PandaSlotRillManager/comboMaker", typeof(PandaComboMaker))               // PandaSlotRillManager.comboMaker, the grid the cascades play on

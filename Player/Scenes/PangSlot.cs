@@ -7,6 +7,7 @@ public static partial class SceneMap
         .Add("PangSlotManager", typeof(PangSlotManager), typeof(PangSlotObjManager))  // Awake: GetComponent<PangSlotObjManager>()
         .Set<PangSlotObjManager>(o => o.autoSpinListItems = new Transform[4])       // its four auto-spin rows (setAutoSpinListLabel)
         .Set<PangSlotObjManager>(o => (o.spinBts, o.autoSpinBts) = (new GameObject[5], new GameObject[3])) // the spin button's five states, the three auto-spin modes (setSpinBt, setAutoSpin)
+        .BetTabs<PangSlotObjManager>("PangSlotManager", 4, 6, (o, bets, lines) => (o.betTabObjs, o.lineTabObjs) = (bets, lines), "lineTabObjs", "line") // its buttons named line0..
         .Add("userManager", typeof(PangSlotUserManager), typeof(UserPicDownLoader))  // FindObjectOfType<PangSlotUserManager>(); its GetComponent<UserPicDownLoader>()
         .Seats<PangSlotUserProfile>(i => "userManager/user" + i, "profile/pic", "profile/name", "profile/account", "profile/bg", "profile/myBg", "profile/rank")
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                  // Awake: FindObjectOfType<N_SoundPlayer>()

@@ -9,6 +9,7 @@ public static partial class SceneMap
         .Set<PirateObjManager>(o => o.autoSpinListItems = new Transform[4])         // its four auto-spin rows (setAutoSpinListLabel)
         .Set<PirateObjManager>(o => (o.spinBts, o.autoSpinBts) = (new GameObject[5], new GameObject[2])) // the spin button's states, auto-spin off and on (setSpinBt, setAutoSpin)
         .Set<PirateObjManager>(o => o.bossChar = new GameObject[4])                 // the four bosses by type (initCharObjPos, setBossChar)
+        .BetTab<PirateObjManager>("PirateManager", (o, bets) => o.betTabObjs = bets)
         .Add("userManager", typeof(PirateUserManager), typeof(UserPicDownLoader))    // FindObjectOfType<PirateUserManager>(); its GetComponent<UserPicDownLoader>()
         .Seats<PirateUserProfile>(i => "userManager/user" + i, "profile/pic", "profile/name", "profile/account", "profile/bg/rankBg", "profile/myBg", "profile/rank")
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                  // Awake: FindObjectOfType<N_SoundPlayer>()

@@ -44,25 +44,29 @@ public static partial class SceneMap
         return scene;
     }
 
-    // A machine's bet tab and its line (or game type) tab under its object manager's object: radio
-    // buttons "bet0".. each with its "RadioBtn" item (the chip label under "Graphics/chip" on the
-    // bet tab), and each tab's "bg" (found by name: initToggleBts, setBetListLock). The line tab's
-    // buttons are its toggles (ToggleBtns, its serialized toggleBtns).
+    // A machine's bet tab and its line (or game type) tab under its object manager's object, each
+    // a toggle group of radio buttons "bet0".. (or as the code names them): each button's
+    // "RadioBtn" holds its item and the group's toggle, which its click selects (ToggleBtns, its
+    // serialized toggleBtns); the rest (a button's chip label, each tab's "bg") stands blank.
     static SceneContent BetTabs<T>(this SceneContent scene, string at, int bets, int lines, Action<T, tk2dUIToggleButtonGroup, tk2dUIToggleButtonGroup> set,
-        string lineTab = "payLineTabObjs") where T : Component
+        string lineTab = "payLineTabObjs", string button = "bet") where T : Component
     {
-        scene.Set<T>(o => set(o, GameObject.Find(at + "/betTabObjs").GetComponent<tk2dUIToggleButtonGroup>(), LineToggles(at + "/" + lineTab, lines)));
-        scene.Add(at + "/betTabObjs", typeof(tk2dUIToggleButtonGroup)).Add(at + "/betTabObjs/bg");
-        for (int i = 0; i < bets; i++) scene.Add(at + "/betTabObjs/bet" + i + "/RadioBtn", typeof(tk2dUIItem)).Add(at + "/betTabObjs/bet" + i + "/RadioBtn/Graphics/chip", typeof(tk2dTextMesh));
-        scene.Add(at + "/" + lineTab, typeof(tk2dUIToggleButtonGroup)).Add(at + "/" + lineTab + "/bg");
-        for (int i = 0; i < lines; i++) scene.Add(at + "/" + lineTab + "/bet" + i + "/RadioBtn", typeof(tk2dUIItem), typeof(tk2dUIToggleControl));
-        return scene;
+        scene.Set<T>(o => set(o, Toggles(at + "/betTabObjs", bets, button), Toggles(at + "/" + lineTab, lines, button)));
+        return scene.Add(at + "/betTabObjs").Open().Add(at + "/" + lineTab).Open();
     }
 
-    static tk2dUIToggleButtonGroup LineToggles(string path, int n)
+    // A machine's bet tab alone (its lines fixed): its four buttons, as above.
+    static SceneContent BetTab<T>(this SceneContent scene, string at, Action<T, tk2dUIToggleButtonGroup> set) where T : Component
     {
-        var group = GameObject.Find(path).GetComponent<tk2dUIToggleButtonGroup>();
-        var toggles = Enumerable.Range(0, n).Select(i => GameObject.Find(path + "/bet" + i + "/RadioBtn")).Select(b => { var t = b.GetComponent<tk2dUIToggleControl>(); t.uiItem = b.GetComponent<tk2dUIItem>(); return t; }).ToArray();
+        scene.Set<T>(o => set(o, Toggles(at + "/betTabObjs", 4, "bet")));
+        return scene.Add(at + "/betTabObjs").Open();
+    }
+
+    static tk2dUIToggleButtonGroup Toggles(string path, int n, string button)
+    {
+        var tab = GameObject.Find(path);
+        var toggles = Enumerable.Range(0, n).Select(i => tab.transform.Find(button + i + "/RadioBtn")).Select(b => { var t = b.GetComponent<tk2dUIToggleControl>(); t.uiItem = b.GetComponent<tk2dUIItem>(); return t; }).ToArray();
+        var group = tab.GetComponent<tk2dUIToggleButtonGroup>();
         Serialized(group, "toggleBtns", toggles);
         return group;
     }

@@ -7,6 +7,7 @@ public static partial class SceneMap
         .Add("WWManager", typeof(WWManager), typeof(WWObjManager))                   // Awake: GetComponent<WWObjManager>()
         .Inactive<WWManager>("doubleUpObj", "bonusGameObj")                           // the double-up and bonus games, shown when won (onClickDoubleUp, bonusGameShowInterval)
         .Set<WWObjManager>(o => o.autoSpinListItems = new Transform[4])             // its four auto-spin rows (setAutoSpinListLabel)
+        .BetTab<WWObjManager>("WWManager", (o, bets) => o.betTabObjs = bets)
         .Add("userManager", typeof(WWUserManager), typeof(UserPicDownLoader))        // FindObjectOfType<WWUserManager>(); its GetComponent<UserPicDownLoader>()
         .Seats<WWSlotUserProfile>(i => "userManager/user" + i, "profile/pic", "profile/name", "profile/account", "profile/rank")
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                  // Awake: FindObjectOfType<N_SoundPlayer>()

@@ -12,6 +12,7 @@ public static partial class SceneMap
             o.autoSpinCnts = new int[4];            // setAutoSpinListLabel: one per auto-spin item
             o.autoSpinListItems = new Transform[4];
         })
+        .BetTab<ZeusSlotObjManager>("ZeusSlotManager", (o, bets) => o.betTabObjs = bets)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                                   // FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[25])                     // its clips, played by index (up to 24: eSND.THUNDER_EVENT; playBGM doesn't check the index)
         .Add("ZeusUserManager", typeof(ZeusUserManager))                               // FindObjectOfType<ZeusUserManager>(): the table's seats, Find("user" + i)

@@ -41,16 +41,22 @@ public class SlotsATests : WorldTest
             .Where(t => char.IsDigit(t.name[0]) && Mathf.Abs(t.localPosition.y) < 151f).OrderBy(t => t.localPosition.y)
             .Select(t => t.GetComponent<T>()).ToArray();
 
+    // Hero's table (the chips 100, 1 000, 5 000 and 10 000, all in play) and its start: seat,
+    // money, the bet and lines, no free spins, the table's action id.
+    static void Started(HeroSlotManager hero)
+    {
+        Options(hero);
+        Hand(hero, FPPacketSL52.HPD_SL52, FPPacketSL52.MPSC_SL52_TABLE_INFO_TAG, B(0), U32(1), I64(1000000), I64(100, 1000, 5000, 10000), U32(0));
+        InPlay(hero, 1000000);
+        Hand(hero, FPPacketSL52.HPD_SL52, FPPacketSL52.MPSC_SL52_START_GAME_TAG, B(0), I64(1000000), U32(1000), B(20, 0), U32(7));
+    }
+
     [Fact]
     public void Hero_a_spin_sends_the_bet_and_its_reels_land_on_the_servers_symbols()
     {
         var hero = Enter<HeroSlotManager>("Slot");
         using var link = new GameLink();
-        Options(hero);
-        Hand(hero, FPPacketSL52.HPD_SL52, FPPacketSL52.MPSC_SL52_TABLE_INFO_TAG, B(0), U32(1), I64(1000000), I64(100, 1000, 5000, 10000), U32(0));
-        InPlay(hero, 1000000);
-        // The start: seat, money, the bet and lines, no free spins, the table's action id.
-        Hand(hero, FPPacketSL52.HPD_SL52, FPPacketSL52.MPSC_SL52_START_GAME_TAG, B(0), I64(1000000), U32(1000), B(20, 0), U32(7));
+        Started(hero);
 
         hero.spinClick();
         // MPCS_SL52_SELECT_REQ: a paid spin (action 0), the chip, the lines, the action id.
@@ -67,6 +73,21 @@ public class SlotsATests : WorldTest
             Assert.True(reels[i].isRollEnd);
             Assert.Equal(symbols.Skip(3 * i).Take(3).Select(s => s - 1), Shown<HeroSymbol>(reels[i]).Select(s => s.symbolId));
         }
+    }
+
+    [Fact]
+    public void A_bet_tab_button_pressed_sets_the_next_spins_bet()
+    {
+        var hero = Enter<HeroSlotManager>("Slot");
+        using var link = new GameLink();
+        Started(hero);
+
+        // The tab's third button (5 000), clicked as the scene's button is: its toggle selects it.
+        var button = GameObject.Find("HeroSlotManager/betTabObjs/bet2/RadioBtn").GetComponent<tk2dUIItem>();
+        button.Press(default);
+        button.Release(true);
+        hero.spinClick();
+        Assert.Equal(ServerPacket(FPPacketSL52.HPD_SL52, FPPacketSL52.MPCS_SL52_SELECT_REQ_TAG, B(0), U32(5000), B(20), U32(7)), link.Request());
     }
 
     [Fact]
