@@ -601,6 +601,14 @@ public class TOTSlotManager : MonoBehaviour
 		spinDirect();
 	}
 
+	public void maxBetClick()
+	{
+		if (isAutoSpin || _espin != eSpin.Normal)
+			return;
+		spinBetMoney = objManager.getMaxBetChip();
+		spin();
+	}
+
 	void spin()
 	{
 		winchipUpdater.setLabelLongWithOrigin(0);
@@ -619,6 +627,12 @@ public class TOTSlotManager : MonoBehaviour
 			setAutoSpin(false);
 	}
 
+	public void showAutoSpinList()
+	{
+		sndPlayer.playSound(1);
+		objManager.autoSpinList.SetActive(true);
+	}
+
 	public void selectAutoSpin(tk2dUIItem p_item)
 	{
 		// The list item is named "autoSpin" plus an index into autoSpinCnts.
@@ -634,6 +648,12 @@ public class TOTSlotManager : MonoBehaviour
 		nowAutoSpinCnt = p_autoSpinCnt;
 		if (p_isAuto && gameStatus == eSLGameStatus.End && bFreeSpin_Count == 0)
 			checkAutoSpin();
+	}
+
+	public void autoSpinOff()
+	{
+		sndPlayer.playSound(1);
+		setAutoSpin(false);
 	}
 
 	IEnumerator spinTimeCheck()
