@@ -13,8 +13,8 @@ namespace GameServer.Games
         protected override int Symbols => 13;
         protected override bool TableFirst => true;
         protected override uint[] AutoSpins => new uint[] { 10, 20, 50, 100 };
-        // The four bets a line; the last one over the start chips for 30 lines.
-        protected override long[] Chips(long small) => new long[] { 1000, 5000, 20000, 100000 };
+        // 10, 50, 200 and 1 000 small bets a line; the last one over the start chips for 30 lines.
+        protected override long[] Chips(long small) => new[] { 10 * small, 50 * small, 200 * small, 1000 * small };
 
         protected override Spin ReadSpin(Packet p)
         {
