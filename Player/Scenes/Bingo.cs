@@ -19,8 +19,8 @@ public static partial class SceneMap
             o.resultBoardCards = new GameObject[FPDefineBG.BG_MAX_BOARDS_COUNT];
             // The card count's and the bet's choices: "board0".."board3" (the bet's by initButtons; the
             // count's named alike, as no line names them).
-            o.boardSelectGroup = LineToggles("BingoObjManager/boardSelectGroup", 4, "board");
-            o.boardBetSelectGroup = LineToggles("BingoObjManager/boardBetSelectGroup", 4, "board");
+            o.boardSelectGroup = Toggles("BingoObjManager/boardSelectGroup", 4, "board");
+            o.boardBetSelectGroup = Toggles("BingoObjManager/boardBetSelectGroup", 4, "board");
         })
         .ChoiceTab("BingoObjManager/boardSelectGroup", "board").ChoiceTab("BingoObjManager/boardBetSelectGroup", "board")
         .Add("BingoBoardManager", typeof(BingoBoardManager))          // BingoManager.Awake: FindObjectOfType(typeof(BingoBoardManager))

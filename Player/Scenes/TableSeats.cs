@@ -21,7 +21,7 @@ public static partial class SceneMap
     }
 
     // A tab of four choices (a toggle button group) at a path: radio buttons "<button>0".. each with
-    // its "RadioBtn" item and toggle (the group's toggles, LineToggles), the tab and its buttons
+    // its "RadioBtn" item and toggle (the group's toggles, Toggles), the tab and its buttons
     // holding any other part asked of them (a dim, a label).
     static SceneContent ChoiceTab(this SceneContent scene, string path, string button)
     {

@@ -16,8 +16,8 @@ public static partial class SceneMap
         .Set<VideoPokerObjManager>(o =>
         {
             o.mainBts = new GameObject[6];                               // the bottom buttons' six sets, switched by setmainBt (0 to 5)
-            o.betTabObjs = LineToggles("VideoPoker/betTabObjs", 4);      // the bet and hand tabs' choices "bet0".."bet3" (initToggleBts)
-            o.handTabObjs = LineToggles("VideoPoker/handTabObjs", 4);
+            o.betTabObjs = Toggles("VideoPoker/betTabObjs", 4, "bet");      // the bet and hand tabs' choices "bet0".."bet3" (initToggleBts)
+            o.handTabObjs = Toggles("VideoPoker/handTabObjs", 4, "bet");
         })
         .ChoiceTab("VideoPoker/betTabObjs", "bet").ChoiceTab("VideoPoker/handTabObjs", "bet")
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                     // VideoPokerManager.Awake: FindObjectOfType<N_SoundPlayer>()
