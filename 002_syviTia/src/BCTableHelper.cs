@@ -12,9 +12,9 @@ public class BCTableHelper
     public const int BC_BET_TARGET_PPAIR = 8;
     public const int BC_BET_TARGET_BPAIR = 16;
 
-    // Pair bits of a result and of the history.
-    public const int BET_PLAYER_PAIR = BC_BET_TARGET_PPAIR;
-    public const int BET_BANKER_PAIR = BC_BET_TARGET_BPAIR;
+    // Pair bits of a result and of the history (as BaccaratManager and BCCardShower read them).
+    public const int BET_PLAYER_PAIR = 0x10;
+    public const int BET_BANKER_PAIR = 0x08;
 
     // wMoneyType: one bit per chip, or one of the requests below.
     public const int BETTING_TYPE_1X = 1;

@@ -1042,13 +1042,12 @@ public class GameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Drops the last character before matching, so the message is expected to carry one extra
-	/// trailing character after "(name!)". An empty msg makes Substring throw.
+	/// Drops the message's trailing null (MPBT_MSG's reader has already trimmed it) before matching.
 	/// </summary>
 	public int GetEmoticonName( string msg )
 	{
 		int iCount = msg.Length;
-		msg = msg.Substring( 0, iCount - 1 );
+		msg = msg.TrimEnd( '\0' );
 
 		for ( int i = 0; i < _arrEmoticonMsg.Length ; ++i )
 		{
