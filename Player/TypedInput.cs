@@ -75,10 +75,10 @@ public static class TypedInput
             field.GetType().GetProperty(message).SetValue(field, argument ?? "");  // a text field typed in, as the device's keyboard would
             return;
         }
-        UIButton previous = UIButton.current;
-        if (argument != null && type == null) UIButton.current = (UIButton)Button(argument, typeof(UIButton));
+        (UIButton previous, UIEventTrigger trigger) = (UIButton.current, UIEventTrigger.current);
+        if (argument != null && type == null) (UIButton.current, UIEventTrigger.current) = ((UIButton)Button(argument, typeof(UIButton)), (UIEventTrigger)Button(argument, typeof(UIEventTrigger)));
         try { target.SendMessage(message, value); }
-        finally { UIButton.current = previous; }
+        finally { (UIButton.current, UIEventTrigger.current) = (previous, trigger); }
     }
 
     static object Button(string name, Type type)

@@ -1,24 +1,38 @@
-// Baccarat's scene (game type 51): its manager and the objects its code finds by name, path or type.
+// Baccarat's scene (game type 51): BCGameManager, the fuller of the game's two baccarat managers (BaccaratManager and its tk2d parts stay unplaced), and what its code can't run without; its parts stand blank in its inspector fields.
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static partial class SceneMap
 {
     static readonly SceneContent Baccarat = new SceneContent("Baccarat")
-        .Add("Baccarat", typeof(BaccaratManager), typeof(BaccaratObjManager)) // the manager takes its BaccaratObjManager from its own object
-        .Set<BaccaratObjManager>(o => o.gameTxts = new GameObject[3]) // the deal's three result banners (player, banker, tie), shown by index
-        .Add("Baccarat/betBtsObj/B_PLAYER/topLabel").Add("Baccarat/betBtsObj/B_PLAYER/bottomLabel") // initBetBts: each bet place a child named as FPDefineBC.ME_Button, with its two labels
-        .Add("Baccarat/betBtsObj/B_BANKER/topLabel").Add("Baccarat/betBtsObj/B_BANKER/bottomLabel")
-        .Add("Baccarat/betBtsObj/B_TIE/topLabel").Add("Baccarat/betBtsObj/B_TIE/bottomLabel")
-        .Add("Baccarat/betBtsObj/B_PLAYER_PAIR/topLabel").Add("Baccarat/betBtsObj/B_PLAYER_PAIR/bottomLabel")
-        .Add("Baccarat/betBtsObj/B_BANKER_PAIR/topLabel").Add("Baccarat/betBtsObj/B_BANKER_PAIR/bottomLabel")
-        .Add("N_SoundPlayer", typeof(N_SoundPlayer))            // FindObjectOfType<N_SoundPlayer>()
-        .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[31]) // the scene's sounds by index: Start plays music 0 (playBGM has no range check), the table plays up to 30
-        .Add("betTimer", typeof(BaccaratBetTimer))              // GameObject.Find("betTimer"), its "timeLabel" and "timerBg"
-        .Add("betTimer/timeLabel").Add("betTimer/timerBg")
-        .Add("cardShower", typeof(BCCardShower))                // FindObjectOfType<BCCardShower>()
-        .Set<BCCardShower>(c => { c.cardTrans = new Transform[6]; c.cardSprs = new tk2dSprite[6]; c.numLight = new Spine.Unity.SkeletonAnimation[2]; c.cardAniPres = new Transform[2]; c.boardAniObjs = new GameObject[5]; }) // the deal's six cards (player 0-2, banker 3-5), the totals' two lights, the two flip animations and the five board effects, as the deal indexes them
-        .Add("labels/min").Add("labels/max")                    // BaccaratObjManager.setLabels: GameObject.Find("labels")
-        .Add("ChannelInfo")                                     // UpdateChannelInfo: GameObject.Find("ChannelInfo")
-        .Add("Users", typeof(BCUserManager))                    // GameObject.Find("Users")
-        .Seats(12, typeof(BCUserProfile), "pic", "name", "myPicAni", "sitAni", "chip", "userAni", "hotPlayer", "mvpPlayer", "fireAni");
+        .Add("Baccarat", typeof(BCGameManager))
+        .Set<BCGameManager>(m =>
+        {
+            Serialized(m, "sittingPlayers", Enumerable.Range(0, 12).Select(i => GameObject.Find("Baccarat/player" + i).GetComponent<BC5Player>()).ToList()); // the twelve seats, by seat number
+            Serialized(m, "btn_chips", new GameObject[5]);          // the five chips' buttons, by chip
+            Serialized(m, "btn_sitDownArray", new GameObject[12]);  // each seat's sit button and its effect, by seat (ShowSitButtons)
+            Serialized(m, "btn_sitDownEff", new GameObject[12]);
+            BC5TableChip chip = Resources.Load<BC5TableChip>("tblChipPrefab"); // the table chip, with its sprite (which its OnDestroy clears: blank content leaves it to the code)
+            chip.sprite = chip.GetComponent<UISprite>();
+            Serialized(m, "tblChipPrefab", chip.gameObject);
+        })
+        .Inactive<BCGameManager>("goPanelTutorial", "socialPaymentPop") // the tutorial and the social points' payment, shown by the code
+        .Add("Baccarat/Camera/AnchorTopLeft/PanelUITopLeft/ChannelInfo") // UpdateChannelInfo: transform.Find
+        .Add("Baccarat/cardResult", typeof(BC5Result)).Open()     // the deal (its arrays as many as its code reads)
+        .Set<BC5Result>(r => r.pCardPos = new Vector3[3])          // the hands' three card places, as the deal indexes them
+        .Add("Baccarat/panelTableLabel", typeof(BCBetLabelHandler))
+        .Set<BCBetLabelHandler>(h => { Serialized(h, "lblTotBet", new UILabel[5]); Serialized(h, "lblMyBet", new UILabel[5]); Serialized(h, "myBetBackground", new GameObject[5]); }) // each bet place's totals, by place
+        .Add("Baccarat/playerButtonList", typeof(BCPlayerButtonList))
+        .Inactive<BCPlayerButtonList>("popupGift")                  // the gift popup, opened by the gift button (OnClickGift)
+        .Add("Baccarat/playerButtonList/popupGift", typeof(BCPopupGift))
+        .Set<BCPopupGift>(g => { Serialized(g, "giftList", new List<BCGiftListItem>(new BCGiftListItem[44])); Serialized(g, "_giftPage", new Transform[3]); }) // the 44 gifts InitGift lays out from the lobby's pool, 21 a page
+        .BCSeats();
+
+    // The seats "Baccarat/player0".. (BC5Player), each holding the parts its Start finds (gage/bar0..9, gage/fireAni).
+    static SceneContent BCSeats(this SceneContent scene)
+    {
+        for (int i = 0; i < 12; i++) scene.Add("Baccarat/player" + i, typeof(BC5Player)).Open();
+        return scene;
+    }
 }

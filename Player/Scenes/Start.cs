@@ -20,7 +20,10 @@ public static partial class SceneMap
         .Add("ManagerScene", typeof(GameManager), typeof(LobbyManager), typeof(AssignManager), typeof(PopupManager), typeof(CPopupManager),
             typeof(QuestManager), typeof(ButtonManager))     // found through their Instance in the lobby and the games
         .Set<AssignManager>(a => a.goPanelTopMenu = GameObject.Find("PanelTopUIMenu")) // the top menu that each scene takes in and SceneManager hands back to AssignManager
+        .Set<AssignManager>(a => a.goEmoticon = new GameObject[16]) // the 16 emoticons' prefabs, by GameManager.GetEmoticonName's index (a seat's emoticon)
+        .Set<LobbyManager>(l => l._listBCGiftPool = Enumerable.Range(0, 44).Select(i => GameObject.Find("ManagerScene/goObjectPool").transform.Find("gift" + i).gameObject).ToList()) // the pooled items of baccarat's gift popup (BCPopupGift.InitGift takes 0 to 43)
         .Set<PopupManager>(p => { p._goPopup = Resources.Load<GameObject>("Popup"); p.goHelpDesk = Resources.Load<GameObject>("PopupHelpDesk"); }) // the prefabs of its message box and help desk (below)
+        .Add("ManagerScene/goObjectPool").Open()                    // LobbyManager's pool of items
         .Add("ManagerScene/Camera", typeof(Camera))                 // PopupManager: transform.FindChild("Camera"), its depth lowered behind a jackpot guide and back
         .Add("ManagerScene/PanelTopUIMenu", typeof(PanelTopUIMenu))  // PopupJackpotGuide: GameObject.Find("PanelTopUIMenu")
         .Set<PanelTopUIMenu>(p => p.vecTopSlidePos = new Vector3[2]) // its two slide positions (0 hidden, 1 shown), read by Init and the slides

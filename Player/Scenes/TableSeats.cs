@@ -1,11 +1,11 @@
-// The seats of the table games' scenes (baccarat, sic bo, roulette): the parts each seat's code finds by path; and their choice tabs.
+// The seats of the table games' scenes (sic bo, roulette): the parts each seat's code finds by path; and their choice tabs.
 using System;
 using System.Linq;
 using UnityEngine;
 
 public static partial class SceneMap
 {
-    // The seats (twelve in baccarat, six in sic bo and roulette) under the user manager's object "Users" (found by name): "user0", "user1"... with
+    // The seats (six in sic bo and roulette) under the user manager's object "Users" (found by name): "user0", "user1"... with
     // the game's seat behaviour (its seat index is read from the name), their sit buttons under
     // "sitBts" (each with its "sitAni"), and the profile parts each seat's Start finds, its win gauge "gage/bar0".."bar9".
     static SceneContent Seats(this SceneContent scene, int count, Type seat, params string[] parts)

@@ -71,7 +71,10 @@ public class InGameTests : WorldTest
         DataHelper.Instance().Overwrite(new UserNo(70002));
         LobbyManager.Instance.bGameType = 51;
         Application.LoadLevelAdditive("Baccarat");
-        var m = GameObject.Find("Baccarat").GetComponent<BaccaratManager>();
+        var m = GameObject.Find("Baccarat").GetComponent<BCGameManager>();
+        SceneManager.Instance._eSceneState = SceneManager.eScene.BCGame;
+        TestHost.Frames(0.1f);
+        m.OnQuickPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, B(3), TableGameTestsA.Seat(2, 70002, 100000, "me")));
         TestHost.Frames(0.1f);
 
         string sad = GameManager.Instance.GetEmoticonMsg(1);
@@ -79,8 +82,8 @@ public class InGameTests : WorldTest
         m.OnQuickPacket(Popped(FPPacket.HPD_SYS, FPPacket.MPBT_MSG_TAG, B(6, 3, 8, 3), I16(sad.Length + 1), text, B(0, 0)));
         TestHost.Frames(0.1f);
 
-        CPopEmoticon shown = Object.FindObjectsOfType<CPopEmoticon>().Single();
-        Assert.Same(GameObject.Find("Users/user3").transform, shown.transform.parent);
-        Assert.True(shown.gameObject.activeInHierarchy);
+        BC5Player seat = GameObject.Find("Baccarat/player3").GetComponent<BC5Player>();
+        Assert.Equal(seat.transform.localPosition, seat.goEmoticon.transform.localPosition);
+        Assert.True(seat.goEmoticon.activeInHierarchy);
     }
 }

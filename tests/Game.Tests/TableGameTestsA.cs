@@ -10,7 +10,7 @@ public class TableGameTestsA : WorldTest
     static byte[] Many(int n, byte[] one) => Enumerable.Repeat(one, n).SelectMany(b => b).ToArray();
 
     // One seat's record (MS_SeatData): state, user, chips, nick.
-    static byte[] Seat(uint state, int user, long chips, string nick) =>
+    internal static byte[] Seat(uint state, int user, long chips, string nick) =>
         B(BitConverter.GetBytes(state), I32(user), I64(chips), B(1, 5), I64(0), Text(nick, 33), B(0, 0), Text("", 3), B(0), I32(0), Text("", 51), I16(0));
 
     // Loads the managers and the game's scene as the lobby's connect and the game link's answer do, for the user 70001.
@@ -38,42 +38,46 @@ public class TableGameTestsA : WorldTest
     [Fact]
     public void A_baccarat_round_takes_the_bets_from_the_place_button_refuses_one_over_the_limit_and_deals_the_cards()
     {
-        var m = Enter("Baccarat", 51).GetComponent<BaccaratManager>();
+        var m = Enter("Baccarat", 51).GetComponent<BCGameManager>();
+        SceneManager.Instance._eSceneState = SceneManager.eScene.BCGame; // as the game link's answer sets it: the manager takes packets only there
         // The table: bets 100 to 100 000, chips 100 to 10 000, 15 s to bet; every seat empty.
         m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_TABLE_OPTION_TAG, B(12, 51, 0), I64(100), I64(100000), I64(100), I64(500), I64(1000), I64(5000), I64(10000), I16(60), I32(0), B(15, 3)));
         m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_TABLE_INFO2_TAG, I32(1), I32(0), I32(1), B(1, 0xFF), I64(100000), I64(0), I16(0), B(0), I32(0),
             Many(12, Seat(0, 0, 0, "")), B(0x80, 0x80, 0x80, 0x80, 0x80, 0x80), Many(60, I64(0)), new byte[12], B(0xFF), new byte[64]));
         TestHost.Frames(0.2f);
-        // Seated at 3, then the stage's betting time.
-        GameObject.Find("Users/user3").SendMessage("sitButtonClick");
+        // Seated at 3 with the chips brought in, then the stage's start and betting time.
         m.OnQuickPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, B(3), Seat(2, 70001, 100000, "me")));
+        m.OnPacket(Popped(FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, I64(-100000), I64(100000)));
         m.OnPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_INFO_TAG, I32(7), B(0), I32(0)));
+        m.OnPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_TABLE_STATE_TAG, I32(1)));
         m.OnPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_TABLE_STATE_TAG, I32(2)));
         m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_SELECT_REQ_TAG, B(3), I32(99), Many(5, I64(0))));
         m.OnPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_TIME_INFO_TAG, B(1, 3, 0xFF)));
         TestHost.Frames(0.2f);
         Assert.Equal(3, GlobalData.g_bMySeat);
 
-        // Five 100 chips on the player; a level-1 player may bet five times the table's smallest
-        // bet, so the sixth is refused with a toast and not sent.
-        var player = GameObject.Find("Baccarat/betBtsObj/B_PLAYER").GetComponent<tk2dUIItem>();
-        for (int i = 0; i < 5; i++) { m.SendMessage("betBtDown", player); m.SendMessage("betBtRelease", player); }
+        // Five 100 chips on the player (the place pressed and released); a level-1 player may bet
+        // five times the table's smallest bet, so the sixth is refused with a toast and not sent.
+        UIEventTrigger.current = Resources.Load<UIEventTrigger>("btn_player");
+        for (int i = 0; i < 5; i++) { m.SendMessage("OnPressBetting"); m.SendMessage("OnReleaseBetting"); }
         int toasts = UnityEngine.Object.FindObjectsOfType<N_ToastMsg>().Length;
-        m.SendMessage("betBtDown", player);
-        Assert.Equal((500L, 99500L), (m.myTotalBet, GlobalData.userTotalPlayingAccount));
+        m.SendMessage("OnPressBetting");
+        UIEventTrigger.current = null;
+        Assert.Equal((500L, 99500L), (m.bettedMoney, GlobalData.userTotalPlayingAccount));
         Assert.Equal(toasts + 1, UnityEngine.Object.FindObjectsOfType<N_ToastMsg>().Length);
 
-        // The bet time runs out; the bets, the cards (player king of clubs and ace of hearts,
-        // banker ace of diamonds and king of spades, no third cards), the banker's win and the seat's gain.
+        // The bet time runs out; the bets (a seat's are tie, banker, player, banker pair, player
+        // pair), the cards (player king of clubs and king of hearts, banker ace and seven of
+        // diamonds, no third cards), the banker's win with the player's pair (2 | 16) and the seat's gain.
         TestHost.Frames(3.5f);
-        m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_SELECT_RESULT_TAG, Many(15, I64(0)), I64(500), Many(44, I64(0)), Many(3, I64(0)), I64(99500), Many(8, I64(0))));
-        m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_CARDDEAL_INFO_TAG, B(27, 52, 0x80, 13, 14, 0x80, 2)));
+        m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_SELECT_RESULT_TAG, Many(17, I64(0)), I64(500), Many(42, I64(0)), Many(3, I64(0)), I64(99500), Many(8, I64(0))));
+        m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_CARDDEAL_INFO_TAG, B(27, 33, 0x80, 13, 26, 0x80, 18)));
         m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_RESULT_INFO_TAG, Many(15, I64(0)), I64(1000), Many(8, I64(0)), new byte[60], new byte[12], B(0xFF)));
         m.OnPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_END_REQ_TAG));
         TestHost.Frames(15f);
-        Assert.Equal(new[] { "ck", "ha", "da", "sk" }, new[] { 0, 1, 3, 4 }.Select(i => m.cardShower.cardSprs[i].CurrentSprite.name).ToArray());
-        Assert.True(m.objManager.gameTxts[1].activeSelf);
-        Assert.Equal("$ 1,000", m.winBetLabel.text);
+        Assert.Equal(new[] { "ck", "hk", "da", "d7" }, new[] { m.cardResult.pCard[0], m.cardResult.pCard[1], m.cardResult.bCard[0], m.cardResult.bCard[1] }.Select(c => c.spriteName).ToArray());
+        Assert.Equal((1, "room_history_PP"), (m.historyList.iBanker, m.historyList.transform.Find("0 , 0/pairBg").GetComponent<tk2dSprite>().CurrentSprite.name));
+        Assert.Equal("$ 1,000", m.winMoneyLabel.text);
     }
 
     [Fact]

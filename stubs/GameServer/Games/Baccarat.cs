@@ -34,13 +34,13 @@ namespace GameServer.Games
         {
             if (IsSitDown(p))
             {
-                SitDown(link, p, false);
+                SitDown(link, p, true);
                 Open(link);
             }
             else if (p.HWord == B.HPD_BC && p.LWord == B.MPCS_BC_SELECT_RES_TAG)
             {
                 var q = p.Read(r => new MPCS_BC_SELECT_RES { dwTableActionID = r.U32(), wMoneyType = r.U16(), wBetTarget = r.U16(), wBetAmount = r.U16() });
-                if (q.wMoneyType == 256)
+                if ((q.wMoneyType & 256) != 0)
                 {
                     p.Note = " (betting over)";
                     Deal(link);
@@ -62,6 +62,7 @@ namespace GameServer.Games
         void Open(Link link)
         {
             OpenStage(link);
+            State(link, 1);
             State(link, 2);
             link.Send(B.HPD_BC, B.MPSC_BC_SELECT_REQ_TAG, b => { b.U8(MySeat).U32(ActionId); foreach (long v in m_Last) b.I64(v); }, "bet time, action " + ActionId);
             Timer(link, 1, BetSeconds);
@@ -79,21 +80,25 @@ namespace GameServer.Games
             Take(link, taken);
             p.Note = " took " + taken + ", chips " + link.Account.Chips;
             if (q.wMoneyType == 64 || q.wMoneyType == 128)
-                link.Send(B.HPD_BC, B.MPSC_BC_OTHERREBET_INFO_TAG, b => { b.U8(MySeat); foreach (long v in m_Bets) b.I64(v); b.I64(link.Account.Chips); });
+                link.Send(B.HPD_BC, B.MPSC_BC_OTHERREBET_INFO_TAG, b => { b.U8(MySeat); foreach (long v in AsRead(m_Bets)) b.I64(v); b.I64(link.Account.Chips); });
             else
                 link.Send(B.HPD_BC, B.MPSC_BC_OTHERBETTING_INFO_TAG, b => b.U8(MySeat).U16(q.wMoneyType).U16(q.wBetTarget).U16(q.wBetAmount).I64(link.Account.Chips));
         }
 
+        // A seat's bets in the order BCGameManager reads them from a result or a rebet: tie, banker, player, banker pair, player pair.
+        static long[] AsRead(long[] b) => new[] { b[2], b[1], b[0], b[4], b[3] };
+
         static int Bit(int v) => Math.Clamp(System.Numerics.BitOperations.Log2((uint)Math.Max(v, 1)), 0, 4);
 
         // Betting closed: the bets as taken, the cards (a third card or none, 0x80, at random), the
-        // result from them as BCCardShower counts a hand (player 1, banker 2, tie 4; a pair in the
-        // first two cards adds 16 for the player's, 8 for the banker's), nothing won, and the stage's end.
+        // result from them as BC5Result counts a hand (tie 1, banker 2, player 4, as the history reads
+        // them; a pair in the first two cards adds 16 for the player's, 8 for the banker's), nothing
+        // won, and the stage's end.
         void Deal(Link link)
         {
             link.Send(B.HPD_BC, B.MPSC_BC_SELECT_RESULT_TAG, b =>
             {
-                for (int s = 0; s < 12; s++) foreach (long v in m_Bets) b.I64(s == MySeat ? v : 0);
+                for (int s = 0; s < 12; s++) foreach (long v in AsRead(m_Bets)) b.I64(s == MySeat ? v : 0);
                 for (int s = 0; s < 12; s++) b.I64(s == MySeat ? link.Account.Chips : 0);
             }, "bets " + string.Join(",", m_Bets));
             State(link, 4);
@@ -101,7 +106,7 @@ namespace GameServer.Games
             byte[] banker = { deck[0], deck[1], Random.Shared.Next(2) == 0 ? (byte)0x80 : deck[2] };
             byte[] player = { deck[3], deck[4], Random.Shared.Next(2) == 0 ? (byte)0x80 : deck[5] };
             int p = Points(player), k = Points(banker);
-            int winner = (p > k ? 1 : p < k ? 2 : 4) | (player[0] % 13 == player[1] % 13 ? 16 : 0) | (banker[0] % 13 == banker[1] % 13 ? 8 : 0);
+            int winner = (p > k ? 4 : p < k ? 2 : 1) | (player[0] % 13 == player[1] % 13 ? 16 : 0) | (banker[0] % 13 == banker[1] % 13 ? 8 : 0);
             link.Send(B.HPD_BC, B.MPSC_BC_CARDDEAL_INFO_TAG, b => b.Raw(banker).Raw(player).U8(winner),
                 "banker " + string.Join(",", banker) + " player " + string.Join(",", player) + " result " + winner);
             link.Send(B.HPD_BC, B.MPSC_BC_RESULT_INFO_TAG, b => b.Raw(new byte[12 * 8]).Raw(new byte[12 * 8]).Raw(new byte[12 * 5]).Raw(new byte[12]).U8(0xFF), "nothing won");
