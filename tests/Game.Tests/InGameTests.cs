@@ -16,50 +16,39 @@ public class InGameTests : WorldTest
     [Fact]
     public void Leaving_a_game_takes_the_servers_chips_from_the_close_answer_and_loads_the_lobby()
     {
-        string[] urls = { GlobalDefine._szApiUrlAlphaOrg, GlobalDefine._szApiUrlBetaOrg, GlobalDefine._szApiUrlNeverDieOrg };
         GameServer.Server.Start(0, 0);
         Program.PointApiAt("http://127.0.0.1:" + GameServer.Server.HttpPort);
         GlobalDefine._isAssetBundleScene = false;
-        try
-        {
-            GameServer.Account user = GameServer.Accounts.Create();
-            (user.Id, user.Token) = ("guest" + user.Usn, "token" + user.Usn);
-            TestHost.Started();
-            TestHost.Downloaded("basic_info", "DROP TABLE IF EXISTS GAME_LEVEL_INFO; CREATE TABLE GAME_LEVEL_INFO (GAME_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER, BONUS_POINT INTEGER);"
-                + "INSERT INTO GAME_LEVEL_INFO VALUES (0, 0, 1000, 0), (1, 1000, 3000, 0);");
-            (GlobalData.g_iUSN, GlobalData.g_strLoginToken) = (user.Usn, user.Token);
-            DataHelper.Instance().Overwrite(new UserNo(user.Usn));
-            DataHelper.Instance().Overwrite(new UserID(user.Id, "", 0));
-            (N_GData.instance.originLobbyIP, N_GData.instance.lobbyPort) = ("127.0.0.1", GameServer.Server.TcpPort);
-            Application.LoadLevelAdditive("ManagerScene");
-            _ = NetworkManager.instance;
-            Application.LoadLevelAdditive("Slot");
-            TestHost.Frames(0.06f);
-            using var link = new GameLink();
+        GameServer.Account user = GameServer.Accounts.Create();
+        (user.Id, user.Token) = ("guest" + user.Usn, "token" + user.Usn);
+        TestHost.Started();
+        TestHost.Downloaded("basic_info", "DROP TABLE IF EXISTS GAME_LEVEL_INFO; CREATE TABLE GAME_LEVEL_INFO (GAME_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER, BONUS_POINT INTEGER);"
+            + "INSERT INTO GAME_LEVEL_INFO VALUES (0, 0, 1000, 0), (1, 1000, 3000, 0);");
+        (GlobalData.g_iUSN, GlobalData.g_strLoginToken) = (user.Usn, user.Token);
+        DataHelper.Instance().Overwrite(new UserNo(user.Usn));
+        DataHelper.Instance().Overwrite(new UserID(user.Id, "", 0));
+        (N_GData.instance.originLobbyIP, N_GData.instance.lobbyPort) = ("127.0.0.1", GameServer.Server.TcpPort);
+        Application.LoadLevelAdditive("ManagerScene");
+        _ = NetworkManager.instance;
+        Application.LoadLevelAdditive("Slot");
+        TestHost.Frames(0.06f);
+        using var link = new GameLink();
 
-            float left = Time.time;
-            CPopupManager.Instance.OnRoomBack();   // the top menu's Btn_Home, not seated
-            link.Request(FPPacket.HPD_CONNECT, FPPacket.MPCS_CONNECT_CLOSE_REQ_TAG);
-            link.Answer(FPPacket.HPD_CONNECT, FPPacket.MPSC_CONNECT_CLOSE_RES_TAG, (byte)0, 987654L);
-            var clock = Stopwatch.StartNew();
-            while (clock.Elapsed.TotalSeconds < 30 && GameObject.Find("CasinoLobby") == null)
-            {
-                PlayerLoop.Frame(0.02f);
-                Thread.Sleep(5);
-            }
-
-            Assert.Equal(987654L, GlobalData.tSTAccountMoney);
-            Assert.NotNull(GameObject.Find("CasinoLobby"));
-            Assert.Equal(SceneManager.eScene.CasinoLobby, SceneManager.Instance._eSceneState);
-            Assert.True(Time.time - left < 3f);
-        }
-        finally
+        float left = Time.time;
+        CPopupManager.Instance.OnRoomBack();   // the top menu's Btn_Home, not seated
+        link.Request(FPPacket.HPD_CONNECT, FPPacket.MPCS_CONNECT_CLOSE_REQ_TAG);
+        link.Answer(FPPacket.HPD_CONNECT, FPPacket.MPSC_CONNECT_CLOSE_RES_TAG, (byte)0, 987654L);
+        var clock = Stopwatch.StartNew();
+        while (clock.Elapsed.TotalSeconds < 30 && GameObject.Find("CasinoLobby") == null)
         {
-            GlobalDefine._isAssetBundleScene = true;
-            GlobalDefine._szApiUrlAlpha = GlobalDefine._szApiUrlAlphaOrg = urls[0];
-            GlobalDefine._szApiUrlBeta = GlobalDefine._szApiUrlBetaOrg = urls[1];
-            GlobalDefine._szApiUrlNeverDie = GlobalDefine._szApiUrlNeverDieOrg = urls[2];
+            PlayerLoop.Frame(0.02f);
+            Thread.Sleep(5);
         }
+
+        Assert.Equal(987654L, GlobalData.tSTAccountMoney);
+        Assert.NotNull(GameObject.Find("CasinoLobby"));
+        Assert.Equal(SceneManager.eScene.CasinoLobby, SceneManager.Instance._eSceneState);
+        Assert.True(Time.time - left < 3f);
     }
 
     // A player's emoticon as the server relays it (type 6, the sender's seat): shown over that seat.

@@ -10,44 +10,33 @@ public class StartToLobbyTests : WorldTest
     [Fact]
     public void The_guest_log_in_reaches_the_lobby_whose_start_asks_the_servers_for_the_profile()
     {
-        string[] urls = { GlobalDefine._szApiUrlAlphaOrg, GlobalDefine._szApiUrlBetaOrg, GlobalDefine._szApiUrlNeverDieOrg };
         GameServer.Server.Start(0, 0);
         Program.PointApiAt("http://127.0.0.1:" + GameServer.Server.HttpPort);
         N_TournamentListPop._tournamentListPck = null;
         TutorialManager.lobbyTutorialActived = false;
-        try
-        {
-            PlayerLoop.LoadScene("Splash");
-            TypedInput.Add("0 ButtonFunction OnButtons Btn_Guest");
+        PlayerLoop.LoadScene("Splash");
+        TypedInput.Add("0 ButtonFunction OnButtons Btn_Guest");
 
-            // The lobby's Start asks the lobby server for the user's profile; its answer names the
-            // guest in the top menu's profile. The tournament report's server time makes the lobby ask
-            // for the day's tournaments; the log-in popup check asks the plug-in (none here) for a
-            // share or link reward, then a new guest (no level points) gets the first tutorial.
-            CasinoProfile profile = null;
-            var clock = Stopwatch.StartNew();
-            while (clock.Elapsed.TotalSeconds < 90 && (profile == null || string.IsNullOrEmpty(profile.sysFontNick.Text)
-                   || N_TournamentListPop._tournamentListPck == null || !TutorialManager.lobbyTutorialActived))
-            {
-                PlayerLoop.Frame(0.05f);
-                Thread.Sleep(5);
-                if (GameObject.Find("CasinoLobby") != null)
-                    profile = AssignManager.Instance.goPanelTopMenu.GetComponent<PanelTopUIMenu>().goUserProfile.GetComponent<CasinoProfile>();
-            }
-
-            Assert.NotNull(profile);
-            Assert.Equal(SceneManager.eScene.CasinoLobby, SceneManager.Instance._eSceneState);
-            Assert.Same(GameObject.Find("CasinoLobby"), NetworkManager.instance._CurrentSceneHandler);
-            Assert.Equal(GameServer.Accounts.Find(GlobalData.g_iUSN).Nick, profile.sysFontNick.Text);
-            Assert.True(N_TournamentListPop.isTournaActived()); // the stand-in's tournament of the day
-            Assert.True(TutorialManager.lobbyTutorialActived);
-        }
-        finally
+        // The lobby's Start asks the lobby server for the user's profile; its answer names the
+        // guest in the top menu's profile. The tournament report's server time makes the lobby ask
+        // for the day's tournaments; the log-in popup check asks the plug-in (none here) for a
+        // share or link reward, then a new guest (no level points) gets the first tutorial.
+        CasinoProfile profile = null;
+        var clock = Stopwatch.StartNew();
+        while (clock.Elapsed.TotalSeconds < 90 && (profile == null || string.IsNullOrEmpty(profile.sysFontNick.Text)
+               || N_TournamentListPop._tournamentListPck == null || !TutorialManager.lobbyTutorialActived))
         {
-            // The other tests start with the API where the build points it (the rest is TestHost.Clean's).
-            GlobalDefine._szApiUrlAlpha = GlobalDefine._szApiUrlAlphaOrg = urls[0];
-            GlobalDefine._szApiUrlBeta = GlobalDefine._szApiUrlBetaOrg = urls[1];
-            GlobalDefine._szApiUrlNeverDie = GlobalDefine._szApiUrlNeverDieOrg = urls[2];
+            PlayerLoop.Frame(0.05f);
+            Thread.Sleep(5);
+            if (GameObject.Find("CasinoLobby") != null)
+                profile = AssignManager.Instance.goPanelTopMenu.GetComponent<PanelTopUIMenu>().goUserProfile.GetComponent<CasinoProfile>();
         }
+
+        Assert.NotNull(profile);
+        Assert.Equal(SceneManager.eScene.CasinoLobby, SceneManager.Instance._eSceneState);
+        Assert.Same(GameObject.Find("CasinoLobby"), NetworkManager.instance._CurrentSceneHandler);
+        Assert.Equal(GameServer.Accounts.Find(GlobalData.g_iUSN).Nick, profile.sysFontNick.Text);
+        Assert.True(N_TournamentListPop.isTournaActived()); // the stand-in's tournament of the day
+        Assert.True(TutorialManager.lobbyTutorialActived);
     }
 }

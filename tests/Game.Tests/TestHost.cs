@@ -19,7 +19,11 @@ static class TestHost
         Directory.CreateDirectory(dir);
         Environment.SetEnvironmentVariable("UNITY_PLAYER_DATA", dir);
         SceneMap.Install();
+        s_Api = new[] { GlobalDefine._szApiUrlAlphaOrg, GlobalDefine._szApiUrlBetaOrg, GlobalDefine._szApiUrlNeverDieOrg };
     }
+
+    // Where the build points the web API (a test may point it at the servers' stand-in: Clean puts it back).
+    static string[] s_Api;
 
     // The world as the program finds it at its start, for each test to begin in and to leave (see
     // WorldTest): no user logged in or seated, no bet remembered (a level left set takes a machine's spin through the
@@ -28,9 +32,14 @@ static class TestHost
     // through which a link logs its end, goes last, and its OnDestroy disposes the web client with
     // the pool its requests are drawn from. Left over, that pool fills with the requests that tests
     // leave unanswered, and a later test's requests get none (the start's Initialize never asked, a
-    // popup's NRE). No saved prefs; the clock at its rate.
+    // popup's NRE). No saved prefs; the clock at its rate; the API where the build points it, and the
+    // scenes loaded from their packs.
     public static void Clean()
     {
+        GlobalDefine._szApiUrlAlpha = GlobalDefine._szApiUrlAlphaOrg = s_Api[0];
+        GlobalDefine._szApiUrlBeta = GlobalDefine._szApiUrlBetaOrg = s_Api[1];
+        GlobalDefine._szApiUrlNeverDie = GlobalDefine._szApiUrlNeverDieOrg = s_Api[2];
+        GlobalDefine._isAssetBundleScene = true;
         GlobalData.SetUserInfo(null);
         GlobalData.g_bMySeat = -1;
         N_GData.instance.defaultBetMoney = 0;
