@@ -1,8 +1,7 @@
 /// <summary>
-/// What the TOM top board refreshes: the jackpot (the room's status notice of type 4, as
-/// MPSC_R_STATUS_INFO.Type.eSI_JACKPOT_MONEY).
+/// What the TOM top board refreshes: the jackpot (the room's status notice of that type).
 /// </summary>
 public enum eRefreshType
 {
-    Jackpot = 4,
+    Jackpot = (int)MPSC_R_STATUS_INFO.Type.eSI_JACKPOT_MONEY,
 }

@@ -60,9 +60,9 @@ namespace GameServer.Games
             if (!TableFirst) Options(link);
             link.Send(TableTag.H, TableTag.L, b => Table(b, link), "chips " + a.Chips + ", bets " + string.Join("/", Bets) + ", " + Lines + (Lines == 1 ? " line" : " lines") + " (the connect asked auto-sit type " + link.Connect.bAutoSitdownType + ")");
             AfterTable(link);
-            // MPSC_R_STATUS_INFO: the room's jackpot (type 4), from which the manager makes the bet tab's
+            // MPSC_R_STATUS_INFO: the room's jackpot, from which the manager makes the bet tab's
             // jackpot guide: 0, the stand-in keeps no room's jackpot.
-            link.Send(FPPacket_R.HPD_PLAY_R, FPPacket_R.MPSC_R_STATUS_INFO_TAG, b => b.U8(4).I64(0), "jackpot 0");
+            link.Send(FPPacket_R.HPD_PLAY_R, FPPacket_R.MPSC_R_STATUS_INFO_TAG, b => b.U8((int)MPSC_R_STATUS_INFO.Type.eSI_JACKPOT_MONEY).I64(0), "jackpot 0");
             if (TableFirst) Options(link);
             // MPSC_CHANGE_ACCOUNT: the chips moved from the account into play (the money a spin checks).
             long amount = BuyIn ? Math.Min(a.Chips, 100 * Small(link)) : a.Chips;
