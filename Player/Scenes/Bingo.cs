@@ -22,7 +22,7 @@ public static partial class SceneMap
             o.boardSelectGroup = Toggles("BingoObjManager/boardSelectGroup", 4, "board");
             o.boardBetSelectGroup = Toggles("BingoObjManager/boardBetSelectGroup", 4, "board");
         })
-        .ChoiceTab("BingoObjManager/boardSelectGroup", "board").ChoiceTab("BingoObjManager/boardBetSelectGroup", "board")
+        .Add("BingoObjManager/boardSelectGroup").Open().Add("BingoObjManager/boardBetSelectGroup").Open() // their buttons stand blank (Toggles, Slots.cs)
         .Add("BingoBoardManager", typeof(BingoBoardManager))          // BingoManager.Awake: FindObjectOfType(typeof(BingoBoardManager))
         .Set<BingoBoardManager>(m => m.boards = new BingoBoard[FPDefineBG.BG_MAX_BOARDS_COUNT]) // the four cards
         .Add("BingoUserManager", typeof(BingoUserManager));           // BingoManager.Awake: FindObjectOfType(typeof(BingoUserManager))

@@ -20,16 +20,6 @@ public static partial class SceneMap
         return scene;
     }
 
-    // A tab of four choices (a toggle button group) at a path: radio buttons "<button>0".. each with
-    // its "RadioBtn" item and toggle (the group's toggles, Toggles), the tab and its buttons
-    // holding any other part asked of them (a dim, a label).
-    static SceneContent ChoiceTab(this SceneContent scene, string path, string button)
-    {
-        scene.Add(path, typeof(tk2dUIToggleButtonGroup)).Open();
-        for (int i = 0; i < 4; i++) scene.Add(path + "/" + button + i + "/RadioBtn", typeof(tk2dUIItem), typeof(tk2dUIToggleControl)).Open();
-        return scene;
-    }
-
     // The seats' objects, as a manager's userProfiles holds them (chips fly from and to them).
     static Transform[] SeatsOf(int count) => Enumerable.Range(0, count).Select(i => GameObject.Find("Users/user" + i).transform).ToArray();
 }

@@ -19,7 +19,7 @@ public static partial class SceneMap
             o.betTabObjs = Toggles("VideoPoker/betTabObjs", 4, "bet");      // the bet and hand tabs' choices "bet0".."bet3" (initToggleBts)
             o.handTabObjs = Toggles("VideoPoker/handTabObjs", 4, "bet");
         })
-        .ChoiceTab("VideoPoker/betTabObjs", "bet").ChoiceTab("VideoPoker/handTabObjs", "bet")
+        .Add("VideoPoker/betTabObjs").Open().Add("VideoPoker/handTabObjs").Open() // their buttons stand blank (Toggles, Slots.cs)
         .Add("N_SoundPlayer", typeof(N_SoundPlayer))                     // VideoPokerManager.Awake: FindObjectOfType<N_SoundPlayer>()
         .Set<N_SoundPlayer>(s => s.soundClips = new AudioClip[15])       // the scene's sound list: video poker plays 0 to 14 (playBGM(2) in Start)
         .Add("VideoPokerUserManager", typeof(VideoPokerUserManager)));   // VideoPokerManager.Awake: FindObjectOfType<VideoPokerUserManager>()
