@@ -76,4 +76,17 @@ public class LobbySceneTests : WorldTest
         Assert.Contains("OS%20%3A%20", log.ToString());
         Assert.Null(GameObject.Find("HelpDesk"));
     }
+
+    [Fact]
+    public void A_refusals_ok_box_leaves_the_popup_stack_as_it_was_once_closed()
+    {
+        Lobby();
+        int before = CPopupManager.Instance.popupStack.Count;
+        GameObject box = CPopupManager.Instance.ShowMessagePopOk("refused");
+        TestHost.Frames(0.3f);
+        Assert.Equal(before + 1, CPopupManager.Instance.popupStack.Count);
+        box.GetComponent<CPopMessage>().OnClickBtnOk();
+        TestHost.Frames(0.5f);
+        Assert.Equal(before, CPopupManager.Instance.popupStack.Count);
+    }
 }
