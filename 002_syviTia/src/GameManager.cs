@@ -1042,12 +1042,11 @@ public class GameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Drops the message's trailing null (MPBT_MSG's reader has already trimmed it) before matching.
+	/// Matches the message as MPBT_MSG's reader gives it (its trailing null already trimmed).
 	/// </summary>
 	public int GetEmoticonName( string msg )
 	{
 		int iCount = msg.Length;
-		msg = msg.TrimEnd( '\0' );
 
 		for ( int i = 0; i < _arrEmoticonMsg.Length ; ++i )
 		{

@@ -1,4 +1,6 @@
-// Baccarat's scene (game type 51): BCGameManager, the fuller of the game's two baccarat managers (BaccaratManager and its tk2d parts stay unplaced), and what its code can't run without; its parts stand blank in its inspector fields.
+// Baccarat's scene (game type 51): BCGameManager, the fuller of the game's two baccarat managers
+// (BaccaratManager and its tk2d parts stay unplaced), and what its code can't run without; its parts
+// stand blank in its inspector fields.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -18,8 +18,8 @@ public static partial class SceneMap
         .Add("DFRillManager", typeof(DFRillManager))                                // FindObjectOfType
         // The five reels (a reel tells its manager, its parent's parent, of scatters), each knowing
         // its index (its stop sounds), and one symbol prefab per symbol id (a result's id n lands
-        // as symbolPre[n - 1]),
-        // its symbol behaviour holding the id, and the mark each id shows (makeRillMarkEff).
+        // as symbolPre[n - 1]), its symbol behaviour holding the id, and the mark each id shows
+        // (makeRillMarkEff).
         .Set<DFRillManager>(m =>
         {
             m.rillLines = FindNumbered<DFRillLine>("DFRillManager/rillObj/rill", 5, (r, i) => r.rillLineIndex = i);

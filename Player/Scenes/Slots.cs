@@ -73,8 +73,8 @@ public static partial class SceneMap
 
     // A machine's pay table popup (TPopup) under its object manager's object (T at path at), as its
     // payTable, hidden until showPayTable shows it: its pages (and their toggles, where it has them),
-    // which its code turns by a running index; its other parts stand blank, its arrays as many as its
-    // code reads (Open), and set what it reads by a running index.
+    // which its code turns by a running index; its other parts stand blank (Open), and set gives each
+    // other array that its code reads by a running index as many as it reads.
     static SceneContent PayTable<T, TPopup>(this SceneContent scene, string at, int pages, Action<TPopup> set = null) where T : Component where TPopup : Component =>
         scene.Add(at + "/payTable", typeof(TPopup)).Open().Set<TPopup>(p =>
         {

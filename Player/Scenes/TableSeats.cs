@@ -1,4 +1,4 @@
-// The seats of the table games' scenes (sic bo, roulette): the parts each seat's code finds by path; and their choice tabs.
+// The seats of the table games' scenes (sic bo, roulette): the parts each seat's code finds by path.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -216,14 +216,14 @@ public class JobTestsC : WorldTest
         Assert.Equal(new Vector3(120, 0, 0), second.position);
         Assert.Equal(new Vector3(120, 50, 0), hand.score.transform.position);
 
-        // A stand (BJManager's BtnStand) shows only the best total.
-        hand.score.FixScore();
-        Assert.Equal("17", hand.score.scoreTxt.text);
-
         // A king makes the soft total bust, so the ace counts 1: 17.
         hand.DealCard(king);
         Assert.Equal("17", hand.score.scoreTxt.text);
         Assert.Equal(new[] { ace, six, king }, hand.Cards.Select(c => c.card).ToArray());
+
+        // A stand (BJManager's BtnStand) shows only the best total.
+        hand.score.FixScore();
+        Assert.Equal("17", hand.score.scoreTxt.text);
     }
 
     [Fact]
