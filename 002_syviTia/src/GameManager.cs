@@ -1046,8 +1046,6 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	public int GetEmoticonName( string msg )
 	{
-		int iCount = msg.Length;
-
 		for ( int i = 0; i < _arrEmoticonMsg.Length ; ++i )
 		{
 			if ( msg.Equals( _arrEmoticonMsg[i] ) )
