@@ -35,16 +35,17 @@ public static partial class SceneMap
     // (showToastMsg: Resources.Load("Atlas/MessageBox/TostMsg"), whose text and sprite fade out by messages).
     static readonly SceneContent Popup = new SceneContent("Popup") { Prefab = true }
         .Add("Popup", typeof(SetPopUp));
-    // CPopupManager's message box: ShowMessagePopOk takes it by CPopupBase, then by CPopMessage (the other message
-    // helpers by CPopMessage alone), so the prefab holds its one popup behaviour.
-    static readonly SceneContent Message = new SceneContent("Message") { Prefab = true }
-        .Add("Message", typeof(CPopMessage));
     static readonly SceneContent PopupHelpDesk = new SceneContent("PopupHelpDesk") { Prefab = true }
         .Add("PopupHelpDesk", typeof(HelpDeskPop));
     static readonly SceneContent TostMsg = new SceneContent("TostMsg") { Prefab = true }
         .Add("TostMsg", typeof(N_ToastMsg))
         .Add("TostMsg/Text", typeof(N_SpriteFadeOut))
         .Add("TostMsg/Sprite", typeof(N_SpriteFadeOut));
+
+    // CPopupManager's message box: ShowMessagePopOk takes it by CPopupBase, then by CPopMessage (the other message
+    // helpers by CPopMessage alone), so the prefab holds its one popup behaviour.
+    static readonly SceneContent Message = new SceneContent("Message") { Prefab = true }
+        .Add("Message", typeof(CPopMessage));
 
     static readonly SceneContent LoginScene = new SceneContent("LoginScene")
         .Add("LoginScene", typeof(LoginScene))             // ButtonFunction.Awake: GameObject.Find("LoginScene")
