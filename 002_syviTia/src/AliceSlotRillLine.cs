@@ -126,10 +126,10 @@ public class AliceSlotRillLine : MonoBehaviour {
         reelStopType = 0;
         objMark = p_objMark;
         // A first symbol of 0 is treated as "no result". The reel then stops at once through
-        // stopRill. Because resultType is not set here, that call returns early unless an earlier
-        // result is still pending.
+        // stopRill. resultType is set first so that call is not ignored.
         if (p_result[0] == 0)
         {
+            resultType = 0;
             stopRill();
             return;
         }
@@ -353,10 +353,9 @@ public class AliceSlotRillLine : MonoBehaviour {
                     rillManager.rillLines[rillLineIndex + 1].rillObjs[N_Utils.makeArrIndex(rillObjs.Length, toIndex2 - 1)].GetComponent<AliceSlotSymbol>().changeSpr(ranSymbol);
                 }
 
-                // The result is read back to front from index 3, so this branch needs exactly four
-                // symbols. The three-entry wildSymbolData, or any shorter array, would index out
-                // of range.
-                var aliceSlotSymbol = insertRillObj(toIndex, (p_symbol[3 - i] - 1), i).GetComponent<AliceSlotSymbol>();
+                // The result is read back to front from its last entry, so arrays of any length,
+                // including the three-entry wildSymbolData, stay in range.
+                var aliceSlotSymbol = insertRillObj(toIndex, (p_symbol[p_symbol.Length - 1 - i] - 1), i).GetComponent<AliceSlotSymbol>();
                 
                 aliceSlotSymbol.viewLineIndex = i;
                 aliceSlotSymbol.changeSymbolToUnVeiw();
@@ -1163,8 +1162,8 @@ public class AliceSlotRillLine : MonoBehaviour {
         startMoveHeaderSpin();
 
         yield return new WaitForSeconds(1.25f);
-        // wildSymbolData has only three entries, which only fits the forward branch of
-        // insertCurrectSymbol. isRollEnd is set at once, while the two settle tweens are still
+        // wildSymbolData has only three entries, which both branches of insertCurrectSymbol
+        // accept. isRollEnd is set at once, while the two settle tweens are still
         // running.
         insertCurrectSymbol(wildSymbolData);
         startCheckHeaderDis();
