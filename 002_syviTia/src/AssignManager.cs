@@ -63,7 +63,7 @@ public class AssignManager : MonoBehaviour
 		}
 		else
 		{
-			Destroy(go.GetComponent<TweenScale>());
+			DestroyImmediate(go.GetComponent<TweenScale>());
 			
 			go.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
 			TweenScale tweenScale = TweenScale.Begin(go, _time, new Vector3(1f, 1f, 1f));
@@ -88,7 +88,7 @@ public class AssignManager : MonoBehaviour
 	{
 		// Locks the button for two seconds to block repeated taps; the coroutine re-enables it.
 		_button.isEnabled = false;
-		StartCoroutine("OnEnableButton", _button);
+		StartCoroutine(OnEnableButton(_button));
 	}
 
 	IEnumerator OnEnableButton(UIButton _button)
@@ -126,7 +126,7 @@ public class AssignManager : MonoBehaviour
 		}
 		else
 		{
-			Destroy(go.GetComponent<TweenPosition>());
+			DestroyImmediate(go.GetComponent<TweenPosition>());
 			TweenPosition localScale = TweenPosition.Begin(go, 0.3f, goPos.transform.localPosition);
 			Destroy(localScale, localScale.duration);
 		}
