@@ -39,6 +39,7 @@ public class AttendanceDay : MonoBehaviour
 		{
 			lblChips.gameObject.SetActive(false);
 			lblDay.gameObject.SetActive(true);
+			lblDay.text = day.ToString();
 			if (day <= 10)
 			{
 				frame = "popup_shop_monthlyday1";
