@@ -332,6 +332,10 @@ public class AliceSlotManager : MonoBehaviour
                 nowAutoSpinCnt--;
                 spinBetMoney = objManager.getBetChip();
                 spin();
+                if (nowAutoSpinCnt <= 0)
+                {
+                    setAutoSpin(false);
+                }
             }
         }
         else

@@ -392,6 +392,10 @@ public class BABSlotManager : MonoBehaviour
 				nowAutoSpinCnt--;
 				spinBetMoney = objManager.getBetChip();
 				spin();
+				if (nowAutoSpinCnt <= 0)
+				{
+					setAutoSpin(false);
+				}
 			}
 		}
 		else
@@ -821,20 +825,22 @@ public class BABSlotManager : MonoBehaviour
 		if (nSocialIndex == pck.nSocialIndex)
 		{
 			//read saved ones
-			if (pointTimePck != null)
+			if (pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
 			{
 				objManager.socialTimer.setTimeText(wTimeForSocial);
 				Debug.Log("set before time " + pck.nSocialIndex + " Time:" + wTimeForSocial);
+				pointTimePck = null;
 			}
 			else
 			{
 				objManager.socialTimer.setTimeText(pck.wTime);
 				Debug.Log("set  time " + pck.nSocialIndex + " Time:" + pck.wTime);
+				if (pointTimePck != null)
+					StartCoroutine("timerMinus");
 			}
 			if (socialPointPrePck != null)
 				StartCoroutine(handlerTable[typeof(MPSC_SL71_SOCIAL_INFO)](socialPointPrePck));
 			socialPointPrePck = null;
-			pointTimePck = null;
 
 		}
 		else

@@ -1863,7 +1863,7 @@ public class BaccaratManager : MonoBehaviour
         // from a stored packet. Any social info held back for this round is then replayed.
         if (nSocialIndex == pck.nSocialIndex)
         {
-            if(pointTimePck != null)
+            if(pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
             {
                 objManager.n_socialTimer.setTimeText(wTimeForSocial);
                 Debug.Log("set before time " + pck.nSocialIndex + " Time:" + wTimeForSocial);
@@ -1879,7 +1879,10 @@ public class BaccaratManager : MonoBehaviour
                 StartCoroutine(handlerTable[typeof(MPSC_BC_SOCIAL_INFO)](socialPointPrePck));
             }
             socialPointPrePck = null;
-            pointTimePck = null;
+            if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+                StartCoroutine("timerMinus");
+            else
+                pointTimePck = null;
         }
         else
         {

@@ -484,6 +484,10 @@ public class BlazingSlotManager : MonoBehaviour
                 nowAutoSpinCnt--;
                 spinBetMoney = objManager.getBetChip();
                 spin();
+                if (nowAutoSpinCnt <= 0)
+                {
+                    setAutoSpin(false);
+                }
             }
         }
         else

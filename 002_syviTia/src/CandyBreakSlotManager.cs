@@ -411,6 +411,8 @@ private void setAutoSpin(bool p_isAuto, int p_autoSpinCnt = 0)
         {
             nowAutoSpinCnt--;
             spin();
+            if(nowAutoSpinCnt <= 0)
+                setAutoSpin(false);
         }
     }
     else
@@ -961,7 +963,7 @@ IEnumerator OnPointTime(System.Object packet)
     {
         // A saved packet exists, so the locally counted-down time is shown instead of the
         // packet's.
-        if(pointTimePck != null)
+        if(pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
         {
             objManager.socialTimerNormal.setTimeText(wTimeForSocial, true);
             if(objManager.freespinModeObj.gameObject.activeSelf)
@@ -985,7 +987,10 @@ IEnumerator OnPointTime(System.Object packet)
             StartCoroutine(handlerTable[typeof(MPSC_SL69_SOCIAL_INFO)](socialPointPrePck));
         }
         socialPointPrePck = null;
-        pointTimePck = null;
+        if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+            StartCoroutine("timerMinus");
+        else
+            pointTimePck = null;
     }
     else
     {

@@ -385,6 +385,10 @@ public class ClassicSlotManager : MonoBehaviour {
             {
                 nowAutoSpinCnt--;
                 spin();
+                if (nowAutoSpinCnt <= 0)
+                {
+                    setAutoSpin(false);
+                }
             }
         }
         else

@@ -566,6 +566,10 @@ public class DFSlotManager : MonoBehaviour
                 nowAutoSpinCnt--;
                 spinBetMoney = objManager.getBetChip();
                 spin();
+                if (nowAutoSpinCnt <= 0)
+                {
+                    setAutoSpin(false);
+                }
             }
         }
         else
@@ -1055,7 +1059,7 @@ public class DFSlotManager : MonoBehaviour
 
         if (nSocialIndex == pck.nSocialIndex)
         {
-            if (pointTimePck != null)
+            if (pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
             {
                 objManager.socialTimer.setTimeText(wTimeForSocial);
                 Debug.Log("set before time " + pck.nSocialIndex + " Time:" + wTimeForSocial);
@@ -1071,7 +1075,10 @@ public class DFSlotManager : MonoBehaviour
                 StartCoroutine(handlerTable[typeof(MPSC_SL73_SOCIAL_INFO)](socialPointPrePck));
             }
             socialPointPrePck = null;
-            pointTimePck = null;
+            if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+                StartCoroutine("timerMinus");
+            else
+                pointTimePck = null;
         }
         else
         {

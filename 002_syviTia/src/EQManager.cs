@@ -382,6 +382,10 @@ public class EQManager : MonoBehaviour
 				// spinContinue.
 				this.nowAutoSpinCnt--;
 				this.spin();
+				if (this.nowAutoSpinCnt <= 0)
+				{
+					this.setAutoSpin(false, 0);
+				}
 			}
 		}
 		else
@@ -844,7 +848,7 @@ public class EQManager : MonoBehaviour
 		}
 		if (this.nSocialIndex == (int)pck.nSocialIndex)
 		{
-			if (this.pointTimePck != null)
+			if (this.pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
 			{
 				// A saved packet means the time has been counting down since it arrived, so the
 				// elapsed value is used rather than the packet's.
@@ -873,7 +877,10 @@ public class EQManager : MonoBehaviour
 				base.StartCoroutine(this.handlerTable[typeof(MPSC_SL65_SOCIAL_INFO)](this.socialPointPrePck));
 			}
 			this.socialPointPrePck = null;
-			this.pointTimePck = null;
+			if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+				StartCoroutine("timerMinus");
+			else
+				this.pointTimePck = null;
 		}
 		else
 		{

@@ -556,6 +556,10 @@ public class FSBSlotManager : MonoBehaviour
                 nowAutoSpinCnt--;
                 spinBetMoney = objManager.getBetChip();
                 this.spin();
+                if (nowAutoSpinCnt <= 0)
+                {
+                    this.setAutoSpin(false, 0);
+                }
             }
         }
         else
@@ -1086,7 +1090,7 @@ public class FSBSlotManager : MonoBehaviour
         {
             // The stored packet's time has been counting down, so the remaining time is shown
             // instead of the original value.
-            if (pointTimePck != null)
+            if (pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
             {
                 objManager.socialTimer.setTimeText(wTimeForSocial);
                 Debug.Log("set before time " + pck.nSocialIndex + " Time:" + wTimeForSocial);
@@ -1103,7 +1107,10 @@ public class FSBSlotManager : MonoBehaviour
             }
 
             socialPointPrePck = null;
-            pointTimePck = null;
+            if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+                StartCoroutine("timerMinus");
+            else
+                pointTimePck = null;
         }
         else
         {

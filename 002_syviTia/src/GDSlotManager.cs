@@ -361,6 +361,10 @@ public class GDSlotManager : MonoBehaviour
                 --nowAutoSpinCnt;
                 spinBetMoney = objManager.getBetChip();
                 spin();
+                if (nowAutoSpinCnt <= 0)
+                {
+                    setAutoSpin(false);
+                }
             }
         }
         else
@@ -752,7 +756,7 @@ public class GDSlotManager : MonoBehaviour
         {
             // A held packet from an earlier round is replayed here. Its time has been counted down
             // while it waited, so the counted value is shown.
-            if (pointTimePck != null)
+            if (pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
             {
                 objManager.socialTimer.setTimeText(wTimeForSocial);
                 Debug.Log("set before time " + pck.nSocialIndex + " Time:" + wTimeForSocial);
@@ -767,7 +771,10 @@ public class GDSlotManager : MonoBehaviour
                 StartCoroutine(handlerTable[typeof(MPSC_SL74_SOCIAL_INFO)](socialPointPrePck));
             }
             socialPointPrePck = null;
-            pointTimePck = null;
+            if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+                StartCoroutine("timerMinus");
+            else
+                pointTimePck = null;
         }
         else
         {

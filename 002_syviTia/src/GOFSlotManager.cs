@@ -411,6 +411,10 @@ public class GOFSlotManager : MonoBehaviour {
 				nowAutoSpinCnt--;
 				spinBetMoney = objManager.getBetChip();
 				spin();
+				if( nowAutoSpinCnt <=  0 )
+				{
+					setAutoSpin( false );
+				}
 			}
 
 		}
@@ -901,7 +905,7 @@ public class GOFSlotManager : MonoBehaviour {
 		
 		if( nSocialIndex == pck.nSocialIndex  )
 		{
-			if( pointTimePck != null )
+			if( pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex )
 			{
 				objManager.socialTimer.setTimeText( wTimeForSocial , false );
 				Debug.LogWarning( "set before time " + pck.nSocialIndex + " Time:" + wTimeForSocial );
@@ -915,7 +919,10 @@ public class GOFSlotManager : MonoBehaviour {
 		
 			if( socialPointPrePck != null ) StartCoroutine( handlerTable[typeof( MPSC_SL90_SOCIAL_INFO )](socialPointPrePck ) );
 			socialPointPrePck = null;
-			pointTimePck = null;
+			if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+				StartCoroutine("timerMinus");
+			else
+				pointTimePck = null;
 		}
 		else
 		{

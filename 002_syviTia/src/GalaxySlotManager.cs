@@ -298,6 +298,9 @@ public class GalaxySlotManager : MonoBehaviour {
 			if(gameStatus == eSLGameStatus.End && bFreeSpin_Count == 0){
 				nowAutoSpinCnt--;
 				spin();
+				if(nowAutoSpinCnt <= 0){
+					setAutoSpin(false,0);
+				}
 			}
 		}else{
 			objManager.setAutoSpin( 0);
@@ -659,7 +662,7 @@ public class GalaxySlotManager : MonoBehaviour {
 		}
 		
 		if(nSocialIndex == pck.nSocialIndex){
-			if(pointTimePck != null){
+			if(pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex){
 				objManager.socialTimer.setTimeText(wTimeForSocial,false);
 				Debug.Log("set before time "+pck.nSocialIndex+ " Time:"+wTimeForSocial);
 			}else{
@@ -671,7 +674,10 @@ public class GalaxySlotManager : MonoBehaviour {
 				StartCoroutine(handlerTable[ typeof(MPSC_SL68_SOCIAL_INFO) ](socialPointPrePck));
 			}
 			socialPointPrePck = null;
-			pointTimePck = null;
+			if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+				StartCoroutine("timerMinus");
+			else
+				pointTimePck = null;
 		}else{
 			pointTimePck = pck;
 			base.StartCoroutine("timerMinus");

@@ -345,6 +345,9 @@ public class HeroSlotManager : MonoBehaviour
                 if (bFreeSpin_Count == 0) {
                     nowAutoSpinCnt--;
                     spin();
+                    if (nowAutoSpinCnt <= 0) {
+                        setAutoSpin(false);
+                    }
                 }
             }
         } else {

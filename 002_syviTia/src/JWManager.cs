@@ -450,6 +450,10 @@ public class JWManager : MonoBehaviour {
 				nowAutoSpinCnt--;
 				spinBetMoney = objManager.getBetChip();
 				spin ();
+				if(nowAutoSpinCnt <= 0)
+				{
+					setAutoSpin(false,0);
+				}
 			}
 		}
 		else
@@ -853,7 +857,7 @@ public class JWManager : MonoBehaviour {
 		{
 			// When a saved timer exists, the locally counted remaining time is shown instead of
 			// the packet's time.
-			if(pointTimePck != null)
+			if(pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
 			{
 				objManager.socialTimer.setTimeText(wTimeForSocial);
 				Debug.Log("set before time " + pck.nSocialIndex + " Time:" + wTimeForSocial);
@@ -868,7 +872,10 @@ public class JWManager : MonoBehaviour {
 				StartCoroutine(handlerTable[socialPointPrePck.GetType()] (socialPointPrePck));	
 			}
 			socialPointPrePck = null;
-			pointTimePck = null;
+			if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+				StartCoroutine("timerMinus");
+			else
+				pointTimePck = null;
 		}
 		else
 		{

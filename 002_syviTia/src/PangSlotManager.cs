@@ -570,7 +570,7 @@ public class PangSlotManager : Manager
 		{
 			// A saved packet means the local countdown has been running, so its remaining time is
 			// shown instead of the packet's own time.
-			if(pointTimePck != null){
+			if(pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex){
 				objManager.socialTimer.setTimeText( wTimeForSocial );
 				Debug.Log("set before time " + pck.nSocialIndex + " Time:" + wTimeForSocial );
 			}
@@ -586,7 +586,10 @@ public class PangSlotManager : Manager
 			}
 			
 			socialPointPrePck = null;
-			pointTimePck = null;	
+			if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+				StartCoroutine("timerMinus");
+			else
+				pointTimePck = null;	
 		}
 		else
 		{
@@ -794,6 +797,9 @@ public class PangSlotManager : Manager
 			if(gameStatus == eSLGameStatus.End && bFreeSpin_Count == 0){
 				nowAutoSpinCnt--;
 				spin();
+				if(nowAutoSpinCnt <= 0) {
+					setAutoSpin(false);
+				}
 			}
 			return;
 		}

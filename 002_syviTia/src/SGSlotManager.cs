@@ -519,6 +519,10 @@ public class SGSlotManager : MonoBehaviour
 				nowAutoSpinCnt--;
 				spinBetMoney = objManager.getBetChip();
 				spin();
+				if (nowAutoSpinCnt <= 0)
+				{
+					setAutoSpin(false);
+				}
 			}
 		}
 		else
@@ -924,7 +928,7 @@ public class SGSlotManager : MonoBehaviour
 		}
 		if (nSocialIndex == pck.nSocialIndex)
 		{
-			if (pointTimePck != null)
+			if (pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
 			{
 				objManager.socialTimer.setTimeText(wTimeForSocial, false);
 				Debug.LogWarning("set before time " + pck.nSocialIndex + " Time:" + wTimeForSocial);
@@ -939,7 +943,10 @@ public class SGSlotManager : MonoBehaviour
 				StartCoroutine(handlerTable[typeof(MPSC_SL77_SOCIAL_INFO)](socialPointPrePck));
 			}
 			socialPointPrePck = null;
-			pointTimePck = null;
+			if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+				StartCoroutine("timerMinus");
+			else
+				pointTimePck = null;
 		}
 		else
 		{

@@ -471,6 +471,10 @@ public class SeaStoryManager : MonoBehaviour
                 nowAutoSpinCnt--;
                 spinBetMoney = objManager.getBetChip();
                 spin();
+                if (nowAutoSpinCnt <= 0)
+                {
+                    setAutoSpin(false);
+                }
             }
         }
         else

@@ -1984,7 +1984,7 @@ public void OnClickMenu()
 		}
 			if (nSocialIndex == pck.nSocialIndex) {
 
-				if (pointTimePck != null) {
+				if (pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex) {
 					objManager.n_socialTimer.setTimeText(wTimeForSocial,false);
 
 					Debug.Log("set before time "+pck.nSocialIndex+" Time:"+wTimeForSocial);
@@ -2003,7 +2003,10 @@ public void OnClickMenu()
 				}
 				
 				socialPointPrePck = null;
-				pointTimePck=null;
+				if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+					StartCoroutine("timerMinus");
+				else
+					pointTimePck = null;
 
 			}
 			else {

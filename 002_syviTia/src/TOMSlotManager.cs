@@ -465,6 +465,10 @@ public class TOMSlotManager : MonoBehaviour
                 nowAutoSpinCnt--;
                 spinBetMoney = objManager.getBetChip();
                 spin();
+                if (nowAutoSpinCnt <= 0)
+                {
+                    setAutoSpin(false, 0);
+                }
             }
         }
         //<수동회전>
@@ -977,7 +981,7 @@ public class TOMSlotManager : MonoBehaviour
 
         if ( nSocialIndex == pck.nSocialIndex)
         {
-            if ( pointTimePck != null)
+            if ( pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
             {
                 objManager.socialTimer.setTimeText(wTimeForSocial, false);
                 Debug.Log("set before time " + pck.nSocialIndex + " Time:" + wTimeForSocial);
@@ -993,7 +997,10 @@ public class TOMSlotManager : MonoBehaviour
                 StartCoroutine(handlerTable[typeof(MPSC_SL72_SOCIAL_INFO)](socialPointPrePck));
             }
             socialPointPrePck = null;
-            pointTimePck = null;
+            if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+                StartCoroutine("timerMinus");
+            else
+                pointTimePck = null;
 
         }        
         else

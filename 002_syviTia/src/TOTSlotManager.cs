@@ -448,11 +448,14 @@ public class TOTSlotManager : MonoBehaviour
 			nSocialIndex = pck.nSocialIndex;
 		if (nSocialIndex == pck.nSocialIndex)
 		{
-			objManager.socialTimer.setTimeText(pointTimePck != null ? wTimeForSocial : pck.wTime);
+			objManager.socialTimer.setTimeText(pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex ? wTimeForSocial : pck.wTime);
 			if (socialPointPrePck != null)
 				StartCoroutine(OnSocialInfo(socialPointPrePck));
 			socialPointPrePck = null;
-			pointTimePck = null;
+			if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+				StartCoroutine("timerMinus");
+			else
+				pointTimePck = null;
 		}
 		else
 		{

@@ -484,6 +484,10 @@ public class VegasSlotManager : MonoBehaviour
             {
                 this.nowAutoSpinCnt--;
                 this.spin();
+                if (nowAutoSpinCnt <= 0)
+                {
+                    setAutoSpin(false);
+                }
             }
         }
         else
@@ -874,7 +878,7 @@ public class VegasSlotManager : MonoBehaviour
         {
             // A stored timer has been counting down, so its remaining seconds are shown instead of
             // the packet's original time.
-            if (this.pointTimePck != null)
+            if (this.pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
             {
                 this.objManager.socialTimer.setTimeText((int)this.wTimeForSocial);
                 Debug.Log("set before time " + pck.nSocialIndex + " Time:" + this.wTimeForSocial);
@@ -891,7 +895,10 @@ public class VegasSlotManager : MonoBehaviour
             }
             
             this.socialPointPrePck = null;
-            this.pointTimePck = null;
+            if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+                StartCoroutine("timerMinus");
+            else
+                this.pointTimePck = null;
 
         }
         else

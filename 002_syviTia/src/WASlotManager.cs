@@ -417,6 +417,10 @@ public class WASlotManager : MonoBehaviour
                 nowAutoSpinCnt--;
                 spinBetMoney = objManager.getBetChip();
                 spin();
+                if(nowAutoSpinCnt <= 0)
+                {
+                    setAutoSpin(false);
+                }
             }
         }
         else

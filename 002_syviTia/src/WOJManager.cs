@@ -405,6 +405,10 @@ public class WOJManager : MonoBehaviour
             {
                 nowAutoSpinCnt--;
                 spin();
+                if (nowAutoSpinCnt <= 0)
+                {
+                    setAutoSpin(false);
+                }
             }
         }
         else

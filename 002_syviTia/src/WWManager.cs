@@ -400,6 +400,10 @@ public class WWManager : MonoBehaviour
 			{
 				nowAutoSpinCnt--;
 				spin();
+				if (nowAutoSpinCnt <= 0)
+				{
+					setAutoSpin(false);
+				}
 			}
 		}
 		else
@@ -865,7 +869,7 @@ public class WWManager : MonoBehaviour
 		{
 			// If a parked packet exists, the locally counted-down time is shown instead of the
 			// packet's time, which was stale by the time of the replay.
-			if (pointTimePck != null)
+			if (pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
 			{
 				objManager.socialTimer.setTimeText(wTimeForSocial);
 				Debug.Log(string.Concat("set before time ", pck.nSocialIndex, " Time:", wTimeForSocial));
@@ -880,7 +884,10 @@ public class WWManager : MonoBehaviour
 				StartCoroutine(handlerTable[typeof(MPSC_SL67_SOCIAL_INFO)](socialPointPrePck));
 			}
 			socialPointPrePck = null;
-			pointTimePck = null;
+			if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+				StartCoroutine("timerMinus");
+			else
+				pointTimePck = null;
 			// The bonus trigger on join is checked only once. bulletCollectedCount is indexed by
 			// the bet tab, so sentBetIndex must be within its length.
 			if (!isFirstBulletCheck && bulletCollectedCount.Length > 0)

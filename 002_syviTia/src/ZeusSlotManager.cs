@@ -528,6 +528,10 @@ public class ZeusSlotManager : MonoBehaviour
 				nowAutoSpinCnt--;
 				spinBetMoney = objManager.getBetChip();
 				spin();
+				if (nowAutoSpinCnt <= 0)
+				{
+					setAutoSpin(false);
+				}
 			}
 		}
 		else
@@ -968,7 +972,7 @@ public class ZeusSlotManager : MonoBehaviour
 		}
 		if (nSocialIndex == pck.nSocialIndex)
 		{
-			if (pointTimePck != null)
+			if (pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
 			{
 				// For a saved timer the time already counted down is shown instead of the packet's
 				// original wTime.
@@ -985,7 +989,10 @@ public class ZeusSlotManager : MonoBehaviour
 				StartCoroutine(handlerTable[typeof(MPSC_SL86_SOCIAL_INFO)](socialPointPrePck));
 			}
 			socialPointPrePck = null;
-			pointTimePck = null;
+			if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+				StartCoroutine("timerMinus");
+			else
+				pointTimePck = null;
 		}
 		else
 		{
