@@ -1,5 +1,6 @@
 using UnityEngine;
 using Holoville.HOTween;
+using System.Globalization;
 
 public class BABSlotPayTable : MonoBehaviour {
     public SysFontText[] sysFonts;
@@ -50,44 +51,44 @@ public class BABSlotPayTable : MonoBehaviour {
         long betMoney = objmanager.getBetChip() * objmanager.getSelectedLine();
 
 
-        betTxt[0, 0].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "0", 0))));
-        betTxt[0, 1].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "0", 1))));
-        betTxt[0, 2].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "0", 2))));
+        betTxt[0, 0].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "0", 0), CultureInfo.InvariantCulture)));
+        betTxt[0, 1].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "0", 1), CultureInfo.InvariantCulture)));
+        betTxt[0, 2].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "0", 2), CultureInfo.InvariantCulture)));
 
-        betTxt[1, 0].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "1", 0))));
-        betTxt[1, 1].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "1", 1))));
-        betTxt[1, 2].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "1", 2))));
+        betTxt[1, 0].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "1", 0), CultureInfo.InvariantCulture)));
+        betTxt[1, 1].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "1", 1), CultureInfo.InvariantCulture)));
+        betTxt[1, 2].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "1", 2), CultureInfo.InvariantCulture)));
 
-        betTxt[2, 0].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "2", 0))));
-        betTxt[2, 1].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "2", 1))));
-        betTxt[2, 2].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "2", 2))));
+        betTxt[2, 0].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "2", 0), CultureInfo.InvariantCulture)));
+        betTxt[2, 1].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "2", 1), CultureInfo.InvariantCulture)));
+        betTxt[2, 2].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "2", 2), CultureInfo.InvariantCulture)));
 
-        betTxt[3, 0].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "3", 0))));
-        betTxt[3, 1].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "3", 1))));
-        betTxt[3, 2].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "3", 2))));
+        betTxt[3, 0].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "3", 0), CultureInfo.InvariantCulture)));
+        betTxt[3, 1].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "3", 1), CultureInfo.InvariantCulture)));
+        betTxt[3, 2].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "3", 2), CultureInfo.InvariantCulture)));
 
-        betTxt[4, 0].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "4", 0))));
-        betTxt[4, 1].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "4", 1))));
-        betTxt[4, 2].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "4", 2))));
+        betTxt[4, 0].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "4", 0), CultureInfo.InvariantCulture)));
+        betTxt[4, 1].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "4", 1), CultureInfo.InvariantCulture)));
+        betTxt[4, 2].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "4", 2), CultureInfo.InvariantCulture)));
 
-        betTxt[5, 0].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "5", 0))));
-        betTxt[5, 1].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "5", 1))));
-        betTxt[5, 2].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "5", 2))));
+        betTxt[5, 0].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "5", 0), CultureInfo.InvariantCulture)));
+        betTxt[5, 1].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "5", 1), CultureInfo.InvariantCulture)));
+        betTxt[5, 2].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "5", 2), CultureInfo.InvariantCulture)));
 
-        betTxt[6, 0].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "6", 0))));
-        betTxt[6, 1].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "6", 1))));
-        betTxt[6, 2].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "6", 2))));
+        betTxt[6, 0].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "6", 0), CultureInfo.InvariantCulture)));
+        betTxt[6, 1].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "6", 1), CultureInfo.InvariantCulture)));
+        betTxt[6, 2].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "6", 2), CultureInfo.InvariantCulture)));
 
-        betTxt[7, 0].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "7", 0))));
-        betTxt[7, 1].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "7", 1))));
-        betTxt[7, 2].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "7", 2))));
+        betTxt[7, 0].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "7", 0), CultureInfo.InvariantCulture)));
+        betTxt[7, 1].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "7", 1), CultureInfo.InvariantCulture)));
+        betTxt[7, 2].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "7", 2), CultureInfo.InvariantCulture)));
 
-        betTxt[8, 0].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "8", 0))));
-        betTxt[8, 1].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "8", 1))));
-        betTxt[8, 2].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "8", 2))));
+        betTxt[8, 0].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "8", 0), CultureInfo.InvariantCulture)));
+        betTxt[8, 1].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "8", 1), CultureInfo.InvariantCulture)));
+        betTxt[8, 2].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "8", 2), CultureInfo.InvariantCulture)));
 
-        sysFonts[9].Text = StringPack.STRING_BABSLOT_PAYTABLE[9] + N_Utils.longToKNum( (long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "9", 0))));
-        sysFonts[10].Text = StringPack.STRING_BABSLOT_PAYTABLE[10] + N_Utils.longToKNum( (long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "9", 1))));
+        sysFonts[9].Text = StringPack.STRING_BABSLOT_PAYTABLE[9] + N_Utils.longToKNum( (long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "9", 0), CultureInfo.InvariantCulture)));
+        sysFonts[10].Text = StringPack.STRING_BABSLOT_PAYTABLE[10] + N_Utils.longToKNum( (long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_bnb", "9", 1), CultureInfo.InvariantCulture)));
     }
 
     void initText() {

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Holoville.HOTween;
 using Spine.Unity;
+using System.Globalization;
 
 public class CandyBreakSymbolGenerator : MonoBehaviour 
 {
@@ -35,13 +36,13 @@ public class CandyBreakSymbolGenerator : MonoBehaviour
 		objManager = FindObjectOfType<CandyBreakSlotObjManager>();
 
 		dividendRate = new float[7];
-		dividendRate[0] = float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_candy", "0"));
-		dividendRate[1] = float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_candy", "1"));
-		dividendRate[2] = float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_candy", "2"));
-		dividendRate[3] = float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_candy", "3"));
-		dividendRate[4] = float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_candy", "4"));
-		dividendRate[5] = float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_candy", "5"));
-		dividendRate[6] = float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_candy", "6"));
+		dividendRate[0] = float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_candy", "0"), CultureInfo.InvariantCulture);
+		dividendRate[1] = float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_candy", "1"), CultureInfo.InvariantCulture);
+		dividendRate[2] = float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_candy", "2"), CultureInfo.InvariantCulture);
+		dividendRate[3] = float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_candy", "3"), CultureInfo.InvariantCulture);
+		dividendRate[4] = float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_candy", "4"), CultureInfo.InvariantCulture);
+		dividendRate[5] = float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_candy", "5"), CultureInfo.InvariantCulture);
+		dividendRate[6] = float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_candy", "6"), CultureInfo.InvariantCulture);
 	}
 
 	void Start()
