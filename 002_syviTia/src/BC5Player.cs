@@ -255,6 +255,8 @@ public class BC5Player : MonoBehaviour {
 	    userBettingPlayer = 0;
 	    userBettingBanker = 0;
 	    userBettingTie = 0;
+	    userBettingPlayerPair = 0;
+	    userBettingBankerPair = 0;
 
       DeleteChipLists();
 	}
