@@ -132,6 +132,12 @@ public class BC5Result : MonoBehaviour {
 		bCard [1].transform.position = tSrcPos.position;
 		bCard [2].transform.position = tSrcPos.position;
 
+		for (int i=0; i<3; i++) 
+		{
+			pCard[i].transform.localScale = Vector3.one;
+			bCard[i].transform.localScale = Vector3.one;
+		}
+
 		CloseImage (pCard [0]);
 		CloseImage (pCard [1]);
 		CloseImage (pCard [2]);
