@@ -65,7 +65,7 @@ public struct BC5StaticValue
     /// This table and the three after it are parallel arrays of 44 entries indexed by gift idx.
     /// Changing the length of one without the others breaks BCGiftListItem.SetGift.
     /// </summary>
-    public static string[] playerGiftListSpriteName = new string[44] { "1", "2", "3", "4", "5", "6", "7", "8", "9", "10", "11", "11", "13", "14", "15",
+    public static string[] playerGiftListSpriteName = new string[44] { "1", "2", "3", "4", "5", "6", "7", "8", "9", "10", "11", "12", "13", "14", "15",
                                                                        "16", "17", "18", "19", "20", "21", "22", "23", "24", "25", "26", "27", "28", 
                                                                        "29", "30", "31", "32", "33", "34", "35", "36", "37", "38", "39", "40", "41", "42", "43", "44" };
     /// <summary>
