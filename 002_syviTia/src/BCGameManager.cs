@@ -473,6 +473,19 @@ public partial class BCGameManager : Manager
             //MVP 리본 활성화
             sprTabHotPlayer.spriteName = "room_tab_hotplayer1";
             sprTabMVP.spriteName = "room_tab_mvp2";
+            for (int i = 0; i < 3; i++)
+            {
+                if (dataBiggestMVP.szNickName[i] != null && dataBiggestMVP.szNickName[i].Length > 0)
+                {
+                    lblRankingNickName[i].text = dataBiggestMVP.szNickName[i];
+                    lblRankingInfo[i].text = GameManager.Instance.ToStringMoney(dataBiggestMVP.l64Money[i]);
+                }
+                else
+                {
+                    lblRankingNickName[i].text = string.Empty;
+                    lblRankingInfo[i].text = string.Empty;
+                }
+            }
         }
         else
         {
@@ -1868,9 +1881,8 @@ public partial class BCGameManager : Manager
                     StartCoroutine(sittingPlayers[i].LoseMoney(earnMoney));
                 }
 
-                // n64Account is added to the current money instead of replacing it, so it is
-                // handled here as a change, not a balance.
-                sittingPlayers[i].userMoney += money[i];
+                // n64Account is the seat's balance, so it replaces the current money.
+                sittingPlayers[i].userMoney = money[i];
 
                 // HotPlayer Setting
                 int iTempPlayer = sittingPlayers[i].iHotPlayer;
@@ -2469,7 +2481,7 @@ public partial class BCGameManager : Manager
         }
         if (nSocialIndex == pck.nSocialIndex)
         {
-            if (pointTimePck != null)
+            if (pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
             {
                 n_socialTImer.setTimeText(wTimeForSocial);
                 Debug.Log("set before time "+ pck.nSocialIndex+" Time:" + wTimeForSocial);
@@ -2485,7 +2497,10 @@ public partial class BCGameManager : Manager
             }
 
             socialPointPrePck = null;
-            pointTimePck = null;
+            if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+                StartCoroutine("timerMinus");
+            else
+                pointTimePck = null;
         }
         else
         {

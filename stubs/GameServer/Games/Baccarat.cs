@@ -93,7 +93,7 @@ namespace GameServer.Games
         // Betting closed: the bets as taken, the cards (a third card or none, 0x80, at random), the
         // result from them as BC5Result counts a hand (tie 1, banker 2, player 4, as the history reads
         // them; a pair in the first two cards adds 16 for the player's, 8 for the banker's), nothing
-        // won, and the stage's end.
+        // won (the seat's balance, as BCGameManager sets it, its chips), and the stage's end.
         void Deal(Link link)
         {
             link.Send(B.HPD_BC, B.MPSC_BC_SELECT_RESULT_TAG, b =>
@@ -109,7 +109,7 @@ namespace GameServer.Games
             int winner = (p > k ? 4 : p < k ? 2 : 1) | (player[0] % 13 == player[1] % 13 ? 16 : 0) | (banker[0] % 13 == banker[1] % 13 ? 8 : 0);
             link.Send(B.HPD_BC, B.MPSC_BC_CARDDEAL_INFO_TAG, b => b.Raw(banker).Raw(player).U8(winner),
                 "banker " + string.Join(",", banker) + " player " + string.Join(",", player) + " result " + winner);
-            link.Send(B.HPD_BC, B.MPSC_BC_RESULT_INFO_TAG, b => b.Raw(new byte[12 * 8]).Raw(new byte[12 * 8]).Raw(new byte[12 * 5]).Raw(new byte[12]).U8(0xFF), "nothing won");
+            link.Send(B.HPD_BC, B.MPSC_BC_RESULT_INFO_TAG, b => { for (int s = 0; s < 12; s++) b.I64(s == MySeat ? link.Account.Chips : 0); b.Raw(new byte[12 * 8]).Raw(new byte[12 * 5]).Raw(new byte[12]).U8(0xFF); }, "nothing won");
             State(link, 8);
             EndStage(link);
         }
