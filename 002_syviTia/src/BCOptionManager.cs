@@ -208,6 +208,8 @@ public class BCOptionManager : MonoBehaviour
 
                 case (int)eOption.Auto:
                     float value = goTopupSlider.GetComponent<UISlider>().value;
+                    fOption[i] = value;
+                    SceneManager.Instance.fOption[i] = value;
                     PlayerPrefs.SetFloat("autotop", value);
                     break;
 
