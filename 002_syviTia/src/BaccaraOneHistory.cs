@@ -191,7 +191,11 @@ public class BaccaraOneHistory : MonoBehaviour {
 			pointYindex ++;
 			drawPoint(historyType, pairType);
 		} else {
-			// Nothing checks whether the cell to the right is free or within the 100 columns.
+			// Nothing checks whether the cell to the right is free; past the last of the 100
+			// columns nothing is drawn.
+			if (pointXIndex + 1 >= historyTable.GetLength(0)) {
+				return;
+			}
 			pointXIndex ++;
 			drawPoint(historyType, pairType);
 		}
