@@ -624,7 +624,7 @@ public class BigWinChallenge : MonoBehaviour {
         transform.Find("ContentsBG/Message").gameObject.SetActive(false);
 
 		bool bigwin = tgl_Rank[0].value;
-		isBigwinChallenge = true;
+		isBigwinChallenge = bigwin;
 
 		// Server codes sent with the request: baccarat 2, hold'em 1, sic bo 4, slots 3, matching
 		// the callbacks' mapping.
@@ -696,6 +696,13 @@ public class BigWinChallenge : MonoBehaviour {
 					ShowList();
 					return;
 				}
+			}
+			List<BigWinRank> lCachedC = GameType == 1 ? lHoldemRankC : GameType == 3 ? lSlotsRankC : GameType == 4 ? lSicboRankC : lBaccaratRankC;
+			if(lCachedC.Count > 0)
+			{
+				Debug.Log("Chips Win already loaded ... ");
+				ShowList();
+				return;
 			}
 			isBigwinChallenge = false;
 			AndroidManager.Instance.mgasclient.Enq(MGASClient.MGASElement.Create()
