@@ -1127,16 +1127,19 @@ public class BingoManager : MonoBehaviour
                 else
                 {
                     FailedResponseApi();
+                    restoreGoldenBuyButton();
                 }
             }
         }
         else if (result == MGASClient.RESULT.TIME_OUT)
         {
             PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_CHECK_NET_CONDITION);
+            restoreGoldenBuyButton();
         }
         else
         {
             FailedResponseApi();
+            restoreGoldenBuyButton();
         }
     }
 
@@ -1194,6 +1197,12 @@ public class BingoManager : MonoBehaviour
     public void FailedResponseApi()
     {
         PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_NETWORK_ERROR_MSG);
+    }
+
+    private void restoreGoldenBuyButton()
+    {
+        boardManager.goldenBallBt.GetComponent<Collider>().enabled = true;
+        boardManager.onClickUnPause();
     }
 
     #endregion
