@@ -32,9 +32,10 @@ public class BlazingPayLine : MonoBehaviour
 
     void Start()
     {
-        // Start runs after Awake and overwrites any name set through payLineId before the first
-        // frame with the inspector's animation name.
-        aniName = ani.AnimationName;
+        // Start runs after Awake and falls back to the inspector's animation name only when no
+        // name was set through payLineId before the first frame.
+        if (string.IsNullOrEmpty(aniName))
+            aniName = ani.AnimationName;
     }
 
     public void showNomalAni()
