@@ -615,8 +615,11 @@ public class BlazingSlotObjManager : MonoBehaviour
 			this.slotManager.checkAutoSpin();
 		}
 
-		tkuiBlock.SetActive(false);
-		this.isUIChanging = false;
+		if(!p_isFreeSpin)
+		{
+			tkuiBlock.SetActive(false);
+			this.isUIChanging = false;
+		}
 		yield return 0;
 	}
 	
