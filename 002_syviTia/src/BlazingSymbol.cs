@@ -57,8 +57,8 @@ public class BlazingSymbol : MonoBehaviour
 	private readonly Vector3 v3AnimationDepth = new Vector3(0, 0, -60);
 
 	/// <summary>
-	/// Indexed directly by symbolId in changeSpr, ChangeOn and setBlurSpr. Ids outside 0..11, such
-	/// as the tall ids 13 to 15, throw IndexOutOfRangeException there.
+	/// Indexed directly by symbolId in ChangeOn and setBlurSpr, and in changeSpr for ids 0..11 only.
+	/// Ids outside 0..11, such as the tall ids 13 to 15, throw IndexOutOfRangeException in the first two.
 	/// </summary>
 	public static string[] symbolSprNames = {
 		"blazing_low_1","blazing_low_2","blazing_low_3",
@@ -371,7 +371,7 @@ public class BlazingSymbol : MonoBehaviour
 
 	/// <summary>
 	/// Draws the tall-symbol effect on this middle cell and hides the sprites of this cell and of
-	/// the cells at name-1, name-2 and name+1. p_symbolId and p_viewLineIndex are not used.
+	/// the cells at name-1 and name+1. p_symbolId and p_viewLineIndex are not used.
 	/// </summary>
 	public void makeCentralAni(int p_symbolId, int p_depth, int p_viewLineIndex, bool p_isThrill)
 	{
@@ -393,12 +393,6 @@ public class BlazingSymbol : MonoBehaviour
 		BlazingSymbol tSymbolObj = 
 			rillLine.getRillObj(N_Utils.makeArrIndex(rillLine.rillSize, 
 				Convert.ToInt32(myTransform.name) - 1)).GetComponent<BlazingSymbol>();
-		tSymbolObj.spr.SetActive(false);
-
-		// 더 위 심볼 그림 안보이게.
-		tSymbolObj = 
-			rillLine.getRillObj(N_Utils.makeArrIndex(rillLine.rillSize, 
-				Convert.ToInt32(myTransform.name) - 2)).GetComponent<BlazingSymbol>();
 		tSymbolObj.spr.SetActive(false);
 
 		// 아래 심볼 그림 안보이게.
@@ -772,10 +766,13 @@ public class BlazingSymbol : MonoBehaviour
 
 		tk2dSprite tSelfObj = spr.GetComponent<tk2dSprite>();
 		tSelfObj.transform.localScale = Vector3.one;
-		tSelfObj.SetSprite(symbolSprNames[p_symbolId]);
+		if(p_symbolId < symbolSprNames.Length)
+		{
+			tSelfObj.SetSprite(symbolSprNames[p_symbolId]);
 
-		if(_isBlur)
-			setBlurSpr(true);
+			if(_isBlur)
+				setBlurSpr(true);
+		}
 	}
 
 	private void ChangeOn()

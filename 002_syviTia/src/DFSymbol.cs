@@ -889,9 +889,10 @@ public class DFSymbol : MonoBehaviour
     {
         symbolId = p_symbolId;
         tk2dSprite symbolSpr = spr.GetComponent<tk2dSprite>();
-        // symbolSprNames has 12 entries (indexes 0 to 11), so any symbolId of 12 or more throws
-        // IndexOutOfRangeException here; callers passing 15, 16 or symbolId plus an offset must
-        // stay within that range.
+        // symbolSprNames has 12 entries (indexes 0 to 11); a symbolId of 12 or more, such as the
+        // tall wild cells 12 to 14, keeps the current sprite.
+        if (symbolId >= symbolSprNames.Length)
+            return;
         symbolSpr.spriteId = symbolSpr.GetSpriteIdByName(symbolSprNames[symbolId]);
     }
 

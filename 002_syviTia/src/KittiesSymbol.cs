@@ -770,7 +770,7 @@ public class KittiesSymbol : MonoBehaviour
 				spLowEdge.SetSprite(rillLine.lowSymbolEdge, "kitties_common_gold");
 			}
 			lowEdgeTrns.gameObject.SetActive(true);
-		}else {
+		}else if (p_symbolId < symbolSprNames.Length) {
 			spr0.SetSprite(rillLine.symbolCollections[1],symbolSprNames[p_symbolId]);
 			spr0.scale = new Vector3(1f,1f,1f);
 			lowEdgeTrns.gameObject.SetActive(false);
