@@ -646,9 +646,12 @@ public class BlazingTopUI : MonoBehaviour
             skaNormalGainBlazing.AnimationName = string.Format("{0}hit", rillManager.SpecialSymbolCnt.nNormalBlazingHit);
             skaNormalGainBlazing.Reset();
 
-            // Hit counts start at 5, so 5 hides the first reserve label and 9 the fifth; any count
-            // below 5 gives a negative index.
-            arrTktNormalBlazingReserve[rillManager.SpecialSymbolCnt.nNormalBlazingHit - 5].gameObject.SetActive(false);
+            // Hit counts start at 5, so 5 hides the first reserve label and 9 the fifth; a count
+            // below 5, such as a fever spin's 0, hides none.
+            if (rillManager.SpecialSymbolCnt.nNormalBlazingHit >= 5)
+            {
+                arrTktNormalBlazingReserve[rillManager.SpecialSymbolCnt.nNormalBlazingHit - 5].gameObject.SetActive(false);
+            }
         }
         else
         {
