@@ -38,6 +38,12 @@ public class BlazingWildLightEffect : MonoBehaviour
         StartCoroutine(Throw());
     }
 
+    private Vector3 EndLocalPos()
+    {
+        Transform parent = myTransform.parent;
+        return parent != null ? parent.InverseTransformPoint(endTrs.position) : endTrs.position;
+    }
+
     private IEnumerator Throw()
     {
         myTransform.localPosition = startTrs.localPosition;
@@ -46,15 +52,15 @@ public class BlazingWildLightEffect : MonoBehaviour
         Vector3 startPos = myTransform.localPosition;
         float cTime = 0;
         float trajectoryHeight = 100;
-        // The start is a local position but the target uses world position, so they must be in the
+        // The target's world position is converted into the parent's local space, so both are in the
         // same space for the loop to end.
-        while (Vector3.Distance(myTransform.localPosition, endTrs.position) > 0.01f)
+        while (Vector3.Distance(myTransform.localPosition, EndLocalPos()) > 0.01f)
         {
             yield return 0;
             // At fSpeedRate 6 cTime goes up 3 per second, so the flight takes about 0.33 s.
             cTime += Time.deltaTime * 0.5f * fSpeedRate;
 
-            Vector3 currentPos = Vector3.Lerp(startPos, endTrs.position, cTime);
+            Vector3 currentPos = Vector3.Lerp(startPos, EndLocalPos(), cTime);
             // The sine adds an arc up to 100 units high that is zero at both ends; Clamp01 stops
             // the arc once cTime passes 1.
             currentPos.y += trajectoryHeight * Mathf.Sin(Mathf.Clamp01(cTime) * Mathf.PI);
@@ -63,7 +69,7 @@ public class BlazingWildLightEffect : MonoBehaviour
 
             myTransform.localPosition = currentPos;
         }
-        myTransform.localPosition = endTrs.position;
+        myTransform.localPosition = EndLocalPos();
         FireManager.SetBurst();
 
         yield return new WaitForSeconds(0.2f);
