@@ -434,7 +434,7 @@ public class ButtonFunction : MonoBehaviour
         DataHelper.Instance().Overwrite(new UserID(sId, sPw, 0));
         NetworkManager.instance.OnGotoCasinoLobby();
         PlayerPrefs.SetString("id", sId);
-        PlayerPrefs.SetString("pw", sPw);
+        PlayerPrefs.DeleteKey("pw");
     }
 
     private void ShowButton()
