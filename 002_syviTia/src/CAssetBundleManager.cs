@@ -170,7 +170,7 @@ public class CAssetBundleManager : CBaseDisposable
 
 	public void Unload(string assetBundleKey)
 	{
-		if (isBundleLoaded (assetBundleKey)) {
+		if (isBundleLoaded (assetBundleKey) && dicBundle.ContainsKey (assetBundleKey) && dicBundle[ assetBundleKey ].bundle != null) {
 			// Unload(false) frees the bundle but keeps assets already loaded from it alive. The
 			// dictionary entry stays, so the version and url survive for a later download.
 			dicBundle[ assetBundleKey].bundle.Unload(false);
@@ -196,15 +196,22 @@ public class CAssetBundleManager : CBaseDisposable
 		if(GlobalDefine._isAssetBundleScene)
 		{
 			//로드되지 않은 번들을 다운로드.
+			CAssetBundleManager.CAssetBundleDownloadElement sceneEl = null;
 			if( !isBundleLoaded( p_sceneName ) )
 			{
-				LoadCacheOrDownloadQueue( new CAssetBundleManager.CAssetBundleDownloadElement( p_sceneName, null ));
+				sceneEl = new CAssetBundleManager.CAssetBundleDownloadElement( p_sceneName, null );
+				LoadCacheOrDownloadQueue( sceneEl );
 				DownloadStart();
 			}	
 			
 			//번들 로드 완료까지 대기
 			while( !isBundleLoaded( p_sceneName ) )
 			{
+				if( sceneEl != null && sceneEl.trycnt >= retryDownload )
+				{
+					Debug.Log("Load Level Add Scene download failed : " + p_sceneName);
+					yield break;
+				}
 				yield return 0;
 			}
 		}
@@ -721,9 +728,11 @@ public class CAssetBundleManager : CBaseDisposable
             {
 				Debug.Log("CAssetBundleManager::DownloadThread() " + el.assetBundleKey + " done : "+ currentProgress +"/"+ totalProgress + " ("+ (currentProgress/totalProgress) +")");
 				// Rounding to one decimal lets 0.96 count as complete. If no finish callback is
-				// set, this element's callback receives the final 1.0 and the counters are reset.
+				// set and no other element is queued or downloading (a worker whose element is done
+				// but which has not ended yet leaves the sum whole), this element's callback
+				// receives the final 1.0 and the counters are reset.
 				float tt = trim(currentProgress/totalProgress, 1);
-				if(tt >= 1.0f && onFinishedLoadFromCacheOrDownload == null){
+				if(tt >= 1.0f && onFinishedLoadFromCacheOrDownload == null && downloadQueue.Count == 0 && (threadCnt == 1 || totalProgress - currentProgress < 0.01f)){
 					currentProgress = totalProgress = 0;
 					el.onloadFromCacheOrDownloadProgress(el.assetBundleKey, 1.0f, 1.0f);
 				} else {
