@@ -38,6 +38,7 @@ public class CPopGameInvitation_Item : MonoBehaviour
         if(friend.isReceivingPushAllowed && LobbyManager.Instance.fbFriendsManager.isOverSent24H("GameInvitation", fbid.ToString()))
         {
             btnSend.Disabled = false;
+            btnSend.GetComponent<Collider>().enabled = true;
         }
         else
         {
@@ -125,12 +126,18 @@ public class CPopGameInvitation_Item : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Runs whatever the result is: it shows the invite message, asks for the invite reward and
-	/// advances the quests.
+	/// On success it shows the invite message, asks for the invite reward and advances the quests;
+	/// a failed send shows the failure message only.
 	/// </summary>
 	private void ApiGcmSendInfo(MGASClient.RESULT result, string text)
 	{
 		Debug.Log("CPopGameInvitation_Item::ApiGcmSendInfo : " + text);
+		JSONNode root = result == MGASClient.RESULT.SUCCESS ? JSON.Parse(text) : null;
+		if(root == null || !"00".Equals(root["Result"]["PROC_STAT"].Value))
+		{
+			CPopupManager.Instance.ShowMessageOk(StringPack.STRING_GIFT_FAIL, null, MESSAGE_TYPE.NORMAL);
+			return;
+		}
 		CPopupManager.Instance.ShowMessageOk(StringPack.STRING_INVITE, null, MESSAGE_TYPE.NORMAL);
 		
 		//초대보상 페이백
