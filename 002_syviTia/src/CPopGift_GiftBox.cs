@@ -154,7 +154,14 @@ public class CPopGift_GiftBox : MonoBehaviour
 				}
 			}
 		}
-		else {/* API_RECEIVE_FAIL*/ }		
+		else
+		{
+			/* API_RECEIVE_FAIL*/
+			if(loadingIndicator != null)
+			{
+				loadingIndicator.Text = StringPack.STRING_EMPTY;
+			}
+		}		
 	}
 	
 	private void InitPanel()
