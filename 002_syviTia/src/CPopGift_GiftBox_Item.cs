@@ -86,8 +86,8 @@ public class CPopGift_GiftBox_Item : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Collects every digit into one number and keeps the last non-digit as the unit, so "1.5K"
-	/// reads as 15 times 1000, not 1500. An unknown unit returns 0.
+	/// Collects every digit into one number, honouring a decimal point, and keeps the last other
+	/// non-digit as the unit, so "1.5K" reads as 1500. An unknown unit returns 0.
 	/// </summary>
 	public long GetOriginalMoney(string strMoney)
 	{
@@ -97,10 +97,16 @@ public class CPopGift_GiftBox_Item : MonoBehaviour {
 		string type = string.Empty;
 		
 		long unitMoney = 0;
+		long scale = 1;
+		bool afterPoint = false;
 		
 		for(int i = 0; chmoney.Length > i; i++) {
 			if(chmoney[i] >= '0' && chmoney[i] <= '9') {
 				money = money * 10 + (chmoney[i] - '0');
+				if(afterPoint) scale *= 10;
+			}
+			else if(chmoney[i] == '.') {
+				afterPoint = true;
 			}
 			else {
 				type = chmoney[i].ToString();
@@ -125,7 +131,7 @@ public class CPopGift_GiftBox_Item : MonoBehaviour {
 			break;
 		}
 		
-		return unitMoney;
+		return unitMoney / scale;
 	}
 
 	
