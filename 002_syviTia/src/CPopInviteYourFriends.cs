@@ -425,6 +425,15 @@ public class CPopInviteYourFriends : CPopupBase
             loadingIndicator = null;
         }
 
+        if (itemPool == null || itemPool.Count == 0)
+        {
+            scrollArea.allowScrollWheel = true;
+            scrollArea.allowSwipeScrolling = true;
+            isForceScroll = false;
+            reachedScrollEnd = false;
+            return;
+        }
+
         if (isSuccessed)
         {
             Debug.Log("isSuccessed!!!!!!!");
@@ -486,6 +495,7 @@ public class CPopInviteYourFriends : CPopupBase
                 itemPool.RemoveAt(i);
             }
         }
+        itemPool = null;
 
 
 
