@@ -50,9 +50,9 @@ public class CPopRotateCoin : CPopupBase
 			vMove = new Vector3(vMove.x, fBounce);
 			transform.localPosition += vMove;
 			fBounce = fBounce/2.0f;
-			if (fBounce <= 0.01f)
+			if (fBounce <= 0.01f && fBounce * 2.0f > 0.01f)
 			{
-				// Can start again on following frames while the coin is still below the floor.
+				// Starts only on the frame the bounce first passes 0.01.
 				MoveMyMoney();
 			}
 			

@@ -78,7 +78,7 @@ public class SLResultCoin : MonoBehaviour {
 			// Halving from 3 reaches 3/512, about 0.006, on the ninth floor contact, which starts
 			// the flight to the target.
 			fBounce = fBounce / 2;
-			if( fBounce <= 0.01f )
+			if( fBounce <= 0.01f && !bMoving )
 				MoveMyMoney();
 		}
 		else

@@ -76,7 +76,7 @@ public class SLResultStar : MonoBehaviour
 			// Bounce halves each frame below the floor; from 3 it falls to 0.01 or less after nine
 			// halvings, starting the flight.
 			fBounce = fBounce/2.0f;
-			if(fBounce <=0.01f)
+			if(fBounce <=0.01f && !bMoving)
 			{	
 				MoveMyMoney();
 			}
