@@ -15,6 +15,7 @@ public class CPopRotateStar : CPopupBase {
 	public static float fGravity = -14.8f ;
 	
 	private bool isShown ;
+	private bool isMovingExp ;
  	private Vector3 p ;
  	private Vector3 z ;
  
@@ -52,7 +53,8 @@ public class CPopRotateStar : CPopupBase {
 			vMove = new Vector3( vMove.x , fBounce , 0f );
 			transform.localPosition += vMove;
 			fBounce /= 2.0f ;
-			if( fBounce <= 0.01f ){
+			if( !isMovingExp && fBounce <= 0.01f ){
+				isMovingExp = true;
 				MoveMyExp();
 			}
 		}else{
