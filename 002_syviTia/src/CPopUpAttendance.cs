@@ -181,7 +181,7 @@ public class CPopUpAttendance : CPopupBase
                 break;
         }
 
-        items[onClickIdx].GetComponent<tk2dSprite>().enabled = true;
+        items[onClickIdx].GetComponent<BoxCollider>().enabled = true;
     }
 
     private void SealCompleted()
