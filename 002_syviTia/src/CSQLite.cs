@@ -92,7 +92,7 @@ public class CSQLite : CBaseDisposable
 						for(int i = 0; i < fldcnt; i++) {
 							
 							JSONClass entry = new JSONClass();
-							string value = reader.GetString(i);
+							string value = System.Convert.ToString(reader.GetValue(i), System.Globalization.CultureInfo.InvariantCulture);
 							
 							entry[reader.GetName (i)] = value;
 							list.Add (entry);

@@ -111,6 +111,11 @@ namespace Mono.Data.Sqlite
 			return m_Reader.GetName(i);
 		}
 
+		public object GetValue(int i)
+		{
+			return m_Reader.GetValue(i);
+		}
+
 		public string GetString(int i)
 		{
 			return m_Reader.GetString(i);
