@@ -166,7 +166,7 @@ public class CandyBreakSlotObjManager : MonoBehaviour {
 
     //베팅 리스트 선택시
     public void onSelectBetTap() {
-        N_GData.instance.defaultBetMoney = (uint)getBetChip();
+        N_GData.instance.defaultBetMoney = (uint)(getBetChip() * getSelectedLine());
         closeBetTab();
         setLineBetLabels(true);
         PopupManager.Instance.setJackPotGuideMyPos(betTabObjs.SelectedIndex);
