@@ -619,6 +619,8 @@ public class CasinoBuddy : cUIScrollListBase
 	{
 		char[] number = strMoney.ToCharArray();
 		long tempMoney = 0;
+		long scale = 1;
+		bool afterPoint = false;
 		string letter = "";
 
 		for (int i = 0; i < number.Length; i++)
@@ -626,6 +628,11 @@ public class CasinoBuddy : cUIScrollListBase
 			if ('0' <= number[i] && number[i] <= '9')
 			{
 				tempMoney = tempMoney * 10 + (number[i] - 48);
+				if (afterPoint) scale *= 10;
+			}
+			else if (number[i] == '.')
+			{
+				afterPoint = true;
 			}
 			else
 			{
@@ -649,7 +656,7 @@ public class CasinoBuddy : cUIScrollListBase
 			break;
 		}
 
-		return resultLong;
+		return resultLong / scale;
 	}
 
 	public string resultContent;
@@ -908,6 +915,17 @@ public class CasinoBuddy : cUIScrollListBase
 	void ApiGcmSendInfo( MGASClient.RESULT result, string text )
 	{
 		Debug.Log("CBApiInviteGCM 결과 : " + text);
+		if( result != RESULT.SUCCESS )
+		{
+			PopupManager.Instance.CreatePopup_Ok( StringPack.STRING_GIFT_FAIL, null, false );
+			return;
+		}
+		var source = JSON.Parse( text );
+		if( source == null || !"00".Equals( source[ "Result" ][ "PROC_STAT" ].Value ) )
+		{
+			PopupManager.Instance.CreatePopup_Ok( StringPack.STRING_GIFT_FAIL, null, false );
+			return;
+		}
 		PopupManager.Instance.CreatePopup_Ok( StringPack.STRING_INVITE, null, false );
 
 		AndroidManager.Instance.mgasclient.Enq
