@@ -254,10 +254,15 @@ public class CasinoInvite : MonoBehaviour
 							giftboxLoadingIndicator.Text = StringPack.STRING_EMPTY;
 						}
 					}
-					else if( giftboxLoadingIndicator != null )
+					else
 					{
-						Destroy( giftboxLoadingIndicator.gameObject );
-						giftboxLoadingIndicator = null;
+						receiveAllBt.isEnabled = true;
+
+						if( giftboxLoadingIndicator != null )
+						{
+							Destroy( giftboxLoadingIndicator.gameObject );
+							giftboxLoadingIndicator = null;
+						}
 					}
 					
 					listPannels[1].GetComponent<UIDraggablePanel2>().Init( giftList.Count, (UIListItem item, int index)=>
