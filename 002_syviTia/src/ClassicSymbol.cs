@@ -48,9 +48,8 @@ public class ClassicSymbol : MonoBehaviour {
     }
     public void showMarkScale(int p_type)
     {
-        // p_type is not forwarded, so the scaled path always runs as type 0 and never registers a
-        // sticky wild.
-        StartCoroutine(showMarkPro(true));
+        // p_type is forwarded, so the scaled path can register a sticky wild as well.
+        StartCoroutine(showMarkPro(true, p_type));
     }
 
     IEnumerator showMarkPro(bool p_IsScale, int p_type = 0) {
