@@ -341,8 +341,7 @@ public class ClientInfo : MonoBehaviour
         // primary.
         GlobalDefine._szApiUrlNeverDie = string.Empty;
 
-        // If ResetApiUrl refuses the new primary, no request is queued and no callback follows.
-        // Startup then stalls here with no message box.
+        // If ResetApiUrl refuses the new primary, the chain ends through NeverDieFailCallback.
         if (AndroidManager.Instance.mgasclient.ResetApiUrl(GlobalDefine._szApiUrlAlpha + "/api/FullHouseCasino"))
         {
             AndroidManager.Instance.mgasclient.Enq(
@@ -356,6 +355,10 @@ public class ClientInfo : MonoBehaviour
                 SetTimeout(15).
                 SetCallback(InitializeCallbackA)
             );
+        }
+        else
+        {
+            NeverDieFailCallback();
         }
     }
     /// <summary>
@@ -458,10 +461,9 @@ public class ClientInfo : MonoBehaviour
                         //프록시 정보 PlayerPref 로 저장
                         PlayerPrefs.SetString("sl", jNode["PROXY_LIST"].ToString());
                     
-                        // The list is turned into plain hosts by removing quotes and splitting on
-                        // commas. For example, ["a","b"] becomes "[a" and "b]", so the first and
-                        // last entries keep the bracket characters.
-                        String[] sl = jNode["PROXY_LIST"].ToString().Replace("\"","").Split(new String[] { "," },StringSplitOptions.None); 	
+                        // The list is turned into plain hosts by removing quotes and brackets and
+                        // splitting on commas. For example, ["a","b"] becomes "a" and "b".
+                        String[] sl = jNode["PROXY_LIST"].ToString().Replace("\"","").Replace("[","").Replace("]","").Split(new String[] { "," },StringSplitOptions.None);
                 
                         if(sl != null && sl.Length > 0)
                         {
@@ -537,7 +539,8 @@ public class ClientInfo : MonoBehaviour
                 else if (androidVersionRecommend != null && clientVersion.CompareTo(androidVersionRecommend) < 0)
                 {
                     // A suggested update is not shown again within 12 hours of the last
-                    // postponement. Continue writes that time when the player dismisses the box.
+                    // postponement. ContinueForUpdateRecommendCancel writes that time when the
+                    // player dismisses the box.
                     bool isRecentlyPostponed = false;
                     if (PlayerPrefs.HasKey("RecommendUpdate"))
                     {
@@ -574,8 +577,8 @@ public class ClientInfo : MonoBehaviour
             string _strLastProxyList = PlayerPrefs.GetString("sl", string.Empty);
             Debug.Log("ClientInfo::InitializeCallback load sl = " + _strLastProxyList);
 
-            // Parse only checks that the saved text is JSON. The split below runs on the raw text,
-            // so the brackets and quotes stay in the entries passed to PingCheck.
+            // Parse only checks that the saved text is JSON. The split below removes the brackets
+            // and quotes from the raw text before the entries are passed to PingCheck.
             JSONNode _nodeRecon = JSONNode.Parse(_strLastProxyList);
 
             if (_nodeRecon != null)
@@ -583,7 +586,7 @@ public class ClientInfo : MonoBehaviour
                 //서버 제한 핑타임 PlayerPref 에서 불러오기
                 long.TryParse(PlayerPrefs.GetString("PROXY_LIMIT", "600"), out PingCheck.limitPingTime);
 
-                String[] sl = _strLastProxyList.Split(new String[] { "," }, StringSplitOptions.None);
+                String[] sl = _strLastProxyList.Replace("\"", "").Replace("[", "").Replace("]", "").Split(new String[] { "," }, StringSplitOptions.None);
                 
                 if (sl != null && sl.Length > 0)
                 {
@@ -661,10 +664,10 @@ public class ClientInfo : MonoBehaviour
     /// </summary>
     void ContinueForUpdateRecommendCancel()
     {
-        // The parse queues the version request through initDownUrl and cachingInit. Continue then
-        // queues a second one through Continue2.
+        // The parse queues the version request through initDownUrl and cachingInit, so only the
+        // postponement time is recorded here.
         parseInfoDataSimple2(initStrData);
-        Continue();
+        PlayerPrefs.SetString("RecommendUpdate", DateTime.Now.ToString());
     }
 
     void Continue()
@@ -703,8 +706,13 @@ public class ClientInfo : MonoBehaviour
             .CachingKey(language)
             .SetCallback(delegate(SimpleWebClient.RESULT result, JSONNode response)
             {
-                // The callback ignores result and casts response to JSONClass. A failed request
-                // therefore fails here instead of being handled.
+                // A failed request or a response that is not an object shows the network error box.
+                if (result != SimpleWebClient.RESULT.SUCCESS || !(response is SimpleJSON.JSONClass))
+                {
+                    AndroidManager.Instance.ShowMessageBox(MESSAGE_BOX_TYPE.MB_OK, StringPack.STRING_CHECK_NET_CONDITION + " - 100",
+                        this.gameObject, "sendBasicInfoLog", string.Empty, string.Empty, 0);
+                    return;
+                }
                 Debug.Log("version response " + response.ToString());
                 AndroidManager.Instance.bundleManager.SetupBundleInfo((SimpleJSON.JSONClass)response);
                 if (GlobalDefine._isAssetBundleScene)
@@ -1726,16 +1734,16 @@ public class ClientInfo : MonoBehaviour
                 {
                     // Any partial copy of an uncached bundle is deleted before it is queued again.
                     AndroidManager.Instance.bundleManager.Delete(downloadBundles[i]);
+                }
 
-                    if (AndroidManager.Instance.bundleManager.LoadCacheOrDownloadQueue(new CAssetBundleManager.CAssetBundleDownloadElement(downloadBundles[i], new CAssetBundleManager.loadFromCacheOrDownloadProgress(OnLoadFromCacheOrDownloadProgress))))
-                    {
-                        Debug.Log("download start ... " + downloadBundles[i]);
-                    }
-                    else
-                    {
-                        Debug.Log("download failed ... " + downloadBundles[i]);
-                        OnLoadFromCacheOrDownloadProgress(downloadBundles[i], -1, -1);
-                    }
+                if (AndroidManager.Instance.bundleManager.LoadCacheOrDownloadQueue(new CAssetBundleManager.CAssetBundleDownloadElement(downloadBundles[i], new CAssetBundleManager.loadFromCacheOrDownloadProgress(OnLoadFromCacheOrDownloadProgress))))
+                {
+                    Debug.Log("download start ... " + downloadBundles[i]);
+                }
+                else
+                {
+                    Debug.Log("download failed ... " + downloadBundles[i]);
+                    OnLoadFromCacheOrDownloadProgress(downloadBundles[i], -1, -1);
                 }
 
                 // 추가 다운로드
