@@ -109,7 +109,7 @@ public class CosmicWildCharCon : MonoBehaviour {
 	}
 	public float mvSpd = 1;
 	IEnumerator moveToTarget(int p_targetBallIndex){
-		targetBall = goldBalls[p_targetBallIndex];
+		Transform targetBall = goldBalls[p_targetBallIndex];
 		targetBall.parent = myTransform;
 
 		Vector3 startPos = targetBall.localPosition;
