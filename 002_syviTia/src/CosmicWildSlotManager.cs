@@ -518,6 +518,10 @@ public class CosmicWildSlotManager : MonoBehaviour
                 }
                 nowAutoSpinCnt--;
                 spin();
+                if (nowAutoSpinCnt <= 0)
+                {
+                    setAutoSpin(false, 0);
+                }
             }
         }
         else
@@ -949,7 +953,7 @@ public class CosmicWildSlotManager : MonoBehaviour
         }
         if (nSocialIndex == pck.nSocialIndex)
         {
-            if (pointTimePck != null)
+            if (pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
             {
                 objManager.socialTimer.setTimeText((ushort)(wTimeForSocial), false);
                 Debug.Log("set before time " + pck.nSocialIndex + " Time:" + wTimeForSocial);
@@ -966,7 +970,10 @@ public class CosmicWildSlotManager : MonoBehaviour
                 StartCoroutine(handlerTable[typeof(MPSC_SL84_POINT_TIME)](socialPointPrePck));
             }
             socialPointPrePck = null;
-            pointTimePck = null;
+            if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+                StartCoroutine("timerMinus");
+            else
+                pointTimePck = null;
         }
         else
         {
