@@ -475,6 +475,7 @@ public class CosmicWildSymbol : MonoBehaviour {
         if (aniObj)
         {
             aniDestroy(aniObj.gameObject);
+            aniObj = null;
         }
         if (aniWildNumObj)
         {
