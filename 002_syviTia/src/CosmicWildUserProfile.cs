@@ -105,6 +105,11 @@ public class CosmicWildUserProfile : MonoBehaviour
 		{
 			// Stops any earlier flip or gain popup so two flips cannot fight over localScale.
 			StopAllCoroutines();
+			if(isExitEffectOn)
+			{
+				skaExitEffect.gameObject.SetActive(false);
+				isExitEffectOn = false;
+			}
 			StartCoroutine(changeAni());
 		}
 		else
@@ -162,7 +167,7 @@ public class CosmicWildUserProfile : MonoBehaviour
 			// The gain popup shows only when the balance rises, using the old userAccount, so it
 			// must run before userAccount is overwritten below. Going from 1,000 to 1,500 shows
 			// 500.
-			if((p_data.userSocialPoint > 0 && p_data.userSocialPoint > userAccount))
+			if((p_data.userNo == userNo && p_data.userSocialPoint > 0 && p_data.userSocialPoint > userAccount))
 			{
 				StartCoroutine(showGainMoneyInterval(p_data.userSocialPoint - userAccount));
 			}
