@@ -146,6 +146,7 @@ public class DerbyRillLine : MonoBehaviour
         }
         else
         {
+            fakeResultSymbols = new byte[p_result.Length];
             for (int i = 0; i < p_result.Length; i++)
             {
                 // Random.Range with ints excludes its maximum, so the filler ids are 1 to 9.
