@@ -241,7 +241,7 @@ public class DerbySymbol : MonoBehaviour
     }
 
     /// <summary>
-    /// Shown on the middle cell; it hides this sprite and those at -2, -1 and +1 so the tall effect
+    /// Shown on the middle cell; it hides this sprite and those at -1 and +1 so the tall effect
     /// stands alone. makeArrIndex wraps the index into rillSize.
     /// </summary>
     public void makeCentralAni(int p_symbolId , int p_depth , int p_viewLineIndex , bool p_isThrill)
@@ -265,8 +265,6 @@ public class DerbySymbol : MonoBehaviour
         // 횡빙대
         DerbySymbol tSymbolObj;
         tSymbolObj = rillLine.getRillObj(N_Utils.makeArrIndex(rillLine.rillSize , (Convert.ToInt32(myTransform.name) - 1))).GetComponent<DerbySymbol>();
-        tSymbolObj.spr.SetActive(false);
-        tSymbolObj = rillLine.getRillObj(N_Utils.makeArrIndex(rillLine.rillSize , (Convert.ToInt32(myTransform.name) - 2))).GetComponent<DerbySymbol>();
         tSymbolObj.spr.SetActive(false);
         tSymbolObj = rillLine.getRillObj(N_Utils.makeArrIndex(rillLine.rillSize , (Convert.ToInt32(myTransform.name) + 1))).GetComponent<DerbySymbol>();
         tSymbolObj.spr.SetActive(false);
@@ -572,6 +570,9 @@ public class DerbySymbol : MonoBehaviour
         {
             wildMark.SetActive(false);
         }
+
+        if (p_symbolId >= symbolSprNames.Length)
+            return;
 
         tk2dSprite tSpr = spr.GetComponent<tk2dSprite>();
         if (p_symbolId < 5)
