@@ -227,6 +227,7 @@ public class DiceGageBtManager : MonoBehaviour {
 
         diceBt.SetActive( false );
         isCountStart = false;
+        btDown = false;
        
         gageMask.localEulerAngles = Vector3.zero;
         StartCoroutine( upToGage( p_pow ) );
