@@ -60,6 +60,7 @@ public class EQCoinAniCon : MonoBehaviour {
 		while (spinTIme > 0f)
 		{
 			spinTIme -= Time.deltaTime;	
+			yield return 0;
 		}
 	}
 
