@@ -332,7 +332,7 @@ public class EQRillManager : MonoBehaviour {
                 yield return new WaitForSeconds(2f);
             }
         }
-        StartCoroutine(spinEndInterval(false));   
+        StartCoroutine("spinEndInterval", false);   
     }
 
     void showAllPayLine()
@@ -377,7 +377,8 @@ public class EQRillManager : MonoBehaviour {
     public void skip()
     {
         StopCoroutine("showPayLineInterval");
-        StartCoroutine(spinEndInterval(true));
+        StopCoroutine("spinEndInterval");
+        StartCoroutine("spinEndInterval", true);
     }
 
     public void rillStop()
@@ -542,6 +543,10 @@ public class EQRillManager : MonoBehaviour {
            Debug.Log("eqObjNull == Null");
             eqObjManager = FindObjectOfType<EQObjManager>();
             
+        }
+        if (bgScaler == null)
+        {
+            bgScaler = FindObjectOfType<EQBGScaler>();
         }
         if(eqObjManager.gameTypeTabObjs.SelectedIndex == 0)
         {
