@@ -243,14 +243,14 @@ public class EQUserManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Orders by social point, highest first, with ties broken by name in reverse order. Throws if
-	/// a tied entry has a null name, which includes untouched empty seats that tie at -1.
+	/// Orders by social point, highest first, with ties broken by name in reverse order. A null
+	/// name, as on untouched empty seats that tie at -1, sorts as the lowest name.
 	/// </summary>
 	public void sortUserData () {
 		userDatas.Sort ((x, y) =>
 		               {
 			if(y.userSocialPoint == x.userSocialPoint)
-				return y.name.CompareTo(x.name);
+				return string.Compare(y.name, x.name);
 			else
 				return y.userSocialPoint.CompareTo(x.userSocialPoint);
 		}
