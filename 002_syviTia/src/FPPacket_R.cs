@@ -165,6 +165,7 @@ public class MPCS_CreateRoomReq : MPCS_R_ConnectReq
 	
 	public MPCS_CreateRoomReq() : base()
 	{
+		LWord = (ushort) FPPacket_R.MPCS_CREATEROOM_REQ_TAG;
 	}
 
 	public override int ReadContent(byte[] buff, int index) 
