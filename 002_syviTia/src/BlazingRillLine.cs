@@ -155,6 +155,7 @@ public class BlazingRillLine : MonoBehaviour {
         }
         else
         {
+            fakeResultSymbols = new byte[p_result.Length];
             for (int i = 0; i < p_result.Length; i++)
             {
                 fakeResultSymbols[i] = (byte)Random.Range(1, 10);

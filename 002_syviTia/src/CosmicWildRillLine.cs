@@ -138,6 +138,7 @@ public class CosmicWildRillLine : MonoBehaviour
         }
         else
         {
+            fakeResultSymbols = new byte[p_result.Length];
             for (int i = 0; i < p_result.Length; ++i)
             {
                 // Random.Range with ints excludes the upper bound, so filler ids are 1 to 9.

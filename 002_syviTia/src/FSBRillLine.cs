@@ -160,8 +160,9 @@ public class FSBRillLine : MonoBehaviour {
 			fakeResultSymbols = p_result;
 		else
 		{
-			// Decoy ids are random in 1..9 inclusive. This writes into the 4-element decoy buffer
-			// by p_result's length, so p_result must hold at most 4 entries.
+			// Decoy ids are random in 1..9 inclusive. The decoy buffer is sized to p_result's
+			// length, so the decoy row is centred like the real result.
+			fakeResultSymbols = new byte[p_result.Length];
 			for( int i = 0 ; i < p_result.Length ; ++i )
 				fakeResultSymbols[i] = (byte)Random.Range (1,9+1);
 			// Random.Range with ints excludes the upper bound, so the target goes into any slot

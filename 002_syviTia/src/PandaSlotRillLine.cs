@@ -109,11 +109,12 @@ public class PandaSlotRillLine : MonoBehaviour
 			// This shares the caller's array, so the fake landing matches p_result exactly.
 			fakeResultSymbols = p_result;
 		}else{ //페이크에 넣을 최후의 수단.
+			fakeResultSymbols = new byte[p_result.Length];
 			for(int i=0;i<p_result.Length;i++){
 				fakeResultSymbols[i] = (byte)Random.Range(1,10);
 			}
 			// Random.Range(int,int) never returns its upper bound, so the last slot is never
-			// chosen. With 4 entries the target goes into index 0, 1 or 2.
+			// chosen. With 3 entries the target goes into index 0 or 1.
 			fakeResultSymbols[Random.Range(0,fakeResultSymbols.Length-1)]=(byte)p_targetSymbol;
 		}
 		

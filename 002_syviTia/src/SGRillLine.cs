@@ -140,6 +140,7 @@ public class SGRillLine
 		else
 		{
 			//없으면 다른 심볼을 세팅하고 하나의 심볼을 넣음
+			fakeResultSymbols = new byte[p_result.Length];
 			for (int i = 0; i < p_result.Length; i++)
 			{
 				// Without the target in the result, random ids from 1 to 9 are used, with the

@@ -142,6 +142,7 @@ public class ZeusRillLine : MonoBehaviour
         }
         else
         {
+            fakeResultSymbols = new byte[p_result.Length];
             for (int i = 0; i < p_result.Length; i++)
             {
                 fakeResultSymbols[i] = (byte)UnityEngine.Random.Range(1, 10);
