@@ -261,7 +261,7 @@ public class FSBSymbol : MonoBehaviour {
 
 	/// <summary>
 	/// This returns early if the effect exists. Otherwise it hides the sprites of this cell and of
-	/// cells name - 2, name - 1 and name + 1, so only the tall effect shows.
+	/// cells name - 1 and name + 1, so only the tall effect shows.
 	/// </summary>
 	public void makeCentralAni(int p_symbolId, int p_depth, int p_viewLineIndex, bool p_isThrill) {
 		tDepth = p_depth * 1.2f;
@@ -278,8 +278,6 @@ public class FSBSymbol : MonoBehaviour {
 		spr.SetActive(false);
 
 		FSBSymbol tSymbol = rillLine.getRillObj(N_Utils.makeArrIndex(rillLine.rillSize, System.Convert.ToInt32(myTransform.name) - 1)).GetComponent<FSBSymbol>();
-		tSymbol.spr.SetActive(false);
-		tSymbol = rillLine.getRillObj(N_Utils.makeArrIndex(rillLine.rillSize, System.Convert.ToInt32(myTransform.name) - 2)).GetComponent<FSBSymbol>();
 		tSymbol.spr.SetActive(false);
 
 		tSymbol = rillLine.getRillObj(N_Utils.makeArrIndex(rillLine.rillSize, System.Convert.ToInt32(myTransform.name) + 1)).GetComponent<FSBSymbol>();
@@ -398,6 +396,7 @@ public class FSBSymbol : MonoBehaviour {
 
 		if(aniObj) {
 			aniDestroy(aniObj.gameObject);
+			aniObj = null;
 		}
 
 		if(aniWildNumObj) Destroy(aniWildNumObj.gameObject);
@@ -567,9 +566,9 @@ public class FSBSymbol : MonoBehaviour {
 		if(p_isBlur) {
 			// Blur sprites are drawn at 4 times scale. Each branch below resets the scale to 1.
 			symbolSpr.transform.localScale = Vector3.one * 4.0f;
-			symbolSpr.SetSprite(symbolBlurSprNames[symbolId]);
+			symbolSpr.SetSprite(symbolBlurSprNames[symbolId < symbolBlurSprNames.Length ? symbolId : 12]);
 		} else if(symbolId > 12) {
-			tk2dSprite multiSPr = multiple.GetComponent<tk2dSprite>();
+			tk2dSprite multiSPr = multiple != null ? multiple.GetComponent<tk2dSprite>() : null;
 
 			symbolSpr.transform.localScale = Vector3.one;
 			symbolSpr.SetSprite(symbolSprNames[12]);
