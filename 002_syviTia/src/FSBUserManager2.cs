@@ -263,7 +263,7 @@ public class FSBUserManager2 : MonoBehaviour
 	{
 		FSBUserProfile2 userProfile = getUserProfile(getUserData(p_seat).userNo);
 		// The emoticon only shows while the slot's parent is within 5 units of y 0.
-		if (!(Mathf.Abs(userProfile.transform.parent.localPosition.y) > 5f))
+		if (userProfile == null || !(Mathf.Abs(userProfile.transform.parent.localPosition.y) > 5f))
 		{
 			if (userProfile != null)
 			{
