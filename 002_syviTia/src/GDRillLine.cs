@@ -149,11 +149,11 @@ public class GDRillLine : MonoBehaviour
 		if(setTarget) fakeResultSymbols = p_result;
 		else
 		{
+			fakeResultSymbols = new byte[p_result.Length];
 			for(int i=0;i<p_result.Length;i++)
 			{
-				// Random.Range with ints excludes the upper bound, so filler ids are 1 to 9. Only
-				// the first p_result.Length entries are rewritten, and fakeResultSymbols stays 4
-				// long.
+				// Random.Range with ints excludes the upper bound, so filler ids are 1 to 9. The
+				// staged set has its own array, as long as p_result.
 				fakeResultSymbols[i] = (byte)Random.Range(1, 10);
 			}
 			// The upper bound is exclusive, so with 4 entries the target lands in slot 0, 1 or 2,
