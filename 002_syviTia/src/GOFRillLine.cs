@@ -199,6 +199,7 @@ public class GOFRillLine : MonoBehaviour
         else
         {
             
+            fakeResultSymbols = new byte[p_result.Length];
             for (int i = 0; i < p_result.Length; i++)
             {
                 fakeResultSymbols[i] = (byte)UnityEngine.Random.Range(1, 10);
@@ -969,6 +970,10 @@ public class GOFRillLine : MonoBehaviour
                 else if( slotManager._espin == GOFSlotManager.eSpin.FreeSpin || slotManager._espin == GOFSlotManager.eSpin.ReSpin)
                 {
                     //최근에 사용한 심볼을 제외하기 위해..
+                    if (randomPointer >= FSrandomSetSymbol.Length)
+                    {
+                        randomPointer = 0;
+                    }
                     ranSymbol = (byte)FSrandomSetSymbol[randomPointer]; //정해진 심볼로 해야되므로, 무조건 FSrandomSetSymbol을 방문.
                     randomPointer++;
                     // The wrap value 10 matches the length of FSrandomSetSymbol, so the cycle
