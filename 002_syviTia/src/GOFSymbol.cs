@@ -444,6 +444,7 @@ public class GOFSymbol : MonoBehaviour
         if (this.aniObj)	// 如果有舊ANI 將他移除
         {
             aniDestroy(aniObj.gameObject);
+            this.aniObj = null;
         }
         if (this.aniWildNumObj) // 如果有舊tWildNumAni 將他移除
         {
