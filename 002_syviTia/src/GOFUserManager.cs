@@ -238,6 +238,7 @@ public class GOFUserManager : MonoBehaviour {
 		for (int i = 0; i < tList.Count;i++ )
 		{
 			tList[i].rank = i + 1;
+			userDatas[i] = tList[i];
 		}
 
 	}
