@@ -75,9 +75,9 @@ public class GalaxyPayLine : MonoBehaviour {
 
 	public void payArrAniComplete( Spine.AnimationState state, int trackIndex, int loopCount )
 	{
-		// Only switches to the half-speed loop when a different animation has just completed; if
-		// this line's own animation is already set it returns.
-		if ( ani.AnimationName == aniName )
+		// Only switches to the half-speed loop once; if this line's own animation is already
+		// looping it returns.
+		if ( ani.AnimationName == aniName && ani.loop )
 		{
 			return;
 		}

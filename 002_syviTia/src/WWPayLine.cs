@@ -85,7 +85,7 @@ public class WWPayLine : MonoBehaviour {
 		
 		// Leaves the line alone once it is already looping its own animation, so repeated
 		// completes don't restart it.
-		if (ani.AnimationName == aniName){
+		if (ani.AnimationName == aniName && ani.loop){
 			return;
 		}
 
