@@ -40,6 +40,8 @@ public class GalaxySymbol : MonoBehaviour
 	
 	float tDepth;
 	
+	bool isFlipping;
+	
 	void Awake()
 	{
 		myTransform = transform;
@@ -259,6 +261,12 @@ public class GalaxySymbol : MonoBehaviour
 		// This also cancels a pending showMarkPro scale-up or changeSymbolEff flip, so nothing
 		// alters the symbol after it is hidden.
 		StopAllCoroutines();
+		if(isFlipping)
+		{
+			isFlipping = false;
+			HOTween.Kill(myTransform);
+			myTransform.localScale = Vector3.one;
+		}
 		spr.SetActive(true);
 		
 		if(boxLineObj)
@@ -373,12 +381,14 @@ public class GalaxySymbol : MonoBehaviour
 	
 	IEnumerator changeSymbolEff(int p_symbolId)
 	{
+		isFlipping = true;
 		HotweenAnimation.ScaleTo(myTransform, new Vector3(0.0f, 1.0f, 1.0f), 0.0f, 0.2f);
 		// The wait of 0.21s is longer than the 0.2s squash, so the picture swaps while the symbol
 		// is edge-on.
 		yield return new WaitForSeconds(0.21f);
 		
 		
+		isFlipping = false;
 		hideMark();
 		changeSpr(p_symbolId);
 		

@@ -47,6 +47,14 @@ namespace Holoville.HOTween
 			if (tween != null) tween.Kill();
 		}
 
+		/// <summary>
+		/// Kills every tween of target.
+		/// </summary>
+		public static void Kill(object target)
+		{
+			foreach (Tweener t in tweens.ToArray()) if (t.Target == target) t.Kill();
+		}
+
 		internal static void Remove(Tweener tween)
 		{
 			tweens.Remove(tween);

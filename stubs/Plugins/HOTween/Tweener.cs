@@ -11,6 +11,7 @@ namespace Holoville.HOTween
 	public class Tweener
 	{
 		readonly object target;
+		internal object Target { get { return target; } }
 		readonly float duration;
 		readonly List<PropTween> props;
 		readonly EaseType ease;
