@@ -515,7 +515,7 @@ public class GameManager : MonoBehaviour
 									AndroidManager.Instance.strFBShareKey = one.Replace("share_key=", string.Empty);
 									findShareKey = true;
 								}
-								else if(!one.Contains("="))
+								else if(!one.Contains("=") && !one.Contains("%3D"))
 								{
 									AndroidManager.Instance.strFBShareKey = one;
 									findShareKey = true;
@@ -1500,12 +1500,12 @@ public class GameManager : MonoBehaviour
 	{
 		int _eType = 0;
 		string tShareKey = string.Empty;
-		// When sharePopType is 0, the key and type are read from the big-win popup reference, so
-		// that popup must have been set earlier.
+		// When sharePopType is 0, the key is read from the level-up popup reference and the type
+		// is the level-up share type, so that popup must have been set earlier.
 		if( sharePopType == 0 )
 		{
-			_eType = cpopupBigwin.shareType;
-			tShareKey = cpopupBigwin.szShareKey;
+			_eType = 1;
+			tShareKey = userLvPop.GetShareKey();
 		}
 		else
 		{
