@@ -54,7 +54,7 @@ public class HandRankings : MonoBehaviour {
 			break;
 		case 256:	// Full House
 			goSelect.SetActive( true );
-			vec = new Vector3( (-502.0f)+589.0f, (30.0f)-112.0f, 0.0f );
+			vec = new Vector3( (-502.0f)+589.0f, (30.0f)+52.0f, 0.0f );
 			break;
 		case 128:	// Flush
 			goSelect.SetActive( true );
