@@ -227,6 +227,10 @@ public class HeroRillLine : MonoBehaviour
 			thrillTime -= Time.deltaTime;
 			yield return 0;
 		}
+		if (thrillTime > 0f && (bool)thrillBoxLine)
+		{
+			thrillBoxLine.SetActive(true);
+		}
 		while (thrillTime > 0f)
 		{
 			thrillTime -= Time.deltaTime;
