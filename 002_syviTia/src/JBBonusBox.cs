@@ -25,6 +25,11 @@ public class JBBonusBox : MonoBehaviour
 	/// </summary>
 	private string[] eggMultiple = { string.Empty, "jack_bonusx1", "jack_bonusx2", "jack_bonusx3", string.Empty, "jack_bonusx5" };
 
+	void Awake()
+	{
+		pos = txtReward.transform.localPosition;
+	}
+
 	// Use this for initialization
 	void Start()
 	{
@@ -38,6 +43,7 @@ public class JBBonusBox : MonoBehaviour
 	public void Reset()
 	{
 		txtReward.gameObject.SetActive(false);
+		txtReward.transform.localPosition = pos;
 		ani.state.SetAnimation(0, idleAniName, true);
 		if (collider == null) collider = gameObject.GetComponent<BoxCollider>();
 		collider.enabled = true;
