@@ -386,6 +386,9 @@ public class JBSlotManager : MonoBehaviour {
 				nowAutoSpinCnt --;
 				spinBetMoney = objManager.getBetChip();
 				spin();
+				if(nowAutoSpinCnt <= 0){
+					setAutoSpin(false);
+				}
 			}
 		}else{
 			nowAutoSpinCnt = 0;
@@ -1047,6 +1050,7 @@ public class JBSlotManager : MonoBehaviour {
 	
 	IEnumerator OnResBankrupt (object packet)
 	{
+		NetworkLock = true;
 		MPSC_BANKRUPT pck = packet as MPSC_BANKRUPT;
 		Debug.Log ("OnResBankrupt dwBankruptSeatMark:" + pck.dwBankruptSeatMark);
 		PopupManager.Instance.ShowBankup ();
@@ -1132,6 +1136,7 @@ public class JBSlotManager : MonoBehaviour {
 	
 	IEnumerator OnBonusGameResult (object packet)
 	{
+		NetworkLock = true;
 		MPSC_SL78_BONUS_RESULT pck = packet as MPSC_SL78_BONUS_RESULT;
 		Debug.LogWarning("OnBonusGameResult : " + pck);
 		scrTopMenu.TopUIHide (true);
