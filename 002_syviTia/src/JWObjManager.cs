@@ -413,13 +413,13 @@ public class JWObjManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Dim covers sit under a child named "bg", which is how bet locks are told apart from
+	/// Dim covers sit under a child named "bg"; covers whose "bg" belongs to the auto-spin list are
 	/// auto-spin locks. The index comes from the digit in the item name, and 0 is never checked
 	/// because index 0 is never locked here.
 	/// </summary>
 	public void openVipPop(tk2dUIItem item)
 	{
-		if(item.transform.parent.name == "bg")
+		if(item.transform.parent.name == "bg" && item.transform.parent.parent != autoSpinList.transform)
 		{
 			for(int i = 1; i < 4; i++)
 			{
