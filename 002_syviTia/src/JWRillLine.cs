@@ -394,7 +394,7 @@ public class JWRillLine : MonoBehaviour
 
         
 
-        if ((rillLineIndex == 1) && (JWRillManager.wildRillStopCnt < 3) ||( rillLineIndex == 3) && ( GDRillManager.wildRillStopCnt < 6))
+        if ((rillLineIndex == 1) && (JWRillManager.wildRillStopCnt < 3) ||( rillLineIndex == 3) && ( JWRillManager.wildRillStopCnt < 6))
         {
             myTransform.parent.parent.SendMessage("hideJWWildMark");
         }
@@ -406,7 +406,7 @@ public class JWRillLine : MonoBehaviour
                 Debug.LogWarning("activeCurWild ++++++++++++++   Line1");
                 showAllJWWildMark2();
             }
-            else if ((rillLineIndex >= 4) && (JWRillManager.wildRillStopCnt >= 6))
+            else if ((rillLineIndex >= 3) && (JWRillManager.wildRillStopCnt >= 6))
             {
                 Debug.LogWarning("activeCurWild ++++++++++++++   Line2");
                 showAllJWWildMark2();
