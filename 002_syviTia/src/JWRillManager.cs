@@ -141,7 +141,7 @@ public class JWRillManager : MonoBehaviour
         for (int i = 0; i < rillLines.Length; i++)
         {
 
-            if (i == 1 && i == 3)
+            if (i == 1 || i == 3)
             {
                 rillLines[i].spinDelayTime = i * 0.04f;
                 rillLines[i].spinTime = 2f + (0.3f * i);
