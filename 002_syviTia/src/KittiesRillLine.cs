@@ -563,10 +563,14 @@ public class KittiesRillLine : MonoBehaviour
                 StartCoroutine("TransAnimSymbol", kittiesSymbol);
             }
         }
+        if (p_isTrans && isTransCheck && objMark.Length > 0)
+        {
+            QuestManager.Instance.CheckCompleteQuest(QuestWork.e_BIG_WIN_SPIN, 1);
+        }
     }
     /// <summary>
     /// Burst effect first, the big symbol after 0.8 s, and the burst hidden 0.3 s later. The quest
-    /// progress is counted once per coroutine.
+    /// progress is counted once in showTransBigSymbol.
     /// </summary>
     private IEnumerator TransAnimSymbol(KittiesSymbol p_symbol)
     {
@@ -578,7 +582,6 @@ public class KittiesRillLine : MonoBehaviour
         bigSymbols[p_symbol.symbolId - SymbolData.SWORD].GetComponent<Spine.Unity.SkeletonAnimation>().Reset();
         yield return new WaitForSeconds(0.3f);
         bigSymbolEff.SetActive(false);
-        QuestManager.Instance.CheckCompleteQuest(QuestWork.e_BIG_WIN_SPIN, 1);
         
         for (int i = 0; i < objMark.Length; i++)
         {
