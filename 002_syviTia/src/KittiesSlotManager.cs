@@ -459,6 +459,10 @@ public class KittiesSlotManager : MonoBehaviour
                 nowAutoSpinCnt--;
                 spinBetMoney = objManager.getBetChip();
                 spin();
+                if (nowAutoSpinCnt <= 0)
+                {
+                    setAutoSpin(false);
+                }
             }
         }
         else
@@ -1019,13 +1023,13 @@ public class KittiesSlotManager : MonoBehaviour
             nSocialIndex = pck.nSocialIndex;
         }
 
-        // Same round: show the saved countdown if one was running, otherwise the packet's time,
-        // then apply any held social points.
+        // Same round: show the saved countdown if one was running for this round, otherwise the
+        // packet's time, then apply any held social points.
         if (nSocialIndex == pck.nSocialIndex)
         {
             // 이미 포인트 받앗다.
 
-            if (pointTimePck != null)
+            if (pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
             {
                 objManager.socialTimer.setTimeText(wTimeForSocial, false);
                 Debug.Log("set before time " + pck.nSocialIndex + " Time:" + wTimeForSocial);
@@ -1043,7 +1047,10 @@ public class KittiesSlotManager : MonoBehaviour
             }
 
             socialPointPrePck = null;
-            pointTimePck = null;
+            if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+                StartCoroutine("timerMinus");
+            else
+                pointTimePck = null;
 
 
             
