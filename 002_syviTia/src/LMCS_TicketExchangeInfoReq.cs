@@ -16,8 +16,8 @@ public class LMCS_TicketExchangeInfoReq : HS_PK_HEADER
 
     public override void WriteContent(ArrayList buffer)
     {
-        // Add puts the whole 4-byte array into the list as one element, where the other requests
-        // use AddRange to add each byte.
-        buffer.Add(System.BitConverter.GetBytes(this.nTicketNo));
+        // AddRange puts each byte of the 4-byte array into the list, as the other requests
+        // do.
+        buffer.AddRange(System.BitConverter.GetBytes(this.nTicketNo));
     }
 }
