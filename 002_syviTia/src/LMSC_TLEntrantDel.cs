@@ -13,7 +13,7 @@ public class LMSC_TLEntrantDel : HS_PK_HEADER {
         bRegistrationType = buff[index];    index++;
         nUserNo = BitConverter.ToInt32(buff, index);        index += 4;
 
-        return nUserNo;
+        return index;
     }
 
     public override void WriteContent(ArrayList buffer) {
