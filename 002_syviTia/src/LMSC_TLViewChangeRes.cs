@@ -17,7 +17,7 @@ public class LMSC_TLViewChangeRes : HS_PK_HEADER {
 
     public override int ReadContent(byte[] buff, int index) {
         nTournamentNo = BitConverter.ToInt32(buff, index);      index += 4;
-        bView = buff[index];            index += 4;
+        bView = buff[index];            index += 1;
         bErrorCode = buff[index];       index += 4;
 
         return 0;
