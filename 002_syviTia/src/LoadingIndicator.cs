@@ -162,6 +162,7 @@ public class LoadingIndicator : MonoBehaviour
 	{
 		this.gameObject.SetActive(true);
 
+		StopAllCoroutines();
 		StartCoroutine(update());
 	}
 
