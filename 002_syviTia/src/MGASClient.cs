@@ -95,7 +95,8 @@ public class MGASClient : CBaseDisposable
                 .ResetLoadingIndicatorInfo()
                 .ResetSetParam();
 
-            _pool.Enqueue(aElement);
+            if (_pool != null)
+                _pool.Enqueue(aElement);
         }
 
         /// <summary>
@@ -104,6 +105,9 @@ public class MGASClient : CBaseDisposable
         /// </summary>
         public static void Clear()
         {
+            if (_pool == null)
+                return;
+
             while (_pool.Count > 0) {
                 MGASElement el = _pool.Dequeue ();
                 el = null;
@@ -395,9 +399,10 @@ public class MGASClient : CBaseDisposable
     /// </summary>
     IEnumerator retryNPTime()
     {
+        NPTime np = nptime;
         yield return new WaitForSeconds(10.0f);
 
-        if (nptime.succeed == false)
+        if (np != null && np == nptime && np.succeed == false)
         {
             nptime.reset();
             AndroidManager.Instance.StartCoroutine(retryNPTime());
@@ -504,7 +509,7 @@ public class MGASClient : CBaseDisposable
                 // A fresh nonce and timestamp are written on every call. This includes retries
                 // after a timeout, so each retry gets a new signature.
                 postHeader["nonce"] = System.Guid.NewGuid().ToString();
-                postHeader["timestamp"] = nptime.getTimeStamp().ToString();
+                postHeader["timestamp"] = (nptime != null ? nptime.getTimeStamp() : (long)(DateTime.UtcNow - epoc).TotalSeconds).ToString();
 
                 // HMAC Authentication Msg Construction    
                 #region  HMAC Authentication Msg Construction
@@ -608,7 +613,7 @@ public class MGASClient : CBaseDisposable
                     {
                         li = LoadingIndicator.Create(element.liInfo.trs, element.liInfo.isTk2d, element.liInfo.pos);
                         if (li == null)
-                            yield break;
+                            Debug.Log("MGASThread LoadingIndicator not created");
                     }
 
                     // m_SetParam gets m_RetrySetParamCount tries (2 by default). A false result
@@ -623,6 +628,11 @@ public class MGASClient : CBaseDisposable
 
                             if (element.m_SetParam(element) == false)
                             {
+                                if (li != null)
+                                {
+                                    GameObject.Destroy(li.gameObject);
+                                    li = null;
+                                }
                                 m_queue.Enqueue(element);
                                 break;
                             }
@@ -632,6 +642,13 @@ public class MGASClient : CBaseDisposable
                             if (element.m_Callback != null)
                                 element.m_Callback(RESULT.GENERAL_FAIL, "Set Param Error");
 
+                            if (li != null)
+                            {
+                                GameObject.Destroy(li.gameObject);
+                                li = null;
+                            }
+                            MGASElement.Return(element);
+                            element = null;
                             break;
                         }
                     }
