@@ -33,7 +33,7 @@ public class MPSC_PrizeInfo2 : HS_PK_HEADER
 		index += 8;
 		// Unlike MPSC_PrizeInfo, the name here is UTF-16 with 101 characters, so the index
 		// advances by 202 bytes.
-		this.wssTicketName = HS_PK_HEADER.ReadUTF16Array(buff, index, 101);
+		this.wssTicketName = HS_PK_HEADER.ReadUTF16Array(buff, index, 202);
 		index += 202;
 		this.n64TournamentBonusFP = BitConverter.ToInt64(buff, index);
 		index += 8;
