@@ -20,8 +20,8 @@ public class MS_T_EntrantInfo
         bTicketType = buff[index]; index++;
         n64Chips = System.BitConverter.ToInt64(buff, index); index += 8;
         wTableNo = System.BitConverter.ToUInt16(buff, index); index += 2;
-        // The size byte is read here, but the index is left where it is.
-        bNickSize = buff[index];
+        // The size byte is read here, and the index moves past it.
+        bNickSize = buff[index]; index++;
         // With a size of zero the nickname keeps its earlier value, which is empty on a new
         // object.
         if (bNickSize > 0)
