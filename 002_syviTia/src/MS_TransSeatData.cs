@@ -37,7 +37,7 @@ public class MS_TransSeatData
         dwSeatState = BitConverter.ToUInt32(buff, index);
         index += sizeof(UInt32);
         n64BuyInChips = BitConverter.ToInt64(buff, index);
-        index += sizeof(Int32);
+        index += sizeof(Int64);
         // The next six fields are single bytes read one after another.
         bCheckedBlind = buff[index];
         index++;
