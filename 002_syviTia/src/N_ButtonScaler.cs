@@ -23,7 +23,7 @@ public class N_ButtonScaler : MonoBehaviour {
 
 	private void buttonPressDone()
 	{
-		HotweenAnimation.ScaleTo(this.transform, new Vector3(1,1,1), 0f, this.scaleTime / 2f, EaseType.EaseInStrong, buttonPressDone);
+		HotweenAnimation.ScaleTo(this.transform, new Vector3(1,1,1), 0f, this.scaleTime / 2f, EaseType.EaseInStrong, () => { });
 	}
 
 }
