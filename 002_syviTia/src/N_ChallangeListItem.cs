@@ -126,7 +126,9 @@ public class N_ChallangeListItem : MonoBehaviour
     public void OnCloseProfilePop()
     {
         ((Transform)CPopupManager.Instance.transform.Find("tk2dCamera")).GetComponent<tk2dCamera>().GetComponent<Camera>().depth = ((Transform)CPopupManager.Instance.transform.Find("tk2dCamera")).GetComponent<tk2dCamera>().GetComponent<Camera>().depth + 1;
-        Destroy(((Component)tk2dblock).gameObject);
+        if (tk2dblock != null) {
+            Destroy(((Component)tk2dblock).gameObject);
+        }
         tk2dblock = null;
     }
 }
