@@ -55,6 +55,9 @@ public class N_GameLVTopUI : MonoBehaviour {
 			return;
 		}
 
+		gameName.text = p_gameName;
+		gameLv = p_gameLv;
+
 		gameName.transform.localScale = Vector3.one;
 		if (gameName.width > 300) {
 			// Scales the game name down to fit 300 units. For example, a width of 600 gives a
