@@ -33,6 +33,7 @@ public class N_RewardPop : PanelResult
         earnTxt.gameObject.SetActive(false);
         isChip = p_isChip;
         reward = p_reward;
+        userLevelInfo = GlobalData.g_lFPPoint;
         // This method runs closePop immediately, so the labels set here are hidden straight away.
         transform.Find("sysFont").GetComponent<N_SysFontText>().Text = p_msg;
         if (p_isChip)
