@@ -46,9 +46,10 @@ public class N_SocialResultManager : MonoBehaviour {
 	}
 
 	public void setSocialResult(int p_index, N_SocialResultUserData p_data = null) {
-		// myReward is reset on every slot, so only the last slot set decides it; fill the slots in
-		// order and keep the local player's slot the last one that touches it.
-		myReward = 0;
+		// myReward is reset when slot 0 is set, so fill the slots in order starting from slot 0.
+		if(p_index == 0) {
+			myReward = 0;
+		}
 
 		// A null entry or a userNo of 0 marks an empty rank, and its row is hidden.
 		if(p_data == null || p_data.userNo == 0) {
