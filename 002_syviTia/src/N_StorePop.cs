@@ -127,18 +127,36 @@ public class N_StorePop : CPopupBase
 			{
 				setStoreMode(StoreMode);
 				setVIPInfo();
+				isReopenedAfterError = false;
 			}
 			catch(Exception ex)
 			{
-				// If building the page throws, the error is reported and the store is reopened in
-				// the same mode, then this copy is closed.
+				// If building the page throws, the error is reported and the store is reopened once in
+				// the same mode, then this copy is closed. A second failure in a row only closes it.
 				AndroidManager.Instance.crashReport.Report(string.Empty,128,92,"{\"error\":\""+ex.Message.ToString()+"\"}");
-				StartCoroutine(closeInterval());
+				if(!isReopenedAfterError)
+				{
+					isReopenedAfterError = true;
+					StartCoroutine(closeInterval());
+				}
+				else
+				{
+					isReopenedAfterError = false;
+					StartCoroutine(closeNextFrame());
+				}
 			}
 		}
 		
 		
 		base.onShow();
+	}
+
+	static bool isReopenedAfterError;
+
+	IEnumerator closeNextFrame()
+	{
+		yield return 0;
+		ClosePopup();
 	}
 
 	IEnumerator closeInterval()
@@ -581,7 +599,7 @@ public class N_StorePop : CPopupBase
 			
 			JSONNode jn = JSONNode.Parse(response);
 			
-			if(jn != null)
+			if(jn != null && "00".Equals((string)jn["Result"]["PROC_STAT"]) && jn["List"].Count >= 30)
 			{
 				// Both arrays are sized from the first response only and then reused. A later
 				// response with more entries than the first would overrun them.
@@ -816,12 +834,12 @@ public class N_StorePop : CPopupBase
 		}
 		
 		// Today's reward is dailyBonusMoney[today - 1]. If no day had a status above 0, slot 0 is
-		// 0 and this index becomes -1.
-		attendanceReward.Find("titlebg/dailyGift/lblChips").GetComponent<tk2dTextMesh>().text = string.Format(StringPack.STRING_CHIPS,dailyBonusMoney[attendanceResult[0]-1]);
+		// 0 and day 1's reward is shown.
+		attendanceReward.Find("titlebg/dailyGift/lblChips").GetComponent<tk2dTextMesh>().text = string.Format(StringPack.STRING_CHIPS,dailyBonusMoney[Math.Max(attendanceResult[0]-1, 0)]);
 		
-		// Status 1 on today's slot shows the gift sprite and hides the claim button. Any other
-		// status moves the button onto today's day cell.
-		if(attendanceResult[attendanceResult[0]] == 1)
+		// No day yet, or status 1 on today's slot, shows the gift sprite and hides the claim button.
+		// Any other status moves the button onto today's day cell.
+		if(attendanceResult[0] == 0 || attendanceResult[attendanceResult[0]] == 1)
 		{
 			attendanceReward.Find("titlebg/dailyGift").GetComponent<tk2dSprite>().enabled = true;
 			
@@ -1502,10 +1520,10 @@ public class N_StorePop : CPopupBase
 							
 							buy_item.seq = int.Parse(tnode[i]["SEQ"].Value);
 							
-							// Labels, price and slot name come from the mirrored entry, Length - 1
+							// Labels, price and slot name come from the mirrored entry, Count - 1
 							// - i. The entry added to lists comes from index i. Example: with 4
-							// slots, slot 0 shows tnode[3].
-							int loopOfferIndex = buyItemTrans.Length-1-i;
+							// entries, slot 0 shows tnode[3].
+							int loopOfferIndex = tnode.Count-1-i;
 							
 							
 							Transform target = buyItemTrans[i].Find("best");				
