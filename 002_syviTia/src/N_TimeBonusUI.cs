@@ -250,9 +250,9 @@ public class N_TimeBonusUI : MonoBehaviour
 					yield break;
 				} else {
 					timeBonusTime.gameObject.SetActive(true);
-					// Only minutes and seconds are shown. Hours are dropped, so 1:59:14 displays
-					// as "59 : 14".
-					timeBonusTime.text = string.Format("{0:00} : {1:00}", ts.Minutes, ts.Seconds);
+					// Only minutes and seconds are shown. Hours are folded into the minutes, so
+					// 1:59:14 displays as "119 : 14".
+					timeBonusTime.text = string.Format("{0:00} : {1:00}", (int)ts.TotalMinutes, ts.Seconds);
 				}
 			yield return new WaitForSeconds(1);
 

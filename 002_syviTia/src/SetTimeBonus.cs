@@ -140,8 +140,7 @@ public class SetTimeBonus : MonoBehaviour {
 
 	/// <summary>
 	/// Refreshes once a second by starting a new copy of itself after each wait, rather than
-	/// looping. The label shows only minutes and seconds, so waits of an hour or more lose the hour
-	/// part.
+	/// looping. The label shows minutes and seconds; hours are folded into the minutes.
 	/// </summary>
 	private IEnumerator SetTimeCheck(TimeSpan ts) {
 		if (ts.TotalSeconds <= 0) {
@@ -161,8 +160,8 @@ public class SetTimeBonus : MonoBehaviour {
 		} else {
 			state = eState.TIME;
 			labelTime.gameObject.SetActive (true);
-			labelTime.text = string.Format ("{0:00} : {1:00}", ts.Minutes, ts.Seconds);
-			labelContents [3].text = string.Format ("{0:00} : {1:00}", ts.Minutes, ts.Seconds);
+			labelTime.text = string.Format ("{0:00} : {1:00}", (int)ts.TotalMinutes, ts.Seconds);
+			labelContents [3].text = string.Format ("{0:00} : {1:00}", (int)ts.TotalMinutes, ts.Seconds);
 
 			yield return new WaitForSeconds (1.0f);
 
