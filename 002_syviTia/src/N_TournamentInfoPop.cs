@@ -389,9 +389,14 @@ public class N_TournamentInfoPop : MonoBehaviour
 
     public void checkUserLvLimitAll()
     {
+        int tFlagIndex = 0;
         for (int i = 0; i < gameTypes.Length; i++)
         {
-            checkUserLvLimit(gameBts[i], gameTypes[i]);
+            if (LobbyManager.Instance.bGameType != gameTypes[i])
+            {
+                checkUserLvLimit(gameBts[tFlagIndex], gameTypes[i]);
+                tFlagIndex++;
+            }
         }
     }
 
