@@ -421,7 +421,8 @@ public class N_TournamentListItem : MonoBehaviour
 		int tHour = timeMinAfter5Min / 60;
 		int tMin = timeMinAfter5Min % 60;
 		// Alarm time is packed as hour * 100 + minute, e.g. 14:10 plus 1 h 20 min gives 1530.
-		int alarmTime = (DateTime.Now.Hour + tHour) * 100 + DateTime.Now.Minute + tMin;
+		DateTime alarmAt = DateTime.Now.AddHours(tHour).AddMinutes(tMin);
+		int alarmTime = alarmAt.Hour * 100 + alarmAt.Minute;
 
 		// Releases alarm id 9 before setting it, so only one tournament reminder exists at a time.
 		AndroidManager.Instance.RealeseAlarm(9);
