@@ -72,7 +72,7 @@ public class N_TournamentListPop : CPopupBase
 		
 		MS_TOUR_INFO tournaInfo = findTournaInfo(N_TournamentListPop.nowTournaNum);
 
-		if(tournaInfo.tour_state.bState == MS_TOUR_STATE.STATE.On)
+		if(tournaInfo != null && tournaInfo.tour_state.bState == MS_TOUR_STATE.STATE.On)
 			return true;
 
 		return false;
@@ -83,6 +83,9 @@ public class N_TournamentListPop : CPopupBase
 	/// </summary>
 	public static int findNowTournaNumber()
 	{
+		if(tournamentListPck == null)
+			return 0;
+
 		foreach(MS_TOUR_INFO info in tournamentListPck.tour_info_arr)
 		{
 			if(info.bBlindStep == N_GameBlindList.PlayedChannel)
@@ -224,6 +227,9 @@ public class N_TournamentListPop : CPopupBase
 	/// </summary>
 	public static bool isTournaActived()
 	{
+		if(tournamentListPck == null)
+			return false;
+
 		for(int i=0; i<_tournamentListPck.tour_info_arr.Count; i++)
 		{
 			if(tServerTime > _tournamentListPck.tour_info_arr[i].tStartTime && tServerTime < _tournamentListPck.tour_info_arr[i].tLimitTime)
