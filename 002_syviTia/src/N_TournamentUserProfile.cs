@@ -70,10 +70,10 @@ public class N_TournamentUserProfile : MonoBehaviour {
 
 			if (rankSpr != null)
 			{
-				// Ranks 1 to 3 use a medal sprite picked by rank - 1, and the text is cleared. The
-				// code does not guard a rank of 0 or below, which reaches this point only on the
-				// local player's row and would index out of range.
-				if (userInfo.nUserRanking < 4)
+				// Ranks 1 to 3 use a medal sprite picked by rank - 1, and the text is cleared. A
+				// rank of 0 or below, which reaches this point only on the local player's row,
+				// is shown as text.
+				if (userInfo.nUserRanking > 0 && userInfo.nUserRanking < 4)
 				{
 					rankSpr.gameObject.SetActive (true);
 					rank.text = string.Empty;
