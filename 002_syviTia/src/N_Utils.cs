@@ -312,9 +312,15 @@ public class N_Utils {
 		string[] tmpUnicodeStrs = strs.Split(new string[]{"\\u"}, System.StringSplitOptions.None);
 		
 		StringBuilder localSB = new StringBuilder();
+		localSB.Append(tmpUnicodeStrs[0]);
 		for (int i=1 ;i<tmpUnicodeStrs.Length; ++i) {
-			char tmpChar = (char)System.Convert.ToInt16(tmpUnicodeStrs[i], 16);
+			int hexLen = 0;
+			while (hexLen < 4 && hexLen < tmpUnicodeStrs[i].Length && System.Uri.IsHexDigit(tmpUnicodeStrs[i][hexLen])) {
+				++hexLen;
+			}
+			char tmpChar = (char)System.Convert.ToInt16(tmpUnicodeStrs[i].Substring(0, hexLen), 16);
 			localSB.Append(tmpChar);
+			localSB.Append(tmpUnicodeStrs[i].Substring(hexLen));
 		}
 
 		return localSB.ToString(); 
