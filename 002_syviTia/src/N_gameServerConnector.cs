@@ -307,7 +307,7 @@ public class N_gameServerConnector : MonoBehaviour
 	/// </summary>
 	public static SimpleJSON.JSONNode getBlindStep(SimpleJSON.JSONNode p_data, int p_step)
 	{
-		for(int i=0; i<p_data["List"].Count; i++)
+		for(int i=0; i<p_data["List"]["GAME_BLIND_INFO"].Count; i++)
 		{
 			// BLIND_STEP in the JSON is 1-based while p_step is 0-based: a stored 3 matches p_step
 			// 2.
