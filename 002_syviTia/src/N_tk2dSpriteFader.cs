@@ -114,8 +114,10 @@ public class N_tk2dSpriteFader : MonoBehaviour {
 				
 				float alphaValue = minAlpha;
 				int tFrame = p_frame;
-				// A p_frame of zero makes the step divide by zero and skips both loops, so the
-				// while loop would never yield.
+				// A p_frame of zero would make the step divide by zero and skip both loops, so the
+				// pulse ends there instead.
+				if(tFrame <= 0)
+					yield break;
 				float gapValue = (maxAlpha-minAlpha)/tFrame;
 				for(int i=0; i<tFrame; i++) {
 					btSpr.color = new Color(1f, 1f, 1f, alphaValue);
