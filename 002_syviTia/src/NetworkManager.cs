@@ -1002,7 +1002,7 @@ public class NetworkManager : MonoBehaviour, SocketReceiver
 				LobbyManager.Instance.bGameType == 2 || LobbyManager.Instance.bGameType == 51 || LobbyManager.Instance.bGameType == 64 || 
 				LobbyManager.Instance.bGameType == 65 || LobbyManager.Instance.bGameType == 66 || LobbyManager.Instance.bGameType == 67 || 
 				LobbyManager.Instance.bGameType == 68 || LobbyManager.Instance.bGameType == 69 || LobbyManager.Instance.bGameType == 70 || 
-				LobbyManager.Instance.bGameType == 71 || LobbyManager.Instance.bGameType == 72 || LobbyManager.Instance.bGameType == 73 ||
+				LobbyManager.Instance.bGameType == 71 || LobbyManager.Instance.bGameType == 72 || LobbyManager.Instance.bGameType == 73 || LobbyManager.Instance.bGameType == 74 ||
 				LobbyManager.Instance.bGameType == 75 || LobbyManager.Instance.bGameType == 76 || LobbyManager.Instance.bGameType == 77 ||
 				LobbyManager.Instance.bGameType == 78 || LobbyManager.Instance.bGameType == 79 || LobbyManager.Instance.bGameType == 80 ||
 				LobbyManager.Instance.bGameType == 81 || LobbyManager.Instance.bGameType == 82 || LobbyManager.Instance.bGameType == 83 ||
