@@ -191,6 +191,7 @@ public class PandaSlotBonusGame : MonoBehaviour
         // The count drops before the delay, so a later click cannot pick the same bomb icon. The
         // last icon used is always index 0.
         bombCnt--;
+        int idx = bombCnt;
 
         bombsCnt[bombCnt].AnimationName = "bomb";
         bombsCnt[bombCnt].loop = false;
@@ -198,7 +199,7 @@ public class PandaSlotBonusGame : MonoBehaviour
         bombsCnt[bombCnt].Reset();
         yield return new WaitForSeconds(1.5f);
         PandaSlotManager.sndPlayer.playSound(15);
-        bombsCnt[bombCnt].gameObject.SetActive(false);
+        bombsCnt[idx].gameObject.SetActive(false);
         if (!sent && bombCnt <= 0)
         {
             Debug.Log("bomb count : " + bombCnt + " /// check END");
