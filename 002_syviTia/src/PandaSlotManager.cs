@@ -434,6 +434,10 @@ public class PandaSlotManager : MonoBehaviour
 
                 spinBetMoney = objManager.getBetChip();
                 spin();
+                if (nowAutoSpinCnt <= 0)
+                {
+                    setAutoSpin(false, 0);
+                }
             }
         }
         else
@@ -961,7 +965,7 @@ public class PandaSlotManager : MonoBehaviour
         {
 
 
-            if (pointTimePck != null)
+            if (pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
             {
                 objManager.socialTimer.setTimeText((int)wTimeForSocial, false);
                 Debug.LogWarning("set before time " + pck.nSocialIndex + " Time:" + wTimeForSocial);
@@ -978,7 +982,10 @@ public class PandaSlotManager : MonoBehaviour
             }
             socialPointPrePck = null;
 
-            pointTimePck = null;
+            if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+                StartCoroutine("timerMinus");
+            else
+                pointTimePck = null;
         }
         else
         {
@@ -1254,6 +1261,8 @@ public class PandaSlotManager : MonoBehaviour
         // Every later request must echo this ID, so it is taken from each result, including mode 3
         // results.
         dwTableActionID = pck.dwTableActionID;
+
+        isResultRecived = true;
 
         Debug.Log("pck.bFreeSpin_Count " + pck.bFreeSpin_Count);
         Debug.Log("bFreeSpin_Count "+ bFreeSpin_Count);
