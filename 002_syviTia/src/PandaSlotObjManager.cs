@@ -418,8 +418,8 @@ public class PandaSlotObjManager : MonoBehaviour {
 			bottomUIObj.localPosition = new Vector3(bottomUIObj.localPosition.x, bottomUIObj.localPosition.y - moveVal, bottomUIObj.localPosition.z);
 			slotUIObj.localPosition = new Vector3(slotUIObj.localPosition.x + moveVal, slotUIObj.localPosition.y, slotUIObj.localPosition.z);
 			userUIObj.localPosition = new Vector3(userUIObj.localPosition.x + moveVal, userUIObj.localPosition.y, userUIObj.localPosition.z);
-			// The character's target is worked out from userUIObj's position, not its own.
-			charConTran.localPosition = new Vector3(userUIObj.localPosition.x-moveVal, userUIObj.localPosition.y, userUIObj.localPosition.z);
+			// The character's target is worked out from userUIObj's saved position, as in the animated branch.
+			charConTran.localPosition = new Vector3(firstUserUIPos.x-moveVal, firstUserUIPos.y, firstUserUIPos.z);
 		} else {
 			HotweenAnimation.MoveTo(bottomUIObj, new Vector3(bottomUIObj.localPosition.x, bottomUIObj.localPosition.y - moveVal, bottomUIObj.localPosition.z), 0, 1.0f, EaseType.EaseOutQuart);
 			HotweenAnimation.MoveTo(slotUIObj, new Vector3(slotUIObj.localPosition.x + moveVal, slotUIObj.localPosition.y, slotUIObj.localPosition.z), 0, 1.0f, EaseType.EaseOutQuart);

@@ -350,8 +350,8 @@ public class SeaStoryObjManager : MonoBehaviour {
 			bottomUIObj.localPosition = new Vector3( bottomUIObj.localPosition.x, bottomUIObj.localPosition.y - timeInter, bottomUIObj.localPosition.z );
 			slotUIObj.localPosition = new Vector3( slotUIObj.localPosition.x + timeInter , slotUIObj.localPosition.y, slotUIObj.localPosition.z );
 			userUIObj.localPosition = new Vector3( userUIObj.localPosition.x+ timeInter, userUIObj.localPosition.y, userUIObj.localPosition.z);
-			// The character target is built from userUIObj's position, not charConTran's.
-			charConTran.localPosition = new Vector3( userUIObj.localPosition.x - timeInter, userUIObj.localPosition.y, userUIObj.localPosition.z);
+			// The character target is built from userUIObj's saved position, not charConTran's, as in the animated branch.
+			charConTran.localPosition = new Vector3( firstUserUIPos.x - timeInter, firstUserUIPos.y, firstUserUIPos.z);
 		} else {
 			HotweenAnimation.MoveTo (bottomUIObj, new Vector3( bottomUIObj.localPosition.x, bottomUIObj.localPosition.y - timeInter, bottomUIObj.localPosition.z), 0, 1, EaseType.EaseOutCubic);
 			HotweenAnimation.MoveTo (slotUIObj, new Vector3( slotUIObj.localPosition.x + timeInter , slotUIObj.localPosition.y, slotUIObj.localPosition.z ), 0, 1, EaseType.EaseOutCubic);
