@@ -313,13 +313,13 @@ public class FSBUserManager : MonoBehaviour
 
 	public void showEmoticon(sbyte p_seat, string p_emoticonName)
 	{
-		// The emoticon only shows while this manager sits between y -305 and 50 with x at 0. The
-		// profile's parent is restored on both paths.
+		// The emoticon only shows while the unparented row sits between y -305 and 50 and this
+		// manager's x is 0. The profile's parent is restored on both paths.
 		FSBUserProfile userProfile = getUserProfile(getUserData(p_seat).userNo);
 		Transform parent = userProfile.transform.parent;
 		userProfile.transform.parent = null;
 		Debug.Log("myTransform.localPosition.y " + myTransform.localPosition.y);
-		if (myTransform.localPosition.y > 50f || myTransform.localPosition.y < -305f || Mathf.Abs(base.transform.localPosition.x) > 0f)
+		if (userProfile.transform.localPosition.y > 50f || userProfile.transform.localPosition.y < -305f || Mathf.Abs(base.transform.localPosition.x) > 0f)
 		{
 			userProfile.transform.parent = parent;
 			return;

@@ -381,7 +381,7 @@ public class PandaSlotUserManager : MonoBehaviour
 
         // The emoticon is skipped when the row is scrolled outside -305..50 or the list is shifted
         // sideways; the parent is restored on every path.
-        if (myTransform.localPosition.y > 50 || myTransform.localPosition.y < -305 || Mathf.Abs(transform.localPosition.x) > 0)
+        if (tprofile.transform.localPosition.y > 50 || tprofile.transform.localPosition.y < -305 || Mathf.Abs(transform.localPosition.x) > 0)
         {
             tprofile.transform.parent = ParentBuff;
             return;
