@@ -277,13 +277,13 @@ public class PangSlotUserManager : MonoBehaviour
 
     public void sortUserData()
     {
-        // Sorts by points, highest first; a tie is broken by name in reverse order. Every seat
-        // needs a non-null name or CompareTo throws.
+        // Sorts by points, highest first; a tie is broken by name in reverse order. A null name
+        // counts as lower than any other name, so it sorts last.
         userDatas.Sort((x, y) =>
         {
             if (y.userSocialPoint == (x.userSocialPoint))
             {
-                return y.name.CompareTo(x.name);
+                return string.Compare(y.name, x.name);
             }
             else
             {
