@@ -356,6 +356,10 @@ public class PirateManager : MonoBehaviour
             {
                 this.nowAutoSpinCnt--;
                 this.spin();
+                if (this.nowAutoSpinCnt <= 0)
+                {
+                    this.setAutoSpin(false, 0);
+                }
                 return;
             }
         }
@@ -615,6 +619,7 @@ public class PirateManager : MonoBehaviour
         if (this.nBossIndex == pck.nBossIndex)
         {
             this.gameStatus = eSLGameStatus.Delay;
+            this.bossModePck = null;
 
             this.objManager.showWarning(true);
             yield return new WaitForSeconds(2f);
