@@ -66,9 +66,9 @@ public class PiratePayTable : MonoBehaviour
 			for(int col = 0; col < rowCounts[row]; ++col)
 			{
 				// Each cell is the current bet chip times the table multiplier, e.g. a chip of 100
-				// and multiplier 2.5 shows 250 in short form; float.Parse follows the device
+				// and multiplier 2.5 shows 250 in short form; float.Parse uses the invariant
 				// culture.
-				betRows[row][col].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_pirate", rowKey, col))));
+				betRows[row][col].text = N_Utils.longToKNum((long)(objmanager.getBetChip() * float.Parse(DataManager.Instance.getPayIndexValue("paytable", "table_pirate", rowKey, col), System.Globalization.CultureInfo.InvariantCulture)));
 			}
 		}
 
