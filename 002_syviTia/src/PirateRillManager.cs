@@ -217,7 +217,7 @@ public class PirateRillManager : MonoBehaviour {
 			QuestManager.Instance.CheckCompleteQuest(109, 1);
 		}
 		long tGainMoney = gainMoney;
-		StartCoroutine(spinEndInterval(false));
+		StartCoroutine("spinEndInterval", false);
 	}
 	
 	void showAllMark()
@@ -243,10 +243,11 @@ public class PirateRillManager : MonoBehaviour {
 	}
 	public void skip()
 	{
-		// When the payline sequence has already handed off to spinEndInterval, this starts a
-		// second spinEndInterval.
+		// When the payline sequence has already handed off to spinEndInterval, that run is
+		// stopped before the skipped one starts.
 		StopCoroutine("showPayLineInterval");
-		StartCoroutine(spinEndInterval(true));
+		StopCoroutine("spinEndInterval");
+		StartCoroutine("spinEndInterval", true);
 	}
 	public void rillStop()
 	{
@@ -283,7 +284,7 @@ public class PirateRillManager : MonoBehaviour {
 		long tGainMoney = gainMoney;
 		
 		
-		if(wildCnt>0)
+		if(wildCnt>0 && p_isAniSkip)
 		{
 			QuestManager.Instance.CheckCompleteQuest(109, 1);
 		}
