@@ -207,14 +207,14 @@ public class EventBetButtonController : MonoBehaviour
                 }
             }
             
-            // 320 is 64 | 256, the two call flags. The call toggle fires only if the amount to
-            // call has not risen past the amount remembered when the toggle was set. Example:
-            // toggled at 200, and a raise makes the call 400, so the turn is shown normally
-            // instead. When it fires it overrides any check or fold chosen above.
+            // 320 is 64 | 256, the two call flags. The call toggle fires only if the highest bet
+            // has not risen past the one remembered when the toggle was set. Example: toggled at
+            // 200, and a raise makes the highest bet 400, so the turn is shown normally instead.
+            // When it fires it overrides any check or fold chosen above.
             if (BITCOMPARE((320), _rSelect.dwBtnFlags) && BITCOMPARE(64, _uiSpeedFlag))
             {
                 Debug.Log("----------CALL--------SpeedMoney:" + _lCurSpeedMoney + " n64Bet:" + _rSelect.n64Bet);
-                if (_lCurSpeedMoney >= _rSelect.n64Bet)
+                if (_lCurSpeedMoney >= _lMaxBetMoney)
                 {
                     dwBtnFlags = ((320) & _rSelect.dwBtnFlags);
                     lMoney = _rSelect.n64Bet;

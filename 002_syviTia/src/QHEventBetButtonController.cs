@@ -277,9 +277,9 @@ public class QHEventBetButtonController : MonoBehaviour {
 
                 Debug.Log("----------CALL--------SpeedMoney:" + _lCurSpeedMoney + " n64Bet:" + _rSelect.n64Bet);
                 // A pre-selected call is honoured only if the amount to call has not grown past
-                // the highest bet seen when the toggle was set. Example: toggled at 200, now 400
-                // to call: nothing is sent and the buttons are shown.
-                if (_lCurSpeedMoney >= _rSelect.n64Bet)
+                // the highest bet seen when the toggle was set. Example: toggled at 200, highest
+                // bet now 400: nothing is sent and the buttons are shown.
+                if (_lCurSpeedMoney >= _lMaxBetMoney)
                 {
                     // Sends whichever of call or all-in call the server offered, with the amount
                     // to call.
