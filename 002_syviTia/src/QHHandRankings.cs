@@ -53,7 +53,7 @@ public class QHHandRankings : MonoBehaviour
                 break;
             case 0x00000100://FullHouse
                 goSelect.SetActive(true);
-                vcPos = new Vector3(-94f, -82.0f, 0.0f);
+                vcPos = new Vector3(-94f, 82.0f, 0.0f);
                 break;
             case 0x00000080://Flush
                 goSelect.SetActive(true);
