@@ -547,10 +547,9 @@ public class QHUser : MonoBehaviour
     //@ UserInfo
     public void EvtUser(MS_SEAT_INFO sData)
     {
-        this.SetName(string.Format(sData.osNickName, new object[0]));
-        this.SetPanMoney(sData.n64InplayMoney);
-        // _sData is assigned after SetPanMoney, so SetPanMoney still sees the previous seat's
-        // _isMe when deciding whether to update the global balance.
+        this.SetName(sData.osNickName);
+        // _sData is assigned before SetPanMoney, which runs once _isMe is set for this seat so
+        // that it sees the current occupant when deciding whether to update the global balance.
         this._sData = sData;
         Debug.Log("NickName:" + this._sData.osNickName.ToString());
 
@@ -567,6 +566,7 @@ public class QHUser : MonoBehaviour
         {
             this._isMe = false;
         }
+        this.SetPanMoney(sData.n64InplayMoney);
         Transform rankPre = CPopupManager.Instance.attachRankPre(_texImage.transform, new Vector3(-0.01f, 0.44f, -0.01f), _sData.wUserRank);
         if (rankPre != null)
         {
@@ -713,9 +713,8 @@ public class QHUser : MonoBehaviour
             }
             else
             {
-                // This deactivates the whole state GameObject, while other paths only toggle its
-                // renderer. Nothing shown here reactivates it.
-                this._spriteState.gameObject.SetActive(false);
+                // This hides the state label by toggling its renderer, like the other paths.
+                this._spriteStateRender.enabled = false;
                 this._BetState = 0u;
             }
 
