@@ -159,7 +159,12 @@ public class QHUserChip : MonoBehaviour
             _listChip[i].SetServerSeat(_listBetChipPos[iSeat].localPosition);
         }
 
-        EvtDealerChip_Move(_iDealerSeat);
+        int iDealerSeat = (iTmp + (_iDealerSeat)) % _bMaxUser;
+        TweenPosition Position = _objDeal.AddComponent<TweenPosition>();
+        Position.from = _objDeal.transform.localPosition;
+        Position.duration = _fDealerMoveTime;
+        Position.to = _listDealerPos[iDealerSeat].localPosition;
+        Destroy(Position, (_fDealerMoveTime) + 0.5f);
     }
 
     /// <summary>
@@ -278,7 +283,7 @@ public class QHUserChip : MonoBehaviour
     }
 
     /// <summary>
-    /// Counts pots that already hold money before this update. With fewer than two, pot 0 sits
+    /// Counts pots that hold money, this update's amount included. With fewer than two, pot 0 sits
     /// centred. With two or more, it shifts 117 units left to make room.
     /// </summary>
     public void EvtPotMoney(byte bPotIndex, long lPotMoney)
@@ -286,7 +291,7 @@ public class QHUserChip : MonoBehaviour
         int iVisible = 0;
         for (int i = 0; i < 3; i++)
         {
-            if (_chipPots[i].lMoney > 0)
+            if ((i == bPotIndex ? lPotMoney : _chipPots[i].lMoney) > 0)
                 iVisible++;
         }
 
