@@ -94,6 +94,7 @@ public class QuestItem : MonoBehaviour
         qName = ql.sQuestName;
         qlComCnt = ql.iCompleteCnt;
         this.bComplete = ql.bComplete;
+        bReqReceiveReward = false;
 
         questNum = ql.iQuestNum;
         if(ql.bComplete == true)
@@ -192,7 +193,7 @@ public class QuestItem : MonoBehaviour
             {
                 // A claim tapped while the row was collapsed is sent here, after the panel has
                 // opened.
-                if (bReqReceiveReward)
+                if (bReqReceiveReward && goReceiveBtn.activeSelf)
                 {
                     ReqReceiveReward();
                 }					
