@@ -447,10 +447,10 @@ public class QuestManager : MonoBehaviour {
 					if(nextQuestNumArr.Count > 0)
 					{
 						Debug.Log("nextQuestNumArr count## " + nextQuestNumArr.Count);
-						// Positions run 1..QuestCount because iIndex is the 1-based server list
-						// position; a quest skipped for missing text leaves a gap, so its position
-						// returns null and the highest position is never visited.
-						for(int i = 0, ii = Instance.QuestCount; i < ii; i++)
+						// Positions run 1..server list count because iIndex is the 1-based server
+						// list position; a quest skipped for missing text leaves a gap, so its
+						// position returns null and is passed over.
+						for(int i = 0, ii = jsonData["List"].Count; i < ii; i++)
 						{
 							QuestList findQL = Instance.FindQuestIndex(i + 1);
 							if(findQL != null)
@@ -501,11 +501,10 @@ public class QuestManager : MonoBehaviour {
 		// Always resends the open quests with the clear flag before updating the menu badge.
 		SendQuestListToGameServer(true);
 
-		int nCnt = QuestCount;
 		bool isComplete = false;
-		for (int i = 0; i < nCnt; i++)
+		// Every held quest is visited; positions can have gaps, so 1..QuestCount would miss some.
+		foreach (QuestList ql in dtQuest.Values)
 		{
-			QuestList ql = Instance.FindQuestIndex(i + 1);
 			if(ql != null)
 			{
 
