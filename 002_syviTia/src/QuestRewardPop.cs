@@ -128,7 +128,13 @@ public class QuestRewardPop : PanelResult
     /// </summary>
     public void OnCloseProfilePop()
     {
-        data.nQI.SendMessage("RefreshQuest");
+        try
+        {
+            data.nQI.SendMessage("RefreshQuest");
+        }
+        catch (Exception)
+        {
+        }
         transform.Find("Btn_Ok").gameObject.GetComponent<UIButton>().enabled = true;
 		PopupManager.Instance.ClosePanelPopup (this.gameObject);
         GlobalData.g_bLevel = (byte)data.user_level;
