@@ -174,13 +174,13 @@ public class RLUserProfile : MonoBehaviour
 		playAnimation(UserAniType.rebuy);
 		// Update stops draining the queue until aniComplete finds it empty, so a rebuy never
 		// overlaps another seat animation.
-		isNetLocked = true;
+		isNetLocked = userNo != 0;
 	}
 
 	void showBankrup()
 	{
 		playAnimation(UserAniType.pasan);
-		isNetLocked = true;
+		isNetLocked = userNo != 0;
 	}
 
 	void showAchieveAni(MPSC_ACHIEVEMENT_INFO pck)
@@ -195,9 +195,8 @@ public class RLUserProfile : MonoBehaviour
 		{
 			playAnimation(UserAniType.levelup);
 		}
-		// Locks even when bShareType is neither 4 nor 1 and no clip starts; the queue then waits
-		// until another path clears isNetLocked.
-		isNetLocked = true;
+		// Locks only when a clip starts, so the queue keeps draining otherwise.
+		isNetLocked = userNo != 0 && (pck.bShareType == 4 || pck.bShareType == 1);
 	}
 
 	public int userNo
@@ -514,8 +513,7 @@ public class RLUserProfile : MonoBehaviour
     //각종 행운에 대한 애니 표시
 	public void playAnimation(UserAniType aniType)
 	{
-		// Empty seats play nothing; the caller has still set isNetLocked, so the lock stays until
-		// something else clears it.
+		// Empty seats play nothing; the callers then leave isNetLocked cleared.
 		if (userNo == 0)
 		{
 			return;
