@@ -88,12 +88,13 @@ public class RankingReward : CPopupBase
 
 					total++;
 				}
-				// Hides slots beyond the last row read; this assumes at least three slots were
-				// filled, since ChipsDesc is indexed three behind Chips.
+				// Hides slots beyond the last row read; ChipsDesc is indexed three behind Chips,
+				// so it is only touched from slot 3 on.
 				for(;index < Chips.Length ; index++)
 				{
 					Chips[index].gameObject.SetActive(false);
-					ChipsDesc[index-3].gameObject.SetActive(false);
+					if(index >= 3)
+						ChipsDesc[index-3].gameObject.SetActive(false);
 				}
 			}
 		}
