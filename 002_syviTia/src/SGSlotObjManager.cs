@@ -525,17 +525,17 @@ public class SGSlotObjManager : MonoBehaviour
 			this.bottomUIObj.localPosition = new Vector3(this.bottomUIObj.localPosition.x, this.bottomUIObj.localPosition.y - moveDist, this.bottomUIObj.localPosition.z);
 			this.slotUIObj.localPosition = new Vector3(this.slotUIObj.localPosition.x + moveDist, this.slotUIObj.localPosition.y, this.slotUIObj.localPosition.z);
 			this.userUIObj.localPosition = new Vector3(this.userUIObj.localPosition.x + moveDist, this.userUIObj.localPosition.y, this.userUIObj.localPosition.z);
-			// The character target is worked out from userUIObj's position, not its own, and that
-			// position has already been moved in the branch above.
-			this.charConTran.localPosition = new Vector3(this.userUIObj.localPosition.x - moveDist, this.userUIObj.localPosition.y, this.userUIObj.localPosition.z);
+			// The character target is worked out from userUIObj's saved position, not its own, so
+			// the move above does not change it.
+			this.charConTran.localPosition = new Vector3(this.firstUserUIPos.x - moveDist, this.firstUserUIPos.y, this.firstUserUIPos.z);
 		}
 		else
 		{
 			HotweenAnimation.MoveTo(this.bottomUIObj, new Vector3(this.bottomUIObj.localPosition.x, this.bottomUIObj.localPosition.y - moveDist, this.bottomUIObj.localPosition.z), 0f, 1f, Holoville.HOTween.EaseType.EaseInStrong, null);
 			HotweenAnimation.MoveTo(this.slotUIObj, new Vector3(this.slotUIObj.localPosition.x + moveDist, this.slotUIObj.localPosition.y, this.slotUIObj.localPosition.z), 0f, 1f, Holoville.HOTween.EaseType.EaseInStrong, null);
 			HotweenAnimation.MoveTo(this.userUIObj, new Vector3(this.userUIObj.localPosition.x + moveDist, this.userUIObj.localPosition.y, this.userUIObj.localPosition.z), 0f, 1f, Holoville.HOTween.EaseType.EaseInStrong, null);
-			// The target uses userUIObj's position before its tween moves it, so the no-animation
-			// branch gives a different result.
+			// The target uses userUIObj's position before its tween moves it, the same as the
+			// no-animation branch.
 			HotweenAnimation.MoveTo(this.charConTran, new Vector3(this.userUIObj.localPosition.x - moveDist, this.userUIObj.localPosition.y, this.userUIObj.localPosition.z), 0f, 1f, Holoville.HOTween.EaseType.EaseInStrong, null);
 		}
 	}
