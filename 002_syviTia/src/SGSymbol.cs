@@ -360,7 +360,7 @@ public class SGSymbol : MonoBehaviour
 
   /// <summary>
   /// Returns early if an animation is already present, so repeated calls from the three parts
-  /// create only one effect. The three neighbouring sprites are hidden so only the effect covers
+  /// create only one effect. The two neighbouring sprites are hidden so only the effect covers
   /// those cells.
   /// </summary>
   public void makeCentralAni(int p_symbolId, int p_depth, int p_viewLineIndex, bool p_isThrill)
@@ -379,8 +379,6 @@ public class SGSymbol : MonoBehaviour
 
     SGSymbol tSymObj;
     tSymObj = rillLine.getRillObj(N_Utils.makeArrIndex(rillLine.rillSize, System.Convert.ToInt32(myTransform.name) - 1)).GetComponent<SGSymbol>();
-    tSymObj.spr.SetActive(false);
-    tSymObj = rillLine.getRillObj(N_Utils.makeArrIndex(rillLine.rillSize, System.Convert.ToInt32(myTransform.name) - 2)).GetComponent<SGSymbol>();
     tSymObj.spr.SetActive(false);
     tSymObj = rillLine.getRillObj(N_Utils.makeArrIndex(rillLine.rillSize, System.Convert.ToInt32(myTransform.name) + 1)).GetComponent<SGSymbol>();
     tSymObj.spr.SetActive(false);

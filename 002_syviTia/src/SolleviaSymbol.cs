@@ -227,7 +227,7 @@ public class SolleviaSymbol : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Places the central animation on this cell and hides the sprites of the cells above (-1, -2)
+	/// Places the central animation on this cell and hides the sprites of the cells above (-1)
 	/// and below (+1), so only the animation shows across the span.
 	/// </summary>
 	public void makeCentralAni(int p_symbolId , int p_depth , int p_viewLineIndex , bool p_isThrill) {
@@ -246,9 +246,6 @@ public class SolleviaSymbol : MonoBehaviour {
 		spr.SetActive(false);
 
 		SolleviaSymbol tSymbolObj 	= rillLine.getRillObj (N_Utils.makeArrIndex(rillLine.rillSize , Convert.ToInt32(myTransform.name) - 1)).GetComponent<SolleviaSymbol>();
-		tSymbolObj.spr.SetActive(false);
-
-		tSymbolObj 	= rillLine.getRillObj (N_Utils.makeArrIndex(rillLine.rillSize , Convert.ToInt32(myTransform.name) - 2)).GetComponent<SolleviaSymbol>();
 		tSymbolObj.spr.SetActive(false);
 
 		tSymbolObj 	= rillLine.getRillObj (N_Utils.makeArrIndex(rillLine.rillSize , Convert.ToInt32(myTransform.name) + 1)).GetComponent<SolleviaSymbol>();

@@ -463,11 +463,9 @@ public class ZeusSymbol : MonoBehaviour
 		
 		spr.SetActive(false);
 		
-		// Hides the sprites at -2, -1 and +1 so only the one effect shows across the cells beside
+		// Hides the sprites at -1 and +1 so only the one effect shows across the cells beside
 		// this one.
 		ZeusSymbol tObj =  rillLine.getRillObj(N_Utils.makeArrIndex(rillLine.rillSize,System.Convert.ToInt32(myTransform.name) - 1 ) ).GetComponent<ZeusSymbol>();
-		tObj.spr.SetActive(false);
-		tObj =  rillLine.getRillObj(N_Utils.makeArrIndex(rillLine.rillSize,System.Convert.ToInt32(myTransform.name) - 2 ) ).GetComponent<ZeusSymbol>();
 		tObj.spr.SetActive(false);
 		tObj =  rillLine.getRillObj(N_Utils.makeArrIndex(rillLine.rillSize,System.Convert.ToInt32(myTransform.name) + 1 ) ).GetComponent<ZeusSymbol>();
 		tObj.spr.SetActive(false);
