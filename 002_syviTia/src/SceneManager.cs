@@ -732,8 +732,7 @@ Debug.LogWarning("4");
     bool preNetState = false;
     /// <summary>
     /// Polls every 10 s. It reconnects only on a change from offline to online. preNetState is
-    /// updated only then, so after a drop it stays true and later returns do not trigger a
-    /// reconnect.
+    /// updated on every poll, so each later return to online triggers a reconnect.
     /// </summary>
     IEnumerator checkInternetState()
     {
@@ -748,9 +747,9 @@ Debug.LogWarning("4");
             if (preNetState != nowNetState &&
                 nowNetState)
             {
-                preNetState = nowNetState;
                 NetworkManager.instance.tryConnectToNowGame(true);
             }
+            preNetState = nowNetState;
         }
     }
     #endregion
