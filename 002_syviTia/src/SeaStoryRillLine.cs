@@ -98,6 +98,7 @@ public class SeaStoryRillLine : MonoBehaviour
         if (recover) fakeResultSymbols = p_result;
         else
         {
+            fakeResultSymbols = new byte[p_result.Length];
             for (byte i = 0; i < p_result.Length; i++)
             {
                 // Random.Range with ints excludes the upper bound, so fillers are 1 to 9, and the
