@@ -311,8 +311,9 @@ public class SeaStorySymbol : MonoBehaviour {
 
         if ( p_isAni ) {
             HotweenAnimation.ScaleFromTo( spr.transform, Vector3.one * scaleValue, Vector3.one, 0f, 0.2f, EaseType.Linear, null, 0, LoopType.Yoyo );
-            // Unlike the else branch, this path has no null check on wildMark.
-            HotweenAnimation.ScaleFromTo( wildMark.transform, Vector3.one * scaleValue, Vector3.one, 0f, 0.2f, EaseType.Linear, null, 0, LoopType.Yoyo );
+            // Like the else branch, this path skips wildMark when it is not assigned.
+            if ( wildMark != null )
+                HotweenAnimation.ScaleFromTo( wildMark.transform, Vector3.one * scaleValue, Vector3.one, 0f, 0.2f, EaseType.Linear, null, 0, LoopType.Yoyo );
 
             // Restarts the delayed hide so that repeated calls leave only one timer running.
             base.StopCoroutine ("scaleDownDone");
@@ -320,14 +321,17 @@ public class SeaStorySymbol : MonoBehaviour {
 
         } else {
             spr.transform.localScale = Vector3.one;
-            wildMark.transform.localScale = Vector3.one;
-            wildInBoxAni.SetActive( false );
+            if ( wildMark != null )
+                wildMark.transform.localScale = Vector3.one;
+            if ( wildInBoxAni != null )
+                wildInBoxAni.SetActive( false );
         }
     }
 
     private IEnumerator scaleDownDone() {
         yield return new WaitForSeconds(0.2f);
-        wildInBoxAni.SetActive( false );
+        if ( wildInBoxAni != null )
+            wildInBoxAni.SetActive( false );
     }
 
 
