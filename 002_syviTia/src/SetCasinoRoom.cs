@@ -155,6 +155,8 @@ public class SetCasinoRoom : MonoBehaviour
 				break;
 		}
 
+		if (iRecommend >= tableCount)
+			iRecommend = tableCount - 1;
 		if (iRecommend >= 0)
 		{
 			suited.gameObject.SetActive(true);
