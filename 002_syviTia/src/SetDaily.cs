@@ -44,15 +44,18 @@ public class SetDaily : MonoBehaviour {
             int i;
 
             // Every reached day is shown pink, then the last one is turned yellow. With days 3,
-            // buttons 0-2 are shown and button 2 is yellow. With days 0, i becomes -1 and the
-            // index fails; days larger than goDailyBtn also fail.
+            // buttons 0-2 are shown and button 2 is yellow. With days 0, no button is turned
+            // yellow; days larger than goDailyBtn fail.
             for (i = 0; i < days; i++)
             {
                 goDailyBtn[i].SetActive(true);
                 goDailyBtn[i].GetComponent<UISprite>().spriteName = "Lobby_event_dailyBonus_pink";
             }
             i--;
-            goDailyBtn[i].GetComponent<UISprite>().spriteName = "Lobby_event_dailyBonus_yellow";
+            if (i >= 0)
+            {
+                goDailyBtn[i].GetComponent<UISprite>().spriteName = "Lobby_event_dailyBonus_yellow";
+            }
         }
     }
 }
