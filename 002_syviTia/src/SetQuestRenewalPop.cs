@@ -39,6 +39,8 @@ public class SetQuestRenewalPop : MonoBehaviour {
 
 	//새로고침도중 다른 탭 클릭했을 시 버그 방지
 	private LoadingIndicator loadingIndicator;
+	// True while loadingIndicator only shows the empty-list message and no load is running.
+	private bool bNoQuestMessage = false;
 
 	void Awake(){
 		myTrans = this.transform;
@@ -129,7 +131,7 @@ public class SetQuestRenewalPop : MonoBehaviour {
 		}else if(t >= 1f && currentTime > timeout){
 			t = 0;
 
-			if(this.loadingIndicator != null)
+			if(this.loadingIndicator != null && !bNoQuestMessage)
 			{
 				//. 이미 불러오는 중이면 멈춤.
 				return;
@@ -155,6 +157,7 @@ public class SetQuestRenewalPop : MonoBehaviour {
 		if(QuestManager.Instance.QuestCount == 0)
 		{
 			this.loadingIndicator = LoadingIndicator.Create(this.transform.Find ("QuestPanel"),false,new Vector3(0,70,0));
+			bNoQuestMessage = false;
 			StartCoroutine("RefreshQuestList");
 
 			this.transform.Find ("VIP_Bonus/value").gameObject.GetComponent<UILabel>().text = "+ 0%";
@@ -169,7 +172,7 @@ public class SetQuestRenewalPop : MonoBehaviour {
 			}
 			else
 			{
-				this.loadingIndicator = LoadingIndicator.Create(this.transform.Find ("QuestPanel"),false,new Vector3(0,70,0));
+				refreshList();
 			}
 		}
 	}
@@ -177,13 +180,18 @@ public class SetQuestRenewalPop : MonoBehaviour {
 
 	public void refreshList(){
 		// This guard keeps a second request from starting while one is already loading.
-		if(this.loadingIndicator != null)
+		if(this.loadingIndicator != null && !bNoQuestMessage)
 		{
 			//. 이미 로드 중인데 로드되는 것 막는다.
 			return;
 		}
+		if(this.loadingIndicator != null)
+		{
+			Destroy(this.loadingIndicator.gameObject);
+		}
 
 		this.loadingIndicator = LoadingIndicator.Create(this.transform.Find ("QuestPanel"),false,new Vector3(0,70,0));
+		bNoQuestMessage = false;
 		StartCoroutine("RefreshQuestList");
 
 		// The bonus is looked up with VIP level + 1 and formatted with separators, e.g. 1234
@@ -294,6 +302,7 @@ public class SetQuestRenewalPop : MonoBehaviour {
 			{
 				//. 데이터가 하나도 없으니, 퀘스트 정보가 없습니다라는 걸 띄운다.
 				this.loadingIndicator.Text = StringPack.STRING_NO_QUEST_AVAILABLE;			
+				bNoQuestMessage = true;
 			}
 		}
 		else
@@ -304,6 +313,7 @@ public class SetQuestRenewalPop : MonoBehaviour {
 				//. 데이터가 하나도 없으니, 퀘스트 정보가 없습니다라는 걸 띄운다.
 				this.loadingIndicator = LoadingIndicator.Create(this.transform.Find ("QuestPanel"),false,new Vector3(0,70,0));
 				this.loadingIndicator.Text = StringPack.STRING_NO_QUEST_AVAILABLE;		
+				bNoQuestMessage = true;
 			}
 		}
 	}
@@ -349,6 +359,7 @@ public class SetQuestRenewalPop : MonoBehaviour {
 		}
 
 		this.loadingIndicator = LoadingIndicator.Create(this.transform.Find ("QuestPanel"),false,new Vector3(0,70,0));
+		bNoQuestMessage = false;
 
 		goMainQuestTable.SetActive (true);
 		goDailyQuestTable.SetActive(false);
@@ -369,6 +380,7 @@ public class SetQuestRenewalPop : MonoBehaviour {
 		}
 
 		this.loadingIndicator = LoadingIndicator.Create(this.transform.Find ("QuestPanel"),false,new Vector3(0,70,0));
+		bNoQuestMessage = false;
 
 		goMainQuestTable.SetActive (false);
 		goDailyQuestTable.SetActive(true);
