@@ -233,14 +233,14 @@ public class SetTournaPop : MonoBehaviour {
                        packet.t_chip_info.wAddonCnt * packet.t_semi_info.dwAddon;
 
         // The guarantee replaces the sum only when it is non-zero and larger. In every other case
-        // the sum is thrown away and min registration × buyin is shown.
+        // the larger of the sum and min registration × buyin is shown.
         if (packet.t_tour_info.lGuarantee != 0 && dwPrize < packet.t_tour_info.lGuarantee)
         {
             dwPrize = packet.t_tour_info.lGuarantee;
         }
         else
         {
-            dwPrize = (packet.wMinRegistration * packet.t_tour_info.dwBuyin);
+            dwPrize = System.Math.Max(dwPrize, packet.wMinRegistration * packet.t_tour_info.dwBuyin);
         }
         if (packet.bPrizeSet == 0)
         {
@@ -309,7 +309,7 @@ public class SetTournaPop : MonoBehaviour {
         }
         else
         {
-            dwPrize = (packet.wMinRegistration * packet.t_tour_info.dwBuyin);
+            dwPrize = System.Math.Max(dwPrize, packet.wMinRegistration * packet.t_tour_info.dwBuyin);
         }
 
         if (packet.bPrizeSet == 0)
@@ -514,6 +514,7 @@ public class SetTournaPop : MonoBehaviour {
         // Bit 4 of the option type allows the double buy-in choice.
         if ((LobbyManager.Instance.tourna.bOptionType & 4) == 4)
         {
+            toggleDouble.gameObject.SetActive(true);
             toggleDouble.enabled = true;
             labelDoubleBuyin.text = "Double buy-in :  " + GameManager.Instance.ToStringMoney(LobbyManager.Instance.tourna.dwBuyin*2, GameManager.eMoneyPrintType.MONEY_TYPE_NORMAL);
         }
