@@ -211,8 +211,8 @@ public class BCUserProfile : MonoBehaviour
 
     private void showAchieveAni(MPSC_ACHIEVEMENT_INFO pck)
     {
-		// A share type other than these two plays no animation but still locks the queue. Because
-		// aniComplete never fires in that case, only resetAchieve unlocks it.
+		// A share type other than these two plays no animation, so it leaves the queue unlocked
+		// for the next event.
 		if(pck.bShareType == (sbyte)BD.BD_ACHIEVE_OPEN_ALL)
 		{
 			playAnimation(BCUserProfile.UserAniType.bigwin);
@@ -220,6 +220,11 @@ public class BCUserProfile : MonoBehaviour
 		else if(pck.bShareType == (sbyte)BD.BD_ACHIEVE_OPEN_USER)
 		{
 			playAnimation(BCUserProfile.UserAniType.levelup);
+		}
+		else
+		{
+			this.isNetLocked = false;
+			return;
 		}
 		
         this.isNetLocked = true;

@@ -190,8 +190,8 @@ public class SicboUserProfile : MonoBehaviour
 
     private void showAchieveAni(MPSC_ACHIEVEMENT_INFO pck)
     {
-        // Only share types 4 and 1 have an animation; any other type still sets the lock and waits
-        // for an animation-complete event.
+        // Only share types 4 and 1 have an animation; any other type releases the lock so the next
+        // queued event can play.
         if (pck.bShareType == 4)
         {
             playAnimation(UserAniType.bigwin);
@@ -199,6 +199,11 @@ public class SicboUserProfile : MonoBehaviour
         else if (pck.bShareType == 1)
         {
             playAnimation(UserAniType.levelup);
+        }
+        else
+        {
+            isNetLocked = false;
+            return;
         }
         isNetLocked = true;
     }
