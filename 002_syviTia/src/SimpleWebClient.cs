@@ -299,27 +299,41 @@ public class SimpleWebClient : CBaseDisposable {
 			if ( element.liInfo != null ) {
 				li = LoadingIndicator.Create( element.liInfo.trs, element.liInfo.isTk2d, element.liInfo.pos );
 				if ( li == null ) {
-					// If the loading indicator cannot be created the worker stops at once, without
-					// lowering threadCnt or returning the element.
-					yield break;
+					// If the loading indicator cannot be created the request fails and the element
+					// is returned before the worker moves on.
+					if ( element.m_Callback != null ) {
+						element.m_Callback( RESULT.GENERAL_FAIL, JSON.Parse("{\"swc_response_code\":\"-1\",\"swc_response\":\"Loading Indicator Error\"}") );
+					}
+					Element.Return( element );
+					continue;
 				}
 			}
 
 			if ( element.m_SetParam != null ) {
-				// Each failed SetParam puts the element at the back of the queue and ends this
-				// worker; when the tries run out the callback gets GENERAL_FAIL.
+				// Each failed SetParam puts the element at the back of the queue and this worker
+				// moves on; when the tries run out the callback gets GENERAL_FAIL.
 				if ( element.m_RetrySetParamCount > 0 ) {
 					element.m_RetrySetParamCount--;
 					if ( !element.m_SetParam.Invoke( element ) ) {
+						if ( li != null ) {
+							UnityEngine.Object.Destroy( li.gameObject );
+							li = null;
+						}
 						m_queue.Enqueue( element );
-						break;
+						yield return null;
+						continue;
 					}
 				}
 				else {
 					if ( element.m_Callback != null ) {
 						element.m_Callback( RESULT.GENERAL_FAIL, JSON.Parse("{\"swc_response_code\":\"-1\",\"swc_response\":\"Set Param Error\"}") );
 					}
-					break;
+					if ( li != null ) {
+						UnityEngine.Object.Destroy( li.gameObject );
+						li = null;
+					}
+					Element.Return( element );
+					continue;
 				}
 			}
 
@@ -481,7 +495,7 @@ public class SimpleWebClient : CBaseDisposable {
                 if (!string.IsNullOrEmpty(caching_crc) && !isLoadFromDisk && bytes != null)
                 {
                     string hash = Hashing.Md5Sum(bytes);
-                    if ( caching_crc.ToLower().CompareTo(hash.ToLower()) != 0 || !isLoadFromDisk ) {
+                    if ( caching_crc.ToLower().CompareTo(hash.ToLower()) == 0 ) {
 						yield return AndroidManager.Instance.StartCoroutine( writefile( cached_path, bytes ) );
 
 						text = "{\"res\":0}";
@@ -496,7 +510,7 @@ public class SimpleWebClient : CBaseDisposable {
             else if (!string.IsNullOrEmpty(caching_crc) && !isLoadFromDisk && !string.IsNullOrEmpty(text))
             {
                 string hash = Hashing.Md5Sum(text);
-                if ( caching_crc.ToLower().CompareTo(hash.ToLower()) != 0 || !isLoadFromDisk ) {
+                if ( caching_crc.ToLower().CompareTo(hash.ToLower()) == 0 ) {
                     // Text responses are written without waiting, so the callback may run before
                     // the file exists.
                     AndroidManager.Instance.StartCoroutine(writefile(cached_path, text));
@@ -550,7 +564,10 @@ public class SimpleWebClient : CBaseDisposable {
 							error = error + " (get) response heaer " + header;
 						}
 
-						element.m_Callback( RESULT.GENERAL_FAIL, JSON.Parse("{\"swc_response_code\":\"-3\",\"swc_response\":\"http error - " + error + "\"}") );
+						JSONClass failNode = new JSONClass();
+						failNode[ "swc_response_code" ] = "-3";
+						failNode[ "swc_response" ] = "http error - " + error;
+						element.m_Callback( RESULT.GENERAL_FAIL, failNode );
 
 						AndroidManager.Instance.crashReport.Report( string.Empty, 2, 32, "{\"url\":\"" + _url + "\",\"error\":\"" + ToLiteral( error ) + "\"}" );
 					}
