@@ -360,6 +360,7 @@ public class SolleviaBonusGame : MonoBehaviour
 		yield return new WaitForSeconds(0.2f);
 
 
+		int nSpunWheels = nWheelIndex + 1;
 		BonusInfo = null;
 		nWheelIndex = 0;
 		isBgmOn = false;
@@ -404,13 +405,13 @@ public class SolleviaBonusGame : MonoBehaviour
 		objManager.skaBg.Reset();
 		transform.localPosition = new Vector3(0, 0, 100f);
 
-		// nWheelIndex was already set to 0 above, so neither quest check can pass here.
-		if (nWheelIndex > 1)
+		// nSpunWheels holds the number of wheels spun, taken before nWheelIndex was reset.
+		if (nSpunWheels > 1)
 		{
 			QuestManager.Instance.CheckCompleteQuest(557, 1);
 		}
 
-		if (nWheelIndex > 2)
+		if (nSpunWheels > 2)
 		{
 			QuestManager.Instance.CheckCompleteQuest(558, 1);
 		}
