@@ -34,9 +34,12 @@ public class SolleviaPayLine : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Start runs after Awake and overwrites any aniName set by payLineId before the first
-        // frame with the scene's own animation name.
-        aniName = ani.AnimationName;
+        // Start runs after Awake; it uses the scene's own animation name only when payLineId
+        // has not already set aniName before the first frame.
+        if (string.IsNullOrEmpty(aniName))
+        {
+            aniName = ani.AnimationName;
+        }
     }
 
     public void showNomalAni()
@@ -67,11 +70,11 @@ public class SolleviaPayLine : MonoBehaviour
 
     /// <summary>
     /// Spine completion callback: the first time it fires, it switches to a looping, half-speed
-    /// replay, unless aniName is already playing.
+    /// replay, unless aniName is already looping.
     /// </summary>
     public void payArrAniComplete(Spine.AnimationState state, int trackIndex, int loopCount)
     {
-        if (ani.AnimationName == aniName)
+        if (ani.loop && ani.AnimationName == aniName)
         {
             return;
         }
