@@ -1190,9 +1190,10 @@ public class DerbySlotManager : MonoBehaviour
         isStageClear = false;
 
         // Spin mode 3 ends the spin straight away without passing the result to the reels, and
-        // leaves isResultRecived and the spin counts unchanged.
+        // leaves the spin counts unchanged.
         if (pck.bSpinMode == 3)
         {
+            isResultRecived = true;
             onSpinEnd();
         }
         else

@@ -1132,6 +1132,7 @@ public class GOFSlotManager : MonoBehaviour {
 		isStageClear = false;
 		if(pck.bSpinMode == 3)
 		{
+			isResultRecived = true;
 			onSpinEnd();
 		} else {
 			

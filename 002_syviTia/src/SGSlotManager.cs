@@ -1157,6 +1157,7 @@ public class SGSlotManager : MonoBehaviour
 		isStageClear = false;
 		if (pck.bSpinMode == 3)
 		{
+			isResultRecived = true;
 			onSpinEnd();
 		}
 		else

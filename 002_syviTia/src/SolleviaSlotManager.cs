@@ -575,6 +575,10 @@ public class SolleviaSlotManager : MonoBehaviour
 				nowAutoSpinCnt--;
 				spinBetMoney = objManager.getBetChip();
 				spin();
+				if (nowAutoSpinCnt <= 0)
+				{
+					setAutoSpin(false);
+				}
 			}
 		}
 		else
@@ -1022,7 +1026,7 @@ public class SolleviaSlotManager : MonoBehaviour
 		}
 		if (nSocialIndex == pck.nSocialIndex)
 		{
-			if (pointTimePck != null)
+			if (pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
 			{
 				objManager.socialTimer.setTimeText(wTimeForSocial);
 				Debug.Log("set before time " + pck.nSocialIndex + " Time:" + wTimeForSocial);
@@ -1037,7 +1041,10 @@ public class SolleviaSlotManager : MonoBehaviour
 				StartCoroutine(handlerTable[typeof(MPSC_SL89_SOCIAL_INFO)](socialPointPrePck));
 			}
 			socialPointPrePck = null;
-			pointTimePck = null;
+			if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+				StartCoroutine("timerMinus");
+			else
+				pointTimePck = null;
 		}
 		else
 		{
@@ -1220,6 +1227,7 @@ public class SolleviaSlotManager : MonoBehaviour
 		}
 		if (pck.bSpinMode == 3)
 		{
+			isResultRecived = true;
 			if (!N_AchieveManager.Instance.isHasBigWin() && pck.n64GainMoney > 0)
 			{
 				showCointEffect(pck.n64GainMoney);
