@@ -722,6 +722,11 @@ public class SolleviaSlotObjManager : MonoBehaviour
 			
 			gameTxtHideTime -= Time.deltaTime;
 		}
+
+		for(int i=0;i<gameTxts.Length; i++)
+		{
+			gameTxts[i].SetActive(false);
+		}
 	}
 
     public Transform youHaveReSpinObj;
