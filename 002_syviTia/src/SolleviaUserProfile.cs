@@ -124,7 +124,7 @@ public class SolleviaUserProfile : MonoBehaviour {
 		
 		userTData = p_data;
 		bool isIGain = false;
-		if(p_data.userNo != userNo) {
+		if(p_data == null || p_data.userNo != userNo) {
 			tRankNum = 10;
 			// Stops any running flip or gain coroutine so two profile swaps never interleave their
 			// scaling.
