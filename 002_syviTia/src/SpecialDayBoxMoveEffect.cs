@@ -46,15 +46,14 @@ public class SpecialDayBoxMoveEffect : MonoBehaviour
 
         float trajectoryHeight = 100f;
 
-        // Compares the local position with the target's world position, so the slots only line up
-        // when the parent's space matches world space.
-        while (Vector3.Distance(myTransform.localPosition, new Vector3(endTrs.position.x, endTrs.position.y, 0)) > 0.01f)
+        // Compares the local position with the target's position converted into the parent's space.
+        while (Vector3.Distance(myTransform.localPosition, TargetLocalPos()) > 0.01f)
         {       
             yield return 0;
             // Progress runs at 6.3 per second, so one throw takes about 0.16 seconds.
             cTime += Time.deltaTime * (0.6f * fSpeedRate);
 
-            Vector3 currentPos = Vector3.Lerp(startPos, new Vector3(endTrs.position.x, endTrs.position.y, 0), cTime);
+            Vector3 currentPos = Vector3.Lerp(startPos, TargetLocalPos(), cTime);
             // Adds a sine hump peaking 100 units above the straight line at half way and back to
             // zero at the end.
             currentPos.y += trajectoryHeight * Mathf.Sin(Mathf.Clamp01(cTime) * Mathf.PI);
@@ -65,7 +64,13 @@ public class SpecialDayBoxMoveEffect : MonoBehaviour
         }
 
         // Snaps onto the target so the last frame's small overshoot is not left behind.
-        myTransform.localPosition = new Vector3(endTrs.position.x, endTrs.position.y, 0);
+        myTransform.localPosition = TargetLocalPos();
+    }
+
+    private Vector3 TargetLocalPos()
+    {
+        Vector3 p = myTransform.parent != null ? myTransform.parent.InverseTransformPoint(endTrs.position) : endTrs.position;
+        return new Vector3(p.x, p.y, 0);
     }
 
 }
