@@ -411,7 +411,7 @@ public class SpecialDayCash : CPopupBase
     #region ChipBox Callback
     private void ApiSpecialDayCashChipBoxCheckCallback(MGASClient.RESULT result, string text)
     {
-        // Non-success results leave the popup open with boxes still disabled.
+        // Non-success results and unreadable bodies close the popup and move to the next lobby popup.
         if (result == MGASClient.RESULT.SUCCESS)
         {
             Debug.Log("ApiSpecialDayCashChipBoxCheckCallback :: ResponseApi => " + text);
@@ -454,6 +454,14 @@ public class SpecialDayCash : CPopupBase
 					closeByError();
 				}
             }
+            else
+            {
+                closeByError();
+            }
+        }
+        else
+        {
+            closeByError();
         }
     }
     #endregion
