@@ -168,7 +168,7 @@ public class SpecialDayFree : CPopupBase {
 	}
 
 	private void ApiSpecialDayFreeBoxCheckCallback(MGASClient.RESULT result, string text) {
-		// A non-zero transport result does nothing here, so the popup stays open with touch off.
+		// A non-zero transport result or an unreadable reply closes the popup and moves to the next lobby popup.
 		if (0 == (int)result) {
 			Debug.Log ("ApiSpecialDayFreeBoxCheckCallback :: ResponseApi => " + text);
 			SimpleJSON.JSONNode resData = SimpleJSON.JSONNode.Parse (text);
@@ -191,7 +191,11 @@ public class SpecialDayFree : CPopupBase {
 				}else{
 					closeByError();
 				}
+			} else {
+				closeByError();
 			}
+		} else {
+			closeByError();
 		}
 	}
 
