@@ -152,9 +152,9 @@ public class SpecialOffer : MonoBehaviour {
                         temp.lSpecialInfo = long.Parse(tmpJson[i]["special_info"].Value);
                         temp.sPayment = tmpJson[i]["special_price"].Value;
 
-                        // Offers beyond the goItem array are not displayed. There, goItem[i]
-                        // itself throws an index error rather than being skipped.
-                        if (goItem[i])
+                        // Offers beyond the goItem array are not displayed; they are
+                        // skipped.
+                        if (i < goItem.Length && goItem[i])
                         {
                             UIButton btn = SHttpUtils.GetChildComponent<UIButton>(goItem[i], "buyButton");
                             btn.name = tmpJson[i]["seq"].Value;
