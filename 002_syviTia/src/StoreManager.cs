@@ -69,6 +69,8 @@ public class StoreManager : MonoBehaviour
 	public void setChipItemTap()
 	{
 		if(shopTabPreType == 0) return;
+		chipsObj.SetActive(true);
+		limmitObj.SetActive(false);
 		_uiFirstTimeSprite = SHttpUtils.GetChildComponent<UISprite>(shopUIObj, "FirstTimeSprite");
 		if(_uiFirstTimeSprite) _uiFirstTimeSprite.gameObject.SetActive(false);	
 		// Purchases stay blocked until an offer list has been filled in.
