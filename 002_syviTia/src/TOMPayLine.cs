@@ -77,7 +77,7 @@ public class TOMPayLine : MonoBehaviour {
     /// </summary>
     public void payArrAniComplete(Spine.AnimationState state, int trackIndex, int loopCount)
     {       
-        if (ani.AnimationName == aniName)
+        if (ani.AnimationName == aniName && ani.state.GetCurrent(trackIndex) != null && ani.state.GetCurrent(trackIndex).Loop)
         {
             return;
         }

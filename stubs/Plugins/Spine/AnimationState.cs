@@ -64,6 +64,11 @@ namespace Spine
 			if (Current(trackIndex) != null) SetCurrent(trackIndex, null);
 		}
 
+		public TrackEntry GetCurrent(int trackIndex)
+		{
+			return Current(trackIndex);
+		}
+
 		internal TrackEntry Current(int trackIndex)
 		{
 			return trackIndex < tracks.Count ? tracks[trackIndex] : null;
@@ -119,6 +124,7 @@ namespace Spine
 		internal TrackEntry next;
 
 		public bool loop;
+		public bool Loop { get { return loop; } set { loop = value; } }
 
 		internal TrackEntry(string animationName, bool loop, float delay)
 		{
