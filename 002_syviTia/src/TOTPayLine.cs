@@ -80,8 +80,8 @@ public class TOTPayLine : MonoBehaviour {
 	/// </summary>
 	public void payArrAniComplete(Spine.AnimationState state, int trackIndex, int loopCount) {
 
-		// Returns if the animation already has this line's name.
-		if(ani.AnimationName == aniName) return;
+		// Returns if the animation is already looping.
+		if(ani.loop) return;
 
 		ani.AnimationName = aniName;
 		ani.loop = true;
