@@ -388,7 +388,7 @@ public class TOTRillManager : MonoBehaviour
         //wildChildBox
         if(wildChildrenList != null)
         {
-            if(wildChildrenList.Count > 0)
+            if(wildChildrenList.Count > 0 && !p_isLoop)
             {
                 //퀘스트 황야의 돼지머리처치
                 QuestManager.Instance.CheckCompleteQuest(QuestValue.SLOT_TILTWILD_MONSTERKILL, 1);
