@@ -261,8 +261,8 @@ public class TournamentPopup : MonoBehaviour {
 			_objAddon.SetActive(false);
 		}
 		
-		// Hiding the panel does not stop a running OnTimerClose, which will disable the panel
-		// again later.
+		// Hiding the panel also stops a running OnTimerClose, so it cannot disable a later popup.
+		StopCoroutine("OnTimerClose");
 		_Panel.enabled = false;
 	}
 	
