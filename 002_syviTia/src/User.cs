@@ -431,7 +431,6 @@ public class User : MonoBehaviour
 	{
 		string nickName = sData.osNickName;
 		SetName(nickName);
-		SetPanMoney(sData.n64InplayMoney);
 		_sData = sData;
 		Debug.Log("NickName:" + _sData.osNickName);
 		Debug.Log(string.Concat("EvtUser Seat:", _bServerSeatNum, " Money:", sData.n64InplayMoney));
@@ -443,6 +442,7 @@ public class User : MonoBehaviour
 		{
 			_isMe = false;
 		}
+		SetPanMoney(sData.n64InplayMoney);
 		if (_sData.nUserNo != 0)
 		{
 			StopCoroutine("LoadPortrait");
@@ -573,8 +573,8 @@ public class User : MonoBehaviour
 			AudioManager.Instance.SetSound(3);
 			return;
 		}
-		// No known flag matched: the state object is deactivated and the stored action is reset.
-		_spriteState.gameObject.SetActive(false);
+		// No known flag matched: the state label is hidden and the stored action is reset.
+		_spriteState.enabled = false;
 		_BetState = 0u;
 	}
 
