@@ -131,8 +131,13 @@ public class UserChip : MonoBehaviour {
 			_listChip[i].SetServerSeat(_listBetChipPos[randomSort].localPosition);
 		}
 		
-		// Re-runs the dealer move so the button follows the new rotation.
-		EvtDealerChip_Move(_iDealerSeat);
+		// Moves the dealer button with the same rotation so it follows the new layout.
+		var iDealerSlot = (iTmp + _iDealerSeat) % _bMaxUser;
+		TweenPosition tween = _objDeal.AddComponent<TweenPosition>();
+		tween.from = _objDeal.transform.localPosition;
+		tween.duration = _fDealerMoveTime;
+		tween.to = _listDealerPos[iDealerSlot].localPosition;
+		Destroy(tween, _fDealerMoveTime + 0.5f);
 	}
 
 
@@ -249,7 +254,7 @@ public class UserChip : MonoBehaviour {
 		for(int i = 0; i <3; i++)
 		{
 			// Despite its name, iEmptyCnt counts pots that are not empty.
-			if(_chipPots[i].lMoney > 0)
+			if((i == bPotIndex ? lPotMoney : _chipPots[i].lMoney) > 0)
 				iEmptyCnt++;
 		}
 		if(iEmptyCnt < 2)
