@@ -104,7 +104,7 @@ public class QHUserSlot : MonoBehaviour
     /// <summary>
     /// Can be called again. Existing user and sit objects are reused, and only seats beyond the
     /// current count are instantiated. Switching from 9 seats to 6 keeps the extra objects in the
-    /// lists but stops touching them.
+    /// lists, emptied and with their sit buttons hidden.
     /// </summary>
     public void InitUserSlot(byte bMaxPlayer)
     {
@@ -153,6 +153,12 @@ public class QHUserSlot : MonoBehaviour
             goSit.transform.parent = myTrans;
             goSit.transform.localScale = AssignManager.Instance.vcNormal;
             objSit.cSeat = i;
+        }
+
+        for (int i = _bMaxUser; i < lUser.Count; i++)
+        {
+            lUser[i].bUse = false;
+            lSit[i].gameObject.SetActive(false);
         }
     }
 

@@ -136,6 +136,12 @@ public class UserSlot : MonoBehaviour {
             comSit.cSeat = i;
 
 		}
+
+		for(int i = _bMaxUser; i < lUser.Count; i++)
+		{
+			lPanelUser[i].enabled = false;
+			lSit[i].gameObject.SetActive(false);
+		}
 	}
 
 	
