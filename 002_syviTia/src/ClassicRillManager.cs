@@ -343,7 +343,7 @@ public class ClassicRillManager : MonoBehaviour
 		showAllBox();
 
 		yield return new WaitForSeconds(1f);
-		StartCoroutine(spinEndInterval(false));
+		StartCoroutine("spinEndInterval", false);
 	}
 
 	void showAllBox()
@@ -396,7 +396,8 @@ public class ClassicRillManager : MonoBehaviour
 	public void skip()
 	{
 		StopCoroutine("showPayLineInterval");
-		StartCoroutine(spinEndInterval(true));
+		StopCoroutine("spinEndInterval");
+		StartCoroutine("spinEndInterval", true);
 	}
 
 	public void rillStop()

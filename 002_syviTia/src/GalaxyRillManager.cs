@@ -546,7 +546,7 @@ public class GalaxyRillManager : MonoBehaviour
 			GalaxySlotManager.sndPlayer.playSound(20);
 		}
 		yield return 0;
-		StartCoroutine(spinEndInterval(p_isAniSkip: false));
+		StartCoroutine("spinEndInterval", false);
 	}
 
 	private void showAllPayLine()
@@ -587,7 +587,8 @@ public class GalaxyRillManager : MonoBehaviour
 	public void skip()
 	{
 		StopCoroutine("showPayLineInterval");
-		StartCoroutine(spinEndInterval(p_isAniSkip: true));
+		StopCoroutine("spinEndInterval");
+		StartCoroutine("spinEndInterval", true);
 	}
 
 	public void rillStop()

@@ -268,7 +268,7 @@ public class HeroRillManager : MonoBehaviour {
 			showAllPayLine();
 			yield return new WaitForSeconds(1.5f);
 		}
-		StartCoroutine(spinEndInterval(false));
+		StartCoroutine("spinEndInterval", false);
 	}
 
 	void showAllBox() {
@@ -316,7 +316,8 @@ public class HeroRillManager : MonoBehaviour {
 	/// </summary>
 	public void skip() {
 		StopCoroutine("showPayLineInterval");
-		StartCoroutine(spinEndInterval(true));
+		StopCoroutine("spinEndInterval");
+		StartCoroutine("spinEndInterval", true);
 	}
 
 	public void rillStop() {

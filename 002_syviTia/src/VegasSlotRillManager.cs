@@ -334,7 +334,7 @@ public class VegasSlotRillManager : MonoBehaviour {
 		showAllBox();
 
 		yield return 0;
-		StartCoroutine(spinEndInterval(false));
+		StartCoroutine("spinEndInterval", false);
 	}
 
 	void showAllBox(){
@@ -388,7 +388,8 @@ public class VegasSlotRillManager : MonoBehaviour {
 	public void skip(){
 		// Stopping by name only works because showPayLineInterval was started by name.
 		StopCoroutine("showPayLineInterval");
-		StartCoroutine(spinEndInterval(true));
+		StopCoroutine("spinEndInterval");
+		StartCoroutine("spinEndInterval", true);
 	}
 
 	public void rillStop(){
