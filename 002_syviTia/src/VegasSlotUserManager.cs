@@ -162,7 +162,7 @@ public class VegasSlotUserManager : MonoBehaviour{
 
 	/// <summary>
 	/// Orders by social point, highest first; a tie is broken by name in reverse order. A null name
-	/// in a tie throws.
+	/// in a tie sorts last.
 	/// </summary>
 	private static System.Comparison<VegasSlotUserData> drm = 
 		new System.Comparison<VegasSlotUserData>(
@@ -170,7 +170,7 @@ public class VegasSlotUserManager : MonoBehaviour{
 		                                                        {
 			
 			if(y.userSocialPoint == x.userSocialPoint){
-				return y.name.CompareTo(x.name);
+				return string.Compare(y.name, x.name);
 			}
 			else{
 				return y.userSocialPoint.CompareTo(x.userSocialPoint);
