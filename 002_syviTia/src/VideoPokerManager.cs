@@ -235,7 +235,8 @@ public class VideoPokerManager : MonoBehaviour
 	{//레벨제한
 		Debug.LogWarning("OnUserLevelLimit");
 		MPSC_SL_OPTION_INFO pck = packet as MPSC_SL_OPTION_INFO;
-		slotOptionInfo = pck;
+		if (pck != null)
+			slotOptionInfo = pck;
 		objManager.setBetListLock();
 		yield break;
 	}
@@ -1429,10 +1430,10 @@ public class VideoPokerManager : MonoBehaviour
 		}
 		if(nSocialIndex == pck.nSocialIndex)
 		{
-			if(pointTimePck != null)
+			if(pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
 			{			
-				// When a stored time packet exists, the time is taken from the local countdown
-				// instead of from this packet.
+				// When a stored time packet for this round exists, the time is taken from the local
+				// countdown instead of from this packet.
 				objManager.socialTimer.setTimeText(wTimeForSocial);
                 Debug.Log("set before time " + pck.nSocialIndex + " Time:" + wTimeForSocial);
             }
@@ -1444,7 +1445,10 @@ public class VideoPokerManager : MonoBehaviour
             if (socialPointPrePck != null)
 				StartCoroutine(handlerTable[typeof(MPSC_VP_SOCIAL_INFO)](socialPointPrePck));
 			socialPointPrePck = null;
-			pointTimePck = null;
+			if (pointTimePck != null && pointTimePck.nSocialIndex != pck.nSocialIndex)
+				StartCoroutine("timerMinus");
+			else
+				pointTimePck = null;
 		}
 		else
 		{
