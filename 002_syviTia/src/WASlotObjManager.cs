@@ -392,9 +392,8 @@ public class WASlotObjManager : MonoBehaviour {
 			bottomUIObj.localPosition = new Vector3(bottomUIObj.localPosition.x, bottomUIObj.localPosition.y - moveValue, bottomUIObj.localPosition.z);
 			slotUIObj.localPosition = new Vector3(slotUIObj.localPosition.x + moveValue, slotUIObj.localPosition.y, slotUIObj.localPosition.z);
 			userUIObj.localPosition = new Vector3(userUIObj.localPosition.x + moveValue, userUIObj.localPosition.y, userUIObj.localPosition.z);
-			// The character's target is based on userUIObj's already-moved position, not on its
-			// own.
-			charConTran.localPosition = new Vector3(userUIObj.localPosition.x - moveValue, userUIObj.localPosition.y, userUIObj.localPosition.z);
+			// The character's target is based on userUIObj's saved position, as in the animated branch.
+			charConTran.localPosition = new Vector3(firstUserUIPos.x - moveValue, firstUserUIPos.y, firstUserUIPos.z);
 		} else {
 			HotweenAnimation.MoveTo(bottomUIObj, new Vector3(bottomUIObj.localPosition.x, bottomUIObj.localPosition.y - moveValue, bottomUIObj.localPosition.z), 0, 1);
 			HotweenAnimation.MoveTo(slotUIObj, new Vector3(slotUIObj.localPosition.x + moveValue, slotUIObj.localPosition.y, slotUIObj.localPosition.z), 0, 1);
