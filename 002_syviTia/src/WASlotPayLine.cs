@@ -83,14 +83,15 @@ public class WASlotPayLine : MonoBehaviour {
 	}
 
 	public void payArrAniComplete(Spine.AnimationState state, int trackIndex, int loopCount) {
-		// Once the base name is set, later completions do nothing, so the slowed looping set-up
+		// Once the base animation is looping, later completions do nothing, so the slowed looping set-up
 		// runs only once.
-		if (ani.AnimationName == aniName) {
+		TrackEntry current = state.GetCurrent(trackIndex);
+		if (ani.AnimationName == aniName && current != null && current.Loop) {
 			return;
 		}
 		ani.loop = true;
 		ani.timeScale = 0.5f;
-		ani.AnimationName = aniName;
+		ani.state.SetAnimation(0, aniName, true);
 	}
 
 	public void showPayLine() {
