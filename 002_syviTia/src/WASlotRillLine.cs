@@ -190,6 +190,7 @@ public class WASlotRillLine : MonoBehaviour {
 		}
 		else
 		{
+			fakeResultSymbols = new byte[p_result.Length];
 			for(int i = 0; i< p_result.Length;i++)
 			{
 				// The int overload of Random.Range excludes the max, so symbols are 1 to 9.
@@ -245,8 +246,7 @@ public class WASlotRillLine : MonoBehaviour {
 		// anything.
 		resultType = -1;
 		
-		// Only the first p_result.Length entries of fakeResultSymbols are refreshed above. Entries
-		// beyond that keep earlier values but are never placed.
+		// fakeResultSymbols holds exactly p_result.Length entries, all refreshed above.
 		insertCurrectSymbol(fakeResultSymbols);
 		startCheckHeaderDis();
 		
