@@ -361,6 +361,7 @@ public class WASlotSymbol : MonoBehaviour {
 		if(aniObj)
 		{
 			aniDestroy(aniObj.gameObject);
+			aniObj = null;
 		}
 
 		if(aniWildNumObj)
