@@ -62,6 +62,7 @@ public class WOJBonusGame : MonoBehaviour {
 		// by 820.
 		bottomBtns.transform.localPosition = new Vector3(objManager.bonusBottomDoubleupFirstPos.x + 820, objManager.bonusBottomDoubleupFirstPos.y, objManager.bonusBottomDoubleupFirstPos.z);
 		darkBgObj.SetActive(false);
+		sent = false;
 	}
 
 	/// <summary>
@@ -350,6 +351,8 @@ public class WOJBonusGame : MonoBehaviour {
 
 	public void OnClickCollect()
 	{
+		if (sent) return;
+		sent = true;
 		StartCoroutine("bonusCollect");
 	}
 
