@@ -59,8 +59,8 @@ public class WOJElectronic : MonoBehaviour
 	/// </summary>
 	public void UpdateJackpotMoney(long jMoney)
 	{
-		// This line shows bet * symbolBetArr[10], a plain product with no pool share.
-		long value = wwManager.objManager.getBetChip() * wwManager.symbolBetArr[10];
+		// This line shows the pool share for symbolBetArr[10].
+		long value = (long)((float)wwManager.CurrentJackpotMoney * ((float)wwManager.objManager.getBetChip() / (float)wwManager.objManager.getMaxBet()) * ((float)wwManager.symbolBetArr[10] / 100f));
 		betInfoBack[0].GetComponent<tk2dTextMesh>().text = string.Empty + GameManager.Instance.ToStringMoney(value);
 		long value2 = (long)((float)wwManager.CurrentJackpotMoney * ((float)wwManager.objManager.getBetChip() / (float)wwManager.objManager.getMaxBet()) * ((float)wwManager.symbolBetArr[7] / 100f));
 		betInfo[7].GetComponent<tk2dTextMesh>().text = string.Empty + GameManager.Instance.ToStringMoney(value2);
