@@ -399,25 +399,7 @@ public class JobTestsC : WorldTest
         StringPack.STRING_TOURNAMENT_REBUY = "Rebuy for {0}?";
         try
         {
-            var go = new GameObject("TournamentPopup");
-            go.SetActive(false);
-            var popup = go.AddComponent<TournamentPopup>();
-            popup._Panel = go.AddComponent<UIPanel>();
-            popup._Panel.enabled = false;
-            popup._sprTitle = new GameObject("title").AddComponent<UISprite>();
-            popup._objToggle = new GameObject("toggle");
-            popup._lblDouble = new GameObject("double").AddComponent<UILabel>();
-            popup._lblMsg0 = new GameObject("msg0").AddComponent<UILabel>();
-            popup._lblMsg1 = new GameObject("msg1").AddComponent<UILabel>();
-            popup._lblMsg2 = new GameObject("msg2").AddComponent<UILabel>();
-            popup._btnOk = new GameObject("ok").AddComponent<UIImageButton>();
-            popup._btnCancel = new GameObject("cancel").AddComponent<UIImageButton>();
-            popup._btnClose = new GameObject("close").AddComponent<UIImageButton>();
-            popup._objFirework = new GameObject("firework");
-            popup._objPointFirework = new GameObject("fireworkPoint");
-            popup._objAddon = new GameObject("addon");
-            go.SetActive(true);
-            PlayerLoop.Frame(0.02f);
+            var popup = NewTournamentPopup();
 
             // Third place with a prize of 250,000.
             popup.SetPopupFinishMoney(3, 250000);
@@ -446,6 +428,52 @@ public class JobTestsC : WorldTest
             (StringPack.STRING_TOURNAMENT_FINISH_THANK_YOU, StringPack.STRING_TOURNAMENT_FINISH_THANK_YOU_MSG, StringPack.STRING_TOURNAMENT_FINISH_PRIZE, StringPack.STRING_TOURNAMENT_REBUY)
                 = (saved[0], saved[1], saved[2], saved[3]);
         }
+    }
+
+    // The tournament popup with its parts, hidden until a call shows it.
+    static TournamentPopup NewTournamentPopup()
+    {
+        var go = new GameObject("TournamentPopup");
+        go.SetActive(false);
+        var popup = go.AddComponent<TournamentPopup>();
+        popup._Panel = go.AddComponent<UIPanel>();
+        popup._Panel.enabled = false;
+        popup._sprTitle = new GameObject("title").AddComponent<UISprite>();
+        popup._objToggle = new GameObject("toggle");
+        popup._lblDouble = new GameObject("double").AddComponent<UILabel>();
+        popup._lblMsg0 = new GameObject("msg0").AddComponent<UILabel>();
+        popup._lblMsg1 = new GameObject("msg1").AddComponent<UILabel>();
+        popup._lblMsg2 = new GameObject("msg2").AddComponent<UILabel>();
+        popup._btnOk = new GameObject("ok").AddComponent<UIImageButton>();
+        popup._btnCancel = new GameObject("cancel").AddComponent<UIImageButton>();
+        popup._btnClose = new GameObject("close").AddComponent<UIImageButton>();
+        popup._objFirework = new GameObject("firework");
+        popup._objPointFirework = new GameObject("fireworkPoint");
+        popup._objAddon = new GameObject("addon");
+        go.SetActive(true);
+        PlayerLoop.Frame(0.02f);
+        return popup;
+    }
+
+    [Fact]
+    public void A_rebuy_taken_before_its_time_leaves_the_finish_that_follows_open()
+    {
+        TestHost.NewScene();
+        TestHost.Started();
+        if (GameManager.Instance == null) new GameObject("GameManager").AddComponent<GameManager>();
+        var popup = NewTournamentPopup();
+        popup._objToggle.AddComponent<UIToggle>();
+
+        // A rebuy offered for 3 seconds, taken after 1; the game ends a second later with a prize.
+        popup.SetPopUpRebuy(1, 3);
+        TestHost.Frames(1.0f);
+        popup.OnOKButtonClick();
+        Assert.False(popup._Panel.enabled);
+        TestHost.Frames(1.0f);
+        popup.SetPopupFinishMoney(3, 250000);
+        TestHost.Frames(1.5f);
+        Assert.True(popup._Panel.enabled);
+        Assert.Equal("popup_title_finished", popup._sprTitle.spriteName);
     }
 
     [Fact]

@@ -37,6 +37,18 @@ public class LobbyTests
         Assert.Null(res.rBuddyInfos);
     }
 
+    // The lobby's /GameServerBlind answer, as CasinoLobby hands it to getBlindStep to pick the table
+    // an event click joins (a blackjack player with 10,000,000 chips or more: step 2).
+    [Fact]
+    public void The_blind_step_is_looked_up_among_all_the_listed_blinds()
+    {
+        string blind(int step) => "{\"BLIND_STEP\":\"" + step + "\",\"BLIND_OPTION_NO\":\"" + (10 + step) + "\"}";
+        var answer = SimpleJSON.JSON.Parse("{\"Result\":{\"PROC_STAT\":\"00\"},\"List\":{\"GAME_BLIND_INFO\":["
+            + string.Join(",", Enumerable.Range(1, 4).Select(blind)) + "]}}");
+
+        Assert.Equal("13", N_gameServerConnector.getBlindStep(answer, 2)?["BLIND_OPTION_NO"].Value);
+    }
+
     [Fact]
     public void A_completed_quest_arrives_under_the_event_words()
     {
@@ -134,6 +146,14 @@ public class LobbyTimeBonusTests : WorldTest
     }
 
     [Fact]
+    public void A_time_bonus_more_than_an_hour_away_counts_its_hours_in_the_minutes()
+    {
+        var ui = Widget("{\"List\":[{\"BONUS_TYPE\":\"1\",\"REMAIN_SECOND\":\"7325\",\"REWARD_YN\":\"0\",\"REWARD_CHIP\":\"626\",\"BONUS_CHIP\":\"1878\"}]}");
+        TestHost.Frames(1.05f);
+        Assert.Matches("^122 : 0[45]$", ui.timeBonusTime.text);
+    }
+
+    [Fact]
     public void A_claimed_or_missing_time_bonus_shows_its_day_state()
     {
         var claimed = Widget("{\"List\":[{\"BONUS_TYPE\":\"3\",\"REMAIN_SECOND\":\"0\",\"REWARD_YN\":\"1\",\"REWARD_CHIP\":\"0\",\"BONUS_CHIP\":\"0\"}]}");
@@ -201,6 +221,17 @@ public class LobbyAttendanceTests : WorldTest
         var popup = Popup(1, 3, 3);
         Assert.Equal(new[] { "done", "today+", "today+" }, popup.items.Select(State).ToArray());
     }
+
+    [Fact]
+    public void A_refused_claim_leaves_todays_day_clickable()
+    {
+        var popup = Popup(1, 1, 2, 3, 0);
+        popup.items[2].AddComponent<tk2dSprite>();
+        popup.OnClickItem(popup.items[2].AddComponent<tk2dUIItem>());
+        typeof(CPopUpAttendance).GetMethod("ApiBeginnerAttendanceEventRewardReceived", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(popup, new object[] { MGASClient.RESULT.SUCCESS, "{\"Result\":{\"PROC_STAT\":\"01\"}}" });
+        Assert.Equal("today+", State(popup.items[2]));
+    }
 }
 
 // The gift box, fed the server's /GiftBoxReceive pages as MGASClient hands them over.
@@ -233,6 +264,44 @@ public class LobbyGiftTests : WorldTest
         Assert.Equal(20, box.giftList.Count);
         Gift third = box.giftList[2];
         Assert.Equal(("Mina", "chips", "903", "2026-12-04", "a3", 3000), (third.sNick, third.sGift, third.sGiftSeq, third.sDay, third.sAvatarUrl, third.iItemQty));
+    }
+
+    [Fact]
+    public void A_gift_of_several_shows_the_whole_amount_of_a_decimal_gift_text()
+    {
+        TestHost.Started();
+        PlayerLoop.LoadScene("ManagerScene");
+        var go = new GameObject("giftBox");
+        go.SetActive(false);
+        var box = go.AddComponent<CPopGift_GiftBox>();
+        box.btnReceiveAll = new GameObject("receiveAll").AddComponent<tk2dUIUpDownButtonExt>();
+        box.btnReceiveAll.gameObject.AddComponent<BoxCollider>();
+        box.scrollArea = new GameObject("scroll").AddComponent<tk2dUIScrollableArea>();
+        go.SetActive(true);
+        // One gift of two "1.5K CHIP" boxes, a row built from the page.
+        Answer(box, "{\"SENDER_AVATAR\":\"\",\"SEND_DAY\":\"0\",\"GIFT_SEQ\":\"901\",\"SUBJECT\":\"Mina\",\"ITEM_NAME\":\"1.5K CHIP\",\"ITEM_QTY\":\"2\"}");
+
+        var row = Object.FindObjectOfType<CPopGift_GiftBox_Item>();
+        Assert.Equal(GameManager.Instance.ToStringMoney(3000, GameManager.eMoneyPrintType.MONEY_TYPE_NODALAR_FLOAT) + " CHIP", row.txtItem.Text);
+    }
+
+    // A buddy row's gift button locks itself for two seconds as it opens the gift box
+    // (CasinoBuddy.GiftBoxOpen); a second buddy's button pressed meanwhile comes back too.
+    [Fact]
+    public void The_gift_buttons_of_two_buddies_pressed_in_turn_both_come_back()
+    {
+        TestHost.NewScene();
+        if (AssignManager.Instance == null) new GameObject("AssignManager").AddComponent<AssignManager>();
+        var first = new GameObject("giftFirst").AddComponent<UIButton>();
+        var second = new GameObject("giftSecond").AddComponent<UIButton>();
+
+        AssignManager.Instance.EnableButton(first);
+        TestHost.Frames(1f);
+        AssignManager.Instance.EnableButton(second);
+        TestHost.Frames(2.5f);
+
+        Assert.True(first.isEnabled);
+        Assert.True(second.isEnabled);
     }
 }
 

@@ -168,6 +168,33 @@ public class SlotMachineTestsC : WorldTest
     }
 
     [Fact]
+    public void Alice_a_reel_given_no_result_after_a_spin_stops_at_once()
+    {
+        var manager = Enter<AliceSlotManager>("AliceSlot", 82);
+        // The game levels the top UI's gauge reads as a spin ends (basic_info, from the CDN): none.
+        TestHost.Downloaded("basic_info", "DROP TABLE IF EXISTS GAME_LEVEL_INFO; CREATE TABLE GAME_LEVEL_INFO (GAME_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER, BONUS_POINT INTEGER);");
+        using var link = new GameLink();
+        Open(link, FPPacketSL82.HPD_SL82, B(I32(1), I64(1000000), Bets, I32(0), new byte[11 * 6 * 4]), B(B(0), I64(1000000), I32(100), B(0, 0), new byte[4], I32(7)));
+        Until(() => manager.dwTableActionID == 7);
+        Spun(link, manager.spinClick, FPPacketSL82.HPD_SL82);
+        byte[] symbols = Symbols5x3.Concat(Symbols5x3).Take(24).ToArray();
+        Answered(link, FPPacketSL82.HPD_SL82, () => manager.dwTableActionID, I32(0), B(0), symbols, new byte[50 + 24 + 24 + 6 + 1 + 8 + 1 + 1 + 8]);
+
+        TestHost.Frames(3f);   // the spin's end (onSpinEnd) lets the next one go
+
+        // The next spin's result gives the first reel no result (its first symbol 0): that reel
+        // stops at once and the spin ends, every reel at rest.
+        manager.spinClick();
+        TestHost.Frames(0.1f);
+        Assert.Equal((FPPacketSL82.HPD_SL82, 0x0B), GameLink.Words(link.Request()));
+        byte[] second = B(0, 2, 3, 4).Concat(symbols.Skip(4)).ToArray();
+        link.Answer(FPPacketSL82.HPD_SL82, 0x0C, I32(0), B(0), second, new byte[50 + 24 + 24 + 6 + 1 + 8 + 1 + 1 + 8], I32(9));
+        link.Answer(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG);
+        Until(() => manager.dwTableActionID == 9);
+        Until(() => manager.rillManager.rillLines.All(r => r.isRollEnd), 10f);
+    }
+
+    [Fact]
     public void FSB_a_spin_is_sent_from_its_button_and_lands_on_the_servers_result()
     {
         var manager = Enter<FSBSlotManager>("FengShenBangSlot", 83);

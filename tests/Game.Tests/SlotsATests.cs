@@ -146,6 +146,20 @@ public class SlotsATests : WorldTest
     }
 
     [Fact]
+    public void Vegas_a_player_sitting_down_before_the_table_comes_shows_in_the_user_list()
+    {
+        var vegas = Enter<VegasSlotManager>("SocialSlot");
+        // MPSC_SEAT_DOWN3 in seat 0 while the other five seats are still as the list starts them
+        // (no name, no points): the user, seated.
+        byte[] seat = new byte[122];
+        System.BitConverter.GetBytes(1u).CopyTo(seat, 0);
+        System.BitConverter.GetBytes(70000).CopyTo(seat, 4);
+        Hand(vegas, FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, B(0), seat);
+        TestHost.Frames(0.5f);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<VegasSlotProfile>(), p => p.userNo == 70000);
+    }
+
+    [Fact]
     public void Pang_a_spin_sends_the_bet_and_the_servers_symbols_drop_onto_its_board()
     {
         var pang = Enter<PangSlotManager>("PangSlot");

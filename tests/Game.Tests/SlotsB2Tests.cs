@@ -123,6 +123,36 @@ public class SlotsB2Tests : WorldTest
     }
 
     [Fact]
+    public void BAB_an_auto_spin_of_one_spins_once()
+    {
+        GameObject scene = Enter("BeautyAndBeastSlot");
+        var manager = scene.GetComponent<BABSlotManager>();
+        // The game levels the top UI's gauge reads as the spin ends (basic_info, from the CDN): none.
+        TestHost.Downloaded("basic_info", "DROP TABLE IF EXISTS GAME_LEVEL_INFO; CREATE TABLE GAME_LEVEL_INFO (GAME_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER, BONUS_POINT INTEGER);");
+        using var link = new GameLink();
+        Func<int, int, HS_PK_HEADER> factory = FPPacketSL71.CreateHeader;
+        int group = FPPacketSL71.HPD_SL71;
+        // The options' auto-spin counts 1, 10, 25 and 50, every bet and count open.
+        Answer(scene, ServerPacket(group, 1, SocialTable()), factory);
+        Answer(scene, ServerPacket(FPPacketSL.HPD_SL_COMMON, FPPacketSL.MPSC_SL_OPTION_INFO_TAG, new byte[32], new[] { 1u, 10u, 25u, 50u }.SelectMany(BitConverter.GetBytes).ToArray()), FPPacketSL.CreateHeader);
+        Answer(scene, ServerPacket(FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, I64(-100000, 100000)));
+        Answer(scene, ServerPacket(group, 2, new byte[1], I64(100000), BitConverter.GetBytes(100u), new byte[2], BitConverter.GetBytes(7u)), factory);
+        TestHost.Frames(0.2f);
+
+        // The auto-spin list's first item: one spin, sent at once.
+        manager.selectAutoSpin(new GameObject("autoSpin0").AddComponent<tk2dUIItem>());
+        TestHost.Frames(0.1f);
+        Assert.Equal(Written(new MPCS_SL71_SELECT_REQ { HWord = FPPacketSL71.HPD_SL71, LWord = 11, dwBetMoney = 100, dwTableActionID = 7 }), link.Request());
+
+        byte[,] symbols = { { 1, 2, 3, 4 }, { 5, 6, 1, 2 }, { 3, 4, 5, 6 }, { 2, 1, 4, 3 }, { 6, 5, 2, 1 } };
+        Answer(scene, ServerPacket(group, 12, new byte[5], symbols.Cast<byte>().ToArray(), new byte[40 + 20 + 80 + 2], I64(0), BitConverter.GetBytes(8u)), factory);
+        Answer(scene, ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG));
+        TestHost.Frames(8f);
+        // The spin over, no second one is taken: the play money lost one bet (100 on each of 40 lines).
+        Assert.Equal(100000 - 100 * 40, GlobalData.g_lGameMoney);
+    }
+
+    [Fact]
     public void TOM_a_spin_sends_its_request_and_the_reels_land_on_the_results_symbols()
     {
         GameObject scene = Enter("TreasureOfMayaSlot");
@@ -184,6 +214,23 @@ public class SlotsB2Tests : WorldTest
         Round(scene, link, FPPacketSL75.CreateHeader, new byte[12].Concat(Bets).Concat(new byte[4 + 4 * 11 * 3]).ToArray(), 2,
             new MPCS_SL75_SELECT_REQ { HWord = FPPacketSL75.HPD_SL75, LWord = 11, dwBetMoney = 100, dwTableActionID = 7 }, 5, symbols, 1, 5 + 9 + 10 + 9 + 3 + 3);
         Landed(manager.rillManager.rillLines, symbols);
+    }
+
+    [Fact]
+    public void WOJ_a_jackpot_renewal_shows_the_pools_share_on_the_first_back_jackpot_label()
+    {
+        GameObject scene = Enter("WheelOfJackpotSlot");
+        var manager = scene.GetComponent<WOJManager>();
+        // The table's pay table: row 10 (its third column) a 5 percent share of the pool.
+        byte[] payTable = new byte[4 * 11 * 3];
+        BitConverter.GetBytes(5u).CopyTo(payTable, 4 * (10 * 3 + 2));
+        Answer(scene, ServerPacket(FPPacketSL75.HPD_SL75, 1, new byte[12].Concat(Bets).Concat(new byte[4]).Concat(payTable).ToArray()), FPPacketSL75.CreateHeader);
+        TestHost.Frames(0.1f);
+        // A pool of 1,000,000 at the first bet (100 of the top 1000): 1,000,000 * 0.1 * 5% = 5,000,
+        // as the table's start shows it.
+        Answer(scene, ServerPacket(FPPacket_R.HPD_PLAY_R, FPPacket_R.MPSC_R_STATUS_INFO_TAG, B(4), I64(1000000)), FPPacket_R.CreateHeader);
+        TestHost.Frames(0.1f);
+        Assert.Equal(GameManager.Instance.ToStringMoney(5000), manager.wojElectronic.betInfoBack[0].GetComponent<tk2dTextMesh>().text);
     }
 
     [Fact]

@@ -81,14 +81,41 @@ public class TableGameTestsA : WorldTest
     }
 
     [Fact]
-    public void A_roulette_round_takes_the_bets_from_the_spots_refuses_one_over_the_limit_shows_the_wheels_number_and_lights_the_won_straight()
+    public void A_baccarat_result_shows_the_seats_balance_as_the_server_counts_it()
+    {
+        var m = Enter("Baccarat", 51).GetComponent<BCGameManager>();
+        SceneManager.Instance._eSceneState = SceneManager.eScene.BCGame;
+        m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_TABLE_OPTION_TAG, B(12, 51, 0), I64(100), I64(100000), I64(100), I64(500), I64(1000), I64(5000), I64(10000), I16(60), I32(0), B(15, 3)));
+        m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_TABLE_INFO2_TAG, I32(1), I32(0), I32(1), B(1, 0xFF), I64(100000), I64(0), I16(0), B(0), I32(0),
+            Many(12, Seat(0, 0, 0, "")), B(0x80, 0x80, 0x80, 0x80, 0x80, 0x80), Many(60, I64(0)), new byte[12], B(0xFF), new byte[64]));
+        TestHost.Frames(0.2f);
+        m.OnQuickPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, B(3), Seat(2, 70001, 100000, "me")));
+        m.OnPacket(Popped(FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, I64(-100000), I64(100000)));
+        TestHost.Frames(0.2f);
+        Assert.Equal(100000L, GlobalData.userTotalPlayingAccount);
+
+        // The round's result: seat 3 won 1,000, its balance now 101,000 (n64Account, then n64Earn).
+        m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_RESULT_INFO_TAG, Many(3, I64(0)), I64(101000), Many(8, I64(0)),
+            Many(3, I64(0)), I64(1000), Many(8, I64(0)), new byte[60], new byte[12], B(0xFF)));
+        TestHost.Frames(5f);
+        Assert.Equal(101000L, GlobalData.userTotalPlayingAccount);
+    }
+
+    // Roulette entered, its table: bets 100 to 100 000, chips 100 to 10 000, 3 s to bet; every seat empty.
+    static RouletteManager RouletteTable()
     {
         var m = Enter("Roulette", 14).GetComponent<RouletteManager>();
-        // The table: bets 100 to 100 000, chips 100 to 10 000, 3 s to bet; every seat empty.
         m.OnPacket(Popped(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_TABLE_OPTION_TAG, B(6, 14), I64(100), I64(100000), I64(100), I64(500), I64(1000), I64(5000), I64(10000), I16(60), I32(0), B(3, 3, 5, 5)));
         m.OnPacket(Popped(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_TABLE_INFO_TAG, I32(1), I32(0), I32(1), B(1, 0xFF), I64(100000), I64(0), I16(0), B(0), I32(1),
             Many(6, Seat(0, 0, 0, "")), new byte[6], B(0xFF), I32(0), new byte[14], B(0xFF), Seat(0, 0, 0, ""), I64(0), new byte[100]));
         TestHost.Frames(0.2f);
+        return m;
+    }
+
+    [Fact]
+    public void A_roulette_round_takes_the_bets_from_the_spots_refuses_one_over_the_limit_shows_the_wheels_number_and_lights_the_won_straight()
+    {
+        var m = RouletteTable();
         // Seated at 2 with the chips brought in, then the stage's betting time.
         GameObject.Find("Users/user2").SendMessage("sitButtonClick");
         m.OnQuickPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, B(2), Seat(2, 70001, 100000, "me")));
@@ -124,6 +151,26 @@ public class TableGameTestsA : WorldTest
         TestHost.Frames(2.5f);
         Assert.Equal(-210.4f, m.GetComponent<RouletteObjManager>().gameBoardTran.localPosition.x, 2);
         Assert.True(m.gameBoard.BetAreaAniObjs[14].activeSelf && m.gameBoard.myWinAnis[0].activeSelf);
+    }
+
+    [Fact]
+    public void A_roulette_seat_shows_its_next_players_rebuy_after_its_last_player_left_marked_bankrupt()
+    {
+        var m = RouletteTable();
+        // Another player at 4 is marked bankrupt and leaves at once (the seat's leave is handled as it comes).
+        m.OnQuickPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, B(4), Seat(2, 70002, 100000, "p2")));
+        TestHost.Frames(0.2f);
+        m.OnPacket(Popped(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_ACCOUNT_ANI_TAG, B(0, 0, 0, 0, 2, 0)));
+        m.OnPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_INFO_TAG, B(4), I32(0)));
+        TestHost.Frames(0.5f);
+        // The next player there rebuys: the seat plays its rebuy.
+        m.OnQuickPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, B(4), Seat(2, 70003, 100000, "p3")));
+        TestHost.Frames(0.2f);
+        m.OnPacket(Popped(FPPacketRL.HPD_RL, FPPacketRL.MPSC_RL_ACCOUNT_ANI_TAG, B(0, 0, 0, 0, 1, 0)));
+        TestHost.Frames(0.5f);
+        var userAni = m.userInfoManager.getSeatData(4).transform.Find("profile/userAni").GetComponent<tk2dSpriteAnimator>();
+        var clip = (tk2dSpriteAnimationClip)typeof(tk2dSpriteAnimator).GetField("currentClip", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(userAni);
+        Assert.Equal("rebuy", clip?.name);
     }
 
     // One hold'em seat's record (MS_SEAT_INFO): state, user, chips, nick.
@@ -186,6 +233,19 @@ public class TableGameTestsA : WorldTest
         TestHost.Frames(4f);
         QHUser winner = UnityEngine.Object.FindObjectsOfType<QHUser>().Single(u => u._bServerSeatNum == 4);
         Assert.True(winner._objWinner.activeSelf);
+    }
+
+    [Fact]
+    public void A_holdem_table_shows_a_player_whose_nick_holds_braces()
+    {
+        var m = Enter("Holdem", 1).GetComponent<QHGameScene>();
+        void Hand(int hword, int lword, params byte[][] body) => m.SendMessage("OnPacket", Popped(hword, lword, body));
+        Hand(HO, FPPacketHO.MPSC_HO_TABLE_OPTION_TAG, B(9, 1, 0), I64(100), I64(200), I16(100), B(15, 3), I16(200), I16(20));
+        Hand(HO, FPPacketHO.MPSC_HO_TABLE_INFO_TAG, I32(1), I32(0), B(1, 0xFF), I64(100000), B(0), I32(0), B(0xFF, 0xFF, 0, 0),
+            Many(4, HSeat(0, 0, 0, "")), HSeat(2, 9, 50000, "{dealer}"), Many(4, HSeat(0, 0, 0, "")), Many(9, new byte[3]), new byte[6], Many(18, I64(0)));
+        TestHost.Frames(0.5f);
+        QHUser seat = UnityEngine.Object.FindObjectsOfType<QHUser>().Single(u => u._bServerSeatNum == 4);
+        Assert.Equal(("{dealer}", 50000L), (seat._labelName.Text, seat.lUserMoney));
     }
 
     [Fact]
