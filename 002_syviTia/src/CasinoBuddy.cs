@@ -915,12 +915,7 @@ public class CasinoBuddy : cUIScrollListBase
 	void ApiGcmSendInfo( MGASClient.RESULT result, string text )
 	{
 		Debug.Log("CBApiInviteGCM 결과 : " + text);
-		if( result != RESULT.SUCCESS )
-		{
-			PopupManager.Instance.CreatePopup_Ok( StringPack.STRING_GIFT_FAIL, null, false );
-			return;
-		}
-		var source = JSON.Parse( text );
+		var source = result == RESULT.SUCCESS ? JSON.Parse( text ) : null;
 		if( source == null || !"00".Equals( source[ "Result" ][ "PROC_STAT" ].Value ) )
 		{
 			PopupManager.Instance.CreatePopup_Ok( StringPack.STRING_GIFT_FAIL, null, false );
