@@ -77,7 +77,8 @@ public class TOMPayLine : MonoBehaviour {
     /// </summary>
     public void payArrAniComplete(Spine.AnimationState state, int trackIndex, int loopCount)
     {       
-        if (ani.AnimationName == aniName && ani.state.GetCurrent(trackIndex) != null && ani.state.GetCurrent(trackIndex).Loop)
+        Spine.TrackEntry current = state.GetCurrent(trackIndex);
+        if (ani.AnimationName == aniName && current != null && current.Loop)
         {
             return;
         }
