@@ -15,7 +15,6 @@ public class CPopRotateStar : CPopupBase {
 	public static float fGravity = -14.8f ;
 	
 	private bool isShown ;
-	private bool isMovingExp ;
  	private Vector3 p ;
  	private Vector3 z ;
  
@@ -53,8 +52,8 @@ public class CPopRotateStar : CPopupBase {
 			vMove = new Vector3( vMove.x , fBounce , 0f );
 			transform.localPosition += vMove;
 			fBounce /= 2.0f ;
-			if( !isMovingExp && fBounce <= 0.01f ){
-				isMovingExp = true;
+			// Starts only on the frame the bounce first passes 0.01.
+			if( fBounce <= 0.01f && fBounce * 2.0f > 0.01f ){
 				MoveMyExp();
 			}
 		}else{
