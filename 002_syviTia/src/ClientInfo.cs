@@ -665,17 +665,10 @@ public class ClientInfo : MonoBehaviour
     void ContinueForUpdateRecommendCancel()
     {
         // The parse queues the version request through initDownUrl and cachingInit, so only the
-        // postponement time is recorded here.
+        // postponement time is recorded here; the stored timestamp is what the 12-hour
+        // postponement check in InitializeCallback reads.
         parseInfoDataSimple2(initStrData);
         PlayerPrefs.SetString("RecommendUpdate", DateTime.Now.ToString());
-    }
-
-    void Continue()
-    {
-        // The stored timestamp is what the 12-hour postponement check in InitializeCallback reads.
-        PlayerPrefs.SetString("RecommendUpdate", DateTime.Now.ToString());
-
-        Continue2();
     }
 
     void Continue2()
