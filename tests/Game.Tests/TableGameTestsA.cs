@@ -35,16 +35,22 @@ public class TableGameTestsA : WorldTest
         return root;
     }
 
-    [Fact]
-    public void A_baccarat_round_takes_the_bets_from_the_place_button_refuses_one_over_the_limit_and_deals_the_cards()
+    // Baccarat entered, its table: bets 100 to 100 000, chips 100 to 10 000, 15 s to bet; every seat empty.
+    static BCGameManager BaccaratTable()
     {
         var m = Enter("Baccarat", 51).GetComponent<BCGameManager>();
         SceneManager.Instance._eSceneState = SceneManager.eScene.BCGame; // as the game link's answer sets it: the manager takes packets only there
-        // The table: bets 100 to 100 000, chips 100 to 10 000, 15 s to bet; every seat empty.
         m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_TABLE_OPTION_TAG, B(12, 51, 0), I64(100), I64(100000), I64(100), I64(500), I64(1000), I64(5000), I64(10000), I16(60), I32(0), B(15, 3)));
         m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_TABLE_INFO2_TAG, I32(1), I32(0), I32(1), B(1, 0xFF), I64(100000), I64(0), I16(0), B(0), I32(0),
             Many(12, Seat(0, 0, 0, "")), B(0x80, 0x80, 0x80, 0x80, 0x80, 0x80), Many(60, I64(0)), new byte[12], B(0xFF), new byte[64]));
         TestHost.Frames(0.2f);
+        return m;
+    }
+
+    [Fact]
+    public void A_baccarat_round_takes_the_bets_from_the_place_button_refuses_one_over_the_limit_and_deals_the_cards()
+    {
+        var m = BaccaratTable();
         // Seated at 3 with the chips brought in, then the stage's start and betting time.
         m.OnQuickPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, B(3), Seat(2, 70001, 100000, "me")));
         m.OnPacket(Popped(FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, I64(-100000), I64(100000)));
@@ -83,12 +89,7 @@ public class TableGameTestsA : WorldTest
     [Fact]
     public void A_baccarat_result_shows_the_seats_balance_as_the_server_counts_it()
     {
-        var m = Enter("Baccarat", 51).GetComponent<BCGameManager>();
-        SceneManager.Instance._eSceneState = SceneManager.eScene.BCGame;
-        m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_TABLE_OPTION_TAG, B(12, 51, 0), I64(100), I64(100000), I64(100), I64(500), I64(1000), I64(5000), I64(10000), I16(60), I32(0), B(15, 3)));
-        m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_TABLE_INFO2_TAG, I32(1), I32(0), I32(1), B(1, 0xFF), I64(100000), I64(0), I16(0), B(0), I32(0),
-            Many(12, Seat(0, 0, 0, "")), B(0x80, 0x80, 0x80, 0x80, 0x80, 0x80), Many(60, I64(0)), new byte[12], B(0xFF), new byte[64]));
-        TestHost.Frames(0.2f);
+        var m = BaccaratTable();
         m.OnQuickPacket(Popped(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, B(3), Seat(2, 70001, 100000, "me")));
         m.OnPacket(Popped(FPPacket.HPD_SYS, FPPacket.MPSC_CHANGE_ACCOUNT_TAG, I64(-100000), I64(100000)));
         TestHost.Frames(0.2f);
