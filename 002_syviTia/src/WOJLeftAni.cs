@@ -85,6 +85,7 @@ public class WOJLeftAni : MonoBehaviour
 			{
 				animName = "03";
 				// Returns before ++basicCnt, so the next idle count starts from 0.
+				anim.state.Complete -= OnComplete;
 				WalkingToNextPoint();
 
 				anim.state.SetAnimation(0, animName, anim.loop);
@@ -144,7 +145,11 @@ public class WOJLeftAni : MonoBehaviour
 			// Only the scale tween's elapsed time is read, so a resumed segment takes what is left
 			// of the original time. For example, duration 8 with 3 seconds gone gives a 5 second
 			// tween.
-			elapsedTime = tweenerScale.elapsed;
+			if (!tweenerScale.isComplete)
+			{
+				elapsedTime = tweenerScale.elapsed;
+				--walkingPointIdx;
+			}
 			tweenerScale.Pause();
 			tweenerScale.Kill();
 		}

@@ -22,7 +22,7 @@ namespace Holoville.HOTween
 
 		float delayLeft;
 		float time;
-		bool started, paused, killed;
+		bool started, paused, killed, complete;
 
 		internal Tweener(object target, float duration, TweenParms parms)
 		{
@@ -42,6 +42,11 @@ namespace Holoville.HOTween
 		/// Seconds played since the delay ran out, over all loops.
 		/// </summary>
 		public float elapsed { get { return time; } }
+
+		/// <summary>
+		/// True once the last loop has played to its end.
+		/// </summary>
+		public bool isComplete { get { return complete; } }
 
 		public void Play()
 		{
@@ -109,7 +114,7 @@ namespace Holoville.HOTween
 				throw;
 			}
 
-			if (done) Kill();
+			if (done) { complete = true; Kill(); }
 			if (onUpdate != null) onUpdate();
 			if (done && onComplete != null) onComplete();
 		}
