@@ -241,7 +241,7 @@ public class ClassicRillManager : MonoBehaviour
 		}
 		
 		payLineResult = pck.bPayLine_Result;
-		StartCoroutine(checkRollEnd());
+		StartCoroutine("checkRollEnd");
 
 		
 
@@ -395,6 +395,7 @@ public class ClassicRillManager : MonoBehaviour
 	/// </summary>
 	public void skip()
 	{
+		StopCoroutine("checkRollEnd");
 		StopCoroutine("showPayLineInterval");
 		StopCoroutine("spinEndInterval");
 		StartCoroutine("spinEndInterval", true);

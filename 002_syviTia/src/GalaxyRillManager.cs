@@ -334,7 +334,7 @@ public class GalaxyRillManager : MonoBehaviour
 			rillLines[i].setResult(resultData, markData, thrillTime[i]);
 		}
 		payLineResult = pck.bPayLine_Result;
-		StartCoroutine(checkRollEnd());
+		StartCoroutine("checkRollEnd");
 		gsManager.stopBt.SetActive(value: true);
 	}
 
@@ -586,6 +586,7 @@ public class GalaxyRillManager : MonoBehaviour
 
 	public void skip()
 	{
+		StopCoroutine("checkRollEnd");
 		StopCoroutine("showPayLineInterval");
 		StopCoroutine("spinEndInterval");
 		StartCoroutine("spinEndInterval", true);

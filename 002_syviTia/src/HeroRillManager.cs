@@ -176,7 +176,7 @@ public class HeroRillManager : MonoBehaviour {
 			rillLines[i].setResult(resultData, markData, thrillTime[i]);
 		}
 		payLineResult = pck.bPayLine_Result;
-		StartCoroutine(checkRollEnd());
+		StartCoroutine("checkRollEnd");
 
 		if (hsManager._espin == HeroSlotManager.eSpin.FreeSpin) {
 			hsManager.stopBt.SetActive(true);
@@ -315,6 +315,7 @@ public class HeroRillManager : MonoBehaviour {
 	/// Skipping stops the payline display and runs the spin end directly, flagged as skipped.
 	/// </summary>
 	public void skip() {
+		StopCoroutine("checkRollEnd");
 		StopCoroutine("showPayLineInterval");
 		StopCoroutine("spinEndInterval");
 		StartCoroutine("spinEndInterval", true);

@@ -178,7 +178,7 @@ public class VegasSlotRillManager : MonoBehaviour {
 				}
 		}
 		payLineResult = pck.bPayLine_Result;
-		StartCoroutine(checkRollEnd());
+		StartCoroutine("checkRollEnd");
 
 		if(vsManager._espin == VegasSlotManager.eSpin.FreeSpin)
 			vsManager.stopBt.SetActive(true);
@@ -386,6 +386,7 @@ public class VegasSlotRillManager : MonoBehaviour {
 	}
 
 	public void skip(){
+		StopCoroutine("checkRollEnd");
 		// Stopping by name only works because showPayLineInterval was started by name.
 		StopCoroutine("showPayLineInterval");
 		StopCoroutine("spinEndInterval");

@@ -268,7 +268,7 @@ public class WOJRillManager : MonoBehaviour
         }
 
 
-        StartCoroutine(checkRollEnd());
+        StartCoroutine("checkRollEnd");
     }
 
 
@@ -457,6 +457,7 @@ public class WOJRillManager : MonoBehaviour
 
 	public void skip()
 	{
+		StopCoroutine("checkRollEnd");
 		StartCoroutine(spinEndInterval(true));
 	}
 	
