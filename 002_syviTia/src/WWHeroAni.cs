@@ -145,7 +145,11 @@ public class WWHeroAni : MonoBehaviour
 		{
 			// Takes time already spent from the duration so the resumed tween finishes on the same
 			// schedule. Example: 1.5 s into a 4 s leg leaves 2.5 s.
-			elapsed = tweenerScale.elapsed;
+			if(!tweenerScale.isComplete)
+			{
+				elapsed = tweenerScale.elapsed;
+				walkingPointIdx--;
+			}
 			tweenerScale.Pause();
 			tweenerScale.Kill();
 		}
