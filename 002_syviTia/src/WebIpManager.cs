@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Singleton whose accessor builds the instance with new instead of through a GameObject.
+/// Singleton whose accessor builds the instance as a component on a GameObject.
 /// </summary>
 public class WebIpManager : MonoBehaviour {
 
@@ -11,7 +11,7 @@ public class WebIpManager : MonoBehaviour {
 		get
 		{
 			if( instance == null ) {
-				instance = new WebIpManager();
+				instance = new GameObject("WebIpManager").AddComponent<WebIpManager>();
 			}
 			
 			return instance;
