@@ -415,9 +415,9 @@ public class Networker
 	
 	public int SendPacket( HS_PK_HEADER packet )
 	{
-		// With no socket, only connection 0 keeps the packet and reconnects. Other IDs fail with
+		// With no live socket, only connection 0 keeps the packet and reconnects. Other IDs fail with
 		// -1. retrySendPkt holds just one packet, so a later one replaces it.
-		if( this._socket == null )
+		if( this._socket == null || ( !this._socket.isConnected && !this.CONNECTING ) )
 		{
 			if( ID == 0 )
 			{

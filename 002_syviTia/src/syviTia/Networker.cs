@@ -447,15 +447,15 @@ namespace syviTia
 		}
 	
 		/// <summary>
-		/// Returns 0 when queued, -1 with no socket on a non-zero id, -2 when Send fails and -3
-		/// when scrambling fails; with no socket on id 0 the packet is kept in retrySendPkt and a
-		/// reconnect starts.
+		/// Returns 0 when queued, -1 with no live socket on a non-zero id, -2 when Send fails and
+		/// -3 when scrambling fails; with no live socket on id 0 the packet is kept in retrySendPkt
+		/// and a reconnect starts.
 		/// </summary>
 		public int SendPacket( HS_PK_HEADER packet )
 		{
 			Debug.Log ("SendPacket H:" + packet.HWord + " L:" + packet.LWord);
 
-			if (_socket == null) {
+			if (_socket == null || (!_socket.Connected && !CONNECTING)) {
 				if (_id == 0) {
 					retrySendPkt = packet;
 					PopupManager.Instance.AddLoading();
