@@ -41,7 +41,7 @@ namespace WebSocket
 		/// </summary>
 		public void PutData(byte[] data, int size)
 		{
-			if ((size <= 0) || ((Count + size) > m_buffer.Length))
+			if ((size <= 0) || ((Count + size) >= m_buffer.Length))
 			{
 				return;
 			}
@@ -64,7 +64,7 @@ namespace WebSocket
 
 		public void PutData(IntPtr data, int size)
 		{
-			if ((size <= 0) || ((Count + size) > m_buffer.Length))
+			if ((size <= 0) || ((Count + size) >= m_buffer.Length))
 			{
 				return;
 			}
@@ -168,8 +168,8 @@ namespace WebSocket
         int len = 0;
 
 		/// <summary>
-		/// Incoming messages wait here until Recv asks for them; data over 8192 pending bytes is
-		/// dropped.
+		/// Incoming messages wait here until Recv asks for them; data that would fill all 8192
+		/// bytes is dropped.
 		/// </summary>
 		CRingBuffer recv_ring_buffer = new CRingBuffer(8192);
 		
@@ -297,12 +297,14 @@ namespace WebSocket
 			
         	recv_ring_buffer.PutData( recved, recved.Length );
 
-        	// The pending callback stays registered, so each later message also fills the same
-        	// buffer and calls it again.
+        	// The pending callback is cleared before it runs, so later messages wait in the ring
+        	// buffer for the next Recv.
         	if( OnRecv != null && recvbuf != null ) {
     			int recvlen = Math.Min(recv_ring_buffer.Count, len);
         		recv_ring_buffer.GetData(recvbuf, recvlen);
         		delegateOnRecv d = OnRecv;
+        		OnRecv = null;
+        		recvbuf = null;
         		d(recvlen);
         	}
         }
