@@ -28,9 +28,11 @@ public class ZeusPayLine : MonoBehaviour {
 	}
 
 	void Start () {
-		// Start overwrites any name set by payLineId before Start runs with the scene's default
-		// clip.
-		aniName = ani.AnimationName;
+		// Start uses the scene's default clip only when payLineId has not set a name before Start
+		// runs.
+		if (string.IsNullOrEmpty(aniName)) {
+			aniName = ani.AnimationName;
+		}
 	}
 
 	// Update is called once per frame
