@@ -1317,6 +1317,7 @@ public class FSBSlotManager : MonoBehaviour
         // Spin mode 2 skips the reel animation and ends the spin at once.
         if (pck.bSpinMode == 2.0)
         {
+            this.isResultRecived = true;
             this.onSpinEnd();
         }
         else

@@ -931,6 +931,7 @@ public class JBSlotManager : MonoBehaviour {
 		// Spin mode 2 ends the spin right away without a reel result; every other mode sets up
 		// free-spin counts before the reels receive the result.
 		if(pck.bSpinMode == 2) { 
+			isResultRecived = true;
 			onSpinEnd();
 		}else{
 			isResultRecived = true;

@@ -1167,6 +1167,7 @@ public class ZeusSlotManager : MonoBehaviour
 		}
 		if (pck.bSpinMode == 2)
 		{
+			isResultRecived = true;
 			onSpinEnd();
 		}
 		else
