@@ -808,6 +808,7 @@ public class ZeusSymbol : MonoBehaviour
 		}
 		
 		tk2dSprite spr = this.spr.GetComponent<tk2dSprite>();
+        gdSpr.gameObject.SetActive(false);
         // Ids 0 to 3 use the first sprite collection, all others the second.
         if (p_symbolId < 4)
         {
@@ -815,8 +816,8 @@ public class ZeusSymbol : MonoBehaviour
         }
         else
         {
-            // Ids 9 and 11 have an extra overlay sprite in gdSpr; other ids leave gdSpr in
-            // whatever state it had.
+            // Ids 9 and 11 have an extra overlay sprite in gdSpr; other ids leave gdSpr
+            // hidden.
             if (p_symbolId == 9)
             {
                 gdSpr.gameObject.SetActive(true);
@@ -901,7 +902,7 @@ public class ZeusSymbol : MonoBehaviour
 			}
 			else
 			{
-				tk2dSprite wildSpr = multiple.GetComponent<tk2dSprite>();
+				tk2dSprite wildSpr = multiple != null ? multiple.GetComponent<tk2dSprite>() : null;
 				
 				spr.transform.localScale = Vector3.one;
 				spr.SetSprite(symbolSprNames[12]);
