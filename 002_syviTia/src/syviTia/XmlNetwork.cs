@@ -65,10 +65,15 @@ namespace syviTia {
 						data = XmlHelper.Deserialize(www.text, t);
 						receiver.ReceiveXml(data);
 					}
-					catch (System.InvalidOperationException) {
+					catch (System.InvalidOperationException e) {
 						// 서버가 준 에러
-						SvrError error = XmlHelper.Deserialize(www.text, typeof(SvrError)) as SvrError;
-						receiver.NetError(error.err_msg);
+						SvrError error = null;
+						try {
+							error = XmlHelper.Deserialize(www.text, typeof(SvrError)) as SvrError;
+						}
+						catch (System.InvalidOperationException) {
+						}
+						receiver.NetError(error != null ? error.err_msg : e.Message);
 					}
 				}
 			}
