@@ -39,8 +39,8 @@ public class tk2dRadialSpriteGeomGen {
 	public static void SetRadialSpriteGeom(Vector3[] pos, Vector2[] uv, Vector3[] norm, Vector4[] tang, int offset, tk2dSpriteDefinition spriteDef, Vector3 scale)
 	{
 		#region Position
-		// Midpoint of corners 0 and 3, taken without the scale, unlike the corner positions below.
-		Vector3 center = (spriteDef.positions[3] - spriteDef.positions[0]) * 0.5f + spriteDef.positions[0];
+		// Midpoint of corners 0 and 3, scaled like the corner positions below.
+		Vector3 center = Vector3.Scale( (spriteDef.positions[3] - spriteDef.positions[0]) * 0.5f + spriteDef.positions[0], scale );
 		
 	    // Half of the scaled edge from corner 0 to corner 1; for corners (0,0) and (0,2) with
 	    // scale 1 this is (0,1).
@@ -48,20 +48,20 @@ public class tk2dRadialSpriteGeomGen {
 	    Vector3 h_dir = Vector3.Scale( (spriteDef.positions[2] - spriteDef.positions[0]), scale ) * 0.5f;
 		
 		// The four inner grid vertices all sit at the center.
-		pos[1*4+1] = pos[1*4+2] = pos[2*4+1] = pos[2*4+2] = center;
+		pos[offset+1*4+1] = pos[offset+1*4+2] = pos[offset+2*4+1] = pos[offset+2*4+2] = center;
 		
 		// The grid corners take the four definition corners, scaled.
-		pos[0*4+0] = Vector3.Scale( spriteDef.positions[0], scale );
-		pos[0*4+3] = Vector3.Scale( spriteDef.positions[1], scale );
-		pos[3*4+0] = Vector3.Scale( spriteDef.positions[2], scale );
-		pos[3*4+3] = Vector3.Scale( spriteDef.positions[3], scale );
+		pos[offset+0*4+0] = Vector3.Scale( spriteDef.positions[0], scale );
+		pos[offset+0*4+3] = Vector3.Scale( spriteDef.positions[1], scale );
+		pos[offset+3*4+0] = Vector3.Scale( spriteDef.positions[2], scale );
+		pos[offset+3*4+3] = Vector3.Scale( spriteDef.positions[3], scale );
 		
 		// Each edge midpoint is written to two grid slots, giving the pair of vertices along that
 		// side.
-		pos[0*4+1] = pos[0*4+2] = center - h_dir;
-		pos[1*4+0] = pos[2*4+0] = center - v_dir;
-		pos[1*4+3] = pos[2*4+3] = center + v_dir;
-		pos[3*4+1] = pos[3*4+2] = center + h_dir;
+		pos[offset+0*4+1] = pos[offset+0*4+2] = center - h_dir;
+		pos[offset+1*4+0] = pos[offset+2*4+0] = center - v_dir;
+		pos[offset+1*4+3] = pos[offset+2*4+3] = center + v_dir;
+		pos[offset+3*4+1] = pos[offset+3*4+2] = center + h_dir;
 		#endregion
 		
 		#region UV
@@ -71,23 +71,22 @@ public class tk2dRadialSpriteGeomGen {
 		// (0.5,0.5).
 		Vector2 centeruv = spriteDef.uvs[0] + v_diruv + h_diruv;
 		
-		uv[1*4+1] = uv[1*4+2] = uv[2*4+1] = uv[2*4+2] = centeruv;
+		uv[offset+1*4+1] = uv[offset+1*4+2] = uv[offset+2*4+1] = uv[offset+2*4+2] = centeruv;
 		
-		uv[0*4+0] = spriteDef.uvs[0];
-		uv[0*4+3] = spriteDef.uvs[1];
-		uv[3*4+0] = spriteDef.uvs[2];
-		uv[3*4+3] = spriteDef.uvs[3];
+		uv[offset+0*4+0] = spriteDef.uvs[0];
+		uv[offset+0*4+3] = spriteDef.uvs[1];
+		uv[offset+3*4+0] = spriteDef.uvs[2];
+		uv[offset+3*4+3] = spriteDef.uvs[3];
 		
-		uv[0*4+1] = uv[0*4+2] = centeruv - h_diruv;
-		uv[1*4+0] = uv[2*4+0] = centeruv - v_diruv;
-		uv[1*4+3] = uv[2*4+3] = centeruv + v_diruv;
-		uv[3*4+1] = uv[3*4+2] = centeruv + h_diruv;
+		uv[offset+0*4+1] = uv[offset+0*4+2] = centeruv - h_diruv;
+		uv[offset+1*4+0] = uv[offset+2*4+0] = centeruv - v_diruv;
+		uv[offset+1*4+3] = uv[offset+2*4+3] = centeruv + v_diruv;
+		uv[offset+3*4+1] = uv[offset+3*4+2] = centeruv + h_diruv;
 		#endregion
 		
 
 		#region Normal
-		// Normals and tangents are written at offset, but positions and UVs above always start at
-		// index 0.
+		// Normals and tangents are written at offset, like positions and UVs above.
 		if (norm != null && spriteDef.normals != null)
 		{
 			// Copies as many normals as the definition holds, which may be fewer than the 16 grid
