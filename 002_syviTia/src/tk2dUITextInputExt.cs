@@ -383,7 +383,7 @@ public class tk2dUITextInputExt : MonoBehaviour
 		if (isDisplayTextShown == true)
 		{
 			isDisplayTextShown = false;
-			tk2dUIBaseItemControl.ChangeGameObjectActiveStateWithNullCheck(emptyDisplayLabel.gameObject, false);
+			if (emptyDisplayLabel != null) tk2dUIBaseItemControl.ChangeGameObjectActiveStateWithNullCheck(emptyDisplayLabel.gameObject, false);
 			tk2dUIBaseItemControl.ChangeGameObjectActiveState(inputLabel.gameObject, true);
 		}
 	}
