@@ -210,6 +210,39 @@ public class NetworkTests : WorldTest
     }
 
     [Fact]
+    public void A_packet_sent_after_a_failed_connect_is_kept_and_connects_again()
+    {
+        // The managers' scene, whose loading popup shows while the lobby link connects again.
+        TestHost.Started();
+        UnityEngine.PlayerLoop.LoadScene("ManagerScene");
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        var net = new Networker();
+        net.Initialize(0);
+        net.socket_receiver = new Receiver();
+        // As NetworkManager connects the lobby link; nothing listens, so the connect is refused.
+        net.SERVER_IP = IPAddress.Loopback.ToString();
+        net.SERVER_PORT = port;
+        net.Connect();
+        for (int i = 0; i < 500 && net.CONNECTING; i++) Thread.Sleep(10);
+        Assert.False(net.CONNECTING || net.CONNECTED);
+
+        // The server is back: the packet waits for the log-in, and the link connects again.
+        listener = new TcpListener(IPAddress.Loopback, port);
+        listener.Start();
+        var ping = new HSD_AlivePing();
+        Assert.Equal(0, net.SendPacket(ping));
+        Assert.Same(ping, net.retrySendPkt);
+        for (int i = 0; i < 500 && !listener.Pending(); i++) Thread.Sleep(10);
+        Assert.True(listener.Pending());
+        net.REQUEST_DISCONNECT = true;
+        net.Disconnect(9);
+        listener.Stop();
+    }
+
+    [Fact]
     public void A_tag_is_read_within_its_high_word()
     {
         Assert.IsType<MPSC_CONNECT_RES>(FPPacket.CreateHeader(FPPacket.HPD_CONNECT, 0x0002));

@@ -51,9 +51,10 @@ public class SlotsB2Tests : WorldTest
     // remaining money, bet, then the machine's counts); the spin button's spinClick, whose
     // request goes out on the game link and whose bet (on each line) is taken from the play money;
     // then its result (social round, the machine's fields before the symbols, the symbols, those
-    // after them, no gain, action id 8) and the stage clear. The reels then land.
+    // after them, no gain, action id 8) and the stage clear, and what the player presses while the
+    // reels roll. The reels then land.
     static void Round(GameObject scene, GameLink link, Func<int, int, HS_PK_HEADER> factory, byte[] table, int startCounts,
-        HS_PK_HEADER request, int lines, byte[,] symbols, int beforeSymbols, int afterSymbols)
+        HS_PK_HEADER request, int lines, byte[,] symbols, int beforeSymbols, int afterSymbols, Action rolling = null)
     {
         int group = request.HWord;
         Answer(scene, ServerPacket(group, 1, table), factory);
@@ -69,6 +70,7 @@ public class SlotsB2Tests : WorldTest
 
         Answer(scene, ServerPacket(group, 12, new byte[4 + beforeSymbols], symbols.Cast<byte>().ToArray(), new byte[afterSymbols], I64(0), BitConverter.GetBytes(8u)), factory);
         Answer(scene, ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_STAGE_CLEAR_TAG));
+        rolling?.Invoke();
         TestHost.Frames(3f);
     }
 
@@ -205,15 +207,46 @@ public class SlotsB2Tests : WorldTest
         Mark(manager.rillManager.symbolPre);
         using var link = new GameLink();
         // No seats in its table: the seat comes as the player sits down, and the user list shows it.
+        SeatWOJ(scene);
+        Assert.Equal(Usn, UnityEngine.Object.FindObjectOfType<WWUserManager>().userDatas.Single(u => u.seatNo == 0).userNo);
+        byte[,] symbols = { { 1, 2, 3 }, { 4, 5, 6 }, { 7, 1, 2 } };
+        RoundWOJ(scene, link, symbols);
+        Landed(manager.rillManager.rillLines, symbols);
+    }
+
+    static void SeatWOJ(GameObject scene)
+    {
         scene.SendMessage("OnQuickPacket", Received(ServerPacket(FPPacket.HPD_PLAY, FPPacket.MPSC_SEAT_DOWN3_TAG, new byte[1], Seats(1, 0))));
         TestHost.Frames(0.1f);
-        Assert.Equal(Usn, UnityEngine.Object.FindObjectOfType<WWUserManager>().userDatas.Single(u => u.seatNo == 0).userNo);
-        // The table: table, account, bets, share reward, pay table; the start's bonus and free
-        // spins; the result's tension cells and lines, gauge, bonus, free spins after the line wins.
-        byte[,] symbols = { { 1, 2, 3 }, { 4, 5, 6 }, { 7, 1, 2 } };
+    }
+
+    // The table: table, account, bets, share reward, pay table; the start's bonus and free
+    // spins; the result's tension cells and lines, gauge, bonus, free spins after the line wins.
+    static void RoundWOJ(GameObject scene, GameLink link, byte[,] symbols, Action rolling = null) =>
         Round(scene, link, FPPacketSL75.CreateHeader, new byte[12].Concat(Bets).Concat(new byte[4 + 4 * 11 * 3]).ToArray(), 2,
-            new MPCS_SL75_SELECT_REQ { HWord = FPPacketSL75.HPD_SL75, LWord = 11, dwBetMoney = 100, dwTableActionID = 7 }, 5, symbols, 1, 5 + 9 + 10 + 9 + 3 + 3);
-        Landed(manager.rillManager.rillLines, symbols);
+            new MPCS_SL75_SELECT_REQ { HWord = FPPacketSL75.HPD_SL75, LWord = 11, dwBetMoney = 100, dwTableActionID = 7 }, 5, symbols, 1, 5 + 9 + 10 + 9 + 3 + 3, rolling);
+
+    [Fact]
+    public void WOJ_a_stop_then_a_skip_while_the_reels_stop_ends_the_spin_once()
+    {
+        GameObject scene = Enter("WheelOfJackpotSlot");
+        var manager = scene.GetComponent<WOJManager>();
+        using var link = new GameLink();
+        SeatWOJ(scene);
+        // The game levels the top UI's gauge reads as a spin ends (basic_info, from the CDN): none.
+        TestHost.Downloaded("basic_info", "DROP TABLE IF EXISTS GAME_LEVEL_INFO; CREATE TABLE GAME_LEVEL_INFO (GAME_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER, BONUS_POINT INTEGER);");
+        int ends = 0;
+        var next = N_AchieveManager.Instance.achieveAllOutCallBack;
+        N_AchieveManager.Instance.achieveAllOutCallBack = () => { ends++; next(); };
+        // The spin button's first press stops the reels; its second, while they stop, skips to the end.
+        RoundWOJ(scene, link, new byte[,] { { 1, 2, 3 }, { 4, 5, 6 }, { 7, 1, 2 } }, () =>
+        {
+            TestHost.Frames(0.5f);
+            manager.spinClick();
+            manager.spinClick();
+        });
+        TestHost.Frames(5f);
+        Assert.Equal(1, ends);
     }
 
     [Fact]
