@@ -1189,16 +1189,15 @@ public class DerbySlotManager : MonoBehaviour
         // until the server sends it.
         isStageClear = false;
 
+        isResultRecived = true;
         // Spin mode 3 ends the spin straight away without passing the result to the reels, and
         // leaves the spin counts unchanged.
         if (pck.bSpinMode == 3)
         {
-            isResultRecived = true;
             onSpinEnd();
         }
         else
         {
-            isResultRecived = true;
             setFreeSpinGet(pck.bFreeSpin_Count);
             bReSpin_Count = pck.bReSpin_Count;
             rillManager.setResult(pck);

@@ -1314,15 +1314,14 @@ public class FSBSlotManager : MonoBehaviour
             this.bFreeSpin_Count = pck.bFreeSpin_Count;
         }
 
+        this.isResultRecived = true;
         // Spin mode 2 skips the reel animation and ends the spin at once.
         if (pck.bSpinMode == 2.0)
         {
-            this.isResultRecived = true;
             this.onSpinEnd();
         }
         else
         {
-            this.isResultRecived = true;
             rillManager.setResult(pck);
         }
 

@@ -1130,13 +1130,11 @@ public class GOFSlotManager : MonoBehaviour {
 		MPSC_SL90_RESULT_INFO pck = packet as MPSC_SL90_RESULT_INFO;
 		resultGainMoney = pck.n64GainMoney;
 		isStageClear = false;
+		isResultRecived = true;
 		if(pck.bSpinMode == 3)
 		{
-			isResultRecived = true;
 			onSpinEnd();
 		} else {
-			
-			isResultRecived = true;
 			
 			setFreeSpinGet(pck.bFreeSpin_Count);
 			bReSpin_Count = pck.bReSpin_Count;

@@ -928,14 +928,12 @@ public class JBSlotManager : MonoBehaviour {
 		
 		isStageClear = false;
 		
+		isResultRecived = true;
 		// Spin mode 2 ends the spin right away without a reel result; every other mode sets up
 		// free-spin counts before the reels receive the result.
 		if(pck.bSpinMode == 2) { 
-			isResultRecived = true;
 			onSpinEnd();
 		}else{
-			isResultRecived = true;
-			
 			setFreeSpinGet(pck.bFreeSpin_Count);
 			
 			rillManager.setResult(pck);

@@ -1155,14 +1155,13 @@ public class SGSlotManager : MonoBehaviour
 		MPSC_SL77_RESULT_INFO pck = packet as MPSC_SL77_RESULT_INFO;
 		resultGainMoney = pck.n64GainMoney;
 		isStageClear = false;
+		isResultRecived = true;
 		if (pck.bSpinMode == 3)
 		{
-			isResultRecived = true;
 			onSpinEnd();
 		}
 		else
 		{
-			isResultRecived = true;
 			setFreeSpinGet(pck.bFreeSpin_Count);
 			bReSpin_Count = pck.bReSpin_Count;
 			rillManager.setResult(pck);

@@ -1225,9 +1225,9 @@ public class SolleviaSlotManager : MonoBehaviour
 		{
 			bFreeSpin_Count = pck.bFreeSpin_Count;
 		}
+		isResultRecived = true;
 		if (pck.bSpinMode == 3)
 		{
-			isResultRecived = true;
 			if (!N_AchieveManager.Instance.isHasBigWin() && pck.n64GainMoney > 0)
 			{
 				showCointEffect(pck.n64GainMoney);
@@ -1236,7 +1236,6 @@ public class SolleviaSlotManager : MonoBehaviour
 		}
 		else
 		{
-			isResultRecived = true;
 			bReSpin_Count = pck.bReSpin_Count;
 			rillManager.setResult(pck);
 		}

@@ -1165,14 +1165,13 @@ public class ZeusSlotManager : MonoBehaviour
 		{
 			bFreeSpin_Count = pck.bFreeSpin_Count;
 		}
+		isResultRecived = true;
 		if (pck.bSpinMode == 2)
 		{
-			isResultRecived = true;
 			onSpinEnd();
 		}
 		else
 		{
-			isResultRecived = true;
 			rillManager.setResult(pck);
 		}
 		dwTableActionID = pck.dwTableActionID;
