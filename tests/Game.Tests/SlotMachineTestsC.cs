@@ -171,8 +171,7 @@ public class SlotMachineTestsC : WorldTest
     public void Alice_a_reel_given_no_result_after_a_spin_stops_at_once()
     {
         var manager = Enter<AliceSlotManager>("AliceSlot", 82);
-        // The game levels the top UI's gauge reads as a spin ends (basic_info, from the CDN): none.
-        TestHost.Downloaded("basic_info", "DROP TABLE IF EXISTS GAME_LEVEL_INFO; CREATE TABLE GAME_LEVEL_INFO (GAME_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER, BONUS_POINT INTEGER);");
+        TestHost.NoGameLevels();
         using var link = new GameLink();
         Open(link, FPPacketSL82.HPD_SL82, B(I32(1), I64(1000000), Bets, I32(0), new byte[11 * 6 * 4]), B(B(0), I64(1000000), I32(100), B(0, 0), new byte[4], I32(7)));
         Until(() => manager.dwTableActionID == 7);

@@ -129,8 +129,7 @@ public class SlotsB2Tests : WorldTest
     {
         GameObject scene = Enter("BeautyAndBeastSlot");
         var manager = scene.GetComponent<BABSlotManager>();
-        // The game levels the top UI's gauge reads as the spin ends (basic_info, from the CDN): none.
-        TestHost.Downloaded("basic_info", "DROP TABLE IF EXISTS GAME_LEVEL_INFO; CREATE TABLE GAME_LEVEL_INFO (GAME_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER, BONUS_POINT INTEGER);");
+        TestHost.NoGameLevels();
         using var link = new GameLink();
         Func<int, int, HS_PK_HEADER> factory = FPPacketSL71.CreateHeader;
         int group = FPPacketSL71.HPD_SL71;
@@ -233,8 +232,7 @@ public class SlotsB2Tests : WorldTest
         var manager = scene.GetComponent<WOJManager>();
         using var link = new GameLink();
         SeatWOJ(scene);
-        // The game levels the top UI's gauge reads as a spin ends (basic_info, from the CDN): none.
-        TestHost.Downloaded("basic_info", "DROP TABLE IF EXISTS GAME_LEVEL_INFO; CREATE TABLE GAME_LEVEL_INFO (GAME_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER, BONUS_POINT INTEGER);");
+        TestHost.NoGameLevels();
         int ends = 0;
         var next = N_AchieveManager.Instance.achieveAllOutCallBack;
         N_AchieveManager.Instance.achieveAllOutCallBack = () => { ends++; next(); };

@@ -86,6 +86,10 @@ static class TestHost
         AndroidManager.Instance.sqlitemanager.Init(file);
     }
 
+    // The game levels the top UI's gauge reads as a spin ends (basic_info, from the CDN): none.
+    public static void NoGameLevels() =>
+        Downloaded("basic_info", "DROP TABLE IF EXISTS GAME_LEVEL_INFO; CREATE TABLE GAME_LEVEL_INFO (GAME_LEVEL INTEGER, START_POINT INTEGER, END_POINT INTEGER, BONUS_POINT INTEGER);");
+
     // Runs frames of the given length until the given game time has passed.
     public static void Frames(float seconds, float step = 0.02f)
     {
