@@ -113,12 +113,11 @@ public class BABRillLine : MonoBehaviour
 	public void setResult(byte[] p_result, byte[] p_objMark, float p_thrillTime)
 	{
 		isHasBonus = false;
-		byte[] array = p_result;
-		foreach (byte b in array)
+		foreach (byte symbol in p_result)
 		{
 			// 21 is the value this class also counts as bonus in addFindBonusCnt; it picks the
 			// bonus stop sound.
-			if (b == 21)
+			if (symbol == 21)
 			{
 				isHasBonus = true;
 			}
@@ -136,18 +135,18 @@ public class BABRillLine : MonoBehaviour
 		objMark = p_objMark;
 		resultSymbols = p_result;
 		thrillTime = p_thrillTime;
-		bool flag = false;
+		bool found = false;
 		for (int i = 0; i < p_result.Length; i++)
 		{
 			if (p_result[i] == p_targetSymbol)
 			{
-				flag = true;
+				found = true;
 				break;
 			}
 		}
 		// If the real result already shows the target symbol, the fake stop shows the real
 		// symbols. Otherwise it shows random ones with the target put in one random row.
-		if (flag)
+		if (found)
 		{
 			fakeResultSymbols = p_result;
 		}
@@ -224,9 +223,9 @@ public class BABRillLine : MonoBehaviour
 		for (int i = 0; i < p_symbol.Length; i++)
 		{
 			// Server symbols are 1-based and prefab indices are 0-based, hence the -1.
-			BABSymbol component = insertRillObj(N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - p_symbol.Length / 2 + i), p_symbol[i] - 1, i).GetComponent<BABSymbol>();
-			component.viewLineIndex = i;
-			component.changeSymbolToUnVeiw();
+			BABSymbol symbol = insertRillObj(N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - p_symbol.Length / 2 + i), p_symbol[i] - 1, i).GetComponent<BABSymbol>();
+			symbol.viewLineIndex = i;
+			symbol.changeSymbolToUnVeiw();
 		}
 	}
 
@@ -377,9 +376,9 @@ public class BABRillLine : MonoBehaviour
 		{
 			// The visible rows are the objMark.Length slots centred on moveHeaderIndex, the same
 			// layout insertCurrectSymbol wrote.
-			BABSymbol component = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<BABSymbol>();
-			component.viewLineIndex = i;
-			component.showBonus(true, i);
+			BABSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<BABSymbol>();
+			symbol.viewLineIndex = i;
+			symbol.showBonus(true, i);
 		}
 	}
 
@@ -387,9 +386,9 @@ public class BABRillLine : MonoBehaviour
 	{
 		for (int i = 0; i < objMark.Length; i++)
 		{
-			BABSymbol component = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<BABSymbol>();
-			component.viewLineIndex = i;
-			component.showScatter(true, i);
+			BABSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<BABSymbol>();
+			symbol.viewLineIndex = i;
+			symbol.showScatter(true, i);
 		}
 	}
 
@@ -399,9 +398,9 @@ public class BABRillLine : MonoBehaviour
 		{
 			if (objMark[i] > 0)
 			{
-				BABSymbol component = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<BABSymbol>();
-				component.viewLineIndex = i;
-				component.showWildMark(i);
+				BABSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<BABSymbol>();
+				symbol.viewLineIndex = i;
+				symbol.showWildMark(i);
 			}
 		}
 	}
@@ -410,9 +409,9 @@ public class BABRillLine : MonoBehaviour
 	{
 		for (int i = 0; i < objMark.Length; i++)
 		{
-			BABSymbol component = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<BABSymbol>();
-			component.viewLineIndex = i;
-			component.showWildMark(i);
+			BABSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<BABSymbol>();
+			symbol.viewLineIndex = i;
+			symbol.showWildMark(i);
 		}
 	}
 
@@ -424,11 +423,11 @@ public class BABRillLine : MonoBehaviour
 			// win mark for bits 1 or 4.
 			if ((objMark[i] & 4) > 0)
 			{
-				BABSymbol component = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<BABSymbol>();
-				component.viewLineIndex = i;
-				if (component.isBNBSymbol() && (objMark[i] & 4) > 0)
+				BABSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<BABSymbol>();
+				symbol.viewLineIndex = i;
+				if (symbol.isBNBSymbol() && (objMark[i] & 4) > 0)
 				{
-					component.changeToDanceWild();
+					symbol.changeToDanceWild();
 				}
 			}
 		}
@@ -436,15 +435,15 @@ public class BABRillLine : MonoBehaviour
 		{
 			if ((objMark[j] & 1) > 0 || (objMark[j] & 4) > 0)
 			{
-				BABSymbol component2 = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + j)].GetComponent<BABSymbol>();
-				component2.viewLineIndex = j;
-				if (component2.isCentralSymbol())
+				BABSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + j)].GetComponent<BABSymbol>();
+				symbol.viewLineIndex = j;
+				if (symbol.isCentralSymbol())
 				{
-					component2.showCentralAni(j);
+					symbol.showCentralAni(j);
 				}
 				else
 				{
-					component2.showMark(0, j, p_isLoopAni);
+					symbol.showMark(0, j, p_isLoopAni);
 				}
 			}
 		}
@@ -457,9 +456,9 @@ public class BABRillLine : MonoBehaviour
 			Debug.Log("objMark[i] " + objMark[i]);
 			if (objMark[i] > 0)
 			{
-				BABSymbol component = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<BABSymbol>();
-				component.viewLineIndex = i;
-				component.showMark(1, i);
+				BABSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<BABSymbol>();
+				symbol.viewLineIndex = i;
+				symbol.showMark(1, i);
 			}
 		}
 	}
@@ -470,9 +469,9 @@ public class BABRillLine : MonoBehaviour
 		{
 			if ((objMark[i] & 8) > 0)
 			{
-				TOTSymbol component = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<TOTSymbol>();
-				component.viewLineIndex = i;
-				component.showMark(0, i);
+				TOTSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<TOTSymbol>();
+				symbol.viewLineIndex = i;
+				symbol.showMark(0, i);
 			}
 		}
 	}
@@ -483,9 +482,9 @@ public class BABRillLine : MonoBehaviour
 		{
 			if ((objMark[i] & 2) > 0)
 			{
-				BABSymbol component = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<BABSymbol>();
-				component.viewLineIndex = i;
-				component.showScatter(p_isScale);
+				BABSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<BABSymbol>();
+				symbol.viewLineIndex = i;
+				symbol.showScatter(p_isScale);
 			}
 		}
 	}
@@ -496,9 +495,9 @@ public class BABRillLine : MonoBehaviour
 		{
 			if ((objMark[i] & 8) > 0)
 			{
-				BABSymbol component = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<BABSymbol>();
-				component.viewLineIndex = i;
-				component.showBonus(p_isScale);
+				BABSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<BABSymbol>();
+				symbol.viewLineIndex = i;
+				symbol.showBonus(p_isScale);
 			}
 		}
 	}
@@ -513,10 +512,10 @@ public class BABRillLine : MonoBehaviour
 	{
 		for (int i = 0; i < objMark.Length; i++)
 		{
-			TOTSymbol component = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<TOTSymbol>();
-			if (component.symbolId == 9 && (objMark[i] & 8) > 0)
+			TOTSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<TOTSymbol>();
+			if (symbol.symbolId == 9 && (objMark[i] & 8) > 0)
 			{
-				return component;
+				return symbol;
 			}
 		}
 		return null;
@@ -592,9 +591,9 @@ public class BABRillLine : MonoBehaviour
 	{
 		for (int i = 0; i < objMark.Length; i++)
 		{
-			BABSymbol component = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<BABSymbol>();
-			component.playSymbolSound(9);
-			component.playSymbolSound(10);
+			BABSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<BABSymbol>();
+			symbol.playSymbolSound(9);
+			symbol.playSymbolSound(10);
 		}
 	}
 
@@ -619,10 +618,10 @@ public class BABRillLine : MonoBehaviour
 	{
 		// Two extra slots, one past each end of the visible rows, so partly visible neighbours are
 		// cleared too.
-		int num = objMark.Length + 2;
-		for (int i = 0; i < num; i++)
+		int slotCount = objMark.Length + 2;
+		for (int i = 0; i < slotCount; i++)
 		{
-			rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - num / 2 + i)].SendMessage("hideMark", p_symbol);
+			rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - slotCount / 2 + i)].SendMessage("hideMark", p_symbol);
 		}
 		if (p_symbol == -1)
 		{
@@ -630,16 +629,16 @@ public class BABRillLine : MonoBehaviour
 		}
 		// A symbol-specific hide keeps the thrill box up while any isThrillActive flag is still
 		// set.
-		bool flag = false;
+		bool anyThrillActive = false;
 		for (int j = 0; j < isThrillActive.Length; j++)
 		{
 			if (isThrillActive[j])
 			{
-				flag = true;
+				anyThrillActive = true;
 				break;
 			}
 		}
-		if (!flag)
+		if (!anyThrillActive)
 		{
 			thrillBoxLine.SetActive(false);
 		}
@@ -703,8 +702,8 @@ public class BABRillLine : MonoBehaviour
 
 	public Transform makeRillMarkEff(int p_id)
 	{
-		Transform transform = Object.Instantiate(rillMarkEffPre[p_id]) as Transform;
-		return transform;
+		Transform effect = Object.Instantiate(rillMarkEffPre[p_id]) as Transform;
+		return effect;
 	}
 
 	public void initLine(Transform[] p_rillPrefabs = null, int p_rillSize = 30)
@@ -719,27 +718,27 @@ public class BABRillLine : MonoBehaviour
 		}
 		rillObjs = new Transform[p_rillSize];
 		rillSize = p_rillSize;
-		int num;
+		int prefabId;
 		for (int i = 0; i < rillObjs.Length; i++)
 		{
 			// The int max is exclusive, so the last two prefabs are never picked here. Picks in
 			// 7-9, 10-12 or 16-18 lay down the whole group as three consecutive slots when room
 			// remains. Otherwise a single 0..6 is used.
-			num = Random.Range(0, rillPreFabs.Length - 2);
-			if (num >= 7 && num <= 9 && rillObjs.Length - i >= 3)
+			prefabId = Random.Range(0, rillPreFabs.Length - 2);
+			if (prefabId >= 7 && prefabId <= 9 && rillObjs.Length - i >= 3)
 			{
 				// i++ consumes the slots the group fills so the loop continues after it.
 				insertRillObj(i++, 7);
 				insertRillObj(i++, 8);
 				insertRillObj(i, 9);
 			}
-			else if (num >= 10 && num <= 12 && rillObjs.Length - i >= 3)
+			else if (prefabId >= 10 && prefabId <= 12 && rillObjs.Length - i >= 3)
 			{
 				insertRillObj(i++, 10);
 				insertRillObj(i++, 11);
 				insertRillObj(i, 12);
 			}
-			else if (num >= 16 && num <= 18 && rillObjs.Length - i >= 3)
+			else if (prefabId >= 16 && prefabId <= 18 && rillObjs.Length - i >= 3)
 			{
 				insertRillObj(i++, 16);
 				insertRillObj(i++, 17);
@@ -747,8 +746,8 @@ public class BABRillLine : MonoBehaviour
 			}
 			else
 			{
-				num = Random.Range(0, 7);
-				insertRillObj(i, num);
+				prefabId = Random.Range(0, 7);
+				insertRillObj(i, prefabId);
 			}
 		}
 		moveHeaderIndex = 0;
@@ -756,16 +755,16 @@ public class BABRillLine : MonoBehaviour
 
 	public Transform insertRillObj(int p_index, int p_id, int p_viewLine = -1)
 	{
-		Vector3 zero = Vector3.zero;
+		Vector3 position = Vector3.zero;
 		if (rillObjs[p_index] == null)
 		{
 			// Index order is vertical order, e.g. with 150 spacing and itemBottomCnt 3, index 0
 			// sits at -450 and index 5 at 300.
-			zero = Vector3.up * (rill_ItemYDis * (float)p_index - rill_ItemYDis * (float)itemBottomCnt);
+			position = Vector3.up * (rill_ItemYDis * (float)p_index - rill_ItemYDis * (float)itemBottomCnt);
 		}
 		else
 		{
-			zero = rillObjs[p_index].localPosition;
+			position = rillObjs[p_index].localPosition;
 			// A replaced slot keeps its on-screen position so the strip has no gap.
 			rillObjs[p_index].GetComponent<BABSymbol>().changeCentralSymbolToNomal(p_viewLine);
 			Object.Destroy(rillObjs[p_index].gameObject);
@@ -773,7 +772,7 @@ public class BABRillLine : MonoBehaviour
 		rillObjs[p_index] = (Object.Instantiate(rillPreFabs[p_id]) as Transform);
 		rillObjs[p_index].parent = myTransform;
 		rillObjs[p_index].name = p_index.ToString();
-		rillObjs[p_index].localPosition = zero;
+		rillObjs[p_index].localPosition = position;
 		rillObjs[p_index].localScale = Vector3.one;
 		return rillObjs[p_index];
 	}
@@ -838,21 +837,21 @@ public class BABRillLine : MonoBehaviour
 	/// </summary>
 	private void checkObjBottom()
 	{
-		int num = findBottomIndex();
+		int index = findBottomIndex();
 		for (int i = 0; i < rillObjs.Length; i++)
 		{
-			if (rillObjs[num].localPosition.y < -rill_ItemYDis * (float)itemBottomCnt)
+			if (rillObjs[index].localPosition.y < -rill_ItemYDis * (float)itemBottomCnt)
 			{
-				int num2 = num - 1;
-				if (num2 < 0)
+				int prevIndex = index - 1;
+				if (prevIndex < 0)
 				{
-					num2 = rillObjs.Length - 1;
+					prevIndex = rillObjs.Length - 1;
 				}
-				rillObjs[num].localPosition = Vector3.up * (rillObjs[num2].localPosition.y + rill_ItemYDis);
+				rillObjs[index].localPosition = Vector3.up * (rillObjs[prevIndex].localPosition.y + rill_ItemYDis);
 			}
-			if (++num >= rillObjs.Length)
+			if (++index >= rillObjs.Length)
 			{
-				num = 0;
+				index = 0;
 			}
 		}
 	}
@@ -862,23 +861,22 @@ public class BABRillLine : MonoBehaviour
 	/// </summary>
 	private int findBottomIndex()
 	{
-		int num = 0;
+		int bottomIndex = 0;
 		for (int i = 1; i < rillObjs.Length; i++)
 		{
-			if (rillObjs[num].localPosition.y > rillObjs[i].localPosition.y)
+			if (rillObjs[bottomIndex].localPosition.y > rillObjs[i].localPosition.y)
 			{
-				num = i;
+				bottomIndex = i;
 			}
 		}
-		return num;
+		return bottomIndex;
 	}
 
 	public void clearRill()
 	{
-		Transform[] array = rillObjs;
-		foreach (Transform transform in array)
+		foreach (Transform rillObj in rillObjs)
 		{
-			Object.Destroy(transform.gameObject);
+			Object.Destroy(rillObj.gameObject);
 		}
 	}
 

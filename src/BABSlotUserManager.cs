@@ -142,7 +142,7 @@ public class BABSlotUserManager : MonoBehaviour {
 		tempUserData.gameRank = p_userInfo.wUserRank;
 		tempUserData.name = p_userInfo.osNickName;
 		tempUserData.userAccount = p_userInfo.n64InplayMoney;
-		tempUserData.userNo = (int)p_userInfo.nUserNo;
+		tempUserData.userNo = p_userInfo.nUserNo;
 		tempUserData.userSocialPoint = p_userInfo.n64UserPoint;
 		if(tempUserData.userNo == GlobalData.g_iMyUserNo) {
 			GlobalData.g_bMySeat = p_seat;
@@ -150,7 +150,7 @@ public class BABSlotUserManager : MonoBehaviour {
 		if(tempUserData.userNo == 0) {
 			tempUserData.userSocialPoint = -1;
 		}
-		this.picDownloader.downLoadTextureWithUserID((int)p_userInfo.nUserNo, p_userInfo.szUserID, new PicDownloadCallBack(this.setUserPicTexture));
+		this.picDownloader.downLoadTextureWithUserID(p_userInfo.nUserNo, p_userInfo.szUserID, new PicDownloadCallBack(this.setUserPicTexture));
 		if(isRefresh){
 			refreshProfiles();
 		}
@@ -163,14 +163,14 @@ public class BABSlotUserManager : MonoBehaviour {
 		tempUserData.gameRank = p_userInfo.wUserRank;
 		tempUserData.name = p_userInfo.osNickName;
 		tempUserData.userAccount = p_userInfo.n64InplayMoney;
-		tempUserData.userNo = (int)p_userInfo.nUserNo;
+		tempUserData.userNo = p_userInfo.nUserNo;
 		if(tempUserData.userNo == GlobalData.g_iMyUserNo) {
 			GlobalData.g_bMySeat = p_seat;
 		}
 		if(tempUserData.userNo == 0) {
 			tempUserData.userSocialPoint = -1;
 		}
-		this.picDownloader.downLoadTextureWithUserID((int)p_userInfo.nUserNo, p_userInfo.szUserID, new PicDownloadCallBack(this.setUserPicTexture));
+		this.picDownloader.downLoadTextureWithUserID(p_userInfo.nUserNo, p_userInfo.szUserID, new PicDownloadCallBack(this.setUserPicTexture));
 		if(isRefresh){
 			refreshProfiles();
 		}
@@ -310,7 +310,7 @@ public class BABSlotUserManager : MonoBehaviour {
 				}
 				N_SocialResultUserData userData = new N_SocialResultUserData();
 				userData.userName = resultData.rSResultBoard[i].osNickName;
-				userData.point = (long)resultData.rSResultBoard[i].n64SocialPoint;
+				userData.point = resultData.rSResultBoard[i].n64SocialPoint;
 				userData.prize = resultData.rSResultBoard[i].n64Reward;
 				userData.userNo = resultData.rSResultBoard[i].nUserNo;
 				BABSlotUserProfile profile = getUserProfile(userData.userNo);
