@@ -440,8 +440,8 @@ public class AliceSlotManager : MonoBehaviour
         }
 
         MPCS_SL82_SELECT_REQ selectResPck = new MPCS_SL82_SELECT_REQ();
-        selectResPck.HWord = 4178;
-        selectResPck.LWord = 11;
+        selectResPck.HWord = FPPacketSL82.HPD_SL82;
+        selectResPck.LWord = FPPacketSL82.MPCS_SL82_SELECT_REQ_TAG;
         Debug.Log("MPCS_SL82_SELECT_REQ sendSpinPacket ");
         startSpinTimeToast();
         PopupManager.Instance.hideJackpotGuide();
@@ -942,8 +942,8 @@ public class AliceSlotManager : MonoBehaviour
         objManager.AllUIShow();
         // Queues request 4178/19 when the bonus-game result is closed.
         MPCS_EMPTY questRequestPck = new MPCS_EMPTY();
-        questRequestPck.HWord = 4178;
-        questRequestPck.LWord = (ushort)19;
+        questRequestPck.HWord = FPPacketSL82.HPD_SL82;
+        questRequestPck.LWord = FPPacketSL82.MPCS_SL82_BONUS_RESULT_REQ_TAG;
         addSendPackQueue(questRequestPck);
     }
 
