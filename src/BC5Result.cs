@@ -179,23 +179,23 @@ public class BC5Result : MonoBehaviour {
 		// Baccarat point value: ace to nine count face value and ten, jack, queen and king count
 		// zero. Ids run 1..52 in suits of 13, so n % 13 gives the rank, with 0 for a king.
 		// Example: 23 % 13 = 10, a ten, worth 0.
-		int num = (n % 13);
-		int _num = 0;
-		if(num >= 1 && num <=9)
+		int rank = (n % 13);
+		int point = 0;
+		if(rank >= 1 && rank <=9)
 		{
-			_num = num;
+			point = rank;
 		}
 		else
 		{
-			_num = 0;
+			point = 0;
 		}
-		return _num;
+		return point;
 	}
 
 	private string GetTextureName(int n)
 	{
 		string suit = string.Empty;
-		string num = string.Empty;
+		string rankName = string.Empty;
 
 		// Rank from n % 13: 0 is a king, 1 an ace, 2..10 the pip, 11 a jack, 12 a queen. Example:
 		// 40 is "s" and 40 % 13 = 1, so the sprite name is "sa".
@@ -226,27 +226,27 @@ public class BC5Result : MonoBehaviour {
 
 		if(mod == 0)
 		{
-			num = "k";
+			rankName = "k";
 		}
 		else if(mod == 1)
 		{
-			num = "a";
+			rankName = "a";
 		}
 		else if(mod >= 2 && mod <=10)
 		{
-			num = mod.ToString();
+			rankName = mod.ToString();
 		}
 		else if(mod == 11)
 		{
-			num = "j";
+			rankName = "j";
 		}
 		else if(mod == 12)
 		{
-			num = "q";
+			rankName = "q";
 
 		}
 
-		return suit + num;
+		return suit + rankName;
 
 	}
 

@@ -1433,7 +1433,7 @@ public partial class BCGameManager : Manager
         GlobalData.updateTopMenuMoney();
 
         lblRoomNo.text = string.Format("No:{0}", pck.dwTableNo);
-        SetGameState((uint)pck.dwTableState);
+        SetGameState(pck.dwTableState);
 
         // 좌석의 유저 정보 갱신
         int iEmptySeat = -1;
@@ -1502,17 +1502,17 @@ public partial class BCGameManager : Manager
             cardResult.gameObject.SetActive(true);
             cardResult.ShowCardsWithoutAnimation(playerCards, bankerCards);
 
-            int i2 = 0;
+            int seatIndex = 0;
             foreach (BC5Player player in sittingPlayers)
             {
                 if (player.userNo != 0)
                 {
-                    player.userBettingTie = pck.rPlayerBet[i2, 0];
-                    player.userBettingBanker = pck.rPlayerBet[i2, 1];
-                    player.userBettingPlayer = pck.rPlayerBet[i2, 2];
-                    player.userBettingBankerPair = pck.rPlayerBet[i2, 3];
-                    player.userBettingPlayerPair = pck.rPlayerBet[i2, 4];
-                    player.userMoney = pck.rSeatData[i2].n64InplayMoney;
+                    player.userBettingTie = pck.rPlayerBet[seatIndex, 0];
+                    player.userBettingBanker = pck.rPlayerBet[seatIndex, 1];
+                    player.userBettingPlayer = pck.rPlayerBet[seatIndex, 2];
+                    player.userBettingBankerPair = pck.rPlayerBet[seatIndex, 3];
+                    player.userBettingPlayerPair = pck.rPlayerBet[seatIndex, 4];
+                    player.userMoney = pck.rSeatData[seatIndex].n64InplayMoney;
                     PutChips(player);
 
                     if (player.isMe)
@@ -1520,7 +1520,7 @@ public partial class BCGameManager : Manager
                         bettedMoney += player.userBettingPlayer + player.userBettingBanker + player.userBettingTie + player.userBettingPlayerPair + player.userBettingBankerPair;
                     }
                 }
-                i2++;
+                seatIndex++;
             }
         }
 
@@ -1609,7 +1609,7 @@ public partial class BCGameManager : Manager
 
         if (!pass)
         {
-            sittingPlayers[pck.cSeat].SetUserInfo((sbyte)pck.cSeat, pck.rSeatData);
+            sittingPlayers[pck.cSeat].SetUserInfo(pck.cSeat, pck.rSeatData);
             btn_sitDownArray[pck.cSeat].SetActive(false);
             GameObject go = NGUITools.AddChild(sittingPlayers[pck.cSeat].gameObject, goSitEff);
             go.transform.parent = sittingPlayers[pck.cSeat].transform;
@@ -2044,13 +2044,13 @@ public partial class BCGameManager : Manager
         MPSC_TABLE_STATE pck = packet as MPSC_TABLE_STATE;
         Debug.Log("OnResTableStatus State:___________________________________________" + pck.dwTableState);
 
-        SetGameState((uint)pck.dwTableState);
+        SetGameState(pck.dwTableState);
 
-        if ((uint)pck.dwTableState == (uint)eGameState.STATE_START)
+        if (pck.dwTableState == (uint)eGameState.STATE_START)
         {
             ResetGameSetting();
         }
-        else if ((uint)pck.dwTableState == (uint)eGameState.STATE_BET)
+        else if (pck.dwTableState == (uint)eGameState.STATE_BET)
         {
             switch (ClientInfo.Instance._nLangType)
             {
@@ -2072,7 +2072,7 @@ public partial class BCGameManager : Manager
             // overwrite it.
             dealTimer = 60; //원래 37이었는데 STATE_BET 오면 60초를 찍음...
         }
-        else if ((uint)pck.dwTableState == (uint)eGameState.STATE_CARD_DEALING)
+        else if (pck.dwTableState == (uint)eGameState.STATE_CARD_DEALING)
         {
             switch (ClientInfo.Instance._nLangType)
             {
@@ -2092,7 +2092,7 @@ public partial class BCGameManager : Manager
             gameStatus = eBCGameStatus.CardDeal;
             winMoneyLabel.text = GameManager.Instance.ToStringMoney(0);
         }
-        else if ((uint)pck.dwTableState == (uint)eGameState.STATE_CARD_OPEN)
+        else if (pck.dwTableState == (uint)eGameState.STATE_CARD_OPEN)
         {
             panelTableLabel.TableMoneyClear();
         }
@@ -2203,7 +2203,7 @@ public partial class BCGameManager : Manager
                         // Returning false from the parameter builder cancels the request when
                         // there is no session.
                         if (GlobalData.g_iUSN == 0 || string.IsNullOrEmpty(GlobalData.g_strLoginToken)) return false;
-                        el.AddURiParam(GlobalData.g_iUSN).AddURiParam(GlobalData.g_strLoginToken).AddURiParam((int)0);
+                        el.AddURiParam(GlobalData.g_iUSN).AddURiParam(GlobalData.g_strLoginToken).AddURiParam(0);
                         return true;
                     }))
                     .SetCallback(ApiTimeBonusCallback));

@@ -57,61 +57,61 @@ public class BCOptionManager : MonoBehaviour
             case "AutoOn":
                 // Storing the current slider value in the Auto slot and then disabling the slider
                 // controls.
-                SetChageButton(goTopup[(int)0], goTopup[(int)1], false, true);
-                fOption[(int)eOption.AutoOn] = (int)0;
+                SetChageButton(goTopup[0], goTopup[1], false, true);
+                fOption[(int)eOption.AutoOn] = 0;
                 float value = goTopupSlider.GetComponent<UISlider>().value;
-                fOption[(int)1] = value;
+                fOption[(int)eOption.Auto] = value;
                 SetRebuy(goTopSet, false);
                 break;
             case "AutoOff":
-                SetChageButton(goTopup[(int)0], goTopup[(int)1], true, false);
-                fOption[(int)eOption.AutoOn] = (int)1;
+                SetChageButton(goTopup[0], goTopup[1], true, false);
+                fOption[(int)eOption.AutoOn] = 1;
                 SetRebuy(goTopSet, true);
                 break;
             case "btnMin":
                 goTopupSlider.GetComponent<UISlider>().value = 0;
-                fOption[(int)1] = 0;
+                fOption[(int)eOption.Auto] = 0;
                 break;
             case "btnMax":
                 goTopupSlider.GetComponent<UISlider>().value = 1;
-                fOption[(int)1] = 1;
+                fOption[(int)eOption.Auto] = 1;
                 break;
             case "SoundOn":
-                SetChageButton(goSound[(int)0], goSound[(int)1], false, true);
-                fOption[(int)eOption.Sound] = (int)0;
+                SetChageButton(goSound[0], goSound[1], false, true);
+                fOption[(int)eOption.Sound] = 0;
                 // SoundOn sets the volume to 0 and SoundOff sets it to 1.
                 AudioManager.Instance.SetVolume(0);
                 break;
             case "SoundOff":
-                SetChageButton(goSound[(int)0], goSound[(int)1], true, false);
-                fOption[(int)eOption.Sound] = (int)1;
+                SetChageButton(goSound[0], goSound[1], true, false);
+                fOption[(int)eOption.Sound] = 1;
                 AudioManager.Instance.SetVolume(1f);
                 break;
             case "VibrationOn":
-                SetChageButton(goVibration[(int)0], goVibration[(int)1], false, true);
+                SetChageButton(goVibration[0], goVibration[1], false, true);
                 fOption[(int)eOption.Vibration] = 0;
                 AssignManager.Instance.bVibration = false;
                 break;
             case "VibrationOff":
-                SetChageButton(goVibration[(int)0], goVibration[(int)1], true, false);
-                fOption[(int)eOption.Vibration] = (int)1;
+                SetChageButton(goVibration[0], goVibration[1], true, false);
+                fOption[(int)eOption.Vibration] = 1;
                 AssignManager.Instance.bVibration = true;
                 break;
             case "ShowRankOn":
-                SetChageButton(goShowRank[(int)0], goShowRank[(int)1], false, true);
-                fOption[(int)eOption.ShowRank] = (int)0;
+                SetChageButton(goShowRank[0], goShowRank[1], false, true);
+                fOption[(int)eOption.ShowRank] = 0;
                 break;
             case "ShowRankOff":
-                SetChageButton(goShowRank[(int)0], goShowRank[(int)1], true, false);
-                fOption[(int)eOption.ShowRank] = (int)1;
+                SetChageButton(goShowRank[0], goShowRank[1], true, false);
+                fOption[(int)eOption.ShowRank] = 1;
                 break;
             case "MessageOn":
-                SetChageButton(goMessage[(int)0], goMessage[(int)1], false, true);
-                fOption[(int)eOption.Message] = (int)0;
+                SetChageButton(goMessage[0], goMessage[1], false, true);
+                fOption[(int)eOption.Message] = 0;
                 break;
             case "MessageOff":
-                SetChageButton(goMessage[(int)0], goMessage[(int)1], true, false);
-                fOption[(int)eOption.Message] = (int)1;
+                SetChageButton(goMessage[0], goMessage[1], true, false);
+                fOption[(int)eOption.Message] = 1;
                 break;
             case "Tutorial":
                 
@@ -235,19 +235,19 @@ public class BCOptionManager : MonoBehaviour
 
     void LoadOption()
     {
-        if (fOption[(int)eOption.AutoOn] == (int)1)
+        if (fOption[(int)eOption.AutoOn] == 1)
         {
-            SetChageButton(goTopup[(int)0], goTopup[(int)1], true, false);
+            SetChageButton(goTopup[0], goTopup[1], true, false);
             SetRebuy(goTopSet, true);
         }
         else
         {
-            SetChageButton(goTopup[(int)0], goTopup[(int)1], false, true);
+            SetChageButton(goTopup[0], goTopup[1], false, true);
             SetRebuy(goTopSet, false);
         }
 
         // The slider takes SceneManager's stored value, not the local fOption.
-        goTopupSlider.GetComponent<UISlider>().value = SceneManager.Instance.fOption[(int)1];
+        goTopupSlider.GetComponent<UISlider>().value = SceneManager.Instance.fOption[1];
     }
 
     void SetChageButton(GameObject go1, GameObject go2, bool b1, bool b2)

@@ -114,7 +114,7 @@ public class BCPopupGift : MonoBehaviour {
 		// giftName must be a numeric string or int.Parse throws.
 		packet.nPresentCode = int.Parse(currentGift.giftName);
 		packet.HWord = 4;
-		packet.LWord = (int)0x4004;
+		packet.LWord = 0x4004;
 		NetworkManager.SendPacketToGame(packet);
 		Debug.Log("send present packet !" + packet.wKeyIndex);
 

@@ -418,8 +418,8 @@ public class BCUserProfile : MonoBehaviour
 
         AudioManager.Instance.SetSound(29);
         MPCS_SitDownReq req = new MPCS_SitDownReq();
-        req.HWord = (byte)FPPacket_R.HPD_PLAY_R;
-        req.LWord = (byte)FPPacket_R.MPCS_SITDOWN_REQ_TAG;
+        req.HWord = FPPacket_R.HPD_PLAY_R;
+        req.LWord = FPPacket_R.MPCS_SITDOWN_REQ_TAG;
         req.bType = (byte)BD.BD_MANUAL_SIT_DOWN;
         req.bAutoSitdownType = (byte)(BD.NO_BUYIN_OPTION);
         req.cSeat = seatIndex;
