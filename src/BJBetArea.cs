@@ -245,7 +245,7 @@ public class BJBetArea : MonoBehaviour
 		rlt.HWord = 4108;
 		rlt.LWord = 12;
 
-		rlt.cAreaIdx = (sbyte)areaOrder;
+		rlt.cAreaIdx = areaOrder;
 
 		// The bet is split greedily from the highest chip value down, with one packet per chip
 		// kind. Example: values {1,5,25} and bet 57 give 2×25, then 1×5, then 2×1.
@@ -339,7 +339,7 @@ public class BJBetArea : MonoBehaviour
 			{
 				HWord = 4108,
 				LWord = 31,
-				cAreaIdx = (sbyte)areaOrder,
+				cAreaIdx = areaOrder,
 				dwCommand = 32u
 			});
 
@@ -386,7 +386,7 @@ public class BJBetArea : MonoBehaviour
 			{
 				HWord = 4108,
 				LWord = 31,
-				cAreaIdx = (sbyte)areaOrder,
+				cAreaIdx = areaOrder,
 				dwCommand = 16u
 			});
 
@@ -520,7 +520,7 @@ public class BJBetArea : MonoBehaviour
 		MPCS_BJ_INSURANCE_RES rlt = new MPCS_BJ_INSURANCE_RES();
 		rlt.HWord = 4108;
 		rlt.LWord = 31;
-		rlt.cAreaIdx = (sbyte)areaOrder;
+		rlt.cAreaIdx = areaOrder;
 		rlt.dwCommand = 64u;
 
 		Debug.Log("Attempt Skip : " + areaOrder);
@@ -579,7 +579,7 @@ public class BJBetArea : MonoBehaviour
 		bundles[1].SetParent(pos[2]);
 
 		// The split command goes to the server only after the animation has finished.
-		BJManager.instance.SendCommand(areaOrder, (sbyte)0, (ushort)8);
+		BJManager.instance.SendCommand(areaOrder, 0, 8);
 		yield return 0;
 	}
 

@@ -295,7 +295,7 @@ public class BJManager : Manager
 
 		long rebetSum = myTotalRebet;
 
-		if (rebetSum > (long)userInfoManager.myProfile.userAccount)
+		if (rebetSum > userInfoManager.myProfile.userAccount)
 		{
 			Debug.Log("not enough money : " + rebetSum + " / " + userInfoManager.myProfile.userAccount);
 			return false;
@@ -357,7 +357,7 @@ public class BJManager : Manager
 		}
 
 		// cmdAreaIdx comes from the latest command request.
-		if ((long)Areas[(int)cmdAreaIdx].Total * 2 > (long)userInfoManager.myProfile.userAccount)
+		if (Areas[(int)cmdAreaIdx].Total * 2 > userInfoManager.myProfile.userAccount)
 		{
 			return false;
 		}
@@ -1183,8 +1183,8 @@ public class BJManager : Manager
 		AndroidManager.Instance.sendBuyPacket();
 
 		betChipValues = pck.n64BetChip;
-		n64MinBet = (long)pck.n64MinBet;
-		_baseMaxBet = (long)pck.n64MaxBet;
+		n64MinBet = pck.n64MinBet;
+		_baseMaxBet = pck.n64MaxBet;
 		setBetBtLimit();
 
 		Debug.Log("MAXBET :: " + _baseMaxBet);
@@ -1831,17 +1831,17 @@ public class BJManager : Manager
 		{
 			if (Areas[i].bundles[0].Cards.Count == 2)
 			{
-				Debug.Log(i + " card = 2 " + (FPDefineBJ.CardScore((byte)Areas[i].bundles[0].Cards[0].card) == 1)
-					+ " " + (FPDefineBJ.CardScore((byte)Areas[i].bundles[0].Cards[1].card) == 10)
-					+ " " + (FPDefineBJ.CardScore((byte)Areas[i].bundles[0].Cards[1].card) == 1)
-					+ " " + (FPDefineBJ.CardScore((byte)Areas[i].bundles[0].Cards[0].card) == 10));
+				Debug.Log(i + " card = 2 " + (FPDefineBJ.CardScore(Areas[i].bundles[0].Cards[0].card) == 1)
+					+ " " + (FPDefineBJ.CardScore(Areas[i].bundles[0].Cards[1].card) == 10)
+					+ " " + (FPDefineBJ.CardScore(Areas[i].bundles[0].Cards[1].card) == 1)
+					+ " " + (FPDefineBJ.CardScore(Areas[i].bundles[0].Cards[0].card) == 10));
 				// Two-card blackjack check: an ace (score 1) together with a ten-valued card
 				// (score 10), in either order.
-				if (((FPDefineBJ.CardScore((byte)Areas[i].bundles[0].Cards[0].card) == 1)
-					&& (FPDefineBJ.CardScore((byte)Areas[i].bundles[0].Cards[1].card) == 10))
+				if (((FPDefineBJ.CardScore(Areas[i].bundles[0].Cards[0].card) == 1)
+					&& (FPDefineBJ.CardScore(Areas[i].bundles[0].Cards[1].card) == 10))
 					||
-					((FPDefineBJ.CardScore((byte)Areas[i].bundles[0].Cards[1].card) == 1)
-					&& (FPDefineBJ.CardScore((byte)Areas[i].bundles[0].Cards[0].card) == 10)))
+					((FPDefineBJ.CardScore(Areas[i].bundles[0].Cards[1].card) == 1)
+					&& (FPDefineBJ.CardScore(Areas[i].bundles[0].Cards[0].card) == 10)))
 				{
 					Areas[i].bundles[0].MoveToPlay();
 					yield return new WaitForSeconds(0.7f);
