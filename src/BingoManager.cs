@@ -211,10 +211,9 @@ public class BingoManager : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            var str = text;
-            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", str));
+            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
 
-            var json = JSON.Parse(str);
+            var json = JSON.Parse(text);
             if (json == null)
                 return;
 
@@ -382,7 +381,7 @@ public class BingoManager : MonoBehaviour
 
         MPCS_BGIDX_BUY_BOARDS pck = new MPCS_BGIDX_BUY_BOARDS();
         pck.HWord = FPPacketBG.HPD_BG;
-        pck.LWord = (int)FPPacketBG.MPCS_BGIDX_BUY_BOARDS_TAG;
+        pck.LWord = FPPacketBG.MPCS_BGIDX_BUY_BOARDS_TAG;
         pck.bBoardsCnt = bBoardsCnt;
         boardCardCnt = bBoardsCnt;
 
@@ -661,7 +660,7 @@ public class BingoManager : MonoBehaviour
 
         MPCS_BG_CHECK_INDEX pck = new MPCS_BG_CHECK_INDEX();
         pck.HWord = FPPacketBG.HPD_BG;
-        pck.LWord = (int)(FPPacketBG.MPCS_BG_CHECK_INDEX_TAG);
+        pck.LWord = FPPacketBG.MPCS_BG_CHECK_INDEX_TAG;
         // The server compares these counters with its own. OnIndexInfo then either resets the
         // connection or adopts the server's counts and clears isCheckingPackIndex, which allows
         // Update to send again.
@@ -675,7 +674,7 @@ public class BingoManager : MonoBehaviour
     {
         MPCS_EMPTY pck = new MPCS_EMPTY();
         pck.HWord = FPPacket.HPD_CASINO_SYS;
-        pck.LWord = (int)FPPacket.MPCS_SOCIAL_INFO_REQ_TAG;
+        pck.LWord = FPPacket.MPCS_SOCIAL_INFO_REQ_TAG;
         NetworkManager.SendPacketToGame(pck);
     }
 
@@ -939,7 +938,7 @@ public class BingoManager : MonoBehaviour
         MPBT_BG_NEXT_GAME pck = new MPBT_BG_NEXT_GAME();
 
         pck.HWord = FPPacketBG.HPD_BG;
-        pck.LWord = (int)FPPacketBG.MPBT_BG_NEXT_GAME_TAG;
+        pck.LWord = FPPacketBG.MPBT_BG_NEXT_GAME_TAG;
         NetworkManager.SendPacketToGame(pck);
 
 
