@@ -885,8 +885,7 @@ public class BlazingRillLine : MonoBehaviour {
     {
         // Speed starts at baseSpd and grows by p_increase on each of p_frame frames.
         spinSpd = baseSpd;
-        int frame = (int)p_frame;
-        for (int i = 0; i < frame; i++)
+        for (int i = 0; i < p_frame; i++)
         {
             yield return 0;
             spinSpd += p_increase;

@@ -580,8 +580,8 @@ public class BlazingSlotManager : MonoBehaviour
         }
 
         MPCS_SL88_SELECT_REQ selectResPck = new MPCS_SL88_SELECT_REQ();
-        selectResPck.HWord = (ushort)FPPacketSL88.HPD_SL88;
-        selectResPck.LWord = (ushort)FPPacketSL88.MPCS_SL88_SELECT_REQ_TAG;
+        selectResPck.HWord = FPPacketSL88.HPD_SL88;
+        selectResPck.LWord = FPPacketSL88.MPCS_SL88_SELECT_REQ_TAG;
         Debug.Log("MPCS_SL88_SELECT_REQ sendSpinPacket " );
 
         startSpinTimeToast();
@@ -822,8 +822,6 @@ public class BlazingSlotManager : MonoBehaviour
         // and a second bankrupt packet before then replaces the first.
         if (typeof(MPSC_ACHIEVE_INFO) == t)
         {
-            object temp = null;
-
             BigWinType = ME_SHARET.None;
 
             MPSC_ACHIEVE_INFO res = pck as MPSC_ACHIEVE_INFO;
@@ -838,9 +836,7 @@ public class BlazingSlotManager : MonoBehaviour
             res.wShareType = (ushort)(res.wShareType & ~16384);
             res.wShareType = (ushort)(res.wShareType & ~32768);
 
-            temp = res as object;
-
-            N_AchieveManager.Instance.addAchieve(temp);
+            N_AchieveManager.Instance.addAchieve(res);
         }
         else if (typeof(MPSC_SL88_EXTRAGAME_RESULT) == t)
         {

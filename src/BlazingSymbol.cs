@@ -191,23 +191,23 @@ public class BlazingSymbol : MonoBehaviour
 
 		if(aniObj)
 		{
-			aniDestroy(((Transform)aniObj).gameObject);
+			aniDestroy(aniObj.gameObject);
 			aniObj = null;
 		}
 
 		if(aniWildNumObj)
 		{
-			GameObject.Destroy(((Transform)aniWildNumObj).gameObject);
+			GameObject.Destroy(aniWildNumObj.gameObject);
 		}
 
 		if(symbolBoxObj)
 		{
-			GameObject.Destroy(((Transform)symbolBoxObj).gameObject);
+			GameObject.Destroy(symbolBoxObj.gameObject);
 		}
 
 		if(multiple)
 		{
-			GameObject.Destroy(((Transform)multiple).gameObject);
+			GameObject.Destroy(multiple.gameObject);
 		}
 
 		if(wildMark != null)
@@ -233,7 +233,7 @@ public class BlazingSymbol : MonoBehaviour
 		aniObj.localPosition = Vector3.back * (tDepth + markAniAddDepth);
 		aniObj.localScale = Vector3.one;
 		// Waits one frame after parenting, before any scale tween starts.
-		yield return (object)0;
+		yield return 0;
 
 		if(p_IsScale)
 		{
@@ -254,7 +254,7 @@ public class BlazingSymbol : MonoBehaviour
 
 		if(aniObj)
 		{
-			aniDestroy(((Transform)aniObj).gameObject);
+			aniDestroy(aniObj.gameObject);
 			aniObj = null;
 		}
 
@@ -277,13 +277,13 @@ public class BlazingSymbol : MonoBehaviour
 				aniSkeleton.state.SetAnimation(0, "loop", true);
 		}
 
-		yield return (object)0;
+		yield return 0;
 
 		if(p_IsScale)
 		{
 			HotweenAnimation.ScaleTo(aniObj, Vector3.one * scaleValue, 0, 0.5f, EaseType.EaseOutCirc);
 		}
-		yield return (object)0;
+		yield return 0;
 	}
 
 	/// <summary>
@@ -422,7 +422,7 @@ public class BlazingSymbol : MonoBehaviour
 	{
 		if(boxLineObj)
 		{
-			GameObject.Destroy(((Transform)boxLineObj).gameObject);
+			GameObject.Destroy(boxLineObj.gameObject);
 		}
 		boxLineObj = (Transform)Instantiate(boxLinePre);
 		
@@ -474,7 +474,7 @@ public class BlazingSymbol : MonoBehaviour
 			if(aniObj)
 			{
 				Debug.LogWarning("2");
-				aniDestroy(((Transform) aniObj).gameObject);
+				aniDestroy(aniObj.gameObject);
 				
 				aniObj = null;
 			}
@@ -507,7 +507,7 @@ public class BlazingSymbol : MonoBehaviour
 
 		if(multiple != null)
 		{
-			GameObject.Destroy(((Transform)multiple).gameObject);
+			GameObject.Destroy(multiple.gameObject);
 		}
 
 		if(wildMark != null)
@@ -518,28 +518,28 @@ public class BlazingSymbol : MonoBehaviour
 		
 		if(boxLineObj)
 		{
-			GameObject.Destroy(((Transform)boxLineObj).gameObject);
+			GameObject.Destroy(boxLineObj.gameObject);
 		}
 
 		if(aniObj)
 		{
-			aniDestroy(((Transform)aniObj).gameObject);
+			aniDestroy(aniObj.gameObject);
 			aniObj = null;
 		}
 		
 		if(aniWildNumObj)
 		{
-			GameObject.Destroy(((Transform)aniWildNumObj).gameObject);
+			GameObject.Destroy(aniWildNumObj.gameObject);
 		}
 
 		if(centralAniObj)
 		{
-			GameObject.Destroy(((Transform)centralAniObj).gameObject);
+			GameObject.Destroy(centralAniObj.gameObject);
 		}
 
 		if(symbolBoxObj)
 		{
-			GameObject.Destroy(((Transform)symbolBoxObj).gameObject);
+			GameObject.Destroy(symbolBoxObj.gameObject);
 		}
 
 		// Cleared here because the destroy above does not null the field, and showCentralAni and
@@ -574,13 +574,13 @@ public class BlazingSymbol : MonoBehaviour
 
 		if(boxLineObj)
 		{
-			GameObject.Destroy(((Transform)boxLineObj).gameObject);
+			GameObject.Destroy(boxLineObj.gameObject);
 		}
 
 		if(aniObj)
 		{
 			Debug.LogWarning("4");
-			aniDestroy(((Transform)aniObj).gameObject);
+			aniDestroy(aniObj.gameObject);
 			
 			aniObj = null;
 		}
