@@ -127,8 +127,8 @@ public class AssignManager : MonoBehaviour
 		else
 		{
 			DestroyImmediate(go.GetComponent<TweenPosition>());
-			TweenPosition localScale = TweenPosition.Begin(go, 0.3f, goPos.transform.localPosition);
-			Destroy(localScale, localScale.duration);
+			TweenPosition tweenPos = TweenPosition.Begin(go, 0.3f, goPos.transform.localPosition);
+			Destroy(tweenPos, tweenPos.duration);
 		}
 	}
 

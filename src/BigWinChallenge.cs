@@ -672,7 +672,7 @@ public class BigWinChallenge : MonoBehaviour {
 					            if (GlobalData.g_iUSN == 0 || string.IsNullOrEmpty(GlobalData.g_strLoginToken) == true) 
 					                return false;
 
-					            el.AddURiParam((object)GlobalData.g_iUSN).AddURiParam(GlobalData.g_strLoginToken);
+					            el.AddURiParam(GlobalData.g_iUSN).AddURiParam(GlobalData.g_strLoginToken);
 					            return true;
 				            }))
 				        .SetCallback(ApiWeeklyEarnChipRankInfoCallback)
@@ -712,7 +712,7 @@ public class BigWinChallenge : MonoBehaviour {
 				                return false;
 
 				            // ChipsWin is fetched per game, asking for page 1 only.
-				            el.AddURiParam((object)GlobalData.g_iUSN).AddURiParam(GlobalData.g_strLoginToken).AddURiParam("Kind").AddURiParam((object)GameType).AddURiParam("Page").AddURiParam((object)1);
+				            el.AddURiParam(GlobalData.g_iUSN).AddURiParam(GlobalData.g_strLoginToken).AddURiParam("Kind").AddURiParam(GameType).AddURiParam("Page").AddURiParam(1);
 				            return true;
 			            }))
 			        .SetCallback(ApiWeeklyEarnChipRankInfoCallback)

@@ -201,8 +201,8 @@ public class ButtonFunction : MonoBehaviour
         ClientInfo.Instance._nSiteKey = (byte)SITE_KEY.SITEKEY_GUEST;
 
         NetworkManager.instance.pckGuestMember = new LMCS_M_GUESTMEMBER_REQ();
-        NetworkManager.instance.pckGuestMember.HWord = (ushort)0x500A;
-		NetworkManager.instance.pckGuestMember.LWord = (ushort)0xB014;
+        NetworkManager.instance.pckGuestMember.HWord = FPPacket_LSMC.HPD_MOBILE;
+		NetworkManager.instance.pckGuestMember.LWord = FPPacket_LSMC.LMCS_M_GUESTMEMBER_REQ_TAG;
 		NetworkManager.instance.pckGuestMember.dwReqIndex = 0;
         NetworkManager.instance.pckGuestMember.bPlatform  = (byte) ClientInfo.Instance.GetPlatform();
 		NetworkManager.instance.pckGuestMember.bSiteKey = (byte)ClientInfo.Instance._nSiteKey;
@@ -231,8 +231,8 @@ public class ButtonFunction : MonoBehaviour
         ClientInfo.Instance._nSiteKey = (byte)SITE_KEY.SITEKEY_GUEST;
 
         NetworkManager.instance.pckGuestMember = new LMCS_M_GUESTMEMBER_REQ();
-        NetworkManager.instance.pckGuestMember.HWord = (ushort)0x500A;
-		NetworkManager.instance.pckGuestMember.LWord = (ushort)0xB014;
+        NetworkManager.instance.pckGuestMember.HWord = FPPacket_LSMC.HPD_MOBILE;
+		NetworkManager.instance.pckGuestMember.LWord = FPPacket_LSMC.LMCS_M_GUESTMEMBER_REQ_TAG;
 		NetworkManager.instance.pckGuestMember.dwReqIndex = 0;
         NetworkManager.instance.pckGuestMember.bPlatform  = (byte) ClientInfo.Instance.GetPlatform();
 		NetworkManager.instance.pckGuestMember.bSiteKey = (byte)ClientInfo.Instance._nSiteKey;
@@ -795,8 +795,8 @@ public class ButtonFunction : MonoBehaviour
 			float tz = ts.Hours + (ts.Minutes / 60.0f);
 			Debug.Log("" + result.RawResult);
             NetworkManager.instance.pckFacebookMember = new LMCS_M_FACEBOOKMEMBER_SET_REQ();
-            NetworkManager.instance.pckFacebookMember.HWord = (ushort)0x500A;
-			NetworkManager.instance.pckFacebookMember.LWord = (ushort)0xB012;
+            NetworkManager.instance.pckFacebookMember.HWord = FPPacket_LSMC.HPD_MOBILE;
+			NetworkManager.instance.pckFacebookMember.LWord = FPPacket_LSMC.LMCS_M_FACEBOOKMEMBER_SET_REQ_TAG;
 			NetworkManager.instance.pckFacebookMember.dwReqIndex = 0;
             NetworkManager.instance.pckFacebookMember.dwPublicIP = N_GData.instance.dwPublicIP;
 			if(node["id"] != null)
