@@ -47,15 +47,15 @@ public class AliceSlotPayTable : MonoBehaviour
 			return;
 		}
 		isSymbolSprSeted = true;
-		// Display slot i shows symbol array[i], which is the reverse of the paytable row order
+		// Display slot i shows symbol symbolOrder[i], which is the reverse of the paytable row order
 		// used in setNumTxt. Only symbol indices below 5 get a sprite from the common collection;
 		// slots 0 to 3 keep the sprite set in the scene.
-		int[] array = new int[9]{8, 7, 6, 5, 4, 3, 2, 1, 0};
+		int[] symbolOrder = new int[9]{8, 7, 6, 5, 4, 3, 2, 1, 0};
 		AliceSlotRillmanager rillmanager = GameObject.FindObjectOfType<AliceSlotRillmanager>();
 
 		for(int i=0; i<symbolSprs.Length; i++){
-			if(array[i]<5){
-				symbolSprs[i].SetSprite(rillmanager.commonSymbolCollectionData, AliceSlotSymbol.symbolSprNames[array[i]]);
+			if(symbolOrder[i]<5){
+				symbolSprs[i].SetSprite(rillmanager.commonSymbolCollectionData, AliceSlotSymbol.symbolSprNames[symbolOrder[i]]);
 			}
 		}
 	}
