@@ -951,10 +951,9 @@ public class AliceSlotManager : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string json = text;
-            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", json));
+            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
 
-            SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(json);
+            SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(text);
             if (node == null) {
                 return;
             }

@@ -1130,10 +1130,9 @@ public class BABSlotManager : MonoBehaviour
 	{
 		if (result == RESULT.SUCCESS)
 		{
-			string msg = text;
-			Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", msg));
+			Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
 
-			JSONNode root = JSON.Parse(msg);
+			JSONNode root = JSON.Parse(text);
 			if (root == null)
 				return;
 			Debug.Log("EQManager::ReceiveApi Node:" + root.ToString());

@@ -371,10 +371,9 @@ public partial class BCGameManager : Manager
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string json = text;
-            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", json));
+            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
 
-            JSONNode node = JSON.Parse(json);
+            JSONNode node = JSON.Parse(text);
             if (node == null) return;
             Debug.Log("BCGameManager::ReceiveApi Node:" + node.ToString());
             switch (node["Result"]["PROC_STAT"].Value)

@@ -2463,11 +2463,10 @@ public class BJManager : Manager
 	{
 		if (result == MGASClient.RESULT.SUCCESS)
 		{
-			string strResult = text;
 
-			Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", strResult));
+			Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
 
-			JSONNode node = JSON.Parse(strResult);
+			JSONNode node = JSON.Parse(text);
 			if (node == null) return;
 			Debug.Log("BJManager::ReceiveApi Node:" + node.ToString());
 
@@ -2528,14 +2527,13 @@ public class BJManager : Manager
 	{
 		if (result == MGASClient.RESULT.SUCCESS)
 		{
-			string resultString = text;
-			Debug.Log("sendBlackJackEventEnd ResponseApi => " + resultString);
-			JSONNode result2 = JSONNode.Parse(resultString);
+			Debug.Log("sendBlackJackEventEnd ResponseApi => " + text);
+			JSONNode node = JSONNode.Parse(text);
 			
-			if (result2 != null)
+			if (node != null)
 			{
 				string err = string.Empty;
-				JSONNode error = result2["PROC_STAT"];
+				JSONNode error = node["PROC_STAT"];
 				if (error != null) err = error.Value;
 
 				Debug.Log("결과 에러코드 => " + err);

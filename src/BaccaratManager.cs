@@ -952,10 +952,9 @@ public class BaccaratManager : MonoBehaviour
     {
         if (result == RESULT.SUCCESS)
         {
-            string strResponse = text;
-            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", strResponse));
+            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
 
-            JSONNode node = JSON.Parse(strResponse);
+            JSONNode node = JSON.Parse(text);
             if (node == null)
             {
                 return;
@@ -1680,13 +1679,13 @@ public class BaccaratManager : MonoBehaviour
         }
         else if (typeof(MPSC_TIME_INFO) == type)
         {
-            MPSC_TIME_INFO pck2 = pck as MPSC_TIME_INFO;
-            if (pck2.bTimerType == 1)
+            MPSC_TIME_INFO timeInfo = pck as MPSC_TIME_INFO;
+            if (timeInfo.bTimerType == 1)
             {
                 // nowTime is captured when the packet arrives, not when it is handled.
                 // checkBetTime then counts it down, so OnResTimeInfo starts the bet timer with the
                 // seconds actually left after the packet waited in the queue.
-                nowTime = pck2.bTime;
+                nowTime = timeInfo.bTime;
                 startCheckBetTime();
             }
             // The packet is still queued so OnResTimeInfo runs in order with the other table
@@ -2046,10 +2045,9 @@ public class BaccaratManager : MonoBehaviour
     {
         if (result == RESULT.SUCCESS)
         {
-            string strResponse = text;
-            Debug.Log("sendSicboEventEnd ResponseApi => " + strResponse);
+            Debug.Log("sendSicboEventEnd ResponseApi => " + text);
 
-            JSONNode node = JSONNode.Parse(strResponse);
+            JSONNode node = JSONNode.Parse(text);
             if (node != null)
             {
                 string procStat = string.Empty;

@@ -1155,9 +1155,8 @@ public class BlazingSlotManager : MonoBehaviour
     {
         if (result == RESULT.SUCCESS)
         {
-            string response = text;
-            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", response));
-            JSONNode json = JSON.Parse(response);
+            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
+            JSONNode json = JSON.Parse(text);
             if (json == null) return;
             Debug.Log("EQManager::ReceiveApi Node:" + json.ToString());
             // Only "00" registers a bonus, and only if the "timebonus" key still does not exist
