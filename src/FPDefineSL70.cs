@@ -18,7 +18,7 @@ public class FPDefineSL70
 	public const int		SL70_MIN_SCATTER_CNT		= 3;
 	public const int		SL70_FREESPIN_COUNT			= 5;
 	
-	public const byte		SL70_TRICK_OR_TREAT			= (byte)0x0F;
+	public const byte		SL70_TRICK_OR_TREAT			= 0x0F;
 
 	// Specical Game Version
 	public const  ushort	MD_RSL_HI_VERSION			= 1;

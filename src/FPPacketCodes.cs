@@ -102,13 +102,13 @@ public class FPPacket
                 switch (LWord)
                 {
                     case MPSC_CONNECT_RES_TAG:
-                        return (HS_PK_HEADER)new MPSC_CONNECT_RES();
+                        return new MPSC_CONNECT_RES();
                     case MPCS_CONNECT_CLOSE_REQ_TAG:
-                        return (HS_PK_HEADER)new MPCS_CONNECT_CLOSE_REQ();
+                        return new MPCS_CONNECT_CLOSE_REQ();
                     case MPSC_CONNECT_CLOSE_INFO_TAG:
-                        return (HS_PK_HEADER)new MPSC_CONNECT_CLOSE_INFO();
+                        return new MPSC_CONNECT_CLOSE_INFO();
                     case MPSC_CONNECT_CLOSE_RES_TAG:
-                        return (HS_PK_HEADER)new MPSC_CONNECT_CLOSE_RES();
+                        return new MPSC_CONNECT_CLOSE_RES();
                 } // switch LWord
                 break;
 
@@ -121,21 +121,21 @@ public class FPPacket
 						Debug.Log("MPSC_NOTICE_QUESTCLEAR_TAG ");
                         break; 
                     case MPBT_SYS_ERROR_TAG:
-                        return (HS_PK_HEADER)new MPBT_SYS_ERROR();
+                        return new MPBT_SYS_ERROR();
                     case MPBT_MSG_TAG:
-                        return (HS_PK_HEADER)new MPBT_MSG();
+                        return new MPBT_MSG();
                     case MPSC_CHAT_BLOCK_TAG:
-                        return (HS_PK_HEADER)new MPSC_CHAT_BLOCK();
+                        return new MPSC_CHAT_BLOCK();
                     case MPSC_CHANGE_ACCOUNT_TAG:
-                        return (HS_PK_HEADER)new MPSC_CHANGE_ACCOUNT();
+                        return new MPSC_CHANGE_ACCOUNT();
                     case MPSC_STORE_OPEN_RES_TAG:
-                        return (HS_PK_HEADER)new MPSC_STORE_OPEN_RES();
+                        return new MPSC_STORE_OPEN_RES();
                     case MPSC_NOTICE_JACKPOT_TAG:
-                        return (HS_PK_HEADER)new MPSC_NOTICE_JACKPOT();
+                        return new MPSC_NOTICE_JACKPOT();
                     case MPSC_NOTICE_BIGWIN_TAG:
-                        return (HS_PK_HEADER)new MPSC_NOTICE_BIGWIN();
+                        return new MPSC_NOTICE_BIGWIN();
                     case MPSC_NOTICE_MESSAGE_TAG:
-                        return (HS_PK_HEADER)new MPSC_NOTICE_MESSAGE_V2();
+                        return new MPSC_NOTICE_MESSAGE_V2();
                     case MPSC_STATUS_INFO_TAG:
                         return new MPSC_STATUS_INFO();
                 }
@@ -177,9 +177,9 @@ public class FPPacket
                 switch (LWord)
                 {
                     case MPSC_PRESENT_SEND_RES_TAG:
-                        return (HS_PK_HEADER)new MPSC_PRESENT_SEND_RES();
+                        return new MPSC_PRESENT_SEND_RES();
                     case MPSC_QUEST_COMPLETE_TAG:
-                        return (HS_PK_HEADER)new MPSC_QUEST_COMPLETE();
+                        return new MPSC_QUEST_COMPLETE();
                 }
                 break;
 

@@ -283,7 +283,7 @@ public class FPPacket_LSMC
                 switch ( LWord ) {
                     case LMSC_LOGIN_RES2_TAG:
                         return new LMSC_LOGIN_RES2();
-                    case (int)LMSC_APIKEY_INFO_TAG:
+                    case LMSC_APIKEY_INFO_TAG:
                         return new LMSC_APIKEY_INFO();
                     default:
                         break;
@@ -893,8 +893,8 @@ public class LMSC_TABLEOPTION_LIST : HS_PK_HEADER {
     /// own reader advances the index.
     /// </summary>
     public override int ReadContent(byte[] buff, int index) {
-        this.bOptionCount = (byte)buff[index++];
-        this.bSendAll = (byte)buff[index++];
+        this.bOptionCount = buff[index++];
+        this.bSendAll = buff[index++];
 
         if ( this.bOptionCount > 0 ) {
             this.table_option = new MS_TableOption[ this.bOptionCount ];
@@ -964,7 +964,7 @@ public class LMCS_TableListReq : HS_PK_HEADER
 	
     public override void WriteContent(ArrayList buffer)
     {
-		buffer.Add( (byte)bSINo );
+		buffer.Add( bSINo );
     }
     #endregion
 }
@@ -987,9 +987,9 @@ public class LMSC_GSLIST : HS_PK_HEADER
     {
         bSINo = buff[index];
         index++;
-        bGSCount = (byte)buff[index];
+        bGSCount = buff[index];
         index++;
-        bSendAll = (byte)buff[index];
+        bSendAll = buff[index];
         index++;
 
         if (bGSCount > 0)

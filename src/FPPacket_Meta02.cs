@@ -21,7 +21,7 @@ public class MPCS_DealerTipReq : HS_PK_HEADER
 
 public class MPSC_DEALER_TIP_RES : HS_PK_HEADER
 {
-	public sbyte cSeat = (sbyte)0;
+	public sbyte cSeat = 0;
 
 	public MPSC_DEALER_TIP_RES()
 	{

@@ -6,7 +6,7 @@ using System.Collections;
 /// </summary>
 public class MPSC_AutoRebuyReq : HS_PK_HEADER
 {
-	public byte bShow = (byte)0;
+	public byte bShow = 0;
 
 	public MPSC_AutoRebuyReq()
 	{

@@ -124,8 +124,8 @@ public class MPCS_R_ConnectReq : HS_PK_HEADER
 	{
 		// The header words are fixed in the constructor, so the derived room creation request
 		// starts with the same pair unless it sets its own.
-		HWord = (ushort) FPPacket_R.HPD_CONNECT_R;
-		LWord = (ushort) FPPacket_R.MPCS_R_CONNECT_REQ_TAG;
+		HWord = FPPacket_R.HPD_CONNECT_R;
+		LWord = FPPacket_R.MPCS_R_CONNECT_REQ_TAG;
 	}
 
 	public override int ReadContent(byte[] buff, int index) 
@@ -165,7 +165,7 @@ public class MPCS_CreateRoomReq : MPCS_R_ConnectReq
 	
 	public MPCS_CreateRoomReq() : base()
 	{
-		LWord = (ushort) FPPacket_R.MPCS_CREATEROOM_REQ_TAG;
+		LWord = FPPacket_R.MPCS_CREATEROOM_REQ_TAG;
 	}
 
 	public override int ReadContent(byte[] buff, int index) 

@@ -205,7 +205,7 @@ public class MPCS_SL67_SELECT_REQ : HS_PK_HEADER
 	{
 		// Wire layout is 1 byte of action, then 4 bytes of bet, then 4 bytes of action ID, 9 bytes
 		// in total. BitConverter uses the host byte order.
-		buffer.Add ((byte)bActionType);
+		buffer.Add (bActionType);
 		buffer.AddRange (BitConverter.GetBytes (dwBetMoney));
 		buffer.AddRange (BitConverter.GetBytes (dwTableActionID));
 	}
@@ -440,7 +440,7 @@ public class MPCS_SL67_DOUBLE_BONUS_REQ : HS_PK_HEADER
 	
 	public override void WriteContent (ArrayList buffer)
 	{
-		buffer.Add ((byte)bChoice);
+		buffer.Add (bChoice);
 	}
 }
 
@@ -492,7 +492,7 @@ public class MPCS_SL67_MONEYWHEEL_REQ : HS_PK_HEADER
 	
 	public override void WriteContent (ArrayList buffer)
 	{
-		buffer.Add ((byte)bChoice);
+		buffer.Add (bChoice);
 	}
 
 }
@@ -556,7 +556,7 @@ public class MPCS_SL67_BONUS_INFO_REQ : HS_PK_HEADER
 	
 	public override void WriteContent (ArrayList buffer)
 	{
-		buffer.Add ((byte)bHitsCnt);
+		buffer.Add (bHitsCnt);
 	}
 }
 
