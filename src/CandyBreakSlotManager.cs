@@ -517,8 +517,8 @@ public IEnumerator sendSpinPacket()
         yield break;
 
     MPCS_SL69_SELECT_REQ selectResPck = new MPCS_SL69_SELECT_REQ();
-    selectResPck.HWord = (ushort)FPPacketSL69.HPD_SL69;
-    selectResPck.LWord = (ushort)FPPacketSL69.MPCS_SL69_SELECT_REQ_TAG;
+    selectResPck.HWord = FPPacketSL69.HPD_SL69;
+    selectResPck.LWord = FPPacketSL69.MPCS_SL69_SELECT_REQ_TAG;
     startSpinTimeToast();
 
     PopupManager.Instance.hideJackpotGuide();

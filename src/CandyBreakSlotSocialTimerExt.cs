@@ -72,7 +72,7 @@ public class CandyBreakSlotSocialTimerExt : MonoBehaviour {
 			// Fraction of time left. With maxTimeValue 10 and 4 seconds left this is 0.4, so
 			// gauge, mask and marker all show 0.6 elapsed; values above maxTimeValue give a
 			// negative elapsed fraction.
-			float persent = (float)p_timeValue / (float)maxTimeValue;
+			float persent = (float)p_timeValue / maxTimeValue;
 
 			if(timeGage != null)
 			{

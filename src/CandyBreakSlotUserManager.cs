@@ -136,7 +136,7 @@ public class CandyBreakSlotUserManager : MonoBehaviour {
 	
 	public void setSeatState(MPSC_SEAT_INFO pck)
 	{
-		if(pck.dwSeatState == (uint)0)
+		if(pck.dwSeatState == 0)
 		{
 			int userDataIndex = getUserDataIndex(pck.cSeat);
 			
@@ -148,7 +148,7 @@ public class CandyBreakSlotUserManager : MonoBehaviour {
 				
 			refreshProfiles();
 		}
-		else if((((uint)2) & pck.dwSeatState) > 0) // user change seat
+		else if((2 & pck.dwSeatState) > 0) // user change seat
 		{
 		}
 	}

@@ -278,7 +278,7 @@ public class CandyBreakSlotUserProfile : MonoBehaviour {
 	IEnumerator showGainMoneyInterval(long p_GainMoney)
 	{
 		Transform gainMoneyObj = (Transform)Instantiate(gainMoneyPre);
-		gainMoneyObj.gameObject.layer = (int)0;
+		gainMoneyObj.gameObject.layer = 0;
 		gainMoneyObj.parent = myTransform;
 		gainMoneyObj.localPosition = Vector3.back*3;
 		gainMoneyObj.GetComponent<N_tk2dFadeOut>().spriteFadeOutInTime(1, 0.5f);
