@@ -286,7 +286,7 @@ public class EQDoubleUp : MonoBehaviour
         toggleAnis[1].SetActive(false);
         toggleSprs[1].SetActive(true);
 
-        sendPacket((byte)0);
+        sendPacket(0);
     }
     public void onFireClick()
     {
@@ -305,7 +305,7 @@ public class EQDoubleUp : MonoBehaviour
         toggleAnis[0].SetActive(false);
         toggleSprs[0].SetActive(true);
 
-        sendPacket((byte)1);
+        sendPacket(1);
     }
 
     public void playWAni(string p_aniName)

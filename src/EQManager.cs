@@ -360,8 +360,8 @@ public class EQManager : MonoBehaviour
 	/// </summary>
 	public void selectAutoSpin(tk2dUIItem p_item)
 	{
-		int num = int.Parse(p_item.name.Replace("autoSpin", string.Empty));
-		this.setAutoSpin(true, this.objManager.autoSpinCnts[num]);
+		int autoSpinIndex = int.Parse(p_item.name.Replace("autoSpin", string.Empty));
+		this.setAutoSpin(true, this.objManager.autoSpinCnts[autoSpinIndex]);
 		this.objManager.autoSpinList.SetActive(false);
 	}
 
@@ -751,34 +751,34 @@ public class EQManager : MonoBehaviour
 		{
 			lock (this.quickPacketQueue)
 			{
-				object obj2 = (this.quickPacketQueue.Count <= 0) ? null : this.quickPacketQueue.Dequeue();
-				if (obj2 != null)
+				object quickPacket = (this.quickPacketQueue.Count <= 0) ? null : this.quickPacketQueue.Dequeue();
+				if (quickPacket != null)
 				{
-					Type type2 = obj2.GetType();
-					if (this.handlerTable.ContainsKey(type2))
+					Type quickPacketType = quickPacket.GetType();
+					if (this.handlerTable.ContainsKey(quickPacketType))
 					{
-						Debug.Log("Quick Packet Queue Deque! " + type2.Name);
-						base.StartCoroutine(this.handlerTable[type2](obj2));
+						Debug.Log("Quick Packet Queue Deque! " + quickPacketType.Name);
+						base.StartCoroutine(this.handlerTable[quickPacketType](quickPacket));
 					}
 					return;
 				}
 			}
 			lock (this.packetQueue)
 			{
-				object obj3 = (this.packetQueue.Count <= 0) ? null : this.packetQueue.Dequeue();
-				if (obj3 == null)
+				object packet = (this.packetQueue.Count <= 0) ? null : this.packetQueue.Dequeue();
+				if (packet == null)
 				{
 					return;
 				}
-				Type type3 = obj3.GetType();
-				if (this.handlerTable.ContainsKey(type3))
+				Type packetType = packet.GetType();
+				if (this.handlerTable.ContainsKey(packetType))
 				{
-					Debug.Log("Packet Queue Deque! " + type3.Name);
-					base.StartCoroutine(this.handlerTable[type3](obj3));
+					Debug.Log("Packet Queue Deque! " + packetType.Name);
+					base.StartCoroutine(this.handlerTable[packetType](packet));
 				}
 				else
 				{
-					Debug.Log("Received Game Packet, but Not handled. " + obj3.GetType().Name);
+					Debug.Log("Received Game Packet, but Not handled. " + packet.GetType().Name);
 				}
 			}
 		}
@@ -844,9 +844,9 @@ public class EQManager : MonoBehaviour
 		base.StopCoroutine("timerMinus");
 		if (this.nSocialIndex == -1)
 		{
-			this.nSocialIndex = (int)pck.nSocialIndex;
+			this.nSocialIndex = pck.nSocialIndex;
 		}
-		if (this.nSocialIndex == (int)pck.nSocialIndex)
+		if (this.nSocialIndex == pck.nSocialIndex)
 		{
 			if (this.pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
 			{
@@ -919,7 +919,7 @@ public class EQManager : MonoBehaviour
 	private IEnumerator OnSocialInfo(object packet)
 	{
 		MPSC_SL65_SOCIAL_INFO pck = packet as MPSC_SL65_SOCIAL_INFO;
-		if ((int)pck.nSocialIndex == this.nSocialIndex && this.gameStatus == eSLGameStatus.End)
+		if (pck.nSocialIndex == this.nSocialIndex && this.gameStatus == eSLGameStatus.End)
 		{
 			this.objManager.setSocialPoint(pck.n64TablePoint);
 			this.userInfoManager.setUsersSoclaiPoint(pck.n64UserPoint);
@@ -993,7 +993,7 @@ public class EQManager : MonoBehaviour
 		GlobalData.userTotalAccount = pck.n64DBAccount;
 		if (pck.wTimeForSocial > 0)
 		{
-			this.nSocialIndex = (int)pck.nSocialIndex;
+			this.nSocialIndex = pck.nSocialIndex;
 		}
 		else
 		{

@@ -141,7 +141,7 @@ public class EQUserManager : MonoBehaviour {
 	/// </summary>
 	public void setSeatState (MPSC_SEAT_INFO pck)
 	{
-		if(pck.dwSeatState == (uint)FPDefine.MD_ST_NONE)
+		if(pck.dwSeatState == FPDefine.MD_ST_NONE)
 		{
 			int userDataIndex = getUserDataIndex(pck.cSeat);
 
@@ -342,7 +342,7 @@ public class EQUserManager : MonoBehaviour {
 		N_SocialResultManager resultMng = socialPointResultPop.GetComponent< N_SocialResultManager >();
 		resultMng.setCallBackObj(eqManager.gameObject);
 
-		for(sbyte i = 0; i < (sbyte) 6; i++)
+		for(sbyte i = 0; i < 6; i++)
 		{
 			if(GlobalData.g_iMyUserNo == resultData.rSResultBoard[i].nUserNo)
 			{
