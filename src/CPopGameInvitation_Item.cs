@@ -111,11 +111,11 @@ public class CPopGameInvitation_Item : MonoBehaviour
 				if ( GlobalData.g_iUSN == 0 || string.IsNullOrEmpty(GlobalData.g_strLoginToken) )
 					return false;
 				
-				el.AddBodyParam("msg_type", (int)2)
+				el.AddBodyParam("msg_type", 2)
 					.AddBodyParam("game_type", LobbyManager.Instance.bGameType)
 					.AddBodyParam("sender_usn", GlobalData.g_iUSN )
 					.AddBodyParam("sender_login_token", GlobalData.g_strLoginToken )
-					.AddBodyParam("receiver_usn", (int)friendUSN )
+					.AddBodyParam("receiver_usn", friendUSN )
 					.AddBodyParam("phone_type", szOs)
 					.AddBodyParam("lang_type", ClientInfo.Instance._nLangType)
 					.AddBodyParam("gcm_opt", builder);
@@ -149,7 +149,7 @@ public class CPopGameInvitation_Item : MonoBehaviour
 					
 					el.AddBodyParam("usn", GlobalData.g_iUSN )
 						.AddBodyParam("login_token", GlobalData.g_strLoginToken )
-						.AddBodyParam("receiver_usn", (int)friendUSN );
+						.AddBodyParam("receiver_usn", friendUSN );
 					
 					return true;
 				})).SetCallback((res, aText)=>{

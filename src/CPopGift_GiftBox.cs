@@ -179,7 +179,7 @@ public class CPopGift_GiftBox : MonoBehaviour
 			Transform item = AndroidManager.Instance.bundleManager.Load("lobby/GiftBoxItem").transform;
 			item.parent = contentObj;
 				item.localPosition = itemInitPos + Vector3.down * (itemHeight * i);
-			itemPool.Add(item as Transform);
+			itemPool.Add(item);
 			item.SendMessage("Set", giftList[i]);
 		}
 		scrollArea.ContentLength = itemHeight * (giftList.Count);
@@ -284,7 +284,7 @@ public class CPopGift_GiftBox : MonoBehaviour
 		CPopupManager.Instance
 			.showEarnMoneyCoinEffNoMoneyUpdate(0L, earnMoney, 0L);
 		// 포인트 변경
-		GlobalData.SetUserAccount(updateMoney, (int)0);
+		GlobalData.SetUserAccount(updateMoney, 0);
 		
 		PassCoin _coinPass = new PassCoin();
 		_coinPass.lEarn = GlobalData.g_lTotAccount;

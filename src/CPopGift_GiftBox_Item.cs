@@ -43,18 +43,18 @@ public class CPopGift_GiftBox_Item : MonoBehaviour {
 		// sDay must be an integer string; anything else throws here and leaves the row half
 		// filled.
 		long day = long.Parse(gift.sDay);
-		string text = null;
+		string dayText = null;
 		if(day == 1){
-			text = string.Format(StringPack.STRING_DAY_AGO, day);
+			dayText = string.Format(StringPack.STRING_DAY_AGO, day);
 		}
 		else if(day == 0){
-			text = StringPack.STRING_TODAY; // 오늘받은
+			dayText = StringPack.STRING_TODAY; // 오늘받은
 		}
 		else{
-			text = string.Format(StringPack.STRING_DAY_AGO, day);
+			dayText = string.Format(StringPack.STRING_DAY_AGO, day);
 		}
 				
-		txtDay.Text = text;
+		txtDay.Text = dayText;
 		// The button's name carries the gift sequence, which ReceiveGift later sends as gift_seq.
 		btnReceive.name = gift.sGiftSeq;
 		
@@ -80,9 +80,9 @@ public class CPopGift_GiftBox_Item : MonoBehaviour {
 		// Only the first space-separated token is parsed, so "5K CHIP" reads as "5K".
 		long money = GetOriginalMoney(tmp [0]) * itemQty;
 	
-		string val = string.Format("{0}{1}", GameManager.Instance.ToStringMoney(money, GameManager.eMoneyPrintType.MONEY_TYPE_NODALAR_FLOAT), " CHIP");
+		string moneyText = string.Format("{0}{1}", GameManager.Instance.ToStringMoney(money, GameManager.eMoneyPrintType.MONEY_TYPE_NODALAR_FLOAT), " CHIP");
 		
-		return val;
+		return moneyText;
 	}
 	
 	/// <summary>

@@ -163,7 +163,7 @@ public class CPopUpFacebookShare : CPopupBase
             {
                 return false;
             }
-            mgasel.AddBodyParam("usn", (object) GlobalData.g_iUSN).AddBodyParam("login_token", GlobalData.g_strLoginToken);
+            mgasel.AddBodyParam("usn", GlobalData.g_iUSN).AddBodyParam("login_token", GlobalData.g_strLoginToken);
             return true;
         }).SetCallback(ApiFacebookShareKey));
     }

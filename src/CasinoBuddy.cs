@@ -88,8 +88,8 @@ public class CasinoBuddy : cUIScrollListBase
 				{
 					// 선물 보내기 소켓
 					LMBT_NOTICE_NEWTHING packet = new LMBT_NOTICE_NEWTHING();
-					packet.HWord = (int)FPPacket_LSMC.HPD_NOTICE;
-					packet.LWord = (int)FPPacket_LSMC.LMBT_NOTICE_NEWTHING_TAG;
+					packet.HWord = FPPacket_LSMC.HPD_NOTICE;
+					packet.LWord = FPPacket_LSMC.LMBT_NOTICE_NEWTHING_TAG;
 					packet.bNoticeCode = (int)LMBT_NOTICE_NEWTHING.Code.EN_GIFT;
 					packet.nUserNo = int.Parse(source["RECEIVER_USN"].Value);
 					Debug.Log("CasinoBuddy::CBApiSendGift UserNo:" + packet.nUserNo);

@@ -533,7 +533,7 @@ public class CasinoLobby : MonoBehaviour
 
         if (result.nResult == LMSC_COUPONE_USE_RES.ResultCode.eR_SUCCESS.GetHashCode() && couponUI != null)
         {
-            couponUI.coupon777UseDone((long)result.n64Chips);
+            couponUI.coupon777UseDone(result.n64Chips);
         }
         else if (result.nResult == 42)
         {
@@ -897,7 +897,7 @@ public class CasinoLobby : MonoBehaviour
             }
             else if (popType == 2)
             {
-                attendanceEventSeq = (int)popupChkPck.nUsnEventChek;
+                attendanceEventSeq = popupChkPck.nUsnEventChek;
                 if (attendanceEventSeq > 0)
                 {
                     if (popupChkPck.bRewardChek == 0)
@@ -928,7 +928,7 @@ public class CasinoLobby : MonoBehaviour
 
                     if (popupChkPck.bShareCheck == 1)
                     {
-                        CPopupManager.Instance.ShowPopupFacebookShareEvent((int)popupChkPck.nItemCnt, popupChkPck.nItemQty);
+                        CPopupManager.Instance.ShowPopupFacebookShareEvent(popupChkPck.nItemCnt, popupChkPck.nItemQty);
                         isShareEventOpened = true;
                     }
                     else
@@ -943,7 +943,7 @@ public class CasinoLobby : MonoBehaviour
 
                     if (popupChkPck.bShareCheck == 1)
                     {
-                        CPopupManager.Instance.ShowPopupFacebookShareEvent((int)popupChkPck.nItemCnt, popupChkPck.nItemQty);
+                        CPopupManager.Instance.ShowPopupFacebookShareEvent(popupChkPck.nItemCnt, popupChkPck.nItemQty);
                         isShareEventOpened = true;
                     }
                     else
@@ -1208,7 +1208,7 @@ public class CasinoLobby : MonoBehaviour
 
                 // The starter-pack button is refreshed only for users with no starter-pack order
                 // yet.
-                N_GData.instance.starterPackOrderCnt = (int)popupChkPck.nOrderCnt;
+                N_GData.instance.starterPackOrderCnt = popupChkPck.nOrderCnt;
                 if (N_GData.instance.starterPackOrderCnt == 0)
                 {
                     checkLimitBtToShow();
@@ -1870,7 +1870,7 @@ public class CasinoLobby : MonoBehaviour
                 SetController("/EventApplicantCheck").
                 SetParam(new MGASSetParam((MGASElement el) => {
                     if (0 == GlobalData.g_iUSN || string.IsNullOrEmpty(GlobalData.g_strLoginToken)) { return false; }
-                    el.AddBodyParam("usn", GlobalData.g_iUSN).AddBodyParam("login_token", GlobalData.g_strLoginToken).AddBodyParam("event_seq", (int)nowEventCode);
+                    el.AddBodyParam("usn", GlobalData.g_iUSN).AddBodyParam("login_token", GlobalData.g_strLoginToken).AddBodyParam("event_seq", nowEventCode);
                     return true;
                 }
                 )).
@@ -2053,7 +2053,7 @@ public class CasinoLobby : MonoBehaviour
             SetController("/EventApplicant").
             SetParam(new MGASSetParam((MGASElement el) => {
                 if (0 == GlobalData.g_iUSN || string.IsNullOrEmpty(GlobalData.g_strLoginToken)) { return false; }
-                el.AddBodyParam("usn", GlobalData.g_iUSN).AddBodyParam("login_token", GlobalData.g_strLoginToken).AddBodyParam("event_seq", (int)nowEventCode);
+                el.AddBodyParam("usn", GlobalData.g_iUSN).AddBodyParam("login_token", GlobalData.g_strLoginToken).AddBodyParam("event_seq", nowEventCode);
                 return true;
             }
             )).
@@ -3060,7 +3060,7 @@ public class CasinoLobby : MonoBehaviour
     {
         if (popupChkPck.bResult == 0)
         {
-            attendanceEventSeq = (int)popupChkPck.nUsnEventChek;
+            attendanceEventSeq = popupChkPck.nUsnEventChek;
             if (attendanceEventSeq > 0)
             {
                 nLobbyManager.beginnerAttendanceBt.gameObject.SetActive(true);
@@ -3340,7 +3340,7 @@ public class CasinoLobby : MonoBehaviour
             SetController("/FacebookShare").
             SetParam(new MGASSetParam((MGASElement el) => {
                 if (0 == GlobalData.g_iUSN || string.IsNullOrEmpty(GlobalData.g_strLoginToken)) { return false; }
-                el.AddBodyParam("usn", GlobalData.g_iUSN).AddBodyParam("login_token", GlobalData.g_strLoginToken).AddBodyParam("share_type", (int)2).AddBodyParam("share_key", shareKey); 
+                el.AddBodyParam("usn", GlobalData.g_iUSN).AddBodyParam("login_token", GlobalData.g_strLoginToken).AddBodyParam("share_type", 2).AddBodyParam("share_key", shareKey); 
                 return true;
             }
             )).
@@ -3418,7 +3418,7 @@ public class CasinoLobby : MonoBehaviour
             SetController("/LinkReward").
             SetParam(new MGASSetParam((MGASElement el) => {
                 if (0 == GlobalData.g_iUSN || string.IsNullOrEmpty(GlobalData.g_strLoginToken)) { return false; }
-                el.AddBodyParam("usn", GlobalData.g_iUSN).AddBodyParam("login_token", GlobalData.g_strLoginToken).AddBodyParam("reward_no", (int)rewardInfo.rewardNo).AddBodyParam("reward_key", rewardInfo.rewardKey).AddBodyParam("reward_auth_key", rewardInfo.rewardAuthKey);
+                el.AddBodyParam("usn", GlobalData.g_iUSN).AddBodyParam("login_token", GlobalData.g_strLoginToken).AddBodyParam("reward_no", rewardInfo.rewardNo).AddBodyParam("reward_key", rewardInfo.rewardKey).AddBodyParam("reward_auth_key", rewardInfo.rewardAuthKey);
                 return true;
             }
             )).

@@ -328,16 +328,16 @@ public class FBFriendsManager : CBaseDisposable
         // If it is missing, the user is asked for it first.
         if (string.IsNullOrEmpty(game_friends_after))
         {
-            bool flag = false;
+            bool hasFriendsPermission = false;
             foreach (string permission in AccessToken.CurrentAccessToken.Permissions)
             {
                 if ("user_friends".CompareTo(permission) == 0)
                 {
-                    flag = true;
+                    hasFriendsPermission = true;
                     break;
                 }
             }
-            if (flag == true)
+            if (hasFriendsPermission == true)
             {
                 FB.API("me/friends?fields=id,first_name&limit=16", HttpMethod.GET, OnLoadNextGameFriends);
             }
@@ -573,16 +573,16 @@ public class FBFriendsManager : CBaseDisposable
 
         if (string.IsNullOrEmpty(invitable_friends_after))
         {
-            bool flag = false;
+            bool hasFriendsPermission = false;
             foreach (string permission in AccessToken.CurrentAccessToken.Permissions)
             {
                 if ("user_friends".CompareTo(permission) == 0)
                 {
-                    flag = true;
+                    hasFriendsPermission = true;
                     break;
                 }
             }
-            if (flag == true)
+            if (hasFriendsPermission == true)
             {
                 FB.API("me/invitable_friends?fields=id,first_name,picture&limit=16", HttpMethod.GET, OnLoadNextInvitableFriends);
             }
