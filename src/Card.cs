@@ -206,7 +206,7 @@ public class Card : MonoBehaviour {
 		tweenScale.eventReceiver = this.gameObject;
 		tweenScale.callWhenFinished = "OnChangeCardImg";
 		
-		AudioManager.Instance.SetSound((int)AudioManager.eSoundIndex.S004);
+		AudioManager.Instance.SetSound(AudioManager.eSoundIndex.S004);
 	}
 	
 	/// <summary>
@@ -251,7 +251,7 @@ public class Card : MonoBehaviour {
 		// Each tween is destroyed half a second after it ends, so repeated moves do not pile up
 		// components.
 		Destroy(tweenPosition, fMove + 0.5f);
-		AudioManager.Instance.SetSound((int)AudioManager.eSoundIndex.S010);
+		AudioManager.Instance.SetSound(AudioManager.eSoundIndex.S010);
 	}
 	public void SetFromMove( Vector3 pStart, float fMove ) {
 		SetFrom( pStart, fMove );
@@ -266,7 +266,7 @@ public class Card : MonoBehaviour {
 		tweenPosition.to = pEnd;
 		Destroy(tweenPosition, fMove + 0.5f);
 		
-		AudioManager.Instance.SetSound((int)AudioManager.eSoundIndex.S010);
+		AudioManager.Instance.SetSound(AudioManager.eSoundIndex.S010);
 	}
 	
 	public void SetWinner() {

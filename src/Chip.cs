@@ -80,7 +80,7 @@ public class Chip : MonoBehaviour {
 		Destroy(tweenPosition, fTime + 0.5f );
 		
 		if( _ChipType == eChipType.Normal && _sprChip.enabled ){
-			AudioManager.Instance.SetSound((int)AudioManager.eSoundIndex.S009); //칩날림 사운드, 펄럭
+			AudioManager.Instance.SetSound(AudioManager.eSoundIndex.S009); //칩날림 사운드, 펄럭
 		}
 	}
 	

@@ -955,7 +955,7 @@ public class CosmicWildSlotManager : MonoBehaviour
         {
             if (pointTimePck != null && pointTimePck.nSocialIndex == pck.nSocialIndex)
             {
-                objManager.socialTimer.setTimeText((ushort)(wTimeForSocial), false);
+                objManager.socialTimer.setTimeText(wTimeForSocial, false);
                 Debug.Log("set before time " + pck.nSocialIndex + " Time:" + wTimeForSocial);
             }
             else
@@ -1545,7 +1545,7 @@ public class CosmicWildSlotManager : MonoBehaviour
 
         for (int i = 0; i < _pck.StarSign.bMaxSignGauge; i++)
         {
-            if (_pck.StarSign.bAssign[i] == (byte)0)
+            if (_pck.StarSign.bAssign[i] == 0)
             {
                 _Return = false;
                 break;

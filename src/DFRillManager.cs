@@ -356,7 +356,7 @@ public class DFRillManager : MonoBehaviour
             for (int j = 0; j < resultData.Length; j++)
             {
                 resultData[j] = pck.bSymbols[i, j];
-                markData[j] = (byte)pck.bMarkedSymbols[i, j];
+                markData[j] = pck.bMarkedSymbols[i, j];
 
                 // Only symbols 8, 9 and 10 count toward suspense, and each distinct id counts only
                 // once per spin (see SetHighSymbolCount).

@@ -901,8 +901,8 @@ public class EventBetButtonController : MonoBehaviour
 			mpSitoutCheckOption.HWord = 4097;
 		}
         mpSitoutCheckOption.LWord = 258;
-        mpSitoutCheckOption.bType = (byte)2;
-        mpSitoutCheckOption.bCheck = (byte)0;
+        mpSitoutCheckOption.bType = 2;
+        mpSitoutCheckOption.bCheck = 0;
 
         NetworkManager.SendPacketToGame(mpSitoutCheckOption);
     }

@@ -48,10 +48,10 @@ public class EventWebPop : CPopupBase {
 		int bottomEdge = - (int)( CPopupManager.Instance.cameraTopAnchor.localPosition.y - 22 );
 
 		Vector3 sprPos = this.bgSpr.transform.localPosition;
-		sprPos.y = (int)( ( topEdge + bottomEdge ) / 2 );
+		sprPos.y = ( ( topEdge + bottomEdge ) / 2 );
 		
 		this.bgSpr.transform.localPosition = sprPos;
-		this.bgSpr.dimensions = new Vector2( 999.4f, (int)(topEdge - bottomEdge ) );
+		this.bgSpr.dimensions = new Vector2( 999.4f, (topEdge - bottomEdge ) );
 
 		if(GlobalDefine._My_Developer == MY_DEVELOPER.REAL || GlobalDefine._My_Developer == MY_DEVELOPER.MARKET)
 		{
