@@ -635,8 +635,7 @@ public class ButtonManager : MonoBehaviour
     }
     void CBSendGCM(string p_item)
     {
-        string retVal = p_item;
-        Debug.Log("CBSendGCM 결과 : " + retVal);
+        Debug.Log("CBSendGCM 결과 : " + p_item);
     }
     #endregion
     public void TournamentInfo()

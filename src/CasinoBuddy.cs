@@ -212,8 +212,7 @@ public class CasinoBuddy : cUIScrollListBase
 
 		if (result == RESULT.SUCCESS)
 		{
-			string jsonString = text;
-			JSONNode jsonData = JSONNode.Parse(jsonString);
+			JSONNode jsonData = JSONNode.Parse(text);
 
 			if (jsonData != null)
 			{

@@ -655,11 +655,10 @@ public class CasinoInvite : MonoBehaviour
 	{
 		if(result == RESULT.SUCCESS)
 		{
-			string data = text;
 
 			Debug.Log("text "+ text);
 
-			JSONNode root = JSONNode.Parse(data);
+			JSONNode root = JSONNode.Parse(text);
 
 			if (root == null) {
 				return ;
@@ -1056,9 +1055,8 @@ public class CasinoInvite : MonoBehaviour
 	{
 		if(result == RESULT.SUCCESS)
 		{
-			string data = text;
 			
-			JSONNode root = JSON.Parse(data);
+			JSONNode root = JSON.Parse(text);
 			
 			if (root != null)
 			{	

@@ -158,18 +158,17 @@ public class CasinoLobby : MonoBehaviour
 
     void OnResponse( LMSC_BUDDYRANKING_RES packet )
     {
-        LMSC_BUDDYRANKING_RES pck = packet;
 
-        Debug.Log("Robin Buddy Ranking Res Test Buddy Count : " + pck.bBuddyCnt);
+        Debug.Log("Robin Buddy Ranking Res Test Buddy Count : " + packet.bBuddyCnt);
 
-        if (0 < pck.bBuddyCnt)
+        if (0 < packet.bBuddyCnt)
         {
             // The item count comes from LobbyManager's ranking list while the items come from the
             // packet, so both must hold the same number of entries.
             goBuddyPanel.GetComponent<UIDraggablePanel2>().Init(LobbyManager.Instance.listBuddyRanking.Count,
                 delegate (UIListItem item, int index)
                 {
-                    item.Target.SendMessage("SetBuddy", pck.rBuddyInfos[index]);
+                    item.Target.SendMessage("SetBuddy", packet.rBuddyInfos[index]);
                 });
 
             // Under 10 entries the panel does not scroll.
@@ -234,11 +233,10 @@ public class CasinoLobby : MonoBehaviour
     {
         yield return new WaitForSeconds(1.0f);
 
-        LMSC_ACCOUNT_INFO pck = packet;
 
-        GlobalData.g_lRakeBack = pck.account_info.n64RakeBack;
-        GlobalData.g_usTicketCount = pck.account_info.wTicketCount;
-        GlobalData.g_lFPPoint = pck.account_info.n64FP;
+        GlobalData.g_lRakeBack = packet.account_info.n64RakeBack;
+        GlobalData.g_usTicketCount = packet.account_info.wTicketCount;
+        GlobalData.g_lFPPoint = packet.account_info.n64FP;
 
         scrTopMenu.goUserProfile.GetComponent<CasinoProfile>().UpdateMoney( GlobalData.g_lTotAccount );
     }
@@ -486,32 +484,31 @@ public class CasinoLobby : MonoBehaviour
     }
     void OnResponse(LMSC_COUPONE_CHECK_RES packet)
     {
-        LMSC_COUPONE_CHECK_RES result = packet;
-        Debug.Log("pck.nResult " + result.nResult);
+        Debug.Log("pck.nResult " + packet.nResult);
 
         PopupManager.Instance.ClearLoading();
         if (couponUI != null) couponUI.setSendingState(false);
 
-        if (result.nResult == LMSC_COUPONE_CHECK_RES.ResultCode.eR_SUCCESS.GetHashCode() && couponUI != null)
+        if (packet.nResult == LMSC_COUPONE_CHECK_RES.ResultCode.eR_SUCCESS.GetHashCode() && couponUI != null)
         {
-            if (result.bSerialCheck == 0)
+            if (packet.bSerialCheck == 0)
             {
                 couponUI.useCoupon();
             }
-            else if (result.bSerialCheck == 1)
+            else if (packet.bSerialCheck == 1)
             {
                 couponUI.showSecondAuth();
             }
         }
-        else if (result.nResult == 1)
+        else if (packet.nResult == 1)
         {
             CPopupManager.Instance.ShowMessagePopOk(StringPack.STRING_COUPON_FAIL1);
         }
-        else if (result.nResult == 2)
+        else if (packet.nResult == 2)
         {
             CPopupManager.Instance.ShowMessagePopOk(StringPack.STRING_COUPON_FAIL3);
         }
-        else if (result.nResult == -1)
+        else if (packet.nResult == -1)
         {
             CPopupManager.Instance.ShowMessagePopOk(StringPack.STRING_COUPON_FAIL3);
         }
@@ -524,32 +521,31 @@ public class CasinoLobby : MonoBehaviour
 
     void OnResponse(LMSC_COUPONE_USE_RES packet)
     {
-        LMSC_COUPONE_USE_RES result = packet;
 
-        Debug.Log("pck.nResult " + result.nResult);
+        Debug.Log("pck.nResult " + packet.nResult);
 
         PopupManager.Instance.ClearLoading();
         if (couponUI != null) couponUI.setSendingState(false);
 
-        if (result.nResult == LMSC_COUPONE_USE_RES.ResultCode.eR_SUCCESS.GetHashCode() && couponUI != null)
+        if (packet.nResult == LMSC_COUPONE_USE_RES.ResultCode.eR_SUCCESS.GetHashCode() && couponUI != null)
         {
-            couponUI.coupon777UseDone(result.n64Chips);
+            couponUI.coupon777UseDone(packet.n64Chips);
         }
-        else if (result.nResult == 42)
+        else if (packet.nResult == 42)
         {
             CPopupManager.Instance.ShowMessagePopOk(StringPack.STRING_COUPON_FAIL1);
         }
-        else if (result.nResult == 26 || result.nResult == 27)
+        else if (packet.nResult == 26 || packet.nResult == 27)
         {
             //이미 유저가 등록한 플렛폼의 쿠폰, 이미 유저가 등록한 캠페인 쿠폰
             CPopupManager.Instance.ShowMessagePopOk(StringPack.STRING_COUPON_FAIL2);
         }
-        else if (result.nResult == 21 || result.nResult == 22 || result.nResult == 41 || result.nResult == 43 || result.nResult == 44 || result.nResult == 99)
+        else if (packet.nResult == 21 || packet.nResult == 22 || packet.nResult == 41 || packet.nResult == 43 || packet.nResult == 44 || packet.nResult == 99)
         {
             //기간만료, 쿠폰 정보 없음, 사용불가,  fail , , 기존 쿠폰 12자리 , 유저 시리얼 정보 DB에 없음
             CPopupManager.Instance.ShowMessagePopOk(StringPack.STRING_COUPON_FAIL3);
         }
-        else if (result.nResult == 23 || result.nResult == 24 || result.nResult == 25 || result.nResult == 28)
+        else if (packet.nResult == 23 || packet.nResult == 24 || packet.nResult == 25 || packet.nResult == 28)
         {
             //발급한도 초과,  일 발급한도 초과, 주 발급한도 초과 , 월 발급한도 초과
             CPopupManager.Instance.ShowMessagePopOk(StringPack.STRING_COUPON_FAIL4);
@@ -563,25 +559,24 @@ public class CasinoLobby : MonoBehaviour
     void OnResponse(LMSC_ADEVENT_CHECK_RES packet)
     {
         N_LobbyManager nLobby = FindObjectOfType<N_LobbyManager>();
-        LMSC_ADEVENT_CHECK_RES result = packet;
 
-        Debug.Log("ppppppppppp pck.nResult " + result.nResult);
+        Debug.Log("ppppppppppp pck.nResult " + packet.nResult);
 
         PopupManager.Instance.ClearLoading();
-        if (result.nResult == -1)
+        if (packet.nResult == -1)
         {
-            Debug.LogWarning("이벤트 중이 아님....." + result.nEventSeq + " / " + result.nResult);
-            nLobby.ActiveTopupFreeButton(result.nResult, result.nEventSeq);
+            Debug.LogWarning("이벤트 중이 아님....." + packet.nEventSeq + " / " + packet.nResult);
+            nLobby.ActiveTopupFreeButton(packet.nResult, packet.nEventSeq);
         }
-        else if (result.nResult == 0)
+        else if (packet.nResult == 0)
         {
-            Debug.LogWarning("이벤트 중....." + result.nEventSeq + " / " + result.nResult);
-            nLobby.ActiveTopupFreeButton(result.nResult, result.nEventSeq);
+            Debug.LogWarning("이벤트 중....." + packet.nEventSeq + " / " + packet.nResult);
+            nLobby.ActiveTopupFreeButton(packet.nResult, packet.nEventSeq);
         }
         else
         {
             Debug.LogWarning("잘못된 결과 호출...  이벤트 중도 아니고...  성공도 아님.");
-            nLobby.ActiveTopupFreeButton(result.nResult, result.nEventSeq);
+            nLobby.ActiveTopupFreeButton(packet.nResult, packet.nEventSeq);
         }
     }
 
@@ -641,11 +636,10 @@ public class CasinoLobby : MonoBehaviour
 
     void OnResponse(LMSC_ADEVENT_SET_RES packet)
     {
-        LMSC_ADEVENT_SET_RES result = packet;
-        Debug.Log("LMSC_ADEVENT_GET_RES pck.nResult " + result.nResult);
+        Debug.Log("LMSC_ADEVENT_GET_RES pck.nResult " + packet.nResult);
 
         PopupManager.Instance.ClearLoading();
-        switch(result.nResult)
+        switch(packet.nResult)
         {
             case 0:
                 Debug.LogWarning("Success");
@@ -663,15 +657,15 @@ public class CasinoLobby : MonoBehaviour
             case 3:
                 Debug.LogWarning("이벤트가 진행중이나 보유 칩이 충분할 경우");
                 // Code 3, when the user already holds enough chips, shows only the code, "-3".
-                CPopupManager.Instance.ShowMessagePopOk("-" + result.nResult);
+                CPopupManager.Instance.ShowMessagePopOk("-" + packet.nResult);
                 break;
             case 4:
                 Debug.LogWarning("칩 지급 과정에서 오류");
-                CPopupManager.Instance.ShowMessagePopOk(StringPack.STRING_ADMOB_REWARD_ERROR1 + " -" + result.nResult);
+                CPopupManager.Instance.ShowMessagePopOk(StringPack.STRING_ADMOB_REWARD_ERROR1 + " -" + packet.nResult);
                 break;
             case 5:
                 Debug.LogWarning("체크하지 못한 케이스 발생, INPUT 체크");
-                CPopupManager.Instance.ShowMessagePopOk(StringPack.STRING_ADMOB_EXCEPTION_ERROR + " -" + result.nResult);
+                CPopupManager.Instance.ShowMessagePopOk(StringPack.STRING_ADMOB_EXCEPTION_ERROR + " -" + packet.nResult);
                 break;
             case -1:
                 Debug.LogWarning("이벤트 중이 아님");
@@ -680,7 +674,7 @@ public class CasinoLobby : MonoBehaviour
             case 99:
             default:
                 Debug.LogWarning("실행 오류");
-                CPopupManager.Instance.ShowMessagePopOk(StringPack.STRING_ADMOB_REWARD_ERROR2 + " -" + result.nResult);
+                CPopupManager.Instance.ShowMessagePopOk(StringPack.STRING_ADMOB_REWARD_ERROR2 + " -" + packet.nResult);
                 break;
         }
     }
@@ -1807,10 +1801,9 @@ public class CasinoLobby : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string checkResult = text;
-            Debug.Log(string.Format("ApiEventApplicantEventGameCheckCallback => {0}", checkResult));
+            Debug.Log(string.Format("ApiEventApplicantEventGameCheckCallback => {0}", text));
 
-            JSONNode node = JSON.Parse(checkResult);
+            JSONNode node = JSON.Parse(text);
             if (node == null) { return; }
 
             switch (node["PROC_STAT"].Value)
@@ -1907,10 +1900,9 @@ public class CasinoLobby : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string checkResult = text;
-            Debug.Log(string.Format("######### ApiEventApplicantCheckHeroCallback => {0}", checkResult));
+            Debug.Log(string.Format("######### ApiEventApplicantCheckHeroCallback => {0}", text));
 
-            JSONNode node = JSON.Parse(checkResult);
+            JSONNode node = JSON.Parse(text);
             if (node == null) { return; }
 
             switch (node["PROC_STAT"].Value)
@@ -1954,10 +1946,9 @@ public class CasinoLobby : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string checkResult = text;
-            Debug.Log(string.Format("######### checkEventApplicantResult => {0}", checkResult));
+            Debug.Log(string.Format("######### checkEventApplicantResult => {0}", text));
 
-            JSONNode node = JSON.Parse(checkResult);
+            JSONNode node = JSON.Parse(text);
             if (node == null) { return; }
 
             switch (node["PROC_STAT"].Value)
@@ -2068,10 +2059,9 @@ public class CasinoLobby : MonoBehaviour
         Debug.LogWarning("text - "+ text);
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string checkResult = text;
-            Debug.Log(string.Format("checkEvent1Result => {0}", checkResult));
+            Debug.Log(string.Format("checkEvent1Result => {0}", text));
 
-            JSONNode node = JSON.Parse(checkResult);
+            JSONNode node = JSON.Parse(text);
             if (node == null) { return; }
 
             switch (node["PROC_STAT"].Value)
@@ -2139,8 +2129,7 @@ public class CasinoLobby : MonoBehaviour
 
     private void fbNotiResult(string p_item)
     {
-        string result = p_item;
-        Debug.Log(string.Format("fbNotiResult => {0}", result));
+        Debug.Log(string.Format("fbNotiResult => {0}", p_item));
 
         PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_FBNOTI_MSG);
     }
@@ -2192,13 +2181,12 @@ public class CasinoLobby : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string checkResult = text;
-            Debug.Log(string.Format("dailyVipBonusResult => {0}", checkResult));
+            Debug.Log(string.Format("dailyVipBonusResult => {0}", text));
 
             N_AccountVip.isDailyChipBonus = false;
             N_AccountVip.isDailyExpBonus = false;
 
-            JSONNode node = JSON.Parse(checkResult);
+            JSONNode node = JSON.Parse(text);
             if (node == null) { return; }
 
             // Both flags are cleared before parsing, so a reply that cannot be parsed leaves no
@@ -2221,10 +2209,9 @@ public class CasinoLobby : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string checkResult = text;
-            Debug.Log(string.Format("eventGameCheckResult => {0}", checkResult));
+            Debug.Log(string.Format("eventGameCheckResult => {0}", text));
 
-            JSONNode node = JSON.Parse(checkResult);
+            JSONNode node = JSON.Parse(text);
             if (node == null) { return; }
 
             switch (node["PROC_STAT"].Value)
@@ -2399,8 +2386,7 @@ public class CasinoLobby : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string checkResult = text;
-            Debug.Log("gcmeventResponse => " + checkResult);
+            Debug.Log("gcmeventResponse => " + text);
         }
         else
         {
@@ -2512,10 +2498,9 @@ public class CasinoLobby : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string infoResult = text;
-            Debug.Log(string.Format("gameDownGiftResult => {0}", infoResult));
+            Debug.Log(string.Format("gameDownGiftResult => {0}", text));
 
-            JSONNode node = JSON.Parse(infoResult);
+            JSONNode node = JSON.Parse(text);
             if (node == null) { return; }
 
             switch (node["PROC_STAT"].Value)
@@ -2535,10 +2520,9 @@ public class CasinoLobby : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string infoResult = text;
-            Debug.Log(string.Format("gameDownInfoResult => {0}", infoResult));
+            Debug.Log(string.Format("gameDownInfoResult => {0}", text));
 
-            JSONNode node = JSON.Parse(infoResult);
+            JSONNode node = JSON.Parse(text);
             if (node == null) { return; }
 
             switch (node["Result"]["PROC_STAT"].Value)
@@ -2639,10 +2623,9 @@ public class CasinoLobby : MonoBehaviour
 
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string blindResult = text;
-            Debug.Log(string.Format("gameBlindListResult => {0}", blindResult));
+            Debug.Log(string.Format("gameBlindListResult => {0}", text));
 
-            JSONNode node = JSON.Parse(blindResult);
+            JSONNode node = JSON.Parse(text);
             if (node == null) { return; }
 
             switch (node["Result"]["PROC_STAT"].Value)
@@ -2654,7 +2637,7 @@ public class CasinoLobby : MonoBehaviour
                         && LobbyManager.Instance.bGameType != 14)
                     {
                         //이벤트가 리가면서 볼링게임이 아니면 무조건 입장
-                        JSONNode lowestBlind = N_gameServerConnector.getBlindStep(JSON.Parse(blindResult), 0);
+                        JSONNode lowestBlind = N_gameServerConnector.getBlindStep(JSON.Parse(text), 0);
 
                         if (lowestBlind != null)
                         {
@@ -2676,7 +2659,7 @@ public class CasinoLobby : MonoBehaviour
                         if (GlobalData.g_lTotAccount < 1000)
                         {
                             nBlindList.gameObject.SetActive(true);
-                            nBlindList.SetCasinoPop(blindResult);
+                            nBlindList.SetCasinoPop(text);
                         }
                         else if (GlobalData.g_lTotAccount < 1000000)
                         {
@@ -2697,7 +2680,7 @@ public class CasinoLobby : MonoBehaviour
 
                         if (blindStep >= 0)
                         {
-                            decidedStep = N_gameServerConnector.getBlindStep(JSON.Parse(blindResult), blindStep);
+                            decidedStep = N_gameServerConnector.getBlindStep(JSON.Parse(text), blindStep);
                             if (decidedStep != null)
                             {
                                 FindObjectOfType<N_gameServerConnector>().connectGame(
@@ -2715,7 +2698,7 @@ public class CasinoLobby : MonoBehaviour
                         if (GlobalData.g_lTotAccount < 1000)
                         {
                             nBlindListHoldem.gameObject.SetActive(true);
-                            nBlindListHoldem.SetCasinoPop(blindResult);
+                            nBlindListHoldem.SetCasinoPop(text);
                         }
                         else if (GlobalData.g_lTotAccount < 1000000)
                         {
@@ -2736,7 +2719,7 @@ public class CasinoLobby : MonoBehaviour
 
                         if (blindStep >= 0)
                         {
-                            decidedStep = N_gameServerConnector.getBlindStep(JSON.Parse(blindResult), blindStep);
+                            decidedStep = N_gameServerConnector.getBlindStep(JSON.Parse(text), blindStep);
                             if (decidedStep != null)
                             {
                                 FindObjectOfType<N_gameServerConnector>().connectGame(
@@ -2745,7 +2728,7 @@ public class CasinoLobby : MonoBehaviour
                         }
                     }
                     else if (N_GData.instance.bg_goldenBall_step >= 0) {
-                        JSONNode assignStep = N_gameServerConnector.getBlindStep(JSON.Parse(blindResult), N_GData.instance.bg_goldenBall_step);
+                        JSONNode assignStep = N_gameServerConnector.getBlindStep(JSON.Parse(text), N_GData.instance.bg_goldenBall_step);
                         if (assignStep != null)
                         {
                             FindObjectOfType<N_gameServerConnector>().connectGame(
@@ -2757,12 +2740,12 @@ public class CasinoLobby : MonoBehaviour
                     else if (LobbyManager.Instance.bGameType == 1)
                     {
                         nBlindListHoldem.gameObject.SetActive(true);
-                        nBlindListHoldem.SetCasinoPop(blindResult);
+                        nBlindListHoldem.SetCasinoPop(text);
                     }
                     else
                     {
                         nBlindList.gameObject.SetActive(true);
-                        nBlindList.SetCasinoPop(blindResult);
+                        nBlindList.SetCasinoPop(text);
                     }
 
                     break;

@@ -379,12 +379,11 @@ public class ClientInfo : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string _parsingText = text;
             // The raw response is kept so ContinueForUpdateRecommendCancel can parse the download
             // URL later, after the player dismisses the suggested-update box.
             initStrData = text;
-            Debug.Log("InitializeCallback => " + _parsingText);
-            JSONNode node = SimpleJSON.JSONNode.Parse(_parsingText);
+            Debug.Log("InitializeCallback => " + text);
+            JSONNode node = SimpleJSON.JSONNode.Parse(text);
             JSONNode jNode = null;
 
             if (node != null)
@@ -416,7 +415,7 @@ public class ClientInfo : MonoBehaviour
                 // startup, with the OK button opening the game page and quitting.
                 if(_strResultCode.Equals("00"))
                 {
-                    parseInfoDataSimple(_parsingText);
+                    parseInfoDataSimple(text);
 
                     if (node["ClientIP"] != null)
                     {
@@ -566,7 +565,7 @@ public class ClientInfo : MonoBehaviour
                     }
                 }
             }
-            parseInfoDataSimple2(_parsingText);
+            parseInfoDataSimple2(text);
         }
         else
         {
@@ -820,9 +819,8 @@ public class ClientInfo : MonoBehaviour
     /// </summary>
     void parseInfoDataSimple(string p_item)
     {
-        string _parsingText = p_item;
 
-        Debug.Log("parseInfoData => " + _parsingText);
+        Debug.Log("parseInfoData => " + p_item);
 
         SimpleJSON.JSONNode node = SimpleJSON.JSONNode.Parse(p_item);
 
@@ -953,9 +951,8 @@ public class ClientInfo : MonoBehaviour
 
     void parseInfoDataSimple2(string p_item)
     {
-        string _parsingText = p_item;
 
-        Debug.Log("parseInfoData2 => " + _parsingText);
+        Debug.Log("parseInfoData2 => " + p_item);
 
         SimpleJSON.JSONNode node = SimpleJSON.JSONNode.Parse(p_item);
 
@@ -1122,9 +1119,8 @@ public class ClientInfo : MonoBehaviour
 
     void parseInfoData(string p_item)
     {
-        string _parsingText = p_item;
 
-        Debug.Log("parseInfoData => " + _parsingText);
+        Debug.Log("parseInfoData => " + p_item);
 
         SimpleJSON.JSONNode node = SimpleJSON.JSONNode.Parse(p_item);
 
