@@ -1340,9 +1340,8 @@ private void ApiTimeBonusCallback(MGASClient.RESULT result, string text)
 {
     if(result == MGASClient.RESULT.SUCCESS)
     {
-        string str_result =  text;
-        Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", str_result));
-        SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(str_result);
+        Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
+        SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(text);
         if(node == null)
             return;
 

@@ -887,9 +887,8 @@ public class ClassicSlotManager : MonoBehaviour {
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            var responseText = text;
-            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", responseText));
-            SimpleJSON.JSONNode n = SimpleJSON.JSON.Parse(responseText);
+            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
+            SimpleJSON.JSONNode n = SimpleJSON.JSON.Parse(text);
             if (n == null)
             {
                 return;

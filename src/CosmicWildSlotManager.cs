@@ -1263,11 +1263,10 @@ public class CosmicWildSlotManager : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            var pop = text;
 
-            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", pop));
+            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
 
-            var node = SimpleJSON.JSON.Parse(pop);
+            var node = SimpleJSON.JSON.Parse(text);
 
             if (node == null)
                 return;
@@ -1594,11 +1593,10 @@ public class CosmicWildSlotManager : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            var pop = text;
 
-            Debug.LogWarning(string.Format("checkEvent1Result => {0}", pop));
+            Debug.LogWarning(string.Format("checkEvent1Result => {0}", text));
 
-            var node = SimpleJSON.JSON.Parse(pop);
+            var node = SimpleJSON.JSON.Parse(text);
 
             Debug.LogWarning(string.Format("checkEvent1 => {0}", node));
 

@@ -1427,10 +1427,9 @@ public class DFSlotManager : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            var strResult = text;
-            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", strResult));
+            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
 
-            var node = SimpleJSON.JSON.Parse(strResult);
+            var node = SimpleJSON.JSON.Parse(text);
             if (node == null)
             {
                 return;

@@ -1279,12 +1279,11 @@ public class DerbySlotManager : MonoBehaviour
         // 성공
         if (MGASClient.RESULT.SUCCESS == result)
         {
-            string sJson = text;
 
-            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", sJson));
+            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
 
             // 파싱
-            SimpleJSON.JSONNode resultJson = SimpleJSON.JSON.Parse(sJson);
+            SimpleJSON.JSONNode resultJson = SimpleJSON.JSON.Parse(text);
 
             if (null == resultJson)
             {

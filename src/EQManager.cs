@@ -1158,9 +1158,8 @@ public class EQManager : MonoBehaviour
 	{
 		if (result == MGASClient.RESULT.SUCCESS)
 		{
-			string msg = text;
-			Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", msg));
-			SimpleJSON.JSONNode jsonNode = SimpleJSON.JSON.Parse(msg);
+			Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
+			SimpleJSON.JSONNode jsonNode = SimpleJSON.JSON.Parse(text);
 			if (jsonNode == null)
 			{
 				return;
