@@ -711,8 +711,8 @@ public GameObject bonusGameTouchMessageObj;
 public void SendPickSymbol(byte col, byte row)
 {
     MPCS_SL69_BONUS_PICK_REQ bonusPickReqPck = new MPCS_SL69_BONUS_PICK_REQ();
-    bonusPickReqPck.HWord = 4165;
-    bonusPickReqPck.LWord = 17;
+    bonusPickReqPck.HWord = FPPacketSL69.HPD_SL69;
+    bonusPickReqPck.LWord = FPPacketSL69.MPCS_SL69_BONUS_PICK_REQ_TAG;
     bonusPickReqPck.wKeyIndex = 0;
     bonusPickReqPck.bRelay = 0;
     bonusPickReqPck.bPacketType = 0;
@@ -731,8 +731,8 @@ public void SendBonusReward()
 {
     waitingBonusGameReward = true;
     MPCS_SL69_BONUS_RESULT_REQ bonusRewardReqPck = new MPCS_SL69_BONUS_RESULT_REQ();
-    bonusRewardReqPck.HWord = 4165;
-    bonusRewardReqPck.LWord = 18;
+    bonusRewardReqPck.HWord = FPPacketSL69.HPD_SL69;
+    bonusRewardReqPck.LWord = FPPacketSL69.MPCS_SL69_BONUS_RESULT_REQ_TAG;
     bonusRewardReqPck.wKeyIndex = 0;
     bonusRewardReqPck.bRelay = 0;
     bonusRewardReqPck.bPacketType= 0;
@@ -1388,8 +1388,8 @@ private void FailedCBApiTimeBonus()
 public IEnumerator intoBonusGame()
 {
     MPCS_SL69_BONUS_INFO_REQ bonusInfoReqPck = new MPCS_SL69_BONUS_INFO_REQ();
-    bonusInfoReqPck.HWord = 4165;
-    bonusInfoReqPck.LWord = 15;
+    bonusInfoReqPck.HWord = FPPacketSL69.HPD_SL69;
+    bonusInfoReqPck.LWord = FPPacketSL69.MPCS_SL69_BONUS_INFO_REQ_TAG;
     bonusInfoReqPck.wKeyIndex = 0;
     bonusInfoReqPck.bRelay = 0;
     bonusInfoReqPck.bPacketType = 0;

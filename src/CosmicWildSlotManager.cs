@@ -612,8 +612,8 @@ public class CosmicWildSlotManager : MonoBehaviour
         if (isSpined) yield break;
         MPCS_SL84_SELECT_REQ selectResPck = new MPCS_SL84_SELECT_REQ();
 
-        selectResPck.HWord = 0x1054;
-        selectResPck.LWord = 11;
+        selectResPck.HWord = FPPacketSL84.HPD_SL84;
+        selectResPck.LWord = FPPacketSL84.MPCS_SL84_SELECT_REQ_TAG;
 
         Debug.Log("MPCS_SL84_SELECT_REQ sendSpinPacket ");
 

@@ -651,8 +651,8 @@ public class DFSlotManager : MonoBehaviour
         }
 
         var selectResPck = new MPCS_SL73_SELECT_REQ();
-        selectResPck.HWord = 4169;
-        selectResPck.LWord = 11;
+        selectResPck.HWord = FPPacketSL73.HPD_SL73;
+        selectResPck.LWord = FPPacketSL73.MPCS_SL73_SELECT_REQ_TAG;
         Debug.Log("MPCS_SL73_SELECT_REQ sendSpinPacket ");
         startSpinTimeToast();
         PopupManager.Instance.hideJackpotGuide();

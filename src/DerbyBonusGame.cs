@@ -298,8 +298,8 @@ public class DerbyBonusGame : MonoBehaviour {
 		MPCS_SL85_BONUS_INFO_REQ pck = new MPCS_SL85_BONUS_INFO_REQ();
 
 		// Fixed packet identifier words for the bonus-info request.
-		pck.HWord = 4181;
-		pck.LWord = 16;
+		pck.HWord = FPPacketSL85.HPD_SL85;
+		pck.LWord = FPPacketSL85.MPCS_SL85_BONUS_INFO_REQ_TAG;
 		pck.bSelectType = bSelectType;
 
 		slotManager.addSendPackQueue(pck);

@@ -647,8 +647,8 @@ public class DerbySlotManager : MonoBehaviour
 
         MPCS_SL85_SELECT_REQ selectResPck = new MPCS_SL85_SELECT_REQ();
 
-        selectResPck.HWord = 4181;
-        selectResPck.LWord = 11;
+        selectResPck.HWord = FPPacketSL85.HPD_SL85;
+        selectResPck.LWord = FPPacketSL85.MPCS_SL85_SELECT_REQ_TAG;
         Debug.Log("MPCS_SL85_SELECT_REQ sendSpinPacket ");
 
         startSpinTimeToast();

@@ -353,8 +353,8 @@ public class EQDoubleUp : MonoBehaviour
     {
         NetworkManager.SendPacketToGame(new MPCS_SL65_DOUBLE_BONUS_REQ()
         {
-            HWord = 4161,
-            LWord = 14,
+            HWord = FPPacketSL65.HPD_SL65,
+            LWord = FPPacketSL65.MPCS_SL65_DOUBLE_BONUS_REQ_TAG,
             bChoice = p_choice,
         });
     }

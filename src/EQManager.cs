@@ -478,8 +478,8 @@ public class EQManager : MonoBehaviour
 			yield break;
 		}
 		MPCS_SL65_SELECT_REQ selectResPck = new MPCS_SL65_SELECT_REQ();
-		selectResPck.HWord = 4161;
-		selectResPck.LWord = 11;
+		selectResPck.HWord = FPPacketSL65.HPD_SL65;
+		selectResPck.LWord = FPPacketSL65.MPCS_SL65_SELECT_REQ_TAG;
 		// Starts a ten-second timer that shows a network-condition toast if no result has arrived;
 		// OnResResultInfo stops it.
 		this.startSpinTimeToast();

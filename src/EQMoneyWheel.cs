@@ -639,8 +639,8 @@ public class EQMoneyWheel : MonoBehaviour
     public void sendPacket(byte p_choice)
     {
         MPCS_SL65_MONEYWHEEL_REQ pck = new MPCS_SL65_MONEYWHEEL_REQ();
-        pck.HWord = 0x1041;
-        pck.LWord = 0x0010;
+        pck.HWord = FPPacketSL65.HPD_SL65;
+        pck.LWord = FPPacketSL65.MPCS_SL65_MONEYWHEEL_REQ_TAG;
 
         pck.bChoice = p_choice;
 
