@@ -211,7 +211,7 @@ public class MPCS_SL68_DOUBLE_BONUS_REQ : HS_PK_HEADER
 	
 	public override void WriteContent (ArrayList buffer)
 	{
-		buffer.Add ((byte)bChoice);
+		buffer.Add (bChoice);
 	}
 }
 
@@ -313,7 +313,7 @@ public class MPCS_SL68_SELECT_REQ : HS_PK_HEADER
 	
 	public override void WriteContent (ArrayList buffer)
 	{
-		buffer.Add ((byte)bActionType);
+		buffer.Add (bActionType);
 		buffer.AddRange (BitConverter.GetBytes (dwBetMoney));
 		buffer.AddRange (BitConverter.GetBytes (dwTableActionID));
 	}

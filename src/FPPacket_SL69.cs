@@ -173,7 +173,7 @@ public class MPCS_SL69_SELECT_REQ : HS_PK_HEADER
 	
 	public override void WriteContent (ArrayList buffer)
 	{
-		buffer.Add ((byte)bActionType);
+		buffer.Add (bActionType);
 		buffer.AddRange (BitConverter.GetBytes (dwBetMoney));
 		buffer.AddRange (BitConverter.GetBytes (dwTableActionID));
 	}

@@ -183,7 +183,7 @@ public class MPSC_SL83_POINT_TIME : HS_PK_HEADER
 	
 	public override int 	ReadContent (byte[] buff, int index)
 	{
-		nSocialIndex = (int)System.BitConverter.ToInt32(buff, index);		index += System.BitConverter.GetBytes(nSocialIndex).Length;
+		nSocialIndex = System.BitConverter.ToInt32(buff, index);		index += System.BitConverter.GetBytes(nSocialIndex).Length;
 		wTime 		 = System.BitConverter.ToUInt16(buff, index);	index += System.BitConverter.GetBytes(wTime).Length;
 		return index;
 	}
@@ -209,7 +209,7 @@ public class MPSC_SL83_POINT_PAYMENT : HS_PK_HEADER
 	
 	public override int 	ReadContent (byte[] buff, int index)
 	{
-		nSocialIndex = (int)System.BitConverter.ToInt32(buff, index);		index += System.BitConverter.GetBytes(nSocialIndex).Length;
+		nSocialIndex = System.BitConverter.ToInt32(buff, index);		index += System.BitConverter.GetBytes(nSocialIndex).Length;
 		
 		for (int i = 0; i < 6; i++)
 		{

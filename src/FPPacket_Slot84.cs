@@ -297,7 +297,7 @@ public class MPSC_SL84_POINT_TIME : HS_PK_HEADER
 	
 	public override int 	ReadContent (byte[] buff, int index)
 	{
-		nSocialIndex = (int)System.BitConverter.ToInt32(buff, index);		index += System.BitConverter.GetBytes(nSocialIndex).Length;
+		nSocialIndex = System.BitConverter.ToInt32(buff, index);		index += System.BitConverter.GetBytes(nSocialIndex).Length;
 		wTime 		 = System.BitConverter.ToUInt16(buff, index);	index += System.BitConverter.GetBytes(wTime).Length;
 		return index;
 	}
@@ -319,7 +319,7 @@ public class MPSC_SL84_POINT_PAYMENT : HS_PK_HEADER
 	
 	public override int 	ReadContent (byte[] buff, int index)
 	{
-		nSocialIndex = (int)System.BitConverter.ToInt32(buff, index);		index += System.BitConverter.GetBytes(nSocialIndex).Length;
+		nSocialIndex = System.BitConverter.ToInt32(buff, index);		index += System.BitConverter.GetBytes(nSocialIndex).Length;
 		
 		for (int i = 0; i < rSResultBoard.Length; i++)
 		{
@@ -350,7 +350,7 @@ public class MPSC_SL84_SIGN_INFO : HS_PK_HEADER
 	
 	public override int 	ReadContent (byte[] buff, int index)
 	{
-		nSocialIndex = (int)System.BitConverter.ToInt32(buff, index);
+		nSocialIndex = System.BitConverter.ToInt32(buff, index);
 		index += System.BitConverter.GetBytes(nSocialIndex).Length;
 		
 		bSingType = buff[index]; 	index += 1;
