@@ -99,10 +99,10 @@ public class FSBBonusGame : MonoBehaviour {
 			bonusGameBtn[i].GetComponent<BoxCollider>().enabled = false;
 		}
 		selectBonusBtn = 0;
-		string str = item.gameObject.name;
+		string buttonName = item.gameObject.name;
 		// Button names are expected to carry the selection number from the twelfth character on; a
 		// name shorter than 12 characters or with a non-numeric tail throws here.
-		selectBonusBtn = int.Parse (str.Substring (11));
+		selectBonusBtn = int.Parse (buttonName.Substring (11));
 		onSelectBonusGame (selectBonusBtn, 0);
 		proceedSelect ();
 	}
@@ -142,8 +142,8 @@ public class FSBBonusGame : MonoBehaviour {
 		isInfoRecieved = false;
 		Debug.Log ("onSelectBonusGame      selectType : " + selectType + "         ///   " + (byte)selectType + " isInfoRecieved " + isInfoRecieved);
 		MPCS_SL83_BONUS_INFO_REQ pck = new MPCS_SL83_BONUS_INFO_REQ ();
-		pck.HWord = 4179;
-		pck.LWord = 16;
+		pck.HWord = FPPacketSL83.HPD_SL83;
+		pck.LWord = FPPacketSL83.MPCS_SL83_BONUS_INFO_REQ_TAG;
 		pck.bFreeSpinType = (byte)selectType;
 		pck.bRetry = (byte)retrySelect;
 		slotManager.addSendPackQueue (pck);
@@ -319,6 +319,6 @@ public class FSBBonusGame : MonoBehaviour {
 		isOnEnableProceed = false;
 		yield return new WaitForSeconds (.5f);
 		// The reported win is always 0 here; only the free-spin count is passed on.
-		slotManager.bonusResultClose ((long)0, freespinCnt);
+		slotManager.bonusResultClose (0, freespinCnt);
 	}
 }

@@ -108,7 +108,7 @@ public class FSBPaytable : MonoBehaviour {
 		jackpotBetTxt[0].text =  GameManager.Instance.ToStringMoney(objmanager.getBetChip() * objmanager.paytableInfo.dwPayTable[10, 4], GameManager.eMoneyPrintType.MONEY_TYPE_NORMAL);
 
 		// Same 150-times-bet price that the bonus screen charges for the all-or-nothing retry.
-		allOrNotChipTxt.text = N_Utils.longToKNum ((long)objmanager.getBetChip() * 150L);
+		allOrNotChipTxt.text = N_Utils.longToKNum (objmanager.getBetChip() * 150L);
 	}
 
 	void initText () {

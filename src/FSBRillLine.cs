@@ -371,7 +371,7 @@ public class FSBRillLine : MonoBehaviour {
 	{
 		if( lineTensionMark > 0 )
 		{
-			((FSBRillManager)rillManager).showAllTensionMarkToLine( rillLineIndex, lineTensionMark );
+			rillManager.showAllTensionMarkToLine( rillLineIndex, lineTensionMark );
 		}
 	}
 	
@@ -494,7 +494,7 @@ public class FSBRillLine : MonoBehaviour {
 	{
 		for(int i=0; i<objMark.Length; i++)
 		{
-			if(resultSymbols[i] > 12 && ((FSBRillManager)rillManager).FreespinCheck()){
+			if(resultSymbols[i] > 12 && rillManager.FreespinCheck()){
 
 				FSBSymbol row = rillObjs[N_Utils.makeArrIndex( rillObjs.Length, moveHeaderIndex - objMark.Length/2 + i)].GetComponent<FSBSymbol>();
 				row.viewLineIndex = i;
@@ -513,7 +513,7 @@ public class FSBRillLine : MonoBehaviour {
 		{
 			if(resultSymbols[j] == 12)
 			{
-				((FSBRillManager)rillManager).addedScatterCnt += 1;
+				rillManager.addedScatterCnt += 1;
 			}
 		}
 		
@@ -536,9 +536,9 @@ public class FSBRillLine : MonoBehaviour {
 		}
 		else
 		{
-			if(((FSBRillManager)rillManager).addedScatterCnt < 2)
+			if(rillManager.addedScatterCnt < 2)
 			{
-				((FSBRillManager)rillManager).hideScatterMark();
+				rillManager.hideScatterMark();
 			}
 		}
 		
@@ -921,7 +921,7 @@ public class FSBRillLine : MonoBehaviour {
 	public Transform makeRillMarkEff( int p_id )
 	{
 		
-		return ((FSBRillManager)rillManager).getSymbolMark( p_id );
+		return rillManager.getSymbolMark( p_id );
 	}
 	
 	

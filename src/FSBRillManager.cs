@@ -300,7 +300,7 @@ public class FSBRillManager : MonoBehaviour
         {
             for (int j = 0; j < rillLines[i].resultSymbols.Length; j++)
             {
-                if (rillLines[i].resultSymbols[j] == (byte)FPDefineSL83.SL83_MARK_IN_NORMAL)
+                if (rillLines[i].resultSymbols[j] == FPDefineSL83.SL83_MARK_IN_NORMAL)
                 {
                     rillLines[i].changeObjToWild();
                     break;

@@ -692,8 +692,8 @@ public class FSBSlotManager : MonoBehaviour
             yield break;
         }
         MPCS_SL83_SELECT_REQ selectResPck = new MPCS_SL83_SELECT_REQ();
-        selectResPck.HWord = 4179;
-        selectResPck.LWord = 11;
+        selectResPck.HWord = FPPacketSL83.HPD_SL83;
+        selectResPck.LWord = FPPacketSL83.MPCS_SL83_SELECT_REQ_TAG;
         Debug.Log("MPCS_SL83_SELECT_REQ sendSpinPacket ");
 
         this.startSpinTimeToast();
@@ -1653,8 +1653,8 @@ public class FSBSlotManager : MonoBehaviour
         this.bonusFreeSpin = (byte)p_freeSpinCnt;
 
         MPCS_EMPTY pck = new MPCS_EMPTY();
-        pck.HWord = 4179;
-        pck.LWord = 18;
+        pck.HWord = FPPacketSL83.HPD_SL83;
+        pck.LWord = FPPacketSL83.MPCS_SL83_BONUS_RESULT_REQ_TAG;
         this.addSendPackQueue(pck);
     }
 

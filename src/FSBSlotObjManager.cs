@@ -312,7 +312,7 @@ public class FSBSlotObjManager : MonoBehaviour {
 	public byte getSelectedLine()
 	{
 		// The line count is fixed at 30 and every total bet is chip × 30.
-		return (byte)30;
+		return 30;
 	}
 
 	public long getBetChip()

@@ -54,16 +54,16 @@ public class FSBUserManager : MonoBehaviour
 		// empty (userNo 0, points -1).
 		for (int i = 0; i < 6; i++)
 		{
-			Transform transform = UnityEngine.Object.Instantiate(userTranPre);
-			transform.parent = contentObj[i];
-			transform.localScale = Vector3.one;
-			transform.localPosition = Vector3.zero;
-			userProfiles.Add(transform.GetComponent<FSBUserProfile>());
-			transform.GetComponent<FSBUserProfile>().rankNum = i + 1;
-			FSBSlotUserData fSBSlotUserData = new FSBSlotUserData();
-			fSBSlotUserData.seatNo = (sbyte)i;
-			fSBSlotUserData.userSocialPoint = -1L;
-			userDatas.Add(fSBSlotUserData);
+			Transform profileTran = UnityEngine.Object.Instantiate(userTranPre);
+			profileTran.parent = contentObj[i];
+			profileTran.localScale = Vector3.one;
+			profileTran.localPosition = Vector3.zero;
+			userProfiles.Add(profileTran.GetComponent<FSBUserProfile>());
+			profileTran.GetComponent<FSBUserProfile>().rankNum = i + 1;
+			FSBSlotUserData userData = new FSBSlotUserData();
+			userData.seatNo = (sbyte)i;
+			userData.userSocialPoint = -1L;
+			userDatas.Add(userData);
 		}
 		if (!N_Utils.is4x3Resolution())
 		{
@@ -339,9 +339,9 @@ public class FSBUserManager : MonoBehaviour
 	{
 		socialPointResultPop.SetActive(true);
 		AudioManager.Instance.SetSound(68);
-		N_SocialResultListType component = socialPointResultPop.GetComponent<N_SocialResultListType>();
-		component.setCallBackObj(slotManager.gameObject);
-		List<N_SocialResultUserData> list = new List<N_SocialResultUserData>();
+		N_SocialResultListType resultList = socialPointResultPop.GetComponent<N_SocialResultListType>();
+		resultList.setCallBackObj(slotManager.gameObject);
+		List<N_SocialResultUserData> resultUsers = new List<N_SocialResultUserData>();
 		// Board entries with user number 0 or below are skipped. Every other entry is listed in
 		// board order.
 		for (sbyte b = 0; b < 6; b = (sbyte)(b + 1))
@@ -357,23 +357,23 @@ public class FSBUserManager : MonoBehaviour
 				GlobalData.userTotalPlayingAccount += resultData.rSResultBoard[b].n64Reward;
 				GlobalData.updateTopMenuMoney();
 			}
-			N_SocialResultUserData n_SocialResultUserData = new N_SocialResultUserData();
-			n_SocialResultUserData.userName = resultData.rSResultBoard[b].osNickName;
-			n_SocialResultUserData.point = resultData.rSResultBoard[b].n64SocialPoint;
-			n_SocialResultUserData.prize = resultData.rSResultBoard[b].n64Reward;
-			n_SocialResultUserData.userNo = resultData.rSResultBoard[b].nUserNo;
-			FSBUserProfile userProfile = getUserProfile(n_SocialResultUserData.userNo);
+			N_SocialResultUserData resultUserData = new N_SocialResultUserData();
+			resultUserData.userName = resultData.rSResultBoard[b].osNickName;
+			resultUserData.point = resultData.rSResultBoard[b].n64SocialPoint;
+			resultUserData.prize = resultData.rSResultBoard[b].n64Reward;
+			resultUserData.userNo = resultData.rSResultBoard[b].nUserNo;
+			FSBUserProfile userProfile = getUserProfile(resultUserData.userNo);
 			if (userProfile != null)
 			{
-				n_SocialResultUserData.userPic = userProfile.userPic.material;
+				resultUserData.userPic = userProfile.userPic.material;
 			}
 			else
 			{
-				n_SocialResultUserData.userPic = null;
+				resultUserData.userPic = null;
 			}
-			list.Add(n_SocialResultUserData);
+			resultUsers.Add(resultUserData);
 		}
-		component.initList(list);
+		resultList.initList(resultUsers);
 	}
 
 	public void inviteButtonClick()

@@ -44,10 +44,10 @@ public class FSBUserManager2 : MonoBehaviour
 		{
 			// Expects child objects named user0 to user5 under this transform.
 			userProfiles.Add(myTransform.Find("user" + i).GetComponent<FSBUserProfile2>());
-			FSBUserData2 fSBUserData = new FSBUserData2();
-			fSBUserData.seatNo = (sbyte)i;
-			fSBUserData.userSocialPoint = -1L;
-			userDatas.Add(fSBUserData);
+			FSBUserData2 userData = new FSBUserData2();
+			userData.seatNo = (sbyte)i;
+			userData.userSocialPoint = -1L;
+			userDatas.Add(userData);
 		}
 		if (!N_Utils.is4x3Resolution())
 		{
@@ -209,15 +209,15 @@ public class FSBUserManager2 : MonoBehaviour
 	{
 		// Sorts a copy so userDatas keeps its seat order. Only the rank field is written, 1 for
 		// the most points. Example: points 50, -1, 80 give ranks 2, 3, 1.
-		List<FSBUserData2> list = new List<FSBUserData2>();
+		List<FSBUserData2> sortedDatas = new List<FSBUserData2>();
 		for (int i = 0; i < userDatas.Count; i++)
 		{
-			list.Add(userDatas[i]);
+			sortedDatas.Add(userDatas[i]);
 		}
-		list.Sort((FSBUserData2 x, FSBUserData2 y) => (y.userSocialPoint == x.userSocialPoint) ? y.name.CompareTo(x.name) : y.userSocialPoint.CompareTo(x.userSocialPoint));
-		for (int j = 0; j < list.Count; j++)
+		sortedDatas.Sort((FSBUserData2 x, FSBUserData2 y) => (y.userSocialPoint == x.userSocialPoint) ? y.name.CompareTo(x.name) : y.userSocialPoint.CompareTo(x.userSocialPoint));
+		for (int j = 0; j < sortedDatas.Count; j++)
 		{
-			list[j].rank = j + 1;
+			sortedDatas[j].rank = j + 1;
 		}
 	}
 
@@ -280,9 +280,9 @@ public class FSBUserManager2 : MonoBehaviour
 	{
 		socialPointResultPop.SetActive(true);
 		AudioManager.Instance.SetSound(68);
-		N_SocialResultListType component = socialPointResultPop.GetComponent<N_SocialResultListType>();
-		component.setCallBackObj(slotManager.gameObject);
-		List<N_SocialResultUserData> list = new List<N_SocialResultUserData>();
+		N_SocialResultListType resultList = socialPointResultPop.GetComponent<N_SocialResultListType>();
+		resultList.setCallBackObj(slotManager.gameObject);
+		List<N_SocialResultUserData> resultUsers = new List<N_SocialResultUserData>();
 		// Skips board entries with user number 0 or below. The local player's reward is credited
 		// immediately.
 		for (sbyte b = 0; b < 6; b = (sbyte)(b + 1))
@@ -296,23 +296,23 @@ public class FSBUserManager2 : MonoBehaviour
 				GlobalData.userTotalPlayingAccount += resultData.rSResultBoard[b].n64Reward;
 				GlobalData.updateTopMenuMoney();
 			}
-			N_SocialResultUserData n_SocialResultUserData = new N_SocialResultUserData();
-			n_SocialResultUserData.userName = resultData.rSResultBoard[b].osNickName;
-			n_SocialResultUserData.point = resultData.rSResultBoard[b].n64SocialPoint;
-			n_SocialResultUserData.prize = resultData.rSResultBoard[b].n64Reward;
-			n_SocialResultUserData.userNo = resultData.rSResultBoard[b].nUserNo;
-			FSBUserProfile2 userProfile = getUserProfile(n_SocialResultUserData.userNo);
+			N_SocialResultUserData resultUserData = new N_SocialResultUserData();
+			resultUserData.userName = resultData.rSResultBoard[b].osNickName;
+			resultUserData.point = resultData.rSResultBoard[b].n64SocialPoint;
+			resultUserData.prize = resultData.rSResultBoard[b].n64Reward;
+			resultUserData.userNo = resultData.rSResultBoard[b].nUserNo;
+			FSBUserProfile2 userProfile = getUserProfile(resultUserData.userNo);
 			if (userProfile != null)
 			{
-				n_SocialResultUserData.userPic = userProfile.userPic.material;
+				resultUserData.userPic = userProfile.userPic.material;
 			}
 			else
 			{
-				n_SocialResultUserData.userPic = null;
+				resultUserData.userPic = null;
 			}
-			list.Add(n_SocialResultUserData);
+			resultUsers.Add(resultUserData);
 		}
-		component.initList(list);
+		resultList.initList(resultUsers);
 	}
 
 	public void inviteButtonClick()
@@ -330,7 +330,7 @@ public class FSBUserManager2 : MonoBehaviour
 	public Transform userEffAnim()
 	{
 		// Returns a new instance of userEff. The caller owns it and must destroy it.
-		Transform transform = UnityEngine.Object.Instantiate(userEff);
-		return transform;
+		Transform effectTran = UnityEngine.Object.Instantiate(userEff);
+		return effectTran;
 	}
 }
