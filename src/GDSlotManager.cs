@@ -452,8 +452,8 @@ public class GDSlotManager : MonoBehaviour
 
         MPCS_SL74_SELECT_REQ selectResPck = new MPCS_SL74_SELECT_REQ();
         // Packet id words for the slot spin request.
-        selectResPck.HWord = 0x104A;
-        selectResPck.LWord = 0x000B;
+        selectResPck.HWord = FPPacketSL74.HPD_SL74;
+        selectResPck.LWord = FPPacketSL74.MPCS_SL74_SELECT_REQ_TAG;
         Debug.Log("MPCS_SL74_SELECT_REQ sendSpinPacket ");
         startSpinTimeToast();
         PopupManager.Instance.hideJackpotGuide();
@@ -1234,8 +1234,8 @@ public class GDSlotManager : MonoBehaviour
         setDgauge(0);
 
         MPCS_EMPTY pck1 = new MPCS_EMPTY();
-        pck1.HWord = 0x104A;
-        pck1.LWord = 0x0013;
+        pck1.HWord = FPPacketSL74.HPD_SL74;
+        pck1.LWord = FPPacketSL74.MPCS_SL74_BONUS_RESULT_REQ_TAG;
         NetworkManager.SendPacketToGame(pck1);
 
         bonusResult = p_reward;

@@ -398,9 +398,9 @@ public class GDSlotObjManager : MonoBehaviour
 
 	public void showVipPop(GameObject p_obj = null)
 	{
-		N_MyAccountPop component = PopupManager.Instance.showAccount().GetComponent<N_MyAccountPop>();
-		component.showType = 2;
-		component.callbackObj = p_obj;
+		N_MyAccountPop accountPop = PopupManager.Instance.showAccount().GetComponent<N_MyAccountPop>();
+		accountPop.showType = 2;
+		accountPop.callbackObj = p_obj;
 	}
 
 	public void openVipPop(tk2dUIItem item)
@@ -438,11 +438,11 @@ public class GDSlotObjManager : MonoBehaviour
 		GDSlotManager.sndPlayer.playSound(26);
 		// A fresh copy is spawned per call and destroyed after 3 s, so overlapping calls show
 		// overlapping banners.
-		Transform transform = UnityEngine.Object.Instantiate<Transform>(this.youHaveFreeSpinObj);
-		transform.Find("txt").Find("cnt").GetComponent<tk2dTextMesh>().text = p_cnt.ToString();
+		Transform freeSpinMsg = UnityEngine.Object.Instantiate<Transform>(this.youHaveFreeSpinObj);
+		freeSpinMsg.Find("txt").Find("cnt").GetComponent<tk2dTextMesh>().text = p_cnt.ToString();
 		this.closeTabs();
 		this.betBt.SetActive(false);
-		UnityEngine.Object.Destroy(transform.gameObject, 3f);
+		UnityEngine.Object.Destroy(freeSpinMsg.gameObject, 3f);
 	}
 
 	public void showFreeSpinResult(byte p_freeSpinCnt, long p_totalGain, ObjectCallBack p_callback)
@@ -472,14 +472,14 @@ public class GDSlotObjManager : MonoBehaviour
 		this.firstMainBgPos = this.mainBgObj.localPosition;
 		this.firstCharPos = this.charConTran.localPosition;
 		// 1350 units is the slide distance; the character moves the opposite way.
-		float num = 1350f;
-		HotweenAnimation.MoveTo(this.bottomUIObj, new Vector3(this.bottomUIObj.localPosition.x + num, this.bottomUIObj.localPosition.y, this.bottomUIObj.localPosition.z), 0f, 1f, EaseType.AnimationCurve, null);
-		HotweenAnimation.MoveTo(this.slotUIObj, new Vector3(this.slotUIObj.localPosition.x + num, this.slotUIObj.localPosition.y, this.slotUIObj.localPosition.z), 0f, 1f, EaseType.AnimationCurve, null);
-		HotweenAnimation.MoveTo(this.userUIObj, new Vector3(this.userUIObj.localPosition.x + num, this.userUIObj.localPosition.y, this.userUIObj.localPosition.z), 0f, 1f, EaseType.AnimationCurve, null);
+		float slideDistance = 1350f;
+		HotweenAnimation.MoveTo(this.bottomUIObj, new Vector3(this.bottomUIObj.localPosition.x + slideDistance, this.bottomUIObj.localPosition.y, this.bottomUIObj.localPosition.z), 0f, 1f, EaseType.AnimationCurve, null);
+		HotweenAnimation.MoveTo(this.slotUIObj, new Vector3(this.slotUIObj.localPosition.x + slideDistance, this.slotUIObj.localPosition.y, this.slotUIObj.localPosition.z), 0f, 1f, EaseType.AnimationCurve, null);
+		HotweenAnimation.MoveTo(this.userUIObj, new Vector3(this.userUIObj.localPosition.x + slideDistance, this.userUIObj.localPosition.y, this.userUIObj.localPosition.z), 0f, 1f, EaseType.AnimationCurve, null);
 		// The background and character targets are computed from userUIObj's position, not their
 		// own.
-		HotweenAnimation.MoveTo(this.mainBgObj, new Vector3(this.userUIObj.localPosition.x + num, this.userUIObj.localPosition.y, this.userUIObj.localPosition.z), 0f, 1f, EaseType.AnimationCurve, null);
-		HotweenAnimation.MoveTo(this.charConTran, new Vector3(this.userUIObj.localPosition.x - num, this.userUIObj.localPosition.y, this.userUIObj.localPosition.z), 0f, 1f, EaseType.AnimationCurve, null);
+		HotweenAnimation.MoveTo(this.mainBgObj, new Vector3(this.userUIObj.localPosition.x + slideDistance, this.userUIObj.localPosition.y, this.userUIObj.localPosition.z), 0f, 1f, EaseType.AnimationCurve, null);
+		HotweenAnimation.MoveTo(this.charConTran, new Vector3(this.userUIObj.localPosition.x - slideDistance, this.userUIObj.localPosition.y, this.userUIObj.localPosition.z), 0f, 1f, EaseType.AnimationCurve, null);
 	}
 
 	public void AllUIShow()

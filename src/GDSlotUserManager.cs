@@ -50,20 +50,20 @@ public class GDSlotUserManager : MonoBehaviour
 		// each sort, not by seat.
 		for (int i = 0; i < 12; i++)
 		{
-			Transform transform = UnityEngine.Object.Instantiate<Transform>(this.userTranPre);
-			transform.parent = this.contentObj;
-			transform.localScale = Vector3.one;
+			Transform profileTran = UnityEngine.Object.Instantiate<Transform>(this.userTranPre);
+			profileTran.parent = this.contentObj;
+			profileTran.localScale = Vector3.one;
 			// Rows step down by userOneItemDis; content length grows with each, e.g. 12 rows at
 			// 120 give -65 + 1440 = 1375.
-			transform.localPosition = Vector3.down * this.userOneItemDis * (float)i;
+			profileTran.localPosition = Vector3.down * this.userOneItemDis * (float)i;
 			this.userScroll.ContentLength = this.baseContentLength + this.userOneItemDis * (float)(i + 1);
-			this.userProfiles.Add(transform.GetComponent<GDSlotUserProfile>());
-			transform.GetComponent<GDSlotUserProfile>().rankNum = i + 1;
-			GDSlotUserData gdslotUserData = new GDSlotUserData();
-			gdslotUserData.seatNo = (sbyte)i;
+			this.userProfiles.Add(profileTran.GetComponent<GDSlotUserProfile>());
+			profileTran.GetComponent<GDSlotUserProfile>().rankNum = i + 1;
+			GDSlotUserData userData = new GDSlotUserData();
+			userData.seatNo = (sbyte)i;
 			// -1 marks an empty seat so it sorts below any real point total.
-			gdslotUserData.userSocialPoint = -1L;
-			this.userDatas.Add(gdslotUserData);
+			userData.userSocialPoint = -1L;
+			this.userDatas.Add(userData);
 		}
 	}
 
@@ -199,11 +199,11 @@ public class GDSlotUserManager : MonoBehaviour
 	public void refreshProfiles()
 	{
 		GDSlotUserProfile userProfile = this.getUserProfile(GlobalData.g_iMyUserNo);
-		int num = 0;
+		int previousUserDataIndex = 0;
 		// Seat 0 skips the auto scroll entirely, both here and below.
 		if (GlobalData.g_bMySeat > 0)
 		{
-			num = this.getUserDataIndex(GlobalData.g_iMyUserNo);
+			previousUserDataIndex = this.getUserDataIndex(GlobalData.g_iMyUserNo);
 		}
 		this.sortUserData();
 		for (int i = 0; i < this.userProfiles.Count; i++)
@@ -213,7 +213,7 @@ public class GDSlotUserManager : MonoBehaviour
 		int userDataIndex = this.getUserDataIndex(GlobalData.g_iMyUserNo);
 		// The list scrolls to the player's new rank only when the rank changed and the user is not
 		// dragging the list.
-		if (GlobalData.g_bMySeat > 0 && !this.userScroll.backgroundUIItem.IsPressed && num != userDataIndex)
+		if (GlobalData.g_bMySeat > 0 && !this.userScroll.backgroundUIItem.IsPressed && previousUserDataIndex != userDataIndex)
 		{
 			this.setUserListPos(userDataIndex);
 		}
@@ -333,26 +333,26 @@ public class GDSlotUserManager : MonoBehaviour
 	{
 		this.socialPointResultPop.SetActive(true);
 		AudioManager.Instance.SetSound(68);
-		N_SocialResultListType component = this.socialPointResultPop.GetComponent<N_SocialResultListType>();
-		component.setCallBackObj(this.slotManager.gameObject);
-		List<N_SocialResultUserData> list = new List<N_SocialResultUserData>();
+		N_SocialResultListType resultList = this.socialPointResultPop.GetComponent<N_SocialResultListType>();
+		resultList.setCallBackObj(this.slotManager.gameObject);
+		List<N_SocialResultUserData> resultUsers = new List<N_SocialResultUserData>();
 		// The board is read as exactly twelve entries; user number 0 or less marks an empty slot.
 		for (sbyte b = 0; b < 12; b += 1)
 		{
-			if (resultData.rSResultBoard[(int)b].nUserNo > 0)
+			if (resultData.rSResultBoard[b].nUserNo > 0)
 			{
-				if (GlobalData.g_iMyUserNo == resultData.rSResultBoard[(int)b].nUserNo)
+				if (GlobalData.g_iMyUserNo == resultData.rSResultBoard[b].nUserNo)
 				{
 					// The local player's reward is added to the shown balance here, once per
 					// popup.
-					GlobalData.userTotalPlayingAccount += resultData.rSResultBoard[(int)b].n64Reward;
+					GlobalData.userTotalPlayingAccount += resultData.rSResultBoard[b].n64Reward;
 					GlobalData.updateTopMenuMoney();
 				}
 				N_SocialResultUserData resultUserData = new N_SocialResultUserData();
-				resultUserData.userName = resultData.rSResultBoard[(int)b].osNickName;
-				resultUserData.point = resultData.rSResultBoard[(int)b].n64SocialPoint;
-				resultUserData.prize = resultData.rSResultBoard[(int)b].n64Reward;
-				resultUserData.userNo = resultData.rSResultBoard[(int)b].nUserNo;
+				resultUserData.userName = resultData.rSResultBoard[b].osNickName;
+				resultUserData.point = resultData.rSResultBoard[b].n64SocialPoint;
+				resultUserData.prize = resultData.rSResultBoard[b].n64Reward;
+				resultUserData.userNo = resultData.rSResultBoard[b].nUserNo;
 				GDSlotUserProfile userProfile = this.getUserProfile(resultUserData.userNo);
 				if (userProfile != null)
 				{
@@ -362,10 +362,10 @@ public class GDSlotUserManager : MonoBehaviour
 				{
 					resultUserData.userPic = null;
 				}
-				list.Add(resultUserData);
+				resultUsers.Add(resultUserData);
 			}
 		}
-		component.initList(list);
+		resultList.initList(resultUsers);
 	}
 
 	public void inviteButtonClick()
