@@ -225,8 +225,8 @@ public class GOFRillManager : MonoBehaviour
             hideAllMark();
             // The bonus pick takes touches once the answer to this request (OnBonusGameInfo) is in.
             MPCS_EMPTY infoReq = new MPCS_EMPTY();
-            infoReq.HWord = 0x105A;
-            infoReq.LWord = 0x0010;
+            infoReq.HWord = FPPacketSL90.HPD_SL90;
+            infoReq.LWord = FPPacketSL90.MPCS_SL90_BONUS_INFO_REQ_TAG;
             slotManager.addSendPackQueue(infoReq);
             slotManager.bonusGame.gameObject.SetActive(true);
         }

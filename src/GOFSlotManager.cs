@@ -504,8 +504,8 @@ public class GOFSlotManager : MonoBehaviour {
 		if( N_GData.instance.isGameQuiting ) yield break;
 
 		MPCS_SL90_SELECT_REQ selectResPck = new MPCS_SL90_SELECT_REQ();
-		selectResPck.HWord =0x105A;
-		selectResPck.LWord =0x000B;
+		selectResPck.HWord =FPPacketSL90.HPD_SL90;
+		selectResPck.LWord =FPPacketSL90.MPCS_SL90_SELECT_REQ_TAG;
 		
 		Debug.Log("MPCS_SL90_SELECT_REQ sendSpinPacket ");
 		startSpinTimeToast();
@@ -1463,8 +1463,8 @@ public class GOFSlotManager : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(1.2f);
 		MPCS_EMPTY selectResPck = new MPCS_EMPTY();
-		selectResPck.HWord = 0x105A;
-		selectResPck.LWord = 0x0012;
+		selectResPck.HWord = FPPacketSL90.HPD_SL90;
+		selectResPck.LWord = FPPacketSL90.MPCS_SL90_BONUS_RESULT_REQ_TAG;
 		addSendPackQueue( selectResPck );
 	}
 	
