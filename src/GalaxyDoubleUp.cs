@@ -298,8 +298,8 @@ public class GalaxyDoubleUp : MonoBehaviour {
 
         // Header words select the slot-68 double-bonus request; bChoice is 0 for the left gate and
         // 1 for the right.
-        packet.HWord = 0x1044;
-        packet.LWord = (byte)FPPacketSL68.MPCS_SL68_DOUBLE_BONUS_REQ_TAG;
+        packet.HWord = FPPacketSL68.HPD_SL68;
+        packet.LWord = FPPacketSL68.MPCS_SL68_DOUBLE_BONUS_REQ_TAG;
 
         packet.bChoice = p_choice;
 

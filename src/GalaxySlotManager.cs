@@ -367,8 +367,8 @@ public class GalaxySlotManager : MonoBehaviour {
 		sndPlayer.playBGM(0);
 
 		MPCS_SL68_SELECT_REQ selectResPck = new MPCS_SL68_SELECT_REQ();
-		selectResPck.HWord = 0x1044;
-		selectResPck.LWord = 0x000b;
+		selectResPck.HWord = FPPacketSL68.HPD_SL68;
+		selectResPck.LWord = FPPacketSL68.MPCS_SL68_SELECT_REQ_TAG;
 		Debug.Log("MPCS_SL68_SELECT_REQ sendSpinPacket " );
 
 		this.startSpinTimeToast();
@@ -486,7 +486,7 @@ public class GalaxySlotManager : MonoBehaviour {
 		
 		lock(packetQueue){
 			pck = (packetQueue.Count > 0)
-				? packetQueue.Dequeue() as object
+				? packetQueue.Dequeue()
 					: null;
 		}
 		
@@ -570,7 +570,7 @@ public class GalaxySlotManager : MonoBehaviour {
 		if(!NetworkLock){
 			lock(quickPacketQueue){
 				object quickPck = (quickPacketQueue.Count > 0)
-					? quickPacketQueue.Dequeue() as object
+					? quickPacketQueue.Dequeue()
 						: null;
 				
 				if(quickPck != null){
@@ -588,7 +588,7 @@ public class GalaxySlotManager : MonoBehaviour {
 			lock(packetQueue){
 				object pck;
 				
-				pck = (packetQueue.Count > 0) ? packetQueue.Dequeue() as object : null;
+				pck = (packetQueue.Count > 0) ? packetQueue.Dequeue() : null;
 				
 				if(pck == null)
 					return;
