@@ -108,18 +108,18 @@ public class HeroRillLine : MonoBehaviour
 		objMark = p_objMark;
 		resultSymbols = p_result;
 		thrillTime = p_thrillTime;
-		bool flag = false;
+		bool found = false;
 		// If the real result already has the target symbol, it is reused as the tease; otherwise
 		// random symbols are drawn with the target in one random row.
 		for (int i = 0; i < p_result.Length; i++)
 		{
 			if (p_result[i] == p_targetSymbol)
 			{
-				flag = true;
+				found = true;
 				break;
 			}
 		}
-		if (flag)
+		if (found)
 		{
 			fakeResultSymbols = p_result;
 		}
@@ -313,9 +313,9 @@ public class HeroRillLine : MonoBehaviour
 	{
 		for (int i = 0; i < objMark.Length; i++)
 		{
-			HeroSymbol component = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<HeroSymbol>();
-			component.viewLineIndex = i;
-			component.showFriendMark(i);
+			HeroSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<HeroSymbol>();
+			symbol.viewLineIndex = i;
+			symbol.showFriendMark(i);
 		}
 	}
 
@@ -323,9 +323,9 @@ public class HeroRillLine : MonoBehaviour
 	{
 		for (int i = 0; i < objMark.Length; i++)
 		{
-			HeroSymbol component = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<HeroSymbol>();
-			component.viewLineIndex = i;
-			component.showScatter(false, i);
+			HeroSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<HeroSymbol>();
+			symbol.viewLineIndex = i;
+			symbol.showScatter(false, i);
 		}
 	}
 
@@ -335,9 +335,9 @@ public class HeroRillLine : MonoBehaviour
 		{
 			if (objMark[i] > 0)
 			{
-				HeroSymbol component = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<HeroSymbol>();
-				component.viewLineIndex = i;
-				component.showWildMark(i);
+				HeroSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<HeroSymbol>();
+				symbol.viewLineIndex = i;
+				symbol.showWildMark(i);
 			}
 		}
 	}
@@ -351,9 +351,9 @@ public class HeroRillLine : MonoBehaviour
 			// and boxes.
 			if ((objMark[i] & 4) > 0 || (objMark[i] & 1) > 0)
 			{
-				HeroSymbol component = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<HeroSymbol>();
-				component.viewLineIndex = i;
-				component.showMark(0, i);
+				HeroSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<HeroSymbol>();
+				symbol.viewLineIndex = i;
+				symbol.showMark(0, i);
 			}
 		}
 	}
@@ -365,9 +365,9 @@ public class HeroRillLine : MonoBehaviour
 			Debug.Log("objMark[i] " + objMark[i]);
 			if ((objMark[i] & 8) > 0)
 			{
-				HeroSymbol component = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<HeroSymbol>();
-				component.viewLineIndex = i;
-				component.showMark(0, i);
+				HeroSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<HeroSymbol>();
+				symbol.viewLineIndex = i;
+				symbol.showMark(0, i);
 			}
 		}
 	}
@@ -391,9 +391,9 @@ public class HeroRillLine : MonoBehaviour
 			Debug.Log("objMark[i] " + objMark[i]);
 			if (objMark[i] > 0)
 			{
-				HeroSymbol component = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<HeroSymbol>();
-				component.viewLineIndex = i;
-				component.showMark(1, i);
+				HeroSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<HeroSymbol>();
+				symbol.viewLineIndex = i;
+				symbol.showMark(1, i);
 			}
 		}
 	}
@@ -402,9 +402,9 @@ public class HeroRillLine : MonoBehaviour
 	{
 		for (int i = 0; i < objMark.Length; i++)
 		{
-			HeroSymbol component = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<HeroSymbol>();
-			component.viewLineIndex = i;
-			component.showScatter(p_isScale, i);
+			HeroSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<HeroSymbol>();
+			symbol.viewLineIndex = i;
+			symbol.showScatter(p_isScale, i);
 		}
 	}
 
@@ -533,8 +533,8 @@ public class HeroRillLine : MonoBehaviour
 
 	public Transform makeRillMarkEff(int p_id)
 	{
-		Transform transform = (Transform)Object.Instantiate(rillMarkEffPre[p_id]);
-		return transform;
+		Transform markEff = (Transform)Object.Instantiate(rillMarkEffPre[p_id]);
+		return markEff;
 	}
 
 	public void initLine(Transform[] p_rillPrefabs = null, int p_rillSize = 30)
@@ -636,27 +636,27 @@ public class HeroRillLine : MonoBehaviour
 	{
 		// Scanning starts at the lowest object and walks upward with wrap-around, so each recycled
 		// object lands above the one just placed before it.
-		int num = findBottomIndex();
+		int bottomIndex = findBottomIndex();
 		for (int i = 0; i < rillObjs.Length; i++)
 		{
 			// Any object that has dropped more than itemBottomCnt item heights below the origin is
 			// moved to one item above its predecessor. E.g. with 150 and 3 the limit is -450, so
 			// an object at -460 jumps to the previous slot's y plus 150.
-			if (rillObjs[num].localPosition.y < (0f - rill_ItemYDis) * (float)itemBottomCnt)
+			if (rillObjs[bottomIndex].localPosition.y < (0f - rill_ItemYDis) * (float)itemBottomCnt)
 			{
 				// The predecessor wraps from index 0 to the last slot, keeping the strip a closed
 				// ring.
-				int num2 = num - 1;
-				if (num2 < 0)
+				int prevIndex = bottomIndex - 1;
+				if (prevIndex < 0)
 				{
-					num2 = rillObjs.Length - 1;
+					prevIndex = rillObjs.Length - 1;
 				}
-				rillObjs[num].localPosition = Vector3.up * (rillObjs[num2].localPosition.y + rill_ItemYDis);
+				rillObjs[bottomIndex].localPosition = Vector3.up * (rillObjs[prevIndex].localPosition.y + rill_ItemYDis);
 			}
-			num++;
-			if (num >= rillObjs.Length)
+			bottomIndex++;
+			if (bottomIndex >= rillObjs.Length)
 			{
-				num = 0;
+				bottomIndex = 0;
 			}
 		}
 	}
@@ -676,10 +676,9 @@ public class HeroRillLine : MonoBehaviour
 
 	public void clearRill()
 	{
-		Transform[] array = rillObjs;
-		foreach (Transform transform in array)
+		foreach (Transform rillObj in rillObjs)
 		{
-			Object.Destroy(transform.gameObject);
+			Object.Destroy(rillObj.gameObject);
 		}
 	}
 }

@@ -419,8 +419,8 @@ public class HeroSlotManager : MonoBehaviour
         }
 
         MPCS_SL52_SELECT_REQ selectResPck = new MPCS_SL52_SELECT_REQ();
-        selectResPck.HWord = 4148;
-        selectResPck.LWord = 11;
+        selectResPck.HWord = FPPacketSL52.HPD_SL52;
+        selectResPck.LWord = FPPacketSL52.MPCS_SL52_SELECT_REQ_TAG;
         startSpinTimeToast();
 
         PopupManager.Instance.hideJackpotGuide();
