@@ -328,7 +328,7 @@ public class JBSlotManager : MonoBehaviour {
 		
 		// The won spins are added only after the "you have free spins" display, and freeSpinGet is
 		// cleared afterwards, so spinContinue does not add them twice.
-		bFreeSpin_Count +=(byte) freeSpinGet;
+		bFreeSpin_Count += freeSpinGet;
 		
 		StartCoroutine(spinInterval());
 		
@@ -458,8 +458,8 @@ public class JBSlotManager : MonoBehaviour {
 		if (isSpined) yield break;
 		
 		MPCS_SL78_SELECT_REQ selectResPck = new MPCS_SL78_SELECT_REQ();
-		selectResPck.HWord = 4174;
-		selectResPck.LWord = 11;
+		selectResPck.HWord = FPPacketSL78.HPD_SL78;
+		selectResPck.LWord = FPPacketSL78.MPCS_SL78_SELECT_REQ_TAG;
 		
 		Debug.Log("MPCS_SL78_SELECT_REQ sendSpinPacket ");
 		
@@ -972,9 +972,9 @@ public class JBSlotManager : MonoBehaviour {
 			                                                                              {
 				if( GlobalData.g_iUSN == 0 || string.IsNullOrEmpty( GlobalData.g_strLoginToken ) ) return false;
 				
-				el.AddURiParam( (object)GlobalData.g_iUSN )
+				el.AddURiParam( GlobalData.g_iUSN )
 					.AddURiParam( GlobalData.g_strLoginToken )
-						.AddURiParam( (object)0 );
+						.AddURiParam( 0 );
 				
 				return true;
 			} ) ) // MGASSetParam.MGASSetParam end

@@ -521,8 +521,8 @@ public class JWManager : MonoBehaviour {
 		MPCS_SL76_SELECT_REQ selectResPck = new MPCS_SL76_SELECT_REQ();
 		// HWord and LWord identify the packet type to the server. The bonus request in
 		// OnResResultInfo shares the same HWord with a different LWord.
-		selectResPck.HWord = 4172;
-		selectResPck.LWord = 11;
+		selectResPck.HWord = FPPacketSL76.HPD_SL76;
+		selectResPck.LWord = FPPacketSL76.MPCS_SL76_SELECT_REQ_TAG;
 		startSpinTimeToast();
 		PopupManager.Instance.hideJackpotGuide();
 
@@ -972,7 +972,7 @@ public class JWManager : MonoBehaviour {
 
         jwBonusModeObj.initBoardInfo(packet);
 
-        MS_SL76_PAYTALBE pt = (MS_SL76_PAYTALBE)pck.rPayTable;
+        MS_SL76_PAYTALBE pt = pck.rPayTable;
 		// For a two-dimensional array, Length divided by the row count gives the column count.
 		int iLength = pt.dwPayTable.Length / pt.dwPayTable.GetLength(0);
 		// 페이 테이블 정보
@@ -1112,7 +1112,7 @@ public class JWManager : MonoBehaviour {
 				}               
 				el.AddURiParam(GlobalData.g_iUSN)
 				  .AddURiParam(GlobalData.g_strLoginToken)
-				  .AddURiParam((int)0);
+				  .AddURiParam(0);
 				return true;
 			})
 			                      .SetCallback(ApiTimeBonusCallback)

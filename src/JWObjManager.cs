@@ -616,7 +616,7 @@ public class JWObjManager : MonoBehaviour
 
 		// Calls the overload that takes a count, not this coroutine; bulletCollectedCount must
 		// have an entry at SentBetIndex.
-		Reload((int)jwManager.bulletCollectedCount[jwManager.SentBetIndex]);
+		Reload(jwManager.bulletCollectedCount[jwManager.SentBetIndex]);
 
 		// Keeps the bullet alive for 1.333 seconds after it lands before destroying it.
 		yield return new WaitForSeconds(1.333f);

@@ -179,9 +179,9 @@ public class JWRillLine : MonoBehaviour
         {
             if (tensionMark[i] > 0)
             {
-                JWSymbol obj = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, (moveHeaderIndex - objMark.Length / 2) + i)].GetComponent<JWSymbol>();
-                obj.viewLineIndex = i;
-                obj.showMark(i, i, false);
+                JWSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, (moveHeaderIndex - objMark.Length / 2) + i)].GetComponent<JWSymbol>();
+                symbol.viewLineIndex = i;
+                symbol.showMark(i, i, false);
             }
         }
     }
@@ -264,8 +264,8 @@ public class JWRillLine : MonoBehaviour
             // Result bytes are 1-based and sprite ids are 0-based, hence the -1. For three
             // symbols, the items written are the one below the header, the header, and the one
             // above it.
-            JWSymbol obj = insertRillObj(N_Utils.makeArrIndex(rillObjs.Length, ((moveHeaderIndex - p_symbol.Length / 2) + i)), (p_symbol[i] - 1)).GetComponent<JWSymbol>();
-            obj.viewLineIndex = i;
+            JWSymbol symbol = insertRillObj(N_Utils.makeArrIndex(rillObjs.Length, ((moveHeaderIndex - p_symbol.Length / 2) + i)), (p_symbol[i] - 1)).GetComponent<JWSymbol>();
+            symbol.viewLineIndex = i;
         }
     }
 
@@ -369,9 +369,9 @@ public class JWRillLine : MonoBehaviour
     {
         for (int i = 0; i < objMark.Length; i++)
         {
-            JWSymbol obj = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, (moveHeaderIndex - objMark.Length / 2) + i)].GetComponent<JWSymbol>();
-            obj.viewLineIndex = i;
-            obj.showJackPotMark(i);
+            JWSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, (moveHeaderIndex - objMark.Length / 2) + i)].GetComponent<JWSymbol>();
+            symbol.viewLineIndex = i;
+            symbol.showJackPotMark(i);
         }
     }
 
@@ -420,9 +420,9 @@ public class JWRillLine : MonoBehaviour
 
         for (int i = 0; i < objMark.Length; i++)
         {
-            JWSymbol obj = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, (moveHeaderIndex - objMark.Length / 2) + i)].GetComponent<JWSymbol>();
-            obj.viewLineIndex = i;
-            obj.showCentralAni(i, true);
+            JWSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, (moveHeaderIndex - objMark.Length / 2) + i)].GetComponent<JWSymbol>();
+            symbol.viewLineIndex = i;
+            symbol.showCentralAni(i, true);
         }
     }
 
@@ -472,8 +472,8 @@ public class JWRillLine : MonoBehaviour
             moveHeaderIndex = N_Utils.makeArrIndex(rillObjs.Length, (findBottomIndex() + 10));
             for (int i = 0; i < p_symbol.Length; i++)
             {
-                JWSymbol obj = insertRillObj(N_Utils.makeArrIndex(rillObjs.Length, ((moveHeaderIndex - p_symbol.Length / 2) + i)), (p_symbol[i] - 1)).GetComponent<JWSymbol>();
-                obj.viewLineIndex = i;
+                JWSymbol symbol = insertRillObj(N_Utils.makeArrIndex(rillObjs.Length, ((moveHeaderIndex - p_symbol.Length / 2) + i)), (p_symbol[i] - 1)).GetComponent<JWSymbol>();
+                symbol.viewLineIndex = i;
             }
         }
 
@@ -486,22 +486,22 @@ public class JWRillLine : MonoBehaviour
             // or JackPot bits is set.
             if (((objMark[i] & (int)markType.Line) > 0) || ((objMark[i] & (int)markType.Wild) > 0) || ((objMark[i] & (int)markType.JackPot) > 0))
             {
-                JWSymbol obj = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, (moveHeaderIndex - objMark.Length / 2) + i)].GetComponent<JWSymbol>();
-                obj.viewLineIndex = i;
-                if (obj.isJWSymbol())
+                JWSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, (moveHeaderIndex - objMark.Length / 2) + i)].GetComponent<JWSymbol>();
+                symbol.viewLineIndex = i;
+                if (symbol.isJWSymbol())
                 {
                     // 3열 - 2열 중앙에 야마가 하나라도 있으면 2열 중앙의 야마 와일드만 보이도록 하고, 다른 심볼에 와일드 마크는 보이지 않는다
-                    obj.showCentralAni(i, false);
+                    symbol.showCentralAni(i, false);
                 }
-                else if (obj.isJWJackpot())
+                else if (symbol.isJWJackpot())
                 {
                     // 3열 - 2열 중앙에 파이썬이 하나라도 있으면 2,3,4열 모두 모든 파이썬 심볼에 하이라이트 마크가 노출되는 것이 아니라 마지막 심볼에만 마크가 노출
-                    obj.showJackPotMark(i);
+                    symbol.showJackPotMark(i);
                 }
                 else
                 {
                     // 3,4,5 터진 라인 중앙에 야마가 있으면 3,4,5 터진 라인 모두가 하이라이트 마크가 보이는 것이 아니라 중앙 라인 하이라이트 마크만 노출된다
-                    obj.showMark(0, i, true);
+                    symbol.showMark(0, i, true);
                 }
 
             }
@@ -514,13 +514,13 @@ public class JWRillLine : MonoBehaviour
         {
             if (((objMark[i] & (int)markType.Line) > 0) || ((objMark[i] & (int)markType.Wild) > 0) || ((objMark[i] & (int)markType.JackPot) > 0))
             {
-                JWSymbol obj = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, (moveHeaderIndex - objMark.Length / 2) + i)].GetComponent<JWSymbol>();
-                obj.viewLineIndex = i;
+                JWSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, (moveHeaderIndex - objMark.Length / 2) + i)].GetComponent<JWSymbol>();
+                symbol.viewLineIndex = i;
                 // symbolId is the 0-based sprite id, so 9, 8, 7 and 0 to 6 here match result bytes
                 // 10, 9, 8 and 1 to 7.
-                if (obj.symbolId == 9)
+                if (symbol.symbolId == 9)
                 {
-                    if(obj.isJWJackpot() == false)
+                    if(symbol.isJWJackpot() == false)
                         return true;
                 }
             }
@@ -534,11 +534,11 @@ public class JWRillLine : MonoBehaviour
         {
             if (((objMark[i] & (int)markType.Line) > 0) || ((objMark[i] & (int)markType.Wild) > 0) || ((objMark[i] & (int)markType.JackPot) > 0))
             {
-                JWSymbol obj = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, (moveHeaderIndex - objMark.Length / 2) + i)].GetComponent<JWSymbol>();
-                obj.viewLineIndex = i;
-                if (obj.symbolId == 8)
+                JWSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, (moveHeaderIndex - objMark.Length / 2) + i)].GetComponent<JWSymbol>();
+                symbol.viewLineIndex = i;
+                if (symbol.symbolId == 8)
                 {
-                    if (obj.isJWJackpot() == false)
+                    if (symbol.isJWJackpot() == false)
                         return true;
                 }
             }
@@ -551,11 +551,11 @@ public class JWRillLine : MonoBehaviour
         {
             if (((objMark[i] & (int)markType.Line) > 0) || ((objMark[i] & (int)markType.Wild) > 0) || ((objMark[i] & (int)markType.JackPot) > 0))
             {
-                JWSymbol obj = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, (moveHeaderIndex - objMark.Length / 2) + i)].GetComponent<JWSymbol>();
-                obj.viewLineIndex = i;
-                if (obj.symbolId == 7)
+                JWSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, (moveHeaderIndex - objMark.Length / 2) + i)].GetComponent<JWSymbol>();
+                symbol.viewLineIndex = i;
+                if (symbol.symbolId == 7)
                 {
-                    if (obj.isJWJackpot() == false)
+                    if (symbol.isJWJackpot() == false)
                         return true;
                 }
 
@@ -569,11 +569,11 @@ public class JWRillLine : MonoBehaviour
         {
             if (((objMark[i] & (int)markType.Line) > 0) || ((objMark[i] & (int)markType.Wild) > 0) || ((objMark[i] & (int)markType.JackPot) > 0))
             {
-                JWSymbol obj = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, (moveHeaderIndex - objMark.Length / 2) + i)].GetComponent<JWSymbol>();
-                obj.viewLineIndex = i;
-                if (obj.symbolId >= 0  && obj.symbolId < 7)
+                JWSymbol symbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, (moveHeaderIndex - objMark.Length / 2) + i)].GetComponent<JWSymbol>();
+                symbol.viewLineIndex = i;
+                if (symbol.symbolId >= 0  && symbol.symbolId < 7)
                 {
-                    if (obj.isJWJackpot() == false)
+                    if (symbol.isJWJackpot() == false)
                         return true;
                 }
 

@@ -51,19 +51,19 @@ public class JWUserManager : MonoBehaviour
 		// empty seats sort below any seated player.
 		for (int i = 0; i < 12; i++)
 		{
-			Transform transform = UnityEngine.Object.Instantiate(userTranPre);
-			transform.parent = contentObj;
-			transform.localScale = Vector3.one;
+			Transform profileTran = UnityEngine.Object.Instantiate(userTranPre);
+			profileTran.parent = contentObj;
+			profileTran.localScale = Vector3.one;
 			// Rows stack downward, one item distance apart: with 120, row 3 sits at y = -360.
-			transform.localPosition = Vector3.down * userOneItemDis * i;
+			profileTran.localPosition = Vector3.down * userOneItemDis * i;
 			// Content length grows with each row; after twelve rows it is -65 + 120 * 12 = 1375.
 			userScroll.ContentLength = baseContentLength + userOneItemDis * (float)(i + 1);
-			userProfiles.Add(transform.GetComponent<JWUserProfile>());
-			transform.GetComponent<JWUserProfile>().rankNum = i + 1;
-			JWSlotUserData jWSlotUserData = new JWSlotUserData();
-			jWSlotUserData.seatNo = (sbyte)i;
-			jWSlotUserData.userSocialPoint = -1L;
-			userDatas.Add(jWSlotUserData);
+			userProfiles.Add(profileTran.GetComponent<JWUserProfile>());
+			profileTran.GetComponent<JWUserProfile>().rankNum = i + 1;
+			JWSlotUserData userData = new JWSlotUserData();
+			userData.seatNo = (sbyte)i;
+			userData.userSocialPoint = -1L;
+			userDatas.Add(userData);
 		}
 	}
 
@@ -209,10 +209,10 @@ public class JWUserManager : MonoBehaviour
 		// Takes the player's list index before sorting so the scroll moves only when their rank
 		// changes.
 		JWUserProfile userProfile = getUserProfile(GlobalData.g_iMyUserNo);
-		int num = 0;
+		int previousUserDataIndex = 0;
 		if (GlobalData.g_bMySeat > 0)
 		{
-			num = getUserDataIndex(GlobalData.g_iMyUserNo);
+			previousUserDataIndex = getUserDataIndex(GlobalData.g_iMyUserNo);
 		}
 		sortUserData();
 		for (int i = 0; i < userProfiles.Count; i++)
@@ -221,7 +221,7 @@ public class JWUserManager : MonoBehaviour
 		}
 		int userDataIndex = getUserDataIndex(GlobalData.g_iMyUserNo);
 		// Does not auto-scroll while the list is being dragged.
-		if (GlobalData.g_bMySeat > 0 && !userScroll.backgroundUIItem.IsPressed && num != userDataIndex)
+		if (GlobalData.g_bMySeat > 0 && !userScroll.backgroundUIItem.IsPressed && previousUserDataIndex != userDataIndex)
 		{
 			setUserListPos(userDataIndex);
 		}
@@ -263,10 +263,10 @@ public class JWUserManager : MonoBehaviour
 		{
 			userData.userPicTexture = p_texture;
 		}
-		JWUserProfile jWUserProfile = getUserProfile(p_userNo);
-		if (jWUserProfile != null)
+		JWUserProfile userProfile = getUserProfile(p_userNo);
+		if (userProfile != null)
 		{
-			jWUserProfile.setPicTexture(p_texture);
+			userProfile.setPicTexture(p_texture);
 		}
 	}
 
@@ -340,9 +340,9 @@ public class JWUserManager : MonoBehaviour
 	{
 		socialPointResultPop.SetActive(value: true);
 		AudioManager.Instance.SetSound(68);
-		N_SocialResultListType component = socialPointResultPop.GetComponent<N_SocialResultListType>();
-		component.setCallBackObj(slotManager.gameObject);
-		List<N_SocialResultUserData> list = new List<N_SocialResultUserData>();
+		N_SocialResultListType resultList = socialPointResultPop.GetComponent<N_SocialResultListType>();
+		resultList.setCallBackObj(slotManager.gameObject);
+		List<N_SocialResultUserData> resultUsers = new List<N_SocialResultUserData>();
 		// The result board is read as exactly twelve entries; entries with no user number are
 		// skipped.
 		for (sbyte b = 0; b < 12; b++)
@@ -355,24 +355,24 @@ public class JWUserManager : MonoBehaviour
 					GlobalData.userTotalPlayingAccount += resultData.rSResultBoard[b].n64Reward;
 					GlobalData.updateTopMenuMoney();
 				}
-				N_SocialResultUserData n_SocialResultUserData = new N_SocialResultUserData();
-				n_SocialResultUserData.userName = resultData.rSResultBoard[b].osNickName;
-				n_SocialResultUserData.point = resultData.rSResultBoard[b].n64SocialPoint;
-				n_SocialResultUserData.prize = resultData.rSResultBoard[b].n64Reward;
-				n_SocialResultUserData.userNo = resultData.rSResultBoard[b].nUserNo;
-				JWUserProfile userProfile = getUserProfile(n_SocialResultUserData.userNo);
+				N_SocialResultUserData resultUserData = new N_SocialResultUserData();
+				resultUserData.userName = resultData.rSResultBoard[b].osNickName;
+				resultUserData.point = resultData.rSResultBoard[b].n64SocialPoint;
+				resultUserData.prize = resultData.rSResultBoard[b].n64Reward;
+				resultUserData.userNo = resultData.rSResultBoard[b].nUserNo;
+				JWUserProfile userProfile = getUserProfile(resultUserData.userNo);
 				if (userProfile != null)
 				{
-					n_SocialResultUserData.userPic = userProfile.userPic.material;
+					resultUserData.userPic = userProfile.userPic.material;
 				}
 				else
 				{
-					n_SocialResultUserData.userPic = null;
+					resultUserData.userPic = null;
 				}
-				list.Add(n_SocialResultUserData);
+				resultUsers.Add(resultUserData);
 			}
 		}
-		component.initList(list);
+		resultList.initList(resultUsers);
 	}
 
 	public void inviteButtonClick()

@@ -203,10 +203,10 @@ public class JWUserProfile : MonoBehaviour
 		userData = p_data;
 		if (userData != null)
 		{
-			Transform transform = CPopupManager.Instance.attachRankPre(userPic.transform, new Vector3(-0.019f, 0.414f, -0.01f), userData.gameRank);
-			if (transform != null)
+			Transform rankQuad = CPopupManager.Instance.attachRankPre(userPic.transform, new Vector3(-0.019f, 0.414f, -0.01f), userData.gameRank);
+			if (rankQuad != null)
 			{
-				transform.localScale = new Vector3(0.0143f, 0.0143f, 1f);
+				rankQuad.localScale = new Vector3(0.0143f, 0.0143f, 1f);
 			}
 		}
 	}
