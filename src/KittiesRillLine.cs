@@ -351,7 +351,7 @@ public class KittiesRillLine : MonoBehaviour
     {
         for (int i = 0; i < resultSymbols.Length; i++)
         {
-            if (resultSymbols[i] == (int)SymbolData.T_BONUS)
+            if (resultSymbols[i] == SymbolData.T_BONUS)
             {
                 KittiesRillManager.jackpotCnt++;
             }
@@ -429,7 +429,7 @@ public class KittiesRillLine : MonoBehaviour
         }
         for (int i = 0; i < resultSymbols.Length; i++)
         {
-            if (resultSymbols[i] >= (int)SymbolData.DRAGONWILD && resultSymbols[i] <= (int)SymbolData.BLACKTIGERWILD)
+            if (resultSymbols[i] >= SymbolData.DRAGONWILD && resultSymbols[i] <= SymbolData.BLACKTIGERWILD)
             {
                 KittiesRillManager.wildRillStopCnt++;
             }
@@ -483,7 +483,7 @@ public class KittiesRillLine : MonoBehaviour
             for (int i = 0; i < objMark.Length; i++)
             {
 
-                if (resultSymbols[i] == (int)SymbolData.T_SCATTER)
+                if (resultSymbols[i] == SymbolData.T_SCATTER)
                 {
                     KittiesSymbol kittiesSymbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, (moveHeaderIndex - objMark.Length / 2 + i))].GetComponent<KittiesSymbol>();
                     kittiesSymbol.viewLineIndex = i;
@@ -905,7 +905,7 @@ public class KittiesRillLine : MonoBehaviour
     {
         if (rillManager.GetScatterCnt >= 3 && isScatterThrill)
         {
-            ranSymbol = (byte)SymbolData.T_SCATTER;
+            ranSymbol = SymbolData.T_SCATTER;
             isScatterThrill = false;
         }
         else
@@ -914,7 +914,7 @@ public class KittiesRillLine : MonoBehaviour
         }
 
         // The max is made inclusive with +1. With the defaults a run is 2 to 5 items.
-        ranCnt = (byte)Random.Range((int)minSymbolLinCnt, (int)(maxSymbolLinCnt + 1));
+        ranCnt = (byte)Random.Range((int)minSymbolLinCnt, maxSymbolLinCnt + 1);
     }
 
     /// <summary>
@@ -937,7 +937,7 @@ public class KittiesRillLine : MonoBehaviour
         int beforeSymbol = 0;
         for (int i = 0; i < rillObjs.Length; i++)
         {
-            ranTempResult = (int)(ranSymbol);
+            ranTempResult = ranSymbol;
             insertRillObj(i, ranTempResult);
             if (beforeSymbol == (int)ranSymbol)
             {
@@ -1167,7 +1167,7 @@ public class KittiesRillLine : MonoBehaviour
         {
             KittiesSymbol kittiesSymbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, (moveHeaderIndex - objMark.Length / 2 + i))].GetComponent<KittiesSymbol>();
             kittiesSymbol.depth = i;
-            if (kittiesSymbol.symbolId == (int)SymbolData.KITTIE_GLOBE)
+            if (kittiesSymbol.symbolId == SymbolData.KITTIE_GLOBE)
             {
                 return kittiesSymbol;
             }

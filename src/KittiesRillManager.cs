@@ -57,7 +57,7 @@ public class KittiesRillManager : MonoBehaviour
         {
             rillLines[i].rillMarkEffPre = symbolMarkPre;
             // The strips start with the plain symbols, those below the wilds.
-            rillLines[i].initLine(symbolPre, (int)SymbolData.DRAGONWILD);
+            rillLines[i].initLine(symbolPre, SymbolData.DRAGONWILD);
         }
     }
 
@@ -119,7 +119,7 @@ public class KittiesRillManager : MonoBehaviour
                 resultData[j] = pck.bSymbols[i, j];
                 markData[j] = pck.bMarkedSymbols[i, j];
                 tensionData[j] = pck.bTensionSymbols[i, j];
-                if (resultData[j] == (byte)SymbolData.T_SCATTER)
+                if (resultData[j] == SymbolData.T_SCATTER)
                     scatterCnt++;
             }
             // A tension line lengthens this reel and every later one by 1.5 s.
@@ -256,7 +256,7 @@ public class KittiesRillManager : MonoBehaviour
     {
         for (int i = 0; i < rillLines.Length; i++)
         {
-            rillLines[i].hideMark((int)SymbolData.T_BONUS);
+            rillLines[i].hideMark(SymbolData.T_BONUS);
         }
     }
 
@@ -291,7 +291,7 @@ public class KittiesRillManager : MonoBehaviour
         {
             for (int j = 0; j < rillLines[i].resultSymbols.Length; j++)
             {
-                if (rillLines[i].resultSymbols[j] == (byte)SymbolData.DRAGONWILD)
+                if (rillLines[i].resultSymbols[j] == SymbolData.DRAGONWILD)
                 {
                     rillLines[i].changeObjToWild();
                     break;
@@ -304,7 +304,7 @@ public class KittiesRillManager : MonoBehaviour
     {
         for (int i = 0; i < rillLines.Length; i++)
         {
-            rillLines[i].hideMark((int)SymbolData.T_SCATTER);
+            rillLines[i].hideMark(SymbolData.T_SCATTER);
         }
     }
 
@@ -324,7 +324,7 @@ public class KittiesRillManager : MonoBehaviour
                 }
                 for (int j = 0; j < rillLines[i].resultSymbols.Length; j++)
                 {
-                    if (rillLines[i].resultSymbols[j] == (byte)SymbolData.T_SCATTER)
+                    if (rillLines[i].resultSymbols[j] == SymbolData.T_SCATTER)
                         cnt++;
                 }
             }

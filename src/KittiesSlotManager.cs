@@ -193,7 +193,7 @@ public class KittiesSlotManager : MonoBehaviour
     void Start()
     {
         Time.timeScale = 1;
-        AudioManager.Instance.SetBGM((int)eBGM.LOBBY, false);
+        AudioManager.Instance.SetBGM(eBGM.LOBBY, false);
         SceneManager.Instance.SetSceneObject(gameObject);
 
         InitHandlerTable();
@@ -614,8 +614,8 @@ public class KittiesSlotManager : MonoBehaviour
         if (N_GData.instance.isGameQuiting) yield break;
 
         MPCS_SL87_SELECT_REQ selectResPck = new MPCS_SL87_SELECT_REQ();
-        selectResPck.HWord = (int)FPPacketSL87.HPD_SL87;
-        selectResPck.LWord = (int)FPPacketSL87.MPCS_SL87_SELECT_REQ_TAG;
+        selectResPck.HWord = FPPacketSL87.HPD_SL87;
+        selectResPck.LWord = FPPacketSL87.MPCS_SL87_SELECT_REQ_TAG;
 
         // 버튼을 누르면 10초 타이머 시작, 결과 또는 게임 서버 연결 끊김시 타이머 중지
 
@@ -672,7 +672,7 @@ public class KittiesSlotManager : MonoBehaviour
 
                 GlobalData.SetUserGameMoney(lGameMoney);
 
-                sndPlayer.playBGM((int)eBGM.KITTIES_NORMAL);
+                sndPlayer.playBGM(eBGM.KITTIES_NORMAL);
                 break;
             case eSpin.FreeSpin:
 
@@ -697,7 +697,7 @@ public class KittiesSlotManager : MonoBehaviour
                 selectResPck.bActionType = 1;
                 lastBetMoney = spinBetMoney;
 
-                sndPlayer.playBGM((int)eBGM.KITTIES_FREESPIN);
+                sndPlayer.playBGM(eBGM.KITTIES_FREESPIN);
                 break;
         }
 

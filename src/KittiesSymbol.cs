@@ -424,17 +424,17 @@ public class KittiesSymbol : MonoBehaviour
 		centralAniObj.localScale = Vector3.one;
 		spr.SetActive(false);
 
-		KittiesSymbol obj2 = null;
+		KittiesSymbol neighbour = null;
 		// Hides the sprites of the neighbouring slots at -1, -2 and +1 so the tall animation is
 		// not overdrawn.
-		obj2 = rillLine.getRillObj(N_Utils.makeArrIndex(rillLine.rillSize, System.Convert.ToInt32(myTransform.name) - 1)).GetComponent<KittiesSymbol>();
-		obj2.spr.SetActive(false);
+		neighbour = rillLine.getRillObj(N_Utils.makeArrIndex(rillLine.rillSize, System.Convert.ToInt32(myTransform.name) - 1)).GetComponent<KittiesSymbol>();
+		neighbour.spr.SetActive(false);
 		
-		obj2 = rillLine.getRillObj(N_Utils.makeArrIndex(rillLine.rillSize, System.Convert.ToInt32(myTransform.name) - 2)).GetComponent<KittiesSymbol>();
-		obj2.spr.SetActive(false);
+		neighbour = rillLine.getRillObj(N_Utils.makeArrIndex(rillLine.rillSize, System.Convert.ToInt32(myTransform.name) - 2)).GetComponent<KittiesSymbol>();
+		neighbour.spr.SetActive(false);
 		
-		obj2 = rillLine.getRillObj(N_Utils.makeArrIndex(rillLine.rillSize, System.Convert.ToInt32(myTransform.name) + 1)).GetComponent<KittiesSymbol>();
-		obj2.spr.SetActive(false);
+		neighbour = rillLine.getRillObj(N_Utils.makeArrIndex(rillLine.rillSize, System.Convert.ToInt32(myTransform.name) + 1)).GetComponent<KittiesSymbol>();
+		neighbour.spr.SetActive(false);
 	}
 
 	private IEnumerator showTOTHouseInterval()
