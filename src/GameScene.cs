@@ -208,8 +208,8 @@ public class GameScene : MonoBehaviour
             return;
         }
         MPCS_AUTO_REBUY packet = new MPCS_AUTO_REBUY();
-        packet.HWord = 19;
-        packet.LWord = 58;
+        packet.HWord = FPPacket_R.HPD_PLAY_R;
+        packet.LWord = FPPacket_R.MPCS_AUTO_REBUY_TAG;
         if (rebuyBt.value)
         {
             packet.bAutoRebuy = 1;
@@ -300,8 +300,8 @@ public class GameScene : MonoBehaviour
     {
         Debug.Log("Transfer");
         MPCS_TransferReq sendData = new MPCS_TransferReq();
-        sendData.HWord = 19;
-        sendData.LWord = 114;
+        sendData.HWord = FPPacket_R.HPD_PLAY_R;
+        sendData.LWord = FPPacket_R.MPCS_TRANSFER_REQ_TAG;
         NetworkManager.SendPacketToGame(sendData);
 
     }

@@ -48,7 +48,7 @@ public class LMCS_M_FACEBOOKMEMBER_SET_REQ : HS_PK_HEADER
 		strLen = System.Math.Min(64, loginUniqueID_bytes.Length + 1);
 		byte[] loginUniqueID = new byte[strLen];
 		System.Buffer.BlockCopy(loginUniqueID_bytes, 0, loginUniqueID, 0, strLen - 1);
-		loginUniqueID[strLen - 1] = (byte)(0x00);
+		loginUniqueID[strLen - 1] = 0x00;
 
 		byte[] user_bytes;
 		byte[] user;
@@ -64,8 +64,8 @@ public class LMCS_M_FACEBOOKMEMBER_SET_REQ : HS_PK_HEADER
 			// Two zero bytes end a UTF-16 string; an empty name sends only those two.
 			user = new byte[user_bytes.Length + 2];
 			System.Buffer.BlockCopy(user_bytes, 0, user, 0, user_bytes.Length);
-			user[user_bytes.Length + 1] = (byte)(0x00);
-			user[user_bytes.Length + 0] = (byte)(0x00);
+			user[user_bytes.Length + 1] = 0x00;
+			user[user_bytes.Length + 0] = 0x00;
 		}
 		else {user = new byte[2]; user[0] = 0x00; user[1] = 0x00;}
 
@@ -80,8 +80,8 @@ public class LMCS_M_FACEBOOKMEMBER_SET_REQ : HS_PK_HEADER
 			}
 			firstName = new byte[firstName_bytes.Length + 2];
 			System.Buffer.BlockCopy(firstName_bytes, 0, firstName, 0, firstName_bytes.Length);
-			firstName[firstName_bytes.Length + 1] = (byte)(0x00);
-			firstName[firstName_bytes.Length + 0] = (byte)(0x00);
+			firstName[firstName_bytes.Length + 1] = 0x00;
+			firstName[firstName_bytes.Length + 0] = 0x00;
 		}
 		else {firstName = new byte[2]; firstName[0] = 0x00; firstName[1] = 0x00;}
 
@@ -96,8 +96,8 @@ public class LMCS_M_FACEBOOKMEMBER_SET_REQ : HS_PK_HEADER
 			}
 			lastName = new byte[lastName_bytes.Length + 2];
 			System.Buffer.BlockCopy(lastName_bytes, 0, lastName, 0, lastName_bytes.Length);
-			lastName[lastName_bytes.Length + 1] = (byte)(0x00);
-			lastName[lastName_bytes.Length + 0] = (byte)(0x00);
+			lastName[lastName_bytes.Length + 1] = 0x00;
+			lastName[lastName_bytes.Length + 0] = 0x00;
 		}
 		else {lastName = new byte[2]; lastName[0] = 0x00; lastName[1] = 0x00;}
 		
@@ -110,7 +110,7 @@ public class LMCS_M_FACEBOOKMEMBER_SET_REQ : HS_PK_HEADER
 			strLen = link_bytes.Length + 1;
 			link = new byte[strLen];
 			System.Buffer.BlockCopy(link_bytes, 0, link, 0, strLen - 1);
-			link[strLen - 1] = (byte)(0x00);
+			link[strLen - 1] = 0x00;
 		}
 		else {link = new byte[1]; link[0] = 0x00;}
 
@@ -123,7 +123,7 @@ public class LMCS_M_FACEBOOKMEMBER_SET_REQ : HS_PK_HEADER
 			strLen = System.Math.Min(10, gender_bytes.Length + 1);
 			gender = new byte[strLen];
 			System.Buffer.BlockCopy(gender_bytes, 0, gender, 0, strLen - 1);
-			gender[strLen - 1] = (byte)(0x00);
+			gender[strLen - 1] = 0x00;
 		}
 		else {gender = new byte[1]; gender[0] = 0x00;}
 		
@@ -133,7 +133,7 @@ public class LMCS_M_FACEBOOKMEMBER_SET_REQ : HS_PK_HEADER
 			strLen = System.Math.Min(128, email_bytes.Length + 1);
 			email = new byte[strLen];
 			System.Buffer.BlockCopy(email_bytes, 0, email, 0, strLen - 1);
-			email[strLen - 1] = (byte)(0x00);
+			email[strLen - 1] = 0x00;
 		}
 		else {email = new byte[1]; email[0] = 0x00;}
 
@@ -143,7 +143,7 @@ public class LMCS_M_FACEBOOKMEMBER_SET_REQ : HS_PK_HEADER
 			strLen = System.Math.Min(6, locale_bytes.Length + 1);
 			locale = new byte[strLen];
 			System.Buffer.BlockCopy(locale_bytes, 0, locale, 0, strLen - 1);
-			locale[strLen - 1] = (byte)(0x00);
+			locale[strLen - 1] = 0x00;
 		}
 		else {locale = new byte[1]; locale[0] = 0x00;}
 
@@ -153,13 +153,13 @@ public class LMCS_M_FACEBOOKMEMBER_SET_REQ : HS_PK_HEADER
 		strLen = System.Math.Min(32, clientVersion_bytes.Length + 1);
 		byte[] clientVersion = new byte[strLen];
 		System.Buffer.BlockCopy(clientVersion_bytes, 0, clientVersion, 0, strLen - 1);
-		clientVersion[strLen - 1] = (byte)(0x00);
+		clientVersion[strLen - 1] = 0x00;
 
 		byte[] businessToken_bytes = System.Text.Encoding.UTF8.GetBytes(szBusinessToken);
 		strLen = System.Math.Min(64, businessToken_bytes.Length + 1);
 		byte[] businessToken = new byte[strLen];
 		System.Buffer.BlockCopy(businessToken_bytes, 0, businessToken, 0, strLen - 1);
-		businessToken[strLen - 1] = (byte)(0x00);
+		businessToken[strLen - 1] = 0x00;
 
 		buffer.AddRange(System.BitConverter.GetBytes(dwReqIndex)); 
 		buffer.AddRange(System.BitConverter.GetBytes(wMCVersion)); 
@@ -190,12 +190,12 @@ public class LMCS_M_FACEBOOKMEMBER_SET_REQ : HS_PK_HEADER
 		byte[] phoneUUID_bytes = System.Text.Encoding.UTF8.GetBytes(szPhoneUUID);
 		byte[] phoneUUID = new byte[phoneUUID_bytes.Length + 1];
 		System.Buffer.BlockCopy(phoneUUID_bytes, 0, phoneUUID, 0, phoneUUID_bytes.Length);
-		phoneUUID[phoneUUID_bytes.Length] = (byte)(0x00);
+		phoneUUID[phoneUUID_bytes.Length] = 0x00;
 
 		byte[] phoneDID_bytes = System.Text.Encoding.UTF8.GetBytes(szPhoneDID);
 		byte[] phoneDID = new byte[phoneDID_bytes.Length + 1];
 		System.Buffer.BlockCopy(phoneDID_bytes, 0, phoneDID, 0, phoneDID_bytes.Length);
-		phoneDID[phoneDID_bytes.Length] = (byte)(0x00);
+		phoneDID[phoneDID_bytes.Length] = 0x00;
 
 		if (phoneUUID != null) {buffer.AddRange(System.BitConverter.GetBytes((short)phoneUUID.Length));} else {buffer.AddRange(System.BitConverter.GetBytes((short)0));} 
 		if (phoneDID != null) {buffer.AddRange(System.BitConverter.GetBytes((short)phoneDID.Length));} else {buffer.AddRange(System.BitConverter.GetBytes((short)0));} 
