@@ -304,7 +304,7 @@ public class FSBSlotManager : MonoBehaviour
         this.bFreeSpin_Count = pck.bFreeSpinCnt;
 
         // A value above zero shows the wild multiplier row for that free-spin type.
-        selectBonus = (int)pck.bFreeSpinType;
+        selectBonus = pck.bFreeSpinType;
         if (selectBonus > 0)
         {
             WildViewObj.SetActive(true);
@@ -831,7 +831,7 @@ public class FSBSlotManager : MonoBehaviour
     {
         MPSC_QUEST_COMPLETE pck = packet as MPSC_QUEST_COMPLETE;
         Debug.Log("Quest Complete Packet : " + pck.wQuestInx);
-        QuestManager.Instance.RegisterCompleteQuest((int)pck.wQuestInx);
+        QuestManager.Instance.RegisterCompleteQuest(pck.wQuestInx);
         QuestManager.Instance.CheckShowCompleteQuest();
         this.NetworkLock = false;
 

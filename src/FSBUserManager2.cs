@@ -285,22 +285,22 @@ public class FSBUserManager2 : MonoBehaviour
 		List<N_SocialResultUserData> resultUsers = new List<N_SocialResultUserData>();
 		// Skips board entries with user number 0 or below. The local player's reward is credited
 		// immediately.
-		for (sbyte b = 0; b < 6; b = (sbyte)(b + 1))
+		for (sbyte i = 0; i < 6; i = (sbyte)(i + 1))
 		{
-			if (resultData.rSResultBoard[b].nUserNo <= 0)
+			if (resultData.rSResultBoard[i].nUserNo <= 0)
 			{
 				continue;
 			}
-			if (GlobalData.g_iMyUserNo == resultData.rSResultBoard[b].nUserNo)
+			if (GlobalData.g_iMyUserNo == resultData.rSResultBoard[i].nUserNo)
 			{
-				GlobalData.userTotalPlayingAccount += resultData.rSResultBoard[b].n64Reward;
+				GlobalData.userTotalPlayingAccount += resultData.rSResultBoard[i].n64Reward;
 				GlobalData.updateTopMenuMoney();
 			}
 			N_SocialResultUserData resultUserData = new N_SocialResultUserData();
-			resultUserData.userName = resultData.rSResultBoard[b].osNickName;
-			resultUserData.point = resultData.rSResultBoard[b].n64SocialPoint;
-			resultUserData.prize = resultData.rSResultBoard[b].n64Reward;
-			resultUserData.userNo = resultData.rSResultBoard[b].nUserNo;
+			resultUserData.userName = resultData.rSResultBoard[i].osNickName;
+			resultUserData.point = resultData.rSResultBoard[i].n64SocialPoint;
+			resultUserData.prize = resultData.rSResultBoard[i].n64Reward;
+			resultUserData.userNo = resultData.rSResultBoard[i].nUserNo;
 			FSBUserProfile2 userProfile = getUserProfile(resultUserData.userNo);
 			if (userProfile != null)
 			{

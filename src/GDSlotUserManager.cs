@@ -337,22 +337,22 @@ public class GDSlotUserManager : MonoBehaviour
 		resultList.setCallBackObj(this.slotManager.gameObject);
 		List<N_SocialResultUserData> resultUsers = new List<N_SocialResultUserData>();
 		// The board is read as exactly twelve entries; user number 0 or less marks an empty slot.
-		for (sbyte b = 0; b < 12; b += 1)
+		for (sbyte i = 0; i < 12; i += 1)
 		{
-			if (resultData.rSResultBoard[b].nUserNo > 0)
+			if (resultData.rSResultBoard[i].nUserNo > 0)
 			{
-				if (GlobalData.g_iMyUserNo == resultData.rSResultBoard[b].nUserNo)
+				if (GlobalData.g_iMyUserNo == resultData.rSResultBoard[i].nUserNo)
 				{
 					// The local player's reward is added to the shown balance here, once per
 					// popup.
-					GlobalData.userTotalPlayingAccount += resultData.rSResultBoard[b].n64Reward;
+					GlobalData.userTotalPlayingAccount += resultData.rSResultBoard[i].n64Reward;
 					GlobalData.updateTopMenuMoney();
 				}
 				N_SocialResultUserData resultUserData = new N_SocialResultUserData();
-				resultUserData.userName = resultData.rSResultBoard[b].osNickName;
-				resultUserData.point = resultData.rSResultBoard[b].n64SocialPoint;
-				resultUserData.prize = resultData.rSResultBoard[b].n64Reward;
-				resultUserData.userNo = resultData.rSResultBoard[b].nUserNo;
+				resultUserData.userName = resultData.rSResultBoard[i].osNickName;
+				resultUserData.point = resultData.rSResultBoard[i].n64SocialPoint;
+				resultUserData.prize = resultData.rSResultBoard[i].n64Reward;
+				resultUserData.userNo = resultData.rSResultBoard[i].nUserNo;
 				GDSlotUserProfile userProfile = this.getUserProfile(resultUserData.userNo);
 				if (userProfile != null)
 				{

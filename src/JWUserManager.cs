@@ -345,21 +345,21 @@ public class JWUserManager : MonoBehaviour
 		List<N_SocialResultUserData> resultUsers = new List<N_SocialResultUserData>();
 		// The result board is read as exactly twelve entries; entries with no user number are
 		// skipped.
-		for (sbyte b = 0; b < 12; b++)
+		for (sbyte i = 0; i < 12; i++)
 		{
-			if (resultData.rSResultBoard[b].nUserNo > 0)
+			if (resultData.rSResultBoard[i].nUserNo > 0)
 			{
-				if (GlobalData.g_iMyUserNo == resultData.rSResultBoard[b].nUserNo)
+				if (GlobalData.g_iMyUserNo == resultData.rSResultBoard[i].nUserNo)
 				{
 					// Only the local player's reward is added to the running money total.
-					GlobalData.userTotalPlayingAccount += resultData.rSResultBoard[b].n64Reward;
+					GlobalData.userTotalPlayingAccount += resultData.rSResultBoard[i].n64Reward;
 					GlobalData.updateTopMenuMoney();
 				}
 				N_SocialResultUserData resultUserData = new N_SocialResultUserData();
-				resultUserData.userName = resultData.rSResultBoard[b].osNickName;
-				resultUserData.point = resultData.rSResultBoard[b].n64SocialPoint;
-				resultUserData.prize = resultData.rSResultBoard[b].n64Reward;
-				resultUserData.userNo = resultData.rSResultBoard[b].nUserNo;
+				resultUserData.userName = resultData.rSResultBoard[i].osNickName;
+				resultUserData.point = resultData.rSResultBoard[i].n64SocialPoint;
+				resultUserData.prize = resultData.rSResultBoard[i].n64Reward;
+				resultUserData.userNo = resultData.rSResultBoard[i].nUserNo;
 				JWUserProfile userProfile = getUserProfile(resultUserData.userNo);
 				if (userProfile != null)
 				{
