@@ -35,17 +35,17 @@ public class LMCS_M_GUESTMEMBER_REQ : HS_PK_HEADER
 		byte[] phoneUUID_bytes = System.Text.Encoding.UTF8.GetBytes(szPhoneUUID);
 		byte[] phoneUUID = new byte[phoneUUID_bytes.Length + 1];
 		System.Buffer.BlockCopy(phoneUUID_bytes, 0, phoneUUID, 0, phoneUUID_bytes.Length);
-		phoneUUID[phoneUUID_bytes.Length] = (byte)(0x00);
+		phoneUUID[phoneUUID_bytes.Length] = 0x00;
 
 		byte[] phoneGUID_bytes = System.Text.Encoding.UTF8.GetBytes(szPhoneGUID);
 		byte[] phoneGUID = new byte[phoneGUID_bytes.Length + 1];
 		System.Buffer.BlockCopy(phoneGUID_bytes, 0, phoneGUID, 0, phoneGUID_bytes.Length);
-		phoneGUID[phoneGUID_bytes.Length] = (byte)(0x00);
+		phoneGUID[phoneGUID_bytes.Length] = 0x00;
 
 		byte[] clientVersion_bytes = System.Text.Encoding.UTF8.GetBytes(szClientVersion);
 		byte[] clientVersion = new byte[clientVersion_bytes.Length + 1];
 		System.Buffer.BlockCopy(clientVersion_bytes, 0, clientVersion, 0, clientVersion_bytes.Length);
-		clientVersion[clientVersion_bytes.Length] = (byte)(0x00);
+		clientVersion[clientVersion_bytes.Length] = 0x00;
 
 		buffer.AddRange(System.BitConverter.GetBytes(dwReqIndex)); 
 		buffer.AddRange(System.BitConverter.GetBytes(wMCVersion)); 

@@ -774,7 +774,7 @@ public class LoginScene : MonoBehaviour
             NetworkManager.instance.pckGuestMember.cServiceType = (byte)GlobalDefine._svcType.ToCharArray()[0];
             NetworkManager.instance.pckGuestMember.szClientVersion = AndroidManager.Instance.GetBundleVersion();
             NetworkManager.instance.pckGuestMember.dwPublicIP = N_GData.instance.dwPublicIP;
-            NetworkManager.instance.pckGuestMember.bPhoneAuthPopup = (byte)1;
+            NetworkManager.instance.pckGuestMember.bPhoneAuthPopup = 1;
             
             PlayerPrefs.SetInt("mig_20161017", 1);
 

@@ -3,7 +3,7 @@ using System.Collections;
 
 public class MPCS_AUTO_REBUY : HS_PK_HEADER
 {
-	public byte bAutoRebuy = (byte)0;
+	public byte bAutoRebuy = 0;
 
 	public long n64RebuyMoney = 0L;
 

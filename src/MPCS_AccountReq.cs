@@ -9,7 +9,7 @@ public class MPCS_AccountReq : HS_PK_HEADER
 		eAR_REBUY
 	}
 
-	public byte bType = (byte)0;
+	public byte bType = 0;
 
 	public long n64Cash = 0L;
 

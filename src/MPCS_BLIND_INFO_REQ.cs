@@ -2,7 +2,7 @@ using System.Collections;
 
 public class MPCS_BLIND_INFO_REQ : HS_PK_HEADER
 {
-	public byte bGameType = (byte)0;
+	public byte bGameType = 0;
 
 	public MPCS_BLIND_INFO_REQ()
 	{

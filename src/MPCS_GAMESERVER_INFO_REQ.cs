@@ -3,7 +3,7 @@ using System.Collections;
 
 public class MPCS_GAMESERVER_INFO_REQ : HS_PK_HEADER
 {
-	public byte bGameType = (byte)0;
+	public byte bGameType = 0;
 
 	public int nBlindOptionNo = 0;
 

@@ -8,15 +8,15 @@ public class MPCS_MoreChipsInfoReq : HS_PK_HEADER
 		eMCI_ADDON
 	}
 
-	public byte bMode = (byte)0;
+	public byte bMode = 0;
 
 	/// <summary>
 	/// The constructor sets header words 35/130.
 	/// </summary>
 	public MPCS_MoreChipsInfoReq()
 	{
-		this.HWord = 35;
-		this.LWord = 130;
+		this.HWord = FPPacket_T.HPD_PLAY_T;
+		this.LWord = FPPacket_T.MPCS_MORECHIPS_INFO_REQ_TAG;
 	}
 
 	public override int ReadContent(byte[] buff, int index)

@@ -2,17 +2,17 @@ using System.Collections;
 
 public class MPCS_MoreChipsReq : HS_PK_HEADER
 {
-	public byte bButton = (byte)0;
+	public byte bButton = 0;
 
-	public byte bMethod = (byte)0;
+	public byte bMethod = 0;
 
 	/// <summary>
 	/// The constructor sets header words 35/132.
 	/// </summary>
 	public MPCS_MoreChipsReq()
 	{
-		this.HWord = 35;
-		this.LWord = 132;
+		this.HWord = FPPacket_T.HPD_PLAY_T;
+		this.LWord = FPPacket_T.MPCS_MORECHIPS_REQ_TAG;
 	}
 
 	public override int ReadContent(byte[] buff, int index)

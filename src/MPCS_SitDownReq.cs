@@ -9,11 +9,11 @@ public class MPCS_SitDownReq : HS_PK_HEADER
 		eSR_ADD
 	}
 
-	public byte bType = (byte)0;
+	public byte bType = 0;
 
-	public byte bAutoSitdownType = (byte)0;
+	public byte bAutoSitdownType = 0;
 
-	public sbyte cSeat = (sbyte)0;
+	public sbyte cSeat = 0;
 
 	public MPCS_SitDownReq()
 	{

@@ -15,7 +15,7 @@ public class MPCS_StageEndLog : HS_PK_HEADER
 
 	public uint dwStageNo = 0u;
 
-	public byte bEndType = (byte)0;
+	public byte bEndType = 0;
 
 	public MPCS_StageEndLog()
 	{

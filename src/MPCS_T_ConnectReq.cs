@@ -9,9 +9,9 @@ public class MPCS_T_ConnectReq : HS_PK_HEADER
 
 	public ushort wVersionLow = 0;
 
-	public byte bPlatform = (byte)0;
+	public byte bPlatform = 0;
 
-	public byte bLanguage = (byte)0;
+	public byte bLanguage = 0;
 
 	public int nTournamentNo = 0;
 
@@ -23,15 +23,15 @@ public class MPCS_T_ConnectReq : HS_PK_HEADER
 
 	public int nMCUserNo = 0;
 
-	public byte bTakeMySeat = (byte)0;
+	public byte bTakeMySeat = 0;
 
 	/// <summary>
 	/// The constructor sets its own header words (33/1), so the caller does not have to.
 	/// </summary>
 	public MPCS_T_ConnectReq()
 	{
-		this.HWord = 33;
-		this.LWord = 1;
+		this.HWord = FPPacket_T.HPD_CONNECT_T;
+		this.LWord = FPPacket_T.MPCS_T_CONNECT_REQ_TAG;
 	}
 
 	public override int ReadContent(byte[] buff, int index)

@@ -10,11 +10,11 @@ public class MPSC_ACCOUNT_RES : HS_PK_HEADER
 		eAR_BANKRUPT
 	}
 
-	public byte bType = (byte)0;
+	public byte bType = 0;
 
-	public byte bNotInUse = (byte)0;
+	public byte bNotInUse = 0;
 
-	public sbyte cSeat = (sbyte)0;
+	public sbyte cSeat = 0;
 
 	public int nUserNo = 0;
 

@@ -13,9 +13,9 @@ public class MPSC_BUYIN_INFO : HS_PK_HEADER
 		eBI_ADVANCED_CASH = 4
 	}
 
-	public byte bType = (byte)0;
+	public byte bType = 0;
 
-	public sbyte cSeat = (sbyte)0;
+	public sbyte cSeat = 0;
 
 	public long n64Max = 0L;
 

@@ -3,9 +3,9 @@ using System.Collections;
 
 public class MPSC_BreakTimeInfo : HS_PK_HEADER
 {
-	public byte bShowMsg = (byte)0;
+	public byte bShowMsg = 0;
 
-	public byte bBreakTimeIndex = (byte)0;
+	public byte bBreakTimeIndex = 0;
 
 	public uint dwBreakTime = 0u;
 

@@ -2,7 +2,7 @@ using System.Collections;
 
 public class MPSC_CREATEROOM_RES : HS_PK_HEADER
 {
-	public byte bErrorCode = (byte)0;
+	public byte bErrorCode = 0;
 
 	public MPSC_CREATEROOM_RES()
 	{

@@ -5,7 +5,7 @@ public class MPSC_GAMESERVER_INFO_RES : HS_PK_HEADER
 {
 	public int nResult = 0;
 
-	public byte bGameServerNo = (byte)0;
+	public byte bGameServerNo = 0;
 
 	public uint dwServerIp = 0u;
 

@@ -2,9 +2,9 @@ using System.Collections;
 
 public class MPSC_GameStartReq : HS_PK_HEADER
 {
-	public sbyte cSeat = (sbyte)0;
+	public sbyte cSeat = 0;
 
-	public byte bShowStartBtn = (byte)0;
+	public byte bShowStartBtn = 0;
 
 	public MPSC_GameStartReq()
 	{

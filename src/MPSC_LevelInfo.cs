@@ -3,7 +3,7 @@ using System.Collections;
 
 public class MPSC_LevelInfo : HS_PK_HEADER
 {
-	public byte bLevel = (byte)0;
+	public byte bLevel = 0;
 
 	public long n64Ante = 0L;
 

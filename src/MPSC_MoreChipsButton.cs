@@ -2,7 +2,7 @@ using System.Collections;
 
 public class MPSC_MoreChipsButton : HS_PK_HEADER
 {
-	public byte bButton = (byte)0;
+	public byte bButton = 0;
 
 	public MPSC_MoreChipsButton()
 	{

@@ -8,13 +8,13 @@ public class MPSC_MoreChipsInfo : HS_PK_HEADER
 		eMCI_ADDON
 	}
 
-	public sbyte cSeat = (sbyte)0;
+	public sbyte cSeat = 0;
 
-	public byte bMode = (byte)0;
+	public byte bMode = 0;
 
-	public byte bButton = (byte)0;
+	public byte bButton = 0;
 
-	public byte bWaitTime = (byte)0;
+	public byte bWaitTime = 0;
 
 	public MPSC_MoreChipsInfo()
 	{

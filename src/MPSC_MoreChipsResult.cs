@@ -8,15 +8,15 @@ public class MPSC_MoreChipsResult : HS_PK_HEADER
 		ER_NO
 	}
 
-	public byte bErrorCode = (byte)0;
+	public byte bErrorCode = 0;
 
-	public byte bButton = (byte)0;
+	public byte bButton = 0;
 
-	public sbyte cSeat = (sbyte)0;
+	public sbyte cSeat = 0;
 
 	public long n64Chips = 0L;
 
-	public byte bMethod = (byte)0;
+	public byte bMethod = 0;
 
 	public MPSC_MoreChipsResult()
 	{

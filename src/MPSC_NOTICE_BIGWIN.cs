@@ -18,7 +18,7 @@ public class MPSC_NOTICE_BIGWIN : HS_PK_HEADER
         nUserNo = BitConverter.ToInt32(buff, index);
         index += sizeof(int);
         // The nickname field is a fixed 33 bytes, as in the jackpot notice.
-        osNickName = ReadASCIIArray(buff, index, (int)MAX_BigWin_Nick_LENGTH + 1);
+        osNickName = ReadASCIIArray(buff, index, MAX_BigWin_Nick_LENGTH + 1);
         index += MAX_BigWin_Nick_LENGTH + 1;
         n64Money = BitConverter.ToInt64(buff, index);
         index += sizeof(Int64);

@@ -27,7 +27,7 @@ public class MPSC_NOTICE_JACKPOT : HS_PK_HEADER
         nUserNo = BitConverter.ToInt32(buff, index);
         index += sizeof(int);
         // The nickname field is 33 bytes, 32 plus a null terminator, whatever its actual length.
-        osNickName = ReadASCIIArray(buff, index, (int)MAX_BigWin_Nick_LENGTH + 1);
+        osNickName = ReadASCIIArray(buff, index, MAX_BigWin_Nick_LENGTH + 1);
         index += MAX_BigWin_Nick_LENGTH + 1;
         n64JackpotMoney = BitConverter.ToInt64(buff, index);
         index += sizeof(Int64);

@@ -5,13 +5,13 @@ public class MPSC_PrizeInfo : HS_PK_HEADER
 {
 	public ushort wRank = 0;
 
-	public byte bTicketType = (byte)0;
+	public byte bTicketType = 0;
 
 	public long n64Prize = 0L;
 
 	public long n64TournamentBonusFP = 0L;
 
-	public byte bUserLevel = (byte)0;
+	public byte bUserLevel = 0;
 
 	public long n64LevelUpBonusMoney = 0L;
 

@@ -5,17 +5,17 @@ public class MPSC_PrizeInfo2 : HS_PK_HEADER
 {
 	public ushort wRank = 0;
 
-	public byte bTicketType = (byte)0;
+	public byte bTicketType = 0;
 
 	public long n64Prize = 0L;
 
 	public long n64TournamentBonusFP = 0L;
 
-	public byte bUserLevel = (byte)0;
+	public byte bUserLevel = 0;
 
 	public long n64LevelUpBonusMoney = 0L;
 
-	public sbyte cTopRankSeatIdx = (sbyte)0;
+	public sbyte cTopRankSeatIdx = 0;
 
 	public string wssTicketName = string.Empty;
 

@@ -16,7 +16,7 @@ public class MPSC_R_STATUS_INFO : HS_PK_HEADER
 		eSI_TRANSFER
 	}
 
-	public byte bType = (byte)0;
+	public byte bType = 0;
 
 	public long n64Data = 0L;
 

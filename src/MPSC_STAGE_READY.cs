@@ -2,7 +2,7 @@ using System.Collections;
 
 public class MPSC_STAGE_READY : HS_PK_HEADER
 {
-	public byte bWaitTime = (byte)0;
+	public byte bWaitTime = 0;
 
 	public MPSC_STAGE_READY()
 	{

@@ -15,7 +15,7 @@ public class MPSC_T_StatusInfo : HS_PK_HEADER
 		eSI_HIDE_PCARD
 	}
 
-	public byte bType = (byte)0;
+	public byte bType = 0;
 
 	public long n64Data = 0L;
 

@@ -5,7 +5,7 @@ using System.Collections;
 /// </summary>
 public class MPSC_WAITLIST_INFO : HS_PK_HEADER
 {
-	public byte bAdd = (byte)0;
+	public byte bAdd = 0;
 
 	public MPSC_WAITLIST_INFO()
 	{
