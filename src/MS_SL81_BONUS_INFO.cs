@@ -18,8 +18,8 @@ public class MS_SL81_BONUS_INFO
 	/// Both basket arrays always hold ten entries whatever bPresentCnt says; the count does not
 	/// limit the read.
 	/// </summary>
-	public byte[] bPresentPack = new byte[(int)FPDefineSL81.SL81_CHOOSE_BASKETS];
-	public byte[] bPresentType = new byte[(int)FPDefineSL81.SL81_CHOOSE_BASKETS];
+	public byte[] bPresentPack = new byte[FPDefineSL81.SL81_CHOOSE_BASKETS];
+	public byte[] bPresentType = new byte[FPDefineSL81.SL81_CHOOSE_BASKETS];
 
 	public MS_SL81_BONUS_INFO()
 	{

@@ -5,8 +5,8 @@ public class MS_SL81_MS_PAYTALBE
 	/// <summary>
 	/// Ten rows by five wheels, followed on the wire by the combo table.
 	/// </summary>
-	public uint[,] dwPayTable = new uint[(int)FPDefineSL81.SL81_MARK_IN_NORMAL, (int)FPDefineSL81.SL81_NUM_OF_WHEEL];
-	public uint[] dwComboTable = new uint[(int)FPDefineSL81.SL81_MAX_COMBO_COUNT];
+	public uint[,] dwPayTable = new uint[FPDefineSL81.SL81_MARK_IN_NORMAL, FPDefineSL81.SL81_NUM_OF_WHEEL];
+	public uint[] dwComboTable = new uint[FPDefineSL81.SL81_MAX_COMBO_COUNT];
 
 	public MS_SL81_MS_PAYTALBE()
 	{
@@ -22,9 +22,9 @@ public class MS_SL81_MS_PAYTALBE
 		int i = 0;
 		int j = 0;
 		
-		for(i = 0; i < (int)FPDefineSL81.SL81_MARK_IN_NORMAL; i++)
+		for(i = 0; i < FPDefineSL81.SL81_MARK_IN_NORMAL; i++)
 		{
-			for(j = 0; j < (int)FPDefineSL81.SL81_NUM_OF_WHEEL; j++)
+			for(j = 0; j < FPDefineSL81.SL81_NUM_OF_WHEEL; j++)
 			{
 				dwPayTable[i, j] = System.BitConverter.ToUInt32(buff, index);
 				index += 4;

@@ -7,8 +7,8 @@ public class MS_SL81_RESULT
 	/// <summary>
 	/// Indexed [wheel, row], 5 × 3, and filled wheel by wheel.
 	/// </summary>
-	public byte[, ] bMarkedSymbols = new byte[(int)FPDefineSL81.SL81_NUM_OF_WHEEL, (int)FPDefineSL81.SL81_VIEW_LINE];
-	public byte[] bPayLine_Result = new byte[(int)FPDefineSL81.SL81_MAX_PAYLINE];
+	public byte[, ] bMarkedSymbols = new byte[FPDefineSL81.SL81_NUM_OF_WHEEL, FPDefineSL81.SL81_VIEW_LINE];
+	public byte[] bPayLine_Result = new byte[FPDefineSL81.SL81_MAX_PAYLINE];
 
 	public MS_SL81_RESULT()
 	{

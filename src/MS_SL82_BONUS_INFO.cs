@@ -22,7 +22,7 @@ public class MS_SL82_BONUS_INFO
 
 	public long n64BetMoney;
 	public byte bBonusStep;
-	public byte[] bWinResult = new byte[(int)FPDefineSL82.SL82_BONUS_MAX_COUNT];
+	public byte[] bWinResult = new byte[FPDefineSL82.SL82_BONUS_MAX_COUNT];
 
 	public MS_SL82_BONUS_INFO()
 	{

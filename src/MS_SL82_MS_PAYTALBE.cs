@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class MS_SL82_MS_PAYTALBE
 {
-	public uint[,] dwPayTable = new uint[(int)FPDefineSL82.SL82_MARK_IN_NORMAL + 1, (int)FPDefineSL82.SL82_NUM_OF_WHEEL];
+	public uint[,] dwPayTable = new uint[FPDefineSL82.SL82_MARK_IN_NORMAL + 1, FPDefineSL82.SL82_NUM_OF_WHEEL];
 
 	public MS_SL82_MS_PAYTALBE()
 	{
@@ -20,9 +20,9 @@ public class MS_SL82_MS_PAYTALBE
 		int i = 0;
 		int j = 0;
 		
-		for(i = 0; i < (int)FPDefineSL82.SL82_MARK_IN_NORMAL + 1; i++)
+		for(i = 0; i < FPDefineSL82.SL82_MARK_IN_NORMAL + 1; i++)
 		{
-			for(j = 0; j < (int)FPDefineSL82.SL82_NUM_OF_WHEEL; j++)
+			for(j = 0; j < FPDefineSL82.SL82_NUM_OF_WHEEL; j++)
 			{
 				dwPayTable[i, j] = System.BitConverter.ToUInt32(buff, index);
 				index += 4;

@@ -5,11 +5,11 @@ public class MS_SL83_MS_PAYTALBE
     /// <summary>
     /// Twelve rows, MARK_IN_NORMAL + 1, by five wheels.
     /// </summary>
-    public uint[,] dwPayTable = new uint[(int)FPDefineSL83.SL83_MARK_IN_NORMAL + 1,
-                                        (int)FPDefineSL83.SL83_NUM_OF_WHEEL];
+    public uint[,] dwPayTable = new uint[FPDefineSL83.SL83_MARK_IN_NORMAL + 1,
+                                        FPDefineSL83.SL83_NUM_OF_WHEEL];
 
-    public ushort[,] wFreeSpinSetTable = new ushort[(int)FPDefineSL83.SL83_FREESPIN_SET_KIND,
-                                                    (int)FPDefineSL83.SL83_FREESPIN_SET_COUNT];
+    public ushort[,] wFreeSpinSetTable = new ushort[FPDefineSL83.SL83_FREESPIN_SET_KIND,
+                                                    FPDefineSL83.SL83_FREESPIN_SET_COUNT];
 
 	public MS_SL83_MS_PAYTALBE()
 	{
@@ -25,18 +25,18 @@ public class MS_SL83_MS_PAYTALBE
         int i = 0;
 		int j = 0;
 		
-		for(i = 0; i < (int)FPDefineSL83.SL83_MARK_IN_NORMAL + 1; i++)
+		for(i = 0; i < FPDefineSL83.SL83_MARK_IN_NORMAL + 1; i++)
 		{
-			for(j = 0; j < (int)FPDefineSL83.SL83_NUM_OF_WHEEL; j++)
+			for(j = 0; j < FPDefineSL83.SL83_NUM_OF_WHEEL; j++)
 			{
 				dwPayTable[i, j] = System.BitConverter.ToUInt32(buff, index);
 				index += 4;
 			}
 		}
 
-        for (i = 0; i < (int)FPDefineSL83.SL83_FREESPIN_SET_KIND; i++)
+        for (i = 0; i < FPDefineSL83.SL83_FREESPIN_SET_KIND; i++)
         {
-            for (j = 0; j < (int)FPDefineSL83.SL83_FREESPIN_SET_COUNT; j++)
+            for (j = 0; j < FPDefineSL83.SL83_FREESPIN_SET_COUNT; j++)
             {
                 // These entries are two bytes wide, unlike the four-byte pay entries above.
                 wFreeSpinSetTable[i, j] = System.BitConverter.ToUInt16(buff, index);

@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public class MS_SL84_PAYTABLE
 {
-    public uint[,] dwPayTable = new uint[(int)FPDefineSL84.SL84_MARK_IN_NORMAL,
-                                        (int)FPDefineSL84.SL84_VIEW_LINE - (int)FPDefineSL84.SL84_MIDDLE_LINE];
+    public uint[,] dwPayTable = new uint[FPDefineSL84.SL84_MARK_IN_NORMAL,
+                                        FPDefineSL84.SL84_VIEW_LINE - FPDefineSL84.SL84_MIDDLE_LINE];
 
 	public MS_SL84_PAYTABLE()
 	{
@@ -21,9 +21,9 @@ public class MS_SL84_PAYTABLE
 		int i = 0;
 		int j = 0;
 		
-		for(i = 0; i < (int)FPDefineSL84.SL84_MARK_IN_NORMAL; i++)
+		for(i = 0; i < FPDefineSL84.SL84_MARK_IN_NORMAL; i++)
 		{
-			for(j = 0; j < (int)FPDefineSL84.SL84_VIEW_LINE - (int)FPDefineSL84.SL84_MIDDLE_LINE; j++)
+			for(j = 0; j < FPDefineSL84.SL84_VIEW_LINE - FPDefineSL84.SL84_MIDDLE_LINE; j++)
 			{
 				dwPayTable[i, j] = System.BitConverter.ToUInt32(buff, index);
 				index += 4;

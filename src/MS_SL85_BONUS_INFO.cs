@@ -5,8 +5,8 @@ public class MS_SL85_BONUS_INFO
 	public byte bSelectType;
 	public long n64BetMoney;
 	public byte bReward;
-    public int[] nRatio = new int[(int)FPDefineSL85.SL85_HORSE_KIND];
-    public byte[] bRanking = new byte[(int)FPDefineSL85.SL85_HORSE_KIND];
+    public int[] nRatio = new int[FPDefineSL85.SL85_HORSE_KIND];
+    public byte[] bRanking = new byte[FPDefineSL85.SL85_HORSE_KIND];
 
 	public MS_SL85_BONUS_INFO()
 	{

@@ -3,7 +3,7 @@ using UnityEngine;
 public class MS_SL86_BONUS_INFO
 {
 	public byte bSelectType;
-    public byte[] bFreeSpinCount = new byte[(int)FPDefineSL86.SL86_FREESPIN_KIND];
+    public byte[] bFreeSpinCount = new byte[FPDefineSL86.SL86_FREESPIN_KIND];
 
     public MS_SL86_BONUS_INFO()
 	{

@@ -3,7 +3,7 @@ using UnityEngine;
 public class MS_SL87_BONUS_INFO
 {
     public byte bFreeSpinType;
-    public byte[] bFreeSpinCount = new byte[(int)FPDefineSL87.SL87_FREESPIN_KIND];
+    public byte[] bFreeSpinCount = new byte[FPDefineSL87.SL87_FREESPIN_KIND];
 
 
     public MS_SL87_BONUS_INFO()

@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class MS_SL87_MS_PAYTALBE
 {
-    public uint[,] dwPayTable = new uint[(int)FPDefineSL87.SL87_MARK_IN_NORMAL,
-                                        (int)FPDefineSL87.SL87_NUM_OF_WHEEL];
+    public uint[,] dwPayTable = new uint[FPDefineSL87.SL87_MARK_IN_NORMAL,
+                                        FPDefineSL87.SL87_NUM_OF_WHEEL];
 
 	public MS_SL87_MS_PAYTALBE()
 	{
@@ -18,9 +18,9 @@ public class MS_SL87_MS_PAYTALBE
 		int i = 0;
         int j = 0;
 		
-		for(i = 0; i < (int)FPDefineSL87.SL87_MARK_IN_NORMAL; i++)
+		for(i = 0; i < FPDefineSL87.SL87_MARK_IN_NORMAL; i++)
 		{
-            for (j = 0; j < (int)FPDefineSL87.SL87_NUM_OF_WHEEL; j++)
+            for (j = 0; j < FPDefineSL87.SL87_NUM_OF_WHEEL; j++)
 			{
 				dwPayTable[i, j] = System.BitConverter.ToUInt32(buff, index);
 				index += 4;

@@ -6,11 +6,11 @@ public class MS_SL88_PAYTABLE
     /// On the wire this sits between the two blazing arrays, not first.
     /// </summary>
     public uint dwFeverBlazing;
-    public uint[,] dwPayTable = new uint[(int)FPDefineSL88.SL88_MARK_IN_NORMAL,
-                                        (int)FPDefineSL88.SL88_NUM_OF_WHEEL];
+    public uint[,] dwPayTable = new uint[FPDefineSL88.SL88_MARK_IN_NORMAL,
+                                        FPDefineSL88.SL88_NUM_OF_WHEEL];
 
-    public uint[] dwBlazingTable = new uint[(int)FPDefineSL88.SL88_MAX_BLAZING_HIT_CNT];
-    public uint[] dwBlazingRake = new uint[(int)FPDefineSL88.SL88_MAX_BLAZING_HIT_CNT];
+    public uint[] dwBlazingTable = new uint[FPDefineSL88.SL88_MAX_BLAZING_HIT_CNT];
+    public uint[] dwBlazingRake = new uint[FPDefineSL88.SL88_MAX_BLAZING_HIT_CNT];
 
 	public MS_SL88_PAYTABLE()
 	{
@@ -26,16 +26,16 @@ public class MS_SL88_PAYTABLE
 		int i = 0;
 		int j = 0;
 		
-		for(i = 0; i < (int)FPDefineSL88.SL88_MARK_IN_NORMAL; i++)
+		for(i = 0; i < FPDefineSL88.SL88_MARK_IN_NORMAL; i++)
 		{
-            for (j = 0; j < (int)FPDefineSL88.SL88_NUM_OF_WHEEL; j++)
+            for (j = 0; j < FPDefineSL88.SL88_NUM_OF_WHEEL; j++)
 			{
 				dwPayTable[i, j] = System.BitConverter.ToUInt32(buff, index);
 				index += 4;
 			}
 		}
 
-        for (i = 0; i < (int)FPDefineSL88.SL88_MAX_BLAZING_HIT_CNT; i++)
+        for (i = 0; i < FPDefineSL88.SL88_MAX_BLAZING_HIT_CNT; i++)
         {
             dwBlazingTable[i] = System.BitConverter.ToUInt32(buff, index);
             index += 4;
@@ -44,7 +44,7 @@ public class MS_SL88_PAYTABLE
         dwFeverBlazing = System.BitConverter.ToUInt32(buff, index);
         index += 4;
 
-        for (i = 0; i < (int)FPDefineSL88.SL88_MAX_BLAZING_HIT_CNT; i++)
+        for (i = 0; i < FPDefineSL88.SL88_MAX_BLAZING_HIT_CNT; i++)
         {
             dwBlazingRake[i] = System.BitConverter.ToUInt32(buff, index);
             index += 4;

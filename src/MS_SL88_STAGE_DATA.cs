@@ -4,7 +4,7 @@ public class MS_SL88_STAGE_DATA
 {
 	public long n64TotalReward;
 	public byte bJackpotType;
-    public byte[] bWinSymbols = new byte[(int)FPDefineSL88.SL88_MARK_IN_NORMAL];
+    public byte[] bWinSymbols = new byte[FPDefineSL88.SL88_MARK_IN_NORMAL];
 
 	public MS_SL88_STAGE_DATA()
 	{

@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class MS_SL89_MS_PAYTALBE
 {
-    public uint[,] dwPayTable = new uint[(int)FPDefineSL89.SL89_MARK_IN_NORMAL,
-                                        (int)FPDefineSL89.SL89_NUM_OF_WHEEL];
+    public uint[,] dwPayTable = new uint[FPDefineSL89.SL89_MARK_IN_NORMAL,
+                                        FPDefineSL89.SL89_NUM_OF_WHEEL];
 
     /// <summary>
     /// The middle dimension is PRESENT_PACK − 1 = 2, giving a 3 × 2 × 14 wheel.
     /// </summary>
-    public uint[,,] dwBonusWheel = new uint[(int)FPDefineSL89.SL89_CLOCK_KIND,
-                                            (int)FPDefineSL89.SL89_PRESENT_PACK - 1,
-                                            (int)FPDefineSL89.SL89_REWARD_KIND];
+    public uint[,,] dwBonusWheel = new uint[FPDefineSL89.SL89_CLOCK_KIND,
+                                            FPDefineSL89.SL89_PRESENT_PACK - 1,
+                                            FPDefineSL89.SL89_REWARD_KIND];
 
     public MS_SL89_MS_PAYTALBE()
     {
@@ -28,20 +28,20 @@ public class MS_SL89_MS_PAYTALBE
         int i = 0;
         int j = 0;
 
-        for (i = 0; i < (int)FPDefineSL89.SL89_MARK_IN_NORMAL; i++)
+        for (i = 0; i < FPDefineSL89.SL89_MARK_IN_NORMAL; i++)
         {
-            for (j = 0; j < (int)FPDefineSL89.SL89_NUM_OF_WHEEL; j++)
+            for (j = 0; j < FPDefineSL89.SL89_NUM_OF_WHEEL; j++)
             {
                 dwPayTable[i, j] = System.BitConverter.ToUInt32(buff, index);
                 index += 4;
             }
         }
 
-        for (i = 0; i < (int)FPDefineSL89.SL89_CLOCK_KIND; i++)
+        for (i = 0; i < FPDefineSL89.SL89_CLOCK_KIND; i++)
         {
-            for (j = 0; j < (int)FPDefineSL89.SL89_PRESENT_PACK - 1; j++)
+            for (j = 0; j < FPDefineSL89.SL89_PRESENT_PACK - 1; j++)
             {
-                for (int k = 0; k < (int)FPDefineSL89.SL89_REWARD_KIND; k++)
+                for (int k = 0; k < FPDefineSL89.SL89_REWARD_KIND; k++)
                 {
                     dwBonusWheel[i, j, k] = System.BitConverter.ToUInt32(buff, index);
                     index += 4;

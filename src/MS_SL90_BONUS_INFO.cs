@@ -6,7 +6,7 @@ public class MS_SL90_BONUS_INFO
 	public ushort wReward;
 	public byte bRewardType;
 	public long n64BetMoney;
-	public byte[] bPresentType = new byte[(int)FPDefineSL90.SL90_PRESENT_PACK];
+	public byte[] bPresentType = new byte[FPDefineSL90.SL90_PRESENT_PACK];
 
 	public MS_SL90_BONUS_INFO()
 	{
@@ -24,7 +24,7 @@ public class MS_SL90_BONUS_INFO
 		bApplyCnt = buff[index];
 		index++;
 
-		for(i = 0; i < (int)FPDefineSL90.SL90_PRESENT_PACK; i++)
+		for(i = 0; i < FPDefineSL90.SL90_PRESENT_PACK; i++)
 		{
 			bPresentType[i] = buff[index];
 			index++;

@@ -5,11 +5,11 @@ public class MS_SL90_MS_PAYTABLE
     /// <summary>
     /// Eleven rows, MARK_IN_NORMAL + 1, by five wheels.
     /// </summary>
-    public uint[,] dwPayTable = new uint[(int)FPDefineSL90.SL90_MARK_IN_NORMAL + 1,
-                                        (int)FPDefineSL90.SL90_NUM_OF_WHEEL];
+    public uint[,] dwPayTable = new uint[FPDefineSL90.SL90_MARK_IN_NORMAL + 1,
+                                        FPDefineSL90.SL90_NUM_OF_WHEEL];
 
-	public uint[] dwBonusPack = new uint[(int)FPDefineSL90.SL90_PRESENT_PACK];
-	public uint[] dwBonusReward = new uint[(int)FPDefineSL90.SL90_REWARD_KIND];
+	public uint[] dwBonusPack = new uint[FPDefineSL90.SL90_PRESENT_PACK];
+	public uint[] dwBonusReward = new uint[FPDefineSL90.SL90_REWARD_KIND];
 
 	public MS_SL90_MS_PAYTABLE()
 	{
@@ -25,22 +25,22 @@ public class MS_SL90_MS_PAYTABLE
 		int i = 0;
 		int j = 0;
 		
-		for(i = 0; i < (int)FPDefineSL90.SL90_MARK_IN_NORMAL + 1; i++)
+		for(i = 0; i < FPDefineSL90.SL90_MARK_IN_NORMAL + 1; i++)
 		{
-            for (j = 0; j < (int)FPDefineSL90.SL90_NUM_OF_WHEEL; j++)
+            for (j = 0; j < FPDefineSL90.SL90_NUM_OF_WHEEL; j++)
 			{
 				dwPayTable[i, j] = System.BitConverter.ToUInt32(buff, index);
 				index += 4;
 			}
 		}
 
-		for(i = 0; i < (int)FPDefineSL90.SL90_PRESENT_PACK; i++)
+		for(i = 0; i < FPDefineSL90.SL90_PRESENT_PACK; i++)
 		{
 			dwBonusPack[i] = System.BitConverter.ToUInt32(buff, index);
 			index += 4;
 		}
 
-		for(i = 0; i < (int)FPDefineSL90.SL90_REWARD_KIND; i++)
+		for(i = 0; i < FPDefineSL90.SL90_REWARD_KIND; i++)
 		{
 			dwBonusReward[i] = System.BitConverter.ToUInt32(buff, index);
 			index += 4;
