@@ -757,8 +757,8 @@ public class PandaComboMaker : MonoBehaviour
     public void sendBonusGameReq()
     {
         MPCS_EMPTY prv = new MPCS_EMPTY();
-        prv.HWord = 0x1051;
-        prv.LWord = 0x10;
+        prv.HWord = FPPacketSL81.HPD_SL81;
+        prv.LWord = FPPacketSL81.MPCS_SL81_BONUS_INFO_REQ_TAG;
         slotManager.addSendPackQueue(prv);
     }
 }

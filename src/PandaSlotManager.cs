@@ -219,7 +219,7 @@ public class PandaSlotManager : MonoBehaviour
             yield break;
 
         dwTableActionID = pck.dwTableActionID;
-        bFreeSpin_Count = (byte)pck.bFreeSpinCnt;
+        bFreeSpin_Count = pck.bFreeSpinCnt;
 
         objManager.setBetChipCurrent(pck.dwBetMoney);
 
@@ -535,8 +535,8 @@ public class PandaSlotManager : MonoBehaviour
             yield break;
         }
         MPCS_SL81_SELECT_REQ selectResPck = new MPCS_SL81_SELECT_REQ();
-        selectResPck.HWord = 4177;
-        selectResPck.LWord = 11;
+        selectResPck.HWord = FPPacketSL81.HPD_SL81;
+        selectResPck.LWord = FPPacketSL81.MPCS_SL81_SELECT_REQ_TAG;
         Debug.Log("MPCS_SL81_SELECT_REQ sendSpinPacket ");
         startSpinTimeToast();
 
@@ -1023,8 +1023,8 @@ public class PandaSlotManager : MonoBehaviour
         // held and replayed when the round ends.
         if (pck.nSocialIndex == nSocialIndex && gameStatus == eSLGameStatus.End)
         {
-            objManager.setSocialPoint((long)pck.n64TablePoint);
-            userInfoManager.setUsersSoclaiPoint((long[])pck.n64UserPoint);
+            objManager.setSocialPoint(pck.n64TablePoint);
+            userInfoManager.setUsersSoclaiPoint(pck.n64UserPoint);
             socialPointPrePck = null;
         }
         else
@@ -1433,7 +1433,7 @@ public class PandaSlotManager : MonoBehaviour
                 PopupManager.Instance.setJackPotGuideMyPos(objManager.betTabObjs.SelectedIndex);
                 isJackpotGuideShow = true;
             }
-            JackpotMoney = (long)pck.n64Data;
+            JackpotMoney = pck.n64Data;
         }
         NetworkLock = false;
         yield break;
@@ -1473,7 +1473,7 @@ public class PandaSlotManager : MonoBehaviour
             pandaAni.state.SetAnimation(0, "freespin_4", false);
             pandaAni.state.AddAnimation(0, "idle", true, 0);
             yield return new WaitForSeconds(4.5f);
-            objManager.showFreeSpinResult(bFreeSpinedCount, (long)pck.n64TotalEarnMoney, freeSpinResultClose);
+            objManager.showFreeSpinResult(bFreeSpinedCount, pck.n64TotalEarnMoney, freeSpinResultClose);
             bFreeSpinedCount = 0;
         }
         else if (pck.bType == 3)
@@ -1485,9 +1485,9 @@ public class PandaSlotManager : MonoBehaviour
             }
             else
             {
-                showCointEffect((long)pck.n64TotalEarnMoney);
+                showCointEffect(pck.n64TotalEarnMoney);
 
-                objManager.showBonusResult(bonusFreeSpin, (long)pck.n64TotalEarnMoney, bonusResultClose);
+                objManager.showBonusResult(bonusFreeSpin, pck.n64TotalEarnMoney, bonusResultClose);
             }
         }
         else
@@ -1615,8 +1615,8 @@ public class PandaSlotManager : MonoBehaviour
         bonusFreeSpin = (byte)p_freeSpinCnt;
 
         MPCS_EMPTY sendPacket = new MPCS_EMPTY();
-        sendPacket.HWord = 4177;
-        sendPacket.LWord = 18;
+        sendPacket.HWord = FPPacketSL81.HPD_SL81;
+        sendPacket.LWord = FPPacketSL81.MPCS_SL81_BONUS_RESULT_REQ_TAG;
 
         addSendPackQueue(sendPacket);
 
