@@ -42,7 +42,7 @@ public class N_AccountGameLv : MonoBehaviour
 		loadingIndicator = LoadingIndicator.Create(gameList, true, Vector3.zero);
 
 		AndroidManager.Instance.mgasclient.Enq(
-		 (MGASElement)MGASElement.Create().SetController("/GameLevelInfo")
+		 MGASElement.Create().SetController("/GameLevelInfo")
 		.SetParam(new MGASSetParam((MGASElement el) => 
 		{
 			// Returning false leaves the request without login parameters when no user number or

@@ -122,30 +122,29 @@ public class N_AccountProfile : MonoBehaviour
 		}
 		else
 		{
-			string text2 = text;
-			Debug.Log(string.Format("accountInfoResult => {0}", text2));
-			SimpleJSON.JSONNode jsonnode = SimpleJSON.JSON.Parse(text2);
-			if (jsonnode == null)
+			Debug.Log(string.Format("accountInfoResult => {0}", text));
+			SimpleJSON.JSONNode root = SimpleJSON.JSON.Parse(text);
+			if (root == null)
 			{
 				this.loadingIndicator.Text = StringPack.STRING_NO_RECORD_FOR_THE_LAST_WEEK;
 				return;
 			}
-			string value;
-			if ((value = jsonnode["Result"]["PROC_STAT"].Value) != null)
+			string procStat;
+			if ((procStat = root["Result"]["PROC_STAT"].Value) != null)
 			{
-				if (!(value == "00"))
+				if (!(procStat == "00"))
 				{
 					this.loadingIndicator.Text = StringPack.STRING_NO_RECORD_FOR_THE_LAST_WEEK;
 					return;
 				}
 				this.isInited = true;
-				SimpleJSON.JSONNode jsonnode2 = jsonnode["ProfileInfo"];
+				SimpleJSON.JSONNode profileNode = root["ProfileInfo"];
 				Debug.LogWarning(string.Concat(new object[]
 				{
 					"SceneManager.Instance._eSceneState = ",
 					SceneManager.Instance._eSceneState,
 					" / profileNode[\"NICK_CH\"].AsInt = ",
-					jsonnode2["NICK_CH"].AsInt
+					profileNode["NICK_CH"].AsInt
 				}));
 				if (SceneManager.Instance._eSceneState == SceneManager.eScene.CasinoLobby)
 				{
@@ -153,7 +152,7 @@ public class N_AccountProfile : MonoBehaviour
 					{
 						// The nickname button only appears in the casino lobby, for the viewer's
 						// own profile, and when the server sends NICK_CH equal to 1.
-						this.nickNameChangeBt.SetActive(jsonnode2["NICK_CH"].AsInt == 1);
+						this.nickNameChangeBt.SetActive(profileNode["NICK_CH"].AsInt == 1);
 					}
 					else
 					{
@@ -161,7 +160,7 @@ public class N_AccountProfile : MonoBehaviour
 					}
 				}
 				// A .gif avatar is never downloaded. The default texture is shown instead.
-				if (jsonnode2["AVATAR"].Value.EndsWith(".gif"))
+				if (profileNode["AVATAR"].Value.EndsWith(".gif"))
 				{
 					this.setPicTexture(AssignManager.Instance.defaultAbleTexture);
 				}
@@ -197,22 +196,22 @@ public class N_AccountProfile : MonoBehaviour
 				}
 				else
 				{
-					base.StartCoroutine(AndroidManager.Instance.mgasclient.LoadTexture(jsonnode2["AVATAR"].Value, string.Empty, delegate(MGASClient.RESULT result2, string aText, Texture2D aTexture)
+					base.StartCoroutine(AndroidManager.Instance.mgasclient.LoadTexture(profileNode["AVATAR"].Value, string.Empty, delegate(MGASClient.RESULT result2, string aText, Texture2D aTexture)
 					{
 						this.setPicTexture(aTexture);
 					}));
 				}
-				this.userName.Text = jsonnode2["SCREEN_NAME"].Value;
-				this.userLv.Text = jsonnode2["LEVEL"].Value;
-				this.vipLvSpr.SetSprite("popup_vip" + jsonnode2["VIP_LEVEL"].Value);
+				this.userName.Text = profileNode["SCREEN_NAME"].Value;
+				this.userLv.Text = profileNode["LEVEL"].Value;
+				this.vipLvSpr.SetSprite("popup_vip" + profileNode["VIP_LEVEL"].Value);
 				// The gauge fill is progress within the current level, for example
 				// (1500-1000)/(3000-1000) = 0.25. If TARGET_POINT equals START_POINT the division
 				// is by zero.
-				this.levelGageSpr.ClipRect = new Rect(0f, 0f, (float)((double)(jsonnode2["LEVEL_POINT"].AsLong - jsonnode2["START_POINT"].AsLong) / (double)(jsonnode2["TARGET_POINT"].AsLong - jsonnode2["START_POINT"].AsLong)), 1f);
+				this.levelGageSpr.ClipRect = new Rect(0f, 0f, (float)((double)(profileNode["LEVEL_POINT"].AsLong - profileNode["START_POINT"].AsLong) / (double)(profileNode["TARGET_POINT"].AsLong - profileNode["START_POINT"].AsLong)), 1f);
 				// Points are shown in thousands. With start 1000 and target 3000 the label reads 0
 				// / 2, because the +1 only rounds an exact multiple up when it is one short.
-				this.expLabel.text = GameManager.Instance.ToStringMoney((jsonnode2["LEVEL_POINT"].AsLong - jsonnode2["START_POINT"].AsLong) / 1000L, GameManager.eMoneyPrintType.MONEY_TYPE_MONEY) + " / " + GameManager.Instance.ToStringMoney((jsonnode2["TARGET_POINT"].AsLong - jsonnode2["START_POINT"].AsLong + 1L) / 1000L, GameManager.eMoneyPrintType.MONEY_TYPE_MONEY);
-				this.bonusChip.Text = GameManager.Instance.ToStringMoney(jsonnode2["LEVELUP_BONUS"].AsLong, GameManager.eMoneyPrintType.MONEY_TYPE_NORMAL);
+				this.expLabel.text = GameManager.Instance.ToStringMoney((profileNode["LEVEL_POINT"].AsLong - profileNode["START_POINT"].AsLong) / 1000L, GameManager.eMoneyPrintType.MONEY_TYPE_MONEY) + " / " + GameManager.Instance.ToStringMoney((profileNode["TARGET_POINT"].AsLong - profileNode["START_POINT"].AsLong + 1L) / 1000L, GameManager.eMoneyPrintType.MONEY_TYPE_MONEY);
+				this.bonusChip.Text = GameManager.Instance.ToStringMoney(profileNode["LEVELUP_BONUS"].AsLong, GameManager.eMoneyPrintType.MONEY_TYPE_NORMAL);
 				if (base.transform.parent.parent.GetComponent<N_MyAccountPop>().tUserId == 0)
 				{
 					// A count of exactly 40 is shown as "40+". The value appears to be treated as
@@ -226,24 +225,24 @@ public class N_AccountProfile : MonoBehaviour
 						this.friendCnt.Text = N_GData.instance.facebookFriendsCount.ToString();
 					}
 				}
-				else if (jsonnode2["BUDDY_CNT"].AsInt == 40)
+				else if (profileNode["BUDDY_CNT"].AsInt == 40)
 				{
-					this.friendCnt.Text = jsonnode2["BUDDY_CNT"].Value + "+";
+					this.friendCnt.Text = profileNode["BUDDY_CNT"].Value + "+";
 				}
 				else
 				{
-					this.friendCnt.Text = jsonnode2["BUDDY_CNT"].Value;
+					this.friendCnt.Text = profileNode["BUDDY_CNT"].Value;
 				}
-				this.myTotalChip.Text = GameManager.Instance.ToStringMoney(jsonnode2["TOT_ACCOUNT"].AsLong, GameManager.eMoneyPrintType.MONEY_TYPE_NORMAL);
+				this.myTotalChip.Text = GameManager.Instance.ToStringMoney(profileNode["TOT_ACCOUNT"].AsLong, GameManager.eMoneyPrintType.MONEY_TYPE_NORMAL);
 				// The global chip total and the top menu are only updated in the casino lobby, and
 				// only for builds not marked MARKET.
 				if (SceneManager.Instance._eSceneState == SceneManager.eScene.CasinoLobby && GlobalDefine._My_Developer != MY_DEVELOPER.MARKET)
 				{
-					GlobalData.userTotalAccount = jsonnode2["TOT_ACCOUNT"].AsLong;
+					GlobalData.userTotalAccount = profileNode["TOT_ACCOUNT"].AsLong;
 					GlobalData.userTotalPlayingAccount = 0L;
 					GlobalData.updateTopMenuMoney();
 				}
-				this.setRankList(jsonnode["RankList"].AsArray);
+				this.setRankList(root["RankList"].AsArray);
 				return;
 			}
 			this.loadingIndicator.Text = StringPack.STRING_NO_RECORD_FOR_THE_LAST_WEEK;
@@ -260,16 +259,16 @@ public class N_AccountProfile : MonoBehaviour
 		// Entries whose RANK is the literal string "null" are skipped. The first pass counts the
 		// rest so that an all-null list keeps the no-record message and the indicator.
 		this.scrollArea.ContentLength = 0f;
-		int num = 0;
+		int rankedCount = 0;
 		for (int i = 0; i < p_node.Count; i++)
 		{
 			if ("null".CompareTo(p_node[i]["RANK"].Value) != 0)
 			{
-				num++;
+				rankedCount++;
 			}
 		}
-		Debug.Log("N_AccountProfile::setRankList count : " + num);
-		if (num == 0)
+		Debug.Log("N_AccountProfile::setRankList count : " + rankedCount);
+		if (rankedCount == 0)
 		{
 			this.loadingIndicator.Text = StringPack.STRING_NO_RECORD_FOR_THE_LAST_WEEK;
 			return;
@@ -279,7 +278,7 @@ public class N_AccountProfile : MonoBehaviour
 		N_Utils.removeAllChild(this.rankList);
 		int earliestRank = 0;
 		int j = 0;
-		int num2 = 0;
+		int rowIndex = 0;
 		while (j < p_node.Count)
 		{
 			Debug.Log("N_AccountProfile::setRankList rank : " + p_node[j]["RANK"].Value);
@@ -291,14 +290,14 @@ public class N_AccountProfile : MonoBehaviour
 				{
 					earliestRank = p_node[j]["RANK"].AsInt;
 				}
-				Transform transform = UnityEngine.Object.Instantiate(this.listItem) as Transform;
-				transform.parent = this.rankList;
-				transform.localScale = Vector3.one;
+				Transform row = UnityEngine.Object.Instantiate(this.listItem) as Transform;
+				row.parent = this.rankList;
+				row.localScale = Vector3.one;
 				// Rows are 73 units tall and stacked downward. The scroll length grows by the same
 				// 73 for each row placed.
-				transform.localPosition = new Vector3(0f, (float)(-(float)num2 * 73), 0f);
-				transform.Find("gameName").GetComponent<SysFontText>().Text = p_node[j]["RANK_TYPE"].Value;
-				transform.Find("bigWin").GetComponent<SysFontText>().Text = p_node[j]["GAME_TYPE"].Value;
+				row.localPosition = new Vector3(0f, (float)(-(float)rowIndex * 73), 0f);
+				row.Find("gameName").GetComponent<SysFontText>().Text = p_node[j]["RANK_TYPE"].Value;
+				row.Find("bigWin").GetComponent<SysFontText>().Text = p_node[j]["GAME_TYPE"].Value;
 				GameManager.eMoneyPrintType eMoneyPrintType;
 				// RANK_CHECK equal to 1 prints the value as a normal number. Otherwise the money
 				// format is used.
@@ -310,19 +309,19 @@ public class N_AccountProfile : MonoBehaviour
 				{
 					eMoneyPrintType = GameManager.eMoneyPrintType.MONEY_TYPE_MONEY;
 				}
-				transform.Find("bigWinChip").GetComponent<SysFontText>().Text = GameManager.Instance.ToStringMoney(p_node[j]["RANK_VALUE"].AsLong, eMoneyPrintType);
-				transform.Find("rankTxt").GetComponent<SysFontText>().Text = p_node[j]["RANK_TITLE"].Value;
-				transform.Find("rank").GetComponent<SysFontText>().Text = p_node[j]["RANK"].Value;
+				row.Find("bigWinChip").GetComponent<SysFontText>().Text = GameManager.Instance.ToStringMoney(p_node[j]["RANK_VALUE"].AsLong, eMoneyPrintType);
+				row.Find("rankTxt").GetComponent<SysFontText>().Text = p_node[j]["RANK_TITLE"].Value;
+				row.Find("rank").GetComponent<SysFontText>().Text = p_node[j]["RANK"].Value;
 				this.scrollArea.ContentLength += 73f;
-				num2++;
+				rowIndex++;
 			}
 			j++;
 		}
-		Transform transform2 = CPopupManager.Instance.attachRankPre(this.photo.transform, Vector3.back * 0.01f, earliestRank);
-		if (transform2 != null)
+		Transform rankBadge = CPopupManager.Instance.attachRankPre(this.photo.transform, Vector3.back * 0.01f, earliestRank);
+		if (rankBadge != null)
 		{
-			transform2.localPosition = new Vector3(-0.02f, 0.43f, transform2.localPosition.z);
-			transform2.localScale = new Vector3(0.015f, 0.015f, 1f);
+			rankBadge.localPosition = new Vector3(-0.02f, 0.43f, rankBadge.localPosition.z);
+			rankBadge.localScale = new Vector3(0.015f, 0.015f, 1f);
 		}
 	}
 

@@ -80,13 +80,13 @@ public class N_AccountVip : MonoBehaviour
 		this.vipNowScrollArea.ContentLength = 0f;
 		this.vipAllScrollArea.ContentLength = 0f;
 		this.isInited = true;
-		Transform transform = base.transform.Find("topObjs");
-		Transform transform2 = transform.Find("vipLvSpr");
+		Transform topObjs = base.transform.Find("topObjs");
+		Transform vipLvSpr = topObjs.Find("vipLvSpr");
 		// userVipLv starts at 0, while sprite names start at 1. The sprites shown are the current
 		// tier and the next one.
-		transform2.GetComponent<tk2dSprite>().SetSprite("popup_vip" + (GlobalData.userVipLv + 1));
-		transform2.Find("vipNextLvSpr").GetComponent<tk2dSprite>().SetSprite("popup_vip" + (GlobalData.userVipLv + 2));
-		this.levelGage = transform2.Find("gageBg").Find("levelGage").GetComponent<tk2dClippedSprite>();
+		vipLvSpr.GetComponent<tk2dSprite>().SetSprite("popup_vip" + (GlobalData.userVipLv + 1));
+		vipLvSpr.Find("vipNextLvSpr").GetComponent<tk2dSprite>().SetSprite("popup_vip" + (GlobalData.userVipLv + 2));
+		this.levelGage = vipLvSpr.Find("gageBg").Find("levelGage").GetComponent<tk2dClippedSprite>();
 		// Tier 9 is treated as the last tier. At that tier the gauge is full and no progress
 		// numbers are shown.
 		if (GlobalData.userVipLv < 9)
@@ -157,25 +157,25 @@ public class N_AccountVip : MonoBehaviour
 	/// </summary>
 	private Transform[] insertVipBonusItem(Transform p_parent, Transform p_listItemPre, Vector3 firstPos)
 	{
-		Transform[] array = new Transform[8];
+		Transform[] rows = new Transform[8];
 		for (int i = 0; i < 6; i++)
 		{
 			if (i != 4)
 			{
-				Transform transform = UnityEngine.Object.Instantiate(p_listItemPre) as Transform;
-				transform.parent = p_parent;
-				transform.localScale = Vector3.one;
-				int num = i;
-				if (num > 4)
+				Transform row = UnityEngine.Object.Instantiate(p_listItemPre) as Transform;
+				row.parent = p_parent;
+				row.localScale = Vector3.one;
+				int rowIndex = i;
+				if (rowIndex > 4)
 				{
-					num = i - 1;
+					rowIndex = i - 1;
 				}
-				transform.localPosition = firstPos + Vector3.down * 73f * (float)num;
-				transform.Find("giftName").GetComponent<SysFontText>().Text = StringPack.STRING_VIP_BONUS_NAMES[i];
-				array[i] = transform;
+				row.localPosition = firstPos + Vector3.down * 73f * (float)rowIndex;
+				row.Find("giftName").GetComponent<SysFontText>().Text = StringPack.STRING_VIP_BONUS_NAMES[i];
+				rows[i] = row;
 			}
 		}
-		return array;
+		return rows;
 	}
 
 	private void insertVipAllItem(Transform p_parent)
@@ -300,15 +300,15 @@ public class N_AccountVip : MonoBehaviour
 		if (result == MGASClient.RESULT.SUCCESS)
 		{
 			Debug.Log(string.Format("dailyChipBonusResult => {0}", text));
-			SimpleJSON.JSONNode jsonnode = SimpleJSON.JSON.Parse(text);
-			if (jsonnode == null)
+			SimpleJSON.JSONNode root = SimpleJSON.JSON.Parse(text);
+			if (root == null)
 			{
 				return;
 			}
-			if ("00".Equals(jsonnode["Result"]["PROC_STAT"].Value))
+			if ("00".Equals(root["Result"]["PROC_STAT"].Value))
 			{
 				GameObject gameObject = PopupManager.Instance.createRewardPop();
-				gameObject.GetComponent<N_RewardPop>().setReward(StringPack.STRING_DAILY_CHIPS_BONUS_GET, jsonnode["List"]["REWARD_CNT"].AsLong, true);
+				gameObject.GetComponent<N_RewardPop>().setReward(StringPack.STRING_DAILY_CHIPS_BONUS_GET, root["List"]["REWARD_CNT"].AsLong, true);
 				N_AccountVip.isDailyChipBonus = false;
 			}
 		}
@@ -348,17 +348,17 @@ public class N_AccountVip : MonoBehaviour
 		if (result == MGASClient.RESULT.SUCCESS)
 		{
 			Debug.Log(string.Format("dailyExpBonusResult => {0}", text));
-			SimpleJSON.JSONNode jsonnode = SimpleJSON.JSON.Parse(text);
-			if (jsonnode == null)
+			SimpleJSON.JSONNode root = SimpleJSON.JSON.Parse(text);
+			if (root == null)
 			{
 				return;
 			}
-			if ("00".Equals(jsonnode["Result"]["PROC_STAT"].Value))
+			if ("00".Equals(root["Result"]["PROC_STAT"].Value))
 			{
 				GameObject gameObject = PopupManager.Instance.createRewardPop();
 				// REWARD_CNT is converted to display units by dividing by 1000. The remaining
 				// fields let the reward popup show level-up and VIP level-up results.
-				gameObject.GetComponent<N_RewardPop>().setReward(StringPack.STRING_DAILY_EXP_BONUS_GET, jsonnode["List"]["REWARD_CNT"].AsLong / 1000L, false, jsonnode["List"]["USER_LEVEL_POINT"].AsLong, jsonnode["List"]["LEVEL_UP_YN"].AsBool, jsonnode["List"]["VIP_LEVELUP_YN"].AsBool, this, jsonnode["List"]["LEVELUP_BONUS_MONEY"].AsLong);
+				gameObject.GetComponent<N_RewardPop>().setReward(StringPack.STRING_DAILY_EXP_BONUS_GET, root["List"]["REWARD_CNT"].AsLong / 1000L, false, root["List"]["USER_LEVEL_POINT"].AsLong, root["List"]["LEVEL_UP_YN"].AsBool, root["List"]["VIP_LEVELUP_YN"].AsBool, this, root["List"]["LEVELUP_BONUS_MONEY"].AsLong);
 				N_AccountVip.isDailyExpBonus = false;
 			}
 		}

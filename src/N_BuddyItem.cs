@@ -43,11 +43,11 @@ public class N_BuddyItem : MonoBehaviour
 	{
 		friendIdx = index;
 		nameTxt.Text = LobbyManager.Instance.fbFriendsManager.GetGameFriendsName(index);
-		string text = string.Empty;
-		text = string.Format("https://graph.facebook.com/{0}/picture", LobbyManager.Instance.fbFriendsManager.GetGameFriendsFBID(index));
+		string url = string.Empty;
+		url = string.Format("https://graph.facebook.com/{0}/picture", LobbyManager.Instance.fbFriendsManager.GetGameFriendsFBID(index));
 		// Load is asynchronous; the callback may run after this entry is set to another friend, so
 		// a late photo can land on the wrong entry.
-		AndroidManager.Instance.mgasclient.LoadTextureEnq(text, string.Empty, delegate(MGASClient.RESULT result, string aText, Texture2D aTexture)
+		AndroidManager.Instance.mgasclient.LoadTextureEnq(url, string.Empty, delegate(MGASClient.RESULT result, string aText, Texture2D aTexture)
 		{
 			if (photoShader == null)
 			{
@@ -141,14 +141,14 @@ public class N_BuddyItem : MonoBehaviour
 		{
 			return;
 		}
-		Transform transform = Object.Instantiate(giftAni);
+		Transform ani = Object.Instantiate(giftAni);
 		// Parenting to the icon first puts it at the icon's spot, then it moves to the icon's
 		// parent so hiding the icon doesn't hide it.
-		transform.parent = giftIcon.transform;
-		transform.localPosition = Vector3.zero;
-		transform.parent = giftIcon.transform.parent;
+		ani.parent = giftIcon.transform;
+		ani.localPosition = Vector3.zero;
+		ani.parent = giftIcon.transform.parent;
 		giftIcon.gameObject.SetActive(false);
-		Object.Destroy(transform.gameObject, 0.38f);
+		Object.Destroy(ani.gameObject, 0.38f);
 	}
 
 	public void appRequestResult(string p_data)
@@ -164,24 +164,24 @@ public class N_BuddyItem : MonoBehaviour
 	{
 		if (result == MGASClient.RESULT.SUCCESS)
 		{
-			SimpleJSON.JSONNode jSONNode = SimpleJSON.JSON.Parse(text);
-			if (jSONNode != null)
+			SimpleJSON.JSONNode root = SimpleJSON.JSON.Parse(text);
+			if (root != null)
 			{
-				Debug.Log("CBApiSendGift node !!! " + jSONNode.ToString());
-				string value = jSONNode["PROC_STAT"].Value;
+				Debug.Log("CBApiSendGift node !!! " + root.ToString());
+				string procStat = root["PROC_STAT"].Value;
 				// "00" is success; "23" also lowers the send count, so the friend is treated as
 				// sent even on that failure.
-				if ("00".Equals(value))
+				if ("00".Equals(procStat))
 				{
 					PopupManager.Instance.showToastMsg(StringPack.STRING_GIFT_SEND_SUCCESS, 1f, 1000);
-					LMBT_NOTICE_NEWTHING lMBT_NOTICE_NEWTHING = new LMBT_NOTICE_NEWTHING();
-					lMBT_NOTICE_NEWTHING.HWord = 20488;
-					lMBT_NOTICE_NEWTHING.LWord = 36870;
-					lMBT_NOTICE_NEWTHING.bNoticeCode = 0;
+					LMBT_NOTICE_NEWTHING packet = new LMBT_NOTICE_NEWTHING();
+					packet.HWord = FPPacket_LSMC.HPD_NOTICE;
+					packet.LWord = FPPacket_LSMC.LMBT_NOTICE_NEWTHING_TAG;
+					packet.bNoticeCode = 0;
 					// int.Parse throws if RECEIVER_USN is missing or not numeric.
-					lMBT_NOTICE_NEWTHING.nUserNo = int.Parse(jSONNode["RECEIVER_USN"].Value);
-					Debug.Log("CasinoBuddy::CBApiSendGift UserNo:" + lMBT_NOTICE_NEWTHING.nUserNo);
-					NetworkManager.SendPacketToLobby(lMBT_NOTICE_NEWTHING);
+					packet.nUserNo = int.Parse(root["RECEIVER_USN"].Value);
+					Debug.Log("CasinoBuddy::CBApiSendGift UserNo:" + packet.nUserNo);
+					NetworkManager.SendPacketToLobby(packet);
 					QuestManager.Instance.CheckCompleteQuest(4, 1);
 					QuestManager.Instance.CheckCompleteQuest(5, 1);
 					QuestManager.Instance.CheckCompleteQuest(6, 1);
@@ -192,20 +192,20 @@ public class N_BuddyItem : MonoBehaviour
 					}
 					LobbyManager.Instance.fbFriendsManager.decreaseCount("SendGift", LobbyManager.Instance.fbFriendsManager.GetGameFriendsFBID(friendIdx));
 				}
-				else if ("21".Equals(value))
+				else if ("21".Equals(procStat))
 				{
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_GIFT_FAIL21, null, false);
 				}
-				else if ("22".Equals(value))
+				else if ("22".Equals(procStat))
 				{
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_GIFT_FAIL22, null, false);
 				}
-				else if ("23".Equals(value))
+				else if ("23".Equals(procStat))
 				{
 					LobbyManager.Instance.fbFriendsManager.decreaseCount("SendGift", LobbyManager.Instance.fbFriendsManager.GetGameFriendsFBID(friendIdx));
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_GIFT_FAIL23, null, false);
 				}
-				else if ("24".Equals(value))
+				else if ("24".Equals(procStat))
 				{
 					PopupManager.Instance.CreatePopup_Ok(StringPack.STRING_GIFT_FAIL24, null, false);
 				}
@@ -239,9 +239,9 @@ public class N_BuddyItem : MonoBehaviour
 		}
 		else
 		{
-			float num = pressXPos - base.transform.parent.localPosition.x;
+			float dragDistance = pressXPos - base.transform.parent.localPosition.x;
 			// Under 10 units of movement counts as a tap; more is a drag and refreshes the list.
-			if (Mathf.Abs(num) < 10f)
+			if (Mathf.Abs(dragDistance) < 10f)
 			{
 				if (LobbyManager.Instance.fbFriendsManager.isOverSent24H("SendGift", LobbyManager.Instance.fbFriendsManager.GetGameFriendsFBID(friendIdx)))
 				{

@@ -108,10 +108,10 @@ public class N_RankingAlram : CPopupBase
         }
         else
         {
-            string s1 = string.Format("https://graph.facebook.com/{0}/picture", GlobalData.g_fbid);
+            string url = string.Format("https://graph.facebook.com/{0}/picture", GlobalData.g_fbid);
             // The callback can fire after the popup has closed, so failures are only logged as
             // warnings and never thrown.
-            StartCoroutine(AndroidManager.Instance.mgasclient.LoadTexture(s1, string.Empty, (result2, aText, aTexture) =>
+            StartCoroutine(AndroidManager.Instance.mgasclient.LoadTexture(url, string.Empty, (result2, aText, aTexture) =>
             {
                 try
                 {
