@@ -109,7 +109,7 @@ public class N_AchieveManager : MonoBehaviour
                     // Sums every queued jackpot, e.g. two packets with 500 and 1,200 give 1,700; a
                     // packet already held in idxAchievePck is no longer in the queue and is not
                     // counted.
-                    jackpotMoney += (long)pck.n64JackPotBonusMoney;
+                    jackpotMoney += pck.n64JackPotBonusMoney;
                 }
             }
         }
@@ -144,7 +144,7 @@ public class N_AchieveManager : MonoBehaviour
                 {
                     Debug.Log("pck.n64BigWin " + pck.n64BigWin);
 
-                    return getBeforeBigwin() < (long)pck.n64BigWin;
+                    return getBeforeBigwin() < pck.n64BigWin;
                 }
             }
             else if (typeof(MPSC_ACHIEVEMENT_INFO) == type)
@@ -153,7 +153,7 @@ public class N_AchieveManager : MonoBehaviour
 
                 if (pck.bShareType == 4)
                 {
-                    return getBeforeBigwin() < (long)pck.n64AchievementReward1;
+                    return getBeforeBigwin() < pck.n64AchievementReward1;
                 }
             }
 
@@ -367,7 +367,7 @@ public class N_AchieveManager : MonoBehaviour
             // A big win no larger than the last one recorded for this game is treated as already
             // shown and skipped; for games outside limitBigwinGameIds the stored value is 0, so
             // any positive win shows.
-            if (getBeforeBigwin() < (long)pck.n64BigWin)
+            if (getBeforeBigwin() < pck.n64BigWin)
             {
                 showBigWin(pck, totalBet);
           
@@ -456,7 +456,7 @@ public class N_AchieveManager : MonoBehaviour
         }
         else if (pck.bShareType == 4)
         {
-            if (getBeforeBigwin() < (long)pck.n64AchievementReward1)
+            if (getBeforeBigwin() < pck.n64AchievementReward1)
             {
                 showBigWin(pck);
             }
@@ -629,7 +629,7 @@ public class N_AchieveManager : MonoBehaviour
         // later equal or smaller win is skipped.
         if (isBigwinLimitGame())
         {
-            beforeBigWinMoney[((MD_CLIENTTYPE_ID)LobbyManager.Instance.bGameType).ToString()] = (long)pck.n64BigWin;
+            beforeBigWinMoney[((MD_CLIENTTYPE_ID)LobbyManager.Instance.bGameType).ToString()] = pck.n64BigWin;
         }
 
         if (isSkipGame())
@@ -674,7 +674,7 @@ public class N_AchieveManager : MonoBehaviour
         GlobalData.g_bLevel = (byte)pck.wLevel;
 
         
-        PopupManager.Instance.CreateLevelUpByRewardPopup((long)pck.n64LevelupBonus,
+        PopupManager.Instance.CreateLevelUpByRewardPopup(pck.n64LevelupBonus,
                 ClientInfo.Instance.shareBonus,
                 AndroidManager.Instance.sqlitemanager.GetVIPShareBonusRatio(GlobalData.userVipLv + 1), pck.szShareKey, pck.wLevel, 0);
     }
@@ -685,7 +685,7 @@ public class N_AchieveManager : MonoBehaviour
         GlobalData.g_bLevel = (byte)pck.wLevel;
         scrTopMenu.goUserProfile.GetComponent<CasinoProfile>().OnChangeExp();
 
-        PopupManager.Instance.CreateLevelUpPopup((long)pck.n64LevelupBonus,
+        PopupManager.Instance.CreateLevelUpPopup(pck.n64LevelupBonus,
                 ClientInfo.Instance.shareBonus,
                 AndroidManager.Instance.sqlitemanager.GetVIPShareBonusRatio(GlobalData.userVipLv + 1), pck.szShareKey,pck.wLevel,0);
     }
@@ -735,7 +735,7 @@ public class N_AchieveManager : MonoBehaviour
         AssignManager.Instance.gameLVTopUI.showAni();
         AssignManager.Instance.gameLVTopUI.showLvUpMsg();
         // Adds the game level up reward to g_lFPPoint, not to the money balance.
-        GlobalData.g_lFPPoint += (long)pck.n64GLevelUpExpReward;
+        GlobalData.g_lFPPoint += pck.n64GLevelUpExpReward;
         scrTopMenu.goUserProfile.GetComponent<CasinoProfile>().OnChangeExp();
 
         popNextAchieve();
@@ -790,7 +790,7 @@ public class N_AchieveManager : MonoBehaviour
         long udbRate = 0;
         udbRate = AndroidManager.Instance.sqlitemanager.GetVIPShareBonusRatio(GlobalData.userVipLv + 1);
 
-        PopupManager.Instance.CreateJackpotPopup((long)p_jackpotMoney, dwShareReward, udbRate, string.Empty);
+        PopupManager.Instance.CreateJackpotPopup(p_jackpotMoney, dwShareReward, udbRate, string.Empty);
     }
 
     private void showBigWin(MPSC_ACHIEVEMENT_INFO pck)
@@ -801,7 +801,7 @@ public class N_AchieveManager : MonoBehaviour
         
         if(isBigwinLimitGame())
         {
-            beforeBigWinMoney[((MD_CLIENTTYPE_ID)LobbyManager.Instance.bGameType).ToString()] = (long)pck.n64AchievementReward1;
+            beforeBigWinMoney[((MD_CLIENTTYPE_ID)LobbyManager.Instance.bGameType).ToString()] = pck.n64AchievementReward1;
         }
 
         long udbRate = 0;
@@ -837,7 +837,7 @@ public class N_AchieveManager : MonoBehaviour
         long udbRate = 0;
         udbRate = AndroidManager.Instance.sqlitemanager.GetVIPShareBonusRatio(GlobalData.userVipLv + 1);
 
-        PopupManager.Instance.CreateLevelUpByRewardPopup((long)pck.n64AchievementReward1,
+        PopupManager.Instance.CreateLevelUpByRewardPopup(pck.n64AchievementReward1,
                 ClientInfo.Instance.shareBonus,
                 udbRate, pck.szShareKey,(ushort)pck.nExtraData,0);
     }
@@ -850,7 +850,7 @@ public class N_AchieveManager : MonoBehaviour
         long udbRate = 0;
         udbRate = AndroidManager.Instance.sqlitemanager.GetVIPShareBonusRatio(GlobalData.userVipLv + 1);
 
-        PopupManager.Instance.CreateLevelUpPopup((long)pck.n64AchievementReward1,
+        PopupManager.Instance.CreateLevelUpPopup(pck.n64AchievementReward1,
                 ClientInfo.Instance.shareBonus,
                 udbRate, pck.szShareKey,(ushort)pck.nExtraData,0);
     }
@@ -863,7 +863,7 @@ public class N_AchieveManager : MonoBehaviour
         AssignManager.Instance.gameLVTopUI.gameLv = pck.nExtraData;
         AssignManager.Instance.gameLVTopUI.showAni();
         AssignManager.Instance.gameLVTopUI.showLvUpMsg();
-        GlobalData.g_lFPPoint += (long)pck.n64AchievementReward2;
+        GlobalData.g_lFPPoint += pck.n64AchievementReward2;
         scrTopMenu.goUserProfile.GetComponent<CasinoProfile>().OnChangeExp();
 
         popNextAchieve();

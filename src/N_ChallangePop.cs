@@ -110,7 +110,7 @@ public class N_ChallangePop : CPopupBase {
 				}			
 				// The server rank kind is the top tab index plus 2. Kind 3 is sent when the second
 				// tab row's index is 1, otherwise kind 1.
-				el.AddURiParam ((object)GlobalData.g_iUSN).AddURiParam (GlobalData.g_strLoginToken).AddURiParam ("Kind").AddURiParam ((object)gameKind).AddURiParam ("Rank").AddURiParam ((object)(rankTabs [0].SelectedIndex + 2)).AddURiParam ("Page").AddURiParam ((object)1);
+				el.AddURiParam (GlobalData.g_iUSN).AddURiParam (GlobalData.g_strLoginToken).AddURiParam ("Kind").AddURiParam (gameKind).AddURiParam ("Rank").AddURiParam ((object)(rankTabs [0].SelectedIndex + 2)).AddURiParam ("Page").AddURiParam (1);
 
 				return true;
 			})).SetCallback (new MGASClient.MGASCallback (ApiWeeklyEarnChipRankInfoCallback)

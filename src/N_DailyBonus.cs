@@ -189,7 +189,7 @@ public class N_DailyBonus : MonoBehaviour
 
             //총 보너스
             lTotBonus = lDailyBonus + lFriendBonus;
-            updateMoney = (long)rewardPck.n64AccReal;
+            updateMoney = rewardPck.n64AccReal;
 
             //몇 바퀴 돌아야하는지
             int wheelIndex = rewardPck.bWheelSpin;

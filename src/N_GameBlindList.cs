@@ -475,7 +475,7 @@ public class N_GameBlindList : MonoBehaviour {
 			long currLevMaxPoint = blindList.n64EndPoint;
 			// Experience is shown in thousands. For example, a start point of 10000, a current
 			// point of 25000 and an end point of 39999 give "15 / 30".
-			gameExpLabel.text = (long)((currLevPoint - currLevMinPoint)/1000) + " / " + (long)((currLevMaxPoint - currLevMinPoint + 1)/1000);
+			gameExpLabel.text = (currLevPoint - currLevMinPoint)/1000 + " / " + (currLevMaxPoint - currLevMinPoint + 1)/1000;
 			
 			// The gauge fill is the fraction of the level range already covered, from 0 to 1. If
 			// the end point equals the start point, the division is by zero.

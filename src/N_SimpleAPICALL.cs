@@ -18,7 +18,7 @@ public class N_SimpleAPICALL : MonoBehaviour {
 			if (!_instance) {
 				_instance = FindObjectOfType(typeof(N_SimpleAPICALL)) as N_SimpleAPICALL;
 				if (!_instance) {
-					var obj = (GameObject)new GameObject {name = "WebManager"};
+					var obj = new GameObject {name = "WebManager"};
 					_instance = obj.AddComponent(typeof(N_SimpleAPICALL)) as N_SimpleAPICALL;
 					DontDestroyOnLoad(_instance);
 				}

@@ -139,7 +139,7 @@ public class N_Utils {
 			
 			long tLMoney = lMoney / MONEY_STRING_WORD[tLevelStr];
 			
-			long ttt = MONEY_STRING_WORD[tLevelStr]/(long)10;
+			long ttt = MONEY_STRING_WORD[tLevelStr]/10;
 			long valuePointD = 0;
 			// A fraction is shown only when the digit just under the unit is nonzero; it is the
 			// remainder scaled down by the truncation step. Example: 12,300 with K gives "12.3K".

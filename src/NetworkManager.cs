@@ -1592,8 +1592,8 @@ public class NetworkManager : MonoBehaviour, SocketReceiver
 	{
 		MPCS_ACCOUNT_WITHDRAW pck = new MPCS_ACCOUNT_WITHDRAW();
 		// Words 2 and 37 name this packet type to the server.
-		pck.HWord = 2;
-		pck.LWord = 37;
+		pck.HWord = FPPacket.HPD_SYS;
+		pck.LWord = FPPacket.MPCS_ACCOUNT_WITHDRAW_TAG;
 		pck.n64Account = p_money;
 		
 		NetworkManager.SendPacketToGame(pck);
@@ -1698,7 +1698,7 @@ public class NetworkManager : MonoBehaviour, SocketReceiver
 		// With true, the coming OnDisconnected call takes no retry path.
 		_networker.REQUEST_DISCONNECT = requestDisconnect;
 
-		_networker.Disconnect((short)(9));
+		_networker.Disconnect(9);
 
 		if(id == 0)
 		{
