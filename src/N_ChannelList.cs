@@ -43,16 +43,16 @@ public class N_ChannelList : MonoBehaviour
 			itemPool = new List<Transform>();
 		}
 		socialBonusObject.SetActive(true);
-		float num = 86f;
-		int num2 = 0;
+		float rowHeight = 86f;
+		int firstIndex = 0;
 		// Visible row count; capped at 6, here always 4.
-		int num3 = Math.Min(countPerPage, 6);
+		int visibleCount = Math.Min(countPerPage, 6);
 		scrollArea.ContentLength = 0f;
 		// Each row is 86 units tall, so 4 rows give a content length of 344.
-		scrollArea.ContentLength = num * (float)num3;
-		headIndex = num2;
+		scrollArea.ContentLength = rowHeight * (float)visibleCount;
+		headIndex = firstIndex;
 		// With 4 rows, head 0 and tail 3.
-		tailIndex = num2 + num3 - 1;
+		tailIndex = firstIndex + visibleCount - 1;
 		maxTailIndex = tailIndex;
 	}
 
@@ -85,10 +85,10 @@ public class N_ChannelList : MonoBehaviour
 
 	public void OnScroll()
 	{
-		float num = 86f;
+		float rowHeight = 86f;
 		if (itemPool != null && itemPool.Count > 0)
 		{
-			Debug.Log("CPopGift_GiftBox::OnScroll() ... y = " + contentObj.transform.localPosition.y + " Conetents Len = " + scrollArea.ContentLength + " height = " + num + "  Visible Area Len = " + scrollArea.VisibleAreaLength + " [0] pos = " + itemPool[0].transform.localPosition.y + " [" + (itemPool.Count - 1) + "] pos = " + itemPool[itemPool.Count - 1].transform.localPosition.y);
+			Debug.Log("CPopGift_GiftBox::OnScroll() ... y = " + contentObj.transform.localPosition.y + " Conetents Len = " + scrollArea.ContentLength + " height = " + rowHeight + "  Visible Area Len = " + scrollArea.VisibleAreaLength + " [0] pos = " + itemPool[0].transform.localPosition.y + " [" + (itemPool.Count - 1) + "] pos = " + itemPool[itemPool.Count - 1].transform.localPosition.y);
 		}
 		float y = contentObj.localPosition.y;
 		// Each label has its own visible window of content y; the windows shift by about 75 units
@@ -140,8 +140,8 @@ public class N_ChannelList : MonoBehaviour
 	{
 		if (itemPool != null && itemPool.Count > 0)
 		{
-			float num = 86f;
-			Debug.Log("CPopGift_GiftBox RefreshList() ... y = " + contentObj.localPosition.y + " Conetents Len = " + scrollArea.ContentLength + " height = " + num + "  Visible Area Len = " + scrollArea.VisibleAreaLength + " [0] pos = " + itemPool[0].localPosition.y);
+			float rowHeight = 86f;
+			Debug.Log("CPopGift_GiftBox RefreshList() ... y = " + contentObj.localPosition.y + " Conetents Len = " + scrollArea.ContentLength + " height = " + rowHeight + "  Visible Area Len = " + scrollArea.VisibleAreaLength + " [0] pos = " + itemPool[0].localPosition.y);
 		}
 	}
 }

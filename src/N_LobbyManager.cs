@@ -197,7 +197,7 @@ public class N_LobbyManager : MonoBehaviour
 		AndroidManager.Instance.NSLog("Vungle Init~~~~   Test mode~~ End");
      
 		Debug.LogWarning("~~~~~~~~~~~~~~~~~~~~~~~~~");
-		NetworkManager.SendPacketToLobby( new LMCS_ADEVENT_CHECK_REQ() { HWord = 20491, LWord = 49184 } );
+		NetworkManager.SendPacketToLobby( new LMCS_ADEVENT_CHECK_REQ() { HWord = FPPacket_LSMC.HPD_LOBBY_SYS, LWord = FPPacket_LSMC.LMCS_ADEVENT_CHECK_REQ_TAG } );
 
 		if (N_GData.instance.adVungle == 1 || N_GData.instance.adVungle == 2)
 		{
@@ -1437,7 +1437,7 @@ public class N_LobbyManager : MonoBehaviour
 		topupFreeButton.FindChild("ButtonGraphic").transform.GetComponent<tk2dSprite>().color = new Color(0.4f,0.4f,0.4f, 1f);
 
 		Debug.LogWarning("~~~2~~~~~~~~~2~~~~2~~~~~2~~~~");
-		NetworkManager.SendPacketToLobby( new LMCS_ADEVENT_GET_REQ() { HWord = 20491, LWord = 49186, nEventSeq = N_GData.instance.AdmobFreeEvent });
+		NetworkManager.SendPacketToLobby( new LMCS_ADEVENT_GET_REQ() { HWord = FPPacket_LSMC.HPD_LOBBY_SYS, LWord = FPPacket_LSMC.LMCS_ADEVENT_GET_REQ_TAG, nEventSeq = N_GData.instance.AdmobFreeEvent });
 	}
 	public void onShowTopUpFree()
 	{
@@ -1531,14 +1531,14 @@ public class N_LobbyManager : MonoBehaviour
 
 		isLoginPopChkReqSended = true;
 		Debug.Log("LMCS_LOGIN_POPUP_CHK_REQ send ");
-		NetworkManager.SendPacketToLobby( new LMCS_LOGIN_POPUP_CHK_REQ() { HWord = 20490, LWord = 64, nBuddyCount = N_GData.instance.facebookFriendsCount, nEventSeq = (int)casinoLobby.GetComponent<CasinoLobby>().getLaunchGameEvtId(), nEventSeq2 = (int)casinoLobby.GetComponent<CasinoLobby>().getSecEventGameEvtId() });
+		NetworkManager.SendPacketToLobby( new LMCS_LOGIN_POPUP_CHK_REQ() { HWord = FPPacket_LSMC.HPD_MOBILE, LWord = FPPacket_LSMC.LMCS_LOGIN_POPUP_CHK_REQ_TAG, nBuddyCount = N_GData.instance.facebookFriendsCount, nEventSeq = (int)casinoLobby.GetComponent<CasinoLobby>().getLaunchGameEvtId(), nEventSeq2 = (int)casinoLobby.GetComponent<CasinoLobby>().getSecEventGameEvtId() });
 	}
 
 	public void sendLobbyPopCheckReq2()
 	{
 		isLoginPopChkReqSended = true;
 		Debug.Log("LMCS_LOGIN_POPUP_CHK_REQ send ");
-		NetworkManager.SendPacketToLobby( new LMCS_LOGIN_POPUP_CHK_REQ() { HWord = 20490, LWord = 64, nBuddyCount = N_GData.instance.facebookFriendsCount, nEventSeq = (int)casinoLobby.GetComponent<CasinoLobby>().getLaunchGameEvtId(), nEventSeq2 = (int)casinoLobby.GetComponent<CasinoLobby>().getSecEventGameEvtId() });
+		NetworkManager.SendPacketToLobby( new LMCS_LOGIN_POPUP_CHK_REQ() { HWord = FPPacket_LSMC.HPD_MOBILE, LWord = FPPacket_LSMC.LMCS_LOGIN_POPUP_CHK_REQ_TAG, nBuddyCount = N_GData.instance.facebookFriendsCount, nEventSeq = (int)casinoLobby.GetComponent<CasinoLobby>().getLaunchGameEvtId(), nEventSeq2 = (int)casinoLobby.GetComponent<CasinoLobby>().getSecEventGameEvtId() });
 	}
 
 	//팝보기 확인

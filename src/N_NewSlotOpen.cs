@@ -27,7 +27,7 @@ public class N_NewSlotOpen : CPopupBase
 
     protected override void onShow()
     {
-        bool flag = false;
+        bool found = false;
         this.openSlotTexture.gameObject.SetActive(false);
 
         for (int i = N_GData.instance.gameOpenConditionByUserLv.Count - 1; i >= 0; i--)
@@ -54,7 +54,7 @@ public class N_NewSlotOpen : CPopupBase
                 base.StartCoroutine(AndroidManager.Instance.mgasclient.LoadTexture(string.Format("{0}/assetbundle/tex/unlock2/{1}/{2}.png", GlobalDefine._szFtpUrl, ClientInfo.Instance.GetLanguageName(), N_GData.instance.gameOpenConditionByUserLv[i]["img"].Value), "A", textureCallback));
                 this.vipLvTxt.text = N_GData.instance.gameOpenConditionByUserLv[i]["usrLv"].Value;
                 this.bGameType = (byte)N_GData.instance.gameOpenConditionByUserLv[i]["gameType"].AsInt;
-                flag = true;
+                found = true;
                 break;
             }
         }
@@ -63,7 +63,7 @@ public class N_NewSlotOpen : CPopupBase
         // shown briefly and then closed through closePop.
         base.onShow();
 
-        if (!flag)
+        if (!found)
         {
             this.closePop();
         }
@@ -76,18 +76,18 @@ public class N_NewSlotOpen : CPopupBase
     /// </summary>
     public static bool isFoundCurrectGame() 
     {
-        bool result = false;
+        bool found = false;
 
         for (int i = N_GData.instance.gameOpenConditionByUserLv.Count - 1; i >= 0; i--)
         {
             if (N_GData.instance.gameOpenConditionByUserLv[i]["usrLv"].AsInt <= (int)GlobalData.g_bLevel
                     && N_GData.instance.gameOpenConditionByUserLv[i]["usrLv"].AsInt > (int)GlobalData.g_bPrevLevel)
             {
-                result = true;
+                found = true;
             }
         }
 
-        return result;
+        return found;
     }
 
     public void setPicTexture(Texture2D p_texture)
@@ -181,19 +181,18 @@ public class N_NewSlotOpen : CPopupBase
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string text2 = text;
-            Debug.Log(string.Format("gameDownGiftResult => {0}", text2));
-            SimpleJSON.JSONNode jsonnode = SimpleJSON.JSON.Parse(text2);
-            if (jsonnode == null)
+            Debug.Log(string.Format("gameDownGiftResult => {0}", text));
+            SimpleJSON.JSONNode root = SimpleJSON.JSON.Parse(text);
+            if (root == null)
             {
                 return;
             }
-            string value = jsonnode["PROC_STAT"].Value;
-            if (value != null)
+            string procStat = root["PROC_STAT"].Value;
+            if (procStat != null)
             {
                 // Only a "00" status clears the reward flag. Any other status keeps it, so the
                 // reward can be asked for again.
-                if (value == "00")
+                if (procStat == "00")
                 {
                     N_LobbyManager.isHaveDownReward[this.tCoinObjId] = false;
                 }
@@ -205,8 +204,8 @@ public class N_NewSlotOpen : CPopupBase
     {
         NetworkManager.SendPacketToLobby(new LMCS_M_BLINDLIST_GET_REQ
         {
-            HWord = 20490,
-            LWord = 45082,
+            HWord = FPPacket_LSMC.HPD_MOBILE,
+            LWord = FPPacket_LSMC.LMCS_M_BLINDLIST_GET_REQ_TAG,
             dwReqIndex = this.blindListSeq,
             bGameType = this.bGameType
         });
@@ -221,8 +220,8 @@ public class N_NewSlotOpen : CPopupBase
         CasinoLobby.isForBlindType = 3;
         NetworkManager.SendPacketToGame(new MPCS_BLIND_INFO_REQ
         {
-            HWord = 18,
-            LWord = 6145,
+            HWord = FPPacket_R.HPD_SYS_R,
+            LWord = FPPacket_R.MPCS_BLIND_INFO_REQ_TAG,
             bGameType = this.bGameType
         });
         CPopupManager.Instance.AddLoading();

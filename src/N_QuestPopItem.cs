@@ -149,52 +149,52 @@ public class N_QuestPopItem : MonoBehaviour
 		{
 			return;
 		}
-		JSONNode jSONNode = JSON.Parse(text);
-		if (jSONNode == null)
+		JSONNode root = JSON.Parse(text);
+		if (root == null)
 		{
 			return;
 		}
-		string text2 = string.Empty;
-		JSONNode jSONNode2 = jSONNode["Result"]["PROC_STAT"];
-		if (jSONNode2 != null)
+		string procStat = string.Empty;
+		JSONNode procStatNode = root["Result"]["PROC_STAT"];
+		if (procStatNode != null)
 		{
-			text2 = jSONNode2.Value;
+			procStat = procStatNode.Value;
 		}
-		Debug.Log(string.Format("CBApiQuestComplete 결과 에러코드 => {0} ", text2));
+		Debug.Log(string.Format("CBApiQuestComplete 결과 에러코드 => {0} ", procStat));
 		Debug.Log("CBApiQuestReward " + text);
 		// "00" in Result.PROC_STAT is the only success code handled. Any other code re-shows the
 		// first reward display object and re-allows the request.
-		if (text2.Equals("00"))
+		if (procStat.Equals("00"))
 		{
-			JSONNode jSONNode3 = jSONNode["List"];
-			if (jSONNode3 != null)
+			JSONNode listNode = root["List"];
+			if (listNode != null)
 			{
 				QuestManager.RewardData rewardData = new QuestManager.RewardData();
 				rewardData.ql = QuestManager.Instance.FindQuestQuestNum(questNum);
-				rewardData.reward_type = jSONNode3["REWARD_TYPE"].AsInt;
-				rewardData.reward_cnt = jSONNode3["REWARD_CNT"].AsInt;
+				rewardData.reward_type = listNode["REWARD_TYPE"].AsInt;
+				rewardData.reward_cnt = listNode["REWARD_CNT"].AsInt;
 				if (rewardData.reward_type == 2)
 				{
 					// EXP rewards arrive scaled by 1000 and are divided here before display.
 					// Integer division drops the remainder, so 2500 becomes 2.
 					rewardData.reward_cnt /= 1000;
 				}
-				rewardData.next_quest = jSONNode3["NEXT_QUEST"].AsInt;
-				rewardData.levelup_yn = jSONNode3["LEVELUP_YN"].AsBool;
-				rewardData.user_level = jSONNode3["USER_LEVEL"].AsInt;
-				rewardData.vip_level = jSONNode3["VIP_LEVEL"].AsInt;
-				rewardData.levelup_bonus = jSONNode3["LEVELUP_BONUS"].AsInt;
-				rewardData.level_point = jSONNode3["LEVEL_POINT"].AsLong;
-				if (jSONNode3["SHARE_AUTH_KEY"] != null && !string.IsNullOrEmpty(jSONNode3["SHARE_AUTH_KEY"].Value))
+				rewardData.next_quest = listNode["NEXT_QUEST"].AsInt;
+				rewardData.levelup_yn = listNode["LEVELUP_YN"].AsBool;
+				rewardData.user_level = listNode["USER_LEVEL"].AsInt;
+				rewardData.vip_level = listNode["VIP_LEVEL"].AsInt;
+				rewardData.levelup_bonus = listNode["LEVELUP_BONUS"].AsInt;
+				rewardData.level_point = listNode["LEVEL_POINT"].AsLong;
+				if (listNode["SHARE_AUTH_KEY"] != null && !string.IsNullOrEmpty(listNode["SHARE_AUTH_KEY"].Value))
 				{
-					rewardData.share_auth_key = jSONNode3["SHARE_AUTH_KEY"].Value;
+					rewardData.share_auth_key = listNode["SHARE_AUTH_KEY"].Value;
 				}
 				else
 				{
 					rewardData.share_auth_key = null;
 				}
-				rewardData.all_quest_seq = jSONNode3["ALL_QUEST_SEQ"].AsInt;
-				rewardData.all_complete_cnt = jSONNode3["ALL_COMPLETE_CNT"].AsInt;
+				rewardData.all_quest_seq = listNode["ALL_QUEST_SEQ"].AsInt;
+				rewardData.all_complete_cnt = listNode["ALL_COMPLETE_CNT"].AsInt;
 				rewardData.nQI = this;
 				// A positive ALL_QUEST_SEQ means this reward also counts toward an aggregate
 				// quest. The quest window is told to update its row. When all_complete_cnt is 0,
@@ -253,7 +253,7 @@ public class N_QuestPopItem : MonoBehaviour
 	public void OnUpdateQuestList()
 	{
 		int questCount = QuestManager.Instance.QuestCount;
-		bool flag = false;
+		bool anyComplete = false;
 		for (int i = 0; i < questCount; i++)
 		{
 			// Quest indices passed to FindQuestIndex are 1-based, hence i + 1.
@@ -270,11 +270,11 @@ public class N_QuestPopItem : MonoBehaviour
 			}
 			if (questList.bComplete)
 			{
-				flag = true;
+				anyComplete = true;
 			}
 		}
 		// The top menu's new badge follows whether any quest in the list is complete.
-		if (flag)
+		if (anyComplete)
 		{
 			AssignManager.Instance.goPanelTopMenu.GetComponent<PanelTopUIMenu>().ShowNewImage(0);
 		}
@@ -452,15 +452,14 @@ public class N_QuestPopItem : MonoBehaviour
 	{
 		if (result == MGASClient.RESULT.SUCCESS)
 		{
-			string text2 = text;
-			Debug.Log(string.Format("gameDownGiftResult => {0}", text2));
-			JSONNode jSONNode = JSON.Parse(text2);
-			if (jSONNode == null)
+			Debug.Log(string.Format("gameDownGiftResult => {0}", text));
+			JSONNode root = JSON.Parse(text);
+			if (root == null)
 			{
 				return;
 			}
 			// Only "00" clears the download-reward flag. Other codes leave it set.
-			switch (jSONNode["PROC_STAT"].Value)
+			switch (root["PROC_STAT"].Value)
 			{
 			case "00":
 				N_LobbyManager.isHaveDownReward[tCoinObjId] = false;

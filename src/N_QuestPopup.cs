@@ -487,8 +487,8 @@ public class N_QuestPopup : CPopupBase
     {
         NetworkManager.SendPacketToLobby(new LMCS_M_BLINDLIST_GET_REQ()
         {
-            HWord = 20490,
-            LWord = 45082,
+            HWord = FPPacket_LSMC.HPD_MOBILE,
+            LWord = FPPacket_LSMC.LMCS_M_BLINDLIST_GET_REQ_TAG,
             dwReqIndex = this.blindListSeq,
             bGameType = this.bGameType
         });
@@ -500,8 +500,8 @@ public class N_QuestPopup : CPopupBase
     {
         NetworkManager.SendPacketToGame(new MPCS_BLIND_INFO_REQ()
         {
-            HWord = 18,
-            LWord = 6145,
+            HWord = FPPacket_R.HPD_SYS_R,
+            LWord = FPPacket_R.MPCS_BLIND_INFO_REQ_TAG,
             bGameType = this.bGameType
         });
         CasinoLobby.isForBlindType = 2;

@@ -129,8 +129,8 @@ public class N_TournamentInfoPop : MonoBehaviour
             return;
         }
         var tPck = new MPCS_SL_TOUR_UI_STATE();
-        tPck.HWord = 32;
-        tPck.LWord = 15;
+        tPck.HWord = FPPacketSlot.HPD_SL_TOURNAMENT;
+        tPck.LWord = FPPacketSlot.MPCS_SL_TOUR_UI_STATE_TAG;
         tPck.bIsOpen = (byte)p_state;
         NetworkManager.SendPacketToGame(tPck);
     }

@@ -361,8 +361,8 @@ public class N_TournamentListItem : MonoBehaviour
 	private void getGameBlindList()
 	{
 		LMCS_M_BLINDLIST_GET_REQ sendPacket = new LMCS_M_BLINDLIST_GET_REQ();
-		sendPacket.HWord = 20490;
-		sendPacket.LWord = 45082;
+		sendPacket.HWord = FPPacket_LSMC.HPD_MOBILE;
+		sendPacket.LWord = FPPacket_LSMC.LMCS_M_BLINDLIST_GET_REQ_TAG;
 		sendPacket.dwReqIndex = blindListSeq;
 		sendPacket.bGameType = bGameType;
 

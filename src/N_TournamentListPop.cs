@@ -376,8 +376,8 @@ public class N_TournamentListPop : CPopupBase
 	{
 		Debug.Log("sendTournaInfoReq LMCS_TOURNAMENT_LIST_REQ_TAG ");
 		MPCS_EMPTY packet = new MPCS_EMPTY();
-		packet.HWord = 20492;
-		packet.LWord = 45392;
+		packet.HWord = FPPacket_LSMC.HPD_LOBBY;
+		packet.LWord = FPPacket_LSMC.LMCS_TOURNAMENT_LIST_REQ_TAG;
 		NetworkManager.SendPacketToLobby(packet);
 	}
 
@@ -435,8 +435,8 @@ public class N_TournamentListPop : CPopupBase
 	{
 		Debug.Log("LMCS_TOURNAMENT_REPORT_REQ_TAG send ");
 		MPCS_EMPTY packet = new MPCS_EMPTY();
-		packet.HWord = 20492;
-		packet.LWord = 45399;
+		packet.HWord = FPPacket_LSMC.HPD_LOBBY;
+		packet.LWord = FPPacket_LSMC.LMCS_TOURNAMENT_REPORT_REQ_TAG;
 		NetworkManager.SendPacketToLobby(packet);
 	}		
 

@@ -50,8 +50,8 @@ public class N_gameServerConnector : MonoBehaviour
 
 		//게임서버 정보 요청
 		LMCS_M_GAMESERVER_INFO_REQ pck = new LMCS_M_GAMESERVER_INFO_REQ();
-		pck.HWord = 20490;
-		pck.LWord = 45080;
+		pck.HWord = FPPacket_LSMC.HPD_MOBILE;
+		pck.LWord = FPPacket_LSMC.LMCS_M_GAMESERVER_INFO_REQ_TAG;
 		pck.bGameType = LobbyManager.Instance.bGameType;
 		pck.nBlindOptionNo = iTableNo;
 		pck.nGameServerVersion = tVer;
@@ -86,8 +86,8 @@ public class N_gameServerConnector : MonoBehaviour
 		
 		//게임서버 정보 요청
 		MPCS_GAMESERVER_INFO_REQ pck = new MPCS_GAMESERVER_INFO_REQ();
-		pck.HWord = 18;
-		pck.LWord = 6161;
+		pck.HWord = FPPacket_R.HPD_SYS_R;
+		pck.LWord = FPPacket_R.MPCS_GAMESERVER_INFO_REQ_TAG;
 		pck.bGameType = LobbyManager.Instance.bGameType;
 		pck.nBlindOptionNo = iTableNo;
 		pck.nGameServerVersion = tVer;
@@ -133,8 +133,8 @@ public class N_gameServerConnector : MonoBehaviour
 
 		//게임서버 정보 요청
 		LMCS_M_GAMESERVER_INFO_REQ pck = new LMCS_M_GAMESERVER_INFO_REQ();
-		pck.HWord = 20490;
-		pck.LWord = 45080;
+		pck.HWord = FPPacket_LSMC.HPD_MOBILE;
+		pck.LWord = FPPacket_LSMC.LMCS_M_GAMESERVER_INFO_REQ_TAG;
 		pck.bGameType = LobbyManager.Instance.bGameType;
 		pck.nBlindOptionNo = LobbyManager.Instance.iEnterRoomNo;
 		pck.nGameServerVersion = tVer;
@@ -292,8 +292,8 @@ public class N_gameServerConnector : MonoBehaviour
 			// On API failure the same lobby request is sent again using the values saved by
 			// connectGame; bSuitedChannel is not set here.
 			LMCS_M_GAMESERVER_INFO_REQ pck = new LMCS_M_GAMESERVER_INFO_REQ();
-			pck.HWord = 20490;
-			pck.LWord = 45080;
+			pck.HWord = FPPacket_LSMC.HPD_MOBILE;
+			pck.LWord = FPPacket_LSMC.LMCS_M_GAMESERVER_INFO_REQ_TAG;
 			pck.bGameType = LobbyManager.Instance.bGameType;
 			pck.nBlindOptionNo = iTableNo;
 			pck.nGameServerVersion = tVer;
