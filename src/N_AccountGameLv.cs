@@ -63,9 +63,8 @@ public class N_AccountGameLv : MonoBehaviour
 	{
 		if(result == RESULT.SUCCESS)
 		{
-			var res = text;
-			Debug.Log(String.Format("accountGameLvInfoResult => {0}", res));
-			JSONNode getPacket = JSON.Parse(res);
+			Debug.Log(String.Format("accountGameLvInfoResult => {0}", text));
+			JSONNode getPacket = JSON.Parse(text);
 			if(getPacket == null)
 			{
 				return;

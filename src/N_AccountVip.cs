@@ -307,8 +307,8 @@ public class N_AccountVip : MonoBehaviour
 			}
 			if ("00".Equals(root["Result"]["PROC_STAT"].Value))
 			{
-				GameObject gameObject = PopupManager.Instance.createRewardPop();
-				gameObject.GetComponent<N_RewardPop>().setReward(StringPack.STRING_DAILY_CHIPS_BONUS_GET, root["List"]["REWARD_CNT"].AsLong, true);
+				GameObject rewardPop = PopupManager.Instance.createRewardPop();
+				rewardPop.GetComponent<N_RewardPop>().setReward(StringPack.STRING_DAILY_CHIPS_BONUS_GET, root["List"]["REWARD_CNT"].AsLong, true);
 				N_AccountVip.isDailyChipBonus = false;
 			}
 		}
@@ -355,10 +355,10 @@ public class N_AccountVip : MonoBehaviour
 			}
 			if ("00".Equals(root["Result"]["PROC_STAT"].Value))
 			{
-				GameObject gameObject = PopupManager.Instance.createRewardPop();
+				GameObject rewardPop = PopupManager.Instance.createRewardPop();
 				// REWARD_CNT is converted to display units by dividing by 1000. The remaining
 				// fields let the reward popup show level-up and VIP level-up results.
-				gameObject.GetComponent<N_RewardPop>().setReward(StringPack.STRING_DAILY_EXP_BONUS_GET, root["List"]["REWARD_CNT"].AsLong / 1000L, false, root["List"]["USER_LEVEL_POINT"].AsLong, root["List"]["LEVEL_UP_YN"].AsBool, root["List"]["VIP_LEVELUP_YN"].AsBool, this, root["List"]["LEVELUP_BONUS_MONEY"].AsLong);
+				rewardPop.GetComponent<N_RewardPop>().setReward(StringPack.STRING_DAILY_EXP_BONUS_GET, root["List"]["REWARD_CNT"].AsLong / 1000L, false, root["List"]["USER_LEVEL_POINT"].AsLong, root["List"]["LEVEL_UP_YN"].AsBool, root["List"]["VIP_LEVELUP_YN"].AsBool, this, root["List"]["LEVELUP_BONUS_MONEY"].AsLong);
 				N_AccountVip.isDailyExpBonus = false;
 			}
 		}
