@@ -562,10 +562,9 @@ public class N_TournamentInfoPop : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            var gameDownGiftResult = text;
-            Debug.Log(string.Format("gameDownGiftResult => {0}", gameDownGiftResult));
+            Debug.Log(string.Format("gameDownGiftResult => {0}", text));
 
-            SimpleJSON.JSONNode root = JSON.Parse(gameDownGiftResult);
+            SimpleJSON.JSONNode root = JSON.Parse(text);
             if (root == null)
                 return;
             switch (root["PROC_STAT"].Value)

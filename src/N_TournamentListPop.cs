@@ -523,9 +523,8 @@ public class N_TournamentListPop : CPopupBase
 
 		if (result == MGASClient.RESULT.SUCCESS)
 		{
-			string rawStr = text;
 
-			SimpleJSON.JSONNode rawData = SimpleJSON.JSON.Parse(rawStr);
+			SimpleJSON.JSONNode rawData = SimpleJSON.JSON.Parse(text);
 			switch(rawData["ProcStat"].Value)
 			{
 				//00 성공

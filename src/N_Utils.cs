@@ -292,8 +292,7 @@ public class N_Utils {
 	
 	public static string getStringToUnicode(string str) {
 		StringBuilder localSB = new StringBuilder();
-		string test = str;
-		char[] tmpArr = test.ToCharArray();
+		char[] tmpArr = str.ToCharArray();
 		
 		foreach (char c in tmpArr) {
 			if (char.GetUnicodeCategory(c) == System.Globalization.UnicodeCategory.OtherLetter) {

@@ -242,11 +242,10 @@ public class N_gameServerConnector : MonoBehaviour
 		
 		if (result == MGASClient.RESULT.SUCCESS)
 		{
-			string rawStr = text;
 			
-			Debug.Log(string.Format("serverInfoResult => {0}", rawStr));
+			Debug.Log(string.Format("serverInfoResult => {0}", text));
 			
-			SimpleJSON.JSONNode rawData = SimpleJSON.JSON.Parse(rawStr);
+			SimpleJSON.JSONNode rawData = SimpleJSON.JSON.Parse(text);
 			switch (rawData["Result"]["PROC_STAT"].Value)
 			{
 				//00 성공

@@ -1339,11 +1339,10 @@ public class PandaSlotManager : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string str_ret = text;
 
-            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", str_ret));
+            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
 
-            SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(str_ret);
+            SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(text);
 
             if (node == null) return;
             Debug.Log("EQManager::ReceiveApi Node:" + node.ToString());
