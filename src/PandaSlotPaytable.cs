@@ -157,27 +157,27 @@ public class PandaSlotPaytable : MonoBehaviour {
 
 	public void setLeft()
 	{
-		int num = pageToggle.SelectedIndex;
-		num -= 1;
-		if (num < 0)
+		int page = pageToggle.SelectedIndex;
+		page -= 1;
+		if (page < 0)
 		{
-			num = 0;
+			page = 0;
 		}
 
-		pageToggle.SelectedIndex = num;
+		pageToggle.SelectedIndex = page;
 		setPage();
 	}
 
 	public void setRight()
 	{
-		int num = pageToggle.SelectedIndex;
-		num += 1;
-		if(num > 4)
+		int page = pageToggle.SelectedIndex;
+		page += 1;
+		if(page > 4)
 		{
-			num = 4;
+			page = 4;
 		}
 
-		pageToggle.SelectedIndex = num;
+		pageToggle.SelectedIndex = page;
 		setPage();
 	}
 

@@ -115,7 +115,7 @@ public class PandaSlotRillLine : MonoBehaviour
 			}
 			// Random.Range(int,int) never returns its upper bound, so the last slot is never
 			// chosen. With 3 entries the target goes into index 0 or 1.
-			fakeResultSymbols[Random.Range(0,fakeResultSymbols.Length-1)]=(byte)p_targetSymbol;
+			fakeResultSymbols[Random.Range(0,fakeResultSymbols.Length-1)]=p_targetSymbol;
 		}
 		
 		StartCoroutine(setFakeThrillResultInterval());
