@@ -274,9 +274,9 @@ public class PanelTopUIMenu : MonoBehaviour {
 		// On the animated path, alpha 0 and OnTopUIClose wait for the move to finish through
 		// topUIHideAniDone. Otherwise they happen at once while the move still runs.
 		if(isAni) {
-			tweener = HotweenAnimation.MoveTo(myTrans, (Vector3)vecTopSlidePos[0], 0.0f, 0.3f, EaseType.Linear, topUIHideAniDone);
+			tweener = HotweenAnimation.MoveTo(myTrans, vecTopSlidePos[0], 0.0f, 0.3f, EaseType.Linear, topUIHideAniDone);
 		} else {
-			tweener = HotweenAnimation.MoveTo(myTrans, (Vector3)vecTopSlidePos[0], 0.0f, 0.3f, EaseType.Linear);
+			tweener = HotweenAnimation.MoveTo(myTrans, vecTopSlidePos[0], 0.0f, 0.3f, EaseType.Linear);
 			myTrans.GetComponent<UIPanel>().alpha = 0f;
 			if (goEventObject != null) {
 				goEventObject.SendMessage("OnTopUIClose");
@@ -379,7 +379,7 @@ public class PanelTopUIMenu : MonoBehaviour {
 
 		isShow = true;
 
-		HotweenAnimation.MoveTo(myTrans, (Vector3)vecTopSlidePos[1], 0.0f, 0.3f, EaseType.Linear);
+		HotweenAnimation.MoveTo(myTrans, vecTopSlidePos[1], 0.0f, 0.3f, EaseType.Linear);
 		myTrans.GetComponent<UIPanel>().alpha = 1f;
 
 		if(SceneManager.Instance._eSceneState == SceneManager.eScene.BCGame || 

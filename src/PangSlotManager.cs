@@ -739,7 +739,7 @@ public class PangSlotManager : Manager
 		
 		// The jackpot guide opens only the first time in a scene. Index 3 of the bet chips must
 		// exist.
-		if( pck.bType == (byte)(RSTATUS.JACK_POT) )
+		if( pck.bType == RSTATUS.JACK_POT )
 		{
 			AssignManager.Instance.goPanelTopMenu.GetComponent<PanelTopUIMenu>().OnJackpotRenew(pck.n64Data);
 			

@@ -191,14 +191,14 @@ public class PangSlotUserManager : MonoBehaviour
     {
         if ((pck.dwSeatState) == 0)
         {
-            int tIndex = getUserDataIndex((sbyte)pck.cSeat);
+            int tIndex = getUserDataIndex(pck.cSeat);
             if (tIndex < 0)
                 return;
             userDatas[tIndex].userNo = 0;
             userDatas[tIndex].userSocialPoint = -1;
             refreshProfiles();
         }
-        else if ((pck.dwSeatState & (int)FPDefine.MD_ST_SITDOWN) > 0)
+        else if ((pck.dwSeatState & FPDefine.MD_ST_SITDOWN) > 0)
         {
 
         }
