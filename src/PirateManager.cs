@@ -169,9 +169,9 @@ public class PirateManager : MonoBehaviour
         GlobalData.userTotalAccount += pck.n64DBAccount;
         GlobalData.userTotalPlayingAccount += pck.n64InplayMoney;
         GlobalData.updateTopMenuMoney();
-        int num = this.changeAccountNum;
-        this.changeAccountNum = num + 1;
-        Debug.Log(num + " OnResChangeAccount " + pck.n64DBAccount + " " + pck.n64InplayMoney);
+        int changeIndex = this.changeAccountNum;
+        this.changeAccountNum = changeIndex + 1;
+        Debug.Log(changeIndex + " OnResChangeAccount " + pck.n64DBAccount + " " + pck.n64InplayMoney);
         this.NetworkLock = false;
         yield break;
     }
@@ -836,13 +836,13 @@ public class PirateManager : MonoBehaviour
         {
             // The dequeue happens inside the lock because OnPacket may enqueue from the network
             // side.
-            object obj = (packetQueue.Count > 0) ? packetQueue.Dequeue() : null;
-            if (obj != null)
+            object packet = (packetQueue.Count > 0) ? packetQueue.Dequeue() : null;
+            if (packet != null)
             {
-                Type type = obj.GetType();
+                Type type = packet.GetType();
                 if (this.handlerTable.ContainsKey(type))
                 {
-                    base.StartCoroutine(this.handlerTable[type](obj));
+                    base.StartCoroutine(this.handlerTable[type](packet));
                 }
             }
         }
@@ -979,14 +979,14 @@ public class PirateManager : MonoBehaviour
         {
             lock (this.quickPacketQueue)
             {
-                object obj = (this.quickPacketQueue.Count > 0) ? this.quickPacketQueue.Dequeue() : null;
-                if (obj != null)
+                object packet = (this.quickPacketQueue.Count > 0) ? this.quickPacketQueue.Dequeue() : null;
+                if (packet != null)
                 {
-                    Type type = obj.GetType();
+                    Type type = packet.GetType();
                     if (this.handlerTable.ContainsKey(type))
                     {
                         Debug.Log("Quick Packet Queue Deque! " + type.Name);
-                        base.StartCoroutine(this.handlerTable[type](obj));
+                        base.StartCoroutine(this.handlerTable[type](packet));
                     }
                     // Returning after a quick packet leaves the normal queue for a later frame, so
                     // no two handlers start in the same frame.
@@ -995,20 +995,20 @@ public class PirateManager : MonoBehaviour
             }
             lock (this.packetQueue)
             {
-                object obj = (this.packetQueue.Count > 0) ? this.packetQueue.Dequeue() : null;
-                if (obj == null)
+                object packet = (this.packetQueue.Count > 0) ? this.packetQueue.Dequeue() : null;
+                if (packet == null)
                 {
                     return;
                 }
-                Type type = obj.GetType();
+                Type type = packet.GetType();
                 if (this.handlerTable.ContainsKey(type))
                 {
                     Debug.Log("Packet Queue Deque! " + type.Name);
-                    base.StartCoroutine(this.handlerTable[type](obj));
+                    base.StartCoroutine(this.handlerTable[type](packet));
                 }
                 else
                 {
-                    Debug.Log("Received Game Packet, but Not handled. " + obj.GetType().Name);
+                    Debug.Log("Received Game Packet, but Not handled. " + packet.GetType().Name);
                 }
             }
         }

@@ -332,7 +332,7 @@ public class PirateObjManager : MonoBehaviour {
 
 	public byte getSelectedLine()
 	{
-		return (byte)1;
+		return 1;
 	}
 
 	public byte freeSpinCnt
