@@ -216,8 +216,8 @@ public class QHEventBetButtonController : MonoBehaviour {
         {
             Debug.LogWarning("Send WaitForBB Check:" + ToggleControl.IsOn);
             MPBT_HO_CHECKOPTION_INFO req_param = new MPBT_HO_CHECKOPTION_INFO();
-            req_param.HWord = (ushort)FPPacketHO.HPD_HO;
-            req_param.LWord = (ushort)FPPacketHO.MPBT_HO_CHECKOPTION_INFO_TAG;
+            req_param.HWord = FPPacketHO.HPD_HO;
+            req_param.LWord = FPPacketHO.MPBT_HO_CHECKOPTION_INFO_TAG;
 
 
             req_param.bType = (byte)HGS_HO_CHECKOPTION_CODE.HGS_HO_AUTO_WAIT_FOR_BB;
@@ -764,13 +764,13 @@ public class QHEventBetButtonController : MonoBehaviour {
         MPCS_HO_QUICKFOLD_REQ pck = new MPCS_HO_QUICKFOLD_REQ();
         if (QHGameScene.isQuickHoldem)
         {
-            pck.HWord = (ushort)FPPacketHO.HPD_QHO;
+            pck.HWord = FPPacketHO.HPD_QHO;
         }
         else
         {
-            pck.HWord = (ushort)FPPacketHO.HPD_HO;
+            pck.HWord = FPPacketHO.HPD_HO;
         }
-        pck.LWord = (ushort)FPPacketHO.MPCS_HO_QUICKFOLD_REQ_TAG;
+        pck.LWord = FPPacketHO.MPCS_HO_QUICKFOLD_REQ_TAG;
         NetworkManager.SendPacketToGame(pck);
 
         QHGameScene.isQuickMove = true;
@@ -985,13 +985,13 @@ public class QHEventBetButtonController : MonoBehaviour {
 		MPCS_HO_SHOW_RES pck = new MPCS_HO_SHOW_RES();
         if(QHGameScene.isQuickHoldem)
         {
-            pck.HWord = (ushort)FPPacketHO.HPD_QHO;
+            pck.HWord = FPPacketHO.HPD_QHO;
         }
         else
         {
-            pck.HWord = (ushort)FPPacketHO.HPD_HO;
+            pck.HWord = FPPacketHO.HPD_HO;
         }
-		pck.LWord = (ushort)FPPacketHO.MPCS_HO_SHOW_RES_TAG;
+		pck.LWord = FPPacketHO.MPCS_HO_SHOW_RES_TAG;
 		pck.dwStageNo = _uiStageNo;
 		pck.dwBtnFlags = ((uint)(HGS_HO_BUTTON.HGS_HO_BUTTON_SHOW));
         NetworkManager.SendPacketToGame(pck);
@@ -1005,14 +1005,14 @@ public class QHEventBetButtonController : MonoBehaviour {
         MPCS_HO_SHOW_RES pck = new MPCS_HO_SHOW_RES();
         if(QHGameScene.isQuickHoldem)
         {
-            pck.HWord = (ushort)FPPacketHO.HPD_QHO;
+            pck.HWord = FPPacketHO.HPD_QHO;
         }
         else
         {
-            pck.HWord = (ushort)FPPacketHO.HPD_HO;
+            pck.HWord = FPPacketHO.HPD_HO;
         }
         
-		pck.LWord = (ushort)FPPacketHO.MPCS_HO_SHOW_RES_TAG;
+		pck.LWord = FPPacketHO.MPCS_HO_SHOW_RES_TAG;
         pck.dwStageNo = _uiStageNo;
         // Muck echoes back whichever muck variant the server offered in the last show/muck flag.
         pck.dwBtnFlags = (_uiShowMuckFlag & ((uint)(HGS_HO_BUTTON.HGS_HO_BUTTON_MUCK) | (uint)(HGS_HO_BUTTON.HGS_HO_BUTTON_MUCK_NOSHOW)));
@@ -1034,14 +1034,14 @@ public class QHEventBetButtonController : MonoBehaviour {
         MPBT_HO_CHECKOPTION_INFO req = new MPBT_HO_CHECKOPTION_INFO();
         if (QHGameScene.isQuickHoldem)
         {
-            req.HWord = (ushort)FPPacketHO.HPD_QHO;
+            req.HWord = FPPacketHO.HPD_QHO;
         }
         else
         {
-            req.HWord = (ushort)FPPacketHO.HPD_HO;
+            req.HWord = FPPacketHO.HPD_HO;
         }
 
-        req.LWord = (ushort)FPPacketHO.MPBT_HO_CHECKOPTION_INFO_TAG;
+        req.LWord = FPPacketHO.MPBT_HO_CHECKOPTION_INFO_TAG;
         req.bType = (byte) HGS_HO_CHECKOPTION_CODE.HGS_HO_AUTO_NOT_PLAY;
         // 0 turns the auto sit-out option off, meaning return now.
         req.bCheck = 0; // NOW !!
@@ -1267,14 +1267,14 @@ public class QHEventBetButtonController : MonoBehaviour {
         MPCS_HO_SELECT_RES pck = new MPCS_HO_SELECT_RES();
         if(QHGameScene.isQuickHoldem)
         {
-            pck.HWord = (ushort)FPPacketHO.HPD_QHO;
+            pck.HWord = FPPacketHO.HPD_QHO;
         }
         else
         {
-            pck.HWord = (ushort)FPPacketHO.HPD_HO;
+            pck.HWord = FPPacketHO.HPD_HO;
         }
         
-        pck.LWord = (ushort)FPPacketHO.MPCS_HO_SELECT_RES_TAG;
+        pck.LWord = FPPacketHO.MPCS_HO_SELECT_RES_TAG;
 
         pck.dwBtnFlags = iBtnFlag;
         pck.n64Bet = lBetMoney;

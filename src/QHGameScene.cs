@@ -409,7 +409,7 @@ public class QHGameScene : MonoBehaviour
 
         UpdateChannelInfo(pck.bBlindStep);
 
-		GlobalData.g_bMySeat = (sbyte)pck.cSeat;
+		GlobalData.g_bMySeat = pck.cSeat;
 
 		hideRebuyBt(0.01f);	
 		// The auto rebuy state is sent to the server once per scene, the first time a seat of our
@@ -705,7 +705,7 @@ public class QHGameScene : MonoBehaviour
 		if((pck.dwSeatState & (2 | 4 | 8)) > 0)
 		{
 			_goUserSlot.EvtUser_SetUserState(pck.cSeat, pck.dwSeatState);
-			if(GlobalData.g_bMySeat == pck.cSeat) { GlobalData.g_bMySeat = (sbyte)(pck.cSeat); hideRebuyBt(0.01f); }
+			if(GlobalData.g_bMySeat == pck.cSeat) { GlobalData.g_bMySeat = pck.cSeat; hideRebuyBt(0.01f); }
 		}
 		else
 		{
@@ -769,7 +769,7 @@ public class QHGameScene : MonoBehaviour
 		
 		if(pck.rSeatData.nUserNo == GlobalData.g_iMyUserNo)
 		{
-			GlobalData.g_bMySeat = (sbyte)(pck.cSeat);
+			GlobalData.g_bMySeat = pck.cSeat;
 			hideRebuyBt(0.01f);
 			
 			if (!isRebuyStateInited)
@@ -1566,7 +1566,7 @@ public class QHGameScene : MonoBehaviour
 
 		// Bit 1 of wMoveType selects the "back" message. Any other value shows the plain wait
 		// message.
-		if(BITCOMPARE((uint)pck.wMoveType, (uint)1) == true) {  //TABLEMOVE_BACK (1)
+		if(BITCOMPARE(pck.wMoveType, 1) == true) {  //TABLEMOVE_BACK (1)
 			showQuickMoveWaitMsg(StringPack.STRING_QUICKMOVE_IMBACK);
 		} else {
 			showQuickMoveWaitMsg(StringPack.STRING_QUICKMOVE_WAIT);

@@ -94,8 +94,8 @@ public class QHSitButton : MonoBehaviour {
         //sitdown specified seat
         var sitPacket = new MPCS_SitDownReq
         {
-            HWord = (byte)FPPacket_R.HPD_PLAY_R,
-            LWord = (byte)FPPacket_R.MPCS_SITDOWN_REQ_TAG,
+            HWord = FPPacket_R.HPD_PLAY_R,
+            LWord = FPPacket_R.MPCS_SITDOWN_REQ_TAG,
             bType = (byte)SIT_DOWN_TYPE.DOWN_GAMEPLAY,
             bAutoSitdownType = (byte)BUYIN_TYPE.MAX_BUYIN,
             cSeat = (sbyte)_cSeat

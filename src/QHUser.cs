@@ -204,10 +204,10 @@ public class QHUser : MonoBehaviour
         set
         {
             this._bClientSeatNum = value;
-            ePHOTOSTAND_POINT[] array;
+            ePHOTOSTAND_POINT[] standPoints;
             if (GameManager.Instance.bMaxUser == 9)
             {
-                array = new ePHOTOSTAND_POINT[]
+                standPoints = new ePHOTOSTAND_POINT[]
                 {
                     ePHOTOSTAND_POINT.ePHOTOSTANDPOINT_R,
                     ePHOTOSTAND_POINT.ePHOTOSTANDPOINT_R,
@@ -222,7 +222,7 @@ public class QHUser : MonoBehaviour
             }
             else
             {
-                array = new ePHOTOSTAND_POINT[]
+                standPoints = new ePHOTOSTAND_POINT[]
                 {
                     ePHOTOSTAND_POINT.ePHOTOSTANDPOINT_L,
                     ePHOTOSTAND_POINT.ePHOTOSTANDPOINT_R,
@@ -235,7 +235,7 @@ public class QHUser : MonoBehaviour
             // Maps the client seat to the side its card holders sit on. The table has 9 entries
             // for a 9-seat game and 6 otherwise, so a client seat number at or beyond the table
             // size throws IndexOutOfRangeException.
-            this._eStandPoint = array[(int)this._bClientSeatNum];
+            this._eStandPoint = standPoints[(int)this._bClientSeatNum];
             // Must run after _eStandPoint is updated, because ResetPosUserInfo reads eStandPoint
             // to choose left or right offsets for the card holders.
             this.ResetPosUserInfo();
@@ -303,10 +303,10 @@ public class QHUser : MonoBehaviour
         this._saTurn.gameObject.SetActive(false);
         // The card objects are created here rather than in Awake, so any card call made before
         // Start runs finds null entries. SetServerCard guards against this for _Card[0].
-        GameObject gameObject = NGUITools.AddChild(this._trCardFirst.gameObject, this._objCard);
-        GameObject gameObject2 = NGUITools.AddChild(this._trCardSecond.gameObject, this._objCard);
-        this._Card[0] = gameObject.GetComponent<QHCard>();
-        this._Card[1] = gameObject2.GetComponent<QHCard>();
+        GameObject firstCard = NGUITools.AddChild(this._trCardFirst.gameObject, this._objCard);
+        GameObject secondCard = NGUITools.AddChild(this._trCardSecond.gameObject, this._objCard);
+        this._Card[0] = firstCard.GetComponent<QHCard>();
+        this._Card[1] = secondCard.GetComponent<QHCard>();
         this._Card[0].SetCardType(QHCard.CARD_TYPE.eCardType_User);
         this._Card[1].SetCardType(QHCard.CARD_TYPE.eCardType_User);
         this._Card[0].Hide();
@@ -337,26 +337,26 @@ public class QHUser : MonoBehaviour
     public void SetReCharge()
     {
         Debug.Log("SetReCharge");
-        GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this._objRebuy);
-        Transform transform = gameObject.transform;
-        transform.parent = this._texImage.transform.parent;
-        transform.localPosition = new Vector3(0f, 0f, -1f);
-        transform.localRotation = Quaternion.identity;
-        transform.localScale = new Vector3(1.3f, 1.3f, 1f);
-        gameObject.layer = this._texImage.transform.parent.gameObject.layer;
-        UnityEngine.Object.Destroy(gameObject, 1.5f);
+        GameObject rebuy = UnityEngine.Object.Instantiate<GameObject>(this._objRebuy);
+        Transform rebuyTransform = rebuy.transform;
+        rebuyTransform.parent = this._texImage.transform.parent;
+        rebuyTransform.localPosition = new Vector3(0f, 0f, -1f);
+        rebuyTransform.localRotation = Quaternion.identity;
+        rebuyTransform.localScale = new Vector3(1.3f, 1.3f, 1f);
+        rebuy.layer = this._texImage.transform.parent.gameObject.layer;
+        UnityEngine.Object.Destroy(rebuy, 1.5f);
     }
 
     public void OnBankrup()
     {
-        GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this._objRebuy);
-        Transform transform = gameObject.transform;
-        transform.parent = this._texImage.transform.parent;
-        transform.localPosition = new Vector3(0f, 0f, -1f);
-        transform.localRotation = Quaternion.identity;
-        transform.localScale = Vector3.one;
-        gameObject.layer = this._texImage.transform.parent.gameObject.layer;
-        UnityEngine.Object.Destroy(gameObject, 1.5f);
+        GameObject rebuy = UnityEngine.Object.Instantiate<GameObject>(this._objRebuy);
+        Transform rebuyTransform = rebuy.transform;
+        rebuyTransform.parent = this._texImage.transform.parent;
+        rebuyTransform.localPosition = new Vector3(0f, 0f, -1f);
+        rebuyTransform.localRotation = Quaternion.identity;
+        rebuyTransform.localScale = Vector3.one;
+        rebuy.layer = this._texImage.transform.parent.gameObject.layer;
+        UnityEngine.Object.Destroy(rebuy, 1.5f);
     }
 
     public void SetPanMoney(long i64Money)
@@ -1137,8 +1137,8 @@ public class QHUser : MonoBehaviour
     {
         GameObject obj = NGUITools.AddChild(base.gameObject, this._objWinMoney);
         obj.transform.localPosition = new Vector3(0f, -30f, -0.05f);
-        QHWinMoneyAni component = obj.GetComponent<QHWinMoneyAni>();
-        component.SetMoney(lMoney);
+        QHWinMoneyAni winMoneyAni = obj.GetComponent<QHWinMoneyAni>();
+        winMoneyAni.SetMoney(lMoney);
     }
 
     public void OnUserBoxClick()

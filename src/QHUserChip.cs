@@ -140,7 +140,7 @@ public class QHUserChip : MonoBehaviour
         int iTmp = _bMaxUser + (iCenter - iServerSeat);
         int iSeat = (iTmp + (bServerSeat)) % _bMaxUser;
 
-        return (int)iSeat;
+        return iSeat;
     }
 
     /// <summary>

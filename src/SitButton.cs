@@ -88,8 +88,8 @@ public class SitButton : MonoBehaviour {
 		}
 		
         MPCS_SitDownReq _packet = new MPCS_SitDownReq();
-        _packet.HWord = (byte)FPPacket_R.HPD_PLAY_R;
-        _packet.LWord = (byte)FPPacket_R.MPCS_SITDOWN_REQ_TAG;
+        _packet.HWord = FPPacket_R.HPD_PLAY_R;
+        _packet.LWord = FPPacket_R.MPCS_SITDOWN_REQ_TAG;
         _packet.bType = (byte)EventInfo.eSatTableType.REQ_SAT_DOWN;
 		_packet.bAutoSitdownType = (byte)EventInfo.eExecSitDownType.REQ_NORMAL_USER;
         // The stored seat byte is sent as a signed value, so values above 127 would become
