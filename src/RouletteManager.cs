@@ -1372,8 +1372,8 @@ public class RouletteManager : MonoBehaviour
 			NetworkManager.SendPacketToGame(selectRes);
 			AudioManager.Instance.SetSound(26);
 			long betMoney = 0L;
-			List<RLChipData> list = getMyBetList();
-			betMoney = ((list != null) ? doubleBet(list) : rebetToBtn(GlobalData.g_bMySeat));
+			List<RLChipData> myBets = getMyBetList();
+			betMoney = ((myBets != null) ? doubleBet(myBets) : rebetToBtn(GlobalData.g_bMySeat));
 			GlobalData.userTotalPlayingAccount -= betMoney;
 			GlobalData.updateTopMenuMoney();
 			myBuyin = GlobalData.userTotalPlayingAccount;
@@ -1640,8 +1640,8 @@ public class RouletteManager : MonoBehaviour
 			NetworkManager.instance.DisconnectFromGame();
 			yield return new WaitForSeconds(1f);
 			DataHelper.Instance().Overwrite(new TargetGameTable(pck.trans_data.wTableNo, 0, TargetGameTable.eJoinType.ROOM_CONNECT_JOIN, 0));
-			string text = $"{pck.trans_data.dwIp[0]}.{pck.trans_data.dwIp[1]}.{pck.trans_data.dwIp[2]}.{pck.trans_data.dwIp[3]}";
-			NetworkManager.ConnectToGame(text, pck.trans_data.wPort);
+			string serverIp = $"{pck.trans_data.dwIp[0]}.{pck.trans_data.dwIp[1]}.{pck.trans_data.dwIp[2]}.{pck.trans_data.dwIp[3]}";
+			NetworkManager.ConnectToGame(serverIp, pck.trans_data.wPort);
 		}
 		else
 		{
