@@ -351,12 +351,12 @@ public class SGRillLine
 		else if ((this.rillLineIndex == 2) && (SGRillManager.jackpotCnt >= 3))
 		{
 			showAllJackpotMark2();
-			myTransform.parent.parent.SendMessage("showAllJackpotMarkToLine", (int)this.rillLineIndex);
+			myTransform.parent.parent.SendMessage("showAllJackpotMarkToLine", this.rillLineIndex);
 		}
 		else if ((this.rillLineIndex >= 3) && (SGRillManager.jackpotCnt >= 4))
 		{
 			showAllJackpotMark2();
-			myTransform.parent.parent.SendMessage("showAllJackpotMarkToLine", (int)this.rillLineIndex);
+			myTransform.parent.parent.SendMessage("showAllJackpotMarkToLine", this.rillLineIndex);
 		}
 	}
 
@@ -531,7 +531,7 @@ public class SGRillLine
 		
 		if ((objMark[p_index] & p_extra) > 0)
 		{
-			rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + p_index)].SendMessage("showMark", (int)p_extra);
+			rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + p_index)].SendMessage("showMark", p_extra);
 		}
 	}
 
@@ -541,7 +541,7 @@ public class SGRillLine
 		
 		if ((objMark[p_index] & p_extra) > 0)
 		{
-			rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + p_index)].SendMessage("showMarkScale", (int)p_extra);
+			rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + p_index)].SendMessage("showMarkScale", p_extra);
 		}
 	}
 
@@ -664,8 +664,8 @@ public class SGRillLine
 		this.rillSize = p_rillSize;
 		for (int i = 0; i < this.rillObjs.Length; i++)
 		{
-			int num = UnityEngine.Random.Range(0, symbolNumSize);
-			insertRillObj(i, num);
+			int symbolId = UnityEngine.Random.Range(0, symbolNumSize);
+			insertRillObj(i, symbolId);
 		}
 		this.moveHeaderIndex = 0;
 	}

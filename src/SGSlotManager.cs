@@ -497,8 +497,8 @@ public class SGSlotManager : MonoBehaviour
 	{
 		// The button name must be "autoSpin" followed by an index into autoSpinCnts; any other
 		// name makes int.Parse throw.
-		int num = int.Parse(p_item.name.Replace("autoSpin", string.Empty));
-		setAutoSpin(true, objManager.autoSpinCnts[num]);
+		int autoSpinIndex = int.Parse(p_item.name.Replace("autoSpin", string.Empty));
+		setAutoSpin(true, objManager.autoSpinCnts[autoSpinIndex]);
 		objManager.autoSpinList.SetActive(false);
 	}
 
@@ -724,13 +724,13 @@ public class SGSlotManager : MonoBehaviour
 	{
 		lock (packetQueue)
 		{
-			object obj = (packetQueue.Count <= 0) ? null : packetQueue.Dequeue();
-			if (obj != null)
+			object packet = (packetQueue.Count <= 0) ? null : packetQueue.Dequeue();
+			if (packet != null)
 			{
-				Type type = obj.GetType();
+				Type type = packet.GetType();
 				if (handlerTable.ContainsKey(type))
 				{
-					StartCoroutine(handlerTable[type](obj));
+					StartCoroutine(handlerTable[type](packet));
 				}
 			}
 		}
@@ -850,10 +850,10 @@ public class SGSlotManager : MonoBehaviour
 			// isCanSendPacket; a disconnect clears it again and later sends pile up in the queue.
 			if (isCanSendPacket)
 			{
-				HS_PK_HEADER hS_PK_HEADER = (sendPacketQueue.Count <= 0) ? null : sendPacketQueue.Dequeue();
-				if (hS_PK_HEADER != null)
+				HS_PK_HEADER sendPck = (sendPacketQueue.Count <= 0) ? null : sendPacketQueue.Dequeue();
+				if (sendPck != null)
 				{
-					NetworkManager.SendPacketToGame(hS_PK_HEADER);
+					NetworkManager.SendPacketToGame(sendPck);
 				}
 			}
 		}
@@ -866,14 +866,14 @@ public class SGSlotManager : MonoBehaviour
 		}
 		lock (quickPacketQueue)
 		{
-			object obj = (quickPacketQueue.Count <= 0) ? null : quickPacketQueue.Dequeue();
-			if (obj != null)
+			object packet = (quickPacketQueue.Count <= 0) ? null : quickPacketQueue.Dequeue();
+			if (packet != null)
 			{
-				Type type2 = obj.GetType();
-				if (handlerTable.ContainsKey(type2))
+				Type type = packet.GetType();
+				if (handlerTable.ContainsKey(type))
 				{
-					Debug.Log("Quick Packet Queue Deque! " + type2.Name);
-					StartCoroutine(handlerTable[type2](obj));
+					Debug.Log("Quick Packet Queue Deque! " + type.Name);
+					StartCoroutine(handlerTable[type](packet));
 				}
 				// Returning after a quick packet means the normal queue waits at least one more
 				// frame, so quick packets always win when both queues hold something.
@@ -882,20 +882,20 @@ public class SGSlotManager : MonoBehaviour
 		}
 		lock (packetQueue)
 		{
-			object obj2 = (packetQueue.Count <= 0) ? null : packetQueue.Dequeue();
-			if (obj2 == null)
+			object packet = (packetQueue.Count <= 0) ? null : packetQueue.Dequeue();
+			if (packet == null)
 			{
 				return;
 			}
-			Type type3 = obj2.GetType();
-			if (handlerTable.ContainsKey(type3))
+			Type type = packet.GetType();
+			if (handlerTable.ContainsKey(type))
 			{
-				Debug.Log("Packet Queue Deque! " + type3.Name);
-				StartCoroutine(handlerTable[type3](obj2));
+				Debug.Log("Packet Queue Deque! " + type.Name);
+				StartCoroutine(handlerTable[type](packet));
 			}
 			else
 			{
-				Debug.Log("Received Game Packet, but Not handled. " + obj2.GetType().Name);
+				Debug.Log("Received Game Packet, but Not handled. " + packet.GetType().Name);
 			}
 		}
 	}
@@ -1217,13 +1217,12 @@ public class SGSlotManager : MonoBehaviour
 	{
 		if (result == MGASClient.RESULT.SUCCESS)
 		{
-			string v = text;
-			Debug.Log($"CBApiTimeBonusCollect => {v}");
-			SimpleJSON.JSONNode jSONNode = SimpleJSON.JSON.Parse(v);
-			if (jSONNode != null)
+			Debug.Log($"CBApiTimeBonusCollect => {text}");
+			SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(text);
+			if (node != null)
 			{
-				Debug.Log("EQManager::ReceiveApi Node:" + jSONNode.ToString());
-				switch (jSONNode["Result"]["PROC_STAT"].Value)
+				Debug.Log("EQManager::ReceiveApi Node:" + node.ToString());
+				switch (node["Result"]["PROC_STAT"].Value)
 				{
 				// "00" means success; the key is checked again because another response may
 				// already have registered a bonus. Codes 21 to 23 are accepted without doing
@@ -1231,8 +1230,8 @@ public class SGSlotManager : MonoBehaviour
 				case "00":
 					if (!PlayerPrefs.HasKey("timebonus"))
 					{
-						int bType = jSONNode["List"]["BONUS_TYPE"].AsInt;
-						int p_time = jSONNode["List"]["REMAIN_SECOND"].AsInt;
+						int bType = node["List"]["BONUS_TYPE"].AsInt;
+						int p_time = node["List"]["REMAIN_SECOND"].AsInt;
 						GameManager.Instance.RegisterTimeBonus(bType, p_time);
 					}
 					break;

@@ -234,9 +234,8 @@ public class SGSlotObjManager : MonoBehaviour
 
 	private void initVipLockBt(Transform p_LockParent)
 	{
-		tk2dUIItem[] componentsInChildren = p_LockParent.GetComponentsInChildren<tk2dUIItem>(true);
-		tk2dUIItem[] array = componentsInChildren;
-		foreach (tk2dUIItem item in array)
+		tk2dUIItem[] lockButtons = p_LockParent.GetComponentsInChildren<tk2dUIItem>(true);
+		foreach (tk2dUIItem item in lockButtons)
 		{
 			item.sendMessageTarget = base.gameObject;
 			item.SendMessageOnClickMethodName = "openVipPop";
@@ -478,11 +477,11 @@ public class SGSlotObjManager : MonoBehaviour
 		SGSlotManager.sndPlayer.playSound(25);
 		// The notice is a copy that removes itself after 3 seconds, which is longer than the
 		// 2.5-second wait in changeToUIModeInterval.
-		Transform transform = UnityEngine.Object.Instantiate(this.youHaveFreeSpinObj) as Transform;
-		transform.Find("txt").Find("cnt").GetComponent<tk2dTextMesh>().text = p_cnt.ToString();
+		Transform freeSpinNotice = UnityEngine.Object.Instantiate(this.youHaveFreeSpinObj) as Transform;
+		freeSpinNotice.Find("txt").Find("cnt").GetComponent<tk2dTextMesh>().text = p_cnt.ToString();
 		this.closeTabs();
 		this.betBt.SetActive(false);
-		UnityEngine.Object.Destroy(transform.gameObject, 3f);
+		UnityEngine.Object.Destroy(freeSpinNotice.gameObject, 3f);
 	}
 
 	public void showFreeSpinResult(byte p_freeSpinCnt, long p_totalGain, ObjectCallBack p_callback)
@@ -690,9 +689,9 @@ public class SGSlotObjManager : MonoBehaviour
 			// ballData holds each bet tab's count packed as decimal digits: hundreds are outs,
 			// tens are strikes, ones are balls. For example 123 gives 1 out, 2 strikes, 3 balls;
 			// each count is capped at the length of its object array.
-			int strikeCnt = Mathf.Min((int)(this.ballData[this._lastBetIndex] % 100 / 10), this.strikeObjs.Length);
-			int ballCnt = Mathf.Min((int)(this.ballData[this._lastBetIndex] % 10), this.ballObjs.Length);
-			int outCnt = Mathf.Min((int)(this.ballData[this._lastBetIndex] / 100), this.outObjs.Length);
+			int strikeCnt = Mathf.Min(this.ballData[this._lastBetIndex] % 100 / 10, this.strikeObjs.Length);
+			int ballCnt = Mathf.Min(this.ballData[this._lastBetIndex] % 10, this.ballObjs.Length);
+			int outCnt = Mathf.Min(this.ballData[this._lastBetIndex] / 100, this.outObjs.Length);
 			N_Utils.setObjActiveInArrToIndex(this.ballObjs, ballCnt);
 			N_Utils.setObjActiveInArrToIndex(this.strikeObjs, strikeCnt);
 			N_Utils.setObjActiveInArrToIndex(this.outObjs, outCnt);
