@@ -555,8 +555,8 @@ public class SolleviaSlotManager : MonoBehaviour
 	{
 		// The item name must be "autoSpin" followed by a number, and that number is the index into
 		// autoSpinCnts. Any other name makes int.Parse throw.
-		int num = int.Parse(p_item.name.Replace("autoSpin", string.Empty));
-		setAutoSpin(true, objManager.autoSpinCnts[num]);
+		int autoSpinIndex = int.Parse(p_item.name.Replace("autoSpin", string.Empty));
+		setAutoSpin(true, objManager.autoSpinCnts[autoSpinIndex]);
 		objManager.autoSpinList.SetActive(false);
 	}
 
@@ -812,16 +812,16 @@ public class SolleviaSlotManager : MonoBehaviour
 	/// </summary>
 	public void popPacketQueue(Queue<object> packetQueue)
 	{
-		object obj = null;
+		object packet = null;
 		lock (packetQueue)
 		{
-			obj = ((packetQueue.Count <= 0) ? null : packetQueue.Dequeue());
-			if (obj != null)
+			packet = ((packetQueue.Count <= 0) ? null : packetQueue.Dequeue());
+			if (packet != null)
 			{
-				System.Type type = obj.GetType();
+				System.Type type = packet.GetType();
 				if (handlerTable.ContainsKey(type))
 				{
-					StartCoroutine(handlerTable[type](obj));
+					StartCoroutine(handlerTable[type](packet));
 				}
 			}
 		}
@@ -871,7 +871,7 @@ public class SolleviaSlotManager : MonoBehaviour
 	public void OnPacket(object pck)
 	{
 		System.Type type = pck.GetType();
-		Debug.Log("OnPacket ####### " + ((object)type).ToString());
+		Debug.Log("OnPacket ####### " + type.ToString());
 		if (typeof(MPSC_ACHIEVE_INFO) == type)
 		{
 			N_AchieveManager.Instance.addAchieve(pck);
@@ -956,32 +956,32 @@ public class SolleviaSlotManager : MonoBehaviour
 		}
 		lock (quickPacketQueue)
 		{
-			object obj = ((quickPacketQueue.Count <= 0) ? null : quickPacketQueue.Dequeue());
-			if (obj != null)
+			object packet = ((quickPacketQueue.Count <= 0) ? null : quickPacketQueue.Dequeue());
+			if (packet != null)
 			{
-				System.Type type = obj.GetType();
+				System.Type type = packet.GetType();
 				if (handlerTable.ContainsKey(type))
 				{
 					Debug.Log("Quick Packet Queue Deque! " + type.Name);
-					StartCoroutine(handlerTable[type](obj));
+					StartCoroutine(handlerTable[type](packet));
 				}
 				return;
 			}
 		}
 		lock (packetQueue)
 		{
-			object obj2 = ((packetQueue.Count <= 0) ? null : packetQueue.Dequeue());
-			if (obj2 != null)
+			object packet = ((packetQueue.Count <= 0) ? null : packetQueue.Dequeue());
+			if (packet != null)
 			{
-				System.Type type2 = obj2.GetType();
-				if (handlerTable.ContainsKey(type2))
+				System.Type type = packet.GetType();
+				if (handlerTable.ContainsKey(type))
 				{
-					Debug.Log("Packet Queue Deque! " + type2.Name);
-					StartCoroutine(handlerTable[type2](obj2));
+					Debug.Log("Packet Queue Deque! " + type.Name);
+					StartCoroutine(handlerTable[type](packet));
 				}
 				else
 				{
-					Debug.Log("Received Game Packet, but Not handled. " + obj2.GetType().Name);
+					Debug.Log("Received Game Packet, but Not handled. " + packet.GetType().Name);
 				}
 			}
 		}
@@ -1110,8 +1110,8 @@ public class SolleviaSlotManager : MonoBehaviour
 	public void socialResultPopClose()
 	{
 		objManager.setSocialPoint(0L);
-		long[] array = new long[6];
-		userInfoManager.setUsersSoclaiPoint(array);
+		long[] socialPoints = new long[6];
+		userInfoManager.setUsersSoclaiPoint(socialPoints);
 		// Resets the round so the saved time packet replayed next is adopted as the current round.
 		nSocialIndex = -1;
 		if (pointTimePck != null)
@@ -1302,9 +1302,8 @@ public class SolleviaSlotManager : MonoBehaviour
 	{
 		if (result == MGASClient.RESULT.SUCCESS)
 		{
-			string aJSONString = text;
-			Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", aJSONString));
-			JSONNode node = JSON.Parse(aJSONString);
+			Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
+			JSONNode node = JSON.Parse(text);
 			if (node != null)
 			{
 				Debug.Log("EQManager::ReceiveApi Node:" + node);
@@ -1319,8 +1318,8 @@ public class SolleviaSlotManager : MonoBehaviour
 						break;
 					}
 					int aBonus = node["List"]["BONUS_TYPE"].AsInt;
-					int num = node["List"]["REMAIN_SECOND"].AsInt;
-					GameManager.Instance.RegisterTimeBonus(aBonus, num);
+					int remainSeconds = node["List"]["REMAIN_SECOND"].AsInt;
+					GameManager.Instance.RegisterTimeBonus(aBonus, remainSeconds);
 					break;
 				}
 				case "21":
