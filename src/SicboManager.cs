@@ -448,7 +448,7 @@ public class SicboManager : Manager {
 	{
 		// Chip animation and the label refresh run only during BET_TIME; updateMyBet in the caller
 		// still adds the amount in every state.
-		if (dwTableState != (uint)FPDefineSB.SB_STATE_BET_TIME)
+		if (dwTableState != FPDefineSB.SB_STATE_BET_TIME)
 			return;
 
 		setTotalbetLabel();
@@ -730,8 +730,8 @@ public class SicboManager : Manager {
 
 		MPCS_SB_SELECT_RES pck = new MPCS_SB_SELECT_RES();
 		
-		pck.bMoneyType = (byte)7;
-		pck.bBetTarget = (byte)0;
+		pck.bMoneyType = 7;
+		pck.bBetTarget = 0;
 		
 		pck.dwTableActionID = dwTableActionID;
 		pck.HWord = 4107;
@@ -1347,7 +1347,7 @@ public class SicboManager : Manager {
 
 		}
 		
-		if( dwTableState == (uint)FPDefineSB.SB_STATE_BET_TIME) // 게임 중간에 들어왔을때. 
+		if( dwTableState == FPDefineSB.SB_STATE_BET_TIME) // 게임 중간에 들어왔을때. 
 		{
 			Debug.Log("SB_STATE_BET_TIME");
 			
@@ -1358,19 +1358,19 @@ public class SicboManager : Manager {
 				betBtData[(ME_BetPlace)i].btLight.setFadeAni(3,30);
 			}
 		}
-		else if(dwTableState == (uint)FPDefineSB.SB_STATE_START_TIME)
+		else if(dwTableState == FPDefineSB.SB_STATE_START_TIME)
 		{
 			Debug.Log("SB_STATE_START_TIME");
 		}
-		else if( dwTableState == (uint)FPDefineSB.SB_STATE_DICE) // 다이스 값이 이미 결정된 후에 들어옴. 
+		else if( dwTableState == FPDefineSB.SB_STATE_DICE) // 다이스 값이 이미 결정된 후에 들어옴. 
 		{
 			Debug.Log("SB_STATE_DICE");   		
 			StartCoroutine( showDiceRoll());
 		}
-		else if( dwTableState == (uint)FPDefineSB.SB_STATE_END) {
+		else if( dwTableState == FPDefineSB.SB_STATE_END) {
 			Debug.Log("SB_STATE_END");
 		}
-		else if( dwTableState == (uint)FPDefineSB.SB_STATE_NONE) {
+		else if( dwTableState == FPDefineSB.SB_STATE_NONE) {
 			Debug.Log("SB_STATE_NONE");
 			betTimer.timeCount = pck.bTime;
 		}
@@ -1572,24 +1572,24 @@ public class SicboManager : Manager {
 		MPSC_TABLE_STATE pck = packet as MPSC_TABLE_STATE;
 		dwTableState		= pck.dwTableState;
 		
-		if( dwTableState == (uint)FPDefineSB.SB_STATE_BET_TIME) // 게임 중간에 들어왔을때. 
+		if( dwTableState == FPDefineSB.SB_STATE_BET_TIME) // 게임 중간에 들어왔을때. 
 		{
 			Debug.Log("SB_STATE_BET_TIME");
 		}
-		else if(dwTableState == (uint)FPDefineSB.SB_STATE_START_TIME)
+		else if(dwTableState == FPDefineSB.SB_STATE_START_TIME)
 		{
 			cleanStage();
 			Debug.Log("SB_STATE_START_TIME");
 		}
-		else if( dwTableState == (uint)FPDefineSB.SB_STATE_DICE) // 다이스 값이 이미 결정된 후에 들어옴. 
+		else if( dwTableState == FPDefineSB.SB_STATE_DICE) // 다이스 값이 이미 결정된 후에 들어옴. 
 		{
 			Debug.Log("SB_STATE_DICE");   	
 
 		}
-		else if( dwTableState == (uint)FPDefineSB.SB_STATE_END) {
+		else if( dwTableState == FPDefineSB.SB_STATE_END) {
 			Debug.Log("SB_STATE_END");
 		}
-		else if( dwTableState == (uint)FPDefineSB.SB_STATE_NONE) {
+		else if( dwTableState == FPDefineSB.SB_STATE_NONE) {
 			Debug.Log("SB_STATE_NONE");
 		}
 		
@@ -1663,7 +1663,7 @@ public class SicboManager : Manager {
 			return;
 		MPCS_SB_SELECT_RES pck;
 
-		if(dwTableState == (uint)FPDefineSB.SB_STATE_BET_TIME)
+		if(dwTableState == FPDefineSB.SB_STATE_BET_TIME)
 		{
 			pck = new MPCS_SB_SELECT_RES();
 			pck.HWord = 4107;
@@ -1715,7 +1715,7 @@ public class SicboManager : Manager {
 		
 		MPCS_SB_SELECT_RES pck;		
 		
-		if(dwTableState == (uint)FPDefineSB.SB_STATE_BET_TIME)
+		if(dwTableState == FPDefineSB.SB_STATE_BET_TIME)
 		{
 			Debug.Log("OnClickReBet SendSelectRes(type:Rebet)");
 			
@@ -1776,7 +1776,7 @@ public class SicboManager : Manager {
 		else if (pck.bTimerType == 1) {
 			
 			Debug.Log("SetTimer @#$$$$$$$$$ "+pck.bTime);
-			if( dwTableState == (uint)FPDefineSB.SB_STATE_BET_TIME)
+			if( dwTableState == FPDefineSB.SB_STATE_BET_TIME)
 			{
 				betTimer.setTimer(pck.bTime, endBetTime);
 				for(int i = 0; i < 35; i++)
