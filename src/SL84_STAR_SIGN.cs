@@ -9,7 +9,7 @@ public class SL84_STAR_SIGN
 {
     public byte bSignType;
     public byte bMaxSignGauge;
-    public byte[] bAssign = new byte[(int)FPDefineSL84.SL84_MAX_STAR_GAUGE];
+    public byte[] bAssign = new byte[FPDefineSL84.SL84_MAX_STAR_GAUGE];
 
     public SL84_STAR_SIGN()
     {

@@ -3,12 +3,12 @@ using UnityEngine;
 public class SL89_BONUS_INFO
 {
     public byte bBonusStep;
-    public byte[] bClockIndex = new byte[(int)FPDefineSL89.SL89_CLOCK_KIND];
-    public byte[] bClockType = new byte[(int)FPDefineSL89.SL89_CLOCK_KIND];
+    public byte[] bClockIndex = new byte[FPDefineSL89.SL89_CLOCK_KIND];
+    public byte[] bClockType = new byte[FPDefineSL89.SL89_CLOCK_KIND];
     /// <summary>
     /// Holds ushort values despite the b prefix, so each entry reads two bytes.
     /// </summary>
-    public ushort[] bClockValue = new ushort[(int)FPDefineSL89.SL89_CLOCK_KIND];
+    public ushort[] bClockValue = new ushort[FPDefineSL89.SL89_CLOCK_KIND];
 
     public long n64BetMoney;
 
