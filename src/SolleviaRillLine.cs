@@ -585,7 +585,7 @@ public class SolleviaRillLine : MonoBehaviour
     public System.Collections.Generic.List<SolleviaSymbol> getVariableWildSymbol()
     {
         Debug.LogWarning("ScatterParticle   start   3333");
-        System.Collections.Generic.List<SolleviaSymbol> list = new System.Collections.Generic.List<SolleviaSymbol>();
+        System.Collections.Generic.List<SolleviaSymbol> wildSymbols = new System.Collections.Generic.List<SolleviaSymbol>();
         for (int i = 0; i < objMark.Length; i++)
         {
             SolleviaSymbol cSolleviaSymbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<SolleviaSymbol>();
@@ -595,16 +595,16 @@ public class SolleviaRillLine : MonoBehaviour
                 Debug.LogWarning("ScatterParticle   start   44444");
                 // Depth grows by 1.2 per row, so row 2 gets 2.4, which keeps the rows in order.
                 cSolleviaSymbol.tDepth = i * 1.2f;
-                list.Add(cSolleviaSymbol);
+                wildSymbols.Add(cSolleviaSymbol);
             }
         }
-        return list;
+        return wildSymbols;
     }
 
     public System.Collections.Generic.List<SolleviaSymbol> getVariableSymbol()
     {
         Debug.LogWarning("ScatterParticle   start   3333");
-        System.Collections.Generic.List<SolleviaSymbol> list = new System.Collections.Generic.List<SolleviaSymbol>();
+        System.Collections.Generic.List<SolleviaSymbol> wildSymbols = new System.Collections.Generic.List<SolleviaSymbol>();
         for (int i = 0; i < objMark.Length; i++)
         {
             SolleviaSymbol cSolleviaSymbol = rillObjs[N_Utils.makeArrIndex(rillObjs.Length, moveHeaderIndex - objMark.Length / 2 + i)].GetComponent<SolleviaSymbol>();
@@ -613,10 +613,10 @@ public class SolleviaRillLine : MonoBehaviour
             {
                 Debug.LogWarning("ScatterParticle   start   44444");
                 cSolleviaSymbol.tDepth = i * 1.2f;
-                list.Add(cSolleviaSymbol);
+                wildSymbols.Add(cSolleviaSymbol);
             }
         }
-        return list;
+        return wildSymbols;
     }
 
     public void FreeSpinWild(int rillLineNum)

@@ -313,7 +313,7 @@ public class SolleviaUserManager : MonoBehaviour {
 	/// </summary>
 	public void showSocialResult (MPSC_SL89_POINT_PAYMENT resultData) {
 		socialPointResultPop.SetActive(true);		
-		AudioManager.Instance.SetSound((int)AudioManager.Bgm.SOCIAL_POINT_POPUP);
+		AudioManager.Instance.SetSound(AudioManager.Bgm.SOCIAL_POINT_POPUP);
 		N_SocialResultListType tResultType = socialPointResultPop.GetComponent<N_SocialResultListType>();
 		tResultType.setCallBackObj(slotManager.gameObject);
 		List<N_SocialResultUserData> tDatas = new List<N_SocialResultUserData>();
