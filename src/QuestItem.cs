@@ -331,14 +331,14 @@ public class QuestItem : MonoBehaviour
                             // A remaining count of 0 means that quest has just been finished.
                             if (reward.all_complete_cnt == 0) {
                                 QuestManager.Instance.CheckCompleteQuest (reward.all_quest_seq, 1);
-                                GameObject obj = PopupManager.Instance.FindQuestWindow ();
-                                if (obj != null) {
-                                    obj.SendMessage ("UpdateQuestItem", reward);
+                                GameObject questWindow = PopupManager.Instance.FindQuestWindow ();
+                                if (questWindow != null) {
+                                    questWindow.SendMessage ("UpdateQuestItem", reward);
                                 }
                             } else {
-                                GameObject obj = PopupManager.Instance.FindQuestWindow ();
-                                if (obj != null) {
-                                    obj.SendMessage ("UpdateQuestItem", reward);
+                                GameObject questWindow = PopupManager.Instance.FindQuestWindow ();
+                                if (questWindow != null) {
+                                    questWindow.SendMessage ("UpdateQuestItem", reward);
                                 }
                             }
                         }

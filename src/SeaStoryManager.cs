@@ -465,7 +465,7 @@ public class SeaStoryManager : MonoBehaviour
             isAutoSpin = true;
             objManager.setAutoSpin(1);
             nowAutoSpinCnt = p_autoSpinCnt;
-            if (gameStatus == eSLGameStatus.End && bFreeSpin_Count == (int)0)
+            if (gameStatus == eSLGameStatus.End && bFreeSpin_Count == 0)
             {
                 objManager.betBt.SetActive(false);
                 nowAutoSpinCnt--;

@@ -51,11 +51,11 @@ public class SetBankrup : MonoBehaviour
 					// store; both release the flag when they close.
 					if(N_GData.instance.starterPackOrderCnt == 0)
 					{
-						(_popup as GameObject).GetComponent<N_StarterStore>().SetOnClose(new OnCBEvent(OnCloseOffer));
+						_popup.GetComponent<N_StarterStore>().SetOnClose(new OnCBEvent(OnCloseOffer));
 					}
 					else
 					{
-						(_popup as GameObject).GetComponent<N_StorePop>().SetOnClose(new OnCBEvent(OnCloseOffer));
+						_popup.GetComponent<N_StorePop>().SetOnClose(new OnCBEvent(OnCloseOffer));
 					}
 				}
 			}
