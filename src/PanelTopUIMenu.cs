@@ -869,10 +869,9 @@ public class PanelTopUIMenu : MonoBehaviour {
 
 	private void ApiProfileInfoCallback(MGASClient.RESULT result, String text) {
 		if (result == MGASClient.RESULT.SUCCESS) {
-			string buffer = text;
-			Debug.Log(string.Format("accountInfoResult => {0}", buffer));
+			Debug.Log(string.Format("accountInfoResult => {0}", text));
 
-			JSONNode json = JSONNode.Parse(buffer);
+			JSONNode json = JSONNode.Parse(text);
 			if (json == null) {
 				return;
 			}
@@ -915,9 +914,8 @@ public class PanelTopUIMenu : MonoBehaviour {
 
 	private void ApiTotalJackpotMoneyCallback(MGASClient.RESULT result, String text) {
 		if (result == MGASClient.RESULT.SUCCESS) {
-			string buffer = text;
 
-			JSONNode json = JSONNode.Parse(buffer);
+			JSONNode json = JSONNode.Parse(text);
 			if (json == null) {
 				return;
 			}

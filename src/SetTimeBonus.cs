@@ -177,9 +177,8 @@ public class SetTimeBonus : MonoBehaviour {
 	#region Callback
 	private void ApiTimeBonusInfoCallback(RESULT result, string text) {
 		if(result == RESULT.SUCCESS) {
-			var body = text;
-			Debug.Log(string.Format("CBApiTimeBonusInfo => {0}", body));
-			var jNode = JSON.Parse(body);
+			Debug.Log(string.Format("CBApiTimeBonusInfo => {0}", text));
+			var jNode = JSON.Parse(text);
 			if(jNode == null) return;
 
 			// Only the first element of the response array is read.
@@ -233,9 +232,8 @@ public class SetTimeBonus : MonoBehaviour {
 
 	private void ApiTimeBonusCallback(RESULT result, string text) {
 		if(result == RESULT.SUCCESS) {
-			var body = text;
-			Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", body));
-			var jNode = JSON.Parse(body);
+			Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
+			var jNode = JSON.Parse(text);
 			if(jNode == null) return;
 
 			string proc_stat = string.Empty;
