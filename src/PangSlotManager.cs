@@ -384,10 +384,9 @@ public class PangSlotManager : Manager
 			return;
 		}
 		
-		string receiveJson = text;
-		Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", receiveJson));
+		Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
 		
-		JSONNode result_node = JSON.Parse(receiveJson);
+		JSONNode result_node = JSON.Parse(text);
 		
 		if (result_node == null) {
 			return;

@@ -1307,9 +1307,8 @@ public class PirateManager : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string a = text;
-            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", a));
-            JSONNode jsonnode = JSON.Parse(a);
+            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
+            JSONNode jsonnode = JSON.Parse(text);
             if (jsonnode == null)
             {
                 return;

@@ -1160,9 +1160,8 @@ public class SeaStoryManager : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string strContent = text;
-            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", strContent));
-            JSONNode jn = JSON.Parse(strContent);
+            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
+            JSONNode jn = JSON.Parse(text);
             if (jn == null)
                 return;
 
