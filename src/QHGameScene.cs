@@ -2098,10 +2098,9 @@ public class QHGameScene : MonoBehaviour
 			_goBetEventController.sendQuickFoldPck();
 			if(result == MGASClient.RESULT.SUCCESS)
 			{
-				string resString2 = text;
-				Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", resString2));
+				Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
 
-				var node = SimpleJSON.JSON.Parse(resString2);
+				var node = SimpleJSON.JSON.Parse(text);
 				if(node == null)
 				{
 					return;

@@ -952,9 +952,8 @@ public class RouletteManager : MonoBehaviour
 			FailedCBApiTimeBonus();
 			return;
 		}
-		string message = text;
-		Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", message));
-		JSONNode node = JSON.Parse(message);
+		Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
+		JSONNode node = JSON.Parse(text);
 		if (node == null)
 		{
 			return;
@@ -1861,9 +1860,8 @@ public class RouletteManager : MonoBehaviour
 		{
 			return;
 		}
-		string response = text;
-		Debug.Log("sendRouletteEventEnd ResponseApi => " + response);
-		JSONNode node = JSONNode.Parse(response);
+		Debug.Log("sendRouletteEventEnd ResponseApi => " + text);
+		JSONNode node = JSONNode.Parse(text);
 		if (node == null)
 		{
 			return;

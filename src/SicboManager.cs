@@ -1126,14 +1126,13 @@ public class SicboManager : Manager {
 	{
 		if (result == RESULT.SUCCESS)
 		{
-			string rData = text;
 
 //				{"Result":{"PROC_STAT":"31","ERRMSG":"타임보너스 정보 조회 실패  !!"}}
 
 //			{"List":{"BONUS_TYPE":3,"REMAIN_SECOND":1175},"Result":{"PROC_STAT":"00","ERRMSG":""}}
 
-			Debug.Log(string.Format("CBApiTimeBonusCollect => {0}",  rData));
-			var node = JSON.Parse(rData);
+			Debug.Log(string.Format("CBApiTimeBonusCollect => {0}",  text));
+			var node = JSON.Parse(text);
 			
 			if (node == null)
 			{
@@ -2206,10 +2205,9 @@ public void OnClickMenu()
 		{
 			if (result == RESULT.SUCCESS)
 			{
-				string rdata = text;
-				Debug.Log("sendSicboEventEnd ResponseApi => " + rdata);		
+				Debug.Log("sendSicboEventEnd ResponseApi => " + text);		
 				
-				var node = JSONNode.Parse(rdata);
+				var node = JSONNode.Parse(text);
 				if (node!=null) {
 					string procStat = string.Empty;
 					
