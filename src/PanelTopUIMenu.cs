@@ -790,8 +790,8 @@ public class PanelTopUIMenu : MonoBehaviour {
 	public void getUserMoneyInfo(GameObject p_callBack = null) {
 		userMoneyCBObj = p_callBack;
 		LMCS_M_USERACCOUNT_INFO_REQ packet = new LMCS_M_USERACCOUNT_INFO_REQ();
-		packet.HWord = 20490;
-		packet.LWord = 45078;
+		packet.HWord = FPPacket_LSMC.HPD_MOBILE;
+		packet.LWord = FPPacket_LSMC.LMCS_M_USERACCOUNT_INFO_REQ_TAG;
 		packet.dwReqIndex = 0;
 		NetworkManager.SendPacketToLobby(packet);
 	}

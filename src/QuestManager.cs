@@ -288,8 +288,8 @@ public class QuestManager : MonoBehaviour {
 		if (listQuestNum.Count > 0)
 		{
 			MPCS_QUEST_ADD packet = new MPCS_QUEST_ADD();
-			packet.HWord = 4;
-				packet.LWord = 16391;
+			packet.HWord = FPPacket.HPD_EVENT;
+				packet.LWord = FPPacket.MPCS_QUEST_ADD_TAG;
 			// The count is a byte, so more than 255 quests would wrap.
 			packet.bAddCount = (byte) listQuestNum.Count;
 			// bType 1 tells the game server to clear progress carried over from earlier in the
@@ -311,8 +311,8 @@ public class QuestManager : MonoBehaviour {
         List<ushort> listQuestNum = new List<ushort>();
         listQuestNum.Add(questSeq);
         MPCS_QUEST_ADD packet = new MPCS_QUEST_ADD();
-        packet.HWord = 4;
-        packet.LWord = 16391;
+        packet.HWord = FPPacket.HPD_EVENT;
+        packet.LWord = FPPacket.MPCS_QUEST_ADD_TAG;
         packet.bAddCount = (byte) listQuestNum.Count;
         packet.bType = 0;
         packet.array = listQuestNum;

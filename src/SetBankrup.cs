@@ -109,8 +109,8 @@ public class SetBankrup : MonoBehaviour
         {
             Debug.Log("Bankrup Send Packet Seatup Time Check!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!");
             MPCS_SitDownReq kPacket = new MPCS_SitDownReq();
-			kPacket.HWord = 19;
-			kPacket.LWord = 49;
+			kPacket.HWord = FPPacket_R.HPD_PLAY_R;
+			kPacket.LWord = FPPacket_R.MPCS_SITDOWN_REQ_TAG;
 			kPacket.bType = 0;
 			kPacket.bAutoSitdownType = 0;
 			kPacket.cSeat = GlobalData.g_bMySeat;

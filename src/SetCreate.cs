@@ -166,7 +166,7 @@ public class SetCreate : MonoBehaviour
 		Debug.Log ("gartatia Table Option Bug Test Number : " + target.wTableOptionNo);
 		
 		NetworkManager.SendPacketToLobby (new LMCS_CreateRoomReq
-		                                  { HWord = 0x5004, LWord = 0x5001,              
+		                                  { HWord = FPPacket_LSMC.HPD_LM_CREATE_ROOM, LWord = FPPacket_LSMC.LMCS_CREATEROOM_REQ_TAG,              
 		                                       create_room = 
 		                                       { bMaxSeat  = bMax, bOptionType = bSpeed, bSINo = target.bSINo, wTableOptionNo = target.wTableOptionNo},
 		                                       cSeat = cSeat,
