@@ -882,8 +882,8 @@ public class PangSlotManager : Manager
 			yield break;
 		}
 		MPCS_SL64_SELECT_REQ selectResPck = new MPCS_SL64_SELECT_REQ();
-		selectResPck.HWord = 0x1040;
-		selectResPck.LWord = 0x0B;
+		selectResPck.HWord = FPPacketSL64.HPD_SL64;
+		selectResPck.LWord = FPPacketSL64.MPCS_SL64_SELECT_REQ_TAG;
 		startSpinTimeToast();
 		PopupManager.Instance.hideJackpotGuide();
 		long gameMoney = GlobalData.g_lGameMoney;

@@ -451,8 +451,8 @@ public class PirateManager : MonoBehaviour
         }
         MPCS_SL66_SELECT_REQ selectResPck = new MPCS_SL66_SELECT_REQ
         {
-            HWord = 4162,
-            LWord = 11
+            HWord = FPPacketSL66.HPD_SL66,
+            LWord = FPPacketSL66.MPCS_SL66_SELECT_REQ_TAG
         };
 
         this.startSpinTimeToast();

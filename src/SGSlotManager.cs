@@ -594,8 +594,8 @@ public class SGSlotManager : MonoBehaviour
 			yield break;
 		}
 		MPCS_SL77_SELECT_REQ selectResPck = new MPCS_SL77_SELECT_REQ();
-		selectResPck.HWord = 4173;
-		selectResPck.LWord = 11;
+		selectResPck.HWord = FPPacketSL77.HPD_SL77;
+		selectResPck.LWord = FPPacketSL77.MPCS_SL77_SELECT_REQ_TAG;
 		Debug.Log("MPCS_SL77_SELECT_REQ sendSpinPacket ");
 		startSpinTimeToast();
 		PopupManager.Instance.hideJackpotGuide();
@@ -1406,8 +1406,8 @@ public class SGSlotManager : MonoBehaviour
 		Debug.Log("bonusResultClose " + p_freeSpinCnt);
 		bonusFreeSpin = (byte)p_freeSpinCnt;
 		MPCS_EMPTY mPCS_EMPTY = new MPCS_EMPTY();
-		mPCS_EMPTY.HWord = 4173;
-		mPCS_EMPTY.LWord = 19;
+		mPCS_EMPTY.HWord = FPPacketSL77.HPD_SL77;
+		mPCS_EMPTY.LWord = FPPacketSL77.MPCS_SL77_BONUS_RESULT_REQ_TAG;
 		addSendPackQueue(mPCS_EMPTY);
 		bonusResult = p_reward;
 	}

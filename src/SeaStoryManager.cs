@@ -587,8 +587,8 @@ public class SeaStoryManager : MonoBehaviour
         }
         MPCS_SL79_SELECT_REQ selectResPck = new MPCS_SL79_SELECT_REQ();
         // Protocol identifier words for this request type, given as fixed values.
-        selectResPck.HWord = 4175;
-        selectResPck.LWord = 11;
+        selectResPck.HWord = FPPacketSL79.HPD_SL79;
+        selectResPck.LWord = FPPacketSL79.MPCS_SL79_SELECT_REQ_TAG;
         Debug.Log("MPCS_SL79_SELECT_REQ sendSpinPacket ");
         startSpinTimeToast();
         PopupManager.Instance.hideJackpotGuide();

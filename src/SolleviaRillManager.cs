@@ -289,8 +289,8 @@ public class SolleviaRillManager : MonoBehaviour
             yield return new WaitForSeconds(isAniSkip ? 1.0f : 2.0f);
             // The bonus wheel waits for this request's answer (OnResBonusInfo) before it spins.
             MPCS_EMPTY infoReq = new MPCS_EMPTY();
-            infoReq.HWord = 4185;
-            infoReq.LWord = 16;
+            infoReq.HWord = FPPacketSL89.HPD_SL89;
+            infoReq.LWord = FPPacketSL89.MPCS_SL89_BONUS_INFO_REQ_TAG;
             slotManager.addSendPackQueue(infoReq);
             hideAllMark();
             slotManager.bonusGame.gameObject.SetActive(true);

@@ -665,8 +665,8 @@ public class SolleviaSlotManager : MonoBehaviour
 			yield break;
 		}
 		MPCS_SL89_SELECT_REQ selectResPck = new MPCS_SL89_SELECT_REQ();
-		selectResPck.HWord = 4185;
-		selectResPck.LWord = 11;
+		selectResPck.HWord = FPPacketSL89.HPD_SL89;
+		selectResPck.LWord = FPPacketSL89.MPCS_SL89_SELECT_REQ_TAG;
 		Debug.Log("MPCS_SL89_SELECT_REQ sendSpinPacket ");
 		startSpinTimeToast();
 		PopupManager.Instance.hideJackpotGuide();
@@ -1533,8 +1533,8 @@ public class SolleviaSlotManager : MonoBehaviour
 	public void SendBonusGetPacket()
 	{
 		MPCS_EMPTY emptyPck = new MPCS_EMPTY();
-		emptyPck.HWord = 4185;
-		emptyPck.LWord = 18;
+		emptyPck.HWord = FPPacketSL89.HPD_SL89;
+		emptyPck.LWord = FPPacketSL89.MPCS_SL89_BONUS_RESULT_REQ_TAG;
 		addSendPackQueue(emptyPck);
 	}
 

@@ -336,7 +336,7 @@ public class TOMBonusGame : MonoBehaviour {
 		// increment.
 		Debug.Log("send bStep " + (bStep - 1));
 			NetworkManager.SendPacketToGame(new MPCS_SL72_BONUS_RESULT_REQ() {
-				HWord = 4168, LWord = 19,
+				HWord = FPPacketSL72.HPD_SL72, LWord = FPPacketSL72.MPCS_SL72_BONUS_RESULT_REQ_TAG,
 				bBonusStep = (byte)(bStep - 1)
 			});
 		// The win is handed to the slot manager before this object disables itself, which stops
