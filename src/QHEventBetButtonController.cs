@@ -926,8 +926,8 @@ public class QHEventBetButtonController : MonoBehaviour {
     public void sendStageEndRes()
     {
         MPCS_STAGE_END_RES pck = new MPCS_STAGE_END_RES();
-        pck.HWord = 3;
-        pck.LWord = 70;
+        pck.HWord = FPPacket.HPD_PLAY;
+        pck.LWord = FPPacket.MPCS_STAGE_END_RES_TAG;
         pck.dwStageNo = _uiStageNo;
         NetworkManager.SendPacketToGame(pck);
     }
@@ -1291,8 +1291,8 @@ public class QHEventBetButtonController : MonoBehaviour {
     void SendJaribium()
     {
         MPCS_TIMEOUT_INFO pck = new MPCS_TIMEOUT_INFO();
-        pck.HWord = 3;
-        pck.LWord = 67;
+        pck.HWord = FPPacket.HPD_PLAY;
+        pck.LWord = FPPacket.MPCS_TIMEOUT_INFO_TAG;
         pck.dwTableActionID = _uiActionID;
         NetworkManager.SendPacketToGame(pck);
     }

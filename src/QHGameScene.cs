@@ -312,15 +312,15 @@ public class QHGameScene : MonoBehaviour
             if (isQuickHoldem == true)
 			{
 			    Debug.Log("sendTableMove res 2 - 1");
-			    sendPacket.HWord = 4098; //receiveHWord
+			    sendPacket.HWord = FPPacketHO.HPD_QHO; //receiveHWord
 			}
 			else
 			{
 				Debug.Log("sendTableMove res 2 - 2");
-				sendPacket.HWord = 4097; //receiveHWord
+				sendPacket.HWord = FPPacketHO.HPD_HO; //receiveHWord
 			}
 			Debug.Log("sendTableMove res 3");
-            sendPacket.LWord = 360; //receiveLWord
+            sendPacket.LWord = FPPacketHO.MPCS_HO_TABLEMOVE_RES_TAG; //receiveLWord
 			Debug.Log("sendTableMove res 4");
             sendPacket.wTableNo = targetWTableNo;
 			Debug.Log("sendTableMove res 5");
@@ -532,13 +532,13 @@ public class QHGameScene : MonoBehaviour
 
 			if (isQuickHoldem == true)
 			{
-				sendPacket.HWord = 8194; //receiveHWord
+				sendPacket.HWord = FPPacketHO_R.HPD_RQHO; //receiveHWord
 			}
 			else
 			{
-				sendPacket.HWord = 8193; //receiveHWord
+				sendPacket.HWord = FPPacketHO_R.HPD_RHO; //receiveHWord
 			}
-			sendPacket.LWord = 259; //receiveLWord
+			sendPacket.LWord = FPPacketHO_R.MPCS_HO_CLIENTOPTION_INFO_TAG; //receiveLWord
 			sendPacket.bUseAutoRebuy = bAutoRebuy;
 			sendPacket.bRebuyPercent = bAutoRebuyPer;
 			NetworkManager.SendPacketToGame(sendPacket);
@@ -790,13 +790,13 @@ public class QHGameScene : MonoBehaviour
 			MPCS_HO_CLIENTOPTION_INFO sendPacket = new MPCS_HO_CLIENTOPTION_INFO();
 			if (isQuickHoldem == true)
 			{
-				sendPacket.HWord = 8194; //receiveHWord
+				sendPacket.HWord = FPPacketHO_R.HPD_RQHO; //receiveHWord
 			}
 			else
 			{
-				sendPacket.HWord = 8193; //receiveHWord
+				sendPacket.HWord = FPPacketHO_R.HPD_RHO; //receiveHWord
 			}
-			sendPacket.LWord = 259; //receiveLWord
+			sendPacket.LWord = FPPacketHO_R.MPCS_HO_CLIENTOPTION_INFO_TAG; //receiveLWord
 			sendPacket.bUseAutoRebuy = bAutoRebuy;
 			sendPacket.bRebuyPercent = bAutoRebuyPer;
 			NetworkManager.SendPacketToGame(sendPacket);
@@ -1312,8 +1312,8 @@ public class QHGameScene : MonoBehaviour
 			optionUI.initBuyIn(pck);
 			
 			MPCS_AccountReq buyPacket = new MPCS_AccountReq();
-			buyPacket.HWord = 19;
-			buyPacket.LWord = 53;
+			buyPacket.HWord = FPPacket_R.HPD_PLAY_R;
+			buyPacket.LWord = FPPacket_R.MPCS_ACCOUNT_REQ_TAG;
 			buyPacket.bType = 0;
 			// This sends the buy-in set by the option UI right after it is filled from the packet.
 			buyPacket.n64Cash = optionUI.getBuyInMoney();
@@ -1725,8 +1725,8 @@ public class QHGameScene : MonoBehaviour
 	public void updateRebuyState()
 	{
 		MPCS_AUTO_REBUY packet = new MPCS_AUTO_REBUY();
-		packet.HWord = 19;
-		packet.LWord = 58;
+		packet.HWord = FPPacket_R.HPD_PLAY_R;
+		packet.LWord = FPPacket_R.MPCS_AUTO_REBUY_TAG;
 		
 		// The server gets the current toggle and buy-in amount. It is sent on the first seat and
 		// on each quick hold'em toggle.
@@ -1814,7 +1814,7 @@ public class QHGameScene : MonoBehaviour
     public void OnClickTransfer()
     {
 		Debug.Log("Transfer");
-		NetworkManager.SendPacketToGame(new MPCS_TransferReq(){HWord = 19, LWord = 114});
+		NetworkManager.SendPacketToGame(new MPCS_TransferReq(){HWord = FPPacket_R.HPD_PLAY_R, LWord = FPPacket_R.MPCS_TRANSFER_REQ_TAG});
     }
 
     #region 이모티콘

@@ -412,8 +412,8 @@ public class RLUserProfile : MonoBehaviour
 		AudioManager.Instance.SetSound(SOUND_INDEX.SND500);
 
 		MPCS_SitDownReq kPck = new MPCS_SitDownReq();
-		kPck.HWord = 19;
-		kPck.LWord = 49;
+		kPck.HWord = FPPacket_R.HPD_PLAY_R;
+		kPck.LWord = FPPacket_R.MPCS_SITDOWN_REQ_TAG;
 		kPck.bType = 1;
 		kPck.bAutoSitdownType = 0;
 		kPck.cSeat = seatIndex;

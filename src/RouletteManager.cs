@@ -476,8 +476,8 @@ public class RouletteManager : MonoBehaviour
 	{
 		MPCS_RL_SELECT_RES selectRes = new MPCS_RL_SELECT_RES();
 		selectRes.dwTableActionID = dwTableActionID;
-		selectRes.HWord = 4110;
-		selectRes.LWord = 12;
+		selectRes.HWord = FPPacketRL.HPD_RL;
+		selectRes.LWord = FPPacketRL.MPCS_RL_SELECT_RES_TAG;
 		selectRes.wKeyIndex = 0;
 		selectRes.bRelay = 0;
 		selectRes.bPacketType = 0;
@@ -492,8 +492,8 @@ public class RouletteManager : MonoBehaviour
 	{
 		MPCS_RL_SELECT_RES selectRes = new MPCS_RL_SELECT_RES();
 		selectRes.dwTableActionID = dwTableActionID;
-		selectRes.HWord = 4110;
-		selectRes.LWord = 12;
+		selectRes.HWord = FPPacketRL.HPD_RL;
+		selectRes.LWord = FPPacketRL.MPCS_RL_SELECT_RES_TAG;
 		selectRes.wKeyIndex = 0;
 		selectRes.bRelay = 0;
 		selectRes.bPacketType = 0;
@@ -506,8 +506,8 @@ public class RouletteManager : MonoBehaviour
 		objManager.hideBetChips();
 		MPCS_RL_SELECT_RES selectRes = new MPCS_RL_SELECT_RES();
 		selectRes.dwTableActionID = dwTableActionID;
-		selectRes.HWord = 4110;
-		selectRes.LWord = 12;
+		selectRes.HWord = FPPacketRL.HPD_RL;
+		selectRes.LWord = FPPacketRL.MPCS_RL_SELECT_RES_TAG;
 		selectRes.wKeyIndex = 0;
 		selectRes.bRelay = 0;
 		selectRes.bPacketType = 0;
@@ -1006,8 +1006,8 @@ public class RouletteManager : MonoBehaviour
 		N_AchieveManager.Instance.popNextAchieve();
 		MPCS_STAGE_END_RES packet = new MPCS_STAGE_END_RES
 		{
-			HWord = 3,
-			LWord = 70,
+			HWord = FPPacket.HPD_PLAY,
+			LWord = FPPacket.MPCS_STAGE_END_RES_TAG,
 			dwStageNo = dwStageNo
 		};
 		NetworkManager.SendPacketToGame(packet);
@@ -1361,8 +1361,8 @@ public class RouletteManager : MonoBehaviour
 			tipObj.SetActive(false);
 			Debug.Log("OnClickReBet SendSelectRes(type:Rebet)");
 			MPCS_RL_SELECT_RES selectRes = new MPCS_RL_SELECT_RES();
-			selectRes.HWord = 4110;
-			selectRes.LWord = 12;
+			selectRes.HWord = FPPacketRL.HPD_RL;
+			selectRes.LWord = FPPacketRL.MPCS_RL_SELECT_RES_TAG;
 			selectRes.dwTableActionID = dwTableActionID;
 			selectRes.wKeyIndex = 0;
 			selectRes.bRelay = 0;
@@ -1619,8 +1619,8 @@ public class RouletteManager : MonoBehaviour
 		otherTableBt.SetActive(false);
 		MPCS_TransferReq packet = new MPCS_TransferReq
 		{
-			HWord = 19,
-			LWord = 114
+			HWord = FPPacket_R.HPD_PLAY_R,
+			LWord = FPPacket_R.MPCS_TRANSFER_REQ_TAG
 		};
 		NetworkManager.SendPacketToGame(packet);
 	}

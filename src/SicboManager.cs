@@ -714,8 +714,8 @@ public class SicboManager : Manager {
 		
 		
 		pck.dwTableActionID = dwTableActionID;
-		pck.HWord = 4107;
-		pck.LWord = 274;//벳팅정보 보내기
+		pck.HWord = FPPacketSB.HPD_SB;
+		pck.LWord = FPPacketSB.MPCS_SB_SELECT_RES_TAG;//벳팅정보 보내기
 		pck.wBetAmount = wBetAmount;
 		pck.wKeyIndex  = 0;
 		pck.bRelay     = 0;
@@ -734,8 +734,8 @@ public class SicboManager : Manager {
 		pck.bBetTarget = 0;
 		
 		pck.dwTableActionID = dwTableActionID;
-		pck.HWord = 4107;
-		pck.LWord = 274;//벳팅정보 보내기
+		pck.HWord = FPPacketSB.HPD_SB;
+		pck.LWord = FPPacketSB.MPCS_SB_SELECT_RES_TAG;//벳팅정보 보내기
 		pck.wBetAmount = wBetAmount;
 		pck.wKeyIndex  = 0;
 		pck.bRelay     = 0;
@@ -1228,7 +1228,7 @@ public class SicboManager : Manager {
 		{
 			yield return null;	
 		}
-		NetworkManager.SendPacketToGame(new MPCS_STAGE_END_RES(){HWord = 3, LWord = 70, dwStageNo = dwStageNo});
+		NetworkManager.SendPacketToGame(new MPCS_STAGE_END_RES(){HWord = FPPacket.HPD_PLAY, LWord = FPPacket.MPCS_STAGE_END_RES_TAG, dwStageNo = dwStageNo});
 		isStageEnded = false;
 		NetworkLock = false;
 	}
@@ -1665,8 +1665,8 @@ public class SicboManager : Manager {
 		if(dwTableState == FPDefineSB.SB_STATE_BET_TIME)
 		{
 			pck = new MPCS_SB_SELECT_RES();
-			pck.HWord = 4107;
-			pck.LWord = 274;
+			pck.HWord = FPPacketSB.HPD_SB;
+			pck.LWord = FPPacketSB.MPCS_SB_SELECT_RES_TAG;
 			pck.bMoneyType =6;//UI 갱신할때 버튼 셋팅
 			pck.dwTableActionID = dwTableActionID;
 			pck.wKeyIndex		= 0;
@@ -1719,8 +1719,8 @@ public class SicboManager : Manager {
 			Debug.Log("OnClickReBet SendSelectRes(type:Rebet)");
 			
 			pck = new MPCS_SB_SELECT_RES();
-			pck.HWord = 4107;
-			pck.LWord = 274;
+			pck.HWord = FPPacketSB.HPD_SB;
+			pck.LWord = FPPacketSB.MPCS_SB_SELECT_RES_TAG;
 			pck.bMoneyType = 6;//UI 갱신할때 버튼 셋팅
 			pck.dwTableActionID = dwTableActionID;
 			pck.wKeyIndex		= 0;
@@ -1907,8 +1907,8 @@ public void OnClickMenu()
 		Debug.Log ("OnClickTransfer");
 		otherTableBt.SetActive(false);
 			MPCS_TransferReq pck = new MPCS_TransferReq();
-			pck.HWord = 19;
-			pck.LWord = 114;
+			pck.HWord = FPPacket_R.HPD_PLAY_R;
+			pck.LWord = FPPacket_R.MPCS_TRANSFER_REQ_TAG;
 			NetworkManager.SendPacketToGame(pck);
 		
 	}

@@ -368,8 +368,8 @@ public class SicboUserProfile : MonoBehaviour
 
 
         MPCS_SitDownReq packet = new MPCS_SitDownReq();
-        packet.HWord = 0x13;
-        packet.LWord = 0x31;
+        packet.HWord = FPPacket_R.HPD_PLAY_R;
+        packet.LWord = FPPacket_R.MPCS_SITDOWN_REQ_TAG;
         packet.bType = 1;
         packet.bAutoSitdownType = 0;
         packet.cSeat = seatIndex;
