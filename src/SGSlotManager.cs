@@ -1405,10 +1405,10 @@ public class SGSlotManager : MonoBehaviour
 		objManager.AllUIShow();
 		Debug.Log("bonusResultClose " + p_freeSpinCnt);
 		bonusFreeSpin = (byte)p_freeSpinCnt;
-		MPCS_EMPTY mPCS_EMPTY = new MPCS_EMPTY();
-		mPCS_EMPTY.HWord = FPPacketSL77.HPD_SL77;
-		mPCS_EMPTY.LWord = FPPacketSL77.MPCS_SL77_BONUS_RESULT_REQ_TAG;
-		addSendPackQueue(mPCS_EMPTY);
+		MPCS_EMPTY emptyPck = new MPCS_EMPTY();
+		emptyPck.HWord = FPPacketSL77.HPD_SL77;
+		emptyPck.LWord = FPPacketSL77.MPCS_SL77_BONUS_RESULT_REQ_TAG;
+		addSendPackQueue(emptyPck);
 		bonusResult = p_reward;
 	}
 
