@@ -678,7 +678,7 @@ public class TOMRillManager : MonoBehaviour
 
             yield return new WaitForSeconds(2f);
 
-			NetworkManager.SendPacketToGame(new MPCS_EMPTY { HWord = 4168, LWord = 16 });
+			NetworkManager.SendPacketToGame(new MPCS_EMPTY { HWord = FPPacketSL72.HPD_SL72, LWord = FPPacketSL72.MPCS_SL72_BONUS_INFO_REQ_TAG });
 			// isBonusGame is cleared only after the packet is sent, so this branch runs once per
 			// bonus result.
 			isBonusGame = false;

@@ -515,7 +515,7 @@ public class TOMSlotManager : MonoBehaviour
 
         MPCS_SL72_SELECT_REQ selectResPck = new MPCS_SL72_SELECT_REQ();
         selectResPck.HWord = FPPacketSL72.HPD_SL72;
-        selectResPck.LWord = (byte)FPPacketSL72.MPCS_SL72_SELECT_REQ_TAG;
+        selectResPck.LWord = FPPacketSL72.MPCS_SL72_SELECT_REQ_TAG;
         
         Debug.Log("MPCS_SL72_SELECT_REQ sendSpinPacket ");
 

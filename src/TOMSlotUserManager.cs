@@ -288,7 +288,7 @@ public class TOMSlotUserManager : MonoBehaviour {
             }
             else
             {
-				return ((long)y.userSocialPoint).CompareTo((long)x.userSocialPoint);
+				return (y.userSocialPoint).CompareTo(x.userSocialPoint);
             }
         });
     }

@@ -129,7 +129,7 @@ public class TOMSlotUserProfile : MonoBehaviour {
             {
                 // Gain is the rise over the value currently shown; e.g. showing 300 and receiving
                 // 450 pops up 150.
-                showGainMoney(p_data.userSocialPoint - (long)userAccount);
+                showGainMoney(p_data.userSocialPoint - userAccount);
             }
 
             changeProfile(p_data);

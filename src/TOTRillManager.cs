@@ -372,7 +372,7 @@ public class TOTRillManager : MonoBehaviour
             yield return new WaitForSeconds(2.0f);
             // Sent once per bonus intro. isBonusGame is cleared right after so a later
             // showScatterSpin ends the spin normally.
-            NetworkManager.SendPacketToGame(new MPCS_EMPTY() { HWord = 4166, LWord = 16 });
+            NetworkManager.SendPacketToGame(new MPCS_EMPTY() { HWord = FPPacketSL70.HPD_SL70, LWord = FPPacketSL70.MPCS_SL70_BONUS_INFO_REQ_TAG });
             isBonusGame = false;
         }
         else
