@@ -576,8 +576,8 @@ public class VegasSlotManager : MonoBehaviour
 		
 		
         MPCS_SL63_SELECT_REQ selectResPck = new MPCS_SL63_SELECT_REQ();
-        selectResPck.HWord = 0x103f;
-        selectResPck.LWord = 2;
+        selectResPck.HWord = FPPacketSocialSL.HPD_SL63;
+        selectResPck.LWord = FPPacketSocialSL.MPCS_SL63_SELECT_REQ_TAG;
 
 
         startSpinTimeToast();
@@ -1124,8 +1124,8 @@ public class VegasSlotManager : MonoBehaviour
         this.tBonusMoney = value;
 
         MPCS_SL63_SELECT_REQ selectResPck = new MPCS_SL63_SELECT_REQ();
-        selectResPck.HWord = 0x103f;
-        selectResPck.LWord = 2;
+        selectResPck.HWord = FPPacketSocialSL.HPD_SL63;
+        selectResPck.LWord = FPPacketSocialSL.MPCS_SL63_SELECT_REQ_TAG;
 
         selectResPck.nBetMoney = 0;
         selectResPck.bPayLine = 0;
@@ -1178,7 +1178,7 @@ public class VegasSlotManager : MonoBehaviour
         else
         {
             this.resultInfoPck = pck;
-            this.resultGainMoney = (long)pck.n64GainMoney;
+            this.resultGainMoney = pck.n64GainMoney;
             
             // Newly awarded spins are the server count minus the local count. The byte cast wraps
             // if the server count is lower, e.g. 1 - 3 gives 254.
@@ -1241,7 +1241,7 @@ public class VegasSlotManager : MonoBehaviour
                 if (GlobalData.g_iUSN == 0 || string.IsNullOrEmpty(GlobalData.g_strLoginToken))
                     return false;
 
-                el.AddURiParam(GlobalData.g_iUSN).AddURiParam(GlobalData.g_strLoginToken).AddURiParam((int)0);
+                el.AddURiParam(GlobalData.g_iUSN).AddURiParam(GlobalData.g_strLoginToken).AddURiParam(0);
                 return true;
             }).SetCallback(ApiTimeBonusCallback));
         }
@@ -1272,8 +1272,8 @@ public class VegasSlotManager : MonoBehaviour
     private void showBonusGame()
     {
         MPCS_SL63_SELECT_REQ selectResPck = new MPCS_SL63_SELECT_REQ();
-        selectResPck.HWord = 0x103f;
-        selectResPck.LWord = 2;
+        selectResPck.HWord = FPPacketSocialSL.HPD_SL63;
+        selectResPck.LWord = FPPacketSocialSL.MPCS_SL63_SELECT_REQ_TAG;
 
         selectResPck.nBetMoney = 0;
         selectResPck.bPayLine = 0;

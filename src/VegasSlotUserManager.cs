@@ -122,7 +122,7 @@ public class VegasSlotUserManager : MonoBehaviour{
 		
 		// The picture arrives later through setUserPicTexture, matched by user number and not by
 		// seat.
-		picDownloader.downLoadTextureWithUserID((int)userDataVS.userNo, p_userInfo.szUserID, new PicDownloadCallBack(setUserPicTexture));
+		picDownloader.downLoadTextureWithUserID(userDataVS.userNo, p_userInfo.szUserID, new PicDownloadCallBack(setUserPicTexture));
 		
 		if(isRefresh){
 			refreshProfiles();
@@ -142,7 +142,7 @@ public class VegasSlotUserManager : MonoBehaviour{
 			userDataVS.userSocialPoint = -1;
 		}
 		
-		picDownloader.downLoadTextureWithUserID((int)userDataVS.userNo, p_userInfo.szUserID, new PicDownloadCallBack(setUserPicTexture));
+		picDownloader.downLoadTextureWithUserID(userDataVS.userNo, p_userInfo.szUserID, new PicDownloadCallBack(setUserPicTexture));
 		
 		if(isRefresh){
 			refreshProfiles();
