@@ -378,8 +378,8 @@ public class VideoPokerManager : MonoBehaviour
 			yield break;
 		}
         MPCS_VP_BET selectResPck = new MPCS_VP_BET();
-        selectResPck.HWord = 0x100f;
-        selectResPck.LWord = (int)FPPacketVP.MPCS_VP_BET_TAG;
+        selectResPck.HWord = FPPacketVP.HPD_VP;
+        selectResPck.LWord = FPPacketVP.MPCS_VP_BET_TAG;
         selectResPck.bBetChipIndex = (byte)objManager.betTabObjs.SelectedIndex;
         selectResPck.bPlayModeHand = (byte)objManager.playIdxHand;
         addSendPackQueue(selectResPck);
@@ -490,8 +490,8 @@ public class VideoPokerManager : MonoBehaviour
 		for (int i = 0; i < 5; i++)
 			Debug.LogWarning("onClickDrawBT  holdSelect[i] : "+holdSelect[i]);
         MPCS_VP_HOLD_AND_DRAW selectResPck = new MPCS_VP_HOLD_AND_DRAW();
-        selectResPck.HWord = 0x100f;
-        selectResPck.LWord = (int)FPPacketVP.MPCS_VP_HOLD_AND_DRAW_TAG;
+        selectResPck.HWord = FPPacketVP.HPD_VP;
+        selectResPck.LWord = FPPacketVP.MPCS_VP_HOLD_AND_DRAW_TAG;
         selectResPck.bHoldSelect = holdSelect;
         addSendPackQueue(selectResPck);
         objManager.setmainBt(3);
@@ -738,8 +738,8 @@ public class VideoPokerManager : MonoBehaviour
     void onClickDoubleUpBtn()
     {
         MPCS_VP_DOUBLE_UP_BET selectResPck = new MPCS_VP_DOUBLE_UP_BET();
-        selectResPck.HWord = 0x100f;
-        selectResPck.LWord = (int)FPPacketVP.MPCS_VP_DOUBLE_UP_BET_TAG;
+        selectResPck.HWord = FPPacketVP.HPD_VP;
+        selectResPck.LWord = FPPacketVP.MPCS_VP_DOUBLE_UP_BET_TAG;
         addSendPackQueue(selectResPck);
         if (DoubleupAdjudge != -1)
         {
@@ -867,7 +867,7 @@ public class VideoPokerManager : MonoBehaviour
 		}
         else
         {
-			GlobalData.userTotalPlayingAccount = (long)pck.i64InPlayMoney;
+			GlobalData.userTotalPlayingAccount = pck.i64InPlayMoney;
             objManager.doubleupPanel.GetComponent<VideoPokerPanelMover>().DisablePanel();
             objManager.doubleUpBT.SetActive(false);
             objManager.doubleUpGroup.SetActive(false);
@@ -877,7 +877,7 @@ public class VideoPokerManager : MonoBehaviour
         }
 
 		// The next double-up round starts from the server's payout after this result.
-		doubleupMoney = (long)pck.n64PayoutAfterAccount;
+		doubleupMoney = pck.n64PayoutAfterAccount;
 
         yield break;
     }
@@ -893,12 +893,12 @@ public class VideoPokerManager : MonoBehaviour
 		Debug.LogWarning("onResDoubleUpCollectResultPacket   totalWinchipUpdater.originalValue : "+totalWinchipUpdater.originalValue);
 		Debug.LogWarning("onResDoubleUpCollectResultPacket   pck.i64PayoutAccount : "+pck.i64PayoutAccount);
 		Debug.LogWarning("onResDoubleUpCollectResultPacket   pck.i64InPlayMoney : "+pck.i64InPlayMoney);
-        if ((long)pck.i64PayoutAccount > 0)
+        if (pck.i64PayoutAccount > 0)
         {
-			showCointEffect((long)pck.i64PayoutAccount);
+			showCointEffect(pck.i64PayoutAccount);
         }
 		scrTopMenu.goUserProfile.GetComponent<CasinoProfile>().UpdateMoneyAni(pck.i64InPlayMoney, 0.5f);
-        GlobalData.userTotalPlayingAccount = (long)pck.i64InPlayMoney;
+        GlobalData.userTotalPlayingAccount = pck.i64InPlayMoney;
 
         if (DoubleupAdjudge != -1)
         {
@@ -920,8 +920,8 @@ public class VideoPokerManager : MonoBehaviour
     public void onCollectBtn()
     {
         MPCS_VP_DOUBLE_UP_COLLECT selectResPck = new MPCS_VP_DOUBLE_UP_COLLECT();
-        selectResPck.HWord = 0x100f;
-        selectResPck.LWord = (int)FPPacketVP.MPCS_VP_DOUBLE_UP_COLLECT_TAG;
+        selectResPck.HWord = FPPacketVP.HPD_VP;
+        selectResPck.LWord = FPPacketVP.MPCS_VP_DOUBLE_UP_COLLECT_TAG;
         addSendPackQueue(selectResPck);
         sndPlayer.playSound((int)eChannel_SCENESFX.SFX_BUTTON);
         objManager.setmainBt(5);
@@ -952,8 +952,8 @@ public class VideoPokerManager : MonoBehaviour
             doubleUpSelectIdx = int.Parse(str);
 
             MPCS_VP_DOUBLE_UP_SELECT selectResPck = new MPCS_VP_DOUBLE_UP_SELECT();
-            selectResPck.HWord = 0x100f;
-            selectResPck.LWord = (int)FPPacketVP.MPCS_VP_DOUBLE_UP_SELECT_TAG;
+            selectResPck.HWord = FPPacketVP.HPD_VP;
+            selectResPck.LWord = FPPacketVP.MPCS_VP_DOUBLE_UP_SELECT_TAG;
             addSendPackQueue(selectResPck);
         }
         else

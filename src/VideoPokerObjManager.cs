@@ -126,9 +126,9 @@ public class VideoPokerObjManager : MonoBehaviour {
 			item.SendMessageOnClickMethodName = "onSelectBetTap";
 			chipLabels[ i ] = betTabObjs.transform.Find("bet"+i).Find("RadioBtn").Find("Graphics").Find("chip").GetComponent<tk2dTextMesh>();
 
-			tk2dUIItem item2 = handTabObjs.transform.Find("bet"+i).Find("RadioBtn").GetComponent<tk2dUIItem>();
-			item2.sendMessageTarget = slotManager.gameObject;
-			item2.SendMessageOnClickMethodName = "onSelectHandTap";
+			tk2dUIItem handItem = handTabObjs.transform.Find("bet"+i).Find("RadioBtn").GetComponent<tk2dUIItem>();
+			handItem.sendMessageTarget = slotManager.gameObject;
+			handItem.SendMessageOnClickMethodName = "onSelectHandTap";
 			handLabels[ i ] = handTabObjs.transform.Find("bet"+i).Find("RadioBtn").Find("Graphics").Find("chip").GetComponent<tk2dTextMesh>();
 		}
 	}
