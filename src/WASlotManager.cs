@@ -520,8 +520,8 @@ public class WASlotManager : MonoBehaviour
 
         MPCS_SL80_SELECT_REQ selectResPck = new MPCS_SL80_SELECT_REQ();
 
-        selectResPck.HWord = 0x1050;
-        selectResPck.LWord = 0x0B;
+        selectResPck.HWord = FPPacketSL80.HPD_SL80;
+        selectResPck.LWord = FPPacketSL80.MPCS_SL80_SELECT_REQ_TAG;
 
         Debug.Log("MPCS_SL80_SELECT_REQ sendSpinPacket ");
 
@@ -993,7 +993,7 @@ public class WASlotManager : MonoBehaviour
                             if (GlobalData.g_iUSN == 0 || string.IsNullOrEmpty(GlobalData.g_strLoginToken)) return false;
                             el.AddURiParam(GlobalData.g_iUSN)
                             .AddURiParam(GlobalData.g_strLoginToken)
-                            .AddURiParam((int)0);   // 최초접속=0
+                            .AddURiParam(0);   // 최초접속=0
                             return true;
                         })
                         )
