@@ -156,7 +156,7 @@ public class WOJBonusDoubleUp : MonoBehaviour {
 	{
 		MPCS_SL75_DOUBLE_BONUS_REQ pck = new MPCS_SL75_DOUBLE_BONUS_REQ();
 		pck.HWord = FPPacketSL75.HPD_SL75;     
-		pck.LWord = (byte)FPPacketSL75.MPCS_SL75_DOUBLE_BONUS_REQ_TAG;   
+		pck.LWord = FPPacketSL75.MPCS_SL75_DOUBLE_BONUS_REQ_TAG;   
 		pck.bChoice = 1;
 
 		NetworkManager.SendPacketToGame(pck);
@@ -213,7 +213,7 @@ public class WOJBonusDoubleUp : MonoBehaviour {
 	{
 		MPCS_SL75_DOUBLE_BONUS_REQ pck = new MPCS_SL75_DOUBLE_BONUS_REQ();
 		pck.HWord = FPPacketSL75.HPD_SL75;     
-		pck.LWord = (byte)FPPacketSL75.MPCS_SL75_DOUBLE_BONUS_REQ_TAG;   
+		pck.LWord = FPPacketSL75.MPCS_SL75_DOUBLE_BONUS_REQ_TAG;   
 		pck.bChoice = p_choice;
 		
 		NetworkManager.SendPacketToGame(pck);

@@ -344,7 +344,7 @@ public class WOJBonusGame : MonoBehaviour {
 		}
 		else
 		{
-			wwManager.wojTopDisplayObj.StartDisplay((int)(PunConst.PUN_TYPE.BONUSGAME), (int)(pck.bonusInfo.bWheelBoard[1, pck.bonusInfo.bResultIndex[1]] * pck.bonusInfo.bWheelBoard[2, pck.bonusInfo.bResultIndex[2]]), 0);
+			wwManager.wojTopDisplayObj.StartDisplay((int)(PunConst.PUN_TYPE.BONUSGAME), pck.bonusInfo.bWheelBoard[1, pck.bonusInfo.bResultIndex[1]] * pck.bonusInfo.bWheelBoard[2, pck.bonusInfo.bResultIndex[2]], 0);
 		}
 		wwManager.rillManager.hideAllMark();
 	}
@@ -386,7 +386,7 @@ public class WOJBonusGame : MonoBehaviour {
 		{
 			MPCS_EMPTY pck = new MPCS_EMPTY();
 			pck.HWord = FPPacketSL75.HPD_SL75;     
-			pck.LWord = (byte)FPPacketSL75.MPCS_SL75_BONUS_RESULT_REQ_TAG;   
+			pck.LWord = FPPacketSL75.MPCS_SL75_BONUS_RESULT_REQ_TAG;   
 			
 			// Sends the bonus finish message, then waits 2 s before closing the bonus game.
 			NetworkManager.SendPacketToGame(pck);

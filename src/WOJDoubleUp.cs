@@ -192,12 +192,12 @@ public class WOJDoubleUp : MonoBehaviour
 	{
 		for (int i = 0; i < 15; i++)
 		{
-			Transform transform = Instantiate(wheelCollPre);
-			transform.parent = wheelObj;
-			transform.localPosition = Vector3.zero;
-			transform.localScale = Vector3.one;
-			transform.localEulerAngles = new Vector3(0f, 0f, 0f - oneAngle * (float)i);
-			transform.name = i.ToString();
+			Transform wheelColl = Instantiate(wheelCollPre);
+			wheelColl.parent = wheelObj;
+			wheelColl.localPosition = Vector3.zero;
+			wheelColl.localScale = Vector3.one;
+			wheelColl.localEulerAngles = new Vector3(0f, 0f, 0f - oneAngle * (float)i);
+			wheelColl.name = i.ToString();
 		}
 	}
 
@@ -375,8 +375,8 @@ public class WOJDoubleUp : MonoBehaviour
 		wwManager.SetNetworkLockTrue();
 		NetworkManager.SendPacketToGame(new MPCS_EMPTY
 		{
-			HWord = 4171,
-			LWord = 20
+			HWord = FPPacketSL75.HPD_SL75,
+			LWord = FPPacketSL75.MPCS_SL75_BONUS_RESULT_REQ_TAG
 		});
 		yield return new WaitForSeconds(2f);
 		wwManager.OnCloseBonusGame(isBonusSuccess);
@@ -405,15 +405,15 @@ public class WOJDoubleUp : MonoBehaviour
 		{
 			NetworkManager.SendPacketToGame(new MPCS_EMPTY
 			{
-				HWord = 4171,
-				LWord = 14
+				HWord = FPPacketSL75.HPD_SL75,
+				LWord = FPPacketSL75.MPCS_SL75_DOUBLE_BONUS_REQ_TAG
 			});
 			return;
 		}
 		wwManager.SetNetworkLock();
 		NetworkManager.SendPacketToGame(new MPCS_EMPTY
 		{
-			HWord = 4171,
+			HWord = FPPacketSL75.HPD_SL75,
 			LWord = 18
 		});
 	}
@@ -538,8 +538,8 @@ public class WOJDoubleUp : MonoBehaviour
 			yield return new WaitForSeconds(6.5f);
 			NetworkManager.SendPacketToGame(new MPCS_EMPTY
 			{
-				HWord = 4171,
-				LWord = 20
+				HWord = FPPacketSL75.HPD_SL75,
+				LWord = FPPacketSL75.MPCS_SL75_BONUS_RESULT_REQ_TAG
 			});
 			yield return new WaitForSeconds(2f);
 			wwManager.OnCloseBonusGame(true);

@@ -519,7 +519,7 @@ public class WOJManager : MonoBehaviour
         isStopDisplay = false;
 
         MPCS_SL75_SELECT_REQ selectResPck = new MPCS_SL75_SELECT_REQ();
-        selectResPck.HWord = 4171;
+        selectResPck.HWord = FPPacketSL75.HPD_SL75;
         selectResPck.LWord = FPPacketSL75.MPCS_SL75_SELECT_REQ_TAG;
 
         startSpinTimeToast();
@@ -790,7 +790,7 @@ public class WOJManager : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
         MPCS_EMPTY reqBonusGame = new MPCS_EMPTY();
-        reqBonusGame.HWord = 4171;
+        reqBonusGame.HWord = FPPacketSL75.HPD_SL75;
         reqBonusGame.LWord = FPPacketSL75.MPCS_SL75_BONUS_INFO_REQ_TAG;
         NetworkManager.SendPacketToGame(reqBonusGame);
 

@@ -140,9 +140,9 @@ public class WOJObjManager : MonoBehaviour
 		// to WOJManager.onSelectBetTap by SendMessage.
 		for (int i = 0; i < 4; i++)
 		{
-			tk2dUIItem component = betTabObjs.transform.Find("bet" + i).Find("RadioBtn").GetComponent<tk2dUIItem>();
-			component.sendMessageTarget = wwManager.gameObject;
-			component.SendMessageOnClickMethodName = "onSelectBetTap";
+			tk2dUIItem item = betTabObjs.transform.Find("bet" + i).Find("RadioBtn").GetComponent<tk2dUIItem>();
+			item.sendMessageTarget = wwManager.gameObject;
+			item.SendMessageOnClickMethodName = "onSelectBetTap";
 			chipLabels[i] = betTabObjs.transform.Find("bet" + i).Find("RadioBtn").Find("Graphics")
 				.Find("chip")
 				.GetComponent<tk2dTextMesh>();
@@ -186,8 +186,8 @@ public class WOJObjManager : MonoBehaviour
 
 	public void EnableBetBt(bool isEnable)
 	{
-		BoxCollider component = betBtSprite.transform.parent.GetComponent<BoxCollider>();
-		component.enabled = isEnable;
+		BoxCollider betBtCollider = betBtSprite.transform.parent.GetComponent<BoxCollider>();
+		betBtCollider.enabled = isEnable;
 		if (isEnable)
 		{
 			betBtSprite.SetSprite("wj_bt_bet");
@@ -261,19 +261,19 @@ public class WOJObjManager : MonoBehaviour
 				break;
 			}
 		}
-		int num = 1;
+		int maxTier = 1;
 		// Finds the highest bet tier the player's level unlocks. Tier 0 is always treated as open;
 		// the loop stops at the first tier whose dwBetLimit exceeds g_bLevel. Example: limits
-		// {0,5,10,20} at level 12 stops with num=3, so num-- gives 2.
-		for (num = 1; num < 4 && GlobalData.g_bLevel >= wwManager.slotOptionInfo.dwBetLimit[num]; num++)
+		// {0,5,10,20} at level 12 stops with maxTier=3, so maxTier-- gives 2.
+		for (maxTier = 1; maxTier < 4 && GlobalData.g_bLevel >= wwManager.slotOptionInfo.dwBetLimit[maxTier]; maxTier++)
 		{
 		}
-		num--;
+		maxTier--;
 		// Clamps the restored selection to an unlocked tier, so a saved default bet from a higher
 		// tier falls back to the best one this level allows.
-		if (betTabObjs.SelectedIndex > num)
+		if (betTabObjs.SelectedIndex > maxTier)
 		{
-			betTabObjs.SelectedIndex = num;
+			betTabObjs.SelectedIndex = maxTier;
 		}
 		setLineBetLabels();
 	}
@@ -310,12 +310,12 @@ public class WOJObjManager : MonoBehaviour
 
 	public long getBetChip()
 	{
-		return (long)n64BetChip[betTabObjs.SelectedIndex];
+		return n64BetChip[betTabObjs.SelectedIndex];
 	}
 
 	public long getMaxBet()
 	{
-		return (long)n64BetChip[3];
+		return n64BetChip[3];
 	}
 
 	public byte freeSpinCnt
@@ -412,9 +412,9 @@ public class WOJObjManager : MonoBehaviour
 
 	public void showVipPop(GameObject p_obj = null)
 	{
-		N_MyAccountPop component = CPopupManager.Instance.showAccount().GetComponent<N_MyAccountPop>();
-		component.showType = 2;
-		component.callbackObj = p_obj;
+		N_MyAccountPop pop = CPopupManager.Instance.showAccount().GetComponent<N_MyAccountPop>();
+		pop.showType = 2;
+		pop.callbackObj = p_obj;
 	}
 
 	public void openVipPop(tk2dUIItem item)
@@ -451,12 +451,12 @@ public class WOJObjManager : MonoBehaviour
 		// Resets the running free-spin winnings at the start of a new free-spin round.
 		wwManager.totalFreeSpinMoney = 0L;
 		// The free-spin banner is a fresh copy, destroyed after 3s.
-		Transform transform = UnityEngine.Object.Instantiate(youHaveFreeSpinObj);
-		transform.Find("txt").Find("cnt").GetComponent<tk2dTextMesh>()
+		Transform freeSpinObj = UnityEngine.Object.Instantiate(youHaveFreeSpinObj);
+		freeSpinObj.Find("txt").Find("cnt").GetComponent<tk2dTextMesh>()
 			.text = p_cnt.ToString();
 		closeTabs();
 		EnableBetBt(false);
-		UnityEngine.Object.Destroy(transform.gameObject, 3f);
+		UnityEngine.Object.Destroy(freeSpinObj.gameObject, 3f);
 	}
 
 	public void showFreeSpinResult(byte p_freeSpinCnt, long p_totalGain, ObjectCallBack p_callback)

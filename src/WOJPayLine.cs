@@ -24,10 +24,8 @@ public class WOJPayLine : MonoBehaviour
 		set
 		{
 			_payLineId = value;
-			int num = _payLineId + 1;
-			string empty = string.Empty;
-			empty = num.ToString();
-			aniName = empty;
+			int lineNumber = _payLineId + 1;
+			aniName = lineNumber.ToString();
 		}
 	}
 

@@ -80,13 +80,13 @@ public class WOJPayTable : MonoBehaviour
 
 	public void setLeft()
 	{
-		int num = pageToggle.SelectedIndex;
-		num--;
-		if (num < 0)
+		int selectedIndex = pageToggle.SelectedIndex;
+		selectedIndex--;
+		if (selectedIndex < 0)
 		{
-			num = 0;
+			selectedIndex = 0;
 		}
-		pageToggle.SelectedIndex = num;
+		pageToggle.SelectedIndex = selectedIndex;
 		setPage();
 	}
 

@@ -86,7 +86,7 @@ public class WOJUserManager : MonoBehaviour {
 	}
 
 	public void setSeatState(MPSC_SEAT_INFO pck) {
-		if(pck.dwSeatState == (uint)FPDefine.MD_ST_NONE ) { // 의미없는 값
+		if(pck.dwSeatState == FPDefine.MD_ST_NONE ) { // 의미없는 값
 			
 			// Looks up by seat because list positions change on every sort.
 			int targetIndex = getUserDataIndex(pck.cSeat);
@@ -96,7 +96,7 @@ public class WOJUserManager : MonoBehaviour {
 			userDatas[targetIndex].userSocialPoint = -1;
 
 			refreshProfiles();
-		}else if( (pck.dwSeatState & (int)FPDefine.MD_ST_SITDOWN ) > 0) {		
+		}else if( (pck.dwSeatState & FPDefine.MD_ST_SITDOWN ) > 0) {		
 
 		}
 	}
