@@ -262,8 +262,8 @@ public class WWBonusGame : MonoBehaviour
         pck = null;
         NetworkManager.SendPacketToGame(new MPCS_SL67_BONUS_INFO_REQ
             {
-                HWord = 4163,
-                LWord = 16,
+                HWord = FPPacketSL67.HPD_SL67,
+                LWord = FPPacketSL67.MPCS_SL67_BONUS_INFO_REQ_TAG,
                 bHitsCnt = (byte) hitCount
             }
         );
@@ -379,8 +379,8 @@ public class WWBonusGame : MonoBehaviour
                     sent = true;
                     NetworkManager.SendPacketToGame(new MPCS_SL67_BONUS_RESULT
                         {
-                            HWord = 4163,
-                            LWord = 18
+                            HWord = FPPacketSL67.HPD_SL67,
+                            LWord = FPPacketSL67.MPCS_SL67_BONUS_RESULT_TAG
                         }
                     );
 

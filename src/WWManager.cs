@@ -378,8 +378,8 @@ public class WWManager : MonoBehaviour
 	{
 		// The list item names must be "autoSpin" followed by an index into autoSpinCnts. int.Parse
 		// throws on any other name.
-		int num = int.Parse(p_item.name.Replace("autoSpin", string.Empty));
-		setAutoSpin(true, objManager.autoSpinCnts[num]);
+		int autoIndex = int.Parse(p_item.name.Replace("autoSpin", string.Empty));
+		setAutoSpin(true, objManager.autoSpinCnts[autoIndex]);
 		objManager.autoSpinList.SetActive(false);
 	}
 
@@ -494,8 +494,8 @@ public class WWManager : MonoBehaviour
 		}
 		sndPlayer.playBGM(0);
 		MPCS_SL67_SELECT_REQ selectResPck = new MPCS_SL67_SELECT_REQ();
-		selectResPck.HWord = 4163;
-		selectResPck.LWord = 11;
+		selectResPck.HWord = FPPacketSL67.HPD_SL67;
+		selectResPck.LWord = FPPacketSL67.MPCS_SL67_SELECT_REQ_TAG;
 		// The toast warns about the network if no result arrives within 10 seconds.
 		// OnResResultInfo stops it.
 		startSpinTimeToast();
@@ -650,13 +650,13 @@ public class WWManager : MonoBehaviour
 	{
 		lock (packetQueue)
 		{
-			object obj = ((packetQueue.Count > 0) ? packetQueue.Dequeue() : null);
-			if (obj != null)
+			object packet = ((packetQueue.Count > 0) ? packetQueue.Dequeue() : null);
+			if (packet != null)
 			{
-				Type type = obj.GetType();
+				Type type = packet.GetType();
 				if (handlerTable.ContainsKey(type))
 				{
-					StartCoroutine(handlerTable[type](obj));
+					StartCoroutine(handlerTable[type](packet));
 				}
 			}
 		}
@@ -777,14 +777,14 @@ public class WWManager : MonoBehaviour
 		}
 		lock (quickPacketQueue)
 		{
-			object obj = ((quickPacketQueue.Count > 0) ? quickPacketQueue.Dequeue() : null);
-			if (obj != null)
+			object packet = ((quickPacketQueue.Count > 0) ? quickPacketQueue.Dequeue() : null);
+			if (packet != null)
 			{
-				Type type = obj.GetType();
+				Type type = packet.GetType();
 				if (handlerTable.ContainsKey(type))
 				{
 					Debug.Log("Quick Packet Queue Deque! " + type.Name);
-					StartCoroutine(handlerTable[type](obj));
+					StartCoroutine(handlerTable[type](packet));
 				}
 				// Returns after a quick packet even if it had no handler, so a normal packet never
 				// runs in the same frame as a quick one.
@@ -793,20 +793,20 @@ public class WWManager : MonoBehaviour
 		}
 		lock (packetQueue)
 		{
-			object obj2 = ((packetQueue.Count > 0) ? packetQueue.Dequeue() : null);
-			if (obj2 == null)
+			object packet = ((packetQueue.Count > 0) ? packetQueue.Dequeue() : null);
+			if (packet == null)
 			{
 				return;
 			}
-			Type type2 = obj2.GetType();
-			if (handlerTable.ContainsKey(type2))
+			Type type = packet.GetType();
+			if (handlerTable.ContainsKey(type))
 			{
-				Debug.Log("Packet Queue Deque! " + type2.Name);
-				StartCoroutine(handlerTable[type2](obj2));
+				Debug.Log("Packet Queue Deque! " + type.Name);
+				StartCoroutine(handlerTable[type](packet));
 			}
 			else
 			{
-				Debug.Log("Received Game Packet, but Not handled. " + obj2.GetType().Name);
+				Debug.Log("Received Game Packet, but Not handled. " + packet.GetType().Name);
 			}
 		}
 	}

@@ -340,7 +340,7 @@ public class WWObjManager : MonoBehaviour {
 
 	public void showVipPop(GameObject p_obj = null){
 		N_MyAccountPop pop = PopupManager.Instance.showAccount().GetComponent<N_MyAccountPop>();
-		pop.showType = (byte)0x02;
+		pop.showType = 0x02;
 		pop.callbackObj = p_obj;
 	}
 
