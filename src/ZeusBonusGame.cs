@@ -124,16 +124,16 @@ public class ZeusBonusGame : MonoBehaviour {
 	}
 
 	void proceedSelect() {			// 조금 느려지는 문제가 있음. 선택한 버튼이 작은 값에서 커짐.
-		int num = 0;
+		int selectType = 0;
 		for (int i = 0; i < bonusGameBtn.Length; i++) {
 			if (bonusGameBtn [i].gameObject != tk2dSelectedItem.gameObject)
 				continue;
 			// selectType is the 1-based button index; 0 is sent when the tapped item is not a
 			// button.
-			num = i + 1;
+			selectType = i + 1;
 			break;
 		}
-		onSelectBonusGame (num);
+		onSelectBonusGame (selectType);
 	}
  
 
@@ -143,8 +143,8 @@ public class ZeusBonusGame : MonoBehaviour {
 		Debug.LogWarning ("onSelectBonusGame      selectType : " + selectType + "         ///   " + (byte)selectType + " isInfoRecieved " + isInfoRecieved); // debug
 
 		MPCS_SL86_BONUS_INFO_REQ packet = new MPCS_SL86_BONUS_INFO_REQ();
-        packet.HWord = 4182;
-        packet.LWord = 16;
+        packet.HWord = FPPacketSL86.HPD_SL86;
+        packet.LWord = FPPacketSL86.MPCS_SL86_BONUS_INFO_REQ_TAG;
 		packet.bSelectType = (byte)selectType;
 		// Set before the reply so the result animation can index by it.
 		slotManager.selectBonus = selectType;														// 프리스핀 바뀔 때 미리 변경해주기.

@@ -279,8 +279,8 @@ public class ZeusRillManager : MonoBehaviour
             // Asks the server for the bonus state; the bonus game waits for the answer before its
             // buttons take touches.
             MPCS_EMPTY checkPck = new MPCS_EMPTY();
-            checkPck.HWord = 4182;
-            checkPck.LWord = 14;
+            checkPck.HWord = FPPacketSL86.HPD_SL86;
+            checkPck.LWord = FPPacketSL86.MPCS_SL86_BONUS_CHECK_REQ_TAG;
             slotManager.addSendPackQueue(checkPck);
             slotManager.bonusGame.gameObject.SetActive(true);
             StartCoroutine(slotManager.bonusGame.SetEnable());

@@ -248,7 +248,7 @@ public class ZeusSlotManager : MonoBehaviour
 		GlobalData.userTotalAccount += pck.n64DBAccount;
 		GlobalData.userTotalPlayingAccount += pck.n64InplayMoney;
 		GlobalData.updateTopMenuMoney();
-		object[] obj = new object[5]
+		object[] logParts = new object[5]
 		{
 			changeAccountNum++,
 			" OnResChangeAccount ",
@@ -256,7 +256,7 @@ public class ZeusSlotManager : MonoBehaviour
 			" ",
 			pck.n64InplayMoney
 		};
-		Debug.Log(string.Concat(obj));
+		Debug.Log(string.Concat(logParts));
 		NetworkLock = false;
 		yield break;
 	}
@@ -626,8 +626,8 @@ public class ZeusSlotManager : MonoBehaviour
 		MPCS_SL86_SELECT_REQ selectReq = new MPCS_SL86_SELECT_REQ();
 		// HWord and LWord form the protocol command id for this request and must match what the
 		// server expects.
-		selectReq.HWord = 4182;
-		selectReq.LWord = 11;
+		selectReq.HWord = FPPacketSL86.HPD_SL86;
+		selectReq.LWord = FPPacketSL86.MPCS_SL86_SELECT_REQ_TAG;
 		Debug.Log("MPCS_SL86_SELECT_REQ sendSpinPacket ");
 		startSpinTimeToast();
 		PopupManager.Instance.hideJackpotGuide();
@@ -761,13 +761,13 @@ public class ZeusSlotManager : MonoBehaviour
 	{
 		lock (packetQueue)
 		{
-			object obj = ((packetQueue.Count > 0) ? packetQueue.Dequeue() : null);
-			if (obj != null)
+			object packet = ((packetQueue.Count > 0) ? packetQueue.Dequeue() : null);
+			if (packet != null)
 			{
-				Type type = obj.GetType();
+				Type type = packet.GetType();
 				if (handlerTable.ContainsKey(type))
 				{
-					StartCoroutine(handlerTable[type](obj));
+					StartCoroutine(handlerTable[type](packet));
 				}
 			}
 		}
@@ -902,14 +902,14 @@ public class ZeusSlotManager : MonoBehaviour
 		}
 		lock (quickPacketQueue)
 		{
-			object obj = ((quickPacketQueue.Count > 0) ? quickPacketQueue.Dequeue() : null);
-			if (obj != null)
+			object packet = ((quickPacketQueue.Count > 0) ? quickPacketQueue.Dequeue() : null);
+			if (packet != null)
 			{
-				Type type = obj.GetType();
+				Type type = packet.GetType();
 				if (handlerTable.ContainsKey(type))
 				{
 					Debug.Log("Quick Packet Queue Deque! " + type.Name);
-					StartCoroutine(handlerTable[type](obj));
+					StartCoroutine(handlerTable[type](packet));
 				}
 				// A frame that handled a quick packet returns here, so a normal packet waits at
 				// least one more frame.
@@ -918,18 +918,18 @@ public class ZeusSlotManager : MonoBehaviour
 		}
 		lock (packetQueue)
 		{
-			object obj2 = ((packetQueue.Count > 0) ? packetQueue.Dequeue() : null);
-			if (obj2 != null)
+			object packet = ((packetQueue.Count > 0) ? packetQueue.Dequeue() : null);
+			if (packet != null)
 			{
-				Type type2 = obj2.GetType();
-				if (handlerTable.ContainsKey(type2))
+				Type type = packet.GetType();
+				if (handlerTable.ContainsKey(type))
 				{
-					Debug.Log("Packet Queue Deque! " + type2.Name);
-					StartCoroutine(handlerTable[type2](obj2));
+					Debug.Log("Packet Queue Deque! " + type.Name);
+					StartCoroutine(handlerTable[type](packet));
 				}
 				else
 				{
-					Debug.Log("Received Game Packet, but Not handled. " + obj2.GetType().Name);
+					Debug.Log("Received Game Packet, but Not handled. " + packet.GetType().Name);
 				}
 			}
 		}
@@ -1058,8 +1058,8 @@ public class ZeusSlotManager : MonoBehaviour
 	public void socialResultPopClose()
 	{
 		objManager.setSocialPoint(0L);
-		long[] array = new long[6];
-		userInfoManager.setUsersSoclaiPoint(array, 0, false);
+		long[] userPoints = new long[6];
+		userInfoManager.setUsersSoclaiPoint(userPoints, 0, false);
 		nSocialIndex = -1;
 		if (pointTimePck != null)
 		{
@@ -1242,9 +1242,8 @@ public class ZeusSlotManager : MonoBehaviour
 	{
 		if (result == RESULT.SUCCESS)
 		{
-			string text2 = text;
-			Debug.Log($"CBApiTimeBonusCollect => {text2}");
-			JSONNode node = JSON.Parse(text2);
+			Debug.Log($"CBApiTimeBonusCollect => {text}");
+			JSONNode node = JSON.Parse(text);
 			if (node == null)
 			{
 				return;
@@ -1315,12 +1314,12 @@ public class ZeusSlotManager : MonoBehaviour
 			{
 				// The jackpot guide needs at least four bet chips. Each entry is the chip times 25
 				// lines, and the fourth is passed as the maximum.
-				long[] array = new long[4];
-				for (int i = 0; i < array.Length; i++)
+				long[] totalBets = new long[4];
+				for (int i = 0; i < totalBets.Length; i++)
 				{
-					array[i] = n64BetChip[i] * 25;
+					totalBets[i] = n64BetChip[i] * 25;
 				}
-				PopupManager.Instance.initJackpotGuide(0, null, pck.n64Data, array[3], array);
+				PopupManager.Instance.initJackpotGuide(0, null, pck.n64Data, totalBets[3], totalBets);
 				PopupManager.Instance.setJackPotGuideMyPos(objManager.betTabObjs.SelectedIndex);
 				isJackpotGuideShow = true;
 			}
@@ -1449,8 +1448,8 @@ public class ZeusSlotManager : MonoBehaviour
 		// Tells the server that the bonus game was closed, using command 4182/18. It is sent
 		// through the same queue as spins, so it goes out in order.
 		MPCS_EMPTY emptyPck = new MPCS_EMPTY();
-		emptyPck.HWord = 4182;
-		emptyPck.LWord = 18;
+		emptyPck.HWord = FPPacketSL86.HPD_SL86;
+		emptyPck.LWord = FPPacketSL86.MPCS_SL86_BONUS_RESULT_REQ_TAG;
 		addSendPackQueue(emptyPck);
 	}
 

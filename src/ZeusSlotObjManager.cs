@@ -202,7 +202,7 @@ public class ZeusSlotObjManager : MonoBehaviour {
         // active state they were loaded with.
         bonusResult.gameObject.SetActive(false);
 
-        fiveOfAKindObj = (GameObject)AndroidManager.Instance.bundleManager.Load("slotgamepopup/5OfAKind");
+        fiveOfAKindObj = AndroidManager.Instance.bundleManager.Load("slotgamepopup/5OfAKind");
         fiveOfAKindObj.transform.parent = popCameraTran;
         fiveOfAKindObj.transform.localPosition = Vector3.back * 200f;
 
@@ -529,10 +529,10 @@ public class ZeusSlotObjManager : MonoBehaviour {
     {
         // The range is 1 to 6 inclusive, since the integer upper bound is exclusive. p_preNum must
         // differ from at least one value in that range or the loop never ends.
-        int num = Random.Range(1, 7);
-        while (num == p_preNum)
-            num = Random.Range(1, 7);
-        return num;
+        int ranNum = Random.Range(1, 7);
+        while (ranNum == p_preNum)
+            ranNum = Random.Range(1, 7);
+        return ranNum;
     }
 
     IEnumerator changeToUIModeInterval(bool p_isFreeSpin, int p_freeSpinGet = 0)

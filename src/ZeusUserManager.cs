@@ -136,7 +136,7 @@ public class ZeusUserManager : MonoBehaviour
     public void setSeatState(MPSC_SEAT_INFO pck)
     {
 
-        if (pck.dwSeatState == (uint)FPDefine.MD_ST_NONE)
+        if (pck.dwSeatState == FPDefine.MD_ST_NONE)
         {
             int index = getUserDataIndex(pck.cSeat);
             if (index < 0)
@@ -149,7 +149,7 @@ public class ZeusUserManager : MonoBehaviour
 
             refreshProfiles();
         }
-        else if ((pck.dwSeatState & (uint)FPDefine.MD_ST_SITDOWN) > 0)
+        else if ((pck.dwSeatState & FPDefine.MD_ST_SITDOWN) > 0)
         {
         }
 
