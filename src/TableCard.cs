@@ -26,7 +26,7 @@ public class TableCard : MonoBehaviour {
 			objCard.transform.parent = this.transform;
 			objCard.transform.localScale = AssignManager.Instance.vcNormal;
 			Card sprCard = objCard.GetComponent<Card>();
-			sprCard.SetCardType( (Card.CARD_TYPE)(Card.CARD_TYPE.eCardType_Table_0 + i) );
+			sprCard.SetCardType( Card.CARD_TYPE.eCardType_Table_0 + i );
 			sprCard.posStart = _trStart.position;
 			lTableCard.Add(sprCard);
 		}

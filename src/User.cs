@@ -179,7 +179,7 @@ public class User : MonoBehaviour
 				// The seat index picks the side from this nine-entry table, so bClientSeatNum must
 				// be below 9 here or the lookup throws. Only the assignment after the table
 				// decides _eStandPoint.
-				ePHOTOSTAND_POINT[] array = new ePHOTOSTAND_POINT[9]
+				ePHOTOSTAND_POINT[] standPoints = new ePHOTOSTAND_POINT[9]
 				{
 					_eStandPoint = ePHOTOSTAND_POINT.ePHOTOSTANDPOINT_R,
 					_eStandPoint = ePHOTOSTAND_POINT.ePHOTOSTANDPOINT_R,
@@ -191,12 +191,12 @@ public class User : MonoBehaviour
 					_eStandPoint = ePHOTOSTAND_POINT.ePHOTOSTANDPOINT_L,
 					_eStandPoint = ePHOTOSTAND_POINT.ePHOTOSTANDPOINT_L
 				};
-				_eStandPoint = array[_bClientSeatNum];
+				_eStandPoint = standPoints[_bClientSeatNum];
 			}
 			else
 			{
 				// Six-seat layout. bClientSeatNum must be below 6 here.
-				ePHOTOSTAND_POINT[] array2 = new ePHOTOSTAND_POINT[6]
+				ePHOTOSTAND_POINT[] standPoints = new ePHOTOSTAND_POINT[6]
 				{
 					_eStandPoint = ePHOTOSTAND_POINT.ePHOTOSTANDPOINT_R,
 					_eStandPoint = ePHOTOSTAND_POINT.ePHOTOSTANDPOINT_L,
@@ -205,7 +205,7 @@ public class User : MonoBehaviour
 					_eStandPoint = ePHOTOSTAND_POINT.ePHOTOSTANDPOINT_R,
 					_eStandPoint = ePHOTOSTAND_POINT.ePHOTOSTANDPOINT_R
 				};
-				_eStandPoint = array2[_bClientSeatNum];
+				_eStandPoint = standPoints[_bClientSeatNum];
 			}
 			// Runs after _eStandPoint is set so the card anchors mirror to the side just chosen.
 			ResetPosUserInfo();
@@ -268,17 +268,17 @@ public class User : MonoBehaviour
 		_spriteHurryup.enabled = false;
 		_spriteState.enabled = false;
 		_saTurn.gameObject.SetActive(false);
-		GameObject gameObject = NGUITools.AddChild(_trCardFirst.gameObject, AssignManager.Instance.goCard);
-		GameObject gameObject2 = NGUITools.AddChild(_trCardSecond.gameObject, AssignManager.Instance.goCard);
+		GameObject firstCardObj = NGUITools.AddChild(_trCardFirst.gameObject, AssignManager.Instance.goCard);
+		GameObject secondCardObj = NGUITools.AddChild(_trCardSecond.gameObject, AssignManager.Instance.goCard);
 		// When the second card has a panel, its depth is raised to 6 so it draws over the first
 		// card.
-		UIPanel component = gameObject2.GetComponent<UIPanel>();
-		if (component != null)
+		UIPanel panel = secondCardObj.GetComponent<UIPanel>();
+		if (panel != null)
 		{
-			component.depth = 6;
+			panel.depth = 6;
 		}
-		_Card[0] = gameObject.GetComponent<Card>();
-		_Card[1] = gameObject2.GetComponent<Card>();
+		_Card[0] = firstCardObj.GetComponent<Card>();
+		_Card[1] = secondCardObj.GetComponent<Card>();
 		_Card[0].SetCardType(Card.CARD_TYPE.eCardType_User);
 		_Card[1].SetCardType(Card.CARD_TYPE.eCardType_User);
 		_Card[0].Hide();
@@ -592,9 +592,9 @@ public class User : MonoBehaviour
 	public void SetWinner()
 	{
 		_objWinner.SetActive(true);
-		UISpriteAnimation component = _objWinner.GetComponent<UISpriteAnimation>();
+		UISpriteAnimation winnerAni = _objWinner.GetComponent<UISpriteAnimation>();
 		AudioManager.Instance.SetSound(14);
-		component.Reset();
+		winnerAni.Reset();
 	}
 
 	public void SetJokbo(uint dwPHHandHi)
@@ -858,14 +858,14 @@ public class User : MonoBehaviour
 	public void EvtUser_LevelUp()
 	{
 		_objLevel.SetActive(true);
-		SkeletonAnimation component = _objLevel.GetComponent<SkeletonAnimation>();
-		component.Reset();
+		SkeletonAnimation levelAni = _objLevel.GetComponent<SkeletonAnimation>();
+		levelAni.Reset();
 		// Removing the handler before adding it keeps repeated level-ups from stacking duplicate
 		// handlers.
-		component.state.End -= OnFinishAni;
-		component.state.End += OnFinishAni;
+		levelAni.state.End -= OnFinishAni;
+		levelAni.state.End += OnFinishAni;
 		// The sorting order puts the Spine renderer in front of the default order.
-		component.GetComponent<Renderer>().sortingOrder = 2;
+		levelAni.GetComponent<Renderer>().sortingOrder = 2;
 	}
 
 	private void OnFinishAni(Spine.AnimationState state, int trackIndex)
@@ -912,10 +912,10 @@ public class User : MonoBehaviour
 
 	public void ReturnMoney(long lMoney)
 	{
-		GameObject gameObject = NGUITools.AddChild(base.gameObject, AssignManager.Instance.goWinMoney);
-		gameObject.transform.localPosition = new Vector3(0f, -30f, 0f);
-		WinMoneyAni component = gameObject.GetComponent<WinMoneyAni>();
-		component.SetMoney(lMoney);
+		GameObject winMoneyObj = NGUITools.AddChild(base.gameObject, AssignManager.Instance.goWinMoney);
+		winMoneyObj.transform.localPosition = new Vector3(0f, -30f, 0f);
+		WinMoneyAni winMoneyAni = winMoneyObj.GetComponent<WinMoneyAni>();
+		winMoneyAni.SetMoney(lMoney);
 	}
 
 	private IEnumerator CEmoticon()

@@ -230,13 +230,13 @@ public class UserSlot : MonoBehaviour {
             // Level only ever rises here; a lower value in the packet is ignored.
             if (pck.bChangedLevel[i] > lUser[i].bUserLevel)
             {
-                lUser[i].bUserLevel = (byte)pck.bChangedLevel[i];
+                lUser[i].bUserLevel = pck.bChangedLevel[i];
                 lUser[i].EvtUser_LevelUp();
 
                 // MyLevel
                 if (i == GlobalData.g_bMySeat)
                 {
-                    GlobalData.g_bLevel = (byte)pck.bChangedLevel[i];
+                    GlobalData.g_bLevel = pck.bChangedLevel[i];
                 }
             }
 
