@@ -1260,10 +1260,9 @@ public class TOMSlotManager : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string jsonStr = text;
-            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", jsonStr));
+            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
 
-            JSONNode node = JSON.Parse(jsonStr);
+            JSONNode node = JSON.Parse(text);
 
             if (node == null)
                 return;

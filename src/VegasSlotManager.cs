@@ -1292,11 +1292,10 @@ public class VegasSlotManager : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string Body = text;
-            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", Body));
+            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
 
             // Json Parsing
-            SimpleJSON.JSONNode jsonNode = SimpleJSON.JSON.Parse(Body);
+            SimpleJSON.JSONNode jsonNode = SimpleJSON.JSON.Parse(text);
             if (jsonNode == null)
                 return;
 

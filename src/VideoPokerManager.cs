@@ -1253,17 +1253,17 @@ public class VideoPokerManager : MonoBehaviour
         Debug.Log("OnPacket ####### "+ packetType);
         if (typeof(MPSC_ACHIEVE_INFO) == packetType)
         {
-            MPSC_ACHIEVE_INFO pck1 = pck as MPSC_ACHIEVE_INFO;
+            MPSC_ACHIEVE_INFO achieveInfo = pck as MPSC_ACHIEVE_INFO;
             // Any of these share-type bits (2, 256, 512, 1024, 2048) marks the achievement as one
             // that gets the jackpot info display. Other bits only pass the packet on to the
             // achievement manager.
-            if ((pck1.wShareType & 2) > 0 ||
-                (pck1.wShareType & 256) > 0 ||
-                (pck1.wShareType & 512) > 0 ||
-                (pck1.wShareType & 1024) > 0 ||
-                (pck1.wShareType & 2048) > 0)
+            if ((achieveInfo.wShareType & 2) > 0 ||
+                (achieveInfo.wShareType & 256) > 0 ||
+                (achieveInfo.wShareType & 512) > 0 ||
+                (achieveInfo.wShareType & 1024) > 0 ||
+                (achieveInfo.wShareType & 2048) > 0)
             {
-                jackpotAchivePck = pck1;
+                jackpotAchivePck = achieveInfo;
                 objManager.changelowInfoSpr(3);
             }
             N_AchieveManager.Instance.addAchieve(pck);
@@ -1725,9 +1725,8 @@ public class VideoPokerManager : MonoBehaviour
 	{
 		if (result == MGASClient.RESULT.SUCCESS)
 		{
-			string data = text;
-			Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", data));
-			SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(data);
+			Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
+			SimpleJSON.JSONNode node = SimpleJSON.JSON.Parse(text);
 
 			if (node == null)
 				return;
@@ -2013,9 +2012,8 @@ public void resultClose()
 	{
 		if(result == MGASClient.RESULT.SUCCESS)
 		{
-			string data = text;
-			Debug.Log("sendRouletteEventEnd ResponseApi => " + data);
-			SimpleJSON.JSONNode node = SimpleJSON.JSONNode.Parse(data);
+			Debug.Log("sendRouletteEventEnd ResponseApi => " + text);
+			SimpleJSON.JSONNode node = SimpleJSON.JSONNode.Parse(text);
 			
 			if(node == null) return;
 

@@ -1025,11 +1025,9 @@ public class WASlotManager : MonoBehaviour
     {
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string json = text;
+            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", text));
 
-            Debug.Log(string.Format("CBApiTimeBonusCollect => {0}", json));
-
-            var Node = SimpleJSON.JSON.Parse(json);
+            var Node = SimpleJSON.JSON.Parse(text);
             if (Node == null) return;
             Debug.Log("EQManager::ReceiveApi Node:" + Node.ToString());
 
