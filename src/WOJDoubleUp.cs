@@ -160,27 +160,27 @@ public class WOJDoubleUp : MonoBehaviour
 	/// </summary>
 	private IEnumerator initAnimation()
 	{
-		float preWheelYPos2 = trWheel.localPosition.y;
+		float preWheelYPos = trWheel.localPosition.y;
 		float tVolume = 1f;
 		bool isPreDown = true;
 		yield return new WaitForSeconds(1.1f);
 		while (true)
 		{
 			yield return 0;
-			if (preWheelYPos2 < trWheel.localPosition.y && isPreDown)
+			if (preWheelYPos < trWheel.localPosition.y && isPreDown)
 			{
 				tVolume /= 2f;
 				isPreDown = false;
 			}
-			else if (preWheelYPos2 > trWheel.localPosition.y)
+			else if (preWheelYPos > trWheel.localPosition.y)
 			{
 				isPreDown = true;
 			}
-			if (preWheelYPos2 == trWheel.localPosition.y)
+			if (preWheelYPos == trWheel.localPosition.y)
 			{
 				break;
 			}
-			preWheelYPos2 = trWheel.localPosition.y;
+			preWheelYPos = trWheel.localPosition.y;
 		}
 	}
 
