@@ -1233,10 +1233,10 @@ public class GDSlotManager : MonoBehaviour
         bonusFreeSpin = (byte)p_freeSpinCnt;
         setDgauge(0);
 
-        MPCS_EMPTY pck1 = new MPCS_EMPTY();
-        pck1.HWord = FPPacketSL74.HPD_SL74;
-        pck1.LWord = FPPacketSL74.MPCS_SL74_BONUS_RESULT_REQ_TAG;
-        NetworkManager.SendPacketToGame(pck1);
+        MPCS_EMPTY bonusResultReq = new MPCS_EMPTY();
+        bonusResultReq.HWord = FPPacketSL74.HPD_SL74;
+        bonusResultReq.LWord = FPPacketSL74.MPCS_SL74_BONUS_RESULT_REQ_TAG;
+        NetworkManager.SendPacketToGame(bonusResultReq);
 
         bonusResult = p_reward;
     }

@@ -142,11 +142,11 @@ public class GDSlotObjManager : MonoBehaviour
 		// n64BetChip, bGauge and dwBetLimit.
 		for (int i = 0; i < 4; i++)
 		{
-			tk2dUIItem component = this.betTabObjs.transform.Find("bet" + i).Find("RadioBtn").GetComponent<tk2dUIItem>();
+			tk2dUIItem radioBtn = this.betTabObjs.transform.Find("bet" + i).Find("RadioBtn").GetComponent<tk2dUIItem>();
 			// Tab clicks are sent to GDSlotManager.onSelectBetTap, not to this object's method of
 			// the same name.
-			component.sendMessageTarget = this.slotManager.gameObject;
-			component.SendMessageOnClickMethodName = "onSelectBetTap";
+			radioBtn.sendMessageTarget = this.slotManager.gameObject;
+			radioBtn.SendMessageOnClickMethodName = "onSelectBetTap";
 			this.chipLabels[i] = this.betTabObjs.transform.Find("bet" + i).Find("RadioBtn").Find("Graphics").Find("chip").GetComponent<tk2dTextMesh>();
 		}
 	}

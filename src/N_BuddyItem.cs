@@ -101,10 +101,10 @@ public class N_BuddyItem : MonoBehaviour
 		}
 		else
 		{
-			string[] array = new string[1];
-			array[0] = LobbyManager.Instance.fbFriendsManager.GetGameFriendsFBID(friendIdx);
+			string[] recipients = new string[1];
+			recipients[0] = LobbyManager.Instance.fbFriendsManager.GetGameFriendsFBID(friendIdx);
 			// The server call in sendSuccess runs only after the social request succeeds.
-			FB.AppRequest(string.Format(StringPack.STRING_GIFT_SENDMESSAGE, GlobalData.g_UserNick), array, null, null, null, null, "Full House Casino", TempLogCallback);
+			FB.AppRequest(string.Format(StringPack.STRING_GIFT_SENDMESSAGE, GlobalData.g_UserNick), recipients, null, null, null, null, "Full House Casino", TempLogCallback);
 		}
 	}
 

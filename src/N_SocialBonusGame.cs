@@ -75,10 +75,10 @@ public class N_SocialBonusGame : MonoBehaviour {
     /// </summary>
     public long[] shuffleLongArr(long[] p_lArr) {
         long[] depsLArr                         = new long[p_lArr.Length];
-        int[] value2                            = N_Utils.getRandomNumsArr(p_lArr.Length);
+        int[] order                             = N_Utils.getRandomNumsArr(p_lArr.Length);
 
-        for (int i = 0; i < value2.Length; i++) {
-            depsLArr[i]                         = p_lArr[value2[i]];
+        for (int i = 0; i < order.Length; i++) {
+            depsLArr[i]                         = p_lArr[order[i]];
         }
 
         return depsLArr;
@@ -91,23 +91,23 @@ public class N_SocialBonusGame : MonoBehaviour {
     /// </summary>
     public long[] makeMultiValueArr(long[] p_multiValues, long p_currentValue) {
         long[] results                          = new long[3];
-        int[] value2                            = N_Utils.getRandomNumsArr(p_multiValues.Length);
+        int[] order                             = N_Utils.getRandomNumsArr(p_multiValues.Length);
 
         ranMultiValues                          = new long[p_multiValues.Length];
         for (int i = 0; i < ranMultiValues.Length; i++) {
-            ranMultiValues[i]                   = p_multiValues[value2[i]];
+            ranMultiValues[i]                   = p_multiValues[order[i]];
         }
         
         // A fresh permutation of 0..2 picks the slot for the current value and the slots for the
         // decoys.
-        value2                                  = N_Utils.getRandomNumsArr(3);
-        results[value2[0]]                      = p_currentValue;
+        order                                   = N_Utils.getRandomNumsArr(3);
+        results[order[0]]                       = p_currentValue;
 
         int count                               = 1;
         for (int i = 0; i < ranMultiValues.Length; i++) {
             if (p_currentValue != ranMultiValues[i]) {
                 ranMultiIndex                   = i;
-                results[value2[count++]]        = ranMultiValues[i];
+                results[order[count++]]         = ranMultiValues[i];
                 if (count >= 3) {
                     break;
                 }

@@ -77,8 +77,7 @@ public class N_UserNickNameChangePop : CPopupBase
         // Any result other than SUCCESS is dropped and the user sees nothing.
         if (result == MGASClient.RESULT.SUCCESS)
         {
-            string result2 = text;
-            var jsonObj = SimpleJSON.JSON.Parse(result2);
+            var jsonObj = SimpleJSON.JSON.Parse(text);
             switch (jsonObj["ProcStat"].Value)
             {
                 case "00":

@@ -891,8 +891,8 @@ public class PirateManager : MonoBehaviour
         if (typeof(MPSC_SL66_POINT_PAYMENT) == type)
         {
             this.paymentPacket = pck;
-            MPSC_SL66_POINT_PAYMENT pck1 = pck as MPSC_SL66_POINT_PAYMENT;
-            if (this.objManager.bossType == 3 && pck1.n64BossStamina > 0L)
+            MPSC_SL66_POINT_PAYMENT payment = pck as MPSC_SL66_POINT_PAYMENT;
+            if (this.objManager.bossType == 3 && payment.n64BossStamina > 0L)
             {
                 if (this.gameStatus == eSLGameStatus.End)
                 {
@@ -904,18 +904,18 @@ public class PirateManager : MonoBehaviour
         }
         if (typeof(MPSC_SL66_BOSS_INFO) == type)
         {
-            MPSC_SL66_BOSS_INFO pck1 = pck as MPSC_SL66_BOSS_INFO;
+            MPSC_SL66_BOSS_INFO bossInfo = pck as MPSC_SL66_BOSS_INFO;
             // Boss info with bInit 1 is not queued. popBossInfo sees only incremental updates, and
             // the handler below will find nothing for an init packet unless others are already
             // queued.
-            if(pck1.bInit != 1)
+            if(bossInfo.bInit != 1)
             {
                 lock (this.bossInfoQueue)
                 {
                     this.bossInfoQueue.Enqueue(pck);
                 }
             }
-            Debug.Log("bossInfoQueue count " + this.bossInfoQueue.Count + " bossInfoQueue bossIndex " + pck1.nBossIndex);
+            Debug.Log("bossInfoQueue count " + this.bossInfoQueue.Count + " bossInfoQueue bossIndex " + bossInfo.nBossIndex);
             if (this.gameStatus == eSLGameStatus.End)
             {
                 if (this.bossInfoQueue.Count > 0)
@@ -931,8 +931,8 @@ public class PirateManager : MonoBehaviour
         }
         if (typeof(MPSC_SL66_BOSS_MODE) == type)
         {
-            MPSC_SL66_BOSS_MODE pck1 = pck as MPSC_SL66_BOSS_MODE;
-            this.jackpotBossTime = pck1.wJackpotLimitTime;
+            MPSC_SL66_BOSS_MODE bossMode = pck as MPSC_SL66_BOSS_MODE;
+            this.jackpotBossTime = bossMode.wJackpotLimitTime;
             // The jackpot countdown restarts from the limit in each boss-mode packet. Stopping
             // first keeps two timers from decrementing it together.
             base.StopCoroutine("jackpotBossCheckTimer");

@@ -880,18 +880,18 @@ public class SeaStoryManager : MonoBehaviour
         {
             lock (quickPacketQueue)
             {
-                object pck2 = quickPacketQueue.Count > 0 ? quickPacketQueue.Dequeue() : null;
+                object quickPacket = quickPacketQueue.Count > 0 ? quickPacketQueue.Dequeue() : null;
 
-                if (pck2 != null)
+                if (quickPacket != null)
                 {
-                    System.Type packetType = pck2.GetType();
+                    System.Type packetType = quickPacket.GetType();
 
 
                     if (handlerTable.ContainsKey(packetType))
                     {
 
                         Debug.Log("Quick Packet Queue Deque! " + packetType.Name);
-                        StartCoroutine(handlerTable[packetType](pck2));
+                        StartCoroutine(handlerTable[packetType](quickPacket));
                     }
                     return;
                 }
