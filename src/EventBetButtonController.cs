@@ -797,8 +797,8 @@ public class EventBetButtonController : MonoBehaviour
     {
         MPCS_STAGE_END_RES mpStageEnd = new MPCS_STAGE_END_RES();
 
-        mpStageEnd.HWord = 3;
-        mpStageEnd.LWord = 70;
+        mpStageEnd.HWord = FPPacket.HPD_PLAY;
+        mpStageEnd.LWord = FPPacket.MPCS_STAGE_END_RES_TAG;
         mpStageEnd.dwStageNo = _uiStageNo;
 
         NetworkManager.SendPacketToGame(mpStageEnd);
@@ -857,11 +857,11 @@ public class EventBetButtonController : MonoBehaviour
         MPCS_HO_SHOW_RES mpShowRes = new MPCS_HO_SHOW_RES();
 
 		if( QHGameScene.isQuickHoldem ){
-			mpShowRes.HWord = 4098;
+			mpShowRes.HWord = FPPacketHO.HPD_QHO;
 		}else{
-			mpShowRes.HWord = 4097;
+			mpShowRes.HWord = FPPacketHO.HPD_HO;
 		}
-        mpShowRes.LWord = 289;
+        mpShowRes.LWord = FPPacketHO.MPCS_HO_SHOW_RES_TAG;
         mpShowRes.dwStageNo = _uiStageNo;
         mpShowRes.dwBtnFlags = 262144;
         
@@ -877,11 +877,11 @@ public class EventBetButtonController : MonoBehaviour
         MPCS_HO_SHOW_RES mpShowRes = new MPCS_HO_SHOW_RES();
 
 		if( QHGameScene.isQuickHoldem ){
-			mpShowRes.HWord = 4098;
+			mpShowRes.HWord = FPPacketHO.HPD_QHO;
 		}else{
-			mpShowRes.HWord = 4097;
+			mpShowRes.HWord = FPPacketHO.HPD_HO;
 		}
-        mpShowRes.LWord = 289;
+        mpShowRes.LWord = FPPacketHO.MPCS_HO_SHOW_RES_TAG;
         mpShowRes.dwStageNo = _uiStageNo;
         mpShowRes.dwBtnFlags = (_uiShowMuckFlag & 1572864);
 
@@ -896,11 +896,11 @@ public class EventBetButtonController : MonoBehaviour
         MPBT_HO_CHECKOPTION_INFO mpSitoutCheckOption = new MPBT_HO_CHECKOPTION_INFO();
 
 		if( QHGameScene.isQuickHoldem ){
-			mpSitoutCheckOption.HWord = 4098;
+			mpSitoutCheckOption.HWord = FPPacketHO.HPD_QHO;
 		}else{
-			mpSitoutCheckOption.HWord = 4097;
+			mpSitoutCheckOption.HWord = FPPacketHO.HPD_HO;
 		}
-        mpSitoutCheckOption.LWord = 258;
+        mpSitoutCheckOption.LWord = FPPacketHO.MPBT_HO_CHECKOPTION_INFO_TAG;
         mpSitoutCheckOption.bType = 2;
         mpSitoutCheckOption.bCheck = 0;
 
@@ -1060,11 +1060,11 @@ public class EventBetButtonController : MonoBehaviour
         MPCS_HO_SELECT_RES mpSelectRes = new MPCS_HO_SELECT_RES();
 
 		if( QHGameScene.isQuickHoldem ){
-			mpSelectRes.HWord = 4098;
+			mpSelectRes.HWord = FPPacketHO.HPD_QHO;
 		}else{
-			mpSelectRes.HWord = 4097;
+			mpSelectRes.HWord = FPPacketHO.HPD_HO;
 		}
-        mpSelectRes.LWord = 280;
+        mpSelectRes.LWord = FPPacketHO.MPCS_HO_SELECT_RES_TAG;
         mpSelectRes.dwBtnFlags = iBtnFlag;
         mpSelectRes.n64Bet = lBetMoney;
         mpSelectRes.dwTableActionID = _uiActionID;
@@ -1078,8 +1078,8 @@ public class EventBetButtonController : MonoBehaviour
     private void SendJaribium()
     {
         MPCS_TIMEOUT_INFO stInfo = new MPCS_TIMEOUT_INFO();
-        stInfo.HWord = 3;
-        stInfo.LWord = 67;
+        stInfo.HWord = FPPacket.HPD_PLAY;
+        stInfo.LWord = FPPacket.MPCS_TIMEOUT_INFO_TAG;
         stInfo.dwTableActionID = _uiActionID;
         NetworkManager.SendPacketToGame(stInfo);
     }
