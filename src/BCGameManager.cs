@@ -433,8 +433,8 @@ public partial class BCGameManager : Manager
         UIButton.current.isEnabled = false;
         Debug.Log("OnClickTransfer");
         MPCS_TransferReq unk_Proto = new MPCS_TransferReq();
-        unk_Proto.HWord = 19;
-        unk_Proto.LWord = 114;
+        unk_Proto.HWord = FPPacket_R.HPD_PLAY_R;
+        unk_Proto.LWord = FPPacket_R.MPCS_TRANSFER_REQ_TAG;
         NetworkManager.SendPacketToGame(unk_Proto);
     }
 
@@ -551,8 +551,8 @@ public partial class BCGameManager : Manager
 
             AudioManager.Instance.SetSound(eSOUND.THEME_BGM_01_JEETKUNEODO_ALL_05_SITDOWN);
             MPCS_SitDownReq packet = new MPCS_SitDownReq();
-            packet.HWord = 19;
-            packet.LWord = 49;
+            packet.HWord = FPPacket_R.HPD_PLAY_R;
+            packet.LWord = FPPacket_R.MPCS_SITDOWN_REQ_TAG;
             packet.bType = 1;
             packet.bAutoSitdownType = 0;
             packet.cSeat = (sbyte)nEmptySeat;
@@ -755,8 +755,8 @@ public partial class BCGameManager : Manager
         packet.wMoneyType |= wFlag;
 
         packet.dwTableActionID = actionID;
-        packet.HWord = 4147;
-        packet.LWord = 274;
+        packet.HWord = FPPacketBC.HPD_BC;
+        packet.LWord = FPPacketBC.MPCS_BC_SELECT_RES_TAG;
         // The chip count is truncated to ushort. nAccrueBet is reset after every send, so it only
         // holds the chips pressed since the last flush.
         packet.wBetAmount = (ushort)nAccrueBet;
@@ -882,8 +882,8 @@ public partial class BCGameManager : Manager
         if (!user.isDealt && gameStatus == eBCGameStatus.BetTime)
         {
             MPCS_BC_SELECT_RES packet = new MPCS_BC_SELECT_RES();
-            packet.HWord = 4147;
-            packet.LWord = 274;
+            packet.HWord = FPPacketBC.HPD_BC;
+            packet.LWord = FPPacketBC.MPCS_BC_SELECT_RES_TAG;
             packet.wMoneyType = BCTableHelper.BC_RES_REBET_DOUBLE_FLAG;
             packet.dwTableActionID = actionID;
             packet.wKeyIndex = 0;
@@ -939,8 +939,8 @@ public partial class BCGameManager : Manager
         {
             Debug.Log("OnClickReBet SendSelectRes(type:Rebet)");
             MPCS_BC_SELECT_RES packet = new MPCS_BC_SELECT_RES();
-            packet.HWord = 4147;
-            packet.LWord = 274;
+            packet.HWord = FPPacketBC.HPD_BC;
+            packet.LWord = FPPacketBC.MPCS_BC_SELECT_RES_TAG;
             packet.wMoneyType = BCTableHelper.BC_RES_REBET_FLAG;
             packet.dwTableActionID = actionID;
             packet.wKeyIndex = 0;
@@ -2216,7 +2216,7 @@ public partial class BCGameManager : Manager
     IEnumerator OnStageEndReq(object packet)
     {
         Debug.Log("OnStageEndReq");
-        NetworkManager.SendPacketToGame(new MPCS_STAGE_END_RES { HWord = 0x003, LWord = 0x46, dwStageNo = dwStageNo });
+        NetworkManager.SendPacketToGame(new MPCS_STAGE_END_RES { HWord = FPPacket.HPD_PLAY, LWord = FPPacket.MPCS_STAGE_END_RES_TAG, dwStageNo = dwStageNo });
         NetworkLock = false;
         yield break;
     }

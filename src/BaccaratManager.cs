@@ -564,8 +564,8 @@ public class BaccaratManager : MonoBehaviour
         pck.dwTableActionID = dwTableActionID;
         // Every selection request uses this same HWord/LWord pair. Rebet, double and
         // end-of-selection are distinguished only by wMoneyType.
-        pck.HWord = 0x1033;
-        pck.LWord = 0x112;
+        pck.HWord = FPPacketBC.HPD_BC;
+        pck.LWord = FPPacketBC.MPCS_BC_SELECT_RES_TAG;
         pck.wBetAmount = wBetAmount;
         pck.wKeyIndex = 0;
         pck.bRelay = 0;
@@ -587,8 +587,8 @@ public class BaccaratManager : MonoBehaviour
         pck.wMoneyType = 256;
         pck.wBetTarget = 0;
         pck.dwTableActionID = dwTableActionID;
-        pck.HWord = 0x1033;
-        pck.LWord = 0x112;
+        pck.HWord = FPPacketBC.HPD_BC;
+        pck.LWord = FPPacketBC.MPCS_BC_SELECT_RES_TAG;
         pck.wBetAmount = wBetAmount;
         pck.wKeyIndex = 0;
         pck.bRelay = 0;
@@ -1048,7 +1048,7 @@ public class BaccaratManager : MonoBehaviour
             yield return 0;
         }
         N_Utils.setObjActiveInArr(cardShower.boardAniObjs, -1);
-        NetworkManager.SendPacketToGame(new MPCS_STAGE_END_RES() { HWord = 0x0003, LWord = 0x0046, dwStageNo = dwStageNo });
+        NetworkManager.SendPacketToGame(new MPCS_STAGE_END_RES() { HWord = FPPacket.HPD_PLAY, LWord = FPPacket.MPCS_STAGE_END_RES_TAG, dwStageNo = dwStageNo });
         Debug.Log("send stage end res!!!!!!!!!!!!!!!! ");
         isStageEnded = false;
         NetworkLock = false;
@@ -1513,8 +1513,8 @@ public class BaccaratManager : MonoBehaviour
         if (dwTableState == 2)
         {
             MPCS_BC_SELECT_RES pck = new MPCS_BC_SELECT_RES();
-            pck.HWord = 0x1033;
-            pck.LWord = 0x112;
+            pck.HWord = FPPacketBC.HPD_BC;
+            pck.LWord = FPPacketBC.MPCS_BC_SELECT_RES_TAG;
             // 128 asks the server to double the current bets. The request carries no amount or
             // target.
             pck.wMoneyType = 128;
@@ -1560,8 +1560,8 @@ public class BaccaratManager : MonoBehaviour
         {
             Debug.Log("OnClickReBet SendSelectRes(type:Rebet)");
             MPCS_BC_SELECT_RES pck = new MPCS_BC_SELECT_RES();
-            pck.HWord = 0x1033;
-            pck.LWord = 0x112;
+            pck.HWord = FPPacketBC.HPD_BC;
+            pck.LWord = FPPacketBC.MPCS_BC_SELECT_RES_TAG;
             // 64 asks the server to repeat the stored previous bets.
             pck.wMoneyType = 64;
             pck.dwTableActionID = dwTableActionID;
@@ -1795,8 +1795,8 @@ public class BaccaratManager : MonoBehaviour
         otherTableBt.SetActive(false);
         NetworkManager.SendPacketToGame(new MPCS_TransferReq()
         {
-            HWord = 19,
-            LWord = 114,
+            HWord = FPPacket_R.HPD_PLAY_R,
+            LWord = FPPacket_R.MPCS_TRANSFER_REQ_TAG,
         });
     }
 
