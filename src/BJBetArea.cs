@@ -242,8 +242,8 @@ public class BJBetArea : MonoBehaviour
 		//send package
 		MPCS_BJ_BET_RES rlt = new MPCS_BJ_BET_RES();
 
-		rlt.HWord = 4108;
-		rlt.LWord = 12;
+		rlt.HWord = FPPacketBJ.HPD_BJ;
+		rlt.LWord = FPPacketBJ.MPCS_BJ_BET_RES_TAG;
 
 		rlt.cAreaIdx = areaOrder;
 
@@ -337,8 +337,8 @@ public class BJBetArea : MonoBehaviour
 		// send even money
 		NetworkManager.SendPacketToGame(new MPCS_BJ_INSURANCE_RES
 			{
-				HWord = 4108,
-				LWord = 31,
+				HWord = FPPacketBJ.HPD_BJ,
+				LWord = FPPacketBJ.MPCS_BJ_INSURANCE_RES_TAG,
 				cAreaIdx = areaOrder,
 				dwCommand = 32u
 			});
@@ -384,8 +384,8 @@ public class BJBetArea : MonoBehaviour
 		// send insure
 		NetworkManager.SendPacketToGame(new MPCS_BJ_INSURANCE_RES
 			{
-				HWord = 4108,
-				LWord = 31,
+				HWord = FPPacketBJ.HPD_BJ,
+				LWord = FPPacketBJ.MPCS_BJ_INSURANCE_RES_TAG,
 				cAreaIdx = areaOrder,
 				dwCommand = 16u
 			});
@@ -518,8 +518,8 @@ public class BJBetArea : MonoBehaviour
         
         // skip
 		MPCS_BJ_INSURANCE_RES rlt = new MPCS_BJ_INSURANCE_RES();
-		rlt.HWord = 4108;
-		rlt.LWord = 31;
+		rlt.HWord = FPPacketBJ.HPD_BJ;
+		rlt.LWord = FPPacketBJ.MPCS_BJ_INSURANCE_RES_TAG;
 		rlt.cAreaIdx = areaOrder;
 		rlt.dwCommand = 64u;
 

@@ -842,14 +842,14 @@ public class BJManager : Manager
 			Areas[2].ResetBet();
 
 			MPCS_BJ_BET_RES packet = new MPCS_BJ_BET_RES();
-			packet.HWord = 0x100C;
-			packet.LWord = 0x000C;
+			packet.HWord = FPPacketBJ.HPD_BJ;
+			packet.LWord = FPPacketBJ.MPCS_BJ_BET_RES_TAG;
 			packet.cAreaIdx = 0;
 			packet.bMoneyType = 0x40;
 			packet.wBetAmount = 0;
 			NetworkManager.SendPacketToGame(packet);
 
-			NetworkManager.SendPacketToGame(new MPCS_BJ_DEAL_REQ() { HWord = 0x100C, LWord = 0x0014 });
+			NetworkManager.SendPacketToGame(new MPCS_BJ_DEAL_REQ() { HWord = FPPacketBJ.HPD_BJ, LWord = FPPacketBJ.MPCS_BJ_DEAL_REQ_TAG });
 			trsBasicBettingUI.gameObject.SetActive(false);
 			trsReBettingUI.gameObject.SetActive(false);
 
@@ -933,14 +933,14 @@ public class BJManager : Manager
 			Areas[2].ResetBet();
 
 			MPCS_BJ_BET_RES packet = new MPCS_BJ_BET_RES();
-			packet.HWord = 0x100C;
-			packet.LWord = 0x000C;
+			packet.HWord = FPPacketBJ.HPD_BJ;
+			packet.LWord = FPPacketBJ.MPCS_BJ_BET_RES_TAG;
 			packet.cAreaIdx = 0;
 			packet.bMoneyType = 0x20;
 			packet.wBetAmount = 0;
 			NetworkManager.SendPacketToGame(packet);
 
-			NetworkManager.SendPacketToGame(new MPCS_BJ_DEAL_REQ() { HWord = 0x100C, LWord = 0x0014 });
+			NetworkManager.SendPacketToGame(new MPCS_BJ_DEAL_REQ() { HWord = FPPacketBJ.HPD_BJ, LWord = FPPacketBJ.MPCS_BJ_DEAL_REQ_TAG });
 
 			ShowPlayUI();
 
@@ -1692,7 +1692,7 @@ public class BJManager : Manager
 		totalBetCount = 0;
 		winCount = 0;
 
-		NetworkManager.SendPacketToGame(new MPCS_BJ_DEAL_REQ() { HWord = 0x100C, LWord = 0x0014 });
+		NetworkManager.SendPacketToGame(new MPCS_BJ_DEAL_REQ() { HWord = FPPacketBJ.HPD_BJ, LWord = FPPacketBJ.MPCS_BJ_DEAL_REQ_TAG });
 		trsBasicBettingUI.gameObject.SetActive(false);
 		trsReBettingUI.gameObject.SetActive(false);
 
@@ -2628,7 +2628,7 @@ public class BJManager : Manager
 
 	public void SendCommand(sbyte areaOrder, sbyte placeIdx, ushort command)
 	{
-		NetworkManager.SendPacketToGame(new MPCS_BJ_COMMAND_RES() { HWord = 0x100C, LWord = 0x0029, cAreaIdx = areaOrder, cPlaceIdx = placeIdx, dwCommand = command });
+		NetworkManager.SendPacketToGame(new MPCS_BJ_COMMAND_RES() { HWord = FPPacketBJ.HPD_BJ, LWord = FPPacketBJ.MPCS_BJ_COMMAND_RES_TAG, cAreaIdx = areaOrder, cPlaceIdx = placeIdx, dwCommand = command });
 	}
 
 	IEnumerator SendCommand(string command)
