@@ -762,8 +762,8 @@ public class GameScene : MonoBehaviour
             NetworkManager.SendPacketToGame(
                 new MPCS_HO_CLIENTOPTION_INFO()
                 {
-                    HWord = 8193,
-                    LWord = 259,
+                    HWord = FPPacketHO_R.HPD_RHO,
+                    LWord = FPPacketHO_R.MPCS_HO_CLIENTOPTION_INFO_TAG,
                     bUseAutoRebuy = bAutoRebuy,
                     bRebuyPercent = bAutoRebuyPer,
                 });
@@ -977,8 +977,8 @@ public class GameScene : MonoBehaviour
             NetworkManager.SendPacketToGame(
                 new MPCS_HO_CLIENTOPTION_INFO()
                 {
-                    HWord = 8193,
-                    LWord = 259,
+                    HWord = FPPacketHO_R.HPD_RHO,
+                    LWord = FPPacketHO_R.MPCS_HO_CLIENTOPTION_INFO_TAG,
                     bUseAutoRebuy = bAutoRebuy,
                     bRebuyPercent = bAutoRebuyPer,
                 });
