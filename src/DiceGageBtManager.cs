@@ -324,8 +324,8 @@ public class DiceGageBtManager : MonoBehaviour {
 		SicboManager sm = FindObjectOfType<SicboManager>();
 
 		MPBT_SB_DICE_POWER p = new MPBT_SB_DICE_POWER();
-		p.HWord = 4107;
-		p.LWord = 277;
+		p.HWord = FPPacketSB.HPD_SB;
+		p.LWord = FPPacketSB.MPBT_SB_DICE_POWER_TAG;
 		p.dwTableActionID = sm.dwTableActionID;
 
 		// Truncated to whole hundredths; for example 0.487 is sent as 48.
