@@ -113,8 +113,8 @@ public class BCPopupGift : MonoBehaviour {
 		packet.cFromSeat = userSeat;
 		// giftName must be a numeric string or int.Parse throws.
 		packet.nPresentCode = int.Parse(currentGift.giftName);
-		packet.HWord = 4;
-		packet.LWord = 0x4004;
+		packet.HWord = FPPacket.HPD_EVENT;
+		packet.LWord = FPPacket.MPCS_PRESENT_SEND_REQ_TAG;
 		NetworkManager.SendPacketToGame(packet);
 		Debug.Log("send present packet !" + packet.wKeyIndex);
 

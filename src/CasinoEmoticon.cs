@@ -39,8 +39,8 @@ public class CasinoEmoticon : CPopupBase
 			return;
 		
 		MPBT_MSG emoticonMsg = new MPBT_MSG();
-		emoticonMsg.HWord = 2;
-		emoticonMsg.LWord = 34;
+		emoticonMsg.HWord = FPPacket.HPD_SYS;
+		emoticonMsg.LWord = FPPacket.MPBT_MSG_TAG;
 		emoticonMsg.bType = 1;
 		emoticonMsg.cSeat = GlobalData.g_bMySeat;	
 		emoticonMsg.bPlatform = 3;		

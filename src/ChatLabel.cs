@@ -32,8 +32,8 @@ public class ChatLabel : MonoBehaviour
 
                 // Command code, type, platform and site key are fixed values for a table chat
                 // packet.
-                Msg.HWord = 0x0002;	   /*! 명령코드 대분류 */
-                Msg.LWord = 0x0022;	/*! 명령코드 소분류 */
+                Msg.HWord = FPPacket.HPD_SYS;	   /*! 명령코드 대분류 */
+                Msg.LWord = FPPacket.MPBT_MSG_TAG;	/*! 명령코드 소분류 */
                 Msg.bType = 0x01;	/*! 메세지 타입 */
                 Msg.cSeat = GlobalData.g_bMySeat;		/*! 송신자 좌석 번호 */
                 Msg.bPlatform = 3;   /*! 모바일 웹 */
