@@ -8,8 +8,8 @@ public class LMCS_HoldemRankingReq : HS_PK_HEADER
     
     public LMCS_HoldemRankingReq()
 	{
-        HWord = 0x5009;
-        LWord = 0xA005;
+        HWord = FPPacket_LSMC.HPD_BUDDY;
+        LWord = FPPacket_LSMC.LMCS_HOLDEMRANKING_REQ_TAG;
 	}
 
 	public override int ReadContent(byte[] buff, int index)

@@ -146,7 +146,7 @@ public class SetUser : MonoBehaviour {
 		// Only the object named "Profile" asks the lobby to resend the user profile.
 		if( myTrans.name == "Profile" )
 		{			
-			NetworkManager.SendPacketToLobby(new LMCS_UserProfileReq() { nUserNo = GlobalData.g_iUSN, LWord = 24585, HWord = 20485 });
+			NetworkManager.SendPacketToLobby(new LMCS_UserProfileReq() { nUserNo = GlobalData.g_iUSN, LWord = FPPacket_LSMC.LMCS_USER_PROFILE_REQ_TAG, HWord = FPPacket_LSMC.HPD_LM_ASK });
 		}
 	}
 	
