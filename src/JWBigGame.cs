@@ -169,7 +169,7 @@ public class JWBigGame : MonoBehaviour {
                 if (!sent)
                 {
                     sent = true;
-                    NetworkManager.SendPacketToGame(new MPCS_SL76_BONUS_RESULT { HWord = 0x104C, LWord = 20 });
+                    NetworkManager.SendPacketToGame(new MPCS_SL76_BONUS_RESULT { HWord = FPPacketSL76.HPD_SL76, LWord = FPPacketSL76.MPCS_SL76_BONUS_RESULT_REQ_TAG });
 
                     yield return new WaitForSeconds(2f);
                     bigChanceUI.SetActive(false);

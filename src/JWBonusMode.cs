@@ -340,7 +340,7 @@ public class JWBonusMode : MonoBehaviour
 
 		// Asks the server for a roll result, which comes back through ResultBoardInfo. The button
 		// is disabled right after so repeated clicks cannot send more requests.
-		NetworkManager.SendPacketToGame(new MPCS_EMPTY {HWord =4172, LWord  = 15});
+		NetworkManager.SendPacketToGame(new MPCS_EMPTY {HWord =FPPacketSL76.HPD_SL76, LWord  = FPPacketSL76.MPCS_SL76_BOARD_GAME_REQ_TAG});
 
 		btnTr.GetComponent<BoxCollider> ().enabled = false;
 		btnTr.FindChild ("rollBtnSpine").GetComponent<SkeletonAnimation> ().AnimationName = "click";
@@ -481,7 +481,7 @@ public class JWBonusMode : MonoBehaviour
 			// lock without re-arming the roll button.
 			if (resultType == 4) {
 
-				NetworkManager.SendPacketToGame (new MPCS_EMPTY { HWord = 4172, LWord = 17 });
+				NetworkManager.SendPacketToGame (new MPCS_EMPTY { HWord = FPPacketSL76.HPD_SL76, LWord = FPPacketSL76.MPCS_SL76_BOARD_RESULT_REQ_TAG });
 
 
 
@@ -506,7 +506,7 @@ public class JWBonusMode : MonoBehaviour
 				onetitleTxt.gameObject.SetActive(false);
 				onetitleTxtBg.gameObject.SetActive(false);
 
-				NetworkManager.SendPacketToGame (new MPCS_EMPTY { HWord = 4172, LWord = 17 });
+				NetworkManager.SendPacketToGame (new MPCS_EMPTY { HWord = FPPacketSL76.HPD_SL76, LWord = FPPacketSL76.MPCS_SL76_BOARD_RESULT_REQ_TAG });
 				yield return new WaitForSeconds(0.3f);
 				
 				jwManager.SetNetworkLock();
@@ -529,7 +529,7 @@ public class JWBonusMode : MonoBehaviour
 				jwManager.SetNetworkLock();
 
 				isOneMore = true;
-				NetworkManager.SendPacketToGame (new MPCS_EMPTY { HWord = 4172, LWord = 17 });
+				NetworkManager.SendPacketToGame (new MPCS_EMPTY { HWord = FPPacketSL76.HPD_SL76, LWord = FPPacketSL76.MPCS_SL76_BOARD_RESULT_REQ_TAG });
 				yield return new WaitForSeconds(0.3f);
 
 				JWManager.sndPlayer.playSound(18);
@@ -557,7 +557,7 @@ public class JWBonusMode : MonoBehaviour
 				btnTr.GetComponent<BoxCollider> ().enabled = true;
 			}
 			else{
-				NetworkManager.SendPacketToGame (new MPCS_EMPTY { HWord = 4172, LWord = 17 });
+				NetworkManager.SendPacketToGame (new MPCS_EMPTY { HWord = FPPacketSL76.HPD_SL76, LWord = FPPacketSL76.MPCS_SL76_BOARD_RESULT_REQ_TAG });
 				yield return new WaitForSeconds(1.8f);
 				OnCloseBoardGame();
 			}

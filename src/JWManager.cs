@@ -1071,8 +1071,8 @@ public class JWManager : MonoBehaviour {
 			Debug.Log("result spinMode : BigChance / Reqeust MPCS_SL76_BONUS_INFO_REQ_TAG");
 			NetworkManager.SendPacketToGame(new MPCS_EMPTY()
                                             {
-                                                HWord = 4172,
-                                                LWord = 18
+                                                HWord = FPPacketSL76.HPD_SL76,
+                                                LWord = FPPacketSL76.MPCS_SL76_BONUS_INFO_REQ_TAG
                                             });
 			bonusCnt = 0;
 		}
