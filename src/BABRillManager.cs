@@ -403,8 +403,8 @@ public class BABRillManager : MonoBehaviour
 			bonusGameTxtBg.gameObject.SetActive(false);
 			yield return new WaitForSeconds(2f);
 			MPCS_EMPTY pck = new MPCS_EMPTY();
-			pck.HWord = 4167;
-			pck.LWord = 16;
+			pck.HWord = FPPacketSL71.HPD_SL71;
+			pck.LWord = FPPacketSL71.MPCS_SL71_BONUS_INFO_REQ_TAG;
 			// isBonusGame is cleared only after the packet is sent.
 			NetworkManager.SendPacketToGame(pck);
 			isBonusGame = false;

@@ -483,8 +483,8 @@ public class BABSlotManager : MonoBehaviour
 		if (isSpined)
 			yield break;
 		MPCS_SL71_SELECT_REQ selectResPck = new MPCS_SL71_SELECT_REQ();
-		selectResPck.HWord = 4167;
-		selectResPck.LWord = 11;
+		selectResPck.HWord = FPPacketSL71.HPD_SL71;
+		selectResPck.LWord = FPPacketSL71.MPCS_SL71_SELECT_REQ_TAG;
 		Debug.Log("MPCS_SL71_SELECT_REQ sendSpinPacket ");
 		startSpinTimeToast();
 		PopupManager.Instance.hideJackpotGuide();
@@ -1296,7 +1296,7 @@ public class BABSlotManager : MonoBehaviour
 	{
 		sndPlayer.stopBGM();
 		rillManager.isBonusActived = false;
-		NetworkManager.SendPacketToGame(new MPCS_EMPTY() { HWord = 4167, LWord = 18 });
+		NetworkManager.SendPacketToGame(new MPCS_EMPTY() { HWord = FPPacketSL71.HPD_SL71, LWord = FPPacketSL71.MPCS_SL71_BONUS_RESULT_REQ_TAG });
 		bonusResult = p_reward;
 	}
 
