@@ -239,8 +239,8 @@ public class PirateDoubleUp : MonoBehaviour {
 	{
 		tChoice = p_choice;
 		NetworkManager.SendPacketToGame (new MPCS_SL66_DOUBLE_BONUS_REQ {
-			HWord = 4162,
-			LWord = 14,
+			HWord = FPPacketSL66.HPD_SL66,
+			LWord = FPPacketSL66.MPCS_SL66_DOUBLE_BONUS_REQ_TAG,
 			bChoice = p_choice
 		});
 	}

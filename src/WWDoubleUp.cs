@@ -259,8 +259,8 @@ public class WWDoubleUp : MonoBehaviour
 		centerUITran.gameObject.SetActive(false);
 		NetworkManager.SendPacketToGame(new MPCS_SL67_DOUBLE_BONUS_REQ
 			{
-				HWord = 4163,
-				LWord = 14,
+				HWord = FPPacketSL67.HPD_SL67,
+				LWord = FPPacketSL67.MPCS_SL67_DOUBLE_BONUS_REQ_TAG,
 				bChoice = p_choice
 			}
 		);
