@@ -213,8 +213,8 @@ public class AliceSlotBonusGame : MonoBehaviour {
     void sendNextStep()
     {
         MPCS_SL82_BONUS_STEP pck = new MPCS_SL82_BONUS_STEP();
-        pck.HWord = 4178;
-        pck.LWord = 18;
+        pck.HWord = FPPacketSL82.HPD_SL82;
+        pck.LWord = FPPacketSL82.MPCS_SL82_BONUS_STEP_TAG;
 
         // Each pick adds 10, keeping the ones digit and raising the tens digit that setPck reads
         // back as the round index.

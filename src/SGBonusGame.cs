@@ -447,8 +447,8 @@ public class SGBonusGame : MonoBehaviour {
 		
 		MPSC_SL77_BONUS_STEP step = new MPSC_SL77_BONUS_STEP();
 		// Fixed message header values for the bonus step packet sent to the server.
-		step.HWord = 4173;
-		step.LWord = 18;
+		step.HWord = FPPacketSL77.HPD_SL77;
+		step.LWord = FPPacketSL77.MPCS_SL77_BONUS_STEP_TAG;
 		
 		int pckIndex = 0;
 		
