@@ -1581,8 +1581,8 @@ public class DerbySlotManager : MonoBehaviour
 
         // The same HWord 4181 as the spin request, with LWord 18 instead of 11.
         MPCS_EMPTY pck = new MPCS_EMPTY();
-        pck.HWord = 4181;
-        pck.LWord = 18;
+        pck.HWord = FPPacketSL85.HPD_SL85;
+        pck.LWord = FPPacketSL85.MPCS_SL85_BONUS_RESULT_REQ_TAG;
 
         addSendPackQueue(pck);
         bonusResult = p_reward;
