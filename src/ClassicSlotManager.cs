@@ -466,8 +466,8 @@ public class ClassicSlotManager : MonoBehaviour {
         MPCS_SL_SELECT_REQ selectResPck = new MPCS_SL_SELECT_REQ();
 
         // These are fixed packet identifier words and are sent unchanged on every spin.
-        selectResPck.HWord = 4158;
-        selectResPck.LWord = 12;
+        selectResPck.HWord = FPPacketSL.HPD_SL62;
+        selectResPck.LWord = FPPacketSL.MPCS_SL_SELECT_REQ_TAG;
 
         startSpinTimeToast();
         PopupManager.Instance.hideJackpotGuide();
