@@ -1192,7 +1192,7 @@ public class JBSlotManager : MonoBehaviour {
 		// have finished first.
 		yield return new WaitForSeconds(1.2f + 0.2f);
 		
-		NetworkManager.SendPacketToGame(new MPCS_EMPTY{HWord=4174, LWord= 18});
+		NetworkManager.SendPacketToGame(new MPCS_EMPTY{HWord=FPPacketSL78.HPD_SL78, LWord= FPPacketSL78.MPCS_SL78_BONUS_RESULT_REQ_TAG});
 	}
 	
 	
