@@ -767,7 +767,7 @@ public class DFRillManager : MonoBehaviour
             bonusGameTxt.gameObject.SetActive(false);
             bonusGameTxtBg.gameObject.SetActive(false);
             yield return new WaitForSeconds(0.4f);
-            NetworkManager.SendPacketToGame(new MPCS_EMPTY() { HWord = 0x1049, LWord = 0x10 });
+            NetworkManager.SendPacketToGame(new MPCS_EMPTY() { HWord = FPPacketSL73.HPD_SL73, LWord = FPPacketSL73.MPCS_SL73_BONUS_INFO_REQ_TAG });
             isBonusGame = false;
         }
         else

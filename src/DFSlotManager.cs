@@ -1633,8 +1633,8 @@ public class DFSlotManager : MonoBehaviour
         NetworkManager.SendPacketToGame(
             new MPCS_EMPTY()
             {
-                HWord = 4169,
-                LWord = 19
+                HWord = FPPacketSL73.HPD_SL73,
+                LWord = FPPacketSL73.MPCS_SL73_BONUS_RESULT_REQ_TAG
             });
         bonusEndResultClose();
     }
