@@ -6,8 +6,8 @@ public class LMCS_BuddyListReq : HS_PK_HEADER
     public LMCS_BuddyListReq()
 	{
         // Sets the message ID; the request has no body.
-        HWord = 0x5009;
-        LWord = 0xA001;
+        HWord = FPPacket_LSMC.HPD_BUDDY;
+        LWord = FPPacket_LSMC.LMCS_BUDDYLIST_REQ_TAG;
 	}
 
 	public override int ReadContent(byte[] buff, int index)

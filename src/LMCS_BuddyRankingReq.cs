@@ -8,8 +8,8 @@ public class LMCS_BuddyRankingReq : HS_PK_HEADER
     
     public LMCS_BuddyRankingReq()
 	{
-        HWord = 0x5009;
-        LWord = 0xA003;
+        HWord = FPPacket_LSMC.HPD_BUDDY;
+        LWord = FPPacket_LSMC.LMCS_BUDDYRANKING_REQ_TAG;
 	}
 
 	public override int ReadContent(byte[] buff, int index)

@@ -9,8 +9,8 @@ public class LMCS_MTableInfoReq : HS_PK_HEADER
 
     public LMCS_MTableInfoReq()
 	{
-        HWord = 0x500A;
-        LWord = 0xB005;
+        HWord = FPPacket_LSMC.HPD_MOBILE;
+        LWord = FPPacket_LSMC.LMCS_M_TABLEINFO_REQ_TAG;
 	}
 	public override int ReadContent(byte[] buff, int index)
 	{		

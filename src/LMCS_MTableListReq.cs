@@ -7,8 +7,8 @@ public class LMCS_MTableListReq : HS_PK_HEADER
     
     public LMCS_MTableListReq()
 	{
-        HWord = 0x500A;
-        LWord = 0xB003;
+        HWord = FPPacket_LSMC.HPD_MOBILE;
+        LWord = FPPacket_LSMC.LMCS_M_TABLELIST_REQ_TAG;
 	}
     public override int ReadContent(byte[] buff, int index)
 	{	

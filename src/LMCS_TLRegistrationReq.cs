@@ -7,8 +7,8 @@ public class LMCS_TLRegistrationReq : HS_PK_HEADER {
     public byte bRegistrationType = 0;
 	public string szBuyinPassword = string.Empty;
     public LMCS_TLRegistrationReq() : base() {
-        HWord = 0x5006;
-        LWord = 0x7031;
+        HWord = FPPacket_LSMC.HPD_LM_T_DATA;
+        LWord = FPPacket_LSMC.LMCS_TL_REGISTRATION_REQ_TAG;
     }
 
     public override int ReadContent(byte[] buff, int index) {

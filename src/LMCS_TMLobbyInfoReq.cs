@@ -10,8 +10,8 @@ public class LMCS_TMLobbyInfoReq : HS_PK_HEADER
 
     public LMCS_TMLobbyInfoReq()
 	{
-        HWord = 0x500A;
-        LWord = 0xB001;
+        HWord = FPPacket_LSMC.HPD_MOBILE;
+        LWord = FPPacket_LSMC.LMCS_TM_LOBBYINFO_REQ_TAG;
 
 	}
 
