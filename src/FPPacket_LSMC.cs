@@ -579,8 +579,8 @@ public class LMCS_LoginReq2 : HS_PK_HEADER {
     public byte bForceLoginYN;
 
     public LMCS_LoginReq2() {
-        this.HWord = 20481;
-        this.LWord = 3;
+        this.HWord = FPPacket_LSMC.HPD_LM_SYNC;
+        this.LWord = FPPacket_LSMC.LMCS_LOGIN_REQ2_TAG;
         // These are default header field values that the server reads. Callers may overwrite them
         // before the request is sent.
         this.bSiteKey = 8;
@@ -707,7 +707,7 @@ public class LMCS_LoginByTokenReq3 : HS_PK_HEADER {
     /// token(33) + three bytes + a 2-byte version, which is 89 bytes.
     /// </summary>
     public LMCS_LoginByTokenReq3() { 
-		this.HWord = 20482; this.LWord = 4105;
+		this.HWord = FPPacket_LSMC.HPD_LM_DATA; this.LWord = FPPacket_LSMC.LMCS_LOGIN_BY_TOKEN_REQ3_TAG;
 	}
 
     // ///////////////////////////////////////////////////////////////////////
