@@ -1647,8 +1647,8 @@ public class CasinoLobby : MonoBehaviour
         }
 
         LMCS_UserProfileReq req = new LMCS_UserProfileReq();
-        req.HWord = 20485;
-        req.LWord = 24585;
+        req.HWord = FPPacket_LSMC.HPD_LM_ASK;
+        req.LWord = FPPacket_LSMC.LMCS_USER_PROFILE_REQ_TAG;
         req.nUserNo = DataHelper.Instance().Find<UserNo>().userNo;
         NetworkManager.SendPacketToLobby(req);
 
@@ -2592,8 +2592,8 @@ public class CasinoLobby : MonoBehaviour
     private void getGameBlindList()
     {
         LMCS_M_BLINDLIST_GET_REQ _lmsc = new LMCS_M_BLINDLIST_GET_REQ();
-        _lmsc.HWord = 0x500A;
-        _lmsc.LWord = 0xB01A;
+        _lmsc.HWord = FPPacket_LSMC.HPD_MOBILE;
+        _lmsc.LWord = FPPacket_LSMC.LMCS_M_BLINDLIST_GET_REQ_TAG;
         _lmsc.dwReqIndex = blindListSeq;
         _lmsc.bGameType = LobbyManager.Instance.bGameType;
 
