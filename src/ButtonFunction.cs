@@ -572,8 +572,8 @@ public class ButtonFunction : MonoBehaviour
                //테이블 없으면 테이블 생성
                NetworkManager.SendPacketToLobby(new LMCS_CreateRoomReq()
                {
-                   HWord = 0x5004,
-                   LWord = 0x5001,
+                   HWord = FPPacket_LSMC.HPD_LM_CREATE_ROOM,
+                   LWord = FPPacket_LSMC.LMCS_CREATEROOM_REQ_TAG,
                    create_room =
                     {
                         bMaxSeat = iRand,

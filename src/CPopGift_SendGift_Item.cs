@@ -145,8 +145,8 @@ public class CPopGift_SendGift_Item : MonoBehaviour {
 					
 					// 선물이 도착했다는 패킷을 보낸다
 					LMBT_NOTICE_NEWTHING newThingPacket = new LMBT_NOTICE_NEWTHING();
-					newThingPacket.HWord = 0x5008;			// 0x5008 define
-					newThingPacket.LWord = 0x9006;			// 0x9006 define ( Event Send Gift )
+					newThingPacket.HWord = FPPacket_LSMC.HPD_NOTICE;			// 0x5008 define
+					newThingPacket.LWord = FPPacket_LSMC.LMBT_NOTICE_NEWTHING_TAG;			// 0x9006 define ( Event Send Gift )
 					newThingPacket.bNoticeCode = 0x00;		// origin = 0
 					// This throws if RECEIVER_USN is missing or not numeric, which skips the quest
 					// updates.
