@@ -7,8 +7,8 @@ public class HSD_AlivePing : HS_PK_HEADER
 {
     public HSD_AlivePing()
     {
-        HWord = 0xFF00;
-        LWord = 0x0000;
+        HWord = FPPacket_LSMC.HSD_PK_SYSTEM;
+        LWord = FPPacket_LSMC.HSD_PK_ALIVE_PING;
     }
 
     public override int ReadContent(byte[] buff, int index)
