@@ -46,7 +46,7 @@ namespace Spine
 		/// </summary>
 		public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
 		{
-			TrackEntry last = Current(trackIndex);
+			TrackEntry last = GetCurrent(trackIndex);
 			if (last == null) {
 				TrackEntry first = new TrackEntry(animationName, loop, 0);
 				SetCurrent(trackIndex, first);
@@ -61,15 +61,10 @@ namespace Spine
 
 		internal void ClearTrack(int trackIndex)
 		{
-			if (Current(trackIndex) != null) SetCurrent(trackIndex, null);
+			if (GetCurrent(trackIndex) != null) SetCurrent(trackIndex, null);
 		}
 
 		public TrackEntry GetCurrent(int trackIndex)
-		{
-			return Current(trackIndex);
-		}
-
-		internal TrackEntry Current(int trackIndex)
 		{
 			return trackIndex < tracks.Count ? tracks[trackIndex] : null;
 		}

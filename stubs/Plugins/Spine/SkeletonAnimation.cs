@@ -23,13 +23,13 @@ namespace Spine.Unity
 		public string AnimationName {
 			get {
 				if (state == null) return _animationName;
-				TrackEntry entry = state.Current(0);
+				TrackEntry entry = state.GetCurrent(0);
 				return entry == null ? null : entry.animationName;
 			}
 			set {
 				_animationName = value;
 				if (state == null) return;
-				TrackEntry entry = state.Current(0);
+				TrackEntry entry = state.GetCurrent(0);
 				if (entry != null && entry.animationName == value) return;
 				if (string.IsNullOrEmpty(value)) state.ClearTrack(0);
 				else state.SetAnimation(0, value, loop);
