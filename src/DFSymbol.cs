@@ -932,10 +932,9 @@ public class DFSymbol : MonoBehaviour
         }
 
         // The first remap block leaves an id in 13-15 or 21-23 only when it changed something, so
-        // this check returns right after any successful remap and the sprite is not updated in
-        // that case; the second block only runs for ids the first block did not touch, which it
-        // also leaves unchanged.
-        if ((symbolId >= 13 && symbolId <= 15) || (symbolId >= 21 && symbolId <= 23))
+        // this check returns when nothing was remapped (no dancing wild to show); the second block
+        // finds no id left to remap.
+        if (!((symbolId >= 13 && symbolId <= 15) || (symbolId >= 21 && symbolId <= 23)))
         {
             return;
         }
@@ -968,9 +967,9 @@ public class DFSymbol : MonoBehaviour
 
         tk2dSprite symbolSpr = spr.GetComponent<tk2dSprite>();
         // Same lookup as changeSpr: the ids this method can produce (13 to 15, 21 to 23) are all
-        // past the 12 names in symbolSprNames, so this indexing throws for every id that reaches
-        // it.
-        symbolSpr.spriteId = symbolSpr.GetSpriteIdByName(symbolSprNames[symbolId]);
+        // past the 12 names in symbolSprNames, so the cell keeps its current sprite.
+        if (symbolId < symbolSprNames.Length)
+            symbolSpr.spriteId = symbolSpr.GetSpriteIdByName(symbolSprNames[symbolId]);
 
         if (symbolId == 13 || symbolId == 21)
         { //Online 1,5번, offline 21일 경우
