@@ -856,7 +856,9 @@ public class TOMSymbol : MonoBehaviour
             else if (symbolId == 12) symbolId = 15;
         }
 
-        if ((symbolId >= 13 && symbolId <= 15) || (symbolId >= 21 && symbolId <= 23))
+        // After the remap above an id in 13-15 or 21-23 is a dancing wild; any other id was not
+        // remapped and has nothing to change. The block below then finds no id left to remap.
+        if (!((symbolId >= 13 && symbolId <= 15) || (symbolId >= 21 && symbolId <= 23)))
         {
             return;
         }
@@ -871,7 +873,9 @@ public class TOMSymbol : MonoBehaviour
         }
 
         tk2dSprite tk2dSprite = spr.GetComponent<tk2dSprite>();
-        tk2dSprite.spriteId = tk2dSprite.GetSpriteIdByName(symbolSprNames[symbolId]);
+        // Ids 21 to 23 are past the 17 names, so those cells keep their current sprite.
+        if (symbolId < symbolSprNames.Length)
+            tk2dSprite.spriteId = tk2dSprite.GetSpriteIdByName(symbolSprNames[symbolId]);
 
         if (symbolId == 13 || symbolId == 21)
         {
