@@ -33,7 +33,8 @@ public class CosmicWildSymbol : MonoBehaviour {
     private Vector3     fireSymbolPos;
     
     /// <summary>
-    /// Indexed directly by symbolId in changeSpr, so an id of 14 or more throws there.
+    /// Indexed directly by symbolId in changeSpr; an id of 14 or more, such as the central cells 15
+    /// to 18, has no name here and keeps the cell's sprite.
     /// </summary>
     public static string[] symbolSprNames = new string[] {   "Cosmic_low_1",
 															"Cosmic_low_2",
@@ -584,7 +585,7 @@ public class CosmicWildSymbol : MonoBehaviour {
         {
             sprSpr.gameObject.SetActive(false);
         }
-        else
+        else if (p_symbolId < symbolSprNames.Length)
         {
             strSpriteName = symbolSprNames[p_symbolId];
             if (symbolBlurSprNames.Length > p_symbolId)
