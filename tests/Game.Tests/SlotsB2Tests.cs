@@ -183,6 +183,24 @@ public class SlotsB2Tests : WorldTest
         Assert.Equal(8u, manager.dwTableActionID);
     }
 
+    // A dancing wild: a reel's cell of id 7 becomes 21 and turns the next cells of its figure
+    // (here an 8, to 22); a plain symbol (3) after them stays.
+    [Fact]
+    public void DF_and_TOM_a_dancing_wild_turns_the_cells_of_its_figure()
+    {
+        var df = Enter("DreamingFreezySlot").GetComponent<DFSlotManager>().rillManager.rillLines[0];
+        DFSymbol Df(int i) => df.getRillObj(i).GetComponent<DFSymbol>();
+        Df(5).symbolId = 7; Df(6).symbolId = 8; Df(7).symbolId = 3;
+        Df(5).changeToDanceWild();
+        Assert.Equal(new[] { 21, 22, 3 }, new[] { 5, 6, 7 }.Select(i => Df(i).symbolId));
+
+        var tom = Enter("TreasureOfMayaSlot").GetComponent<TOMSlotManager>().rillManager.rillLines[0];
+        TOMSymbol Tom(int i) => tom.getRillObj(i).GetComponent<TOMSymbol>();
+        Tom(5).symbolId = 7; Tom(6).symbolId = 8; Tom(7).symbolId = 3;
+        Tom(5).changeToDanceWild();
+        Assert.Equal(new[] { 21, 22, 3 }, new[] { 5, 6, 7 }.Select(i => Tom(i).symbolId));
+    }
+
     [Fact]
     public void GD_a_spin_sends_its_request_and_the_reels_land_on_the_results_symbols()
     {
@@ -289,6 +307,19 @@ public class SlotsB2Tests : WorldTest
         // tension cells and lines, multiplier rows after the symbols. Each reel's five cells
         // alternate symbol and gap (0, id -1 on the reel).
         byte[,] symbols = { { 1, 0, 2, 0, 3 }, { 0, 4, 0, 5, 0 }, { 6, 0, 7, 0, 1 } };
+        Round(scene, link, FPPacketSL84.CreateHeader, new byte[16].Concat(Bets).Concat(new byte[4]).Concat(Seats(6, 9)).Concat(new byte[4 * 7 * 3 + 4]).ToArray(), 0,
+            new MPCS_SL84_SELECT_REQ { HWord = FPPacketSL84.HPD_SL84, LWord = 11, dwBetMoney = 100, dwTableActionID = 7 }, 1, symbols, 0, 1 + 12);
+        Landed(manager.rillManager.rillLines, symbols, t => t.GetComponent<CosmicWildSymbol>().symbolId);
+    }
+
+    // The central symbol's cells (16 to 19, ids 15 to 18 on the reel) land like any other.
+    [Fact]
+    public void CosmicWild_the_central_symbols_cells_land_on_the_reel()
+    {
+        GameObject scene = Enter("CosmicSlot");
+        var manager = scene.GetComponent<CosmicWildSlotManager>();
+        using var link = new GameLink();
+        byte[,] symbols = { { 1, 0, 16, 0, 3 }, { 0, 17, 0, 18, 0 }, { 19, 0, 7, 0, 1 } };
         Round(scene, link, FPPacketSL84.CreateHeader, new byte[16].Concat(Bets).Concat(new byte[4]).Concat(Seats(6, 9)).Concat(new byte[4 * 7 * 3 + 4]).ToArray(), 0,
             new MPCS_SL84_SELECT_REQ { HWord = FPPacketSL84.HPD_SL84, LWord = 11, dwBetMoney = 100, dwTableActionID = 7 }, 1, symbols, 0, 1 + 12);
         Landed(manager.rillManager.rillLines, symbols, t => t.GetComponent<CosmicWildSymbol>().symbolId);
