@@ -91,9 +91,11 @@ public class ButtonManager : MonoBehaviour
                     strNick = LobbyManager.Instance.listBuddyRanking[i].osNickName;
                 }
             }
-            // If no table matches, joinTable may be null, and the Format call below would then
-            // throw.
-            LobbyManager.Instance.joinTable = DataHelper.Instance().Find<GameTableList>().Find(iTableNum);
+            // With no table list known, or no table of it matching, there is no table to join.
+            GameTableList tables = DataHelper.Instance().Find<GameTableList>();
+            LobbyManager.Instance.joinTable = tables != null ? tables.Find(iTableNum) : null;
+            if (LobbyManager.Instance.joinTable == null)
+                break;
             string str = string.Format(StringPack.STRING_POP_CHALLANGE, strNick, LobbyManager.Instance.joinTable.wTableNo
                                         , GameManager.Instance.ToStringMoney(LobbyManager.Instance.joinTable.SBlindMoney, GameManager.eMoneyPrintType.MONEY_TYPE_NORMAL)
                                         , GameManager.Instance.ToStringMoney(LobbyManager.Instance.joinTable.BBlindMoney, GameManager.eMoneyPrintType.MONEY_TYPE_NORMAL));
@@ -609,9 +611,10 @@ public class ButtonManager : MonoBehaviour
         _tween.duration = 0.3f;
         _tween.style = UITweener.Style.Once;
         // SetFinished is registered before PlayReverse, so the request is sent before the reverse
-        // tween starts.
+        // tween starts; the list is then cleared, so the reverse's own finish runs neither again.
         EventDelegate.Add(_tween.onFinished, SetFinished);
         EventDelegate.Add(_tween.onFinished, _tween.PlayReverse);
+        EventDelegate.Add(_tween.onFinished, _tween.onFinished.Clear);
         _tween.PlayForward();
         Destroy(_tween, 1.0f);
     }

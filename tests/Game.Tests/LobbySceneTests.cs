@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -88,5 +89,47 @@ public class LobbySceneTests : WorldTest
         box.GetComponent<CPopMessage>().OnClickBtnOk();
         TestHost.Frames(0.5f);
         Assert.Equal(before, CPopupManager.Instance.popupStack.Count);
+    }
+
+    // A casino game button grows and shrinks back once; the table list is asked as the grow ends, once.
+    [Fact]
+    public void A_casino_game_button_asks_the_table_list_once()
+    {
+        Lobby();
+        new GameObject("GoHoldem").AddComponent<UIButton>();
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        Debug.DEBUGGER level = Debug.m_DebugLevel;
+        Debug.m_DebugLevel = Debug.DEBUGGER.ON; // the game's log, where the link logs each packet sent
+        try { Press("ManagerScene OnCasinoLobbyButton GoHoldem"); TestHost.Frames(1f); }
+        finally { Console.SetOut(console); Debug.m_DebugLevel = level; }
+        Assert.Single(Regex.Matches(log.ToString(), "SendPacket H:" + FPPacket_LSMC.HPD_MOBILE + " L:" + FPPacket_LSMC.LMCS_M_TABLELIST_REQ_TAG + "\\b"));
+    }
+
+    // A buddy's challenge with no table list known, or at no table of the list, finds no table to join.
+    [Fact]
+    public void A_challenge_to_a_buddy_at_no_listed_table_finds_no_table()
+    {
+        Lobby();
+        var row = new GameObject("buddyRow").AddComponent<SetBuddy>();
+        row.iJoinNo = 70002;
+        var challenge = new GameObject("Challenge");
+        challenge.transform.parent = row.transform;
+        LobbyManager.Instance.listBuddyRanking.Add(new MS_BuddyInfo { nUserNo = 70002, wTableNo = 0, osNickName = "Jo" });
+        (UIButton.current, UIEventTrigger.current) = (challenge.AddComponent<UIButton>(), challenge.AddComponent<UIEventTrigger>());
+        try
+        {
+            ButtonManager.Instance.OnLobbyButton();
+            Assert.Null(LobbyManager.Instance.joinTable);
+            DataHelper.Instance().Overwrite(new GameTableList());
+            ButtonManager.Instance.OnLobbyButton();
+            Assert.Null(LobbyManager.Instance.joinTable);
+        }
+        finally
+        {
+            (UIButton.current, UIEventTrigger.current) = (null, null);
+            DataHelper.Instance().Remove<GameTableList>();
+        }
     }
 }
