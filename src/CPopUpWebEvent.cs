@@ -17,14 +17,14 @@ public class CPopUpWebEvent : CPopupBase
     }
 
     /// <summary>
-    /// Same stack handling as other popups, then refreshes the lobby UI before destroying itself.
+    /// CloseCoroutine has taken it off the stack already; the dim overlay goes once the stack is
+    /// empty, then the lobby UI is refreshed before it destroys itself.
     /// </summary>
     protected override void onClose()
     {        
         this.gameObject.SetActive(false);
-        if (CPopupManager.Instance.popupStack.Count > 0 && !isIgnoreDepth)
+        if (!isIgnoreDepth)
         {
-            CPopupManager.Instance.popupStack.Pop();
             if (CPopupManager.Instance.popupStack.Count == 0)
             {
                 PopupManager.Instance.goAlpha.SetActive(false);

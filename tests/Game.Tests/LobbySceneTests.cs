@@ -132,4 +132,20 @@ public class LobbySceneTests : WorldTest
             DataHelper.Instance().Remove<GameTableList>();
         }
     }
+
+    // The web event popup closed over another popup takes only itself off the stack.
+    [Fact]
+    public void The_web_event_popup_closed_over_another_leaves_the_other_on_the_stack()
+    {
+        Lobby();
+        CPopupBase under = CPopupManager.Instance.ShowMessagePopOk("under").GetComponent<CPopMessage>();
+        TestHost.Frames(0.3f);
+        int before = CPopupManager.Instance.popupStack.Count;
+        var web = new GameObject("WebEvent").AddComponent<CPopUpWebEvent>();
+        TestHost.Frames(0.3f);
+        web.Close();
+        TestHost.Frames(0.5f);
+        Assert.Equal(before, CPopupManager.Instance.popupStack.Count);
+        Assert.Same(under, CPopupManager.Instance.popupStack.Peek());
+    }
 }
