@@ -469,12 +469,13 @@ public class FBFriendsManager : CBaseDisposable
     const int kSplitPerRequest = 20;
     int loadPlayerInfoPages = 0;
     /// <summary>
-    /// Fills in the account number, money and push flag for friends from the server reply. It
-    /// completes the load when the page counter reaches zero.
+    /// Fills in the account number, money and push flag for friends from the server reply. Every
+    /// reply counts down the pages; the last one completes the load with its own result.
     /// </summary>
     private void ApiFacebookFriendsCallback(MGASClient.RESULT result, string text)
     {
         Debug.Log("ApiFacebookFriendsCallback : " + text);
+        bool isSuccessed = false;
 
         if (result == MGASClient.RESULT.SUCCESS)
         {
@@ -510,20 +511,16 @@ public class FBFriendsManager : CBaseDisposable
                         
                     }
                 }
-                lock (objlock)
-                {
-                    // Only a successful reply decreases the counter. After a failure, the count
-                    // never reaches zero and the pending callback is never called.
-                    --loadPlayerInfoPages;
-                }
+                isSuccessed = true;
             }
         }
 
         lock (objlock)
         {
+            --loadPlayerInfoPages;
             if (loadPlayerInfoPages == 0 && loadNextGameFriendsCallback != null)
             {
-                loadNextGameFriendsCallback(true);
+                loadNextGameFriendsCallback(isSuccessed);
                 loadNextGameFriendsCallback = null;
             }
         }

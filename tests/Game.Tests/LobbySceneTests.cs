@@ -148,4 +148,21 @@ public class LobbySceneTests : WorldTest
         Assert.Equal(before, CPopupManager.Instance.popupStack.Count);
         Assert.Same(under, CPopupManager.Instance.popupStack.Peek());
     }
+
+    // The server's friend details failing or refused ends the friends' load as failed, so the next load runs.
+    [Fact]
+    public void A_failed_friend_details_answer_ends_the_friends_load_as_failed()
+    {
+        const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+        foreach ((MGASClient.RESULT result, string text) in new[] { (MGASClient.RESULT.GENERAL_FAIL, "request time out"), (MGASClient.RESULT.SUCCESS, "{\"Result\":{\"PROC_STAT\":\"01\"}}") })
+        {
+            var friends = new FBFriendsManager();
+            bool? loaded = null;
+            typeof(FBFriendsManager).GetField("loadPlayerInfoPages", flags).SetValue(friends, 1);
+            typeof(FBFriendsManager).GetField("loadNextGameFriendsCallback", flags).SetValue(friends, new FBFriendsManager.OnLoadComplete(ok => loaded = ok));
+            typeof(FBFriendsManager).GetMethod("ApiFacebookFriendsCallback", flags).Invoke(friends, new object[] { result, text });
+            Assert.False(loaded);
+            Assert.Null(typeof(FBFriendsManager).GetField("loadNextGameFriendsCallback", flags).GetValue(friends));
+        }
+    }
 }
