@@ -78,8 +78,6 @@ public class CPopGameInvitation_Item : MonoBehaviour
 		
 		if(!LobbyManager.Instance.fbFriendsManager.isOverSent24H("GameInvitation", fbid.ToString()))
 			return;
-		// The quota is spent before the request is sent and is not given back if the send fails.
-		LobbyManager.Instance.fbFriendsManager.decreaseCount("GameInvitation", fbid.ToString());
 		
 		//갯수 갱신		
 		btnSend.Disabled = true;
@@ -126,8 +124,8 @@ public class CPopGameInvitation_Item : MonoBehaviour
 	}
 
 	/// <summary>
-	/// On success it shows the invite message, asks for the invite reward and advances the quests;
-	/// a failed send shows the failure message only.
+	/// On success it spends the day's quota for this friend, shows the invite message, asks for the
+	/// invite reward and advances the quests; a failed send shows the failure message only.
 	/// </summary>
 	private void ApiGcmSendInfo(MGASClient.RESULT result, string text)
 	{
@@ -138,6 +136,7 @@ public class CPopGameInvitation_Item : MonoBehaviour
 			CPopupManager.Instance.ShowMessageOk(StringPack.STRING_GIFT_FAIL, null, MESSAGE_TYPE.NORMAL);
 			return;
 		}
+		LobbyManager.Instance.fbFriendsManager.decreaseCount("GameInvitation", fbid.ToString());
 		CPopupManager.Instance.ShowMessageOk(StringPack.STRING_INVITE, null, MESSAGE_TYPE.NORMAL);
 		
 		//초대보상 페이백

@@ -165,4 +165,29 @@ public class LobbySceneTests : WorldTest
             Assert.Null(typeof(FBFriendsManager).GetField("loadNextGameFriendsCallback", flags).GetValue(friends));
         }
     }
+
+    // A game invitation spends the day's quota and the friend's 24 hours only once the server has sent it.
+    [Fact]
+    public void A_game_invitation_spends_its_quota_only_when_sent()
+    {
+        Lobby();
+        const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+        LobbyManager.Instance.CreateFBFriendsManager();
+        FBFriendsManager friends = LobbyManager.Instance.fbFriendsManager;
+        var item = new GameObject("inviteRow").AddComponent<CPopGameInvitation_Item>();
+        item.btnSend = new GameObject("send").AddComponent<tk2dUIUpDownButtonExt>();
+        item.btnSend.gameObject.AddComponent<BoxCollider>();
+        typeof(CPopGameInvitation_Item).GetField("fbid", flags).SetValue(item, "1234");
+        MethodInfo answer = typeof(CPopGameInvitation_Item).GetMethod("ApiGcmSendInfo", flags);
+
+        item.SendGift();
+        answer.Invoke(item, new object[] { MGASClient.RESULT.GENERAL_FAIL, "request time out" });
+        Assert.Equal(20, friends.getSendCount("GameInvitation"));
+        Assert.True(friends.isOverSent24H("GameInvitation", "1234"));
+
+        item.SendGift();
+        answer.Invoke(item, new object[] { MGASClient.RESULT.SUCCESS, "{\"Result\":{\"PROC_STAT\":\"00\"}}" });
+        Assert.Equal(19, friends.getSendCount("GameInvitation"));
+        Assert.False(friends.isOverSent24H("GameInvitation", "1234"));
+    }
 }
