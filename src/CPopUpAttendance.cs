@@ -271,16 +271,15 @@ public class CPopUpAttendance : CPopupBase
     }
 
     /// <summary>
-    /// Pops this popup off the shared stack, hiding the dim overlay and restoring UI cameras when
-    /// it was the last one.
+    /// CloseCoroutine has taken this popup off the shared stack; the dim overlay is hidden and the UI
+    /// cameras restored when it was the last one.
     /// </summary>
     protected override void onClose()
     {        
         this.gameObject.SetActive(false);
         
-        if (CPopupManager.Instance.popupStack.Count > 0 && !isIgnoreDepth)
+        if (!isIgnoreDepth)
         {
-            CPopupManager.Instance.popupStack.Pop();
             if (CPopupManager.Instance.popupStack.Count == 0)
             {
                 PopupManager.Instance.goAlpha.SetActive(false);

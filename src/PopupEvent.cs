@@ -18,11 +18,10 @@ public class CPopEvent1 : CPopupBase
 	protected override void onClose()
 	{
 		gameObject.SetActive(false);
-		// Popups with isIgnoreDepth never touch the shared stack; the dimmer and UI cameras come
-		// back only when the stack empties.
-		if(CPopupManager.Instance.popupStack.Count > 0 && isIgnoreDepth == false)
+		// CloseCoroutine has taken this popup off the shared stack (popups with isIgnoreDepth never
+		// touch it); the dimmer and UI cameras come back only when the stack empties.
+		if(isIgnoreDepth == false)
 		{
-			CPopupManager.Instance.popupStack.Pop();
 			if(CPopupManager.Instance.popupStack.Count == 0)
 			{
 				PopupManager.Instance.goAlpha.SetActive(false);
@@ -58,9 +57,8 @@ public class CPopEvent2 : CPopupBase
 	protected override void onClose()
 	{
 		gameObject.SetActive(false);
-		if(CPopupManager.Instance.popupStack.Count > 0 && isIgnoreDepth == false)
+		if(isIgnoreDepth == false)
 		{
-			CPopupManager.Instance.popupStack.Pop();
 			if(CPopupManager.Instance.popupStack.Count == 0)
 			{
 				PopupManager.Instance.goAlpha.SetActive(false);
@@ -103,9 +101,8 @@ public class CPopGameEvent : CPopupBase
 	protected override void onClose()
 	{
 		gameObject.SetActive(false);
-		if(CPopupManager.Instance.popupStack.Count > 0 && isIgnoreDepth == false)
+		if(isIgnoreDepth == false)
 		{
-			CPopupManager.Instance.popupStack.Pop();
 			if(CPopupManager.Instance.popupStack.Count == 0)
 			{
 				PopupManager.Instance.goAlpha.SetActive(false);
@@ -280,9 +277,8 @@ public class CPopEventMonthlyMem : CPopupBase
 	protected override void onClose()
 	{
 		gameObject.SetActive(false);
-		if(CPopupManager.Instance.popupStack.Count > 0 && isIgnoreDepth == false)
+		if(isIgnoreDepth == false)
 		{
-			CPopupManager.Instance.popupStack.Pop();
 			if(CPopupManager.Instance.popupStack.Count == 0)
 			{
 				PopupManager.Instance.goAlpha.SetActive(false);

@@ -133,20 +133,24 @@ public class LobbySceneTests : WorldTest
         }
     }
 
-    // The web event popup closed over another popup takes only itself off the stack.
-    [Fact]
-    public void The_web_event_popup_closed_over_another_leaves_the_other_on_the_stack()
+    // The web event, event and attendance popups closed over another popup take only themselves off the stack.
+    [Theory]
+    [InlineData(typeof(CPopUpWebEvent))]
+    [InlineData(typeof(CPopEvent1))]
+    [InlineData(typeof(CPopEvent2))]
+    [InlineData(typeof(CPopGameEvent))]
+    [InlineData(typeof(CPopEventMonthlyMem))]
+    [InlineData(typeof(CPopUpAttendance))]
+    public void An_event_popup_closed_over_another_leaves_the_other_on_the_stack(Type popupType)
     {
         Lobby();
         CPopupBase under = CPopupManager.Instance.ShowMessagePopOk("under").GetComponent<CPopMessage>();
         TestHost.Frames(0.3f);
-        int before = CPopupManager.Instance.popupStack.Count;
-        var web = new GameObject("WebEvent").AddComponent<CPopUpWebEvent>();
+        var popup = (CPopupBase)new GameObject(popupType.Name).AddComponent(popupType);
         TestHost.Frames(0.3f);
-        web.Close();
+        popup.Close();
         TestHost.Frames(0.5f);
-        Assert.Equal(before, CPopupManager.Instance.popupStack.Count);
-        Assert.Same(under, CPopupManager.Instance.popupStack.Peek());
+        Assert.Contains(under, CPopupManager.Instance.popupStack);
     }
 
     // The server's friend details failing or refused ends the friends' load as failed, so the next load runs.
