@@ -1107,7 +1107,7 @@ public class ButtonFunction : MonoBehaviour
 
             NetworkManager.instance.OnConnected(NetworkManager.SERVER_TYPE_LOBBY);
             PlayerPrefs.SetString("id", packet.szUserID);
-            PlayerPrefs.SetString("pw", packet.szLoginToken);
+            PlayerPrefs.DeleteKey("pw");
         }
         else
         {
