@@ -518,7 +518,7 @@ public class LoginScene : MonoBehaviour
             NetworkManager.instance.OnConnected(0);
 
             PlayerPrefs.SetString("id", packet.szUserID);
-            PlayerPrefs.SetString("pw", packet.szLoginToken);
+            PlayerPrefs.DeleteKey("pw");
             return;
         }
         else if (packet.nResult == 21)
@@ -838,7 +838,7 @@ public class LoginScene : MonoBehaviour
             NetworkManager.instance.OnConnected(0);
 
             PlayerPrefs.SetString("id", packet.szUserID);
-            PlayerPrefs.SetString("pw", packet.szLoginToken);
+            PlayerPrefs.DeleteKey("pw");
             return;
         }
         else if (packet.nResult == 21)
