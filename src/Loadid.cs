@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Pre-fills the login fields from PlayerPrefs; missing keys give empty text.
+/// Pre-fills the login fields from PlayerPrefs; missing keys give empty text. A password kept there
+/// by an earlier log-in is dropped from PlayerPrefs once read.
 /// </summary>
 public class Loadid : MonoBehaviour {
     public UIInput uiId;
@@ -17,5 +18,6 @@ public class Loadid : MonoBehaviour {
 
         uiId.value = PlayerPrefs.GetString("id");
         uiPw.value = PlayerPrefs.GetString("pw");
+        PlayerPrefs.DeleteKey("pw");
     }
 }

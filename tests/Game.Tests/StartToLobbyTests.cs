@@ -38,5 +38,24 @@ public class StartToLobbyTests : WorldTest
         Assert.Equal(GameServer.Accounts.Find(GlobalData.g_iUSN).Nick, profile.sysFontNick.Text);
         Assert.True(N_TournamentListPop.isTournaActived()); // the stand-in's tournament of the day
         Assert.True(TutorialManager.lobbyTutorialActived);
+        // The guest's id is kept for the log-in screen; its log-in token is not kept in the prefs.
+        Assert.Equal(GlobalData.g_UserID, PlayerPrefs.GetString("id"));
+        Assert.False(PlayerPrefs.HasKey("pw"));
+    }
+
+    [Fact]
+    public void The_log_in_fields_take_the_saved_id_and_password_and_the_saved_password_is_dropped()
+    {
+        PlayerPrefs.SetString("id", "guest1001");
+        PlayerPrefs.SetString("pw", "7dc57d2434814185");
+        var loadid = new GameObject("Login").AddComponent<Loadid>();
+        loadid.uiId = new GameObject("id").AddComponent<UIInput>();
+        loadid.uiPw = new GameObject("pw").AddComponent<UIInput>();
+        PlayerLoop.Frame(0.05f);
+
+        Assert.Equal("guest1001", loadid.uiId.value);
+        Assert.Equal("7dc57d2434814185", loadid.uiPw.value);
+        Assert.False(PlayerPrefs.HasKey("pw"));
+        Assert.Equal("guest1001", PlayerPrefs.GetString("id"));
     }
 }
