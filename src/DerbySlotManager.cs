@@ -211,16 +211,14 @@ public class DerbySlotManager : MonoBehaviour
     // 게임 시작
     IEnumerator OnStartGame(object packet)
     {
-        // This packet can come again on a later join; those calls only reset the ranks and the
-        // send flag, and the full setup runs once, guarded by isInited.
+        // This packet can come again on a later join; those calls only reset the send flag, and
+        // the full setup, the ranks with it, runs once, guarded by isInited.
         MPSC_SL85_START_GAME pck = packet as MPSC_SL85_START_GAME;
         
         if (!isResultRecived && isInited)
         {
             NetworkManager.instance.tryConnectToNowGame(true);
         }
-
-        startRank = new int[3];
 
         isCanSendPacket = true;
 
@@ -230,6 +228,8 @@ public class DerbySlotManager : MonoBehaviour
 		}
 
         isInited = true;
+
+        startRank = new int[3];
 
         Debug.Log(" Horse dwBetMoney : " + pck.dwBetMoney);
         Debug.Log(" pck.bBonus  pck.bBonus : " + pck.bBonus);
