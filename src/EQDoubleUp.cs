@@ -263,8 +263,8 @@ public class EQDoubleUp : MonoBehaviour
         else
         {
             QuestManager.Instance.CheckCompleteQuest((int)ENUM_QUEST_ACTION_TYPE.QUEST_PLAY_ADD_CNT, 1);
+            initGame();
         }
-        initGame();
     }
 
     public void onWaterClick()
@@ -360,6 +360,8 @@ public class EQDoubleUp : MonoBehaviour
     }
     public void clickCollection()
     {
+        // The buttons stay off while the round closes; the next OnEnable turns them on again.
+        setToggleCollActive(false);
         // The coin effect is shown only for a positive win, and none is shown for a loss.
         if (winMoney > 0)
         {

@@ -212,6 +212,34 @@ public class SlotsATests : WorldTest
     }
 
     [Fact]
+    public void EQ_the_double_ups_buttons_stay_off_while_it_closes_after_a_loss_or_a_collect()
+    {
+        var eq = Enter<EQManager>("EQSlot");
+        using var link = new GameLink();
+        var doubleUp = eq.doubleUpObj;
+        bool[] live() => doubleUp.togglBts.Select(t => t.uiItem.GetComponent<Collider>()).Append(doubleUp.collectBt.GetComponent<Collider>()).Select(c => c.enabled).ToArray();
+
+        eq.onClickDoubleUp();
+        TestHost.Frames(3.3f);
+        doubleUp.onWaterClick();
+        // The pick is lost: nothing won, the coin's end, then the round closes by itself.
+        Hand(eq, FPPacketSL65.HPD_SL65, FPPacketSL65.MPSC_SL65_DOUBLE_BONUS_RES_TAG, B(1), I64(0));
+        doubleUp.onCoinAniComplete();
+        TestHost.Frames(5.2f);
+        Assert.All(live(), on => Assert.False(on));
+        TestHost.Frames(3.3f);
+        Assert.False(doubleUp.gameObject.activeSelf);
+
+        // Opened again, its buttons are back; a collect turns them off while it closes.
+        eq.onClickDoubleUp();
+        TestHost.Frames(3.3f);
+        Assert.All(live(), on => Assert.True(on));
+        doubleUp.clickCollection();
+        TestHost.Frames(0.5f);
+        Assert.All(live(), on => Assert.False(on));
+    }
+
+    [Fact]
     public void Pirate_a_spin_sends_the_bet_and_its_reels_land_on_the_servers_symbols()
     {
         var pirate = Enter<PirateManager>("PirateSlot");
