@@ -221,15 +221,13 @@ public class RouletteTest : MonoBehaviour {
             {
                 case "1":
                     {
-                        // These checks read the quaternion's z component, which lies in -1..1, not
-                        // an angle in degrees.
-                        if(goWheel.transform.rotation.z <= 22.5f)
+                        if(goWheel.transform.eulerAngles.z <= 22.5f)
                         {
-                            fAngle = 22.5f - goWheel.transform.rotation.z;
+                            fAngle = 22.5f - goWheel.transform.eulerAngles.z;
                         }
-                        else if(goWheel.transform.rotation.z >= 65.5f)
+                        else if(goWheel.transform.eulerAngles.z >= 65.5f)
                         {
-                            fAngle = 65.5f - goWheel.transform.rotation.z;
+                            fAngle = 65.5f - goWheel.transform.eulerAngles.z;
                         }
                         yield return StartCoroutine("RotateRevision", fAngle);
                     }
@@ -237,13 +235,13 @@ public class RouletteTest : MonoBehaviour {
 
                 case "2":
                     {
-                        if (goWheel.transform.rotation.z <= 112.5f)
+                        if (goWheel.transform.eulerAngles.z <= 112.5f)
                         {
-                            fAngle = 112.5f - goWheel.transform.rotation.z;
+                            fAngle = 112.5f - goWheel.transform.eulerAngles.z;
                         }
-                        else if (goWheel.transform.rotation.z >= 157.5f)
+                        else if (goWheel.transform.eulerAngles.z >= 155.5f)
                         {
-                            fAngle = 157.5f - goWheel.transform.rotation.z;
+                            fAngle = 155.5f - goWheel.transform.eulerAngles.z;
                         }
                         yield return StartCoroutine("RotateRevision", fAngle);
                     }
@@ -251,13 +249,13 @@ public class RouletteTest : MonoBehaviour {
 
                 case "3":
                     {
-                        if (goWheel.transform.rotation.z <= 202.5f)
+                        if (goWheel.transform.eulerAngles.z <= 202.5f)
                         {
-                            fAngle = 202.5f - goWheel.transform.rotation.z;
+                            fAngle = 202.5f - goWheel.transform.eulerAngles.z;
                         }
-                        else if (goWheel.transform.rotation.z >= 244f)
+                        else if (goWheel.transform.eulerAngles.z >= 244f)
                         {
-                            fAngle = 244.5f - goWheel.transform.rotation.z;
+                            fAngle = 244.5f - goWheel.transform.eulerAngles.z;
                         }
                         yield return StartCoroutine("RotateRevision", fAngle);
                     }
@@ -265,13 +263,13 @@ public class RouletteTest : MonoBehaviour {
 
                 case "4":
                     {
-                        if (goWheel.transform.rotation.z<= 67.5f)
+                        if (goWheel.transform.eulerAngles.z<= 67.5f)
                         {
-                            fAngle = 67.5f - goWheel.transform.rotation.z;
+                            fAngle = 67.5f - goWheel.transform.eulerAngles.z;
                         }
-                        else if(goWheel.transform.rotation.z >= 110.5f)
+                        else if(goWheel.transform.eulerAngles.z >= 110.5f)
                         {
-                            fAngle = 110.5f - goWheel.transform.rotation.z;
+                            fAngle = 110.5f - goWheel.transform.eulerAngles.z;
                         }
                         yield return StartCoroutine("RotateRevision", fAngle);
                     }
@@ -279,13 +277,13 @@ public class RouletteTest : MonoBehaviour {
 
                 case "5":
                     {
-                        if (goWheel.transform.rotation.z <= 246.5f)
+                        if (goWheel.transform.eulerAngles.z <= 246.5f)
                         {
-                            fAngle = 246.5f - goWheel.transform.rotation.z;
+                            fAngle = 246.5f - goWheel.transform.eulerAngles.z;
                         }
-                        else if (goWheel.transform.rotation.z >= 289.5f)
+                        else if (goWheel.transform.eulerAngles.z >= 289.5f)
                         {
-                            fAngle = 289.5f - goWheel.transform.rotation.z;
+                            fAngle = 289.5f - goWheel.transform.eulerAngles.z;
                         }
                         yield return StartCoroutine("RotateRevision", fAngle);
                     }
@@ -293,13 +291,13 @@ public class RouletteTest : MonoBehaviour {
 
                 case "6":
                     {
-                        if (goWheel.transform.rotation.z <= 157.5f)
+                        if (goWheel.transform.eulerAngles.z <= 157.5f)
                         {
-                            fAngle = 157.5f - goWheel.transform.rotation.z;
+                            fAngle = 157.5f - goWheel.transform.eulerAngles.z;
                         }
-                        else if (goWheel.transform.rotation.z >= 200.5f)
+                        else if (goWheel.transform.eulerAngles.z >= 200.5f)
                         {
-                            fAngle = 1200.5f- goWheel.transform.rotation.z;
+                            fAngle = 200.5f - goWheel.transform.eulerAngles.z;
                         }
                         yield return StartCoroutine("RotateRevision", fAngle);
                     }
@@ -307,13 +305,16 @@ public class RouletteTest : MonoBehaviour {
 
                 case "7":
                     {
-                        if (goWheel.transform.rotation.z <= 337.5f)
+                        // This prize's range runs past 360, so an angle in the first half turn is
+                        // read one turn on.
+                        float fWheel = goWheel.transform.eulerAngles.z < 180f ? goWheel.transform.eulerAngles.z + 360f : goWheel.transform.eulerAngles.z;
+                        if (fWheel <= 337.5f)
                         {
-                            fAngle = 337.5f - goWheel.transform.rotation.z;
+                            fAngle = 337.5f - fWheel;
                         }
-                        else if (goWheel.transform.rotation.z >= 380.5f)
+                        else if (fWheel >= 380.5f)
                         {
-                            fAngle = 380.5f - goWheel.transform.rotation.z;
+                            fAngle = 380.5f - fWheel;
                         }
                         yield return StartCoroutine("RotateRevision", fAngle);
                     }
@@ -321,13 +322,13 @@ public class RouletteTest : MonoBehaviour {
 
                 case "8":
                     {
-                        if (goWheel.transform.rotation.z <= 291.5f)
+                        if (goWheel.transform.eulerAngles.z <= 291.5f)
                         {
-                            fAngle = 291.5f - goWheel.transform.rotation.z;
+                            fAngle = 291.5f - goWheel.transform.eulerAngles.z;
                         }
-                        else if (goWheel.transform.rotation.z >= 334.5f)
+                        else if (goWheel.transform.eulerAngles.z >= 334.5f)
                         {
-                            fAngle = 334.5f - goWheel.transform.rotation.z;
+                            fAngle = 334.5f - goWheel.transform.eulerAngles.z;
                         }
                         yield return StartCoroutine("RotateRevision", fAngle);
                     }
@@ -352,18 +353,19 @@ public class RouletteTest : MonoBehaviour {
     }
 
     /// <summary>
-    /// Turns the wheel by fRevision per step while the remaining correction is zero or less;
-    /// subtracting the negative step raises the remainder toward zero, so a correction of -1 takes
-    /// about ten steps.
+    /// Turns the wheel a step of fRevision's size toward the correction's sign while a whole step
+    /// of the correction remains; each step takes the remainder toward zero, so a correction of -1
+    /// or 1 takes about ten steps.
     /// </summary>
     private IEnumerator RotateRevision(float fRotate)
     {
         yield return new WaitForSeconds(0.01f);
 
-        if (fRotate <= 0)
+        if (fRotate <= fRevision || fRotate >= -fRevision)
         {
-            goWheel.transform.Rotate(new Vector3(0f, 0f, fRevision));
-            fRotate = fRotate - fRevision;
+            float fStep = fRotate < 0 ? fRevision : -fRevision;
+            goWheel.transform.Rotate(new Vector3(0f, 0f, fStep));
+            fRotate = fRotate - fStep;
             StartCoroutine("RotateRevision", fRotate);
 
         }

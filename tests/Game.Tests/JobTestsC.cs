@@ -386,6 +386,36 @@ public class JobTestsC : WorldTest
     }
 
     [Fact]
+    public void The_fortune_wheel_turns_a_wheel_that_stopped_outside_its_prizes_segment_back_to_its_edge()
+    {
+        TestHost.NewScene();
+        // The ticket wheel's spin button under its daily row, as the lobby has it.
+        var row = new GameObject("Roulette");
+        row.AddComponent<SetDaily>().labelTicket = new GameObject("rowTickets").AddComponent<UILabel>();
+        var button = new GameObject("spin");
+        button.transform.parent = row.transform;
+        button.AddComponent<UIImageButton>();
+        var roulette = button.AddComponent<RouletteTest>();
+        roulette.goLobby = new GameObject("lobby");
+        roulette.goWheel = new GameObject("wheel");
+        roulette.goWheel.AddComponent<Rigidbody2D>();
+        roulette.labelTicket = new GameObject("tickets").AddComponent<UILabel>();
+        roulette.labelTicket.text = "9";
+        PlayerLoop.Frame(0.02f);
+
+        // Prize 1 lies at 21..66 degrees, prize 7 at 336..381 (past a full turn): where the wheel stopped, where it rests.
+        foreach (var (prize, stop, rest) in new[] { ("1", 70f, 65.5f), ("1", 15f, 22.5f), ("7", 25f, 20.5f), ("7", 10f, 10f) })
+        {
+            button.SendMessage("OnClick");
+            roulette.ReceiveData(new[] { "100", "chip", prize, "00", "", "", "8" });
+            PlayerLoop.Frame(0.02f);
+            roulette.goWheel.transform.rotation = Quaternion.Euler(0f, 0f, stop);
+            TestHost.Frames(3f);
+            Assert.InRange(roulette.goWheel.transform.eulerAngles.z, rest - 0.2f, rest + 0.2f);
+        }
+    }
+
+    [Fact]
     public void A_tournament_finish_names_the_rank_and_prize_with_fireworks_and_a_rebuy_offer_closes_after_its_time()
     {
         TestHost.NewScene();
