@@ -371,14 +371,15 @@ public class SceneManager : MonoBehaviour
     int downloadingState = -2;
     IEnumerator GotoSceneWithLoadFromCacheOrDownload()
     {
-        // Reached through a named StartCoroutine, so a second SetScene during a download is
-        // dropped here while _eSceneState has already changed to the new scene.
+        // Reached through a named StartCoroutine, so a second SetScene during a download exits
+        // here; the running load, finding _eSceneState changed, starts again for the new scene.
         if (downloadingState != -2)
             yield break;
 
         downloadingState = 0;
         LobbyManager.Instance.listBuddyRanking.Clear();
 
+        eScene tScene = _eSceneState;
         string[] bundles = GetSceneBundles(_eSceneState);
 
         if(GlobalDefine._isAssetBundleScene)
@@ -411,6 +412,11 @@ public class SceneManager : MonoBehaviour
         // its own downloads. When asset-bundle scenes are off this line only re-sets the idle
         // value.
         downloadingState = -2;
+        if (_eSceneState != tScene)
+        {
+            StartGotoSceneWithLoadFromCacheOrDownload();
+            yield break;
+        }
         // bundles[0] is the scene pack itself. Every scene with a case in GetSceneBundles lists it
         // first. eScene.None has no case and would give null here.
         StartCoroutine(AndroidManager.Instance.bundleManager.LoadLevelAddScene(bundles[0]));

@@ -58,4 +58,28 @@ public class StartToLobbyTests : WorldTest
         Assert.False(PlayerPrefs.HasKey("pw"));
         Assert.Equal("guest1001", PlayerPrefs.GetString("id"));
     }
+
+    // A game's scene set from the lobby and, before its packs are in, the lobby set again: the
+    // lobby is what loads, as the scene state says.
+    [Fact]
+    public void A_scene_set_while_another_downloads_is_the_one_loaded()
+    {
+        GameServer.Server.Start(0, 0);
+        Program.PointApiAt("http://127.0.0.1:" + GameServer.Server.HttpPort);
+        PlayerLoop.LoadScene("Splash");
+        TypedInput.Add("0 ButtonFunction OnButtons Btn_Guest");
+        var clock = Stopwatch.StartNew();
+        while (clock.Elapsed.TotalSeconds < 90 && NetworkManager.instance?._CurrentSceneHandler?.name != "CasinoLobby")
+        {
+            PlayerLoop.Frame(0.05f);
+            Thread.Sleep(5);
+        }
+
+        SceneManager.Instance.SetScene(SceneManager.eScene.Sicbo);
+        SceneManager.Instance.SetScene(SceneManager.eScene.CasinoLobby);
+        for (int i = 0; i < 100; i++) { PlayerLoop.Frame(0.05f); Thread.Sleep(20); }
+        Assert.Equal(SceneManager.eScene.CasinoLobby, SceneManager.Instance._eSceneState);
+        Assert.NotNull(GameObject.Find("CasinoLobby"));
+        Assert.Null(GameObject.Find("Sicbo"));
+    }
 }
