@@ -671,22 +671,20 @@ public class N_TournamentInfoPop : MonoBehaviour
         // lookup.
         if (rankers[0].nUserRanking == 1)
         {
-            // Three-way tie at rank 1: every reward in rewardsArr is summed and each of the three
-            // gets half of that sum; the third entry's rank is then cleared to 0. With rewards
-            // 500, 300, 200 each shows 500.
+            // Three-way tie at rank 1: rewards for grades 0 to 2 are pooled and split evenly;
+            // e.g. 500 + 300 + 200 gives each 333.
             if (rankers[0].nUserRanking == rankers[1].nUserRanking && rankers[1].nUserRanking == rankers[2].nUserRanking)
             {
                 long tSumReward = 0;
-                for (int i = 0; i < rewardsArr.Length; i++)
+                for (int i = 0; i < rewardsArr.Length && i < 3; i++)
                 {
                     tSumReward += rewardsArr[i];
                 }
 
                 for (int i = 0; i < rankers.Length; i++)
                 {
-                    rankers[i].n64TourReward = tSumReward / 2;
+                    rankers[i].n64TourReward = tSumReward / 3;
                 }
-                rankers[2].nUserRanking = 0;
             }
             else if (rankers[0].nUserRanking == rankers[1].nUserRanking && rankers[1].nUserRanking != rankers[2].nUserRanking)
             {

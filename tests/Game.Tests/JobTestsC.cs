@@ -460,6 +460,22 @@ public class JobTestsC : WorldTest
         }
     }
 
+    // The in-game tournament report's rows when the first three share rank 1: the top three prizes
+    // pooled and split among them, each keeping its rank.
+    [Fact]
+    public void A_three_way_tie_at_rank_1_splits_the_top_three_prizes_among_the_three()
+    {
+        TestHost.NewScene();
+        var go = new GameObject("TournamentInfoPop");
+        go.SetActive(false);
+        var pop = go.AddComponent<N_TournamentInfoPop>();
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        typeof(N_TournamentInfoPop).GetField("rewardsArr", flags).SetValue(pop, new long[] { 500, 300, 100, 50 });
+        var rankers = Enumerable.Range(0, 3).Select(i => new MS_TOUR_RANK { nUserRanking = 1 }).ToArray();
+        typeof(N_TournamentInfoPop).GetMethod("setRankRewardSameType", flags).Invoke(pop, new object[] { rankers });
+        Assert.Equal(new[] { (1, 300L), (1, 300L), (1, 300L) }, rankers.Select(r => (r.nUserRanking, r.n64TourReward)).ToArray());
+    }
+
     // The tournament popup with its parts, hidden until a call shows it.
     static TournamentPopup NewTournamentPopup()
     {
