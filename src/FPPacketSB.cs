@@ -46,6 +46,8 @@ public class FPPacketSB {
 			 case MPSC_SB_SELECT_RESULT_TAG:			return new MPSC_SB_SELECT_RESULT();  
 			 case MPBT_SB_DICE_POWER_TAG:				return new MPBT_SB_DICE_POWER(); 
 			 case MPSC_SB_RESULT_INFO_TAG:				return new MPSC_SB_RESULT_INFO(); 
+			 case MPSC_SB_SOCIALPOINT_TAG:				return new MPSC_SB_SOCIALPOINT(); 
+			 case MPSC_SB_SOCIALREWARD_TAG:				return new MPSC_SB_SOCIALREWARD(); 
 			 case MPSC_SB_TABLE_INFO_TAG:				return new MPSC_SB_TABLE_INFO(); 
 			 case MPSC_SB_ACCOUNT_ANI_TAG:				return new MPSC_SB_ACCOUNT_ANI(); 
 			 case MPSC_SB_POINT_TIME_TAG:				return new MPSC_SB_POINT_TIME(); 

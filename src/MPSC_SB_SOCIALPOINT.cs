@@ -28,7 +28,7 @@ public class MPSC_SB_SOCIALPOINT : HS_PK_HEADER {
     }
 };
 /// <summary>
-/// Has no code in any factory shown here, so CreateHeader never builds it.
+/// The social result's payment, built by FPPacketSB.CreateHeader for MPSC_SB_SOCIALREWARD_TAG.
 /// </summary>
 public class MPSC_SB_SOCIALREWARD : HS_PK_HEADER {
     public HGS_SB_SOCIAL_RESULTBOARD[] rSRBoard = new HGS_SB_SOCIAL_RESULTBOARD[(int)SB_RULE.SEAT_MAX];

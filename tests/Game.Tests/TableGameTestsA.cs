@@ -249,6 +249,17 @@ public class TableGameTestsA : WorldTest
         Assert.Equal(("{dealer}", 50000L), (seat._labelName.Text, seat.lUserMoney));
     }
 
+    // The table's social points and their payment, one board a seat, come in under sic bo's words.
+    [Fact]
+    public void A_sic_bo_social_point_result_and_its_reward_are_read()
+    {
+        byte[] Board(int rank, int user, long point) => B(B(rank), I32(user), Text("p" + user, 33), I64(point));
+        var point = Assert.IsType<MPSC_SB_SOCIALPOINT>(Popped(FPPacketSB.HPD_SB, FPPacketSB.MPSC_SB_SOCIALPOINT_TAG, I64(900), Board(1, 70001, 600), Board(2, 70002, 300), Many(4, Board(0, 0, 0))));
+        Assert.Equal((900L, 1, 70002, 300L), (point.n64TotialSocialPoint, (int)point.rSocialBoard[0].bRank, point.rSocialBoard[1].nUserNo, point.rSocialBoard[1].n64SocialPoint));
+        var reward = Assert.IsType<MPSC_SB_SOCIALREWARD>(Popped(FPPacketSB.HPD_SB, FPPacketSB.MPSC_SB_SOCIALREWARD_TAG, Board(1, 70001, 600), I64(5000), Many(5, B(Board(0, 0, 0), I64(0)))));
+        Assert.Equal(("p70001", 600L, 5000L), (reward.rSRBoard[0].osNickName, reward.rSRBoard[0].n64SocialPoint, reward.rSRBoard[0].n64Reward));
+    }
+
     [Fact]
     public void A_sic_bo_round_takes_the_bets_refuses_one_over_the_limit_and_shows_the_result_once_the_thrown_dice_rest()
     {
