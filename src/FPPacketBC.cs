@@ -40,6 +40,8 @@ public class FPPacketBC {
             case MPSC_BC_OTHERREBET_INFO_TAG:	return new MPSC_BC_OTHERREBET_INFO();
             case MPSC_BC_SELECT_RESULT_TAG:		return new MPSC_BC_SELECT_RESULT();
             case MPSC_BC_RESULT_INFO_TAG:		return new MPSC_BC_RESULT_INFO();
+            case MPSC_BC_SOCIALPOINT_TAG:		return new MPSC_BC_SOCIALPOINT();
+            case MPSC_BC_SOCIALREWARD_TAG:		return new MPSC_BC_SOCIALREWARD();
             case MPSC_BC_ACCOUNT_ANI_TAG	:	return new MPSC_BC_ACCOUNT_ANI();
             case MPSC_BC_HISTORY_RESET_TAG:		return new MPSC_BC_HISTORY_RESET();
             case MPSC_BC_POINT_TIME_TAG:		return new MPSC_BC_POINT_TIME();			

@@ -260,6 +260,21 @@ public class TableGameTestsA : WorldTest
         Assert.Equal(("p70001", 600L, 5000L), (reward.rSRBoard[0].osNickName, reward.rSRBoard[0].n64SocialPoint, reward.rSRBoard[0].n64Reward));
     }
 
+    // Baccarat's table points reach its ranking, and their payment the paid seat's money.
+    [Fact]
+    public void A_baccarat_social_point_result_and_its_reward_reach_the_table()
+    {
+        var m = BaccaratTable();
+        byte[] Board(int rank, int user, long point) => B(B(rank), I32(user), Text("p" + user, 33), I64(point));
+        m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_SOCIALPOINT_TAG, I64(900), Board(1, 70001, 600), Board(2, 70002, 300), Many(10, Board(0, 0, 0))));
+        TestHost.Frames(0.1f);
+        Assert.Equal(900L, m.socialRankObj.n64TotialSocialPoint);
+        long before = GlobalData.userTotalPlayingAccount;
+        m.OnPacket(Popped(FPPacketBC.HPD_BC, FPPacketBC.MPSC_BC_SOCIALREWARD_TAG, Board(1, 70001, 600), I64(5000), Many(11, B(Board(0, 0, 0), I64(0)))));
+        TestHost.Frames(0.1f);
+        Assert.Equal(before + 5000, GlobalData.userTotalPlayingAccount);
+    }
+
     [Fact]
     public void A_sic_bo_round_takes_the_bets_refuses_one_over_the_limit_and_shows_the_result_once_the_thrown_dice_rest()
     {
