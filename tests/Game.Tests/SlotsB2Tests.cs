@@ -299,6 +299,11 @@ public class SlotsB2Tests : WorldTest
     [Fact]
     public void CosmicWild_a_spin_sends_its_request_and_the_reels_land_on_the_results_symbols()
     {
+        CosmicWildRound(new byte[,] { { 1, 0, 2, 0, 3 }, { 0, 4, 0, 5, 0 }, { 6, 0, 7, 0, 1 } });
+    }
+
+    static void CosmicWildRound(byte[,] symbols)
+    {
         GameObject scene = Enter("CosmicSlot");
         var manager = scene.GetComponent<CosmicWildSlotManager>();
         using var link = new GameLink();
@@ -306,7 +311,6 @@ public class SlotsB2Tests : WorldTest
         // gauge), pay table, star counts; the start has no counts; the result's pay line, marks,
         // tension cells and lines, multiplier rows after the symbols. Each reel's five cells
         // alternate symbol and gap (0, id -1 on the reel).
-        byte[,] symbols = { { 1, 0, 2, 0, 3 }, { 0, 4, 0, 5, 0 }, { 6, 0, 7, 0, 1 } };
         Round(scene, link, FPPacketSL84.CreateHeader, new byte[16].Concat(Bets).Concat(new byte[4]).Concat(Seats(6, 9)).Concat(new byte[4 * 7 * 3 + 4]).ToArray(), 0,
             new MPCS_SL84_SELECT_REQ { HWord = FPPacketSL84.HPD_SL84, LWord = 11, dwBetMoney = 100, dwTableActionID = 7 }, 1, symbols, 0, 1 + 12);
         Landed(manager.rillManager.rillLines, symbols, t => t.GetComponent<CosmicWildSymbol>().symbolId);
@@ -316,12 +320,6 @@ public class SlotsB2Tests : WorldTest
     [Fact]
     public void CosmicWild_the_central_symbols_cells_land_on_the_reel()
     {
-        GameObject scene = Enter("CosmicSlot");
-        var manager = scene.GetComponent<CosmicWildSlotManager>();
-        using var link = new GameLink();
-        byte[,] symbols = { { 1, 0, 16, 0, 3 }, { 0, 17, 0, 18, 0 }, { 19, 0, 7, 0, 1 } };
-        Round(scene, link, FPPacketSL84.CreateHeader, new byte[16].Concat(Bets).Concat(new byte[4]).Concat(Seats(6, 9)).Concat(new byte[4 * 7 * 3 + 4]).ToArray(), 0,
-            new MPCS_SL84_SELECT_REQ { HWord = FPPacketSL84.HPD_SL84, LWord = 11, dwBetMoney = 100, dwTableActionID = 7 }, 1, symbols, 0, 1 + 12);
-        Landed(manager.rillManager.rillLines, symbols, t => t.GetComponent<CosmicWildSymbol>().symbolId);
+        CosmicWildRound(new byte[,] { { 1, 0, 16, 0, 3 }, { 0, 17, 0, 18, 0 }, { 19, 0, 7, 0, 1 } });
     }
 }
